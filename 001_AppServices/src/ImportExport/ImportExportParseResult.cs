@@ -1,0 +1,20 @@
+using Brimeto.Ems.Cross;
+
+namespace App.Services.ImportExport
+{
+    [Code(Developers.Kevin)]
+    public enum ImportExportParseResult
+    {
+        Ok,
+
+        ErrorBadFormat,
+
+        ErrorOutOfRange,
+
+        ErrorNullOrSpace,
+
+        ErrorFileBadFormat,
+
+        ErrorCoordinateSystemTransformFail
+    }
+}

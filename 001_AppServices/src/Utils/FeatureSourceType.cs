@@ -1,0 +1,16 @@
+namespace App.Services.Utils {
+    /// <summary>
+    /// Values are single bits, so sources combine as flags; All (255) sets every bit, including
+    /// unused ones above 64.
+    /// </summary>
+    public enum FeatureSourceType : short {
+        None        = 1,
+        Measured    = 2,
+        Stakeouted  = 4,
+        KeyIn       = 8,
+        Calculated  = 16,
+        Imported    = 32,
+        DXF         = 64,
+        All         = 255
+    }
+}

@@ -1,0 +1,9 @@
+namespace App.Services.Utils {
+    /// <summary>
+    /// Display order only; the coordinate values themselves don't change.
+    /// </summary>
+    public enum GridCoordinateDisplayOrder {
+        NEE,
+        ENE
+    }
+}

@@ -1,0 +1,21 @@
+namespace App.Services.Utils {
+    /// <summary>
+    /// Ok is 0, and every other member is a distinct failure reason. Callers can test against Ok
+    /// without listing the failures.
+    /// </summary>
+    public enum ImportRXLStatus {
+        Ok,
+        Failed_NotSupportMutilTransverse,
+        Failed_NotSupportSpiralType,
+        Failed_NotSupportApplySuperelevation,
+        Failed_NotSupportApplyWidening,
+        Failed_NotFoundHorizontal,
+        Failed_TypeNotMatch,
+        Failed_NotSupportRoadScale,
+        Failed_NotFoundFile,
+        Failed_BadFile,
+        Failed_ParseError,
+        Failed_AlreadyExist,
+        Failed_CreateFailed
+    };
+}

@@ -1,0 +1,9 @@
+namespace App.Services.Utils {
+    /// <summary>
+    /// Sets whose viewpoint the stakeout directions are given from.
+    /// </summary>
+    public enum OpticalStakeoutPerspective {
+        FromStation,
+        FromPrism
+    }
+}

@@ -1,0 +1,12 @@
+namespace Brimeto.Brasatec.Interfaces.TotalStation.Targets
+{
+    public enum LaserPointerAdvancedFlashingMode
+    {
+        /// <summary>
+        /// Steady is value 0, so an unassigned field defaults to Steady.
+        /// </summary>
+        Steady,
+        BlackFlicker,
+        ShortStrong,
+    }
+}

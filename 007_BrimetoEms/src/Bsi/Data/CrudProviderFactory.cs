@@ -1,0 +1,114 @@
+using System.Collections.Generic;
+using System.Composition;
+using System.Linq;
+using Brimeto.Ems.Cross;
+
+namespace Brimeto.Ems.Bsi.Data
+{
+    [Code(Developers.Peter)]
+    class CrudProviderMetadata
+    {
+        public CrudProviderType Type { get; set; }
+    }
+
+    /// <summary>
+    /// Provides cruds for a certain crud type and for a certain parameter.
+    /// Cruds are cached for each parameter.
+    /// </summary>
+    [Shared]
+    [Export(typeof(ICrudProviderFactory))]
+    [Code(Developers.Peter)]
+    class CrudProviderFactory : ICrudProviderFactory
+    {
+        /// <summary>
+        /// Keyed by parameter only, not by type: a second type requested for a cached path gets the
+        /// provider cached first.
+        /// </summary>
+        private readonly Dictionary<string, ICrudProvider> _cruds;
+        private readonly IEnumerable<ExportFactory<ICrudProvider, CrudProviderMetadata>> _crudProviderFactories;
+        private readonly string _defaultCrudPath;
+        private readonly object _syncObj = new object();
+
+        [ImportingConstructor]
+        public CrudProviderFactory([ImportMany] IEnumerable<ExportFactory<ICrudProvider, CrudProviderMetadata>> factories, [Import("DefaultCrudPath")] string defaultCrudPath)
+        {
+            Requires.NotNullOrWhiteSpace(defaultCrudPath, "defaultCrudPath");
+
+            _defaultCrudPath = defaultCrudPath;
+            _cruds = new Dictionary<string, ICrudProvider>();
+            _crudProviderFactories = factories;
+        }
+
+        /// <summary>
+        /// Always the SQLite provider at the default path.
+        /// </summary>
+        [Export("DefaultCrudPrivider", typeof(ICrudProvider))]
+        public ICrudProvider DefaultCrudProvider
+        {
+            get { return GetOrCreate(CrudProviderType.SQLite); }
+        }
+
+        public IReadOnlyList<ICrudProvider> GetAll()
+        {
+            // Returns a copied list, so later caching does not change it.
+            return _cruds.Values.ToList();
+        }
+
+        public ICrudProvider GetOrCreate(CrudProviderType type, string parameter = "")
+        {
+            // A parameter that Defaults reports as default maps to the default path, so both share
+            // one cached provider.
+            if (Defaults.IsDefaultValue(parameter))
+            {
+                parameter = _defaultCrudPath;
+            }
+
+            lock (_syncObj)
+            {
+                // return pre created crud for parameter
+                if (_cruds.ContainsKey(parameter))
+                {
+                    return _cruds[parameter];
+                }
+
+                // create new crud for parameter
+                foreach (var factoryItem in  _crudProviderFactories)
+                {
+                    if (factoryItem.Metadata == null || factoryItem.Metadata.Type != type)
+                    {
+                        continue;
+                    }
+
+                    // Only the first factory whose metadata matches the type is tried; with no
+                    // match the method returns null.
+                    var crudProvider = factoryItem.CreateExport().Value;
+
+                    // A provider whose Open fails is still returned but not cached, so the next
+                    // call creates and opens another.
+                    if (crudProvider != null && crudProvider.Open(parameter))
+                    {
+                        _cruds.Add(parameter, crudProvider);
+                    }
+
+                    return crudProvider;
+                }
+            }
+
+            return null;
+        }
+
+        public void Dispose()
+        {
+            if (_cruds != null)
+            {
+                // Closes every cached provider and empties the cache; a later GetOrCreate opens
+                // fresh ones.
+                foreach (var crud in _cruds)
+                {
+                    crud.Value.Close();
+                }
+                _cruds.Clear();
+            }
+        }
+    }
+}

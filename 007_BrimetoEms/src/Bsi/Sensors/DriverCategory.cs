@@ -1,0 +1,15 @@
+using Brimeto.Ems.Cross;
+namespace Brimeto.Ems.Bsi.Sensors
+{
+    /// <summary>
+    /// Selects which driver StartDriver loads. The byte values follow declaration order.
+    /// </summary>
+    [Code(Developers.Peter)]
+    public enum DriverCategory : byte
+    {
+        TpsdkDeveloper,
+        TpsdkSP80,
+        TpsdkRSeries, //Tp rs2,tp rs5
+        TpsdkNikonTotalStation
+    }
+}

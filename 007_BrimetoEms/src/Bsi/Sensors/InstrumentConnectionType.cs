@@ -1,0 +1,19 @@
+namespace Brimeto.Ems.Bsi.Sensors
+{
+    using Cross;
+
+    /// <summary>
+    /// Backed by a byte, so any new members must stay within 0 to 255.
+    /// </summary>
+    [Cross.Code(Developers.Jack)]
+    public enum InstrumentConnectionType : byte
+    {
+        /// <summary>
+        /// Implicit values start at 0: Bluetooth is 0 and SerialPortOnBoard is 3.
+        /// </summary>
+        Bluetooth,
+        WiFi,
+        SerialPort,
+        SerialPortOnBoard,
+    }
+}

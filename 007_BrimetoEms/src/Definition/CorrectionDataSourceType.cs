@@ -1,0 +1,25 @@
+namespace Brimeto.Ems.Definition
+{
+    /// <summary>
+    /// The default 0 is NTRIP; the remaining members are numbered in order, so inserting one shifts
+    /// every later value.
+    /// </summary>
+    public enum CorrectionDataSourceType
+    {
+        NTRIP = 0,
+        GSMInternal,
+        GSM,
+        RadioRover,
+        RadioBase,
+        BluetoothRover,
+        BluetoothBase,
+        RTXViaSatellite,
+        NTRIPWithVRSPosition,
+        SBAS,
+        DirectIP,
+        DirectIPBase,
+        BrimetoHub,
+        RTXViaIP,
+        PPPService,            ///< e.g. ITrans.
+    };
+}

@@ -1,0 +1,22 @@
+namespace Brimeto.Ems.Definition
+{
+    /// <summary>
+    /// Face type for a theodollite.
+    /// </summary>
+    public enum FaceType
+    {
+        /// <summary>
+        /// First face.
+        /// </summary>
+        F1,
+        /// <summary>
+        /// Second face.
+        /// </summary>
+        F2,
+        /// <summary>
+        /// No face.
+        /// </summary>
+        None
+    }
+
+}

@@ -1,0 +1,27 @@
+namespace Brimeto.Ems.Definition
+{
+    using System;
+    using Cross;
+
+    /// <summary>
+    /// Backed by a short, so All = -1 has every bit set and covers every flag.
+    /// </summary>
+    [Code(Developers.Peter)]
+    [Flags]
+    public enum FeatureFlag : short
+    {
+        Unknown = 0,
+        ControlPoint = 1,
+        Measured = 2,
+        KeyIn = 4,
+        Imported = 8,
+        Calculated = 16,
+        Sketched = 32,
+        Stakeouted = 64,
+        Updated = 128,
+        Section = 256,
+        AnglesOnly = 512,
+        Deleted = 1024,
+        All = -1,
+    }
+}

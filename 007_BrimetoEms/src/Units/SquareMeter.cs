@@ -1,0 +1,11 @@
+using Brimeto.Ems.Units.Base;
+
+namespace Brimeto.Ems.Units
+{
+	/// <summary>
+	/// 面积单位：平方米
+	/// </summary>
+	public class SquareMeter : UnitBase 
+	{
+	}
+}

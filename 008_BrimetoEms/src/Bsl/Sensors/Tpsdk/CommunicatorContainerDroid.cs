@@ -1,0 +1,38 @@
+namespace Brimeto.Ems.Bsl.Sensors.Tpsdk
+{
+    using Brimeto.Ssi.Connection;
+
+    using System.Composition;
+    using Brimeto.Ems.Cross;
+    using Brimeto.Ems.Bsl.Sensors.Tpsdk.communication;
+
+    [Code(Developers.Cyclone)]
+    internal class CommunicatorContainerDroid : CommunicatorContainer
+    {
+        public CommunicatorContainerDroid() {
+        }
+
+        /// <summary>
+        /// Keeps an existing instance, so only the first call creates one.
+        /// </summary>
+        public static void CreateInstance() {
+            Instance = Instance ?? new CommunicatorContainerDroid();
+        }
+        /// <summary>
+        /// Returns a new provider on each call. Unsupported connection types give null, so callers
+        /// must check.
+        /// </summary>
+        public override ICommunicatorProvider CreateCommunicatorProvider(ConnectionType connectionType) {
+            switch (connectionType) {
+                case ConnectionType.BluetoothConnection:
+                    return new TpsdkBluetoothCommunicatorProvider();
+                case ConnectionType.TcpIpConnection:
+                    return new TpsdkTCPCommunicatorProvider();
+                case ConnectionType.OnboardSerialConnection:
+                    return new TpsdkOnboardSerialCommunicatorProvider();
+                default:
+                    return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries.Data
+{
+    internal class ScanThumbnail
+    {
+    }
+}

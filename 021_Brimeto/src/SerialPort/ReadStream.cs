@@ -1,0 +1,169 @@
+using System;
+using System.Threading;
+using Brimeto.SerialPort;
+namespace Brimeto.SerialPort
+{
+	/// <summary>
+	/// Fixed-size byte queue between a producer calling Push and a reader waiting in Read; the
+	/// event stays set while unread bytes remain.
+	/// </summary>
+	internal class ReadStream
+	{
+		private readonly byte[] _buffer;
+
+		private int _start;
+
+		private int _end;
+
+		private ManualResetEvent _event;
+
+		public ReadStream(int maxsize)
+		{
+			this._buffer = new byte[maxsize];
+			this._start = 0;
+			this._event = new ManualResetEvent(false);
+			this._end = 0;
+		}
+
+		public int Read(byte[] buffer, int length, int timeout)
+		{
+			int num;
+			try
+			{
+				// The wait happens outside the lock so Push can still enter while a reader is
+				// blocked.
+				if (!this._event.WaitOne(timeout))
+				{
+					num = 0;
+				}
+				else
+				{
+					byte[] obj = this._buffer;
+					bool flag = false;
+					try
+					{
+						Monitor.Enter(obj, ref flag);
+						int num2 = this._end - this._start;
+						if (num2 > 0)
+						{
+							int num3;
+							if (num2 <= length)
+							{
+								num3 = num2;
+							}
+							else
+							{
+								num3 = length;
+							}
+							int num4 = num3;
+							Array.Copy(this._buffer, this._start, buffer, 0, num4);
+							this._start += num4;
+							// Reset only once drained, so a partial read leaves the event set for
+							// the next call.
+							if (this._start == this._end)
+							{
+								this._event.Reset();
+							}
+							num = num4;
+						}
+						else
+						{
+							num = 0;
+						}
+					}
+					finally
+					{
+						if (flag)
+						{
+							Monitor.Exit(obj);
+						}
+					}
+				}
+			}
+			catch (Exception)
+			{
+				// Any failure, including a wait on a disposed event, reads as zero bytes, the same
+				// as a timeout.
+				num = 0;
+			}
+			return num;
+		}
+
+		public int Push(byte[] buffer, int length)
+		{
+			byte[] obj = this._buffer;
+			bool flag = false;
+			int result;
+			try
+			{
+				Monitor.Enter(obj, ref flag);
+				// Compacts only when the tail would reach the end and space has been consumed at
+				// the front; unread bytes move to index 0, e.g. start 6, end 10 becomes start 0,
+				// end 4.
+				if (this._end + length >= this._buffer.Length && this._start > 0)
+				{
+					if (this._end > this._start)
+					{
+						byte[] array = new byte[this._end - this._start];
+						Array.Copy(this._buffer, this._start, array, 0, this._end - this._start);
+						Array.Copy(array, this._buffer, this._end - this._start);
+					}
+					this._end -= this._start;
+					this._start = 0;
+				}
+				// Excess input beyond free space is dropped; the return value tells the caller how
+				// many bytes were kept.
+				int num = this._buffer.Length - this._end;
+				if (num > 0)
+				{
+					int num2;
+					if (num <= length)
+					{
+						num2 = num;
+					}
+					else
+					{
+						num2 = length;
+					}
+					int num3 = num2;
+					Array.Copy(buffer, 0, this._buffer, this._end, num3);
+					result = num3;
+					this._end += num3;
+					this._event.Set();
+				}
+				else
+				{
+					result = 0;
+				}
+			}
+			finally
+			{
+				if (flag)
+				{
+					Monitor.Exit(obj);
+				}
+			}
+			return result;
+		}
+
+		public void Reset()
+		{
+			byte[] obj = this._buffer;
+			bool flag = false;
+			try
+			{
+				Monitor.Enter(obj, ref flag);
+				this._start = 0;
+				this._event.Reset();
+				this._end = 0;
+			}
+			finally
+			{
+				if (flag)
+				{
+					Monitor.Exit(obj);
+				}
+			}
+		}
+	}
+}

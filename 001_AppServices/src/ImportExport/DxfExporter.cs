@@ -48,7 +48,7 @@ namespace App.Services.ImportExport
             if (!writer.CanWrite)
                 return false;
             dxfFile = new DxfFile();
-            dxfFile.Header.Version = dxfVersion;
+            dxfFile.Header.Version = (DxfAcadVersion)dxfVersion;
 
             this.srid = srid;
             this.crsDefault = crsDefault;

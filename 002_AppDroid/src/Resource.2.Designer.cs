@@ -147,11 +147,152 @@ namespace App.Droid {
 		
 		public partial class Drawable {
 			
+			// aapt resource value: 0x7f020184
+			public const int AddpointlinecenterNor = 2130837892;
+			
+			// aapt resource value: 0x7f020185
+			public const int AddpointlinecenterPre = 2130837893;
+			
+			// aapt resource value: 0x7f020186
+			public const int AddpointlinecrossNor = 2130837894;
+			
+			// aapt resource value: 0x7f020187
+			public const int AddpointlinecrossPre = 2130837895;
+			
+			// aapt resource value: 0x7f020188
+			public const int AddpointlineendNor = 2130837896;
+			
+			// aapt resource value: 0x7f020189
+			public const int AddpointlineendPre = 2130837897;
+			
+			// aapt resource value: 0x7f02018a
+			public const int AddpointlineinterNor = 2130837898;
+			
+			// aapt resource value: 0x7f02018b
+			public const int AddpointlineinterPre = 2130837899;
+			
+			// aapt resource value: 0x7f02018c
+			public const int AddpointlinemiddleNor = 2130837900;
+			
+			// aapt resource value: 0x7f02018d
+			public const int AddpointlinemiddlePre = 2130837901;
+			
+			// aapt resource value: 0x7f02018e
+			public const int AddpointlinenearestNor = 2130837902;
+			
+			// aapt resource value: 0x7f02018f
+			public const int AddpointlinenearestPre = 2130837903;
+			
+			// aapt resource value: 0x7f020190
+			public const int AnimMeasureButtonFlashing = 2130837904;
+			
+			// aapt resource value: 0x7f020191
+			public const int Asisted = 2130837905;
+			
+			// aapt resource value: 0x7f020192
+			public const int Autodetection = 2130837906;
+			
+			// aapt resource value: 0x7f020193
+			public const int CameraOpenDropMarkDown = 2130837907;
+			
+			// aapt resource value: 0x7f020194
+			public const int CameraOpenDropMarkUp = 2130837908;
+			
+			// aapt resource value: 0x7f020195
+			public const int Checkbox = 2130837909;
+			
+			// aapt resource value: 0x7f020196
+			public const int CustomInboundDash = 2130837910;
+			
+			// aapt resource value: 0x7f020197
+			public const int CustomOutboundDash = 2130837911;
+			
+			// aapt resource value: 0x7f020198
+			public const int DataMap = 2130837912;
+			
+			// aapt resource value: 0x7f020199
+			public const int GPS = 2130837913;
+			
+			// aapt resource value: 0x7f02019a
+			public const int GarviRo = 2130837914;
+			
+			// aapt resource value: 0x7f02019b
+			public const int IconDisableSelector = 2130837915;
+			
+			// aapt resource value: 0x7f02019c
+			public const int Optical = 2130837916;
+			
+			// aapt resource value: 0x7f02019d
+			public const int STSC5 = 2130837917;
+			
+			// aapt resource value: 0x7f02019e
+			public const int SatelliteOpenDropMarkDown = 2130837918;
+			
+			// aapt resource value: 0x7f02019f
+			public const int SatelliteOpenDropMarkUp = 2130837919;
+			
+			// aapt resource value: 0x7f0201a0
+			public const int Satellite_Beidou = 2130837920;
+			
+			// aapt resource value: 0x7f0201a1
+			public const int Satellite_GPS = 2130837921;
+			
+			// aapt resource value: 0x7f0201a2
+			public const int Satellite_Galileo = 2130837922;
+			
+			// aapt resource value: 0x7f0201a3
+			public const int Satellite_Glonass = 2130837923;
+			
+			// aapt resource value: 0x7f0201a4
+			public const int Satellite_Navic = 2130837924;
+			
+			// aapt resource value: 0x7f0201a5
+			public const int Satellite_QZSS = 2130837925;
+			
+			// aapt resource value: 0x7f0201a6
+			public const int Satellite_SBAS = 2130837926;
+			
+			// aapt resource value: 0x7f0201a7
+			public const int Selector = 2130837927;
+			
+			// aapt resource value: 0x7f0201a8
+			public const int SlideViewPager_TextView_Background = 2130837928;
+			
+			// aapt resource value: 0x7f0201a9
+			public const int StakeMap = 2130837929;
+			
+			// aapt resource value: 0x7f0201aa
+			public const int SurveyMap = 2130837930;
+			
+			// aapt resource value: 0x7f0201ab
+			public const int TSC5 = 2130837931;
+			
+			// aapt resource value: 0x7f0201ac
+			public const int Traverse = 2130837932;
+			
+			// aapt resource value: 0x7f0201ad
+			public const int abc_list_selector_holo_dark = 2130837933;
+			
+			// aapt resource value: 0x7f0201ae
+			public const int abc_list_selector_holo_light = 2130837934;
+			
 			// aapt resource value: 0x7f020000
 			public const int action_bar_back_layer_list = 2130837504;
 
+			// aapt resource value: 0x7f0201af
+			public const int actionbar_bg = 2130837935;
+
 			// aapt resource value: 0x7f020001
 			public const int animation_map_measure = 2130837505;
+
+			// aapt resource value: 0x7f0201b0
+			public const int background = 2130837936;
+
+			// aapt resource value: 0x7f0201b1
+			public const int cell_rect_input = 2130837937;
+
+			// aapt resource value: 0x7f0201b2
+			public const int check_box = 2130837938;
 
 			// aapt resource value: 0x7f020002
 			public const int color_beidou_gradient = 2130837506;
@@ -173,6 +314,12 @@ namespace App.Droid {
 
 			// aapt resource value: 0x7f020008
 			public const int color_sbas_gradient = 2130837512;
+
+			// aapt resource value: 0x7f0201b3
+			public const int common_next_icon = 2130837939;
+
+			// aapt resource value: 0x7f0201b4
+			public const int compute_icon = 2130837940;
 
 			// aapt resource value: 0x7f020009
 			public const int custom_action_status = 2130837513;
@@ -594,6 +741,15 @@ namespace App.Droid {
 			// aapt resource value: 0x7f020094
 			public const int custom_view_pager_detail = 2130837652;
 
+			// aapt resource value: 0x7f0201b5
+			public const int db_upload = 2130837941;
+
+			// aapt resource value: 0x7f0201b6
+			public const int editbox_background_normal = 2130837942;
+
+			// aapt resource value: 0x7f0201b7
+			public const int file_ico = 2130837943;
+
 			// aapt resource value: 0x7f020095
 			public const int ic_action_about = 2130837653;
 
@@ -617,6 +773,9 @@ namespace App.Droid {
 
 			// aapt resource value: 0x7f02009c
 			public const int ic_action_delete = 2130837660;
+
+			// aapt resource value: 0x7f0201b8
+			public const int ic_action_detail = 2130837944;
 
 			// aapt resource value: 0x7f02009d
 			public const int ic_action_edit = 2130837661;
@@ -645,6 +804,9 @@ namespace App.Droid {
 			// aapt resource value: 0x7f0200a5
 			public const int ic_action_map = 2130837669;
 
+			// aapt resource value: 0x7f0201b9
+			public const int ic_action_measure_off = 2130837945;
+
 			// aapt resource value: 0x7f0200a6
 			public const int ic_action_new = 2130837670;
 
@@ -662,6 +824,9 @@ namespace App.Droid {
 
 			// aapt resource value: 0x7f0200ab
 			public const int ic_action_setting = 2130837675;
+
+			// aapt resource value: 0x7f0201ba
+			public const int ic_action_settings = 2130837946;
 
 			// aapt resource value: 0x7f0200ac
 			public const int ic_action_status_antenna = 2130837676;
@@ -729,17 +894,26 @@ namespace App.Droid {
 			// aapt resource value: 0x7f0200c1
 			public const int ic_action_take_photo = 2130837697;
 
+			// aapt resource value: 0x7f0201bb
+			public const int ic_actionbar_edit = 2130837947;
+
 			// aapt resource value: 0x7f0200c2
 			public const int ic_application = 2130837698;
 
 			// aapt resource value: 0x7f0200c3
 			public const int ic_background_map = 2130837699;
 
+			// aapt resource value: 0x7f0201bc
+			public const int ic_cloud_circle = 2130837948;
+
 			// aapt resource value: 0x7f0200c4
 			public const int ic_cogo = 2130837700;
 
 			// aapt resource value: 0x7f0200c5
 			public const int ic_corporation_logo = 2130837701;
+
+			// aapt resource value: 0x7f0201bd
+			public const int ic_ctrlpt = 2130837949;
 
 			// aapt resource value: 0x7f0200c6
 			public const int ic_define = 2130837702;
@@ -758,6 +932,9 @@ namespace App.Droid {
 
 			// aapt resource value: 0x7f0200cb
 			public const int ic_flash = 2130837707;
+
+			// aapt resource value: 0x7f0201be
+			public const int ic_folder = 2130837950;
 
 			// aapt resource value: 0x7f0200cc
 			public const int ic_gnss_stakeout_alignment = 2130837708;
@@ -786,6 +963,9 @@ namespace App.Droid {
 			// aapt resource value: 0x7f0200d4
 			public const int ic_gnss_survey_stop_and_go = 2130837716;
 
+			// aapt resource value: 0x7f0201bf
+			public const int ic_imageview_device_gnss_bluetooth = 2130837951;
+
 			// aapt resource value: 0x7f0200d5
 			public const int ic_import = 2130837717;
 
@@ -797,6 +977,12 @@ namespace App.Droid {
 
 			// aapt resource value: 0x7f0200d8
 			public const int ic_launcher = 2130837720;
+
+			// aapt resource value: 0x7f0201c0
+			public const int ic_list_item_device_bluetooth = 2130837952;
+
+			// aapt resource value: 0x7f0201c1
+			public const int ic_list_item_device_bluetooth2 = 2130837953;
 
 			// aapt resource value: 0x7f0200d9
 			public const int ic_main_about = 2130837721;
@@ -863,6 +1049,12 @@ namespace App.Droid {
 
 			// aapt resource value: 0x7f0200ee
 			public const int ic_manage_rover_config = 2130837742;
+
+			// aapt resource value: 0x7f0201c2
+			public const int ic_map = 2130837954;
+
+			// aapt resource value: 0x7f0201c3
+			public const int ic_menu_preview = 2130837955;
 
 			// aapt resource value: 0x7f0200ef
 			public const int ic_optical_measure_rounds = 2130837743;
@@ -1236,8 +1428,26 @@ namespace App.Droid {
 			// aapt resource value: 0x7f02016a
 			public const int ic_view_wifi_unknown = 2130837866;
 
+			// aapt resource value: 0x7f0201c4
+			public const int icon_file = 2130837956;
+
+			// aapt resource value: 0x7f0201c5
+			public const int icon_folder = 2130837957;
+
 			// aapt resource value: 0x7f02016b
 			public const int main_background = 2130837867;
+
+			// aapt resource value: 0x7f0201c6
+			public const int map = 2130837958;
+
+			// aapt resource value: 0x7f0201c7
+			public const int map_ico = 2130837959;
+
+			// aapt resource value: 0x7f0201c8
+			public const int mapsnaptoDisNor = 2130837960;
+
+			// aapt resource value: 0x7f0201c9
+			public const int mapsnaptoPre = 2130837961;
 
 			// aapt resource value: 0x7f02016c
 			public const int notification_action_background = 2130837868;
@@ -1275,6 +1485,33 @@ namespace App.Droid {
 			// aapt resource value: 0x7f020175
 			public const int notify_panel_notification_icon_bg = 2130837877;
 
+			// aapt resource value: 0x7f0201ca
+			public const int rectangleRed = 2130837962;
+
+			// aapt resource value: 0x7f0201cb
+			public const int rectangleWihit = 2130837963;
+
+			// aapt resource value: 0x7f0201cc
+			public const int row_selected_row_bg_odd = 2130837964;
+
+			// aapt resource value: 0x7f0201cd
+			public const int row_unselected_row_bg_even = 2130837965;
+
+			// aapt resource value: 0x7f0201ce
+			public const int seismic = 2130837966;
+
+			// aapt resource value: 0x7f0201cf
+			public const int setting = 2130837967;
+
+			// aapt resource value: 0x7f0201d0
+			public const int setting_ico = 2130837968;
+
+			// aapt resource value: 0x7f0201d1
+			public const int shadow_selection = 2130837969;
+
+			// aapt resource value: 0x7f0201d2
+			public const int simpleedit_bg_disable = 2130837970;
+
 			// aapt resource value: 0x7f020176
 			public const int splash_screen = 2130837878;
 
@@ -1302,6 +1539,18 @@ namespace App.Droid {
 			// aapt resource value: 0x7f02017e
 			public const int status_button_red = 2130837886;
 
+			// aapt resource value: 0x7f0201d3
+			public const int table_border_body_0 = 2130837971;
+
+			// aapt resource value: 0x7f0201d4
+			public const int table_border_body_1 = 2130837972;
+
+			// aapt resource value: 0x7f0201d5
+			public const int table_border_body_2 = 2130837973;
+
+			// aapt resource value: 0x7f0201d6
+			public const int textbox_2 = 2130837974;
+
 			// aapt resource value: 0x7f02017f
 			public const int transparent_actionbar_background = 2130837887;
 
@@ -1310,6 +1559,9 @@ namespace App.Droid {
 
 			// aapt resource value: 0x7f020181
 			public const int view_button_toggle_right = 2130837889;
+
+			// aapt resource value: 0x7f0201d7
+			public const int white_button = 2130837975;
 			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -2,7 +2,6 @@
 
 namespace App.Droid
 {
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
     public partial class Resource
     {
         public partial class Id
@@ -27,6 +26,9 @@ namespace App.Droid
             // aapt resource value: 0x7f0a0002
             public const int maxEditTextLength = 2131361794;
             
+            // aapt resource value: 0x7f0a0004
+            public const int stationNameMaxLength = 2131361796;
+            
             // aapt resource value: 0x7f0a0001
             public const int status_bar_notification_info_maxnum = 2131361793;
             
@@ -46,11 +48,440 @@ namespace App.Droid
         public partial class Layout
         {
             
+            // aapt resource value: 0x7f030113
+            public const int ActionBarActionViewImageView_ImageView = 2130903315;
+            
+            // aapt resource value: 0x7f030114
+            public const int ActionBarCustomView_TextView = 2130903316;
+            
+            // aapt resource value: 0x7f030115
+            public const int ActionBarNewCoordSysLayout = 2130903317;
+            
+            // aapt resource value: 0x7f030116
+            public const int ActionBarPreviewMap = 2130903318;
+            
+            // aapt resource value: 0x7f030117
+            public const int ActionbarNormal = 2130903319;
+            
+            // aapt resource value: 0x7f030118
+            public const int ActionbarStakeout = 2130903320;
+            
+            // aapt resource value: 0x7f030119
+            public const int Actionbar_stakeout = 2130903321;
+            
+            // aapt resource value: 0x7f03011a
+            public const int Activity_PointStakeout_Optical = 2130903322;
+            
+            // aapt resource value: 0x7f03011b
+            public const int AlertConfirm = 2130903323;
+            
+            // aapt resource value: 0x7f03011c
+            public const int AlertCustomView = 2130903324;
+            
+            // aapt resource value: 0x7f03011d
+            public const int AlertDialogLayout = 2130903325;
+            
+            // aapt resource value: 0x7f03011e
+            public const int AlertOK = 2130903326;
+            
+            // aapt resource value: 0x7f03011f
+            public const int AlertSelect = 2130903327;
+            
+            // aapt resource value: 0x7f030120
+            public const int AlignmentCrossSectionLayout = 2130903328;
+            
+            // aapt resource value: 0x7f030121
+            public const int AppbarToolbarReceiverLayout2 = 2130903329;
+            
+            // aapt resource value: 0x7f030122
+            public const int ArcDetail = 2130903330;
+            
+            // aapt resource value: 0x7f030123
+            public const int AtomCoordSysHorizontalAdjustLayout = 2130903331;
+            
+            // aapt resource value: 0x7f030124
+            public const int AtomDropDownV4 = 2130903332;
+            
+            // aapt resource value: 0x7f030125
+            public const int AtomGuideType = 2130903333;
+            
+            // aapt resource value: 0x7f030126
+            public const int AtomSpinnerDropDownItem = 2130903334;
+            
+            // aapt resource value: 0x7f030127
+            public const int AtomSpinnerItem_Right = 2130903335;
+            
+            // aapt resource value: 0x7f030128
+            public const int AtomSpinnerV4 = 2130903336;
+            
+            // aapt resource value: 0x7f030129
+            public const int BasePopupName = 2130903337;
+            
+            // aapt resource value: 0x7f03012a
+            public const int Cogo_CalculatePoint = 2130903338;
+            
+            // aapt resource value: 0x7f03012b
+            public const int Component_SlideViewPager = 2130903339;
+            
+            // aapt resource value: 0x7f03012c
+            public const int Component_StakeoutNavigation = 2130903340;
+            
+            // aapt resource value: 0x7f03012d
+            public const int ContactUsLayout = 2130903341;
+            
+            // aapt resource value: 0x7f03012e
+            public const int CoordSyslayoutapplyverticaladjustment = 2130903342;
+            
+            // aapt resource value: 0x7f03012f
+            public const int CustomActionBarView = 2130903343;
+            
+            // aapt resource value: 0x7f030130
+            public const int CustomActionbar = 2130903344;
+            
+            // aapt resource value: 0x7f030131
+            public const int CustomViewLayoutText = 2130903345;
+            
+            // aapt resource value: 0x7f030132
+            public const int CustomView_SelectGeoFileV = 2130903346;
+            
+            // aapt resource value: 0x7f030133
+            public const int DataArcsView = 2130903347;
+            
+            // aapt resource value: 0x7f030134
+            public const int DataCrossSectionsView = 2130903348;
+            
+            // aapt resource value: 0x7f030135
+            public const int DataLinesView = 2130903349;
+            
+            // aapt resource value: 0x7f030136
+            public const int DataPointCodesView = 2130903350;
+            
+            // aapt resource value: 0x7f030137
+            public const int DataPointsLayout = 2130903351;
+            
+            // aapt resource value: 0x7f030138
+            public const int DataTraverseDetailLayout = 2130903352;
+            
+            // aapt resource value: 0x7f030139
+            public const int DataTraversePointDetailLayout = 2130903353;
+            
+            // aapt resource value: 0x7f03013a
+            public const int DataTraversesLayout = 2130903354;
+            
+            // aapt resource value: 0x7f03013b
+            public const int DefinePointReviewActivity = 2130903355;
+            
+            // aapt resource value: 0x7f03013c
+            public const int DeviceInfoLayout = 2130903356;
+            
+            // aapt resource value: 0x7f03013d
+            public const int DeviceScanActivity = 2130903357;
+            
+            // aapt resource value: 0x7f03013e
+            public const int DialogListViewImageText = 2130903358;
+            
+            // aapt resource value: 0x7f03013f
+            public const int DxfAdjustOrientationActivity = 2130903359;
+            
+            // aapt resource value: 0x7f030140
+            public const int ExportCoordinateSystem = 2130903360;
+            
+            // aapt resource value: 0x7f030141
+            public const int ExportCrossSection = 2130903361;
+            
+            // aapt resource value: 0x7f030142
+            public const int ExportFile = 2130903362;
+            
+            // aapt resource value: 0x7f030143
+            public const int ExportJxl = 2130903363;
+            
+            // aapt resource value: 0x7f030144
+            public const int ExportManage = 2130903364;
+            
+            // aapt resource value: 0x7f030145
+            public const int ExportPointCode = 2130903365;
+            
+            // aapt resource value: 0x7f030146
+            public const int ExportRxl = 2130903366;
+            
+            // aapt resource value: 0x7f030147
+            public const int FileManagerView = 2130903367;
+            
+            // aapt resource value: 0x7f030148
+            public const int FilterView = 2130903368;
+            
+            // aapt resource value: 0x7f030149
+            public const int FragmentMap = 2130903369;
+            
+            // aapt resource value: 0x7f03014a
+            public const int Fragment_Content = 2130903370;
+            
+            // aapt resource value: 0x7f03014b
+            public const int GridItem = 2130903371;
+            
+            // aapt resource value: 0x7f03014c
+            public const int ImportCoordinateSystemLayout = 2130903372;
+            
+            // aapt resource value: 0x7f03014d
+            public const int ImportDxfLayout = 2130903373;
+            
+            // aapt resource value: 0x7f03014e
+            public const int ImportExportCustomizationItem = 2130903374;
+            
+            // aapt resource value: 0x7f03014f
+            public const int ImportExportCustomizationLayout = 2130903375;
+            
+            // aapt resource value: 0x7f030150
+            public const int ImportExportCustomizationView = 2130903376;
+            
+            // aapt resource value: 0x7f030151
+            public const int ImportExportFileList = 2130903377;
+            
+            // aapt resource value: 0x7f030152
+            public const int ImportJxl = 2130903378;
+            
+            // aapt resource value: 0x7f030153
+            public const int Item_Spinner_Default_Layout = 2130903379;
+            
+            // aapt resource value: 0x7f030154
+            public const int Job = 2130903380;
+            
+            // aapt resource value: 0x7f030155
+            public const int Layout_AlertSavePt = 2130903381;
+            
+            // aapt resource value: 0x7f030156
+            public const int LineDetail = 2130903382;
+            
+            // aapt resource value: 0x7f030157
+            public const int ListSpinnerDropdownRecord = 2130903383;
+            
+            // aapt resource value: 0x7f030158
+            public const int ListViewAlignmentElementsItem = 2130903384;
+            
+            // aapt resource value: 0x7f030159
+            public const int ListviewItemLayout = 2130903385;
+            
+            // aapt resource value: 0x7f03015a
+            public const int Main = 2130903386;
+            
+            // aapt resource value: 0x7f03015b
+            public const int ManageCoordSysLayout = 2130903387;
+            
+            // aapt resource value: 0x7f03015c
+            public const int Manage_Import = 2130903388;
+            
+            // aapt resource value: 0x7f03015d
+            public const int MapSettings = 2130903389;
+            
+            // aapt resource value: 0x7f03015e
+            public const int MapSnapToPopup = 2130903390;
+            
+            // aapt resource value: 0x7f03015f
+            public const int PPP_Settings = 2130903391;
+            
+            // aapt resource value: 0x7f030160
+            public const int PointDetail = 2130903392;
+            
+            // aapt resource value: 0x7f030161
+            public const int PointName = 2130903393;
+            
+            // aapt resource value: 0x7f030162
+            public const int PopupMenu_Map = 2130903394;
+            
+            // aapt resource value: 0x7f030163
+            public const int PopupMenu_Setting = 2130903395;
+            
+            // aapt resource value: 0x7f030164
+            public const int QuickCodesViewButton = 2130903396;
+            
+            // aapt resource value: 0x7f030165
+            public const int QuickCodesViewButtonLayout = 2130903397;
+            
+            // aapt resource value: 0x7f030166
+            public const int QuickCodesViewLayout = 2130903398;
+            
+            // aapt resource value: 0x7f030167
+            public const int QuickMeasQuickCodes = 2130903399;
+            
+            // aapt resource value: 0x7f030168
+            public const int Receiver = 2130903400;
+            
+            // aapt resource value: 0x7f030169
+            public const int ReceiverFile = 2130903401;
+            
+            // aapt resource value: 0x7f03016a
+            public const int ReceiverStatusPage = 2130903402;
+            
+            // aapt resource value: 0x7f03016b
+            public const int Report = 2130903403;
+            
+            // aapt resource value: 0x7f03016c
+            public const int RoadsLayout = 2130903404;
+            
+            // aapt resource value: 0x7f03016d
+            public const int RtkRadioView = 2130903405;
+            
+            // aapt resource value: 0x7f03016e
+            public const int Satellite = 2130903406;
+            
+            // aapt resource value: 0x7f03016f
+            public const int SavePoint = 2130903407;
+            
+            // aapt resource value: 0x7f030170
+            public const int Screen_Prop_For_Dxf = 2130903408;
+            
+            // aapt resource value: 0x7f030171
+            public const int Setting = 2130903409;
+            
+            // aapt resource value: 0x7f030172
+            public const int SiteCalibrationPage = 2130903410;
+            
+            // aapt resource value: 0x7f030173
+            public const int SiteCalibrationPointPair = 2130903411;
+            
+            // aapt resource value: 0x7f030174
+            public const int SiteCalibrationResidualRmsActivity = 2130903412;
+            
+            // aapt resource value: 0x7f030175
+            public const int SiteCalibrationResultActivity = 2130903413;
+            
+            // aapt resource value: 0x7f030176
+            public const int SpinnerAdapter = 2130903414;
+            
+            // aapt resource value: 0x7f030177
+            public const int SpinnerDrop = 2130903415;
+            
+            // aapt resource value: 0x7f030178
+            public const int SpinnerDropDownItem = 2130903416;
+            
+            // aapt resource value: 0x7f030179
+            public const int SpinnerDropDownItemView = 2130903417;
+            
+            // aapt resource value: 0x7f03017a
+            public const int SpinnerDropDownLayout = 2130903418;
+            
+            // aapt resource value: 0x7f03017b
+            public const int SpinnerDrop_Simple = 2130903419;
+            
+            // aapt resource value: 0x7f03017c
+            public const int SpinnerDropdownAdapter = 2130903420;
+            
+            // aapt resource value: 0x7f03017d
+            public const int SpinnerDropdownText = 2130903421;
+            
+            // aapt resource value: 0x7f03017e
+            public const int SpinnerItem = 2130903422;
+            
+            // aapt resource value: 0x7f03017f
+            public const int SpinnerItemCenter = 2130903423;
+            
+            // aapt resource value: 0x7f030180
+            public const int SpinnerItemCenter_dropdown = 2130903424;
+            
+            // aapt resource value: 0x7f030181
+            public const int SpinnerItemLayout = 2130903425;
+            
+            // aapt resource value: 0x7f030182
+            public const int SpinnerItemText = 2130903426;
+            
+            // aapt resource value: 0x7f030183
+            public const int SpinnerItemView = 2130903427;
+            
+            // aapt resource value: 0x7f030184
+            public const int SpinnerItemWithText = 2130903428;
+            
+            // aapt resource value: 0x7f030185
+            public const int SpinnerSelectedTeamSpinner = 2130903429;
+            
+            // aapt resource value: 0x7f030186
+            public const int SpinnerStyle = 2130903430;
+            
+            // aapt resource value: 0x7f030187
+            public const int SpinnerTeamSpinner = 2130903431;
+            
+            // aapt resource value: 0x7f030188
+            public const int SpinnerText = 2130903432;
+            
+            // aapt resource value: 0x7f030189
+            public const int Spinner_Dropdown_Item = 2130903433;
+            
+            // aapt resource value: 0x7f03018a
+            public const int Spinner_Item = 2130903434;
+            
+            // aapt resource value: 0x7f03018b
+            public const int SplashScreenActivity = 2130903435;
+            
+            // aapt resource value: 0x7f03018c
+            public const int StakeoutAlignmentOptical = 2130903436;
+            
+            // aapt resource value: 0x7f03018d
+            public const int StakeoutLineLayout = 2130903437;
+            
+            // aapt resource value: 0x7f03018e
+            public const int StopAndGoActivity = 2130903438;
+            
+            // aapt resource value: 0x7f03018f
+            public const int SurveyCrossSectionLayout = 2130903439;
+            
+            // aapt resource value: 0x7f030190
+            public const int TabReceiverBaseLayout = 2130903440;
+            
+            // aapt resource value: 0x7f030191
+            public const int TextView_Simple = 2130903441;
+            
+            // aapt resource value: 0x7f030192
+            public const int TransitionDetail = 2130903442;
+            
+            // aapt resource value: 0x7f030193
+            public const int TransitionsLayout = 2130903443;
+            
+            // aapt resource value: 0x7f030194
+            public const int TraversePoints = 2130903444;
+            
+            // aapt resource value: 0x7f030195
+            public const int TraverseResult = 2130903445;
+            
+            // aapt resource value: 0x7f030196
+            public const int TraverseSettingsLayout = 2130903446;
+            
+            // aapt resource value: 0x7f030197
+            public const int Unattended_save_point = 2130903447;
+            
+            // aapt resource value: 0x7f030198
+            public const int ViewMapToolbar = 2130903448;
+            
+            // aapt resource value: 0x7f030199
+            public const int View_ListViewDropDownItem_Spinner = 2130903449;
+            
+            // aapt resource value: 0x7f03019a
+            public const int View_ListViewItem_Spinner = 2130903450;
+            
+            // aapt resource value: 0x7f03019b
+            public const int ab_more_custom_view = 2130903451;
+            
             // aapt resource value: 0x7f030000
             public const int about = 2130903040;
             
+            // aapt resource value: 0x7f03019c
+            public const int abs_survey = 2130903452;
+            
+            // aapt resource value: 0x7f03019d
+            public const int abs_survey_without_em = 2130903453;
+            
             // aapt resource value: 0x7f030001
             public const int action_accept = 2130903041;
+            
+            // aapt resource value: 0x7f03019e
+            public const int action_bar_accept = 2130903454;
+            
+            // aapt resource value: 0x7f03019f
+            public const int action_bar_actions_accept = 2130903455;
+            
+            // aapt resource value: 0x7f0301a0
+            public const int action_bar_base = 2130903456;
+            
+            // aapt resource value: 0x7f0301a1
+            public const int action_bar_with_filter = 2130903457;
             
             // aapt resource value: 0x7f030002
             public const int action_classify = 2130903042;
@@ -139,6 +570,72 @@ namespace App.Droid
             // aapt resource value: 0x7f03001e
             public const int action_switch = 2130903070;
             
+            // aapt resource value: 0x7f0301a2
+            public const int actionbar_base = 2130903458;
+            
+            // aapt resource value: 0x7f0301a3
+            public const int actionbar_custom = 2130903459;
+            
+            // aapt resource value: 0x7f0301a4
+            public const int actionbar_header = 2130903460;
+            
+            // aapt resource value: 0x7f0301a5
+            public const int actionbar_survey_alignment = 2130903461;
+            
+            // aapt resource value: 0x7f0301a6
+            public const int actionbar_survey_road = 2130903462;
+            
+            // aapt resource value: 0x7f0301a7
+            public const int activity_a = 2130903463;
+            
+            // aapt resource value: 0x7f0301a8
+            public const int activity_agreement = 2130903464;
+            
+            // aapt resource value: 0x7f0301a9
+            public const int activity_cogo_calculate_area_perimeter = 2130903465;
+            
+            // aapt resource value: 0x7f0301aa
+            public const int activity_cogo_calculate_distance_azimuth = 2130903466;
+            
+            // aapt resource value: 0x7f0301ab
+            public const int activity_data_point_detail = 2130903467;
+            
+            // aapt resource value: 0x7f0301ac
+            public const int activity_define_points = 2130903468;
+            
+            // aapt resource value: 0x7f0301ad
+            public const int activity_manage_data = 2130903469;
+            
+            // aapt resource value: 0x7f0301ae
+            public const int activity_manage_device = 2130903470;
+            
+            // aapt resource value: 0x7f0301af
+            public const int activity_manage_rover_base_config = 2130903471;
+            
+            // aapt resource value: 0x7f0301b0
+            public const int activity_rtk_network = 2130903472;
+            
+            // aapt resource value: 0x7f0301b1
+            public const int activity_stakeout_alignment = 2130903473;
+            
+            // aapt resource value: 0x7f0301b2
+            public const int activity_station_setup = 2130903474;
+            
+            // aapt resource value: 0x7f0301b3
+            public const int activity_survey_manage = 2130903475;
+            
+            // aapt resource value: 0x7f0301b4
+            public const int activity_survey_optical = 2130903476;
+            
+            // aapt resource value: 0x7f0301b5
+            public const int activity_tool = 2130903477;
+            
+            // aapt resource value: 0x7f0301b6
+            public const int activity_total_station_settings = 2130903478;
+            
+            // aapt resource value: 0x7f0301b7
+            public const int activity_traverse = 2130903479;
+            
             // aapt resource value: 0x7f03001f
             public const int agreement = 2130903071;
             
@@ -208,6 +705,18 @@ namespace App.Droid
             // aapt resource value: 0x7f030035
             public const int arcs_item = 2130903093;
             
+            // aapt resource value: 0x7f0301b8
+            public const int atom_actionbar = 2130903480;
+            
+            // aapt resource value: 0x7f0301b9
+            public const int atom_actionbar_label_room_back = 2130903481;
+            
+            // aapt resource value: 0x7f0301ba
+            public const int atom_surveyway_new_traverse = 2130903482;
+            
+            // aapt resource value: 0x7f0301bb
+            public const int aty_manage_v2 = 2130903483;
+            
             // aapt resource value: 0x7f030036
             public const int background_map_item = 2130903094;
             
@@ -241,8 +750,17 @@ namespace App.Droid
             // aapt resource value: 0x7f030040
             public const int cogo_manage = 2130903104;
             
+            // aapt resource value: 0x7f0301bc
+            public const int collapsed_spinner_atom_node = 2130903484;
+            
+            // aapt resource value: 0x7f0301bd
+            public const int connectinstrument_portrait = 2130903485;
+            
             // aapt resource value: 0x7f030041
             public const int contact_us = 2130903105;
+            
+            // aapt resource value: 0x7f0301be
+            public const int coord_sys = 2130903486;
             
             // aapt resource value: 0x7f030042
             public const int coordinate_system_datum = 2130903106;
@@ -259,11 +777,26 @@ namespace App.Droid
             // aapt resource value: 0x7f030046
             public const int coordinate_system_vertical_adjustment = 2130903110;
             
+            // aapt resource value: 0x7f0301bf
+            public const int coordsysname_item = 2130903487;
+            
             // aapt resource value: 0x7f030047
             public const int cross_sections = 2130903111;
             
             // aapt resource value: 0x7f030048
             public const int cross_sections_item = 2130903112;
+            
+            // aapt resource value: 0x7f0301c0
+            public const int customSpinner = 2130903488;
+            
+            // aapt resource value: 0x7f0301c1
+            public const int customSpinnerDropdown = 2130903489;
+            
+            // aapt resource value: 0x7f0301c2
+            public const int data_alignments = 2130903490;
+            
+            // aapt resource value: 0x7f0301c3
+            public const int default_actionbar = 2130903491;
             
             // aapt resource value: 0x7f030049
             public const int define_line = 2130903113;
@@ -277,11 +810,26 @@ namespace App.Droid
             // aapt resource value: 0x7f03004c
             public const int define_points_item = 2130903116;
             
+            // aapt resource value: 0x7f0301c4
+            public const int device = 2130903492;
+            
             // aapt resource value: 0x7f03004d
             public const int device_scan = 2130903117;
             
             // aapt resource value: 0x7f03004e
             public const int diagnostics = 2130903118;
+            
+            // aapt resource value: 0x7f0301c5
+            public const int dialog_as519_antenna = 2130903493;
+            
+            // aapt resource value: 0x7f0301c6
+            public const int dialog_range_number_edit = 2130903494;
+            
+            // aapt resource value: 0x7f0301c7
+            public const int dropdown_list_item = 2130903495;
+            
+            // aapt resource value: 0x7f0301c8
+            public const int dropdown_list_item_short = 2130903496;
             
             // aapt resource value: 0x7f03004f
             public const int dxf_adjust_orientation = 2130903119;
@@ -291,6 +839,12 @@ namespace App.Droid
             
             // aapt resource value: 0x7f030051
             public const int dxf_properties_activity = 2130903121;
+            
+            // aapt resource value: 0x7f0301c9
+            public const int editview = 2130903497;
+            
+            // aapt resource value: 0x7f0301ca
+            public const int expanded_spinner_atom_node = 2130903498;
             
             // aapt resource value: 0x7f030052
             public const int export_coordinate_system_activity = 2130903122;
@@ -328,6 +882,51 @@ namespace App.Droid
             // aapt resource value: 0x7f03005d
             public const int file_manager_view = 2130903133;
             
+            // aapt resource value: 0x7f0301cb
+            public const int fm_surveying = 2130903499;
+            
+            // aapt resource value: 0x7f0301cc
+            public const int frag_alignment_vertical = 2130903500;
+            
+            // aapt resource value: 0x7f0301cd
+            public const int fragment_about = 2130903501;
+            
+            // aapt resource value: 0x7f0301ce
+            public const int fragment_alignment_horizontal_element = 2130903502;
+            
+            // aapt resource value: 0x7f0301cf
+            public const int fragment_alignment_horizontal_station_calc = 2130903503;
+            
+            // aapt resource value: 0x7f0301d0
+            public const int fragment_atom_alignment_horizontal_intersection = 2130903504;
+            
+            // aapt resource value: 0x7f0301d1
+            public const int fragment_coordsys_datum = 2130903505;
+            
+            // aapt resource value: 0x7f0301d2
+            public const int fragment_coordsys_projection = 2130903506;
+            
+            // aapt resource value: 0x7f0301d3
+            public const int fragment_data_points = 2130903507;
+            
+            // aapt resource value: 0x7f0301d4
+            public const int fragment_get_element = 2130903508;
+            
+            // aapt resource value: 0x7f0301d5
+            public const int fragment_get_element_h = 2130903509;
+            
+            // aapt resource value: 0x7f0301d6
+            public const int fragment_get_element_popup = 2130903510;
+            
+            // aapt resource value: 0x7f0301d7
+            public const int fragment_target = 2130903511;
+            
+            // aapt resource value: 0x7f0301d8
+            public const int fragment_target_dialog = 2130903512;
+            
+            // aapt resource value: 0x7f0301d9
+            public const int frmInstrumentPropertyFL = 2130903513;
+            
             // aapt resource value: 0x7f03005e
             public const int geoid_and_direction = 2130903134;
             
@@ -342,6 +941,9 @@ namespace App.Droid
             
             // aapt resource value: 0x7f030062
             public const int get_element_vertical_list = 2130903138;
+            
+            // aapt resource value: 0x7f0301da
+            public const int gotostake = 2130903514;
             
             // aapt resource value: 0x7f030063
             public const int import_coordinate_system_activity = 2130903139;
@@ -358,6 +960,9 @@ namespace App.Droid
             // aapt resource value: 0x7f030067
             public const int import_manage_activity = 2130903143;
             
+            // aapt resource value: 0x7f0301db
+            public const int import_point = 2130903515;
+            
             // aapt resource value: 0x7f030068
             public const int import_point_activity = 2130903144;
             
@@ -373,6 +978,9 @@ namespace App.Droid
             // aapt resource value: 0x7f03006c
             public const int import_rxl_activity = 2130903148;
             
+            // aapt resource value: 0x7f0301dc
+            public const int input_edit_text = 2130903516;
+            
             // aapt resource value: 0x7f03006d
             public const int internal_internet = 2130903149;
             
@@ -387,6 +995,9 @@ namespace App.Droid
             
             // aapt resource value: 0x7f030071
             public const int ip_port_user_password = 2130903153;
+            
+            // aapt resource value: 0x7f0301dd
+            public const int item_drop_down_spinner = 2130903517;
             
             // aapt resource value: 0x7f030072
             public const int item_grid_layout_button = 2130903154;
@@ -415,6 +1026,9 @@ namespace App.Droid
             // aapt resource value: 0x7f03007a
             public const int item_list_view_text = 2130903162;
             
+            // aapt resource value: 0x7f0301de
+            public const int item_listview_common = 2130903518;
+            
             // aapt resource value: 0x7f03007b
             public const int item_name = 2130903163;
             
@@ -430,11 +1044,32 @@ namespace App.Droid
             // aapt resource value: 0x7f03007f
             public const int item_residual_rms = 2130903167;
             
+            // aapt resource value: 0x7f0301df
+            public const int item_rover_base_config = 2130903519;
+            
+            // aapt resource value: 0x7f0301e0
+            public const int item_spinner = 2130903520;
+            
+            // aapt resource value: 0x7f0301e1
+            public const int item_spinner_dropdown_email = 2130903521;
+            
+            // aapt resource value: 0x7f0301e2
+            public const int item_spinner_email = 2130903522;
+            
             // aapt resource value: 0x7f030080
             public const int item_table_calc_point_pair_list = 2130903168;
             
             // aapt resource value: 0x7f030081
             public const int item_text_image = 2130903169;
+            
+            // aapt resource value: 0x7f0301e3
+            public const int items_edit_action_bar = 2130903523;
+            
+            // aapt resource value: 0x7f0301e4
+            public const int items_geometry_color = 2130903524;
+            
+            // aapt resource value: 0x7f0301e5
+            public const int items_map_action_bar = 2130903525;
             
             // aapt resource value: 0x7f030082
             public const int job = 2130903170;
@@ -445,11 +1080,47 @@ namespace App.Droid
             // aapt resource value: 0x7f030084
             public const int job_point_list = 2130903172;
             
+            // aapt resource value: 0x7f0301e6
+            public const int json_item = 2130903526;
+            
+            // aapt resource value: 0x7f0301e7
+            public const int language = 2130903527;
+            
             // aapt resource value: 0x7f030085
             public const int language_activity = 2130903173;
             
+            // aapt resource value: 0x7f0301e8
+            public const int layout_TolerenceExceedMeasureQuality_Optical = 2130903528;
+            
+            // aapt resource value: 0x7f0301e9
+            public const int layout_atom = 2130903529;
+            
+            // aapt resource value: 0x7f0301ea
+            public const int layout_empty = 2130903530;
+            
+            // aapt resource value: 0x7f0301eb
+            public const int layout_internal_radio_config = 2130903531;
+            
+            // aapt resource value: 0x7f0301ec
+            public const int layout_rtx = 2130903532;
+            
+            // aapt resource value: 0x7f0301ed
+            public const int layout_savepoint = 2130903533;
+            
+            // aapt resource value: 0x7f0301ee
+            public const int layout_spinner_dropdown_item = 2130903534;
+            
+            // aapt resource value: 0x7f0301ef
+            public const int layout_spinner_item = 2130903535;
+            
+            // aapt resource value: 0x7f0301f0
+            public const int license = 2130903536;
+            
             // aapt resource value: 0x7f030086
             public const int license_activity = 2130903174;
+            
+            // aapt resource value: 0x7f0301f1
+            public const int license_info = 2130903537;
             
             // aapt resource value: 0x7f030087
             public const int license_information = 2130903175;
@@ -460,8 +1131,101 @@ namespace App.Droid
             // aapt resource value: 0x7f030089
             public const int lines_item = 2130903177;
             
+            // aapt resource value: 0x7f0301f2
+            public const int list_1row_2col = 2130903538;
+            
+            // aapt resource value: 0x7f0301f3
+            public const int list_2row_2col = 2130903539;
+            
             // aapt resource value: 0x7f03008a
             public const int list_footer = 2130903178;
+            
+            // aapt resource value: 0x7f0301f4
+            public const int list_item_image_text_image = 2130903540;
+            
+            // aapt resource value: 0x7f0301f5
+            public const int list_item_image_text_text = 2130903541;
+            
+            // aapt resource value: 0x7f0301f6
+            public const int list_item_job = 2130903542;
+            
+            // aapt resource value: 0x7f0301f7
+            public const int list_item_line = 2130903543;
+            
+            // aapt resource value: 0x7f0301f8
+            public const int list_item_measure_rounds_point_list = 2130903544;
+            
+            // aapt resource value: 0x7f0301f9
+            public const int list_item_measure_rounds_result_point = 2130903545;
+            
+            // aapt resource value: 0x7f0301fa
+            public const int list_item_point_code = 2130903546;
+            
+            // aapt resource value: 0x7f0301fb
+            public const int list_item_point_filter = 2130903547;
+            
+            // aapt resource value: 0x7f0301fc
+            public const int listitem_satellite = 2130903548;
+            
+            // aapt resource value: 0x7f0301fd
+            public const int listitem_satellitediagram = 2130903549;
+            
+            // aapt resource value: 0x7f0301fe
+            public const int listitem_subscription = 2130903550;
+            
+            // aapt resource value: 0x7f0301ff
+            public const int listitem_textimage = 2130903551;
+            
+            // aapt resource value: 0x7f030200
+            public const int listitem_transition = 2130903552;
+            
+            // aapt resource value: 0x7f030201
+            public const int listitem_traversedetaillist = 2130903553;
+            
+            // aapt resource value: 0x7f030202
+            public const int listitem_traverselist = 2130903554;
+            
+            // aapt resource value: 0x7f030203
+            public const int listitem_traversepoints = 2130903555;
+            
+            // aapt resource value: 0x7f030204
+            public const int listview_cogopoint_pair_items = 2130903556;
+            
+            // aapt resource value: 0x7f030205
+            public const int listview_cross_section = 2130903557;
+            
+            // aapt resource value: 0x7f030206
+            public const int listview_define_point = 2130903558;
+            
+            // aapt resource value: 0x7f030207
+            public const int listview_dxf_point_pair = 2130903559;
+            
+            // aapt resource value: 0x7f030208
+            public const int listview_file_list = 2130903560;
+            
+            // aapt resource value: 0x7f030209
+            public const int listview_file_manager = 2130903561;
+            
+            // aapt resource value: 0x7f03020a
+            public const int listview_image_text = 2130903562;
+            
+            // aapt resource value: 0x7f03020b
+            public const int listview_image_text_normal = 2130903563;
+            
+            // aapt resource value: 0x7f03020c
+            public const int listview_item_2 = 2130903564;
+            
+            // aapt resource value: 0x7f03020d
+            public const int listview_name_checked = 2130903565;
+            
+            // aapt resource value: 0x7f03020e
+            public const int listview_road_define_transverse_items = 2130903566;
+            
+            // aapt resource value: 0x7f03020f
+            public const int listview_road_define_vertical_items = 2130903567;
+            
+            // aapt resource value: 0x7f030210
+            public const int listview_road_items = 2130903568;
             
             // aapt resource value: 0x7f03008b
             public const int main = 2130903179;
@@ -486,6 +1250,9 @@ namespace App.Droid
             
             // aapt resource value: 0x7f030092
             public const int manage_rover_base_config = 2130903186;
+            
+            // aapt resource value: 0x7f030211
+            public const int map = 2130903569;
             
             // aapt resource value: 0x7f030093
             public const int map_activity = 2130903187;
@@ -513,6 +1280,18 @@ namespace App.Droid
             
             // aapt resource value: 0x7f03009b
             public const int measure_rounds_settings_content = 2130903195;
+            
+            // aapt resource value: 0x7f030212
+            public const int modelmanagement_spinner_item = 2130903570;
+            
+            // aapt resource value: 0x7f030213
+            public const int mp_activity_rtk_bluetooth = 2130903571;
+            
+            // aapt resource value: 0x7f030214
+            public const int mp_layout_simple_spinner_dropdown_item = 2130903572;
+            
+            // aapt resource value: 0x7f030215
+            public const int mp_toolbar_spinner_item_actionbar = 2130903573;
             
             // aapt resource value: 0x7f03009c
             public const int name_value = 2130903196;
@@ -568,6 +1347,9 @@ namespace App.Droid
             // aapt resource value: 0x7f0300ad
             public const int optical_correction = 2130903213;
             
+            // aapt resource value: 0x7f030216
+            public const int optical_measurerounds_settings = 2130903574;
+            
             // aapt resource value: 0x7f0300ae
             public const int optical_survey_settings = 2130903214;
             
@@ -586,6 +1368,9 @@ namespace App.Droid
             // aapt resource value: 0x7f0300b3
             public const int point_name_code = 2130903219;
             
+            // aapt resource value: 0x7f030217
+            public const int point_stakeout = 2130903575;
+            
             // aapt resource value: 0x7f0300b4
             public const int points = 2130903220;
             
@@ -595,11 +1380,29 @@ namespace App.Droid
             // aapt resource value: 0x7f0300b6
             public const int points_measure_rounds_item = 2130903222;
             
+            // aapt resource value: 0x7f030218
+            public const int popup_FileManagerImport = 2130903576;
+            
+            // aapt resource value: 0x7f030219
+            public const int popup_TolerenceExceed = 2130903577;
+            
+            // aapt resource value: 0x7f03021a
+            public const int popup_TolerenceExceedC2Discrepancy = 2130903578;
+            
+            // aapt resource value: 0x7f03021b
+            public const int popup_TolerenceExceedMeasureQuality = 2130903579;
+            
             // aapt resource value: 0x7f0300b7
             public const int position_report = 2130903223;
             
             // aapt resource value: 0x7f0300b8
             public const int ppp = 2130903224;
+            
+            // aapt resource value: 0x7f03021c
+            public const int progress_dialog = 2130903580;
+            
+            // aapt resource value: 0x7f03021d
+            public const int progress_dialog_horizontal = 2130903581;
             
             // aapt resource value: 0x7f0300b9
             public const int progress_dialog_view = 2130903225;
@@ -612,6 +1415,9 @@ namespace App.Droid
             
             // aapt resource value: 0x7f0300bc
             public const int quick_codes_view = 2130903228;
+            
+            // aapt resource value: 0x7f03021e
+            public const int range_edittext = 2130903582;
             
             // aapt resource value: 0x7f0300bd
             public const int receiver_base = 2130903229;
@@ -652,6 +1458,18 @@ namespace App.Droid
             // aapt resource value: 0x7f0300c9
             public const int row_collapse_expand = 2130903241;
             
+            // aapt resource value: 0x7f03021f
+            public const int row_of_spinner_item = 2130903583;
+            
+            // aapt resource value: 0x7f030220
+            public const int row_spinner = 2130903584;
+            
+            // aapt resource value: 0x7f030221
+            public const int row_spinner_list = 2130903585;
+            
+            // aapt resource value: 0x7f030222
+            public const int rows_spinner = 2130903586;
+            
             // aapt resource value: 0x7f0300ca
             public const int rtk_bluetooth = 2130903242;
             
@@ -664,8 +1482,14 @@ namespace App.Droid
             // aapt resource value: 0x7f0300cd
             public const int rtx = 2130903245;
             
+            // aapt resource value: 0x7f030223
+            public const int s_s_dialog_as519_antenna = 2130903587;
+            
             // aapt resource value: 0x7f0300ce
             public const int satellite = 2130903246;
+            
+            // aapt resource value: 0x7f030224
+            public const int satellitePlotLayout = 2130903588;
             
             // aapt resource value: 0x7f0300cf
             public const int satellite_diagram = 2130903247;
@@ -682,11 +1506,23 @@ namespace App.Droid
             // aapt resource value: 0x7f0300d3
             public const int satellite_plot = 2130903251;
             
+            // aapt resource value: 0x7f030225
+            public const int savepoint_content = 2130903589;
+            
             // aapt resource value: 0x7f0300d4
             public const int select_file = 2130903252;
             
             // aapt resource value: 0x7f0300d5
             public const int settings = 2130903253;
+            
+            // aapt resource value: 0x7f030226
+            public const int simple_spinner_dropdown_item = 2130903590;
+            
+            // aapt resource value: 0x7f030227
+            public const int simple_spinner_item = 2130903591;
+            
+            // aapt resource value: 0x7f030228
+            public const int simple_spinner_item_layout = 2130903592;
             
             // aapt resource value: 0x7f0300d6
             public const int site_calibration = 2130903254;
@@ -703,8 +1539,62 @@ namespace App.Droid
             // aapt resource value: 0x7f0300da
             public const int slide_view_pager = 2130903258;
             
+            // aapt resource value: 0x7f030229
+            public const int spin_center_view = 2130903593;
+            
+            // aapt resource value: 0x7f03022a
+            public const int spin_dropdown_center_view = 2130903594;
+            
+            // aapt resource value: 0x7f03022b
+            public const int spinnerList_dropdown = 2130903595;
+            
+            // aapt resource value: 0x7f03022c
+            public const int spinnerList_textview = 2130903596;
+            
+            // aapt resource value: 0x7f03022d
+            public const int spinner_adapter = 2130903597;
+            
+            // aapt resource value: 0x7f03022e
+            public const int spinner_adapter_bg = 2130903598;
+            
+            // aapt resource value: 0x7f03022f
+            public const int spinner_atom = 2130903599;
+            
+            // aapt resource value: 0x7f030230
+            public const int spinner_drop_down_item = 2130903600;
+            
             // aapt resource value: 0x7f0300db
             public const int spinner_dropdown = 2130903259;
+            
+            // aapt resource value: 0x7f030231
+            public const int spinner_dropdown_atom = 2130903601;
+            
+            // aapt resource value: 0x7f030232
+            public const int spinner_dropdown_item = 2130903602;
+            
+            // aapt resource value: 0x7f030233
+            public const int spinner_dropdown_item_t = 2130903603;
+            
+            // aapt resource value: 0x7f030234
+            public const int spinner_item = 2130903604;
+            
+            // aapt resource value: 0x7f030235
+            public const int spinner_item_t = 2130903605;
+            
+            // aapt resource value: 0x7f030236
+            public const int spinner_layout = 2130903606;
+            
+            // aapt resource value: 0x7f030237
+            public const int spinner_list = 2130903607;
+            
+            // aapt resource value: 0x7f030238
+            public const int spinner_list_dropdown = 2130903608;
+            
+            // aapt resource value: 0x7f030239
+            public const int spinner_list_item = 2130903609;
+            
+            // aapt resource value: 0x7f03023a
+            public const int spinner_non_edit = 2130903610;
             
             // aapt resource value: 0x7f0300dc
             public const int spinner_text = 2130903260;
@@ -760,6 +1650,18 @@ namespace App.Droid
             // aapt resource value: 0x7f0300ed
             public const int subscription_item = 2130903277;
             
+            // aapt resource value: 0x7f03023b
+            public const int support_simple_spinner_dropdown_item = 2130903611;
+            
+            // aapt resource value: 0x7f03023c
+            public const int support_simple_spinner_dropdown_item_ext = 2130903612;
+            
+            // aapt resource value: 0x7f03023d
+            public const int support_simple_spinner_item = 2130903613;
+            
+            // aapt resource value: 0x7f03023e
+            public const int support_simple_spinner_item_ext = 2130903614;
+            
             // aapt resource value: 0x7f0300ee
             public const int survey = 2130903278;
             
@@ -774,6 +1676,12 @@ namespace App.Droid
             
             // aapt resource value: 0x7f0300f2
             public const int survey_optical = 2130903282;
+            
+            // aapt resource value: 0x7f03023f
+            public const int survey_optical_settings = 2130903615;
+            
+            // aapt resource value: 0x7f030240
+            public const int tab_Main_Static = 2130903616;
             
             // aapt resource value: 0x7f0300f3
             public const int table_13_item = 2130903283;
@@ -868,6 +1776,24 @@ namespace App.Droid
             // aapt resource value: 0x7f030111
             public const int value_spinner = 2130903313;
             
+            // aapt resource value: 0x7f030241
+            public const int view_angle_edit_text = 2130903617;
+            
+            // aapt resource value: 0x7f030242
+            public const int view_compass_optical = 2130903618;
+            
+            // aapt resource value: 0x7f030243
+            public const int view_distance_edit_text = 2130903619;
+            
+            // aapt resource value: 0x7f030244
+            public const int view_import_export_success_data = 2130903620;
+            
+            // aapt resource value: 0x7f030245
+            public const int view_saveptdialog = 2130903621;
+            
+            // aapt resource value: 0x7f030246
+            public const int view_singleline_edit_text = 2130903622;
+            
             // aapt resource value: 0x7f030112
             public const int warranty_information = 2130903314;
             
@@ -899,6 +1825,40 @@ namespace App.Droid
             }
             
             private Menu()
+            {
+            }
+        }
+        
+        public partial class Mipmap
+        {
+            
+            // aapt resource value: 0x7f0f0000
+            public const int action_settings_white = 2131689472;
+            
+            // aapt resource value: 0x7f0f0001
+            public const int atominput_holo_light = 2131689473;
+            
+            // aapt resource value: 0x7f0f0002
+            public const int delete = 2131689474;
+            
+            // aapt resource value: 0x7f0f0003
+            public const int edittext_normal = 2131689475;
+            
+            // aapt resource value: 0x7f0f0004
+            public const int in_area_point = 2131689476;
+            
+            // aapt resource value: 0x7f0f0005
+            public const int road_view_relation = 2131689477;
+            
+            // aapt resource value: 0x7f0f0006
+            public const int spinner_normal = 2131689478;
+            
+            static Mipmap()
+            {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Mipmap()
             {
             }
         }

@@ -66,6 +66,9 @@ namespace App.Droid
 			// aapt resource value: 0x7f080038
 			public const int CheckBox = 2131230776;
 			
+			// aapt resource value: 0x7f08004f
+			public const int CommonText = 2131230799;
+			
 			// aapt resource value: 0x7f080041
 			public const int DividerHorizontal = 2131230785;
 			
@@ -135,6 +138,12 @@ namespace App.Droid
 			// aapt resource value: 0x7f08003d
 			public const int ListViewTableRowDivider = 2131230781;
 			
+			// aapt resource value: 0x7f080050
+			public const int LoadingDialog = 2131230800;
+			
+			// aapt resource value: 0x7f080051
+			public const int PopupWindowAnimation = 2131230801;
+			
 			// aapt resource value: 0x7f080032
 			public const int Row = 2131230770;
 			
@@ -155,6 +164,12 @@ namespace App.Droid
 			
 			// aapt resource value: 0x7f08002f
 			public const int Spinner = 2131230767;
+			
+			// aapt resource value: 0x7f080052
+			public const int StandardEditText = 2131230802;
+			
+			// aapt resource value: 0x7f080053
+			public const int StandardTextView = 2131230803;
 			
 			// aapt resource value: 0x7f080045
 			public const int Status = 2131230789;
@@ -257,6 +272,12 @@ namespace App.Droid
 			
 			// aapt resource value: 0x7f080005
 			public const int Widget_Support_CoordinatorLayout = 2131230725;
+			
+			// aapt resource value: 0x7f080054
+			public const int pop_anim_style = 2131230804;
+			
+			// aapt resource value: 0x7f080055
+			public const int popupAnimation = 2131230805;
 			
 			static Style()
 			{
@@ -577,13 +598,18 @@ namespace App.Droid
 			// aapt resource value: 0
 			public const int Range_min = 0;
 			
-			// aapt resource value: { 0x7f010025,0x7f010026,0x7f010027,0x7f010028,0x7f010029 }
+			// aapt resource value: { 0x7f010025,0x7f010026,0x7f010027,0x7f010028,0x7f010029,0x7f01002a,0x7f01002b,0x7f01002c,0x7f01002d,0x7f01002e }
 			public static int[] Unit = new int[] {
 				2130772005,
 				2130772006,
 				2130772007,
 				2130772008,
-				2130772009};
+				2130772009,
+				2130772010,
+				2130772011,
+				2130772012,
+				2130772013,
+				2130772014};
 			
 			// aapt resource value: 2
 			public const int Unit_angle = 2;
@@ -597,8 +623,23 @@ namespace App.Droid
 			// aapt resource value: 4
 			public const int Unit_pressure = 4;
 			
+			// aapt resource value: 5
+			public const int Unit_tempUnit = 5;
+			
 			// aapt resource value: 3
 			public const int Unit_temperature = 3;
+			
+			// aapt resource value: 6
+			public const int Unit_unit = 6;
+			
+			// aapt resource value: 7
+			public const int Unit_unit_pressure = 7;
+			
+			// aapt resource value: 8
+			public const int Unit_unit_type = 8;
+			
+			// aapt resource value: 9
+			public const int Unit_utype = 9;
 			
 			static Styleable()
 			{

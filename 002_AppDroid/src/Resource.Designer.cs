@@ -408,14 +408,29 @@ namespace App.Droid {
             // aapt resource value: 0x7f010010
             public const int statusBarBackground = 2130771984;
             
+            // aapt resource value: 0x7f01002a
+            public const int tempUnit = 2130772010;
+            
             // aapt resource value: 0x7f010028
             public const int temperature = 2130772008;
             
             // aapt resource value: 0x7f010022
             public const int ttcIndex = 2130772002;
             
+            // aapt resource value: 0x7f01002b
+            public const int unit = 2130772011;
+            
+            // aapt resource value: 0x7f01002c
+            public const int unit_pressure = 2130772012;
+            
+            // aapt resource value: 0x7f01002d
+            public const int unit_type = 2130772013;
+            
             // aapt resource value: 0x7f010003
             public const int useDefaultMargins = 2130771971;
+            
+            // aapt resource value: 0x7f01002e
+            public const int utype = 2130772014;
             
             static Attribute() {
                 global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -426,6 +441,33 @@ namespace App.Droid {
         }
         
         public class Color {
+            
+            // aapt resource value: 0x7f0900d4
+            public const int Black = 2131296468;
+            
+            // aapt resource value: 0x7f0900d5
+            public const int Brown = 2131296469;
+            
+            // aapt resource value: 0x7f0900d6
+            public const int DarkOrange = 2131296470;
+            
+            // aapt resource value: 0x7f0900d7
+            public const int DarkRed = 2131296471;
+            
+            // aapt resource value: 0x7f0900d8
+            public const int DeepPink = 2131296472;
+            
+            // aapt resource value: 0x7f0900d9
+            public const int DimGray = 2131296473;
+            
+            // aapt resource value: 0x7f0900da
+            public const int Indigo = 2131296474;
+            
+            // aapt resource value: 0x7f0900db
+            public const int Red = 2131296475;
+            
+            // aapt resource value: 0x7f0900dc
+            public const int YellowGreen = 2131296476;
             
             // aapt resource value: 0x7f090099
             public const int actionbar_background = 2131296409;
@@ -450,6 +492,12 @@ namespace App.Droid {
             
             // aapt resource value: 0x7f090031
             public const int azure = 2131296305;
+            
+            // aapt resource value: 0x7f0900dd
+            public const int background_item_job = 2131296477;
+            
+            // aapt resource value: 0x7f0900de
+            public const int background_item_job1 = 2131296478;
             
             // aapt resource value: 0x7f0900ca
             public const int base_color = 2131296458;
@@ -513,6 +561,9 @@ namespace App.Droid {
             
             // aapt resource value: 0x7f09003e
             public const int crimson = 2131296318;
+            
+            // aapt resource value: 0x7f0900df
+            public const int customTextColor = 2131296479;
             
             // aapt resource value: 0x7f09008a
             public const int cyan = 2131296394;

@@ -2223,8 +2223,6 @@ namespace App.Droid
 
 			public const int customize_template = 2131427855;
 
-			public const int customized = 2131429788;
-
 			public const int customized_geodetic_file_lost = 2131427706;
 
 			public const int danish = 2131428018;

@@ -6,7 +6,7 @@ namespace Brimeto.Ssi.Interfaces.Vision.Calibration
     /// Base for automatic camera calibration; derived classes supply each of the four steps through
     /// the protected setters, and any step left unset reads as null.
     /// </summary>
-    public abstract class AutomaticCameraCalibration : CalibrationContainer
+    public abstract class CameraCalibrationAutomatic : CalibrationContainer
     {
         private ICalibrationStepManual _stepAimToTarget;
         private ICalibrationStepAutomatic _stepCalculate;
@@ -16,7 +16,7 @@ namespace Brimeto.Ssi.Interfaces.Vision.Calibration
         /// Fixed for every derived device, so callers can identify this calibration kind without
         /// knowing the subclass.
         /// </summary>
-        public override CalibrationType Type { get { return CalibrationTypeVision.AutomaticCamera; } }
+        public override CalibrationType Type { get { return CalibrationTypeVision.CameraAutomatic; } }
 
         public ICalibrationStepManual Step1AimToTarget
         {
@@ -41,7 +41,7 @@ namespace Brimeto.Ssi.Interfaces.Vision.Calibration
             protected set { _stepApplyResults = value; }
         }
 
-        protected AutomaticCameraCalibration()
+        protected CameraCalibrationAutomatic()
         {
         }
     }

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Brimeto.Brasatec;
-using Brimeto.Brasatec.Interfaces.Scanner;
-using Brimeto.Brasatec.DriverCommon;
-using Brimeto.Brasatec.DriverProxy.Common.Wrapper;
-using Brimeto.Brasatec.DriverProxy.Scanner.Wrapper;
-using Brimeto.Brasatec.DriverProxy.Common.Bridge;
+using Brimeto.Ssi;
+using Brimeto.Ssi.Interfaces.Scanner;
+using Brimeto.Ssi.DriverCommon;
+using Brimeto.Ssi.DriverProxy.Common.Wrapper;
+using Brimeto.Ssi.DriverProxy.Scanner.Wrapper;
+using Brimeto.Ssi.DriverProxy.Common.Bridge;
 
 namespace App.Scanning
 {
@@ -15,7 +15,7 @@ namespace App.Scanning
     /// getter reads live from the proxy, while the base copy is set only by the setter and
     /// UpdateFromProxy.
     /// </summary>
-    internal class ScanResolutionAngular : Brimeto.Brasatec.DriverCommon.Interfaces.Scanner.ResolutionAngular, IProxyObjectHolder<IScanResolutionProxy>
+    internal class ScanResolutionAngular : Brimeto.Ssi.DriverCommon.Interfaces.Scanner.ResolutionAngular, IProxyObjectHolder<IScanResolutionProxy>
     {
         private readonly IScanResolutionProxy m_ProxyObject;
 

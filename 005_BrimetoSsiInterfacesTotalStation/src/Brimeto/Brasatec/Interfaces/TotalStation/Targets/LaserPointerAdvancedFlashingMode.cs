@@ -1,4 +1,4 @@
-namespace Brimeto.Brasatec.Interfaces.TotalStation.Targets
+namespace Brimeto.Ssi.Interfaces.TotalStation.Targets
 {
     public enum LaserPointerAdvancedFlashingMode
     {

@@ -1,7 +1,7 @@
-namespace Brimeto.Brasatec.DriverCommon.Interfaces.TotalStation.Search
+namespace Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.Search
 {
     using System;
-    using Brimeto.Brasatec.Interfaces.TotalStation.Search;
+    using Brimeto.Ssi.Interfaces.TotalStation.Search;
 
     /// <summary>
     /// A search parameter that represents a horizontal angle for magnetic search

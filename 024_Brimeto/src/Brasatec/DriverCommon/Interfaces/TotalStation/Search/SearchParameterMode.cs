@@ -1,6 +1,6 @@
-namespace Brimeto.Brasatec.DriverCommon.Interfaces.TotalStation.Search
+namespace Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.Search
 {
-    using Brimeto.Brasatec.Interfaces.TotalStation.Search;
+    using Brimeto.Ssi.Interfaces.TotalStation.Search;
 
     /// <summary>
     /// A search parameter that represents the search mode

@@ -1,8 +1,8 @@
-namespace Brimeto.Brasatec.DriverCommon.Interfaces.TotalStation.ServiceInfo
+namespace Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.ServiceInfo
 {
     using System;
-    using Brimeto.Brasatec.Interfaces.ServiceInfo;
-    using Brimeto.Brasatec.Interfaces.TotalStation.ServiceInfo;
+    using Brimeto.Ssi.Interfaces.ServiceInfo;
+    using Brimeto.Ssi.Interfaces.TotalStation.ServiceInfo;
 
     /// <summary>
     /// Class that provides the runtime of LaserLowPower in [h]

@@ -1,7 +1,7 @@
-namespace Brimeto.Brasatec.DriverCommon.Interfaces.TotalStation.ServiceInfo
+namespace Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.ServiceInfo
 {
-    using Brimeto.Brasatec.Interfaces.ServiceInfo;
-    using Brimeto.Brasatec.Interfaces.TotalStation.ServiceInfo;
+    using Brimeto.Ssi.Interfaces.ServiceInfo;
+    using Brimeto.Ssi.Interfaces.TotalStation.ServiceInfo;
 
     /// <summary>
     /// Class that provides information wether Laser Requires Service

@@ -1,7 +1,7 @@
-namespace Brimeto.Brasatec.DriverCommon.Interfaces.TotalStation.TargetAiming
+namespace Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.TargetAiming
 {
     using System;
-    using Brimeto.Brasatec.Interfaces.TotalStation.TargetAiming;
+    using Brimeto.Ssi.Interfaces.TotalStation.TargetAiming;
 
     /// <summary>
     /// A target aiming parameter that represents the time how long to follow a lost target

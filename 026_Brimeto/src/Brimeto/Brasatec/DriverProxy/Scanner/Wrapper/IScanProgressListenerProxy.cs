@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.InteropServices;
 
-namespace Brimeto.Brasatec.DriverProxy.Scanner.Wrapper
+namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper
 {
 	/// <summary>
 	/// Wraps a native progress listener; a subclass that overrides onScanProgress receives the

@@ -2,7 +2,7 @@ using App.Scanning;
 using System;
 using System.Runtime.InteropServices;
 
-namespace Brimeto.Brasatec.DriverProxy.Scanner.Wrapper
+namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper
 {
 	/// <summary>
 	/// Wraps a native scan resolution; the static getters return typed views of the same native

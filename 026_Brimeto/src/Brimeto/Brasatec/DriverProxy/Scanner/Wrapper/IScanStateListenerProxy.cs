@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
-namespace Brimeto.Brasatec.DriverProxy.Scanner.Wrapper
+namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper
 {
 	public partial class IScanStateListenerProxy : IDisposable
 	{

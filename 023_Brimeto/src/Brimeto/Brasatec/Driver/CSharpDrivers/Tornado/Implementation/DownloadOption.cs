@@ -1,4 +1,4 @@
-namespace Brimeto.Brasatec.Driver.CSharpDrivers.Tornado.Implementation
+namespace Brimeto.Ssi.Driver.CSharpDrivers.Tornado.Implementation
 {
     /// <summary>
     /// Plain settings holder; setters apply no validation, so DownloadFileFolder may be null or

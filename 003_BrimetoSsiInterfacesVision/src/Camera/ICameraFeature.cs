@@ -1,0 +1,25 @@
+namespace Brimeto.Ssi.Interfaces.Vision.Camera
+{
+    /// <summary>
+    /// A feature of a camera, named by a <see cref="CameraFeatureType"/>.
+    /// </summary>
+    public interface ICameraFeature
+    {
+    }
+
+    public interface ICameraFeatureImage : ICameraFeature
+    {
+    }
+
+    public interface ICameraFeaturePanorama : ICameraFeature
+    {
+    }
+
+    public interface ICameraFeatureVideo : ICameraFeature
+    {
+    }
+
+    public interface ICameraFeatureFocus : ICameraFeature
+    {
+    }
+}

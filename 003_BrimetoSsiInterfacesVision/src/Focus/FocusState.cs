@@ -1,0 +1,14 @@
+namespace Brimeto.Ssi.Interfaces.Vision.Focus
+{
+    public enum FocusState
+    {
+        Idle,
+        FocusingOngoing,
+        OutOfFocus
+    }
+
+    public enum FocusMode
+    {
+        Manual
+    }
+}

@@ -1,0 +1,6 @@
+namespace Brimeto.Ssi.Interfaces.TotalStation.InternalMotionSensor
+{
+    public interface ISsiInternalMotionSensor : ISsiInterface
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Brimeto.Ssi.Interfaces.TotalStation.ServoFocusAdvanced
+{
+    public enum ServoFocusState
+    {
+    }
+}

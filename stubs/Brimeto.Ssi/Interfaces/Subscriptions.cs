@@ -1,0 +1,59 @@
+// Stand-in for the instrument maker's SDK, namespaces Brimeto.Ssi.Interfaces.Subscriptions and
+// .ServiceInfo: the named kinds of subscriptions and service information an instrument reports.
+// Written from the callers in this repository.
+namespace Brimeto.Ssi.Interfaces.Subscriptions
+{
+    /// <summary>A subscription held on an instrument.</summary>
+    public interface ISubscription
+    {
+    }
+
+    /// <summary>Names a kind of subscription; the subclasses list the kinds as static fields.</summary>
+    public class SubscriptionType
+    {
+        private readonly string name;
+
+        protected SubscriptionType(string name)
+        {
+            this.name = name;
+        }
+
+        public override string ToString()
+        {
+            return name;
+        }
+    }
+
+    public class SubscriptionType<TSubscription> : SubscriptionType where TSubscription : ISubscription
+    {
+        public SubscriptionType(string name) : base(name)
+        {
+        }
+    }
+}
+
+namespace Brimeto.Ssi.Interfaces.ServiceInfo
+{
+    /// <summary>Names a kind of service information; the subclasses list the kinds as static fields.</summary>
+    public class ServiceInfoType
+    {
+        private readonly string name;
+
+        protected ServiceInfoType(string name)
+        {
+            this.name = name;
+        }
+
+        public override string ToString()
+        {
+            return name;
+        }
+    }
+
+    public class ServiceInfoType<TServiceInfo> : ServiceInfoType
+    {
+        public ServiceInfoType(string name) : base(name)
+        {
+        }
+    }
+}

@@ -1,0 +1,197 @@
+// Stand-in for the instrument maker's SDK core, namespace Brimeto.Ssi: the driver description,
+// sensor and interface-type contracts, spherical angles and the SDK's exception family. Written
+// from the callers in this repository.
+using System;
+
+namespace Brimeto.Ssi
+{
+    /// <summary>Describes a driver assembly to the driver manager.</summary>
+    public interface IDriverInformation
+    {
+        Guid UniqueId { get; }
+        string DisplayName { get; }
+        string Version { get; }
+        string Copyright { get; }
+        string LicenseName { get; }
+    }
+
+    /// <summary>The licence a driver was granted by the application.</summary>
+    public interface IApplicationLicense
+    {
+    }
+
+    /// <summary>An instrument reached through a driver; its features are interfaces.</summary>
+    public interface ISensor
+    {
+        TInterface GetInterface<TInterface>() where TInterface : ISsiInterface;
+    }
+
+    /// <summary>A feature interface of a sensor.</summary>
+    public interface ISsiInterface
+    {
+        InterfaceType InterfaceType { get; }
+    }
+
+    /// <summary>Tilt of the instrument.</summary>
+    public interface ITiltObservation
+    {
+        double Pitch { get; }
+        double Roll { get; }
+        double Yaw { get; }
+    }
+
+    /// <summary>Marks the class of a driver assembly that creates its sensors.</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
+    public sealed class SensorDriverAttribute : Attribute
+    {
+    }
+
+    /// <summary>Names a feature interface; the subclasses list the features as static fields.</summary>
+    public class InterfaceType
+    {
+        private readonly string name;
+
+        protected InterfaceType(string name)
+        {
+            this.name = name;
+        }
+
+        public override string ToString()
+        {
+            return name;
+        }
+    }
+
+    /// <summary>Names the feature interface <typeparamref name="TInterface"/>.</summary>
+    public class InterfaceType<TInterface> : InterfaceType
+    {
+        public InterfaceType(string name) : base(name)
+        {
+        }
+    }
+
+    /// <summary>A horizontal and a vertical angle, in radians.</summary>
+    public class SphericalAngles : IComparable<SphericalAngles>
+    {
+        public SphericalAngles(double horizontalAngle, double verticalAngle)
+        {
+            HorizontalAngle = horizontalAngle;
+            VerticalAngle = verticalAngle;
+        }
+
+        public double HorizontalAngle { get; private set; }
+
+        public double VerticalAngle { get; private set; }
+
+        /// <summary>True when an angle was not read (NaN).</summary>
+        public bool IsEmpty
+        {
+            get { return double.IsNaN(HorizontalAngle) || double.IsNaN(VerticalAngle); }
+        }
+
+        /// <summary>The angles turned by the given horizontal and vertical amounts.</summary>
+        public static SphericalAngles Add(SphericalAngles angles, double horizontalAngle, double verticalAngle)
+        {
+            return new SphericalAngles(angles.HorizontalAngle + horizontalAngle, angles.VerticalAngle + verticalAngle);
+        }
+
+        /// <summary>Orders by the horizontal angle, then by the vertical angle.</summary>
+        public int CompareTo(SphericalAngles other)
+        {
+            if (other == null)
+                return 1;
+            int result = HorizontalAngle.CompareTo(other.HorizontalAngle);
+            return result != 0 ? result : VerticalAngle.CompareTo(other.VerticalAngle);
+        }
+
+        public override string ToString()
+        {
+            return string.Format("Hz {0}, V {1}", HorizontalAngle, VerticalAngle);
+        }
+    }
+
+    /// <summary>Base of the SDK's errors; carries the instrument's error code.</summary>
+    public class SsiException : Exception
+    {
+        public SsiException()
+        {
+        }
+
+        public SsiException(string message) : base(message)
+        {
+        }
+
+        public SsiException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
+
+        public SsiException(string message, int errorCode) : this(message, errorCode, null)
+        {
+        }
+
+        public SsiException(string message, int errorCode, Exception innerException) : base(message, innerException)
+        {
+            ErrorCode = errorCode;
+        }
+
+        public int ErrorCode { get; private set; }
+    }
+
+    public class SensorException : SsiException
+    {
+        public SensorException() { }
+        public SensorException(string message) : base(message) { }
+        public SensorException(string message, Exception innerException) : base(message, innerException) { }
+    }
+
+    public class NotConnectedException : SsiException
+    {
+        public NotConnectedException() : base("The sensor is not connected.") { }
+        public NotConnectedException(string message) : base(message) { }
+        public NotConnectedException(string message, Exception innerException) : base(message, innerException) { }
+    }
+
+    public class NotSupportedModeException : SsiException
+    {
+        public NotSupportedModeException() { }
+        public NotSupportedModeException(string message) : base(message) { }
+        public NotSupportedModeException(string message, Exception innerException) : base(message, innerException) { }
+    }
+
+    public class OperationCanceledException : SsiException
+    {
+        public OperationCanceledException() { }
+        public OperationCanceledException(string message) : base(message) { }
+        public OperationCanceledException(string message, Exception innerException) : base(message, innerException) { }
+    }
+
+    public class OperationNotSupportedException : SsiException
+    {
+        public OperationNotSupportedException() { }
+        public OperationNotSupportedException(string message) : base(message) { }
+        public OperationNotSupportedException(string message, Exception innerException) : base(message, innerException) { }
+    }
+
+    public class OperationTimeoutException : SsiException
+    {
+        public OperationTimeoutException() { }
+        public OperationTimeoutException(string message) : base(message) { }
+        public OperationTimeoutException(string message, Exception innerException) : base(message, innerException) { }
+    }
+
+    public class SensorBusyException : SsiException
+    {
+        public SensorBusyException() : base("The sensor is busy.") { }
+        public SensorBusyException(string message) : base(message) { }
+        public SensorBusyException(string message, Exception innerException) : base(message, innerException) { }
+    }
+}
+
+namespace Brimeto.Ssi.Logging
+{
+    /// <summary>Whether a data log session is recording.</summary>
+    public enum LogState
+    {
+        Active
+    }
+}

@@ -46,12 +46,12 @@ namespace Brimeto.Ssi
     {
     }
 
-    /// <summary>Names a feature interface; the subclasses list the features as static fields.</summary>
-    public class InterfaceType
+    /// <summary>A kind known by its name; the SDK's type-safe enumerations derive from it.</summary>
+    public abstract class NamedType
     {
         private readonly string name;
 
-        protected InterfaceType(string name)
+        protected NamedType(string name)
         {
             this.name = name;
         }
@@ -59,6 +59,14 @@ namespace Brimeto.Ssi
         public override string ToString()
         {
             return name;
+        }
+    }
+
+    /// <summary>Names a feature interface; the subclasses list the features as static fields.</summary>
+    public class InterfaceType : NamedType
+    {
+        protected InterfaceType(string name) : base(name)
+        {
         }
     }
 

@@ -170,22 +170,14 @@ namespace Brimeto.Ssi.Interfaces.Calibration
     }
 
     /// <summary>Names a kind of calibration; the subclasses list the kinds as static fields.</summary>
-    public class CalibrationType
+    public class CalibrationType : NamedType
     {
-        private readonly string name;
-
-        protected CalibrationType(string name)
+        protected CalibrationType(string name) : base(name)
         {
-            this.name = name;
         }
 
         /// <summary>No calibration.</summary>
         public static readonly CalibrationType None = new CalibrationType("None");
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     /// <summary>Names the calibration <typeparamref name="TCalibration"/>.</summary>
@@ -197,37 +189,21 @@ namespace Brimeto.Ssi.Interfaces.Calibration
     }
 
     /// <summary>Names a kind of calibration parameter.</summary>
-    public class CalibrationParameterType
+    public class CalibrationParameterType : NamedType
     {
-        private readonly string name;
-
-        protected CalibrationParameterType(string name)
+        protected CalibrationParameterType(string name) : base(name)
         {
-            this.name = name;
         }
 
         /// <summary>Go on although the instrument warns.</summary>
         public static readonly CalibrationParameterType IgnoreWarning = new CalibrationParameterType("Ignore warning");
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     /// <summary>Names a kind of requirement a calibration states.</summary>
-    public class CalibrationRequirementType
+    public class CalibrationRequirementType : NamedType
     {
-        private readonly string name;
-
-        protected CalibrationRequirementType(string name)
+        protected CalibrationRequirementType(string name) : base(name)
         {
-            this.name = name;
-        }
-
-        public override string ToString()
-        {
-            return name;
         }
     }
 
@@ -239,18 +215,10 @@ namespace Brimeto.Ssi.Interfaces.Calibration
     }
 
     /// <summary>Names a kind of calibration result.</summary>
-    public class CalibrationResultType
+    public class CalibrationResultType : NamedType
     {
-        private readonly string name;
-
-        protected CalibrationResultType(string name)
+        protected CalibrationResultType(string name) : base(name)
         {
-            this.name = name;
-        }
-
-        public override string ToString()
-        {
-            return name;
         }
     }
 

@@ -9,18 +9,10 @@ namespace Brimeto.Ssi.Interfaces.Subscriptions
     }
 
     /// <summary>Names a kind of subscription; the subclasses list the kinds as static fields.</summary>
-    public class SubscriptionType
+    public class SubscriptionType : NamedType
     {
-        private readonly string name;
-
-        protected SubscriptionType(string name)
+        protected SubscriptionType(string name) : base(name)
         {
-            this.name = name;
-        }
-
-        public override string ToString()
-        {
-            return name;
         }
     }
 
@@ -35,18 +27,10 @@ namespace Brimeto.Ssi.Interfaces.Subscriptions
 namespace Brimeto.Ssi.Interfaces.ServiceInfo
 {
     /// <summary>Names a kind of service information; the subclasses list the kinds as static fields.</summary>
-    public class ServiceInfoType
+    public class ServiceInfoType : NamedType
     {
-        private readonly string name;
-
-        protected ServiceInfoType(string name)
+        protected ServiceInfoType(string name) : base(name)
         {
-            this.name = name;
-        }
-
-        public override string ToString()
-        {
-            return name;
         }
     }
 

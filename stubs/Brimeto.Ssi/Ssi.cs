@@ -32,14 +32,6 @@ namespace Brimeto.Ssi
         InterfaceType InterfaceType { get; }
     }
 
-    /// <summary>Tilt of the instrument.</summary>
-    public interface ITiltObservation
-    {
-        double Pitch { get; }
-        double Roll { get; }
-        double Yaw { get; }
-    }
-
     /// <summary>Marks the class of a driver assembly that creates its sensors.</summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
     public sealed class SensorDriverAttribute : Attribute

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+
 namespace Brimeto.Ssi.Interfaces.TotalStation.Observations
 {
     /// <summary>
@@ -57,6 +60,23 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Observations
 
     public interface ISsiMeasurement : ISsiInterface
     {
+        MeasurementState MeasurementState { get; }
+
+        IEnumerable<MeasurementType> ListSupportedMeasurementTypes();
+
+        IEnumerable<MeasurementParameterType> ListSupportedMeasurementParameterTypes(MeasurementType measurementType);
+
+        bool IsSupported(MeasurementType measurementType, MeasurementParameterType parameterType);
+
+        IMeasurementParameter CreateMeasurementParameter(MeasurementParameterType parameterType);
+
+        IObservationContainer Measure(MeasurementSettings settings);
+        IAsyncResult BeginMeasure(MeasurementSettings settings, AsyncCallback callback, object state);
+        IObservationContainer EndMeasure(IAsyncResult asyncResult);
+
+        void CancelMeasure();
+        IAsyncResult BeginCancelMeasure(AsyncCallback callback, object state);
+        void EndCancelMeasure(IAsyncResult asyncResult);
     }
 
     public interface ISsiMeasurePoints : ISsiInterface
@@ -69,9 +89,100 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Observations
 
     public interface ISsiTracking : ISsiInterface
     {
+        event EventHandler<TrackingObservationsEventArgs> NewTrackingObservations;
+
+        TrackingState TrackingState { get; }
+
+        IEnumerable<TrackingMode> ListSupportedTrackingModes();
+
+        void StartTracking(TrackingMode mode);
+
+        void StopTracking();
     }
 
     public interface ISsiIdleData : ISsiInterface
     {
+    }
+
+    public interface IAngleAccuracyObservation : IObservation
+    {
+        double HorizontalAngleAccuracy { get; }
+
+        double VerticalAngleAccuracy { get; }
+    }
+
+    public interface IAngleObservation : IObservation
+    {
+        SphericalAngles Angles { get; }
+    }
+
+    public interface IAnglePrecisionObservation : IObservation
+    {
+        double HorizontalAnglePrecision { get; }
+
+        double VerticalAnglePrecision { get; }
+    }
+
+    public interface IDirectionalPrecisionObservation : IObservation
+    {
+        double DirectionalPrecision { get; }
+    }
+
+    public interface IDistanceAccuracyObservation : IObservation
+    {
+        double SlopeDistanceAccuracy { get; }
+    }
+
+    public interface IDistanceObservation : IObservation
+    {
+        double SlopeDistance { get; }
+    }
+
+    public interface IDistancePrecisionObservation : IObservation
+    {
+        double SlopeDistancePrecision { get; }
+    }
+
+    public interface IMeasurementParameterDirectionalPrecision : IMeasurementParameter
+    {
+        double StandardDeviation { get; set; }
+    }
+
+    public interface IMeasurementParameterDistancePrecision : IMeasurementParameter
+    {
+        double StandardDeviation { get; set; }
+    }
+
+    public enum MeasurementMode
+    {
+        Auto,
+        Fast
+    }
+
+    public interface IMeasurementParameterMode : IMeasurementParameter
+    {
+        MeasurementMode Mode { get; set; }
+    }
+
+    /// <summary>
+    /// Tilt of the instrument across (trunnion) and along (sighting) the telescope.
+    /// </summary>
+    public interface ITiltObservation : IObservation
+    {
+        double Trunnion { get; }
+
+        double Sighting { get; }
+    }
+
+    public interface ITimeObservation : IObservation
+    {
+        DateTime TimeUtc { get; }
+    }
+
+    public enum TrackingMode
+    {
+        Slow,
+        Fast,
+        Normal
     }
 }

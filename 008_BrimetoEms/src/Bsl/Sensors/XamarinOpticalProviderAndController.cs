@@ -17,7 +17,7 @@ using Brimeto.Ssi.DriverCommon.Core.Android;
 using Brimeto.Ssi.DriverManagement;
 using Brimeto.Ssi.Interfaces;
 using Brimeto.Ssi.Interfaces.Calibration;
-using Brimeto.Ssi.Interfaces.Corrections;
+using Brimeto.Ssi.Interfaces.TotalStation.Corrections;
 using Brimeto.Ssi.Interfaces.Joystick;
 using Brimeto.Ssi.Interfaces.Power;
 using Brimeto.Ssi.Interfaces.SensorProperties;

@@ -23,6 +23,8 @@ namespace Brimeto.Ssi
     /// <summary>An instrument reached through a driver; its features are interfaces.</summary>
     public interface ISensor
     {
+        bool IsSupported(InterfaceType interfaceType);
+
         TInterface GetInterface<TInterface>() where TInterface : ISsiInterface;
     }
 

@@ -59,9 +59,11 @@ namespace Brimeto.Ssi.Interfaces.Power
     public enum BatteryState
     {
         Unknown,
-        Ok,
+        Critical,
         Low,
-        Critical
+        Normal,
+        High,
+        Charged
     }
 
     public enum ExternalPowerState

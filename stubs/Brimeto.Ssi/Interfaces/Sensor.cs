@@ -303,6 +303,14 @@ namespace Brimeto.Ssi.Interfaces.Tilt
         double EndGetPressure(IAsyncResult asyncResult);
     }
 
+    /// <summary>Air temperature, for the atmospheric correction of distances.</summary>
+    public interface ISsiTemperature : ISsiInterface
+    {
+        double GetTemperature();
+        IAsyncResult BeginGetTemperature(AsyncCallback callback, object state);
+        double EndGetTemperature(IAsyncResult asyncResult);
+    }
+
     public interface ISsiPpmCorrectionParameter : ISsiInterface
     {
         double CarrierWaveLength { get; }

@@ -62,6 +62,12 @@ namespace Brimeto.Ssi
         protected InterfaceType(string name) : base(name)
         {
         }
+
+        /// <summary>
+        /// The instrument error corrections (ISsiCorrectionValues); untyped here because that
+        /// interface is declared in the TotalStation interfaces, which build on this assembly.
+        /// </summary>
+        public static readonly InterfaceType CorrectionValues = new InterfaceType("CorrectionValues");
     }
 
     /// <summary>Names the feature interface <typeparamref name="TInterface"/>.</summary>

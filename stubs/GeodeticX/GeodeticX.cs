@@ -257,11 +257,25 @@ namespace Brimeto.GeodeticXWrapper
                     }
                     break;
 
+                case csmZoneTypes.csmKROVAK:
+                    // The origin longitude counts from Ferro; ProjNET's output is east/north (both
+                    // negative), the zone's south/west orientation turns it into southing/westing.
+                    name = "krovak";
+                    p.Add(new ProjectionParameter("latitude_of_center", lat0));
+                    p.Add(new ProjectionParameter("longitude_of_center", lon0 - Value(cs.ZoneFerroConstant()) / Degree));
+                    p.Add(new ProjectionParameter("azimuth", CoordinateSystem.IsSet(cs.ZoneAzimuth()) ? cs.ZoneAzimuth() / Degree : 30 + 17 / 60d + 17.30311 / 3600));
+                    p.Add(new ProjectionParameter("pseudo_standard_parallel_1", Value(cs.ZoneNorthParallel(), 78.5 * Degree) / Degree));
+                    break;
+
                 default:
                     return geoErrorCode.egeo_UNSUPPORTED_PROJECTION;
             }
-            p.Add(new ProjectionParameter("latitude_of_origin", lat0));
-            p.Add(new ProjectionParameter("central_meridian", lon0));
+            if (name != "krovak")
+            {
+                // Krovak would read these in place of its centre from Ferro.
+                p.Add(new ProjectionParameter("latitude_of_origin", lat0));
+                p.Add(new ProjectionParameter("central_meridian", lon0));
+            }
             p.Add(new ProjectionParameter("scale_factor", k0));
             p.Add(new ProjectionParameter("false_easting", projectionScale == 1d ? fe : 0d));
             p.Add(new ProjectionParameter("false_northing", projectionScale == 1d ? fn : 0d));

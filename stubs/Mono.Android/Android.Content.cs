@@ -1,0 +1,449 @@
+// Stand-in for Mono.Android's Android.Content (+ .PM, .Res): Context, Intent, broadcasts and SharedPreferences,
+// backed by the stand-in's host (AndroidHost): folders under its data root, resources read from its resource folder.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.App;
+using Android.OS;
+using Android.Runtime;
+
+namespace Android.Content
+{
+    public enum FileCreationMode { Private = 0, WorldReadable = 1, WorldWriteable = 2, Append = 32768, MultiProcess = 4 }
+
+    [Flags]
+    public enum ActivityFlags
+    {
+        NoHistory = 0x40000000, SingleTop = 0x20000000, NewTask = 0x10000000, MultipleTask = 0x08000000, ClearTop = 0x04000000,
+        ForwardResult = 0x02000000, PreviousIsTop = 0x01000000, ExcludeFromRecents = 0x00800000, BroughtToFront = 0x00400000,
+        ResetTaskIfNeeded = 0x00200000, LaunchedFromHistory = 0x00100000, ClearWhenTaskReset = 0x00080000, NoUserAction = 0x00040000,
+        ReorderToFront = 0x00020000, NoAnimation = 0x00010000, ClearTask = 0x00008000, TaskOnHome = 0x00004000,
+        GrantReadUriPermission = 1, GrantWriteUriPermission = 2
+    }
+
+    [Flags]
+    public enum Bind { AutoCreate = 1, DebugUnbind = 2, NotForeground = 4 }
+
+    public abstract class Context : Java.Lang.Object
+    {
+        public const string ActivityService = "activity";
+        public const string AlarmService = "alarm";
+        public const string AudioService = "audio";
+        public const string BluetoothService = "bluetooth";
+        public const string CameraService = "camera";
+        public const string ClipboardService = "clipboard";
+        public const string ConnectivityService = "connectivity";
+        public const string InputMethodService = "input_method";
+        public const string LayoutInflaterService = "layout_inflater";
+        public const string LocationService = "location";
+        public const string NotificationService = "notification";
+        public const string PowerService = "power";
+        public const string SensorService = "sensor";
+        public const string TelephonyService = "phone";
+        public const string UsbService = "usb";
+        public const string VibratorService = "vibrator";
+        public const string WifiService = "wifi";
+        public const string WindowService = "window";
+        public const string StorageService = "storage";
+
+        static readonly Dictionary<string, Java.Lang.Object> services = new Dictionary<string, Java.Lang.Object>();
+
+        /// <summary>The system services of a phone with no Bluetooth, USB, Wi-Fi or GPS device attached.</summary>
+        public virtual Java.Lang.Object GetSystemService(string name)
+        {
+            lock (services)
+            {
+                if (services.TryGetValue(name, out var s)) return s;
+                s = name switch
+                {
+                    ActivityService => new ActivityManager(),
+                    ConnectivityService => new Android.Net.ConnectivityManager(),
+                    LocationService => new Android.Locations.LocationManager(),
+                    TelephonyService => new Android.Telephony.TelephonyManager(),
+                    UsbService => new Android.Hardware.Usb.UsbManager(),
+                    WifiService => new Android.Net.Wifi.WifiManager(),
+                    SensorService => new Android.Hardware.SensorManager(),
+                    CameraService => new Android.Hardware.Camera2.CameraManager(),
+                    VibratorService => new Vibrator(),
+                    PowerService => new PowerManager(),
+                    InputMethodService => new Android.Views.InputMethods.InputMethodManager(),
+                    LayoutInflaterService => new Android.Views.LayoutInflater(this),
+                    BluetoothService => new Android.Bluetooth.BluetoothManager(),
+                    WindowService => new Android.Views.WindowManager(),
+                    _ => null
+                };
+                if (s != null && name != LayoutInflaterService) services[name] = s;
+                return s;
+            }
+        }
+
+        public virtual Context ApplicationContext => AndroidHost.Application;
+        public virtual string PackageName => AndroidHost.PackageName;
+        public virtual Android.Content.Res.Resources Resources => Android.Content.Res.Resources.Instance;
+        public virtual Android.Content.PM.PackageManager PackageManager => Android.Content.PM.PackageManager.Instance;
+        public virtual ContentResolver ContentResolver => ContentResolver.Instance;
+        public virtual Android.Content.Res.AssetManager Assets => Android.Content.Res.AssetManager.Instance;
+        public virtual Java.IO.File FilesDir => AndroidHost.Folder(System.IO.Path.Combine("data", "data", PackageName, "files"));
+        public virtual Java.IO.File CacheDir => AndroidHost.Folder(System.IO.Path.Combine("data", "data", PackageName, "cache"));
+        public virtual Java.IO.File DataDir => AndroidHost.Folder(System.IO.Path.Combine("data", "data", PackageName));
+        public virtual Java.IO.File ExternalCacheDir => AndroidHost.Folder(System.IO.Path.Combine("sdcard", "Android", "data", PackageName, "cache"));
+        public virtual Java.IO.File GetExternalFilesDir(string type) => AndroidHost.Folder(System.IO.Path.Combine("sdcard", "Android", "data", PackageName, "files", type ?? ""));
+        public virtual Java.IO.File[] GetExternalFilesDirs(string type) => new[] { GetExternalFilesDir(type) };
+        public virtual Java.IO.File GetDir(string name, FileCreationMode mode) => AndroidHost.Folder(System.IO.Path.Combine("data", "data", PackageName, "app_" + name));
+        public virtual Java.IO.File GetDatabasePath(string name) => new Java.IO.File(AndroidHost.Folder(System.IO.Path.Combine("data", "data", PackageName, "databases")).Path, name);
+        public virtual string GetString(int resId) => Resources.GetString(resId);
+        public virtual string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
+        public Java.Lang.ICharSequence GetText(int resId) => new Java.Lang.String(Resources.GetString(resId));
+        public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferencesStore.Get(name);
+        public virtual void StartActivity(Intent intent) => AndroidHost.StartFrom(this as Activity, intent, -1);
+        public virtual void StartActivity(Type type) => StartActivity(new Intent(this, type));
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { AndroidHost.Register(receiver, filter); return null; }
+        public virtual void UnregisterReceiver(BroadcastReceiver receiver) => AndroidHost.Unregister(receiver);
+        public virtual void SendBroadcast(Intent intent) => AndroidHost.SendBroadcast(intent);
+        public virtual ComponentName StartService(Intent service) => null;
+        public virtual bool StopService(Intent service) => false;
+        public virtual bool BindService(Intent service, IServiceConnection conn, Bind flags) => false;
+        public virtual void UnbindService(IServiceConnection conn) { }
+        public virtual Android.Content.PM.Permission CheckSelfPermission(string permission) => Android.Content.PM.Permission.Granted;
+        public virtual Android.Content.Res.Resources.Theme Theme => null;
+        public virtual Android.Content.PM.ApplicationInfo ApplicationInfo => new Android.Content.PM.ApplicationInfo();
+    }
+
+    public class ContextWrapper : Context
+    {
+        public ContextWrapper() { }
+        public ContextWrapper(Context baseContext) { BaseContext = baseContext; }
+        public ContextWrapper(IntPtr handle, JniHandleOwnership transfer) { }
+        public Context BaseContext { get; }
+    }
+
+    public interface IServiceConnection : IJavaObject
+    {
+        void OnServiceConnected(ComponentName name, IBinder service);
+        void OnServiceDisconnected(ComponentName name);
+    }
+
+    public interface IDialogInterface : IJavaObject
+    {
+        void Cancel();
+        void Dismiss();
+    }
+
+    public interface IDialogInterfaceOnClickListener : IJavaObject { void OnClick(IDialogInterface dialog, int which); }
+    public interface IDialogInterfaceOnDismissListener : IJavaObject { void OnDismiss(IDialogInterface dialog); }
+    public interface IDialogInterfaceOnCancelListener : IJavaObject { void OnCancel(IDialogInterface dialog); }
+
+    public class DialogClickEventArgs : EventArgs
+    {
+        public DialogClickEventArgs(int which) { Which = which; }
+        public int Which { get; }
+    }
+
+    public class ComponentName : Java.Lang.Object
+    {
+        public ComponentName(string pkg, string cls) { PackageName = pkg; ClassName = cls; }
+        public ComponentName(Context pkg, Type cls) { PackageName = pkg?.PackageName; ClassName = cls.FullName; }
+        public string PackageName { get; }
+        public string ClassName { get; }
+    }
+
+    /// <summary>An intent: its action, data, extras and (for this app's activities) the activity type to create.</summary>
+    public class Intent : Java.Lang.Object
+    {
+        public const string ActionMain = "android.intent.action.MAIN";
+        public const string ActionView = "android.intent.action.VIEW";
+        public const string ActionDial = "android.intent.action.DIAL";
+        public const string ActionCall = "android.intent.action.CALL";
+        public const string ActionSend = "android.intent.action.SEND";
+        public const string ActionSendto = "android.intent.action.SENDTO";
+        public const string ActionSendMultiple = "android.intent.action.SEND_MULTIPLE";
+        public const string ActionGetContent = "android.intent.action.GET_CONTENT";
+        public const string ActionOpenDocument = "android.intent.action.OPEN_DOCUMENT";
+        public const string ActionPick = "android.intent.action.PICK";
+        public const string ActionEdit = "android.intent.action.EDIT";
+        public const string ActionBatteryChanged = "android.intent.action.BATTERY_CHANGED";
+        public const string ActionMediaMounted = "android.intent.action.MEDIA_MOUNTED";
+        public const string ActionMediaChecking = "android.intent.action.MEDIA_CHECKING";
+        public const string ActionMediaEject = "android.intent.action.MEDIA_EJECT";
+        public const string ActionMediaRemoved = "android.intent.action.MEDIA_REMOVED";
+        public const string ActionMediaUnmounted = "android.intent.action.MEDIA_UNMOUNTED";
+        public const string ActionMediaScannerScanFile = "android.intent.action.MEDIA_SCANNER_SCAN_FILE";
+        public const string ActionScreenOn = "android.intent.action.SCREEN_ON";
+        public const string ActionScreenOff = "android.intent.action.SCREEN_OFF";
+        public const string ActionBootCompleted = "android.intent.action.BOOT_COMPLETED";
+        public const string ActionLocaleChanged = "android.intent.action.LOCALE_CHANGED";
+        public const string CategoryLauncher = "android.intent.category.LAUNCHER";
+        public const string CategoryDefault = "android.intent.category.DEFAULT";
+        public const string CategoryHome = "android.intent.category.HOME";
+        public const string CategoryOpenable = "android.intent.category.OPENABLE";
+        public const string ExtraText = "android.intent.extra.TEXT";
+        public const string ExtraSubject = "android.intent.extra.SUBJECT";
+        public const string ExtraEmail = "android.intent.extra.EMAIL";
+        public const string ExtraStream = "android.intent.extra.STREAM";
+        public const string ExtraTitle = "android.intent.extra.TITLE";
+
+        readonly Bundle extras = new Bundle();
+        readonly List<string> categories = new List<string>();
+
+        public Intent() { }
+        public Intent(string action) { Action = action; }
+        public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
+        public Intent(Context packageContext, Type type) { ComponentType = type; }
+        public Intent(Intent other)
+        {
+            Action = other.Action; Data = other.Data; Flags = other.Flags; ComponentType = other.ComponentType; Type = other.Type;
+            extras.PutAll(other.extras);
+        }
+
+        /// <summary>The activity or service class this intent names, when it names one of the app's.</summary>
+        public Type ComponentType { get; set; }
+        public string Action { get; set; }
+        public Android.Net.Uri Data { get; set; }
+        public string Type { get; set; }
+        public ActivityFlags Flags { get; set; }
+        public ComponentName Component => ComponentType == null ? null : new ComponentName(AndroidHost.PackageName, ComponentType.FullName);
+        public Bundle Extras => extras.IsEmpty ? null : extras;
+        public ICollection<string> Categories => categories;
+
+        public Intent SetAction(string action) { Action = action; return this; }
+        public Intent SetData(Android.Net.Uri uri) { Data = uri; return this; }
+        public Intent SetType(string type) { Type = type; return this; }
+        public Intent SetDataAndType(Android.Net.Uri uri, string type) { Data = uri; Type = type; return this; }
+        public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
+        public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
+        public Intent AddCategory(string category) { categories.Add(category); return this; }
+        public Intent SetClass(Context context, Type type) { ComponentType = type; return this; }
+        public Intent SetComponent(ComponentName component) { return this; }
+        public Intent SetPackage(string package) { return this; }
+        public static Intent CreateChooser(Intent target, string title) => target;
+        public static Intent CreateChooser(Intent target, Java.Lang.ICharSequence title) => target;
+
+        public bool HasExtra(string name) => extras.ContainsKey(name);
+        public Intent PutExtras(Bundle b) { extras.PutAll(b); return this; }
+        public Intent PutExtras(Intent i) { extras.PutAll(i.extras); return this; }
+        public Intent PutExtra(string name, string value) { extras.PutString(name, value); return this; }
+        public Intent PutExtra(string name, int value) { extras.PutInt(name, value); return this; }
+        public Intent PutExtra(string name, long value) { extras.PutLong(name, value); return this; }
+        public Intent PutExtra(string name, bool value) { extras.PutBoolean(name, value); return this; }
+        public Intent PutExtra(string name, double value) { extras.PutDouble(name, value); return this; }
+        public Intent PutExtra(string name, float value) { extras.PutFloat(name, value); return this; }
+        public Intent PutExtra(string name, string[] value) { extras.PutStringArray(name, value); return this; }
+        public Intent PutExtra(string name, int[] value) { extras.PutIntArray(name, value); return this; }
+        public Intent PutExtra(string name, double[] value) { extras.PutDoubleArray(name, value); return this; }
+        public Intent PutExtra(string name, byte[] value) { extras.PutByteArray(name, value); return this; }
+        public Intent PutExtra(string name, Bundle value) { extras.PutBundle(name, value); return this; }
+        public Intent PutExtra(string name, IParcelable value) { extras.PutParcelable(name, value); return this; }
+        public Intent PutExtra(string name, Java.IO.ISerializable value) { extras.PutSerializable(name, value); return this; }
+        public Intent PutStringArrayListExtra(string name, IList<string> value) { extras.PutStringArrayList(name, value); return this; }
+        public Intent PutParcelableArrayListExtra(string name, IList<IParcelable> value) { extras.values[name] = value; return this; }
+        public string GetStringExtra(string name) => extras.GetString(name);
+        public int GetIntExtra(string name, int defaultValue) => extras.GetInt(name, defaultValue);
+        public long GetLongExtra(string name, long defaultValue) => extras.GetLong(name, defaultValue);
+        public bool GetBooleanExtra(string name, bool defaultValue) => extras.GetBoolean(name, defaultValue);
+        public double GetDoubleExtra(string name, double defaultValue) => extras.GetDouble(name, defaultValue);
+        public float GetFloatExtra(string name, float defaultValue) => extras.GetFloat(name, defaultValue);
+        public string[] GetStringArrayExtra(string name) => extras.GetStringArray(name);
+        public IList<string> GetStringArrayListExtra(string name) => extras.GetStringArrayList(name);
+        public int[] GetIntArrayExtra(string name) => extras.GetIntArray(name);
+        public double[] GetDoubleArrayExtra(string name) => extras.GetDoubleArray(name);
+        public byte[] GetByteArrayExtra(string name) => extras.GetByteArray(name);
+        public Bundle GetBundleExtra(string name) => extras.GetBundle(name);
+        public Java.Lang.Object GetParcelableExtra(string name) => extras.GetParcelable(name);
+        public Java.IO.ISerializable GetSerializableExtra(string name) => extras.GetSerializable(name);
+        public void RemoveExtra(string name) => extras.Remove(name);
+    }
+
+    public class IntentFilter : Java.Lang.Object
+    {
+        readonly List<string> actions = new List<string>();
+        public IntentFilter() { }
+        public IntentFilter(string action) { actions.Add(action); }
+        public void AddAction(string action) => actions.Add(action);
+        public bool HasAction(string action) => actions.Contains(action);
+        public int CountActions() => actions.Count;
+        public string GetAction(int i) => actions[i];
+        public int Priority { get; set; }
+    }
+
+    public abstract class BroadcastReceiver : Java.Lang.Object
+    {
+        protected BroadcastReceiver() { }
+        protected BroadcastReceiver(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+        public abstract void OnReceive(Context context, Intent intent);
+        public bool IsInitialStickyBroadcast => false;
+        public void AbortBroadcast() { }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public class BroadcastReceiverAttribute : Attribute
+    {
+        public bool Enabled { get; set; }
+        public bool Exported { get; set; }
+        public string Name { get; set; }
+        public string Label { get; set; }
+        public string Permission { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public class IntentFilterAttribute : Attribute
+    {
+        public IntentFilterAttribute(string[] actions) { Actions = actions; }
+        public string[] Actions { get; }
+        public string[] Categories { get; set; }
+        public string DataScheme { get; set; }
+        public string DataMimeType { get; set; }
+        public int Priority { get; set; }
+    }
+
+    public class ContentResolver : Java.Lang.Object
+    {
+        internal static readonly ContentResolver Instance = new ContentResolver();
+        public System.IO.Stream OpenInputStream(Android.Net.Uri uri) => System.IO.File.OpenRead(uri.Path);
+        public System.IO.Stream OpenOutputStream(Android.Net.Uri uri) => System.IO.File.Create(uri.Path);
+        public string GetType(Android.Net.Uri uri) => null;
+    }
+
+    public interface ISharedPreferences : IJavaObject
+    {
+        IDictionary<string, object> All { get; }
+        bool Contains(string key);
+        ISharedPreferencesEditor Edit();
+        bool GetBoolean(string key, bool defValue);
+        float GetFloat(string key, float defValue);
+        int GetInt(string key, int defValue);
+        long GetLong(string key, long defValue);
+        string GetString(string key, string defValue);
+        ICollection<string> GetStringSet(string key, ICollection<string> defValues);
+    }
+
+    public interface ISharedPreferencesEditor : IJavaObject
+    {
+        void Apply();
+        ISharedPreferencesEditor Clear();
+        bool Commit();
+        ISharedPreferencesEditor PutBoolean(string key, bool value);
+        ISharedPreferencesEditor PutFloat(string key, float value);
+        ISharedPreferencesEditor PutInt(string key, int value);
+        ISharedPreferencesEditor PutLong(string key, long value);
+        ISharedPreferencesEditor PutString(string key, string value);
+        ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values);
+        ISharedPreferencesEditor Remove(string key);
+    }
+
+    /// <summary>SharedPreferences kept by the host for the life of the process: an editor's changes apply on Commit/Apply.</summary>
+    public static class SharedPreferencesStore
+    {
+        static readonly Dictionary<string, Prefs> all = new Dictionary<string, Prefs>();
+        public static ISharedPreferences Get(string name) { lock (all) return all.TryGetValue(name ?? "", out var p) ? p : all[name ?? ""] = new Prefs(); }
+        internal static void Clear() { lock (all) all.Clear(); }
+
+        sealed class Prefs : Java.Lang.Object, ISharedPreferences
+        {
+            internal readonly Dictionary<string, object> values = new Dictionary<string, object>();
+            public IDictionary<string, object> All { get { lock (values) return new Dictionary<string, object>(values); } }
+            public bool Contains(string key) { lock (values) return values.ContainsKey(key); }
+            public ISharedPreferencesEditor Edit() => new Editor(this);
+            T Get<T>(string key, T def) { lock (values) return values.TryGetValue(key, out var v) && v is T t ? t : def; }
+            public bool GetBoolean(string key, bool defValue) => Get(key, defValue);
+            public float GetFloat(string key, float defValue) => Get(key, defValue);
+            public int GetInt(string key, int defValue) => Get(key, defValue);
+            public long GetLong(string key, long defValue) => Get(key, defValue);
+            public string GetString(string key, string defValue) => Get(key, defValue);
+            public ICollection<string> GetStringSet(string key, ICollection<string> defValues) => Get(key, defValues);
+        }
+
+        sealed class Editor : Java.Lang.Object, ISharedPreferencesEditor
+        {
+            readonly Prefs prefs; readonly Dictionary<string, object> changes = new Dictionary<string, object>(); bool clear;
+            public Editor(Prefs p) { prefs = p; }
+            ISharedPreferencesEditor Put(string key, object v) { changes[key] = v; return this; }
+            public void Apply() => Commit();
+            public bool Commit()
+            {
+                lock (prefs.values)
+                {
+                    if (clear) prefs.values.Clear();
+                    foreach (var kv in changes) { if (kv.Value == null) prefs.values.Remove(kv.Key); else prefs.values[kv.Key] = kv.Value; }
+                }
+                changes.Clear(); clear = false;
+                return true;
+            }
+            public ISharedPreferencesEditor Clear() { clear = true; return this; }
+            public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value);
+            public ISharedPreferencesEditor PutFloat(string key, float value) => Put(key, value);
+            public ISharedPreferencesEditor PutInt(string key, int value) => Put(key, value);
+            public ISharedPreferencesEditor PutLong(string key, long value) => Put(key, value);
+            public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
+            public ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values) => Put(key, values == null ? null : new List<string>(values));
+            public ISharedPreferencesEditor Remove(string key) => Put(key, null);
+        }
+    }
+}
+
+namespace Android.Content.PM
+{
+    public enum Permission { Denied = -1, Granted = 0 }
+
+    [Flags]
+    public enum ConfigChanges
+    {
+        Mcc = 1, Mnc = 2, Locale = 4, Touchscreen = 8, Keyboard = 16, KeyboardHidden = 32, Navigation = 64, Orientation = 128,
+        ScreenLayout = 256, UiMode = 512, ScreenSize = 1024, SmallestScreenSize = 2048, Density = 4096, LayoutDirection = 8192, FontScale = 1073741824
+    }
+
+    public enum ScreenOrientation
+    {
+        Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5, SensorLandscape = 6,
+        SensorPortrait = 7, ReverseLandscape = 8, ReversePortrait = 9, FullSensor = 10, UserLandscape = 11, UserPortrait = 12, FullUser = 13, Locked = 14
+    }
+
+    public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
+
+    [Flags]
+    public enum PackageInfoFlags { Activities = 1, MetaData = 128, Signatures = 64 }
+
+    public class PackageInfo : Java.Lang.Object
+    {
+        public string PackageName { get; set; }
+        public string VersionName { get; set; }
+        public int VersionCode { get; set; }
+        public long LongVersionCode => VersionCode;
+        public long FirstInstallTime { get; set; }
+        public long LastUpdateTime { get; set; }
+        public ApplicationInfo ApplicationInfo { get; set; } = new ApplicationInfo();
+    }
+
+    public class ApplicationInfo : Java.Lang.Object
+    {
+        public string DataDir => AndroidHost.Folder(System.IO.Path.Combine("data", "data", AndroidHost.PackageName)).Path;
+        public string SourceDir => AppContext.BaseDirectory;
+        public string PackageName => AndroidHost.PackageName;
+        public Android.OS.Bundle MetaData { get; } = new Android.OS.Bundle();
+    }
+
+    public class PackageManager : Java.Lang.Object
+    {
+        internal static readonly PackageManager Instance = new PackageManager();
+        public const string FeatureBluetooth = "android.hardware.bluetooth";
+        public const string FeatureCamera = "android.hardware.camera";
+        public const string FeatureLocationGps = "android.hardware.location.gps";
+        public const string FeatureUsbHost = "android.hardware.usb.host";
+        public const string FeatureWifi = "android.hardware.wifi";
+        public const string FeatureTelephony = "android.hardware.telephony";
+
+        public class NameNotFoundException : Java.Lang.Exception { public NameNotFoundException(string name) : base(name) { } }
+
+        /// <summary>This app's version is the entry assembly's version.</summary>
+        public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
+        {
+            if (packageName != AndroidHost.PackageName) throw new NameNotFoundException(packageName);
+            var asm = System.Reflection.Assembly.GetEntryAssembly() ?? typeof(PackageManager).Assembly;
+            var v = asm.GetName().Version ?? new Version(1, 0);
+            return new PackageInfo { PackageName = packageName, VersionName = v.ToString(), VersionCode = Math.Max(1, v.Major * 10000 + v.Minor * 100 + Math.Max(0, v.Build)) };
+        }
+        public PackageInfo GetPackageInfo(string packageName, int flags) => GetPackageInfo(packageName, (PackageInfoFlags)flags);
+        public ApplicationInfo GetApplicationInfo(string packageName, PackageInfoFlags flags) => new ApplicationInfo();
+        public bool HasSystemFeature(string name) => false;
+        public Intent GetLaunchIntentForPackage(string packageName) => null;
+    }
+}

@@ -1,0 +1,569 @@
+// Stand-in for Mono.Android's device APIs (Android.Bluetooth, Android.Hardware(.Usb/.Camera2), Android.Net(.Wifi),
+// Android.Locations, Android.Telephony, Android.Speech.Tts, Android.Media): what a phone reports when no Bluetooth,
+// USB, Wi-Fi or mobile network is attached and no position is known.
+using System;
+using System.Collections.Generic;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+
+namespace Android.Bluetooth
+{
+    public enum State { Off = 10, TurningOn = 11, On = 12, TurningOff = 13, Disconnected = 0, Connecting = 1, Connected = 2, Disconnecting = 3 }
+    public enum Bond { None = 10, Bonding = 11, Bonded = 12 }
+    public enum ScanMode { None = 20, Connectable = 21, ConnectableDiscoverable = 23 }
+    public enum BluetoothDeviceType { Unknown = 0, Classic = 1, Le = 2, Dual = 3 }
+
+    public class BluetoothManager : Java.Lang.Object { public BluetoothAdapter Adapter => BluetoothAdapter.DefaultAdapter; }
+
+    /// <summary>The phone's Bluetooth adapter: switched off, nothing paired, and discovery finds no device.</summary>
+    public sealed class BluetoothAdapter : Java.Lang.Object
+    {
+        public const string ActionStateChanged = "android.bluetooth.adapter.action.STATE_CHANGED";
+        public const string ActionDiscoveryStarted = "android.bluetooth.adapter.action.DISCOVERY_STARTED";
+        public const string ActionDiscoveryFinished = "android.bluetooth.adapter.action.DISCOVERY_FINISHED";
+        public const string ActionConnectionStateChanged = "android.bluetooth.adapter.action.CONNECTION_STATE_CHANGED";
+        public const string ActionRequestEnable = "android.bluetooth.adapter.action.REQUEST_ENABLE";
+        public const string ActionRequestDiscoverable = "android.bluetooth.adapter.action.REQUEST_DISCOVERABLE";
+        public const string ExtraState = "android.bluetooth.adapter.extra.STATE";
+        public const string ExtraPreviousState = "android.bluetooth.adapter.extra.PREVIOUS_STATE";
+        public const string ExtraConnectionState = "android.bluetooth.adapter.extra.CONNECTION_STATE";
+        public const int Error = int.MinValue;
+
+        static readonly BluetoothAdapter adapter = new BluetoothAdapter();
+        public static BluetoothAdapter DefaultAdapter => adapter;
+        public static bool CheckBluetoothAddress(string address) => address != null && System.Text.RegularExpressions.Regex.IsMatch(address, "^([0-9A-F]{2}:){5}[0-9A-F]{2}$");
+
+        public string Name => "standin";
+        public string Address => "02:00:00:00:00:00";
+        public State State { get; private set; } = State.Off;
+        public bool IsEnabled => State == State.On;
+        public bool IsDiscovering { get; private set; }
+        public ScanMode ScanMode => ScanMode.None;
+        public ICollection<BluetoothDevice> BondedDevices => new List<BluetoothDevice>();
+
+        /// <summary>Switches on; the state change is broadcast as on a phone.</summary>
+        public bool Enable() => Switch(State.On);
+        public bool Disable() => Switch(State.Off);
+        bool Switch(State to)
+        {
+            if (State == to) return true;
+            var from = State; State = to;
+            var i = new Intent(ActionStateChanged); i.PutExtra(ExtraState, (int)to); i.PutExtra(ExtraPreviousState, (int)from);
+            Android.App.AndroidHost.SendBroadcast(i);
+            return true;
+        }
+        /// <summary>Discovery starts and finishes at once: no device is in range.</summary>
+        public bool StartDiscovery()
+        {
+            if (!IsEnabled) return false;
+            Android.App.AndroidHost.SendBroadcast(new Intent(ActionDiscoveryStarted));
+            Android.App.AndroidHost.SendBroadcast(new Intent(ActionDiscoveryFinished));
+            return true;
+        }
+        public bool CancelDiscovery() { IsDiscovering = false; return true; }
+        public BluetoothDevice GetRemoteDevice(string address)
+        {
+            if (!CheckBluetoothAddress(address)) throw new Java.Lang.IllegalArgumentException(address + " is not a valid Bluetooth address");
+            return new BluetoothDevice(address);
+        }
+        public BluetoothServerSocket ListenUsingRfcommWithServiceRecord(string name, Java.Util.UUID uuid) =>
+            IsEnabled ? new BluetoothServerSocket() : throw new Java.IO.IOException("Bluetooth is off");
+        public BluetoothServerSocket ListenUsingInsecureRfcommWithServiceRecord(string name, Java.Util.UUID uuid) => ListenUsingRfcommWithServiceRecord(name, uuid);
+    }
+
+    public class BluetoothClass : Java.Lang.Object
+    {
+        public int DeviceClass => 0;
+        public MajorDeviceClass MajorDeviceClass => MajorDeviceClass.Uncategorized;
+    }
+    public enum MajorDeviceClass { Misc = 0, Computer = 256, Phone = 512, Networking = 768, AudioVideo = 1024, Peripheral = 1280, Imaging = 1536, Wearable = 1792, Toy = 2048, Health = 2304, Uncategorized = 7936 }
+
+    /// <summary>A remote device by address; none is ever in range, so connecting fails.</summary>
+    public sealed class BluetoothDevice : Java.Lang.Object
+    {
+        public const string ActionFound = "android.bluetooth.device.action.FOUND";
+        public const string ActionBondStateChanged = "android.bluetooth.device.action.BOND_STATE_CHANGED";
+        public const string ActionAclConnected = "android.bluetooth.device.action.ACL_CONNECTED";
+        public const string ActionAclDisconnected = "android.bluetooth.device.action.ACL_DISCONNECTED";
+        public const string ActionPairingRequest = "android.bluetooth.device.action.PAIRING_REQUEST";
+        public const string ExtraDevice = "android.bluetooth.device.extra.DEVICE";
+        public const string ExtraBondState = "android.bluetooth.device.extra.BOND_STATE";
+        public const string ExtraPreviousBondState = "android.bluetooth.device.extra.PREVIOUS_BOND_STATE";
+        public const string ExtraRssi = "android.bluetooth.device.extra.RSSI";
+        public const string ExtraName = "android.bluetooth.device.extra.NAME";
+        internal BluetoothDevice(string address) { Address = address; }
+        public string Address { get; }
+        public string Name => null;
+        public Bond BondState => Bond.None;
+        public BluetoothClass BluetoothClass { get; } = new BluetoothClass();
+        public BluetoothDeviceType Type => BluetoothDeviceType.Unknown;
+        public bool CreateBond() => false;
+        public bool SetPin(byte[] pin) => false;
+        public BluetoothSocket CreateRfcommSocketToServiceRecord(Java.Util.UUID uuid) => new BluetoothSocket(this);
+        public BluetoothSocket CreateInsecureRfcommSocketToServiceRecord(Java.Util.UUID uuid) => new BluetoothSocket(this);
+        public override string ToString() => Address;
+    }
+
+    public sealed class BluetoothSocket : Java.Lang.Object
+    {
+        internal BluetoothSocket(BluetoothDevice d) { RemoteDevice = d; }
+        public BluetoothDevice RemoteDevice { get; }
+        public bool IsConnected => false;
+        public System.IO.Stream InputStream => throw new Java.IO.IOException("socket not connected");
+        public System.IO.Stream OutputStream => throw new Java.IO.IOException("socket not connected");
+        public void Connect() => throw new Java.IO.IOException("read failed, socket might closed or timeout: no device " + RemoteDevice.Address + " in range");
+        public System.Threading.Tasks.Task ConnectAsync() => System.Threading.Tasks.Task.Run(Connect);
+        public void Close() { }
+    }
+
+    public sealed class BluetoothServerSocket : Java.Lang.Object
+    {
+        bool closed;
+        /// <summary>No device ever connects: Accept waits until the socket is closed, then throws as Android does.</summary>
+        public BluetoothSocket Accept() { while (!closed) System.Threading.Thread.Sleep(50); throw new Java.IO.IOException("socket closed"); }
+        public BluetoothSocket Accept(int timeout) { System.Threading.Thread.Sleep(Math.Max(0, timeout)); throw new Java.IO.IOException("Try again"); }
+        public void Close() => closed = true;
+    }
+}
+
+namespace Android.Hardware
+{
+    public class SensorManager : Java.Lang.Object
+    {
+        public const float GravityEarth = 9.80665f;
+        public Sensor GetDefaultSensor(SensorType type) => null;
+        public IList<Sensor> GetSensorList(SensorType type) => new List<Sensor>();
+        public bool RegisterListener(ISensorEventListener listener, Sensor sensor, SensorDelay rate) => false;
+        public void UnregisterListener(ISensorEventListener listener) { }
+        public void UnregisterListener(ISensorEventListener listener, Sensor sensor) { }
+        public static bool GetRotationMatrix(float[] r, float[] i, float[] gravity, float[] geomagnetic) => false;
+        public static float[] GetOrientation(float[] r, float[] values) => values;
+    }
+    public enum SensorType { All = -1, Accelerometer = 1, MagneticField = 2, Orientation = 3, Gyroscope = 4, Light = 5, Pressure = 6, Gravity = 9, LinearAcceleration = 10, RotationVector = 11 }
+    public enum SensorDelay { Fastest = 0, Game = 1, Ui = 2, Normal = 3 }
+    public enum SensorStatus { Unreliable = 0, AccuracyLow = 1, AccuracyMedium = 2, AccuracyHigh = 3 }
+    public class Sensor : Java.Lang.Object { public SensorType Type { get; } public string Name { get; } }
+    public class SensorEvent : Java.Lang.Object { public Sensor Sensor { get; set; } public IList<float> Values { get; set; } public SensorStatus Accuracy { get; set; } public long Timestamp { get; set; } }
+    public interface ISensorEventListener : IJavaObject
+    {
+        void OnAccuracyChanged(Sensor sensor, [GeneratedEnum] SensorStatus accuracy);
+        void OnSensorChanged(SensorEvent e);
+    }
+}
+
+namespace Android.Hardware.Usb
+{
+    public class UsbDevice : Java.Lang.Object { public string DeviceName { get; set; } public int VendorId { get; set; } public int ProductId { get; set; } }
+    public class UsbAccessory : Java.Lang.Object { }
+
+    /// <summary>No USB device or accessory is attached.</summary>
+    public class UsbManager : Java.Lang.Object
+    {
+        public const string ActionUsbDeviceAttached = "android.hardware.usb.action.USB_DEVICE_ATTACHED";
+        public const string ActionUsbDeviceDetached = "android.hardware.usb.action.USB_DEVICE_DETACHED";
+        public const string ActionUsbAccessoryAttached = "android.hardware.usb.action.USB_ACCESSORY_ATTACHED";
+        public const string ActionUsbAccessoryDetached = "android.hardware.usb.action.USB_ACCESSORY_DETACHED";
+        public const string ExtraDevice = "device";
+        public const string ExtraPermissionGranted = "permission";
+        public IDictionary<string, UsbDevice> DeviceList => new Dictionary<string, UsbDevice>();
+        public UsbAccessory[] GetAccessoryList() => null;
+        public bool HasPermission(UsbDevice device) => false;
+        public void RequestPermission(UsbDevice device, Android.App.PendingIntent pi) { }
+    }
+}
+
+namespace Android.Hardware.Camera2
+{
+    /// <summary>No camera is attached.</summary>
+    public class CameraManager : Java.Lang.Object
+    {
+        public string[] GetCameraIdList() => new string[0];
+    }
+}
+
+namespace Android.Net
+{
+    public enum ConnectivityType { Mobile = 0, Wifi = 1, Wimax = 6, Ethernet = 9, Bluetooth = 7, Dummy = 8, MobileDun = 4, Vpn = 17 }
+
+    public class NetworkInfo : Java.Lang.Object
+    {
+        public NetworkInfo(ConnectivityType type) { Type = type; }
+        public ConnectivityType Type { get; }
+        public string TypeName => Type.ToString().ToUpperInvariant();
+        public bool IsConnected => false;
+        public bool IsConnectedOrConnecting => false;
+        public bool IsAvailable => false;
+        public NetworkInfoState GetState() => NetworkInfoState.Disconnected;
+    }
+    public enum NetworkInfoState { Connecting = 0, Connected = 1, Suspended = 2, Disconnecting = 3, Disconnected = 4, Unknown = 5 }
+
+    /// <summary>No network is connected: ActiveNetworkInfo is null and every network reports disconnected.</summary>
+    public class ConnectivityManager : Java.Lang.Object
+    {
+        public const string ConnectivityAction = "android.net.conn.CONNECTIVITY_CHANGE";
+        public NetworkInfo ActiveNetworkInfo => null;
+        public NetworkInfo GetNetworkInfo(ConnectivityType type) => new NetworkInfo(type);
+        public NetworkInfo[] GetAllNetworkInfo() => new[] { new NetworkInfo(ConnectivityType.Mobile), new NetworkInfo(ConnectivityType.Wifi) };
+        public bool IsActiveNetworkMetered => false;
+    }
+
+    /// <summary>A URI (scheme:ssp#fragment); file paths are the local path.</summary>
+    public class Uri : Java.Lang.Object
+    {
+        readonly string text;
+        Uri(string s) { text = s; }
+        public static Uri Parse(string s) => new Uri(s);
+        public static Uri FromFile(Java.IO.File f) => new Uri("file://" + f.AbsolutePath);
+        public static readonly Uri Empty = new Uri("");
+        public static string Encode(string s) => System.Uri.EscapeDataString(s ?? "");
+        public static string Encode(string s, string allow)
+        {
+            var sb = new System.Text.StringBuilder();
+            foreach (var c in s ?? "") sb.Append(allow != null && allow.IndexOf(c) >= 0 ? c.ToString() : System.Uri.EscapeDataString(c.ToString()));
+            return sb.ToString();
+        }
+        public static string Decode(string s) => System.Uri.UnescapeDataString(s ?? "");
+        public string Scheme => text.IndexOf(':') > 0 ? text.Substring(0, text.IndexOf(':')) : null;
+        public string SchemeSpecificPart => Scheme == null ? text : text.Substring(Scheme.Length + 1);
+        public string Path => Scheme == "file" ? Decode(text.Substring(7)) : System.Uri.TryCreate(text, UriKind.Absolute, out var u) ? u.AbsolutePath : text;
+        public string Host => System.Uri.TryCreate(text, UriKind.Absolute, out var u) ? u.Host : null;
+        public string LastPathSegment => System.IO.Path.GetFileName(Path);
+        public override string ToString() => text;
+    }
+}
+
+namespace Android.Net.Wifi
+{
+    public enum WifiState { Disabling = 0, Disabled = 1, Enabling = 2, Enabled = 3, Unknown = 4 }
+    public enum WifiStatus { Current = 0, Disabled = 1, Enabled = 2 }
+    public enum ProtocolType { Wpa = 0, Rsn = 1 }
+    public enum KeyManagementType { None = 0, WpaPsk = 1, WpaEap = 2, Ieee8021x = 3 }
+    public enum PairwiseCipherType { None = 0, Tkip = 1, Ccmp = 2 }
+    public enum GroupCipherType { Wep40 = 0, Wep104 = 1, Tkip = 2, Ccmp = 3 }
+    public enum AuthAlgorithmType { Open = 0, Shared = 1, Leap = 2 }
+
+    public class ScanResult : Java.Lang.Object
+    {
+        public string Ssid { get; set; }
+        public string Bssid { get; set; }
+        public string Capabilities { get; set; }
+        public int Level { get; set; }
+        public int Frequency { get; set; }
+    }
+
+    public class WifiInfo : Java.Lang.Object
+    {
+        public string SSID => "<unknown ssid>";
+        public string BSSID => null;
+        public int NetworkId => -1;
+        public int Rssi => -127;
+        public int IpAddress => 0;
+        public string MacAddress => "02:00:00:00:00:00";
+        public int LinkSpeed => -1;
+    }
+
+    public class WifiConfiguration : Java.Lang.Object
+    {
+        public string Ssid { get; set; }
+        public string Bssid { get; set; }
+        public int NetworkId { get; set; } = -1;
+        public bool HiddenSSID { get; set; }
+        public WifiStatus StatusField { get; set; }
+        public string PreSharedKey { get; set; }
+        public int Priority { get; set; }
+        public IList<string> WepKeys { get; } = new string[4];
+        public int WepTxKeyIndex { get; set; }
+        public Java.Util.BitSet AllowedProtocols { get; } = new Java.Util.BitSet();
+        public Java.Util.BitSet AllowedKeyManagement { get; } = new Java.Util.BitSet();
+        public Java.Util.BitSet AllowedPairwiseCiphers { get; } = new Java.Util.BitSet();
+        public Java.Util.BitSet AllowedGroupCiphers { get; } = new Java.Util.BitSet();
+        public Java.Util.BitSet AllowedAuthAlgorithms { get; } = new Java.Util.BitSet();
+    }
+
+    /// <summary>The phone's Wi-Fi: it can be switched on, but no access point is ever in range, so no network joins.</summary>
+    public class WifiManager : Java.Lang.Object
+    {
+        public const string ScanResultsAvailableAction = "android.net.wifi.SCAN_RESULTS";
+        public const string WifiStateChangedAction = "android.net.wifi.WIFI_STATE_CHANGED";
+        public const string NetworkStateChangedAction = "android.net.wifi.STATE_CHANGE";
+        public const string ExtraWifiState = "wifi_state";
+        public const string ExtraPreviousWifiState = "previous_wifi_state";
+        readonly List<WifiConfiguration> configured = new List<WifiConfiguration>();
+        public bool IsWifiEnabled { get; private set; }
+        public WifiState WifiState => IsWifiEnabled ? WifiState.Enabled : WifiState.Disabled;
+        public bool SetWifiEnabled(bool enabled)
+        {
+            if (IsWifiEnabled == enabled) return true;
+            var from = WifiState; IsWifiEnabled = enabled;
+            var i = new Intent(WifiStateChangedAction); i.PutExtra(ExtraWifiState, (int)WifiState); i.PutExtra(ExtraPreviousWifiState, (int)from);
+            Android.App.AndroidHost.SendBroadcast(i);
+            return true;
+        }
+        /// <summary>A scan finds nothing; its results are broadcast as on a phone.</summary>
+        public bool StartScan()
+        {
+            if (!IsWifiEnabled) return false;
+            Android.App.AndroidHost.SendBroadcast(new Intent(ScanResultsAvailableAction));
+            return true;
+        }
+        public IList<ScanResult> ScanResults => new List<ScanResult>();
+        public WifiInfo ConnectionInfo => new WifiInfo();
+        public IList<WifiConfiguration> ConfiguredNetworks => IsWifiEnabled ? new List<WifiConfiguration>(configured) : null;
+        public int AddNetwork(WifiConfiguration config)
+        {
+            if (!IsWifiEnabled) return -1;
+            config.NetworkId = configured.Count; configured.Add(config); return config.NetworkId;
+        }
+        public bool RemoveNetwork(int netId) => configured.RemoveAll(c => c.NetworkId == netId) > 0;
+        public bool SaveConfiguration() => IsWifiEnabled;
+        public bool EnableNetwork(int netId, bool disableOthers) => IsWifiEnabled && configured.Exists(c => c.NetworkId == netId);
+        public bool DisableNetwork(int netId) => configured.Exists(c => c.NetworkId == netId);
+        public bool Disconnect() => IsWifiEnabled;
+        public bool Reconnect() => IsWifiEnabled;
+        public static int CalculateSignalLevel(int rssi, int numLevels) => rssi <= -100 ? 0 : rssi >= -55 ? numLevels - 1 : (int)((rssi + 100) * (numLevels - 1) / 45f);
+    }
+}
+
+namespace Java.Util
+{
+    public class BitSet : Java.Lang.Object
+    {
+        readonly HashSet<int> bits = new HashSet<int>();
+        public void Set(int i) => bits.Add(i);
+        public void Clear(int i) => bits.Remove(i);
+        public void Clear() => bits.Clear();
+        public bool Get(int i) => bits.Contains(i);
+        public int Cardinality() => bits.Count;
+    }
+}
+
+namespace Android.Locations
+{
+    public enum Availability { OutOfService = 0, TemporarilyUnavailable = 1, Available = 2 }
+    public enum GpsEvent { Started = 1, Stopped = 2, FirstFix = 3, SatelliteStatus = 4 }
+
+    public class Location : Java.Lang.Object
+    {
+        public Location(string provider) { Provider = provider; }
+        public Location(Location l) { Provider = l.Provider; Latitude = l.Latitude; Longitude = l.Longitude; Altitude = l.Altitude; Accuracy = l.Accuracy; Time = l.Time; Speed = l.Speed; Bearing = l.Bearing; }
+        public string Provider { get; set; }
+        public double Latitude { get; set; }
+        public double Longitude { get; set; }
+        public double Altitude { get; set; }
+        public float Accuracy { get; set; }
+        public float Speed { get; set; }
+        public float Bearing { get; set; }
+        public long Time { get; set; }
+        public long ElapsedRealtimeNanos { get; set; }
+        public bool HasAltitude => Altitude != 0;
+        public bool HasAccuracy => Accuracy != 0;
+        public bool HasSpeed => Speed != 0;
+        public bool HasBearing => Bearing != 0;
+        public Bundle Extras { get; set; }
+        /// <summary>Great-circle distance on a sphere of radius 6371 km, in metres.</summary>
+        public float DistanceTo(Location dest)
+        {
+            double r = Math.PI / 180, dLat = (dest.Latitude - Latitude) * r, dLon = (dest.Longitude - Longitude) * r;
+            double a = Math.Sin(dLat / 2) * Math.Sin(dLat / 2) + Math.Cos(Latitude * r) * Math.Cos(dest.Latitude * r) * Math.Sin(dLon / 2) * Math.Sin(dLon / 2);
+            return (float)(6371000 * 2 * Math.Atan2(Math.Sqrt(a), Math.Sqrt(1 - a)));
+        }
+    }
+
+    public interface ILocationListener : IJavaObject
+    {
+        void OnLocationChanged(Location location);
+        void OnProviderDisabled(string provider);
+        void OnProviderEnabled(string provider);
+        void OnStatusChanged(string provider, [GeneratedEnum] Availability status, Bundle extras);
+    }
+
+    public class Criteria : Java.Lang.Object { public Accuracy Accuracy { get; set; } public Power PowerRequirement { get; set; } }
+    public enum Accuracy { NoRequirement = 0, Fine = 1, Coarse = 2, Low = 1, Medium = 2, High = 3 }
+    public enum Power { NoRequirement = 0, Low = 1, Medium = 2, High = 3 }
+
+    public class GpsSatellite : Java.Lang.Object
+    {
+        public float Azimuth { get; set; }
+        public float Elevation { get; set; }
+        public int Prn { get; set; }
+        public float Snr { get; set; }
+        public bool HasAlmanac() => false;
+        public bool HasEphemeris() => false;
+        public bool UsedInFix() => false;
+    }
+
+    public class GpsStatus : Java.Lang.Object
+    {
+        public int MaxSatellites => 255;
+        public int TimeToFirstFix => 0;
+        public IEnumerable<GpsSatellite> Satellites => new List<GpsSatellite>();
+        public interface IListener : IJavaObject { void OnGpsStatusChanged([GeneratedEnum] GpsEvent e); }
+    }
+
+    /// <summary>The phone's location service with no GPS fix and no network position: providers are off, nothing is reported.</summary>
+    public class LocationManager : Java.Lang.Object
+    {
+        public const string GpsProvider = "gps";
+        public const string NetworkProvider = "network";
+        public const string PassiveProvider = "passive";
+        public const string ProvidersChangedAction = "android.location.PROVIDERS_CHANGED";
+        public bool IsProviderEnabled(string provider) => false;
+        public IList<string> AllProviders => new List<string> { GpsProvider, NetworkProvider, PassiveProvider };
+        public IList<string> GetProviders(bool enabledOnly) => enabledOnly ? new List<string>() : AllProviders;
+        public string GetBestProvider(Criteria criteria, bool enabledOnly) => enabledOnly ? null : GpsProvider;
+        public Location GetLastKnownLocation(string provider) => null;
+        public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener) { }
+        public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener, Looper looper) { }
+        public void RequestSingleUpdate(string provider, ILocationListener listener, Looper looper) { }
+        public void RemoveUpdates(ILocationListener listener) { }
+        public bool AddGpsStatusListener(GpsStatus.IListener listener) => true;
+        public void RemoveGpsStatusListener(GpsStatus.IListener listener) { }
+        public GpsStatus GetGpsStatus(GpsStatus status) => status ?? new GpsStatus();
+        public bool AddNmeaListener(IOnNmeaMessageListener listener) => true;
+        public void RemoveNmeaListener(IOnNmeaMessageListener listener) { }
+    }
+    public interface IOnNmeaMessageListener : IJavaObject { void OnNmeaMessage(string message, long timestamp); }
+}
+
+namespace Android.Telephony
+{
+    public enum SimState { Unknown = 0, Absent = 1, PinRequired = 2, PukRequired = 3, NetworkLocked = 4, Ready = 5 }
+    public enum DataConnectionStatus { Disconnected = 0, Connecting = 1, Connected = 2, Suspended = 3 }
+    public enum PhoneType { None = 0, Gsm = 1, Cdma = 2, Sip = 3 }
+    public enum CallState { Idle = 0, Ringing = 1, Offhook = 2 }
+
+    /// <summary>A phone with no SIM card.</summary>
+    public class TelephonyManager : Java.Lang.Object
+    {
+        public SimState SimState => SimState.Absent;
+        public DataConnectionStatus DataState => DataConnectionStatus.Disconnected;
+        public PhoneType PhoneType => PhoneType.None;
+        public CallState CallState => CallState.Idle;
+        public string NetworkOperator => "";
+        public string NetworkOperatorName => "";
+        public string NetworkCountryIso => "";
+        public string SimCountryIso => "";
+        public string SimOperator => "";
+        public string SimOperatorName => "";
+        public string SimSerialNumber => null;
+        public string Line1Number => null;
+        public bool IsNetworkRoaming => false;
+        public string DeviceId => null;
+        public string Imei => null;
+        public string Meid => null;
+        public string GetImei(int slot) => null;
+        public string GetMeid(int slot) => null;
+        public string SubscriberId => null;
+        public int PhoneCount => 0;
+    }
+}
+
+namespace Android.Speech.Tts
+{
+    public enum OperationResult { Error = -1, Success = 0, LangMissingData = -1, LangNotSupported = -2 }
+    public enum QueueMode { Flush = 0, Add = 1 }
+    public enum LanguageAvailableResult { MissingData = -1, NotSupported = -2, Available = 0, CountryAvailable = 1, CountryVarAvailable = 2 }
+
+    /// <summary>No speech engine is installed: initialisation reports an error and nothing is spoken.</summary>
+    public class TextToSpeech : Java.Lang.Object
+    {
+        public TextToSpeech(Context context, IOnInitListener listener)
+        {
+            Android.App.AndroidHost.Enqueue(null, () => listener?.OnInit(OperationResult.Error), 0);
+        }
+        public LanguageAvailableResult SetLanguage(Java.Util.Locale loc) => LanguageAvailableResult.NotSupported;
+        public LanguageAvailableResult IsLanguageAvailable(Java.Util.Locale loc) => LanguageAvailableResult.NotSupported;
+        public OperationResult Speak(string text, QueueMode queueMode, IDictionary<string, string> @params) => OperationResult.Error;
+        public OperationResult Speak(Java.Lang.ICharSequence text, QueueMode queueMode, Bundle @params, string utteranceId) => OperationResult.Error;
+        public OperationResult SetSpeechRate(float rate) => OperationResult.Success;
+        public OperationResult SetPitch(float pitch) => OperationResult.Success;
+        public OperationResult Stop() => OperationResult.Success;
+        public void Shutdown() { }
+        public bool IsSpeaking => false;
+        public interface IOnInitListener : IJavaObject { void OnInit([GeneratedEnum] OperationResult status); }
+    }
+}
+
+namespace Android.Media
+{
+    public enum Stream { VoiceCall = 0, System = 1, Ring = 2, Music = 3, Alarm = 4, Notification = 5 }
+    public enum Tone { PropBeep = 24, PropAck = 25, PropNack = 26, CdmaAlertCallGuard = 93 }
+
+    /// <summary>No sound is played on this host.</summary>
+    public class ToneGenerator : Java.Lang.Object
+    {
+        public ToneGenerator(Stream stream, int volume) { }
+        public bool StartTone(Tone tone) => true;
+        public bool StartTone(Tone tone, int durationMs) => true;
+        public void StopTone() { }
+        public void Release() { }
+    }
+
+    public class MediaPlayer : Java.Lang.Object
+    {
+        public static MediaPlayer Create(Context context, int resid) => new MediaPlayer();
+        public void Start() { }
+        public void Stop() { }
+        public void Release() { }
+        public void Reset() { }
+        public bool IsPlaying => false;
+        public event EventHandler Completion;
+    }
+
+    public class MediaScannerConnection : Java.Lang.Object
+    {
+        public static void ScanFile(Context context, string[] paths, string[] mimeTypes, IOnScanCompletedListener callback) { }
+        public interface IOnScanCompletedListener : IJavaObject { void OnScanCompleted(string path, Android.Net.Uri uri); }
+    }
+
+    public class ExifInterface : Java.Lang.Object
+    {
+        readonly Dictionary<string, string> attrs = new Dictionary<string, string>();
+        public ExifInterface(string filename) { }
+        public string GetAttribute(string tag) => attrs.TryGetValue(tag, out var v) ? v : null;
+        public void SetAttribute(string tag, string value) => attrs[tag] = value;
+        public void SaveAttributes() { }
+        public int GetAttributeInt(string tag, int defaultValue) => int.TryParse(GetAttribute(tag), out var v) ? v : defaultValue;
+        public const string TagOrientation = "Orientation";
+        public const string TagDatetime = "DateTime";
+        public const string TagGpsLatitude = "GPSLatitude";
+        public const string TagGpsLongitude = "GPSLongitude";
+        public const string TagGpsAltitude = "GPSAltitude";
+    }
+}
+
+namespace Android.Views.Animations
+{
+    public class Animation : Java.Lang.Object
+    {
+        public long Duration { get; set; }
+        public int RepeatCount { get; set; }
+        public RepeatMode RepeatMode { get; set; }
+        public bool FillAfter { get; set; }
+        public void Cancel() { }
+        public void Reset() { }
+        public IInterpolator Interpolator { get; set; }
+        public event EventHandler<AnimationStartEventArgs> AnimationStart;
+        public event EventHandler<AnimationEndEventArgs> AnimationEnd;
+        public class AnimationStartEventArgs : EventArgs { }
+        public class AnimationEndEventArgs : EventArgs { }
+    }
+    public enum RepeatMode { Restart = 1, Reverse = 2 }
+    public interface IInterpolator : IJavaObject { }
+    public class LinearInterpolator : Java.Lang.Object, IInterpolator { }
+    public class AlphaAnimation : Animation { public AlphaAnimation(float from, float to) { } }
+    public class RotateAnimation : Animation
+    {
+        public RotateAnimation(float fromDegrees, float toDegrees) { }
+        public RotateAnimation(float fromDegrees, float toDegrees, Dimension pivotXType, float pivotX, Dimension pivotYType, float pivotY) { }
+    }
+    public class TranslateAnimation : Animation { public TranslateAnimation(float fromX, float toX, float fromY, float toY) { } }
+    public class ScaleAnimation : Animation { public ScaleAnimation(float fromX, float toX, float fromY, float toY) { } }
+    public enum Dimension { Absolute = 0, RelativeToSelf = 1, RelativeToParent = 2 }
+    public static class AnimationUtils { public static Animation LoadAnimation(Context context, int id) => new Animation(); }
+}
+
+// Namespaces the code imports without using a type from them.
+namespace Android.Location { internal static class NamespaceMarker { } }
+namespace Android.Bluetooth.LE { internal static class NamespaceMarker { } }

@@ -1,0 +1,362 @@
+// Stand-in for Mono.Android's Android.Graphics (+ .Drawables): colors are real values; Canvas, Paint, Bitmap and
+// drawables keep their settings and draw nothing.
+using System;
+using System.Collections.Generic;
+
+namespace Android.Graphics
+{
+    public struct Color
+    {
+        readonly int argb;
+        public Color(int argb) { this.argb = argb; }
+        public Color(byte r, byte g, byte b) : this(r, g, b, (byte)255) { }
+        public Color(byte r, byte g, byte b, byte a) { argb = (a << 24) | (r << 16) | (g << 8) | b; }
+        public Color(int r, int g, int b) : this((byte)r, (byte)g, (byte)b) { }
+        public Color(int r, int g, int b, int a) : this((byte)r, (byte)g, (byte)b, (byte)a) { }
+        public byte A => (byte)(argb >> 24);
+        public byte R => (byte)(argb >> 16);
+        public byte G => (byte)(argb >> 8);
+        public byte B => (byte)argb;
+        public int ToArgb() => argb;
+        public static implicit operator int(Color c) => c.argb;
+        public static bool operator ==(Color a, Color b) => a.argb == b.argb;
+        public static bool operator !=(Color a, Color b) => a.argb != b.argb;
+        public override bool Equals(object o) => o is Color c && c.argb == argb;
+        public override int GetHashCode() => argb;
+        public override string ToString() => "#" + argb.ToString("X8");
+
+        public static Color Argb(int a, int r, int g, int b) => new Color(r, g, b, a);
+        public static Color Rgb(int r, int g, int b) => new Color(r, g, b);
+        public static int GetAlphaComponent(int c) => (c >> 24) & 0xff;
+        public static int GetRedComponent(int c) => (c >> 16) & 0xff;
+        public static int GetGreenComponent(int c) => (c >> 8) & 0xff;
+        public static int GetBlueComponent(int c) => c & 0xff;
+        /// <summary>Parses #RGB, #ARGB, #RRGGBB, #AARRGGBB and the named colors Android knows.</summary>
+        public static Color ParseColor(string s)
+        {
+            s = s.Trim();
+            if (s.StartsWith("#"))
+            {
+                var h = s.Substring(1);
+                if (h.Length == 3 || h.Length == 4) h = string.Concat(Array.ConvertAll(h.ToCharArray(), c => new string(c, 2)));
+                uint v = Convert.ToUInt32(h, 16);
+                if (h.Length == 6) v |= 0xff000000;
+                else if (h.Length != 8) throw new ArgumentException("Unknown color " + s);
+                return new Color(unchecked((int)v));
+            }
+            return s.ToLowerInvariant() switch
+            {
+                "black" => Black, "white" => White, "red" => Red, "green" => Green, "blue" => Blue, "yellow" => Yellow,
+                "gray" or "grey" => Gray, "cyan" => Cyan, "magenta" => Magenta, "transparent" => Transparent,
+                _ => throw new ArgumentException("Unknown color " + s)
+            };
+        }
+        public static Color Black => new Color(unchecked((int)0xff000000));
+        public static Color White => new Color(unchecked((int)0xffffffff));
+        public static Color Red => new Color(unchecked((int)0xffff0000));
+        public static Color Green => new Color(unchecked((int)0xff00ff00));
+        public static Color Blue => new Color(unchecked((int)0xff0000ff));
+        public static Color Yellow => new Color(unchecked((int)0xffffff00));
+        public static Color Cyan => new Color(unchecked((int)0xff00ffff));
+        public static Color Magenta => new Color(unchecked((int)0xffff00ff));
+        public static Color Gray => new Color(unchecked((int)0xff888888));
+        public static Color DarkGray => new Color(unchecked((int)0xff444444));
+        public static Color LightGray => new Color(unchecked((int)0xffcccccc));
+        public static Color Orange => new Color(unchecked((int)0xffffa500));
+        public static Color Transparent => new Color(0);
+    }
+
+    public enum Format { Unknown = 0, Translucent = -3, Transparent = -2, Opaque = -1, Rgba8888 = 1, Rgbx8888 = 2, Rgb888 = 3, Rgb565 = 4 }
+
+    [Flags] public enum PaintFlags { AntiAlias = 1, FilterBitmap = 2, Dither = 4, UnderlineText = 8, StrikeThruText = 16, FakeBoldText = 32 }
+
+    public class Paint : Java.Lang.Object
+    {
+        public enum Style { Fill = 0, Stroke = 1, FillAndStroke = 2 }
+        public enum Align { Left = 0, Center = 1, Right = 2 }
+        public enum Cap { Butt = 0, Round = 1, Square = 2 }
+        public enum Join { Miter = 0, Round = 1, Bevel = 2 }
+        public Paint() { }
+        public Paint(PaintFlags flags) { Flags = flags; }
+        public Paint(Paint other) { Color = other.Color; StrokeWidth = other.StrokeWidth; TextSize = other.TextSize; Flags = other.Flags; }
+        public PaintFlags Flags { get; set; }
+        public Color Color { get; set; } = Color.Black;
+        public int Alpha { get => Color.A; set => Color = new Color(Color.R, Color.G, Color.B, (byte)value); }
+        public float StrokeWidth { get; set; }
+        public float TextSize { get; set; } = 12f;
+        public bool AntiAlias { get; set; }
+        public bool Dither { get; set; }
+        public bool FakeBoldText { get; set; }
+        public bool UnderlineText { get; set; }
+        public Typeface Typeface { get; private set; }
+        public PathEffect PathEffect { get; private set; }
+        public Shader Shader { get; private set; }
+        public ColorFilter ColorFilter { get; private set; }
+        public Style GetStyle() => style; Style style;
+        public void SetStyle(Style s) => style = s;
+        public Align TextAlign { get; set; }
+        public void SetTextAlign(Align a) => TextAlign = a;
+        public Cap StrokeCap { get; set; }
+        public Join StrokeJoin { get; set; }
+        public void SetStrokeCap(Cap c) => StrokeCap = c;
+        public void SetStrokeJoin(Join j) => StrokeJoin = j;
+        public void SetARGB(int a, int r, int g, int b) => Color = Color.Argb(a, r, g, b);
+        public void SetAntiAlias(bool aa) => AntiAlias = aa;
+        public Typeface SetTypeface(Typeface t) { Typeface = t; return t; }
+        public PathEffect SetPathEffect(PathEffect e) { PathEffect = e; return e; }
+        public Shader SetShader(Shader s) { Shader = s; return s; }
+        public ColorFilter SetColorFilter(ColorFilter f) { ColorFilter = f; return f; }
+        public void SetShadowLayer(float radius, float dx, float dy, Color color) { }
+        /// <summary>Text width estimated as 0.55 em per character (no font is measured here).</summary>
+        public float MeasureText(string text) => (text?.Length ?? 0) * TextSize * 0.55f;
+        public void GetTextBounds(string text, int start, int end, Rect bounds) { bounds.Set(0, -(int)Math.Round(TextSize * 0.75f), (int)Math.Round(MeasureText(text.Substring(start, end - start))), (int)Math.Round(TextSize * 0.25f)); }
+        public float Ascent() => -TextSize * 0.75f;
+        public float Descent() => TextSize * 0.25f;
+        public FontMetrics GetFontMetrics() => new FontMetrics { Ascent = Ascent(), Descent = Descent(), Top = Ascent(), Bottom = Descent() };
+        public class FontMetrics : Java.Lang.Object { public float Ascent; public float Descent; public float Top; public float Bottom; public float Leading; }
+    }
+
+    public class PathEffect : Java.Lang.Object { }
+    public class DashPathEffect : PathEffect { public DashPathEffect(float[] intervals, float phase) { Intervals = intervals; Phase = phase; } public float[] Intervals { get; } public float Phase { get; } }
+    public class Shader : Java.Lang.Object { public enum TileMode { Clamp = 0, Repeat = 1, Mirror = 2 } }
+    public class LinearGradient : Shader { public LinearGradient(float x0, float y0, float x1, float y1, int c0, int c1, TileMode tile) { } }
+    public class ColorFilter : Java.Lang.Object { }
+    public class PorterDuffColorFilter : ColorFilter { public PorterDuffColorFilter(Color color, PorterDuff.Mode mode) { } }
+    public class PorterDuff : Java.Lang.Object { public enum Mode { Clear = 0, Src = 1, Dst = 2, SrcOver = 3, SrcIn = 5, SrcAtop = 9, Multiply = 13, Screen = 14 } }
+
+    public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3 }
+
+    public class Typeface : Java.Lang.Object
+    {
+        Typeface(string family, TypefaceStyle style) { Family = family; Style = style; }
+        public string Family { get; }
+        public TypefaceStyle Style { get; }
+        public bool IsBold => (Style & TypefaceStyle.Bold) != 0;
+        public bool IsItalic => (Style & TypefaceStyle.Italic) != 0;
+        public static Typeface Default { get; } = new Typeface("sans-serif", TypefaceStyle.Normal);
+        public static Typeface DefaultBold { get; } = new Typeface("sans-serif", TypefaceStyle.Bold);
+        public static Typeface SansSerif { get; } = new Typeface("sans-serif", TypefaceStyle.Normal);
+        public static Typeface Serif { get; } = new Typeface("serif", TypefaceStyle.Normal);
+        public static Typeface Monospace { get; } = new Typeface("monospace", TypefaceStyle.Normal);
+        public static Typeface Create(string familyName, TypefaceStyle style) => new Typeface(familyName, style);
+        public static Typeface Create(Typeface family, TypefaceStyle style) => new Typeface(family?.Family ?? "sans-serif", style);
+        public static Typeface CreateFromAsset(Android.Content.Res.AssetManager mgr, string path) => new Typeface(path, TypefaceStyle.Normal);
+        public static Typeface CreateFromFile(string path) => new Typeface(path, TypefaceStyle.Normal);
+    }
+
+    public class Point : Java.Lang.Object { public int X; public int Y; public Point() { } public Point(int x, int y) { X = x; Y = y; } }
+    public class PointF : Java.Lang.Object { public float X; public float Y; public PointF() { } public PointF(float x, float y) { X = x; Y = y; } }
+
+    public class Rect : Java.Lang.Object
+    {
+        public int Left, Top, Right, Bottom;
+        public Rect() { }
+        public Rect(int l, int t, int r, int b) { Set(l, t, r, b); }
+        public void Set(int l, int t, int r, int b) { Left = l; Top = t; Right = r; Bottom = b; }
+        public int Width() => Right - Left;
+        public int Height() => Bottom - Top;
+        public int CenterX() => (Left + Right) / 2;
+        public int CenterY() => (Top + Bottom) / 2;
+        public bool Contains(int x, int y) => x >= Left && x < Right && y >= Top && y < Bottom;
+    }
+
+    public class RectF : Java.Lang.Object
+    {
+        public float Left, Top, Right, Bottom;
+        public RectF() { }
+        public RectF(float l, float t, float r, float b) { Set(l, t, r, b); }
+        public void Set(float l, float t, float r, float b) { Left = l; Top = t; Right = r; Bottom = b; }
+        public float Width() => Right - Left;
+        public float Height() => Bottom - Top;
+        public float CenterX() => (Left + Right) / 2;
+        public float CenterY() => (Top + Bottom) / 2;
+        public bool Contains(float x, float y) => x >= Left && x < Right && y >= Top && y < Bottom;
+    }
+
+    public class Path : Java.Lang.Object
+    {
+        public void MoveTo(float x, float y) { }
+        public void LineTo(float x, float y) { }
+        public void QuadTo(float x1, float y1, float x2, float y2) { }
+        public void CubicTo(float x1, float y1, float x2, float y2, float x3, float y3) { }
+        public void ArcTo(RectF oval, float startAngle, float sweepAngle) { }
+        public void AddCircle(float x, float y, float r, Direction dir) { }
+        public void AddRect(RectF rect, Direction dir) { }
+        public void Close() { }
+        public void Reset() { }
+        public void Rewind() { }
+        public bool IsEmpty => true;
+        public enum Direction { Cw = 0, Ccw = 1 }
+    }
+
+    public class Matrix : Java.Lang.Object
+    {
+        public bool PostRotate(float degrees) => true;
+        public bool PostRotate(float degrees, float px, float py) => true;
+        public bool PostScale(float sx, float sy) => true;
+        public bool PostTranslate(float dx, float dy) => true;
+        public void SetRotate(float degrees) { }
+        public void Reset() { }
+        public void MapPoints(float[] pts) { }
+    }
+
+    public class Canvas : Java.Lang.Object
+    {
+        public Canvas() { }
+        public Canvas(Bitmap bitmap) { Width = bitmap.Width; Height = bitmap.Height; }
+        public int Width { get; }
+        public int Height { get; }
+        public void DrawColor(Color color) { }
+        public void DrawColor(Color color, PorterDuff.Mode mode) { }
+        public void DrawRGB(int r, int g, int b) { }
+        public void DrawARGB(int a, int r, int g, int b) { }
+        public void DrawPaint(Paint paint) { }
+        public void DrawLine(float x0, float y0, float x1, float y1, Paint paint) { }
+        public void DrawLines(float[] pts, Paint paint) { }
+        public void DrawPoint(float x, float y, Paint paint) { }
+        public void DrawPoints(float[] pts, Paint paint) { }
+        public void DrawRect(float l, float t, float r, float b, Paint paint) { }
+        public void DrawRect(Rect rect, Paint paint) { }
+        public void DrawRect(RectF rect, Paint paint) { }
+        public void DrawRoundRect(RectF rect, float rx, float ry, Paint paint) { }
+        public void DrawCircle(float cx, float cy, float radius, Paint paint) { }
+        public void DrawOval(RectF oval, Paint paint) { }
+        public void DrawArc(RectF oval, float startAngle, float sweepAngle, bool useCenter, Paint paint) { }
+        public void DrawPath(Path path, Paint paint) { }
+        public void DrawText(string text, float x, float y, Paint paint) { }
+        public void DrawText(char[] text, int index, int count, float x, float y, Paint paint) { }
+        public void DrawTextOnPath(string text, Path path, float h, float v, Paint paint) { }
+        public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) { }
+        public void DrawBitmap(Bitmap bitmap, Rect src, Rect dst, Paint paint) { }
+        public void DrawBitmap(Bitmap bitmap, Rect src, RectF dst, Paint paint) { }
+        public void DrawBitmap(Bitmap bitmap, Matrix matrix, Paint paint) { }
+        int saves;
+        public int Save() => ++saves;
+        public void Restore() { if (saves > 0) saves--; }
+        public void RestoreToCount(int count) => saves = Math.Max(0, count - 1);
+        public void Translate(float dx, float dy) { }
+        public void Rotate(float degrees) { }
+        public void Rotate(float degrees, float px, float py) { }
+        public void Scale(float sx, float sy) { }
+        public bool ClipRect(float l, float t, float r, float b) => true;
+        public bool ClipRect(Rect r) => true;
+        public bool ClipPath(Path p) => true;
+        public void Concat(Matrix m) { }
+    }
+
+    /// <summary>A bitmap of a given size; pixels are kept (0 = transparent) but not drawn into by Canvas.</summary>
+    public class Bitmap : Java.Lang.Object
+    {
+        readonly int[] pixels;
+        Bitmap(int w, int h, Config config) { Width = w; Height = h; GetConfig = config; pixels = new int[Math.Max(0, w) * Math.Max(0, h)]; }
+        public int Width { get; }
+        public int Height { get; }
+        public Config GetConfig { get; }
+        public bool IsRecycled { get; private set; }
+        public int ByteCount => pixels.Length * 4;
+        public static Bitmap CreateBitmap(int w, int h, Config config) => new Bitmap(w, h, config);
+        public static Bitmap CreateBitmap(Bitmap src) => new Bitmap(src.Width, src.Height, src.GetConfig);
+        public static Bitmap CreateBitmap(Bitmap src, int x, int y, int w, int h) => new Bitmap(w, h, src.GetConfig);
+        public static Bitmap CreateBitmap(Bitmap src, int x, int y, int w, int h, Matrix m, bool filter) => new Bitmap(w, h, src.GetConfig);
+        public static Bitmap CreateScaledBitmap(Bitmap src, int w, int h, bool filter) => new Bitmap(w, h, src.GetConfig);
+        public int GetPixel(int x, int y) => pixels[y * Width + x];
+        public void SetPixel(int x, int y, Color c) => pixels[y * Width + x] = c.ToArgb();
+        public void EraseColor(Color c) => Array.Fill(pixels, c.ToArgb());
+        public void Recycle() => IsRecycled = true;
+        /// <summary>No encoder is present: nothing is written and false is returned, as Android does when compression fails.</summary>
+        public bool Compress(CompressFormat format, int quality, System.IO.Stream stream) => false;
+        public Bitmap Copy(Config config, bool mutable) => new Bitmap(Width, Height, config);
+        public enum CompressFormat { Jpeg = 0, Png = 1, Webp = 2 }
+        public sealed class Config : Java.Lang.Object
+        {
+            Config(string n) { name = n; } readonly string name;
+            public static readonly Config Argb8888 = new Config("ARGB_8888");
+            public static readonly Config Rgb565 = new Config("RGB_565");
+            public static readonly Config Alpha8 = new Config("ALPHA_8");
+            public override string ToString() => name;
+        }
+    }
+
+    /// <summary>No image decoder is present: decoding reads the size of PNG files only and returns a blank bitmap of that size.</summary>
+    public static class BitmapFactory
+    {
+        public class Options : Java.Lang.Object
+        {
+            public bool InJustDecodeBounds { get; set; }
+            public int InSampleSize { get; set; } = 1;
+            public int OutWidth { get; set; }
+            public int OutHeight { get; set; }
+            public Bitmap.Config InPreferredConfig { get; set; }
+        }
+        public static Bitmap DecodeFile(string path) => DecodeFile(path, null);
+        public static Bitmap DecodeFile(string path, Options opts) => System.IO.File.Exists(path) ? DecodeByteArray(System.IO.File.ReadAllBytes(path), 0, (int)new System.IO.FileInfo(path).Length, opts) : null;
+        public static Bitmap DecodeStream(System.IO.Stream s) { var ms = new System.IO.MemoryStream(); s.CopyTo(ms); var b = ms.ToArray(); return DecodeByteArray(b, 0, b.Length, null); }
+        public static Bitmap DecodeByteArray(byte[] data, int offset, int length) => DecodeByteArray(data, offset, length, null);
+        public static Bitmap DecodeByteArray(byte[] data, int offset, int length, Options opts)
+        {
+            if (length < 24 || data[offset + 1] != (byte)'P' || data[offset + 2] != (byte)'N' || data[offset + 3] != (byte)'G') return null;
+            int w = (data[offset + 16] << 24) | (data[offset + 17] << 16) | (data[offset + 18] << 8) | data[offset + 19];
+            int h = (data[offset + 20] << 24) | (data[offset + 21] << 16) | (data[offset + 22] << 8) | data[offset + 23];
+            int s = Math.Max(1, opts?.InSampleSize ?? 1);
+            if (opts != null) { opts.OutWidth = w / s; opts.OutHeight = h / s; if (opts.InJustDecodeBounds) return null; }
+            return Bitmap.CreateBitmap(w / s, h / s, Bitmap.Config.Argb8888);
+        }
+        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id) => null;
+        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id, Options opts) => null;
+    }
+}
+
+namespace Android.Graphics.Drawables
+{
+    /// <summary>A drawable stands for an image (a resource id or a color); it is never drawn.</summary>
+    public class Drawable : Java.Lang.Object
+    {
+        public int ResourceId { get; set; }
+        public int IntrinsicWidth { get; set; }
+        public int IntrinsicHeight { get; set; }
+        public Rect Bounds { get; } = new Rect();
+        public int Alpha { get; set; } = 255;
+        public void SetBounds(int l, int t, int r, int b) => Bounds.Set(l, t, r, b);
+        public void SetColorFilter(Color color, PorterDuff.Mode mode) { }
+        public void SetColorFilter(ColorFilter filter) { }
+        public void ClearColorFilter() { }
+        public virtual void Draw(Canvas canvas) { }
+        public Drawable Mutate() => this;
+        public void SetAlpha(int alpha) => Alpha = alpha;
+    }
+    public class ColorDrawable : Drawable { public ColorDrawable() { } public ColorDrawable(Color color) { Color = color; } public Color Color { get; set; } }
+    public class BitmapDrawable : Drawable
+    {
+        public BitmapDrawable() { }
+        public BitmapDrawable(Bitmap bitmap) { Bitmap = bitmap; }
+        public BitmapDrawable(Android.Content.Res.Resources res, Bitmap bitmap) { Bitmap = bitmap; }
+        public Bitmap Bitmap { get; }
+    }
+    public class GradientDrawable : Drawable
+    {
+        public Color Color { get; private set; }
+        public void SetColor(Color color) => Color = color;
+        public void SetColor(int color) => Color = new Color(color);
+        public void SetStroke(int width, Color color) { }
+        public void SetCornerRadius(float radius) { }
+        public void SetShape(ShapeType shape) { }
+        public enum ShapeType { Rectangle = 0, Oval = 1, Line = 2, Ring = 3 }
+    }
+    public class ShapeDrawable : Drawable
+    {
+        public ShapeDrawable() { }
+        public ShapeDrawable(Shapes.Shape s) { }
+        public Paint Paint { get; } = new Paint();
+    }
+    public class AnimationDrawable : Drawable { public void Start() { } public void Stop() { } public bool IsRunning => false; }
+    public class StateListDrawable : Drawable { public void AddState(int[] stateSet, Drawable d) { } }
+    public class LayerDrawable : Drawable { public LayerDrawable(Drawable[] layers) { } }
+}
+
+namespace Android.Graphics.Drawables.Shapes
+{
+    public class Shape : Java.Lang.Object { }
+    public class RectShape : Shape { }
+    public class OvalShape : Shape { }
+    public class RoundRectShape : Shape { public RoundRectShape(float[] outerRadii, RectF inset, float[] innerRadii) { } }
+}

@@ -1,0 +1,314 @@
+// Stand-in for Mono.Android's Android.OS: Bundle, Parcel and Binder (in-process only), Handler and Looper (the
+// host's queue), Build and Environment (this machine, under the stand-in's data root).
+using System;
+using System.Collections.Generic;
+using Android.Runtime;
+
+namespace Android.OS
+{
+    public enum BuildVersionCodes
+    {
+        Base = 1, Donut = 4, Eclair = 5, Froyo = 8, Gingerbread = 9, Honeycomb = 11, IceCreamSandwich = 14, JellyBean = 16,
+        JellyBeanMr1 = 17, JellyBeanMr2 = 18, Kitkat = 19, Lollipop = 21, LollipopMr1 = 22, M = 23, N = 24, NMr1 = 25, O = 26,
+        OMr1 = 27, P = 28, Q = 29, R = 30, S = 31
+    }
+
+    /// <summary>The device description; this host reports itself as a plain handset on the newest level it knows.</summary>
+    public static class Build
+    {
+        public static string Manufacturer => "standin";
+        public static string Model => "net10";
+        public static string Brand => "standin";
+        public static string Device => "standin";
+        public static string Product => "standin";
+        public static string Hardware => "standin";
+        public static string Board => "standin";
+        public static string Display => "standin";
+        public static string Id => "standin";
+        public static string Serial => "unknown";
+        public static string Fingerprint => "standin/net10";
+        public static string Host => System.Environment.MachineName;
+        public static string[] SupportedAbis => new[] { System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture.ToString().ToLowerInvariant() };
+        public static string GetSerial() => Serial;
+        public static class VERSION
+        {
+            public static BuildVersionCodes SdkInt => BuildVersionCodes.S;
+            public static string Release => "12";
+            public static string Sdk => "31";
+        }
+    }
+
+    /// <summary>The storage folders, each under the stand-in's data root (see <see cref="Android.App.AndroidHost"/>).</summary>
+    public static class Environment
+    {
+        public const string MediaMounted = "mounted";
+        public const string MediaRemoved = "removed";
+        public static string DirectoryDownloads => "Download";
+        public static string DirectoryPictures => "Pictures";
+        public static string DirectoryDocuments => "Documents";
+        public static string DirectoryDcim => "DCIM";
+        public static string ExternalStorageState => MediaMounted;
+        public static string GetExternalStorageState(Java.IO.File path) => MediaMounted;
+        public static Java.IO.File ExternalStorageDirectory => Android.App.AndroidHost.Folder("sdcard");
+        public static Java.IO.File DataDirectory => Android.App.AndroidHost.Folder("data");
+        public static Java.IO.File DownloadCacheDirectory => Android.App.AndroidHost.Folder("cache");
+        public static Java.IO.File RootDirectory => Android.App.AndroidHost.Folder("system");
+        public static Java.IO.File GetExternalStoragePublicDirectory(string type) => Android.App.AndroidHost.Folder(System.IO.Path.Combine("sdcard", type ?? ""));
+        public static bool IsExternalStorageRemovable => false;
+    }
+
+    /// <summary>A key/value bundle held in memory.</summary>
+    public class Bundle : Java.Lang.Object
+    {
+        internal readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        public Bundle() { }
+        public Bundle(Bundle other) { if (other != null) foreach (var kv in other.values) values[kv.Key] = kv.Value; }
+        public ICollection<string> KeySet() => values.Keys;
+        public bool ContainsKey(string key) => values.ContainsKey(key);
+        public bool IsEmpty => values.Count == 0;
+        public int Size() => values.Count;
+        public void Remove(string key) => values.Remove(key);
+        public void Clear() => values.Clear();
+        public void PutAll(Bundle b) { foreach (var kv in b.values) values[kv.Key] = kv.Value; }
+        public Java.Lang.Object Get(string key) => values.TryGetValue(key, out var v) ? v as Java.Lang.Object ?? Wrap(v) : null;
+        static Java.Lang.Object Wrap(object v) => v switch { string s => new Java.Lang.String(s), int i => new Java.Lang.Integer(i), bool b => new Java.Lang.Boolean(b), double d => new Java.Lang.Double(d), _ => null };
+        T Read<T>(string key, T def) => key != null && values.TryGetValue(key, out var v) && v is T t ? t : def;
+        public void PutString(string key, string value) => values[key] = value;
+        public string GetString(string key) => Read<string>(key, null);
+        public string GetString(string key, string defaultValue) => Read(key, defaultValue);
+        public void PutInt(string key, int value) => values[key] = value;
+        public int GetInt(string key) => Read(key, 0);
+        public int GetInt(string key, int defaultValue) => Read(key, defaultValue);
+        public void PutLong(string key, long value) => values[key] = value;
+        public long GetLong(string key) => Read(key, 0L);
+        public long GetLong(string key, long defaultValue) => Read(key, defaultValue);
+        public void PutDouble(string key, double value) => values[key] = value;
+        public double GetDouble(string key) => Read(key, 0d);
+        public double GetDouble(string key, double defaultValue) => Read(key, defaultValue);
+        public void PutFloat(string key, float value) => values[key] = value;
+        public float GetFloat(string key) => Read(key, 0f);
+        public float GetFloat(string key, float defaultValue) => Read(key, defaultValue);
+        public void PutBoolean(string key, bool value) => values[key] = value;
+        public bool GetBoolean(string key) => Read(key, false);
+        public bool GetBoolean(string key, bool defaultValue) => Read(key, defaultValue);
+        public void PutStringArray(string key, string[] value) => values[key] = value;
+        public string[] GetStringArray(string key) => Read<string[]>(key, null);
+        public void PutStringArrayList(string key, IList<string> value) => values[key] = value;
+        public IList<string> GetStringArrayList(string key) => Read<IList<string>>(key, null);
+        public void PutIntArray(string key, int[] value) => values[key] = value;
+        public int[] GetIntArray(string key) => Read<int[]>(key, null);
+        public void PutDoubleArray(string key, double[] value) => values[key] = value;
+        public double[] GetDoubleArray(string key) => Read<double[]>(key, null);
+        public void PutByteArray(string key, byte[] value) => values[key] = value;
+        public byte[] GetByteArray(string key) => Read<byte[]>(key, null);
+        public void PutBundle(string key, Bundle value) => values[key] = value;
+        public Bundle GetBundle(string key) => Read<Bundle>(key, null);
+        public void PutParcelable(string key, IParcelable value) => values[key] = value;
+        public Java.Lang.Object GetParcelable(string key) => Read<object>(key, null) as Java.Lang.Object;
+        public void PutSerializable(string key, Java.IO.ISerializable value) => values[key] = value;
+        public Java.IO.ISerializable GetSerializable(string key) => Read<Java.IO.ISerializable>(key, null);
+    }
+
+    public interface IParcelable : IJavaObject
+    {
+        int DescribeContents();
+        void WriteToParcel(Parcel dest, [GeneratedEnum] ParcelableWriteFlags flags);
+    }
+
+    public interface IParcelableCreator : IJavaObject
+    {
+        Java.Lang.Object CreateFromParcel(Parcel source);
+        Java.Lang.Object[] NewArray(int size);
+    }
+
+    [Flags]
+    public enum ParcelableWriteFlags { None = 0, ReturnValue = 1 }
+
+    /// <summary>A parcel: values written in order and read back in the same order from the read position.</summary>
+    public sealed class Parcel : Java.Lang.Object
+    {
+        readonly List<object> items = new List<object>();
+        int position;
+        public static Parcel Obtain() => new Parcel();
+        public void Recycle() { items.Clear(); position = 0; }
+        public int DataPosition() => position;
+        public void SetDataPosition(int pos) => position = pos;
+        public int DataSize() => items.Count;
+        void Put(object v) { if (position < items.Count) items[position] = v; else items.Add(v); position++; }
+        object Take() => position < items.Count ? items[position++] : null;
+        public void WriteString(string v) => Put(v);
+        public string ReadString() => Take() as string;
+        public void WriteInt(int v) => Put(v);
+        public int ReadInt() => Take() is int i ? i : 0;
+        public void WriteLong(long v) => Put(v);
+        public long ReadLong() => Take() is long l ? l : 0;
+        public void WriteDouble(double v) => Put(v);
+        public double ReadDouble() => Take() is double d ? d : 0;
+        public void WriteFloat(float v) => Put(v);
+        public float ReadFloat() => Take() is float f ? f : 0;
+        public void WriteByte(sbyte v) => Put(v);
+        public sbyte ReadByte() => Take() is sbyte b ? b : (sbyte)0;
+        public void WriteStringArray(string[] v) => Put(v);
+        public string[] CreateStringArray() => Take() as string[];
+        public void WriteTypedList<T>(IList<T> list) where T : IParcelable => Put(list);
+        public void WriteInterfaceToken(string descriptor) => Put(descriptor);
+        public void EnforceInterface(string descriptor)
+        {
+            var token = Take() as string;
+            if (token != descriptor) throw new Java.Lang.SecurityException("Binder invocation to an incorrect interface");
+        }
+        public void WriteNoException() => Put(null);
+        public void ReadException() { if (Take() is System.Exception e) throw e; }
+        public void WriteException(System.Exception e) => Put(e);
+    }
+
+    public interface IInterface : IJavaObject { IBinder AsBinder(); }
+
+    public interface IBinder : IJavaObject
+    {
+        string InterfaceDescriptor { get; }
+        IInterface QueryLocalInterface(string descriptor);
+        bool Transact(int code, Parcel data, Parcel reply, [GeneratedEnum] TransactionFlags flags);
+        bool IsBinderAlive { get; }
+        bool PingBinder();
+    }
+
+    [Flags]
+    public enum TransactionFlags { None = 0, Oneway = 1 }
+
+    public static class BinderConsts
+    {
+        public const int FirstCallTransaction = 1;
+        public const int LastCallTransaction = 16777215;
+        public const int InterfaceTransaction = 1598968902;
+        public const int PingTransaction = 1599098439;
+    }
+
+    /// <summary>An in-process binder: Transact calls OnTransact directly, as for a local service.</summary>
+    public class Binder : Java.Lang.Object, IBinder
+    {
+        IInterface owner; string descriptor;
+        public Binder() { }
+        public Binder(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+        public void AttachInterface(IInterface owner, string descriptor) { this.owner = owner; this.descriptor = descriptor; }
+        public string InterfaceDescriptor => descriptor;
+        public IInterface QueryLocalInterface(string descriptor) => descriptor == this.descriptor ? owner : null;
+        public bool IsBinderAlive => true;
+        public bool PingBinder() => true;
+        public bool Transact(int code, Parcel data, Parcel reply, [GeneratedEnum] TransactionFlags flags)
+        {
+            data?.SetDataPosition(0);
+            var r = OnTransact(code, data, reply, (int)flags);
+            reply?.SetDataPosition(0);
+            return r;
+        }
+        protected virtual bool OnTransact(int code, Parcel data, Parcel reply, [GeneratedEnum] int flags)
+        {
+            if (code == BinderConsts.InterfaceTransaction) { reply.WriteString(descriptor); return true; }
+            return false;
+        }
+        public static int CallingUid => 0;
+        public static int CallingPid => System.Environment.ProcessId;
+    }
+
+    /// <summary>The host's single loop: every looper is the main looper and posts go to the host's queue.</summary>
+    public sealed class Looper : Java.Lang.Object
+    {
+        static readonly Looper main = new Looper();
+        public static Looper MainLooper => main;
+        public static Looper MyLooper() => main;
+        public static void Prepare() { }
+        public static void Loop() => Android.App.AndroidHost.RunLoop();
+        public Java.Lang.Thread Thread => null;
+        public void Quit() { }
+    }
+
+    public class Message : Java.Lang.Object
+    {
+        public int What { get; set; }
+        public int Arg1 { get; set; }
+        public int Arg2 { get; set; }
+        public Java.Lang.Object Obj { get; set; }
+        public Bundle Data { get; set; } = new Bundle();
+        public Handler Target { get; set; }
+        public static Message Obtain() => new Message();
+        public static Message Obtain(Handler h, int what) => new Message { Target = h, What = what };
+        public static Message Obtain(Handler h, int what, Java.Lang.Object obj) => new Message { Target = h, What = what, Obj = obj };
+        public void SendToTarget() => Target?.SendMessage(this);
+    }
+
+    /// <summary>Posts work to the host's queue; the host runs it when it drains the queue.</summary>
+    public class Handler : Java.Lang.Object
+    {
+        readonly Action<Message> callback;
+        public Handler() { }
+        public Handler(Looper looper) { }
+        public Handler(Action<Message> handler) { callback = handler; }
+        public Handler(Looper looper, Action<Message> handler) { callback = handler; }
+        public Looper Looper => Looper.MainLooper;
+        public bool Post(Action action) { Android.App.AndroidHost.Enqueue(this, action, 0); return true; }
+        public bool Post(Java.Lang.IRunnable r) => Post(r.Run);
+        public bool PostDelayed(Action action, long delayMillis) { Android.App.AndroidHost.Enqueue(this, action, delayMillis); return true; }
+        public bool PostDelayed(Java.Lang.IRunnable r, long delayMillis) => PostDelayed(r.Run, delayMillis);
+        public void RemoveCallbacks(Action action) => Android.App.AndroidHost.RemoveQueued(this, action);
+        public void RemoveCallbacks(Java.Lang.IRunnable r) => Android.App.AndroidHost.RemoveQueued(this, r.Run);
+        public void RemoveCallbacksAndMessages(Java.Lang.Object token) => Android.App.AndroidHost.RemoveQueued(this, null);
+        public bool SendMessage(Message msg) => SendMessageDelayed(msg, 0);
+        public bool SendMessageDelayed(Message msg, long delayMillis) { msg.Target = this; Android.App.AndroidHost.Enqueue(this, () => DispatchMessage(msg), delayMillis); return true; }
+        public bool SendEmptyMessage(int what) => SendMessage(new Message { What = what });
+        public bool SendEmptyMessageDelayed(int what, long delayMillis) => SendMessageDelayed(new Message { What = what }, delayMillis);
+        public Message ObtainMessage() => new Message { Target = this };
+        public Message ObtainMessage(int what) => new Message { Target = this, What = what };
+        public Message ObtainMessage(int what, Java.Lang.Object obj) => new Message { Target = this, What = what, Obj = obj };
+        public void DispatchMessage(Message msg) { if (callback != null) callback(msg); else HandleMessage(msg); }
+        public virtual void HandleMessage(Message msg) { }
+    }
+
+    public abstract class AsyncTask : Java.Lang.Object { }
+
+    public static class Process
+    {
+        public static int MyPid() => System.Environment.ProcessId;
+        public static void KillProcess(int pid) { if (pid == System.Environment.ProcessId) Android.App.AndroidHost.Exit(); }
+        public static int MyUid() => 0;
+    }
+
+    public class StatFs : Java.Lang.Object
+    {
+        readonly System.IO.DriveInfo drive;
+        public StatFs(string path) { drive = new System.IO.DriveInfo(System.IO.Path.GetPathRoot(System.IO.Path.GetFullPath(path))); }
+        public long BlockSizeLong => 4096;
+        public long AvailableBlocksLong => drive.AvailableFreeSpace / 4096;
+        public long BlockCountLong => drive.TotalSize / 4096;
+        public long AvailableBytes => drive.AvailableFreeSpace;
+        public long TotalBytes => drive.TotalSize;
+        public long FreeBytes => drive.TotalFreeSpace;
+    }
+
+    public static class SystemClock
+    {
+        public static long ElapsedRealtime() => System.Environment.TickCount64;
+        public static long UptimeMillis() => System.Environment.TickCount64;
+        public static void Sleep(long ms) => System.Threading.Thread.Sleep((int)ms);
+    }
+
+    /// <summary>Vibration is not felt on this host; calls are accepted and do nothing.</summary>
+    public class Vibrator : Java.Lang.Object
+    {
+        public bool HasVibrator => false;
+        public void Vibrate(long milliseconds) { }
+        public void Vibrate(long[] pattern, int repeat) { }
+        public void Cancel() { }
+    }
+
+    public class PowerManager : Java.Lang.Object
+    {
+        public bool IsScreenOn => true;
+        public bool IsInteractive => true;
+    }
+}
+
+namespace Java.IO
+{
+    public interface ISerializable : Android.Runtime.IJavaObject { }
+}

@@ -1,0 +1,58 @@
+// Stand-in for Mono.Android's Android.Runtime: the Java bridge markers (handles, enum markers, register attributes).
+using System;
+
+namespace Android.Runtime
+{
+    public interface IJavaObject : IDisposable { IntPtr Handle { get; } }
+
+    public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
+
+    [AttributeUsage(AttributeTargets.All)]
+    public class GeneratedEnumAttribute : Attribute { }
+
+    [AttributeUsage(AttributeTargets.All)]
+    public class RegisterAttribute : Attribute
+    {
+        public RegisterAttribute(string name) { Name = name; }
+        public RegisterAttribute(string name, string signature, string connector) { Name = name; }
+        public string Name { get; }
+        public bool DoNotGenerateAcw { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.All)]
+    public class PreserveAttribute : Attribute
+    {
+        public bool AllMembers { get; set; }
+        public bool Conditional { get; set; }
+    }
+
+    /// <summary>Resource ids are fixed constants here; nothing needs updating.</summary>
+    public static class ResourceIdManager
+    {
+        public static void UpdateIdValues() { }
+    }
+
+    public struct JValue
+    {
+        public JValue(int v) { Value = v; }
+        public JValue(IntPtr v) { Value = v; }
+        public object Value { get; }
+    }
+
+    /// <summary>No Java VM is present: handles are plain values and nothing is called through JNI.</summary>
+    public static class JNIEnv
+    {
+        public static IntPtr FindClass(string name) => IntPtr.Zero;
+        public static IntPtr GetStaticMethodID(IntPtr cls, string name, string sig) => IntPtr.Zero;
+        public static IntPtr GetMethodID(IntPtr cls, string name, string sig) => IntPtr.Zero;
+        public static void DeleteLocalRef(IntPtr r) { }
+        public static void DeleteGlobalRef(IntPtr r) { }
+        public static IntPtr NewGlobalRef(IntPtr r) => r;
+        public static IntPtr Handle => IntPtr.Zero;
+    }
+
+    public static class Extensions
+    {
+        public static T JavaCast<T>(this IJavaObject instance) where T : class => instance as T;
+    }
+}

@@ -1,0 +1,197 @@
+// Stand-in for Mono.Android's Android.Util and Android.Text: logging to the console's error stream, display
+// metrics of a phone-sized screen, text helpers and the text-change event arguments.
+using System;
+using System.Collections.Generic;
+using Android.Runtime;
+
+namespace Android.Util
+{
+    public interface IAttributeSet : IJavaObject { int AttributeCount { get; } string GetAttributeValue(string ns, string name); }
+
+    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
+
+    public class DisplayMetrics : Java.Lang.Object
+    {
+        public float Density { get; set; } = 2.625f;
+        public DisplayMetricsDensity DensityDpi { get; set; } = (DisplayMetricsDensity)420;
+        public float ScaledDensity { get; set; } = 2.625f;
+        public int WidthPixels { get; set; } = 1080;
+        public int HeightPixels { get; set; } = 1920;
+        public float Xdpi { get; set; } = 420f;
+        public float Ydpi { get; set; } = 420f;
+    }
+
+    public enum DisplayMetricsDensity { Low = 120, Medium = 160, High = 240, Xhigh = 320, Xxhigh = 480, Xxxhigh = 640, Default = 160 }
+
+    public static class TypedValue
+    {
+        public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics) => unit switch
+        {
+            ComplexUnitType.Dip => value * metrics.Density,
+            ComplexUnitType.Sp => value * metrics.ScaledDensity,
+            ComplexUnitType.Pt => value * metrics.Xdpi / 72f,
+            ComplexUnitType.In => value * metrics.Xdpi,
+            ComplexUnitType.Mm => value * metrics.Xdpi / 25.4f,
+            _ => value
+        };
+    }
+
+    /// <summary>Android's log, written to standard error as "level/tag: message".</summary>
+    public static class Log
+    {
+        static int Write(string level, string tag, string msg) { Console.Error.WriteLine(level + "/" + tag + ": " + msg); return 0; }
+        public static int Verbose(string tag, string msg) => Write("V", tag, msg);
+        public static int Debug(string tag, string msg) => Write("D", tag, msg);
+        public static int Info(string tag, string msg) => Write("I", tag, msg);
+        public static int Warn(string tag, string msg) => Write("W", tag, msg);
+        public static int Error(string tag, string msg) => Write("E", tag, msg);
+        public static int Error(string tag, string msg, Java.Lang.Throwable tr) => Write("E", tag, msg + "\n" + tr);
+        public static int Wtf(string tag, string msg) => Write("F", tag, msg);
+        public static int Verbose(string tag, string format, params object[] args) => Write("V", tag, string.Format(format, args));
+        public static int Debug(string tag, string format, params object[] args) => Write("D", tag, string.Format(format, args));
+        public static int Info(string tag, string format, params object[] args) => Write("I", tag, string.Format(format, args));
+        public static int Warn(string tag, string format, params object[] args) => Write("W", tag, string.Format(format, args));
+        public static int Error(string tag, string format, params object[] args) => Write("E", tag, string.Format(format, args));
+        public static bool IsLoggable(string tag, LogPriority level) => true;
+    }
+
+    public enum LogPriority { Verbose = 2, Debug = 3, Info = 4, Warn = 5, Error = 6, Assert = 7 }
+
+    public class SparseBooleanArray : Java.Lang.Object
+    {
+        readonly SortedDictionary<int, bool> map = new SortedDictionary<int, bool>();
+        public void Put(int key, bool value) => map[key] = value;
+        public bool Get(int key) => map.TryGetValue(key, out var v) && v;
+        public bool Get(int key, bool def) => map.TryGetValue(key, out var v) ? v : def;
+        public int Size() => map.Count;
+        public int KeyAt(int index) => new List<int>(map.Keys)[index];
+        public bool ValueAt(int index) => new List<bool>(map.Values)[index];
+    }
+
+    public static class Base64
+    {
+        public static byte[] Decode(string s, Base64Flags flags) => Convert.FromBase64String(s);
+        public static string EncodeToString(byte[] b, Base64Flags flags) => Convert.ToBase64String(b);
+    }
+    [Flags] public enum Base64Flags { Default = 0, NoPadding = 1, NoWrap = 2, Crlf = 4, UrlSafe = 8 }
+}
+
+namespace Android.Text
+{
+    [Flags]
+    public enum InputTypes
+    {
+        Null = 0, ClassText = 1, ClassNumber = 2, ClassPhone = 3, ClassDatetime = 4,
+        NumberFlagSigned = 4096, NumberFlagDecimal = 8192, NumberVariationPassword = 16,
+        TextVariationPassword = 128, TextVariationVisiblePassword = 144, TextVariationEmailAddress = 32, TextVariationUri = 16,
+        TextFlagCapCharacters = 4096, TextFlagCapWords = 8192, TextFlagCapSentences = 16384, TextFlagMultiLine = 131072, TextFlagNoSuggestions = 524288,
+        DatetimeVariationDate = 16, DatetimeVariationTime = 32
+    }
+
+    public interface IEditable : Java.Lang.ICharSequence
+    {
+        IEditable Append(string text);
+        IEditable Insert(int where, string text);
+        IEditable Delete(int st, int en);
+        IEditable Replace(int st, int en, string text);
+        void Clear();
+    }
+
+    public interface ISpanned : Java.Lang.ICharSequence { }
+
+    public interface IInputFilter : IJavaObject { Java.Lang.ICharSequence FilterFormatted(Java.Lang.ICharSequence source, int start, int end, ISpanned dest, int dstart, int dend); }
+
+    public class InputFilterLengthFilter : Java.Lang.Object, IInputFilter
+    {
+        public InputFilterLengthFilter(int max) { Max = max; }
+        public int Max { get; }
+        public Java.Lang.ICharSequence FilterFormatted(Java.Lang.ICharSequence source, int start, int end, ISpanned dest, int dstart, int dend)
+        {
+            int keep = Max - (dest.Length() - (dend - dstart));
+            if (keep <= 0) return new Java.Lang.String("");
+            if (keep >= end - start) return null;
+            return new Java.Lang.String(source.ToString().Substring(start, keep));
+        }
+    }
+
+    /// <summary>An editable text (a string with the edit operations).</summary>
+    public class Editable : Java.Lang.Object, IEditable, ISpanned
+    {
+        string s;
+        public Editable(string s) { this.s = s ?? ""; }
+        public IEditable Append(string text) { s += text; return this; }
+        public IEditable Insert(int where, string text) { s = s.Insert(where, text); return this; }
+        public IEditable Delete(int st, int en) { s = s.Remove(st, en - st); return this; }
+        public IEditable Replace(int st, int en, string text) { s = s.Remove(st, en - st).Insert(st, text); return this; }
+        public void Clear() => s = "";
+        public char CharAt(int index) => s[index];
+        public int Length() => s.Length;
+        public Java.Lang.ICharSequence SubSequenceFormatted(int start, int end) => new Java.Lang.String(s.Substring(start, end - start));
+        public override string ToString() => s;
+    }
+
+    public interface ITextWatcher : IJavaObject
+    {
+        void AfterTextChanged(IEditable s);
+        void BeforeTextChanged(Java.Lang.ICharSequence s, int start, int count, int after);
+        void OnTextChanged(Java.Lang.ICharSequence s, int start, int before, int count);
+    }
+
+    public class TextChangedEventArgs : EventArgs
+    {
+        public TextChangedEventArgs(Java.Lang.ICharSequence text, int start, int beforeCount, int afterCount) { Text = text; Start = start; BeforeCount = beforeCount; AfterCount = afterCount; }
+        public Java.Lang.ICharSequence Text { get; }
+        public int Start { get; }
+        public int BeforeCount { get; }
+        public int AfterCount { get; }
+    }
+
+    public class AfterTextChangedEventArgs : EventArgs
+    {
+        public AfterTextChangedEventArgs(IEditable editable) { Editable = editable; }
+        public IEditable Editable { get; }
+    }
+
+    public static class TextUtils
+    {
+        public static bool IsEmpty(string s) => string.IsNullOrEmpty(s);
+        public static bool IsEmpty(Java.Lang.ICharSequence s) => s == null || s.Length() == 0;
+        public static string Join(string delimiter, System.Collections.IEnumerable tokens) { var l = new List<string>(); foreach (var t in tokens) l.Add(t?.ToString()); return string.Join(delimiter, l); }
+        public static bool IsDigitsOnly(string s) => s != null && System.Linq.Enumerable.All(s, char.IsDigit);
+        public enum TruncateAt { Start = 0, Middle = 1, End = 2, Marquee = 3 }
+    }
+
+    public static class Html
+    {
+        public static ISpanned FromHtml(string source) => new Editable(System.Text.RegularExpressions.Regex.Replace(source ?? "", "<br\\s*/?>", "\n").Let(s => System.Text.RegularExpressions.Regex.Replace(s, "<[^>]+>", "")));
+        public static ISpanned FromHtml(string source, FromHtmlOptions flags) => FromHtml(source);
+        static string Let(this string s, Func<string, string> f) => f(s);
+    }
+    public enum FromHtmlOptions { ModeLegacy = 0, ModeCompact = 63 }
+}
+
+namespace Android.Text.Method
+{
+    public interface IMovementMethod : IJavaObject { }
+    public interface IKeyListener : IJavaObject { }
+    public interface ITransformationMethod : IJavaObject { }
+    public class ScrollingMovementMethod : Java.Lang.Object, IMovementMethod { public static IMovementMethod Instance { get; } = new ScrollingMovementMethod(); }
+    public class LinkMovementMethod : Java.Lang.Object, IMovementMethod { public static IMovementMethod Instance { get; } = new LinkMovementMethod(); }
+    public class DigitsKeyListener : Java.Lang.Object, IKeyListener
+    {
+        public static DigitsKeyListener GetInstance(string accepted) => new DigitsKeyListener();
+        public static DigitsKeyListener GetInstance(bool sign, bool @decimal) => new DigitsKeyListener();
+    }
+    public class PasswordTransformationMethod : Java.Lang.Object, ITransformationMethod { public static PasswordTransformationMethod Instance { get; } = new PasswordTransformationMethod(); }
+    public class HideReturnsTransformationMethod : Java.Lang.Object, ITransformationMethod { public static HideReturnsTransformationMethod Instance { get; } = new HideReturnsTransformationMethod(); }
+}
+
+namespace Java.Lang
+{
+    public interface ICharSequence : Android.Runtime.IJavaObject
+    {
+        char CharAt(int index);
+        int Length();
+        ICharSequence SubSequenceFormatted(int start, int end);
+    }
+}

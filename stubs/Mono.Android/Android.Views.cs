@@ -1,0 +1,588 @@
+// Stand-in for Mono.Android's Android.Views: views that keep their state (id, visibility, enabled, focus, tag,
+// layout parameters, children) and raise their events; nothing is measured or drawn.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content;
+using Android.Graphics;
+using Android.Runtime;
+using Android.Util;
+
+namespace Android.Views
+{
+    public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
+
+    [Flags]
+    public enum GravityFlags
+    {
+        NoGravity = 0, Left = 3, Right = 5, Top = 48, Bottom = 80, CenterHorizontal = 1, CenterVertical = 16, Center = 17,
+        Start = 8388611, End = 8388613, FillHorizontal = 7, FillVertical = 112, Fill = 119, ClipHorizontal = 8, ClipVertical = 128
+    }
+
+    public enum SoftInput { StateUnspecified = 0, StateUnchanged = 1, StateHidden = 2, StateAlwaysHidden = 3, StateVisible = 4, StateAlwaysVisible = 5, AdjustResize = 16, AdjustPan = 32, AdjustNothing = 48 }
+
+    [Flags]
+    public enum WindowManagerFlags { KeepScreenOn = 128, Fullscreen = 1024, ForceNotFullscreen = 2048, Secure = 8192, AltFocusableIm = 131072, DimBehind = 2, NotFocusable = 8 }
+
+    public enum WindowFeatures { NoTitle = 1, ActionBar = 8, CustomTitle = 7, IndeterminateProgress = 5 }
+
+    public class View : Java.Lang.Object
+    {
+        public const int NoId = -1;
+        public View(Context context) { Context = context; }
+        public View(Context context, IAttributeSet attrs) : this(context) { }
+        public View(Context context, IAttributeSet attrs, int defStyleAttr) : this(context) { }
+        public View(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : this(context) { }
+        protected View(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+
+        public Context Context { get; private set; }
+        public virtual int Id { get; set; } = NoId;
+        public Java.Lang.Object Tag { get; set; }
+        readonly Dictionary<int, Java.Lang.Object> tags = new Dictionary<int, Java.Lang.Object>();
+        public void SetTag(int key, Java.Lang.Object tag) => tags[key] = tag;
+        public Java.Lang.Object GetTag(int key) => tags.TryGetValue(key, out var t) ? t : null;
+        public virtual ViewStates Visibility { get; set; }
+        public virtual bool Enabled { get; set; } = true;
+        public bool Clickable { get; set; } = true;
+        public bool LongClickable { get; set; }
+        public bool Focusable { get; set; } = true;
+        public bool FocusableInTouchMode { get; set; } = true;
+        public bool Selected { get; set; }
+        public bool Activated { get; set; }
+        public bool Pressed { get; set; }
+        public bool IsFocused { get; private set; }
+        public bool HasFocus => IsFocused;
+        public bool IsShown => Visibility == ViewStates.Visible && (Parent == null || Parent.IsShown);
+        public ViewGroup Parent { get; internal set; }
+        public IViewParent ParentView => Parent;
+        public View RootView { get { var v = this; while (v.Parent != null) v = v.Parent; return v; } }
+        public virtual ViewGroup.LayoutParams LayoutParameters { get; set; }
+        public int Width { get; set; }
+        public int Height { get; set; }
+        public int MeasuredWidth => Width;
+        public int MeasuredHeight => Height;
+        public int Left { get; set; }
+        public int Top { get; set; }
+        public int Right => Left + Width;
+        public int Bottom => Top + Height;
+        public float Alpha { get; set; } = 1f;
+        public float Rotation { get; set; }
+        public float ScaleX { get; set; } = 1f;
+        public float ScaleY { get; set; } = 1f;
+        public float TranslationX { get; set; }
+        public float TranslationY { get; set; }
+        public float GetX() => Left + TranslationX;
+        public float GetY() => Top + TranslationY;
+        public void SetX(float x) => TranslationX = x - Left;
+        public void SetY(float y) => TranslationY = y - Top;
+        public int PaddingLeft { get; private set; }
+        public int PaddingTop { get; private set; }
+        public int PaddingRight { get; private set; }
+        public int PaddingBottom { get; private set; }
+        public void SetPadding(int left, int top, int right, int bottom) { PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom; }
+        public int MinimumHeight { get; set; }
+        public int MinimumWidth { get; set; }
+        public void SetMinimumHeight(int h) => MinimumHeight = h;
+        public void SetMinimumWidth(int w) => MinimumWidth = w;
+        public Android.Graphics.Drawables.Drawable Background { get; set; }
+        public Color BackgroundColor { get; private set; }
+        public virtual void SetBackgroundColor(Color color) => BackgroundColor = color;
+        public virtual void SetBackgroundResource(int resid) => BackgroundResource = resid;
+        public int BackgroundResource { get; private set; }
+        public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) => Background = d;
+        public Android.Content.Res.Resources Resources => Context?.Resources ?? Android.Content.Res.Resources.Instance;
+        public ISurfaceHolder Holder { get; } = new SurfaceHolder();
+        public IViewTreeObserver ViewTreeObserver { get; } = new ViewTreeObserver();
+        public bool KeepScreenOn { get; set; }
+        public int ScrollX { get; set; }
+        public int ScrollY { get; set; }
+        public bool WillNotDraw { get; set; }
+        public void SetWillNotDraw(bool b) => WillNotDraw = b;
+
+        public event EventHandler Click;
+        public event EventHandler<LongClickEventArgs> LongClick;
+        public event EventHandler<TouchEventArgs> Touch;
+        public event EventHandler<FocusChangeEventArgs> FocusChange;
+        public event EventHandler<KeyEventArgs> KeyPress;
+        public event EventHandler<LayoutChangeEventArgs> LayoutChange;
+        public event EventHandler ViewAttachedToWindow;
+
+        public void SetOnClickListener(IOnClickListener l) { clickListener = l; }
+        IOnClickListener clickListener;
+        public void SetOnTouchListener(IOnTouchListener l) { Touch += (s, e) => e.Handled = l.OnTouch(this, e.Event); }
+        public void SetOnLongClickListener(IOnLongClickListener l) { LongClick += (s, e) => e.Handled = l.OnLongClick(this); }
+
+        /// <summary>Clicks the view: its Click handlers and listener run when it is enabled.</summary>
+        public virtual bool PerformClick()
+        {
+            if (!Enabled) return false;
+            OnClickInternal();
+            bool handled = Click != null || clickListener != null;
+            Click?.Invoke(this, EventArgs.Empty);
+            clickListener?.OnClick(this);
+            return handled;
+        }
+        internal virtual void OnClickInternal() { }
+        public bool CallOnClick() => PerformClick();
+        public bool PerformLongClick()
+        {
+            if (!Enabled) return false;
+            var e = new LongClickEventArgs(true);
+            LongClick?.Invoke(this, e);
+            return LongClick != null && e.Handled;
+        }
+        /// <summary>Delivers a touch event to the Touch handlers, then OnTouchEvent.</summary>
+        public virtual bool DispatchTouchEvent(MotionEvent e)
+        {
+            if (Touch != null) { var args = new TouchEventArgs(true, e); Touch(this, args); if (args.Handled) return true; }
+            return OnTouchEvent(e);
+        }
+        public virtual bool OnTouchEvent(MotionEvent e) => false;
+        public virtual bool DispatchKeyEvent(KeyEvent e)
+        {
+            if (KeyPress != null) { var args = new KeyEventArgs(true, e.KeyCode, e); KeyPress(this, args); return args.Handled; }
+            return false;
+        }
+
+        public bool RequestFocus()
+        {
+            if (!Focusable) return false;
+            foreach (var v in RootView.Descendants()) if (v != this && v.IsFocused) v.SetFocus(false);
+            SetFocus(true);
+            return true;
+        }
+        public void ClearFocus() => SetFocus(false);
+        void SetFocus(bool f)
+        {
+            if (IsFocused == f) return;
+            IsFocused = f;
+            FocusChange?.Invoke(this, new FocusChangeEventArgs(true, f));
+        }
+        internal IEnumerable<View> Descendants()
+        {
+            yield return this;
+            if (this is ViewGroup g) foreach (var c in g.Children) foreach (var d in c.Descendants()) yield return d;
+        }
+
+        public virtual T FindViewById<T>(int id) where T : View => Id == id ? this as T : null;
+        public View FindViewById(int id) => FindViewById<View>(id);
+        public View FindViewWithTag(Java.Lang.Object tag) => Descendants().FirstOrDefault(v => Equals(v.Tag, tag));
+
+        public void Invalidate() { }
+        public void PostInvalidate() { }
+        public void RequestLayout() { }
+        public void Measure(int w, int h) { }
+        public void Layout(int l, int t, int r, int b) { Left = l; Top = t; Width = r - l; Height = b - t; LayoutChange?.Invoke(this, new LayoutChangeEventArgs(l, t, r, b)); }
+        protected virtual void OnDraw(Canvas canvas) { }
+        public virtual void Draw(Canvas canvas) => OnDraw(canvas);
+        protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
+        protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom) { }
+        protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
+        protected virtual void OnAttachedToWindow() { }
+        protected virtual void OnDetachedFromWindow() { }
+        protected void SetMeasuredDimension(int w, int h) { Width = w; Height = h; }
+        public bool Post(Action action) { Android.App.AndroidHost.Enqueue(null, action, 0); return true; }
+        public bool PostDelayed(Action action, long delay) { Android.App.AndroidHost.Enqueue(null, action, delay); return true; }
+        public void StartAnimation(Android.Views.Animations.Animation a) { }
+        public void ClearAnimation() { }
+        public void BringToFront() { }
+        public void GetLocationOnScreen(int[] location) { location[0] = Left; location[1] = Top; }
+        public void GetLocationInWindow(int[] location) => GetLocationOnScreen(location);
+        public void SetLayerType(LayerType type, Paint paint) { }
+        public bool IsInEditMode => false;
+        public Android.OS.IBinder WindowToken => null;
+
+        public interface IOnClickListener : IJavaObject { void OnClick(View v); }
+        public interface IOnTouchListener : IJavaObject { bool OnTouch(View v, MotionEvent e); }
+        public interface IOnLongClickListener : IJavaObject { bool OnLongClick(View v); }
+        public interface IOnKeyListener : IJavaObject { bool OnKey(View v, Keycode keyCode, KeyEvent e); }
+
+        public class LongClickEventArgs : EventArgs { public LongClickEventArgs(bool handled) { Handled = handled; } public bool Handled { get; set; } }
+        public class TouchEventArgs : EventArgs
+        {
+            public TouchEventArgs(bool handled, MotionEvent e) { Handled = handled; Event = e; }
+            public bool Handled { get; set; }
+            public MotionEvent Event { get; }
+        }
+        public class FocusChangeEventArgs : EventArgs { public FocusChangeEventArgs(bool handled, bool hasFocus) { Handled = handled; HasFocus = hasFocus; } public bool Handled { get; set; } public bool HasFocus { get; } }
+        public class KeyEventArgs : EventArgs
+        {
+            public KeyEventArgs(bool handled, Keycode keyCode, KeyEvent e) { Handled = handled; KeyCode = keyCode; Event = e; }
+            public bool Handled { get; set; }
+            public Keycode KeyCode { get; }
+            public KeyEvent Event { get; }
+        }
+        public class LayoutChangeEventArgs : EventArgs
+        {
+            public LayoutChangeEventArgs(int l, int t, int r, int b) { Left = l; Top = t; Right = r; Bottom = b; }
+            public int Left { get; } public int Top { get; } public int Right { get; } public int Bottom { get; }
+        }
+        public static class MeasureSpec
+        {
+            public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => size | (int)mode;
+            public static int GetSize(int spec) => spec & 0x3fffffff;
+            public static MeasureSpecMode GetMode(int spec) => (MeasureSpecMode)(spec & unchecked((int)0xc0000000));
+        }
+    }
+
+    public enum MeasureSpecMode { Unspecified = 0, Exactly = 1073741824, AtMost = -2147483648 }
+    public enum LayerType { None = 0, Software = 1, Hardware = 2 }
+
+    public interface IViewParent : IJavaObject { }
+
+    /// <summary>A view holding children. FindViewById returns a descendant with that id, or makes one of the asked
+    /// type and keeps it (the layout is not inflated), so the same instance answers every later lookup.</summary>
+    public class ViewGroup : View, IViewParent
+    {
+        internal readonly List<View> Children = new List<View>();
+        readonly Dictionary<int, View> byId = new Dictionary<int, View>();
+        public ViewGroup(Context context) : base(context) { }
+        public ViewGroup(Context context, IAttributeSet attrs) : base(context) { }
+        public ViewGroup(Context context, IAttributeSet attrs, int defStyleAttr) : base(context) { }
+        protected ViewGroup(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+
+        public int ChildCount => Children.Count;
+        public View GetChildAt(int index) => index >= 0 && index < Children.Count ? Children[index] : null;
+        public int IndexOfChild(View child) => Children.IndexOf(child);
+        public View FocusedChild => Descendants().FirstOrDefault(v => v != this && v.IsFocused);
+        public virtual void AddView(View child) => AddView(child, -1);
+        public virtual void AddView(View child, int index)
+        {
+            child.Parent?.RemoveView(child);
+            if (index < 0 || index > Children.Count) Children.Add(child); else Children.Insert(index, child);
+            child.Parent = this;
+        }
+        public virtual void AddView(View child, LayoutParams p) { child.LayoutParameters = p; AddView(child); }
+        public virtual void AddView(View child, int index, LayoutParams p) { child.LayoutParameters = p; AddView(child, index); }
+        public virtual void AddView(View child, int width, int height) { child.LayoutParameters = new LayoutParams(width, height); AddView(child); }
+        public virtual void RemoveView(View child) { if (Children.Remove(child)) child.Parent = null; }
+        public virtual void RemoveViewAt(int index) => RemoveView(Children[index]);
+        public virtual void RemoveViews(int start, int count) { foreach (var c in Children.Skip(start).Take(count).ToList()) RemoveView(c); }
+        public virtual void RemoveAllViews() { foreach (var c in Children.ToList()) RemoveView(c); }
+        public void RemoveAllViewsInLayout() => RemoveAllViews();
+
+        public override T FindViewById<T>(int id)
+        {
+            var found = Descendants().OfType<T>().FirstOrDefault(v => v.Id == id);
+            if (found != null || id == NoId || id == 0) return found;
+            if (byId.TryGetValue(id, out var v) && v is T t) return t;
+            if (Descendants().Any(d => d.Id == id && d != v)) return null;
+            var made = Make<T>(Context);
+            made.Id = id;
+            if (v != null) { made.Visibility = v.Visibility; made.Enabled = v.Enabled; }
+            byId[id] = made;
+            AddView(made);
+            return made;
+        }
+
+        internal static T Make<T>(Context context) where T : View
+        {
+            var type = typeof(T) == typeof(View) ? typeof(FrameLayoutView) : typeof(T);
+            var ctor = type.GetConstructor(new[] { typeof(Context) });
+            if (ctor != null) return (T)ctor.Invoke(new object[] { context });
+            ctor = type.GetConstructor(new[] { typeof(Context), typeof(IAttributeSet) });
+            if (ctor != null) return (T)ctor.Invoke(new object[] { context, null });
+            return (T)Activator.CreateInstance(type, true);
+        }
+
+        sealed class FrameLayoutView : Android.Widget.FrameLayout { public FrameLayoutView(Context c) : base(c) { } }
+
+        public new class LayoutParams : Java.Lang.Object
+        {
+            public const int MatchParent = -1;
+            public const int FillParent = -1;
+            public const int WrapContent = -2;
+            public LayoutParams(int width, int height) { Width = width; Height = height; }
+            public LayoutParams(LayoutParams source) : this(source.Width, source.Height) { }
+            public int Width { get; set; }
+            public int Height { get; set; }
+        }
+
+        public class MarginLayoutParams : LayoutParams
+        {
+            public MarginLayoutParams(int width, int height) : base(width, height) { }
+            public MarginLayoutParams(LayoutParams source) : base(source) { }
+            public int LeftMargin { get; set; }
+            public int TopMargin { get; set; }
+            public int RightMargin { get; set; }
+            public int BottomMargin { get; set; }
+            public void SetMargins(int left, int top, int right, int bottom) { LeftMargin = left; TopMargin = top; RightMargin = right; BottomMargin = bottom; }
+        }
+    }
+
+    /// <summary>Inflating makes an empty container whose views appear as they are looked up by id.</summary>
+    public class LayoutInflater : Java.Lang.Object
+    {
+        readonly Context context;
+        public LayoutInflater(Context context) { this.context = context; }
+        public static LayoutInflater From(Context context) => new LayoutInflater(context);
+        public Context Context => context;
+        public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
+        public View Inflate(int resource, ViewGroup root, bool attachToRoot)
+        {
+            var v = new Android.Widget.LinearLayout(context) { LayoutResource = resource };
+            if (attachToRoot && root != null) { root.AddView(v); return root; }
+            return v;
+        }
+    }
+
+    public class Window : Java.Lang.Object
+    {
+        readonly Context context;
+        public Window(Context context) { this.context = context; }
+        public View DecorView => new Android.Widget.FrameLayout(context);
+        public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
+        public WindowManagerFlags Flags { get; private set; }
+        public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
+        public void ClearFlags(WindowManagerFlags flags) => Flags &= ~flags;
+        public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) => Flags = (Flags & ~mask) | (flags & mask);
+        public void SetSoftInputMode(SoftInput mode) { }
+        public bool RequestFeature(WindowFeatures feature) => true;
+        public void SetFeatureInt(WindowFeatures feature, int value) { }
+        public void SetLayout(int width, int height) { }
+        public void SetGravity(GravityFlags gravity) { }
+        public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) { }
+        public void SetBackgroundDrawableResource(int resId) { }
+        public void SetTitle(string title) { }
+        public void SetStatusBarColor(Color c) { }
+    }
+
+    public class WindowManagerLayoutParams : ViewGroup.LayoutParams
+    {
+        public WindowManagerLayoutParams() : base(MatchParent, MatchParent) { }
+        public float ScreenBrightness { get; set; } = -1f;
+        public GravityFlags Gravity { get; set; }
+        public int X { get; set; }
+        public int Y { get; set; }
+        public float DimAmount { get; set; }
+        public WindowManagerFlags Flags { get; set; }
+    }
+
+    public interface IWindowManager : IJavaObject { Display DefaultDisplay { get; } }
+
+    public class WindowManager : Java.Lang.Object, IWindowManager
+    {
+        public Display DefaultDisplay { get; } = new Display();
+    }
+
+    /// <summary>The screen: a phone-sized portrait display (1080x1920 at 420 dpi).</summary>
+    public class Display : Java.Lang.Object
+    {
+        public int Width => 1080;
+        public int Height => 1920;
+        public SurfaceOrientation Rotation => SurfaceOrientation.Rotation0;
+        public void GetMetrics(DisplayMetrics m) { }
+        public void GetRealMetrics(DisplayMetrics m) { }
+        public void GetSize(Point p) { p.X = Width; p.Y = Height; }
+        public void GetRealSize(Point p) => GetSize(p);
+    }
+
+    public enum SurfaceOrientation { Rotation0 = 0, Rotation90 = 1, Rotation180 = 2, Rotation270 = 3 }
+
+    public interface IViewTreeObserver : IJavaObject { }
+    public class ViewTreeObserver : Java.Lang.Object, IViewTreeObserver
+    {
+        public event EventHandler GlobalLayout;
+        public bool IsAlive => true;
+    }
+
+    // ---- surfaces ----
+
+    public interface ISurfaceHolder : IJavaObject
+    {
+        void AddCallback(ISurfaceHolderCallback callback);
+        void RemoveCallback(ISurfaceHolderCallback callback);
+        Canvas LockCanvas();
+        void UnlockCanvasAndPost(Canvas canvas);
+        Surface Surface { get; }
+        void SetFormat(Format format);
+        void SetFixedSize(int width, int height);
+    }
+
+    public interface ISurfaceHolderCallback : IJavaObject
+    {
+        void SurfaceChanged(ISurfaceHolder holder, [GeneratedEnum] Format format, int width, int height);
+        void SurfaceCreated(ISurfaceHolder holder);
+        void SurfaceDestroyed(ISurfaceHolder holder);
+    }
+
+    public class Surface : Java.Lang.Object { public bool IsValid => false; }
+
+    /// <summary>No surface is ever created on this host, so LockCanvas gives null as Android does while a surface is unavailable.</summary>
+    sealed class SurfaceHolder : Java.Lang.Object, ISurfaceHolder
+    {
+        readonly List<ISurfaceHolderCallback> callbacks = new List<ISurfaceHolderCallback>();
+        public void AddCallback(ISurfaceHolderCallback callback) => callbacks.Add(callback);
+        public void RemoveCallback(ISurfaceHolderCallback callback) => callbacks.Remove(callback);
+        public Canvas LockCanvas() => null;
+        public void UnlockCanvasAndPost(Canvas canvas) { }
+        public Surface Surface { get; } = new Surface();
+        public void SetFormat(Format format) { }
+        public void SetFixedSize(int width, int height) { }
+    }
+
+    public class SurfaceView : View
+    {
+        public SurfaceView(Context context) : base(context) { }
+        public SurfaceView(Context context, IAttributeSet attrs) : base(context) { }
+        public SurfaceView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context) { }
+        public SurfaceView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context) { }
+        protected SurfaceView(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+        public void SetZOrderOnTop(bool onTop) { }
+    }
+
+    // ---- input ----
+
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4, PointerDown = 5, PointerUp = 6, Pointer1Down = 5, Pointer2Down = 261, Pointer3Down = 517, Pointer1Up = 6, Pointer2Up = 262, Pointer3Up = 518, Mask = 255 }
+
+    public class MotionEvent : Java.Lang.Object
+    {
+        readonly (float x, float y)[] points;
+        public MotionEvent(MotionEventActions action, params (float x, float y)[] points) { Action = action; this.points = points.Length == 0 ? new[] { (0f, 0f) } : points; }
+        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState) => new MotionEvent(action, (x, y));
+        public MotionEventActions Action { get; }
+        public MotionEventActions ActionMasked => (MotionEventActions)((int)Action & 0xff);
+        public int ActionIndex => ((int)Action >> 8) & 0xff;
+        public int PointerCount => points.Length;
+        public float GetX() => points[0].x;
+        public float GetY() => points[0].y;
+        public float GetX(int i) => points[i].x;
+        public float GetY(int i) => points[i].y;
+        public float RawX => points[0].x;
+        public float RawY => points[0].y;
+        public int GetPointerId(int i) => i;
+        public long EventTime { get; set; }
+        public long DownTime { get; set; }
+        public void Recycle() { }
+    }
+
+    public class ScaleGestureDetector : Java.Lang.Object
+    {
+        readonly IOnScaleGestureListener listener;
+        public ScaleGestureDetector(Context context, IOnScaleGestureListener listener) { this.listener = listener; }
+        public float ScaleFactor { get; private set; } = 1f;
+        public float FocusX { get; private set; }
+        public float FocusY { get; private set; }
+        public bool IsInProgress { get; private set; }
+        double startSpan;
+        /// <summary>Follows two-finger events and reports the span's change to the listener.</summary>
+        public bool OnTouchEvent(MotionEvent e)
+        {
+            if (e.PointerCount < 2) { if (IsInProgress) { IsInProgress = false; listener.OnScaleEnd(this); } return false; }
+            double span = Math.Sqrt(Math.Pow(e.GetX(1) - e.GetX(0), 2) + Math.Pow(e.GetY(1) - e.GetY(0), 2));
+            FocusX = (e.GetX(0) + e.GetX(1)) / 2; FocusY = (e.GetY(0) + e.GetY(1)) / 2;
+            if (!IsInProgress) { startSpan = span; IsInProgress = listener.OnScaleBegin(this); return true; }
+            ScaleFactor = startSpan > 0 ? (float)(span / startSpan) : 1f;
+            if (listener.OnScale(this)) startSpan = span;
+            return true;
+        }
+        public interface IOnScaleGestureListener : IJavaObject
+        {
+            bool OnScale(ScaleGestureDetector detector);
+            bool OnScaleBegin(ScaleGestureDetector detector);
+            void OnScaleEnd(ScaleGestureDetector detector);
+        }
+    }
+
+    public enum KeyEventActions { Down = 0, Up = 1, Multiple = 2 }
+
+    public class KeyEvent : Java.Lang.Object
+    {
+        public KeyEvent(KeyEventActions action, Keycode code) { Action = action; KeyCode = code; }
+        public KeyEventActions Action { get; }
+        public Keycode KeyCode { get; }
+        public int RepeatCount { get; set; }
+        public bool IsShiftPressed => false;
+        public bool IsCtrlPressed => false;
+        public int UnicodeChar => KeyCode >= Keycode.A && KeyCode <= Keycode.Z ? 'a' + (KeyCode - Keycode.A) : KeyCode >= Keycode.Num0 && KeyCode <= Keycode.Num9 ? '0' + (KeyCode - Keycode.Num0) : 0;
+    }
+
+    public enum Keycode
+    {
+        Unknown = 0, SoftLeft = 1, SoftRight = 2, Home = 3, Back = 4, Call = 5, Endcall = 6,
+        Num0 = 7, Num1 = 8, Num2 = 9, Num3 = 10, Num4 = 11, Num5 = 12, Num6 = 13, Num7 = 14, Num8 = 15, Num9 = 16,
+        Star = 17, Pound = 18, DpadUp = 19, DpadDown = 20, DpadLeft = 21, DpadRight = 22, DpadCenter = 23,
+        VolumeUp = 24, VolumeDown = 25, Power = 26, Camera = 27, Clear = 28,
+        A = 29, B = 30, C = 31, D = 32, E = 33, F = 34, G = 35, H = 36, I = 37, J = 38, K = 39, L = 40, M = 41, N = 42, O = 43, P = 44,
+        Q = 45, R = 46, S = 47, T = 48, U = 49, V = 50, W = 51, X = 52, Y = 53, Z = 54,
+        Comma = 55, Period = 56, Tab = 61, Space = 62, Enter = 66, Del = 67, Minus = 69, Menu = 82, Search = 84, Escape = 111,
+        ForwardDel = 112, F1 = 131, F2 = 132, F3 = 133, F4 = 134, F5 = 135, F6 = 136, F7 = 137, F8 = 138, F9 = 139, F10 = 140,
+        F11 = 141, F12 = 142, NumpadEnter = 160, ButtonL1 = 102, ButtonR1 = 103
+    }
+
+    // ---- menus ----
+
+    public interface IMenu : IJavaObject
+    {
+        IMenuItem Add(int groupId, int itemId, int order, string title);
+        IMenuItem Add(string title);
+        IMenuItem FindItem(int id);
+        IMenuItem GetItem(int index);
+        int Size();
+        void Clear();
+        void RemoveItem(int id);
+    }
+
+    public interface IMenuItem : IJavaObject
+    {
+        int ItemId { get; }
+        string TitleFormatted { get; }
+        bool IsVisible { get; }
+        IMenuItem SetVisible(bool visible);
+        IMenuItem SetEnabled(bool enabled);
+        IMenuItem SetTitle(string title);
+        IMenuItem SetIcon(int resId);
+        void SetShowAsAction(ShowAsAction action);
+    }
+
+    [Flags] public enum ShowAsAction { Never = 0, IfRoom = 1, Always = 2, WithText = 4, CollapseActionView = 8 }
+
+    /// <summary>A menu held in memory; a host selects an item by passing it to the activity's OnOptionsItemSelected.</summary>
+    public class Menu : Java.Lang.Object, IMenu
+    {
+        readonly List<IMenuItem> items = new List<IMenuItem>();
+        public IMenuItem Add(int groupId, int itemId, int order, string title) { var i = new MenuItem(itemId, title); items.Add(i); return i; }
+        public IMenuItem Add(string title) => Add(0, 0, 0, title);
+        public IMenuItem FindItem(int id) => items.FirstOrDefault(i => i.ItemId == id) ?? Add(0, id, 0, null);
+        public IMenuItem GetItem(int index) => items[index];
+        public int Size() => items.Count;
+        public void Clear() => items.Clear();
+        public void RemoveItem(int id) => items.RemoveAll(i => i.ItemId == id);
+    }
+
+    public class MenuItem : Java.Lang.Object, IMenuItem
+    {
+        public MenuItem(int id, string title) { ItemId = id; TitleFormatted = title; }
+        public int ItemId { get; }
+        public string TitleFormatted { get; private set; }
+        public bool IsVisible { get; private set; } = true;
+        public bool IsEnabled { get; private set; } = true;
+        public IMenuItem SetVisible(bool visible) { IsVisible = visible; return this; }
+        public IMenuItem SetEnabled(bool enabled) { IsEnabled = enabled; return this; }
+        public IMenuItem SetTitle(string title) { TitleFormatted = title; return this; }
+        public IMenuItem SetIcon(int resId) => this;
+        public void SetShowAsAction(ShowAsAction action) { }
+    }
+
+    public class MenuInflater : Java.Lang.Object
+    {
+        public void Inflate(int menuRes, IMenu menu) { }
+    }
+}
+
+namespace Android.Views.InputMethods
+{
+    [Flags] public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
+    [Flags] public enum ShowFlags { Implicit = 1, Forced = 2 }
+    public enum ImeAction { Unspecified = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6, Previous = 7 }
+
+    /// <summary>No soft keyboard is shown on this host; the calls report success.</summary>
+    public class InputMethodManager : Java.Lang.Object
+    {
+        public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) => true;
+        public bool ShowSoftInput(View view, ShowFlags flags) => true;
+        public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) { }
+        public bool IsActive => false;
+    }
+
+}

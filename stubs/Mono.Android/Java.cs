@@ -1,0 +1,320 @@
+// Stand-in for Mono.Android's Java.* bindings (Java.Lang, Java.IO, Java.Util, Java.Interop): plain .NET types
+// that behave like the Java classes the code calls.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Runtime;
+
+namespace Java.Lang
+{
+    public class Object : IDisposable, Android.Runtime.IJavaObject
+    {
+        public Object() { }
+        public Object(IntPtr handle, JniHandleOwnership transfer) { Handle = handle; }
+        public IntPtr Handle { get; protected set; }
+        public virtual void Dispose() { Dispose(true); }
+        protected virtual void Dispose(bool disposing) { }
+        public Class Class => new Class(GetType());
+        public virtual string JavaToString() => ToString();
+        public static implicit operator Object(string s) => s == null ? null : new String(s);
+        public static implicit operator Object(int v) => new Integer(v);
+        public static implicit operator Object(bool v) => new Boolean(v);
+        public static implicit operator Object(double v) => new Double(v);
+    }
+
+    public interface IRunnable : IJavaObject, IDisposable { void Run(); }
+    public interface ICloneable { }
+    public interface IComparable { }
+    public interface IIterable { }
+
+    public class Class : Object
+    {
+        public Type Type { get; }
+        public Class(Type t) { Type = t; }
+        public string Name => Type.FullName;
+        public string SimpleName => Type.Name;
+        public static Class FromType(Type t) => new Class(t);
+        /// <summary>A method of the .NET type with that name (any case); NoSuchMethodException when there is none.</summary>
+        public Reflect.Method GetMethod(string name, params Class[] parameterTypes)
+        {
+            if (Type.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static)
+                .All(m => !string.Equals(m.Name, name, StringComparison.OrdinalIgnoreCase))) throw new Reflect.NoSuchMethodException(name);
+            return new Reflect.Method(Type, name);
+        }
+        public Reflect.Method GetDeclaredMethod(string name, params Class[] parameterTypes) => GetMethod(name, parameterTypes);
+    }
+
+    public sealed class String : Object, ICharSequence
+    {
+        readonly string value;
+        public char CharAt(int index) => value[index];
+        public int Length() => value.Length;
+        public ICharSequence SubSequenceFormatted(int start, int end) => new String(value.Substring(start, end - start));
+        public String(string s) { value = s; }
+        public override string ToString() => value;
+        public override bool Equals(object o) => o is String s && s.value == value;
+        public override int GetHashCode() => value.GetHashCode();
+    }
+
+    public sealed class Boolean : Object
+    {
+        public bool Value { get; }
+        public Boolean(bool v) { Value = v; }
+        public static readonly Boolean True = new Boolean(true);
+        public static readonly Boolean False = new Boolean(false);
+        public static readonly Class Type = new Class(typeof(bool));
+        public bool BooleanValue() => Value;
+        public override string ToString() => Value ? "true" : "false";
+    }
+
+    public sealed class Integer : Object
+    {
+        public int Value { get; }
+        public Integer(int v) { Value = v; }
+        public int IntValue() => Value;
+        public static int ParseInt(string s) => int.Parse(s);
+        public static string ToHexString(int v) => v.ToString("x");
+        public override string ToString() => Value.ToString();
+    }
+
+    public sealed class Double : Object
+    {
+        public double Value { get; }
+        public Double(double v) { Value = v; }
+        public double DoubleValue() => Value;
+        public override string ToString() => Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    public class Throwable : System.Exception
+    {
+        public Throwable() { }
+        public Throwable(string message) : base(message) { }
+        public Throwable(string message, System.Exception inner) : base(message, inner) { }
+        public virtual string LocalizedMessage => Message;
+        public void PrintStackTrace() => Console.Error.WriteLine(this);
+    }
+
+    public class Exception : Throwable
+    {
+        public Exception() { }
+        public Exception(string message) : base(message) { }
+        public Exception(string message, System.Exception inner) : base(message, inner) { }
+    }
+
+    public class RuntimeException : Exception
+    {
+        public RuntimeException() { }
+        public RuntimeException(string message) : base(message) { }
+    }
+
+    public class IllegalArgumentException : RuntimeException
+    {
+        public IllegalArgumentException() { }
+        public IllegalArgumentException(string message) : base(message) { }
+    }
+
+    public class IllegalStateException : RuntimeException
+    {
+        public IllegalStateException() { }
+        public IllegalStateException(string message) : base(message) { }
+    }
+
+    public class SecurityException : RuntimeException
+    {
+        public SecurityException() { }
+        public SecurityException(string message) : base(message) { }
+    }
+
+    public class InterruptedException : Exception { }
+    public class ReflectiveOperationException : Exception { public ReflectiveOperationException(string message) : base(message) { } }
+
+    /// <summary>Java's Runtime: processes are not started on this host; Exec reports that.</summary>
+    public class Runtime : Object
+    {
+        static readonly Runtime runtime = new Runtime();
+        public static Runtime GetRuntime() => runtime;
+        public Process Exec(string command) => throw new Java.IO.IOException("Cannot run program \"" + command + "\": no shell on this host");
+        public Process Exec(string[] command) => Exec(string.Join(" ", command));
+        public long TotalMemory() => GC.GetTotalMemory(false);
+        public long FreeMemory() => Math.Max(0, MaxMemory() - GC.GetTotalMemory(false));
+        public long MaxMemory() => GC.GetGCMemoryInfo().TotalAvailableMemoryBytes;
+        public int AvailableProcessors() => Environment.ProcessorCount;
+        public void Gc() => GC.Collect();
+    }
+
+    public abstract class Process : Object
+    {
+        public abstract System.IO.Stream InputStream { get; }
+        public abstract System.IO.Stream OutputStream { get; }
+        public abstract int WaitFor();
+        public abstract void Destroy();
+    }
+
+    public class Thread : Object
+    {
+        readonly System.Threading.Thread thread;
+        public Thread(Action action) { thread = new System.Threading.Thread(() => action()); }
+        public Thread(IRunnable runnable) : this(runnable.Run) { }
+        public void Start() => thread.Start();
+        public static void Sleep(long ms) => System.Threading.Thread.Sleep((int)ms);
+        public static Thread CurrentThread() => new Thread(() => { });
+    }
+
+    public static class JavaSystem
+    {
+        public static long CurrentTimeMillis() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        public static long NanoTime() => System.Diagnostics.Stopwatch.GetTimestamp() * (1000000000L / System.Diagnostics.Stopwatch.Frequency);
+        public static void Exit(int code) => Environment.Exit(code);
+        public static void Gc() => GC.Collect();
+        public static string GetProperty(string key) => null;
+    }
+
+    public static class JavaSystemExtensions { }
+}
+
+namespace Java.Lang.Reflect
+{
+    /// <summary>A method found by name on a .NET type, invoked by reflection.</summary>
+    public class Method : Java.Lang.Object
+    {
+        readonly Type type; readonly string name;
+        public Method(Type type, string name) { this.type = type; this.name = name; }
+        public bool Accessible { get; set; }
+        public Java.Lang.Object Invoke(Java.Lang.Object receiver, params Java.Lang.Object[] args)
+        {
+            var m = type.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static)
+                .FirstOrDefault(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase));
+            if (m == null) throw new NoSuchMethodException(name);
+            var r = m.Invoke(receiver, args);
+            return r as Java.Lang.Object ?? (r is bool b ? new Java.Lang.Boolean(b) : r is string s ? new Java.Lang.String(s) : null);
+        }
+    }
+
+    public class NoSuchMethodException : Java.Lang.ReflectiveOperationException
+    {
+        public NoSuchMethodException(string name) : base(name) { }
+    }
+}
+
+namespace Java.IO
+{
+    public class IOException : Java.Lang.Exception
+    {
+        public IOException() { }
+        public IOException(string message) : base(message) { }
+        public IOException(string message, System.Exception inner) : base(message, inner) { }
+    }
+
+    public class FileNotFoundException : IOException
+    {
+        public FileNotFoundException() { }
+        public FileNotFoundException(string message) : base(message) { }
+    }
+
+    /// <summary>java.io.File over a path of this machine.</summary>
+    public class File : Java.Lang.Object
+    {
+        public File(string path) { Path = path; }
+        public File(string parent, string child) { Path = System.IO.Path.Combine(parent, child); }
+        public File(File parent, string child) : this(parent.Path, child) { }
+        public string Path { get; }
+        public string AbsolutePath => System.IO.Path.GetFullPath(Path);
+        public string CanonicalPath => AbsolutePath;
+        public string Name => System.IO.Path.GetFileName(Path.TrimEnd('/', '\\'));
+        public string Parent => System.IO.Path.GetDirectoryName(AbsolutePath);
+        public File ParentFile => Parent == null ? null : new File(Parent);
+        public bool Exists() => System.IO.File.Exists(Path) || System.IO.Directory.Exists(Path);
+        public bool IsDirectory => System.IO.Directory.Exists(Path);
+        public bool IsFile => System.IO.File.Exists(Path);
+        public long Length() => IsFile ? new System.IO.FileInfo(Path).Length : 0;
+        public bool Mkdirs() { if (Exists()) return false; System.IO.Directory.CreateDirectory(Path); return true; }
+        public bool Mkdir() => Mkdirs();
+        public bool Delete()
+        {
+            if (IsFile) { System.IO.File.Delete(Path); return true; }
+            if (IsDirectory && System.IO.Directory.GetFileSystemEntries(Path).Length == 0) { System.IO.Directory.Delete(Path); return true; }
+            return false;
+        }
+        public File[] ListFiles() => IsDirectory ? Array.ConvertAll(System.IO.Directory.GetFileSystemEntries(Path), p => new File(p)) : null;
+        public string[] List() => IsDirectory ? Array.ConvertAll(System.IO.Directory.GetFileSystemEntries(Path), System.IO.Path.GetFileName) : null;
+        public long FreeSpace => new System.IO.DriveInfo(System.IO.Path.GetPathRoot(AbsolutePath)).AvailableFreeSpace;
+        public long TotalSpace => new System.IO.DriveInfo(System.IO.Path.GetPathRoot(AbsolutePath)).TotalSize;
+        public long UsableSpace => FreeSpace;
+        public override string ToString() => Path;
+    }
+
+    public class FileOutputStream : System.IO.FileStream
+    {
+        public FileOutputStream(string path) : base(path, System.IO.FileMode.Create) { }
+        public FileOutputStream(string path, bool append) : base(path, append ? System.IO.FileMode.Append : System.IO.FileMode.Create) { }
+        public FileOutputStream(File file) : this(file.Path) { }
+        public FileOutputStream(File file, bool append) : this(file.Path, append) { }
+        public void Write(byte[] buffer) => Write(buffer, 0, buffer.Length);
+        public void Close() => Dispose();
+    }
+
+    public class FileInputStream : System.IO.FileStream
+    {
+        public FileInputStream(string path) : base(path, System.IO.FileMode.Open, System.IO.FileAccess.Read) { }
+        public FileInputStream(File file) : this(file.Path) { }
+        public void Close() => Dispose();
+    }
+}
+
+namespace Java.Util
+{
+    public class UUID : Java.Lang.Object
+    {
+        readonly Guid guid;
+        UUID(Guid g) { guid = g; }
+        public static UUID FromString(string s) => new UUID(Guid.Parse(s));
+        public static UUID RandomUUID() => new UUID(Guid.NewGuid());
+        public override string ToString() => guid.ToString();
+        public override bool Equals(object o) => o is UUID u && u.guid == guid;
+        public override int GetHashCode() => guid.GetHashCode();
+    }
+
+    public class Locale : Java.Lang.Object
+    {
+        readonly System.Globalization.CultureInfo culture;
+        public Locale(string language) : this(new System.Globalization.CultureInfo(language)) { }
+        public Locale(string language, string country) : this(new System.Globalization.CultureInfo(language + "-" + country)) { }
+        Locale(System.Globalization.CultureInfo c) { culture = c; }
+        static Locale current;
+        public static Locale Default { get => current ?? new Locale(System.Globalization.CultureInfo.CurrentCulture); set => current = value; }
+        public static void SetDefault(Locale l) => current = l;
+        public static readonly Locale English = new Locale("en");
+        public static readonly Locale Us = new Locale("en", "US");
+        public static readonly Locale Chinese = new Locale("zh");
+        public static readonly Locale SimplifiedChinese = new Locale("zh", "CN");
+        public static readonly Locale China = SimplifiedChinese;
+        public string Language => culture.TwoLetterISOLanguageName;
+        public string Country => culture.Name.Contains('-') ? culture.Name.Substring(culture.Name.IndexOf('-') + 1) : "";
+        public string DisplayLanguage => culture.DisplayName;
+        public override string ToString() => culture.Name.Replace('-', '_');
+    }
+}
+
+namespace Java.Interop
+{
+    /// <summary>Marks a static field exported to Java (here only a marker).</summary>
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Field | AttributeTargets.Property)]
+    public class ExportFieldAttribute : Attribute
+    {
+        public ExportFieldAttribute(string name) { Name = name; }
+        public string Name { get; }
+    }
+
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Constructor)]
+    public class ExportAttribute : Attribute
+    {
+        public ExportAttribute() { }
+        public ExportAttribute(string name) { Name = name; }
+        public string Name { get; }
+    }
+
+    public static class JavaObjectExtensions
+    {
+        public static T JavaCast<T>(this Android.Runtime.IJavaObject instance) where T : class => instance as T;
+    }
+}

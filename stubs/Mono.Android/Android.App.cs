@@ -109,7 +109,11 @@ namespace Android.App
         public ActionBar ActionBar { get; } = new ActionBar();
         public LayoutInflater LayoutInflater => new LayoutInflater(this);
         public MenuInflater MenuInflater => new MenuInflater();
-        public FragmentManager FragmentManager { get; } = new FragmentManager();
+        internal readonly List<FragmentManager> Managers = new List<FragmentManager>();
+        internal readonly Dictionary<int, Fragment> ResultFragments = new Dictionary<int, Fragment>();
+        FragmentManager fragmentManager;
+        public FragmentManager FragmentManager => fragmentManager ??= new FragmentManager(this, null);
+        public string LocalClassName => GetType().FullName.StartsWith(PackageName + ".", StringComparison.OrdinalIgnoreCase) ? GetType().FullName.Substring(PackageName.Length + 1) : GetType().FullName;
         public Application Application => AndroidHost.Application;
         public override Context ApplicationContext => AndroidHost.Application;
         public virtual string Title { get; set; }
@@ -130,13 +134,18 @@ namespace Android.App
         internal Intent ResultData { get; private set; }
 
         internal void CallCreate(Bundle b) => OnCreate(b);
-        internal void CallStart() { IsStarted = true; OnStart(); }
+        internal void CallStart() { IsStarted = true; OnStart(); Fragments(m => m.MoveAll(1)); }
         internal void CallRestart() => OnRestart();
-        internal void CallResume() { IsResumed = true; OnResume(); OnPostResume(); }
-        internal void CallPause() { IsResumed = false; OnPause(); }
-        internal void CallStop() { IsStarted = false; OnStop(); }
-        internal void CallDestroy() { IsDestroyed = true; IsFinishing = true; OnDestroy(); }
-        internal void CallActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
+        internal void CallResume() { IsResumed = true; OnResume(); Fragments(m => m.MoveAll(2)); OnPostResume(); }
+        internal void CallPause() { IsResumed = false; Fragments(m => m.MoveAll(1)); OnPause(); }
+        internal void CallStop() { IsStarted = false; Fragments(m => m.MoveAll(0)); OnStop(); }
+        internal void CallDestroy() { IsDestroyed = true; IsFinishing = true; Fragments(m => m.DestroyAll()); OnDestroy(); }
+        void Fragments(Action<FragmentManager> a) { foreach (var m in Managers.ToList()) a(m); }
+        internal void CallActivityResult(int requestCode, Result resultCode, Intent data)
+        {
+            if (ResultFragments.Remove(requestCode, out var f)) f.DeliverResult(requestCode, resultCode, data);
+            else OnActivityResult(requestCode, resultCode, data);
+        }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
@@ -434,6 +443,9 @@ namespace Android.App
         }
         public int MemoryClass => (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20);
         public void KillBackgroundProcesses(string packageName) { }
+        public class RunningServiceInfo : Java.Lang.Object { public ComponentName Service { get; set; } public bool Started { get; set; } }
+        /// <summary>The app runs no service on this host.</summary>
+        public IList<RunningServiceInfo> GetRunningServices(int maxNum) => new List<RunningServiceInfo>();
         public class RunningTaskInfo : Java.Lang.Object
         {
             public ComponentName TopActivity { get; set; }
@@ -446,7 +458,5 @@ namespace Android.App
         }
     }
 
-    public class Fragment : Java.Lang.Object { }
-    public class FragmentManager : Java.Lang.Object { }
     public class PendingIntent : Java.Lang.Object { }
 }

@@ -22,6 +22,35 @@ namespace Android.Content.Res
         public int ScreenHeightDp { get; set; } = 731;
         public int DensityDpi { get; set; } = 420;
         public void SetLocale(Java.Util.Locale locale) => Locale = locale;
+        public ScreenLayout ScreenLayout { get; set; } = ScreenLayout.SizeNormal | ScreenLayout.LongNo;
+        public Android.OS.LocaleList Locales { get => new Android.OS.LocaleList(Locale); set { if (value.Size() > 0) Locale = value.Get(0); } }
+        public Configuration() { }
+        public Configuration(Configuration o) { Locale = o.Locale; Orientation = o.Orientation; FontScale = o.FontScale; ScreenLayout = o.ScreenLayout; }
+    }
+
+    [Flags]
+    public enum ScreenLayout { SizeUndefined = 0, SizeSmall = 1, SizeNormal = 2, SizeLarge = 3, SizeXlarge = 4, SizeMask = 15, LongNo = 16, LongYes = 32, LongMask = 48 }
+
+    /// <summary>The styled attributes of a view: no layout XML is inflated, so every attribute is absent and reads give the default.</summary>
+    public class TypedArray : Java.Lang.Object
+    {
+        readonly int length;
+        internal TypedArray(int length) { this.length = length; }
+        public int Length() => length;
+        public int IndexCount => 0;
+        public bool HasValue(int index) => false;
+        public string GetString(int index) => null;
+        public Java.Lang.ICharSequence GetText(int index) => null;
+        public int GetInt(int index, int defValue) => defValue;
+        public int GetInteger(int index, int defValue) => defValue;
+        public bool GetBoolean(int index, bool defValue) => defValue;
+        public float GetFloat(int index, float defValue) => defValue;
+        public float GetDimension(int index, float defValue) => defValue;
+        public int GetDimensionPixelSize(int index, int defValue) => defValue;
+        public Color GetColor(int index, Color defValue) => defValue;
+        public int GetColor(int index, int defValue) => defValue;
+        public int GetResourceId(int index, int defValue) => defValue;
+        public void Recycle() { }
     }
 
     public class NotFoundException : Java.Lang.RuntimeException { public NotFoundException(string message) : base(message) { } }
@@ -42,6 +71,8 @@ namespace Android.Content.Res
 
         /// <summary>The name of an id in the designer class's nested class (String, Array, Color, ...).</summary>
         public string GetResourceEntryName(int id) => FindName(id, null) ?? throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
+
+        internal string NameOf(int id, string category) => FindName(id, category);
 
         string FindName(int id, string category)
         {

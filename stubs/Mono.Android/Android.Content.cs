@@ -78,6 +78,7 @@ namespace Android.Content
         }
 
         public virtual Context ApplicationContext => AndroidHost.Application;
+        public virtual Looper MainLooper => Looper.MainLooper;
         public virtual string PackageName => AndroidHost.PackageName;
         public virtual Android.Content.Res.Resources Resources => Android.Content.Res.Resources.Instance;
         public virtual Android.Content.PM.PackageManager PackageManager => Android.Content.PM.PackageManager.Instance;
@@ -107,6 +108,10 @@ namespace Android.Content
         public virtual Android.Content.PM.Permission CheckSelfPermission(string permission) => Android.Content.PM.Permission.Granted;
         public virtual Android.Content.Res.Resources.Theme Theme => null;
         public virtual Android.Content.PM.ApplicationInfo ApplicationInfo => new Android.Content.PM.ApplicationInfo();
+        public Android.Content.Res.TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs) => new Android.Content.Res.TypedArray(attrs?.Length ?? 0);
+        public Android.Content.Res.TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => ObtainStyledAttributes(set, attrs);
+        /// <summary>The same context with the configuration applied (the host has one resource set).</summary>
+        public virtual Context CreateConfigurationContext(Android.Content.Res.Configuration config) { Resources.UpdateConfiguration(config, null); return this; }
     }
 
     public class ContextWrapper : Context
@@ -159,6 +164,8 @@ namespace Android.Content
         public const string ActionSendMultiple = "android.intent.action.SEND_MULTIPLE";
         public const string ActionGetContent = "android.intent.action.GET_CONTENT";
         public const string ActionOpenDocument = "android.intent.action.OPEN_DOCUMENT";
+        public const string ActionOpenDocumentTree = "android.intent.action.OPEN_DOCUMENT_TREE";
+        public const string ActionCreateDocument = "android.intent.action.CREATE_DOCUMENT";
         public const string ActionPick = "android.intent.action.PICK";
         public const string ActionEdit = "android.intent.action.EDIT";
         public const string ActionBatteryChanged = "android.intent.action.BATTERY_CHANGED";
@@ -259,6 +266,7 @@ namespace Android.Content
         public IntentFilter() { }
         public IntentFilter(string action) { actions.Add(action); }
         public void AddAction(string action) => actions.Add(action);
+        public void AddDataScheme(string scheme) { }
         public bool HasAction(string action) => actions.Contains(action);
         public int CountActions() => actions.Count;
         public string GetAction(int i) => actions[i];
@@ -295,12 +303,24 @@ namespace Android.Content
         public int Priority { get; set; }
     }
 
+    public class ClipData : Java.Lang.Object
+    {
+        ClipData(string label, string text) { Label = label; Text = text; }
+        public string Label { get; }
+        public string Text { get; }
+        public static ClipData NewPlainText(string label, string text) => new ClipData(label, text);
+        public int ItemCount => 1;
+    }
+
     public class ContentResolver : Java.Lang.Object
     {
         internal static readonly ContentResolver Instance = new ContentResolver();
         public System.IO.Stream OpenInputStream(Android.Net.Uri uri) => System.IO.File.OpenRead(uri.Path);
         public System.IO.Stream OpenOutputStream(Android.Net.Uri uri) => System.IO.File.Create(uri.Path);
         public string GetType(Android.Net.Uri uri) => null;
+        /// <summary>Opens a file:// uri (content providers do not exist on this host: other uris are not found).</summary>
+        public Android.OS.ParcelFileDescriptor OpenFileDescriptor(Android.Net.Uri uri, string mode) =>
+            uri.Scheme == "file" ? new Android.OS.ParcelFileDescriptor(new Java.IO.FileDescriptor(uri.Path)) : throw new Java.IO.FileNotFoundException("No content provider: " + uri);
     }
 
     public interface ISharedPreferences : IJavaObject
@@ -418,6 +438,7 @@ namespace Android.Content.PM
         public string DataDir => AndroidHost.Folder(System.IO.Path.Combine("data", "data", AndroidHost.PackageName)).Path;
         public string SourceDir => AppContext.BaseDirectory;
         public string PackageName => AndroidHost.PackageName;
+        public string NativeLibraryDir => AppContext.BaseDirectory;
         public Android.OS.Bundle MetaData { get; } = new Android.OS.Bundle();
     }
 
@@ -445,5 +466,12 @@ namespace Android.Content.PM
         public ApplicationInfo GetApplicationInfo(string packageName, PackageInfoFlags flags) => new ApplicationInfo();
         public bool HasSystemFeature(string name) => false;
         public Intent GetLaunchIntentForPackage(string packageName) => null;
+        /// <summary>The app's label: the entry assembly's product name, else its name.</summary>
+        public Java.Lang.ICharSequence GetApplicationLabel(ApplicationInfo info)
+        {
+            var asm = System.Reflection.Assembly.GetEntryAssembly();
+            var product = asm == null ? null : (System.Reflection.AssemblyProductAttribute)Attribute.GetCustomAttribute(asm, typeof(System.Reflection.AssemblyProductAttribute));
+            return new Java.Lang.String(product?.Product ?? asm?.GetName().Name ?? AndroidHost.PackageName);
+        }
     }
 }

@@ -122,6 +122,7 @@ namespace Android.Bluetooth
         bool closed;
         /// <summary>No device ever connects: Accept waits until the socket is closed, then throws as Android does.</summary>
         public BluetoothSocket Accept() { while (!closed) System.Threading.Thread.Sleep(50); throw new Java.IO.IOException("socket closed"); }
+        public System.Threading.Tasks.Task<BluetoothSocket> AcceptAsync() => System.Threading.Tasks.Task.Run(Accept);
         public BluetoothSocket Accept(int timeout) { System.Threading.Thread.Sleep(Math.Max(0, timeout)); throw new Java.IO.IOException("Try again"); }
         public void Close() => closed = true;
     }
@@ -209,7 +210,7 @@ namespace Android.Net
     }
 
     /// <summary>A URI (scheme:ssp#fragment); file paths are the local path.</summary>
-    public class Uri : Java.Lang.Object
+    public class Uri : Java.Lang.Object, Android.OS.IParcelable
     {
         readonly string text;
         Uri(string s) { text = s; }
@@ -230,6 +231,8 @@ namespace Android.Net
         public string Host => System.Uri.TryCreate(text, UriKind.Absolute, out var u) ? u.Host : null;
         public string LastPathSegment => System.IO.Path.GetFileName(Path);
         public override string ToString() => text;
+        public int DescribeContents() => 0;
+        public void WriteToParcel(Android.OS.Parcel dest, Android.OS.ParcelableWriteFlags flags) => dest.WriteString(text);
     }
 }
 
@@ -431,6 +434,7 @@ namespace Android.Telephony
     public enum SimState { Unknown = 0, Absent = 1, PinRequired = 2, PukRequired = 3, NetworkLocked = 4, Ready = 5 }
     public enum DataConnectionStatus { Disconnected = 0, Connecting = 1, Connected = 2, Suspended = 3 }
     public enum PhoneType { None = 0, Gsm = 1, Cdma = 2, Sip = 3 }
+    public enum NetworkType { Unknown = 0, Gprs = 1, Edge = 2, Umts = 3, Hsdpa = 8, Lte = 13, Nr = 20 }
     public enum CallState { Idle = 0, Ringing = 1, Offhook = 2 }
 
     /// <summary>A phone with no SIM card.</summary>
@@ -456,6 +460,7 @@ namespace Android.Telephony
         public string GetMeid(int slot) => null;
         public string SubscriberId => null;
         public int PhoneCount => 0;
+        public NetworkType NetworkType => NetworkType.Unknown;
     }
 }
 
@@ -508,6 +513,7 @@ namespace Android.Media
         public void Release() { }
         public void Reset() { }
         public bool IsPlaying => false;
+        public void SetVolume(float left, float right) { }
         public event EventHandler Completion;
     }
 

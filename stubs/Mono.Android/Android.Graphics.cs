@@ -63,6 +63,10 @@ namespace Android.Graphics
         public static Color DarkGray => new Color(unchecked((int)0xff444444));
         public static Color LightGray => new Color(unchecked((int)0xffcccccc));
         public static Color Orange => new Color(unchecked((int)0xffffa500));
+        public static Color Lime => new Color(unchecked((int)0xff00ff00));
+        public static Color DarkGreen => new Color(unchecked((int)0xff006400));
+        public static Color Purple => new Color(unchecked((int)0xff800080));
+        public static Color Brown => new Color(unchecked((int)0xffa52a2a));
         public static Color Transparent => new Color(0);
     }
 

@@ -25,7 +25,9 @@ namespace Android.OS
         public static string Board => "standin";
         public static string Display => "standin";
         public static string Id => "standin";
-        public static string Serial => "unknown";
+        public const string Unknown = "unknown";
+        public static string Serial => Unknown;
+        public static string CpuAbi => SupportedAbis[0];
         public static string Fingerprint => "standin/net10";
         public static string Host => System.Environment.MachineName;
         public static string[] SupportedAbis => new[] { System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture.ToString().ToLowerInvariant() };
@@ -70,8 +72,7 @@ namespace Android.OS
         public void Remove(string key) => values.Remove(key);
         public void Clear() => values.Clear();
         public void PutAll(Bundle b) { foreach (var kv in b.values) values[kv.Key] = kv.Value; }
-        public Java.Lang.Object Get(string key) => values.TryGetValue(key, out var v) ? v as Java.Lang.Object ?? Wrap(v) : null;
-        static Java.Lang.Object Wrap(object v) => v switch { string s => new Java.Lang.String(s), int i => new Java.Lang.Integer(i), bool b => new Java.Lang.Boolean(b), double d => new Java.Lang.Double(d), _ => null };
+        public Java.Lang.Object Get(string key) => values.TryGetValue(key, out var v) ? Java.Lang.Object.FromValue(v) : null;
         T Read<T>(string key, T def) => key != null && values.TryGetValue(key, out var v) && v is T t ? t : def;
         public void PutString(string key, string value) => values[key] = value;
         public string GetString(string key) => Read<string>(key, null);
@@ -150,7 +151,9 @@ namespace Android.OS
         public sbyte ReadByte() => Take() is sbyte b ? b : (sbyte)0;
         public void WriteStringArray(string[] v) => Put(v);
         public string[] CreateStringArray() => Take() as string[];
-        public void WriteTypedList<T>(IList<T> list) where T : IParcelable => Put(list);
+        /// <summary>A list travels as its elements (in-process: the same objects come back).</summary>
+        public void WriteList(System.Collections.IList list) => Put(list == null ? null : new System.Collections.ArrayList(list));
+        public System.Collections.IList ReadArrayList(Java.Lang.ClassLoader loader) => Take() is System.Collections.ArrayList l ? new System.Collections.ArrayList(l) : null;
         public void WriteInterfaceToken(string descriptor) => Put(descriptor);
         public void EnforceInterface(string descriptor)
         {
@@ -262,6 +265,28 @@ namespace Android.OS
         public Message ObtainMessage(int what, Java.Lang.Object obj) => new Message { Target = this, What = what, Obj = obj };
         public void DispatchMessage(Message msg) { if (callback != null) callback(msg); else HandleMessage(msg); }
         public virtual void HandleMessage(Message msg) { }
+    }
+
+    /// <summary>The locale list; the default is the process's current culture.</summary>
+    public class LocaleList : Java.Lang.Object
+    {
+        readonly Java.Util.Locale[] locales;
+        public LocaleList(params Java.Util.Locale[] locales) { this.locales = locales; }
+        public static LocaleList Default
+        {
+            get => new LocaleList(Java.Util.Locale.Default);
+            set { if (value.Size() > 0) Java.Util.Locale.Default = value.Get(0); }
+        }
+        public Java.Util.Locale Get(int index) => locales[index];
+        public int Size() => locales.Length;
+        public bool IsEmpty => locales.Length == 0;
+    }
+
+    public class ParcelFileDescriptor : Java.Lang.Object
+    {
+        internal ParcelFileDescriptor(Java.IO.FileDescriptor fd) { FileDescriptor = fd; }
+        public Java.IO.FileDescriptor FileDescriptor { get; }
+        public void Close() { }
     }
 
     public abstract class AsyncTask : Java.Lang.Object { }

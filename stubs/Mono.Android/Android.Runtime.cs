@@ -49,6 +49,7 @@ namespace Android.Runtime
         public static void DeleteGlobalRef(IntPtr r) { }
         public static IntPtr NewGlobalRef(IntPtr r) => r;
         public static IntPtr Handle => IntPtr.Zero;
+        public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod, params JValue[] parms) => IntPtr.Zero;
     }
 
     public static class Extensions

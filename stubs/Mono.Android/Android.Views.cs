@@ -190,6 +190,38 @@ namespace Android.Views
         public void GetLocationInWindow(int[] location) => GetLocationOnScreen(location);
         public void SetLayerType(LayerType type, Paint paint) { }
         public bool IsInEditMode => false;
+        public bool SaveEnabled { get; set; } = true;
+        public int NextFocusForwardId { get; set; } = NoId;
+        public int NextFocusDownId { get; set; } = NoId;
+        public bool GetGlobalVisibleRect(Rect r) { r.Set(Left, Top, Right, Bottom); return IsShown; }
+        /// <summary>Inflates a layout (see LayoutInflater) and attaches it to <paramref name="root"/> when given.</summary>
+        public static View Inflate(Context context, int resource, ViewGroup root) => new LayoutInflater(context).Inflate(resource, root);
+
+        /// <summary>A drag starts: the Drag handlers of every view in the window see Started; the host ends it with <see cref="Drop"/>.</summary>
+        public bool StartDragAndDrop(ClipData data, DragShadowBuilder shadow, Java.Lang.Object localState, int flags)
+        {
+            foreach (var v in RootView.Descendants()) v.Drag?.Invoke(v, new DragEventArgs(true, new DragEvent(DragAction.Started, data, localState)));
+            return true;
+        }
+        public bool StartDrag(ClipData data, DragShadowBuilder shadow, Java.Lang.Object localState, int flags) => StartDragAndDrop(data, shadow, localState, flags);
+        /// <summary>The dragged item is dropped on this view: it sees Drop, then every view sees Ended.</summary>
+        public void Drop(ClipData data, Java.Lang.Object localState)
+        {
+            Drag?.Invoke(this, new DragEventArgs(true, new DragEvent(DragAction.Drop, data, localState)));
+            foreach (var v in RootView.Descendants()) v.Drag?.Invoke(v, new DragEventArgs(true, new DragEvent(DragAction.Ended, data, localState)));
+        }
+        public event EventHandler<DragEventArgs> Drag;
+        public class DragEventArgs : EventArgs
+        {
+            public DragEventArgs(bool handled, DragEvent e) { Handled = handled; Event = e; }
+            public bool Handled { get; set; }
+            public DragEvent Event { get; }
+        }
+        public class DragShadowBuilder : Java.Lang.Object
+        {
+            public DragShadowBuilder(View view) { View = view; }
+            public View View { get; }
+        }
         public Android.OS.IBinder WindowToken => null;
 
         public interface IOnClickListener : IJavaObject { void OnClick(View v); }
@@ -223,6 +255,19 @@ namespace Android.Views
             public static int GetSize(int spec) => spec & 0x3fffffff;
             public static MeasureSpecMode GetMode(int spec) => (MeasureSpecMode)(spec & unchecked((int)0xc0000000));
         }
+    }
+
+    public enum DragAction { Started = 1, Location = 2, Drop = 3, Ended = 4, Entered = 5, Exited = 6 }
+
+    public class DragEvent : Java.Lang.Object
+    {
+        public DragEvent(DragAction action, ClipData data, Java.Lang.Object localState) { Action = action; ClipData = data; LocalState = localState; }
+        public DragAction Action { get; }
+        public ClipData ClipData { get; }
+        public Java.Lang.Object LocalState { get; }
+        public float GetX() => 0;
+        public float GetY() => 0;
+        public bool Result => Action == DragAction.Ended;
     }
 
     public enum MeasureSpecMode { Unspecified = 0, Exactly = 1073741824, AtMost = -2147483648 }
@@ -275,14 +320,15 @@ namespace Android.Views
             return made;
         }
 
-        internal static T Make<T>(Context context) where T : View
+        internal static T Make<T>(Context context) where T : View => (T)Make(typeof(T) == typeof(View) ? typeof(FrameLayoutView) : typeof(T), context);
+
+        internal static View Make(Type type, Context context)
         {
-            var type = typeof(T) == typeof(View) ? typeof(FrameLayoutView) : typeof(T);
             var ctor = type.GetConstructor(new[] { typeof(Context) });
-            if (ctor != null) return (T)ctor.Invoke(new object[] { context });
+            if (ctor != null) return (View)ctor.Invoke(new object[] { context });
             ctor = type.GetConstructor(new[] { typeof(Context), typeof(IAttributeSet) });
-            if (ctor != null) return (T)ctor.Invoke(new object[] { context, null });
-            return (T)Activator.CreateInstance(type, true);
+            if (ctor != null) return (View)ctor.Invoke(new object[] { context, null });
+            return (View)Activator.CreateInstance(type, true);
         }
 
         sealed class FrameLayoutView : Android.Widget.FrameLayout { public FrameLayoutView(Context c) : base(c) { } }
@@ -318,10 +364,29 @@ namespace Android.Views
         public static LayoutInflater From(Context context) => new LayoutInflater(context);
         public Context Context => context;
         public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
+        /// <summary>
+        /// Makes the layout's root view: of the type its file names (layout/NAME.xml in the resource folder, when
+        /// present), else a LinearLayout. Its child views appear as they are looked up by id.
+        /// </summary>
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
-            var v = new Android.Widget.LinearLayout(context) { LayoutResource = resource };
+            var v = RootOf(resource);
             if (attachToRoot && root != null) { root.AddView(v); return root; }
+            return v;
+        }
+        View RootOf(int resource)
+        {
+            Type type = null;
+            var name = Android.Content.Res.Resources.Instance.NameOf(resource, "Layout");
+            var file = name == null || Android.App.AndroidHost.ResourceFolder == null ? null : System.IO.Path.Combine(Android.App.AndroidHost.ResourceFolder, "layout", name + ".xml");
+            if (file != null && System.IO.File.Exists(file))
+            {
+                var tag = System.Xml.Linq.XDocument.Load(file).Root.Name.LocalName;
+                type = tag.Contains('.') ? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(tag, false, true)).FirstOrDefault(t => t != null)
+                    : typeof(View).Assembly.GetType("Android.Widget." + tag) ?? typeof(View).Assembly.GetType("Android.Views." + tag);
+            }
+            var v = type != null && typeof(View).IsAssignableFrom(type) ? ViewGroup.Make(type, context) : new Android.Widget.LinearLayout(context);
+            if (v is Android.Widget.LinearLayout l) l.LayoutResource = resource;
             return v;
         }
     }

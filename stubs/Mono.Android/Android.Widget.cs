@@ -49,11 +49,14 @@ namespace Android.Widget
                 var old = text;
                 BeforeTextChanged?.Invoke(this, new TextChangedEventArgs(new Java.Lang.String(old), 0, old.Length, value.Length));
                 text = value;
+                OnTextChanged(new Java.Lang.String(value), 0, old.Length, value.Length);
                 TextChanged?.Invoke(this, new TextChangedEventArgs(new Java.Lang.String(value), 0, old.Length, value.Length));
                 AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(new Editable(value)));
             }
         }
         public Java.Lang.ICharSequence TextFormatted { get => new Java.Lang.String(Text); set => Text = value?.ToString(); }
+        protected virtual void OnTextChanged(Java.Lang.ICharSequence text, int start, int lengthBefore, int lengthAfter) { }
+        public IEditable EditableText => new Editable(Text);
         public void SetText(string t, BufferType type) => Text = t;
         public void SetText(int resId) => Text = Context.GetString(resId);
         public void SetText(Java.Lang.ICharSequence t, BufferType type) => Text = t?.ToString();
@@ -141,16 +144,14 @@ namespace Android.Widget
         public EditText(Context context, IAttributeSet attrs) : base(context) { }
         public EditText(Context context, IAttributeSet attrs, int defStyleAttr) : base(context) { }
         protected EditText(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
-        public new IEditable Text
+        public void SetSelection(int index) => SetSelection(index, index);
+        public void SetSelection(int start, int stop)
         {
-            get => new Editable(base.Text);
-            set => base.Text = value?.ToString();
+            if (start < 0 || stop > Text.Length) throw new Java.Lang.IndexOutOfBoundsException("setSpan (" + start + " ... " + stop + ") ends beyond length " + Text.Length);
+            SelectionStart = start; SelectionEnd = stop; OnSelectionChanged(start, stop);
         }
-        public new IEditable EditableText => Text;
-        public void SetText(string t) => base.Text = t;
-        public void SetSelection(int index) { SelectionStart = SelectionEnd = Math.Min(index, base.Text.Length); }
-        public void SetSelection(int start, int stop) { SelectionStart = start; SelectionEnd = stop; }
-        public void SelectAll() { SelectionStart = 0; SelectionEnd = base.Text.Length; }
+        public void SelectAll() => SetSelection(0, Text.Length);
+        protected virtual void OnSelectionChanged(int selStart, int selEnd) { }
         public void SetRawInputType(InputTypes type) => InputType = type;
     }
 
@@ -366,6 +367,22 @@ namespace Android.Widget
         public GridLayout(Context context, IAttributeSet attrs) : base(context) { }
         public int ColumnCount { get; set; }
         public int RowCount { get; set; }
+        public const int Undefined = int.MinValue;
+        public static Spec InvokeSpec(int start, float weight) => new Spec(start, 1, weight);
+        public static Spec InvokeSpec(int start, int size) => new Spec(start, size, 0f);
+        public static Spec InvokeSpec(int start) => new Spec(start, 1, 0f);
+        public class Spec : Java.Lang.Object
+        {
+            internal Spec(int start, int size, float weight) { Start = start; Size = size; Weight = weight; }
+            public int Start { get; } public int Size { get; } public float Weight { get; }
+        }
+        public new class LayoutParams : MarginLayoutParams
+        {
+            public LayoutParams() : base(WrapContent, WrapContent) { }
+            public LayoutParams(Spec rowSpec, Spec columnSpec) : this() { RowSpec = rowSpec; ColumnSpec = columnSpec; }
+            public Spec RowSpec { get; set; } = new Spec(Undefined, 1, 0f);
+            public Spec ColumnSpec { get; set; } = new Spec(Undefined, 1, 0f);
+        }
     }
 
     public class ScrollView : FrameLayout
@@ -498,7 +515,7 @@ namespace Android.Widget
         protected BaseAdapter() { }
         protected BaseAdapter(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
         public abstract T this[int position] { get; }
-        public override Java.Lang.Object GetItem(int position) => this[position] as Java.Lang.Object ?? (this[position] is string s ? new Java.Lang.String(s) : null);
+        public override Java.Lang.Object GetItem(int position) => Java.Lang.Object.FromValue(this[position]);
     }
 
     /// <summary>An adapter over a list; GetView gives a TextView with the item's text.</summary>
@@ -512,7 +529,7 @@ namespace Android.Widget
         public int Resource { get; }
         public int DropDownViewResource { get; private set; }
         public override int Count => items.Count;
-        public override Java.Lang.Object GetItem(int position) => items[position] as Java.Lang.Object ?? (items[position] == null ? null : new Java.Lang.String(items[position].ToString()));
+        public override Java.Lang.Object GetItem(int position) => Java.Lang.Object.FromValue(items[position]);
         public override long GetItemId(int position) => position;
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
@@ -713,6 +730,8 @@ namespace Android.Widget
         public int DividerHeight { get; set; }
         public void AddHeaderView(View v) { }
         public void AddFooterView(View v) { }
+        public void SetSelector(int resId) { }
+        public void SetSelector(Android.Graphics.Drawables.Drawable d) { }
         public bool RemoveFooterView(View v) => true;
         public int HeaderViewsCount => 0;
     }
@@ -772,6 +791,8 @@ namespace Android.Widget
         public void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) => IsShowing = true;
         public void Dismiss() { if (!IsShowing) return; IsShowing = false; DismissEvent?.Invoke(this, EventArgs.Empty); }
         public void Update() { }
+        public bool Touchable { get; set; } = true;
+        public int AnimationStyle { get; set; }
         public event EventHandler DismissEvent;
     }
 

@@ -15,11 +15,22 @@ namespace Java.Lang
         public virtual void Dispose() { Dispose(true); }
         protected virtual void Dispose(bool disposing) { }
         public Class Class => new Class(GetType());
+        /// <summary>The managed peer of a Java handle: none exist on this host, so a zero handle gives null.</summary>
+        public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => null;
         public virtual string JavaToString() => ToString();
         public static implicit operator Object(string s) => s == null ? null : new String(s);
         public static implicit operator Object(int v) => new Integer(v);
         public static implicit operator Object(bool v) => new Boolean(v);
         public static implicit operator Object(double v) => new Double(v);
+        public static implicit operator Object(long v) => new Long(v);
+        public static explicit operator int(Object o) => o is Integer i ? i.Value : o is Long l ? (int)l.Value : throw new InvalidCastException();
+        public static explicit operator long(Object o) => o is Long l ? l.Value : o is Integer i ? i.Value : throw new InvalidCastException();
+        public static explicit operator bool(Object o) => o is Boolean b ? b.Value : throw new InvalidCastException();
+        public static explicit operator double(Object o) => o is Double d ? d.Value : throw new InvalidCastException();
+        public static explicit operator string(Object o) => o?.ToString();
+        /// <summary>A .NET value held by a Java object (as the bridge does for adapter items).</summary>
+        public static Object FromValue(object v) => v switch { null => null, Object o => o, string s => new String(s), int i => new Integer(i), long l => new Long(l), bool b => new Boolean(b), double d => new Double(d), _ => new Wrapper(v) };
+        internal sealed class Wrapper : Object { public readonly object Value; public Wrapper(object v) { Value = v; } public override string ToString() => Value?.ToString(); public override bool Equals(object o) => o is Wrapper w && Equals(w.Value, Value); public override int GetHashCode() => Value?.GetHashCode() ?? 0; }
     }
 
     public interface IRunnable : IJavaObject, IDisposable { void Run(); }
@@ -32,6 +43,7 @@ namespace Java.Lang
         public Type Type { get; }
         public Class(Type t) { Type = t; }
         public string Name => Type.FullName;
+        public ClassLoader ClassLoader => new ClassLoader();
         public string SimpleName => Type.Name;
         public static Class FromType(Type t) => new Class(t);
         /// <summary>A method of the .NET type with that name (any case); NoSuchMethodException when there is none.</summary>
@@ -43,6 +55,8 @@ namespace Java.Lang
         }
         public Reflect.Method GetDeclaredMethod(string name, params Class[] parameterTypes) => GetMethod(name, parameterTypes);
     }
+
+    public class ClassLoader : Object { }
 
     public sealed class String : Object, ICharSequence
     {
@@ -74,6 +88,14 @@ namespace Java.Lang
         public int IntValue() => Value;
         public static int ParseInt(string s) => int.Parse(s);
         public static string ToHexString(int v) => v.ToString("x");
+        public override string ToString() => Value.ToString();
+    }
+
+    public sealed class Long : Object
+    {
+        public long Value { get; }
+        public Long(long v) { Value = v; }
+        public long LongValue() => Value;
         public override string ToString() => Value.ToString();
     }
 
@@ -113,6 +135,11 @@ namespace Java.Lang
         public IllegalArgumentException(string message) : base(message) { }
     }
 
+    public class IndexOutOfBoundsException : RuntimeException
+    {
+        public IndexOutOfBoundsException(string message) : base(message) { }
+    }
+
     public class IllegalStateException : RuntimeException
     {
         public IllegalStateException() { }
@@ -140,7 +167,16 @@ namespace Java.Lang
         public long MaxMemory() => GC.GetGCMemoryInfo().TotalAvailableMemoryBytes;
         public int AvailableProcessors() => Environment.ProcessorCount;
         public void Gc() => GC.Collect();
+        /// <summary>Loads lib{name}.so (or the platform's form of the name) from the app folder or the system paths; UnsatisfiedLinkError when absent.</summary>
+        public void LoadLibrary(string libname)
+        {
+            foreach (var name in new[] { System.IO.Path.Combine(AppContext.BaseDirectory, "lib" + libname + ".so"), "lib" + libname + ".so", libname })
+                if (System.Runtime.InteropServices.NativeLibrary.TryLoad(name, out _)) return;
+            throw new UnsatisfiedLinkError("dlopen failed: library \"lib" + libname + ".so\" not found");
+        }
     }
+
+    public class UnsatisfiedLinkError : Throwable { public UnsatisfiedLinkError(string message) : base(message) { } }
 
     public abstract class Process : Object
     {
@@ -249,8 +285,16 @@ namespace Java.IO
         public FileOutputStream(string path, bool append) : base(path, append ? System.IO.FileMode.Append : System.IO.FileMode.Create) { }
         public FileOutputStream(File file) : this(file.Path) { }
         public FileOutputStream(File file, bool append) : this(file.Path, append) { }
+        public FileOutputStream(FileDescriptor fd) : this(fd.Path, false) { }
         public void Write(byte[] buffer) => Write(buffer, 0, buffer.Length);
         public void Close() => Dispose();
+    }
+
+    public sealed class FileDescriptor : Java.Lang.Object
+    {
+        internal FileDescriptor(string path) { Path = path; }
+        internal string Path { get; }
+        public bool Valid() => Path != null;
     }
 
     public class FileInputStream : System.IO.FileStream
@@ -288,6 +332,9 @@ namespace Java.Util
         public static readonly Locale Chinese = new Locale("zh");
         public static readonly Locale SimplifiedChinese = new Locale("zh", "CN");
         public static readonly Locale China = SimplifiedChinese;
+        public static readonly Locale Prc = SimplifiedChinese;
+        public static readonly Locale TraditionalChinese = new Locale("zh", "TW");
+        public static readonly Locale Taiwan = TraditionalChinese;
         public string Language => culture.TwoLetterISOLanguageName;
         public string Country => culture.Name.Contains('-') ? culture.Name.Substring(culture.Name.IndexOf('-') + 1) : "";
         public string DisplayLanguage => culture.DisplayName;

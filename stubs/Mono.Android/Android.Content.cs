@@ -467,11 +467,11 @@ namespace Android.Content.PM
         public bool HasSystemFeature(string name) => false;
         public Intent GetLaunchIntentForPackage(string packageName) => null;
         /// <summary>The app's label: the entry assembly's product name, else its name.</summary>
-        public Java.Lang.ICharSequence GetApplicationLabel(ApplicationInfo info)
+        public string GetApplicationLabel(ApplicationInfo info)
         {
             var asm = System.Reflection.Assembly.GetEntryAssembly();
             var product = asm == null ? null : (System.Reflection.AssemblyProductAttribute)Attribute.GetCustomAttribute(asm, typeof(System.Reflection.AssemblyProductAttribute));
-            return new Java.Lang.String(product?.Product ?? asm?.GetName().Name ?? AndroidHost.PackageName);
+            return product?.Product ?? asm?.GetName().Name ?? AndroidHost.PackageName;
         }
     }
 }

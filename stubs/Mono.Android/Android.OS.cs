@@ -219,7 +219,8 @@ namespace Android.OS
     {
         static readonly Looper main = new Looper();
         public static Looper MainLooper => main;
-        public static Looper MyLooper() => main;
+        /// <summary>The looper of the calling thread: the main looper on the host's loop thread, else none.</summary>
+        public static Looper MyLooper() => Android.App.AndroidHost.OnLoopThread ? main : null;
         public static void Prepare() { }
         public static void Loop() => Android.App.AndroidHost.RunLoop();
         public Java.Lang.Thread Thread => null;

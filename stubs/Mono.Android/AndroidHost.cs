@@ -35,11 +35,22 @@ namespace Android.App
             set { resourceFolder = value; Android.Content.Res.Resources.Reset(); }
         }
 
-        /// <summary>The app's designer class (e.g. App.Droid.Resource); default: the entry assembly's type named Resource.</summary>
+        /// <summary>
+        /// The app's designer class (e.g. App.Droid.Resource). Default: the type named Resource (with a nested String
+        /// class) of the entry assembly, else of the assembly of the first activity started.
+        /// </summary>
         public static Type ResourceClass
         {
-            get => resourceClass ??= System.Reflection.Assembly.GetEntryAssembly()?.GetTypes().FirstOrDefault(t => t.Name == "Resource" && t.GetNestedType("String") != null);
+            get => resourceClass ??= FindResourceClass(System.Reflection.Assembly.GetEntryAssembly()) ?? FindResourceClass(firstActivity?.Assembly);
             set { resourceClass = value; Android.Content.Res.Resources.Reset(); }
+        }
+        static Type firstActivity;
+        static Type FindResourceClass(System.Reflection.Assembly a)
+        {
+            if (a == null) return null;
+            Type[] types;
+            try { types = a.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+            return types.FirstOrDefault(t => t.Name == "Resource" && t.GetNestedType("String") != null);
         }
 
         public static string PackageName
@@ -161,6 +172,7 @@ namespace Android.App
                 return null;
             }
             var top = Current;
+            firstActivity ??= type;
             var a = (Activity)Activator.CreateInstance(type, true);
             a.Attach(intent);
             if ((intent.Flags & ActivityFlags.ClearTask) != 0 || (intent.Flags & ActivityFlags.ClearTop) != 0 && stack.Any(s => s.activity.GetType() == type))
@@ -176,7 +188,6 @@ namespace Android.App
             if (!a.IsFinishing) { a.CallStart(); a.CallResume(); }
             if (top != null && !top.IsDestroyed) top.CallStop();
             if (top != null && top.NoHistory) Destroy(top);
-            if (a.IsFinishing) Finished(a);
             return a;
         }
 
@@ -248,7 +259,7 @@ namespace Android.App
         {
             lock (gate) { queue.Clear(); receivers.Clear(); }
             stack.Clear(); Dialogs.Clear(); Toasts.Clear(); UnresolvedIntents.Clear();
-            application = null; Exited = false; Now = 0; loopThread = -1;
+            application = null; Exited = false; Now = 0; loopThread = -1; firstActivity = null;
             Android.Content.SharedPreferencesStore.Clear();
         }
     }

@@ -196,13 +196,13 @@ namespace Brimeto.Types
     /// This attribute defines a complex device value type that is used as a ClientData field in a DeviceEvent
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
-    class DeviceEventAttribute : Attribute { }
+    partial class DeviceEventAttribute : Attribute { }
 
     /// <summary>
     /// This attribute defines a sub-component of a structure that will be recognized and serialized
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
-    public class DataAttribute : Attribute { }
+    public partial class DataAttribute : Attribute { }
 
     /// <summary>
     /// This attribute defines a device variable to be exposed in a structure automatically by name

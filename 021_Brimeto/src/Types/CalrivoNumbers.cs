@@ -9,7 +9,7 @@ namespace Brimeto.Types
     [DebuggerDisplay("Value = {m_value}")]
     [TypeConverter(typeof(System.ComponentModel.TypeConverter))]
     [Data]
-    class TU8 : CalrivoType, ICalrivoTypeParseString
+    class TU8 : CalrivoTypeBase, ICalrivoTypeParseString
     {
         protected byte m_value;
 
@@ -135,7 +135,7 @@ namespace Brimeto.Types
     [DebuggerDisplay("Value = {m_value}")]
     [TypeConverter(typeof(System.ComponentModel.TypeConverter))]
     [Data]
-    class TS8 : CalrivoType, ICalrivoTypeParseString
+    class TS8 : CalrivoTypeBase, ICalrivoTypeParseString
     {
         protected sbyte m_value;
 

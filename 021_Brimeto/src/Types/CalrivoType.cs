@@ -5,7 +5,7 @@ using System.Diagnostics;
 namespace Brimeto.Types
 {
     [DebuggerDisplay("Size = {m_nSizeInBytes}")]
-    abstract class CalrivoType : Devices.DeviceValueType, ICalrivoTypeSerialize
+    abstract class CalrivoTypeBase : Devices.DeviceValueType, ICalrivoTypeSerialize
     {
         /// <summary>
         /// Holds the size in bytes, set by the constructor. TBlob recomputes it from its data.
@@ -35,7 +35,7 @@ namespace Brimeto.Types
         /// </summary>
         public virtual void ParseString(string sValue) { }
 
-        protected CalrivoType(long nSizeInBytes)
+        protected CalrivoTypeBase(long nSizeInBytes)
         {
             m_nSizeInBytes = nSizeInBytes;
         }

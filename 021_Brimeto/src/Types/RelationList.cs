@@ -9,7 +9,7 @@ namespace Brimeto.Types
 	/// Keeps each item's Parent pointing at the owner while the item is in the list, and clears it
 	/// on removal.
 	/// </summary>
-	class RelationList<T> : IList<T> where T: class
+	partial class RelationList<T> : IList<T> where T: class
 	{
 		internal delegate void InsertModifyer(object sender, object item);
 		internal delegate void Refreshed(object sender, object item);

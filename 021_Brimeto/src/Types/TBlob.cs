@@ -13,7 +13,7 @@ namespace Brimeto.Types
     [DebuggerDisplay("Value = {data}")]
     [TypeConverter(typeof(System.ComponentModel.TypeConverter))]
     [Data]
-    class TBlob : CalrivoType, ICalrivoTypeParseString
+    class TBlob : CalrivoTypeBase, ICalrivoTypeParseString
     {
         /// <summary>
         /// This may be null. Length, CalculateSize and ToBinaryStream all treat null as zero bytes.

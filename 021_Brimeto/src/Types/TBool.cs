@@ -12,7 +12,7 @@ namespace Brimeto.Types
     [DebuggerDisplay("Value = {m_value}")]
     [TypeConverter(typeof(BooleanConverter))]
     [Data]
-    internal class TBool : CalrivoType, ICalrivoTypeParseString
+    internal class TBool : CalrivoTypeBase, ICalrivoTypeParseString
     {
         /// <summary>
         /// The stored value.

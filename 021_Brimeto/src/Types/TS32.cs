@@ -13,7 +13,7 @@ namespace Brimeto.Types
     [System.Diagnostics.DebuggerDisplay("Value = {m_value}")]
     [TypeConverter(typeof(System.ComponentModel.TypeConverter))] 
     [Data]
-    class TS32 : CalrivoType, ICalrivoTypeParseString
+    class TS32 : CalrivoTypeBase, ICalrivoTypeParseString
     {
         /// <summary>
         /// This is the actual value stored by this Type

@@ -12,7 +12,7 @@ namespace Brimeto.Types
     /// </summary>
     /// <typeparam name="T">A TStringBase-derived class.</typeparam>
     [DebuggerDisplay("Value = {m_value}")]
-    internal abstract partial class TStringBase<T> : CalrivoType where T : TStringBase<T>, new()
+    internal abstract partial class TStringBase<T> : CalrivoTypeBase where T : TStringBase<T>, new()
     {
         /// <summary>
         /// The m_value value.

@@ -13,7 +13,7 @@ namespace Brimeto.Types
     [System.Diagnostics.DebuggerDisplay("Value = {m_value}")]
     [TypeConverter(typeof(System.ComponentModel.TypeConverter))] 
     [Data]
-    class TU64 : CalrivoType, ICalrivoTypeParseString
+    class TU64 : CalrivoTypeBase, ICalrivoTypeParseString
     {
         /// <summary>
         /// This is the actual value stored by this Type

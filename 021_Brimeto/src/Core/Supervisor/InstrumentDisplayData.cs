@@ -10,7 +10,7 @@ namespace Brimeto.Core.Supervisor
     /// number (TU16). It can be written but has no parse override here.
     /// </summary>
     [Variable]
-    internal class InstrumentDisplayData : VariableType
+    internal partial class InstrumentDisplayData : VariableType
     {
         private TU32 dx;
 

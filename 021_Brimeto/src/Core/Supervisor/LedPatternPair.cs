@@ -10,7 +10,7 @@ namespace Brimeto.Core.Supervisor
     /// Encapsulates LedPatternPair
     /// </summary>
     [Data(Description = "Supervisor.I.LedPatternPair", Length = 8 + sizeof(uint) + (LedCycleDutyLength * TypesLimits.MaxNumLedCycles))]
-    internal class LedPatternPair : Types.Devices.DeviceValueType
+    internal partial class LedPatternPair : Types.Devices.DeviceValueType
     {
         /// <summary>
         /// The layout is the pattern type followed by the cycle array, in that order on the wire.

@@ -11,7 +11,7 @@ namespace Brimeto.Core.Supervisor
 	/// VariableId is its key on the wire.
 	/// </summary>
 	[Variable]
-	internal class MaintenanceServiceData : VariableType
+	internal partial class MaintenanceServiceData : VariableType
 	{
 		private TU32 servicePeriod;
 		private TArray<TSyncTime> performedServices;

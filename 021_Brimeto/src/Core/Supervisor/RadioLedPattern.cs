@@ -10,7 +10,7 @@ namespace Brimeto.Core.Supervisor
     /// Encapsulates RadioLedState
     /// </summary>
     [Data(Description = "Supervisor.I.RadioLedPattern", Length = 8 + sizeof(uint) + (LedCycleDutyLength * TypesLimits.MaxNumLedCycles))]
-    internal class RadioLedPattern : Types.Devices.DeviceValueType
+    internal partial class RadioLedPattern : Types.Devices.DeviceValueType
     {
         /// <summary>
         /// The wire layout follows field order: state, radio link type, then the array of LED cycle

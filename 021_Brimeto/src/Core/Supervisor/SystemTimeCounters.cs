@@ -9,7 +9,7 @@ namespace Brimeto.Core.Supervisor
     /// defines writing only and does not override ParseBinaryStream.
     /// </summary>
     [Variable]
-    internal class SystemTimeCounters : VariableType
+    internal partial class SystemTimeCounters : VariableType
     {
         TU32 systemUptime;
         TU32 lastServiceUptime;

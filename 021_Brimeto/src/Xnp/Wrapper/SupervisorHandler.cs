@@ -712,7 +712,7 @@ namespace Brimeto.Xnp.Wrapper
         protected override void OnHandleDeviceEvent(
             uint deviceAddress,
             Core.XnpProtocol.FiHeader headFi,
-            Core.Types.Devices.DeviceFuncBase funcData)
+            Types.Devices.DeviceFuncBase funcData)
         {
             // handled starts as true and is set to false only after an event was raised here; in
             // the shown code the base handler is called only in that case.

@@ -3,4 +3,5 @@
 namespace Brimeto.Ssi.Driver.XNPCommon.Core { }
 namespace Brimeto.Ssi.Driver.XNPCommon.DeviceDriver { }
 namespace Brimeto.Ssi.Driver.XNPCommon.Types { }
+namespace Brimeto.Ssi.DataCollection { }
 namespace Brimeto.Ssi.Interface { }

@@ -146,7 +146,7 @@ namespace Brimeto.Types
         public override string ToString()
         {
             // The length is printed as 8 hex digits, e.g. 3 bytes gives "[00000003] ...".
-            return String.Format("[{0:x8}] {1}", this.Length, HexConverter.ToString(data, " "));
+            return String.Format("[{0:x8}] {1}", this.Length, HexConverter.ToString(data, " ", string.Empty));
         }
 
         public override bool Equals(object obj)

@@ -10,6 +10,10 @@ namespace Brimeto.Core.CommonTypes
         /// </summary>
         Info = 1,
         Warning = 2,
-        Error = 3
+        Error = 3,
+        /// <summary>
+        /// No severity set: the zero byte, which is not a valid severity.
+        /// </summary>
+        None = 0
     }
 }

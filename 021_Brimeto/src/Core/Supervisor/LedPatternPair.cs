@@ -130,7 +130,7 @@ namespace Brimeto.Core.Supervisor
             {
                 // The pattern type is written first, then the array; ParseBinaryStream reads back
                 // in that same order.
-                base.WriteEnum<LedPatternType>(type, writer);
+                WriteEnum<LedPatternType>(type, writer);
                 pattern.ToBinaryStream(writer);
             }
             catch (Exception)

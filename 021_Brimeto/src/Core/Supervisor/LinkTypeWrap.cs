@@ -110,7 +110,7 @@ namespace Brimeto.Core.Supervisor
             {
                 // The link type is the whole payload, written in the same encoding that ReadEnum
                 // expects in ParseBinaryStream.
-                base.WriteEnum<LinkTypes>(type, writer);
+                WriteEnum<LinkTypes>(type, writer);
             }
             catch (Exception)
             {

@@ -145,8 +145,8 @@ namespace Brimeto.Core.Supervisor
             {
                 // The write order must mirror ParseBinaryStream: state, radio, pattern. Any
                 // reordering breaks round-tripping with the device.
-                base.WriteEnum<StateId>(this.eState, writer);
-                base.WriteEnum<LinkTypes>(this.eRadio, writer);
+                WriteEnum<StateId>(this.eState, writer);
+                WriteEnum<LinkTypes>(this.eRadio, writer);
                 // The pattern writes itself, including whatever count or length prefix TArray
                 // uses, and Globals.UnPack reads that same layout back.
                 pattern.ToBinaryStream(writer);

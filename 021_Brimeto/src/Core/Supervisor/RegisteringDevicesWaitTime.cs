@@ -17,7 +17,7 @@ namespace Brimeto.Core.Supervisor
 
         public RegisteringDevicesWaitTime()
         {
-            du = new TU8(20);
+            du = new TU8((byte)20);
         }
 
         public RegisteringDevicesWaitTime(TU8 waitTime)

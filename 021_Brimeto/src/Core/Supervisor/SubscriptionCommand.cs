@@ -13,6 +13,10 @@ namespace Brimeto.Core.Supervisor
         Subscribe = 1,
         Unsubscribe = 2,
         SubscribeFlags = 3,
-        UnsubscribeFlags = 4
+        UnsubscribeFlags = 4,
+        /// <summary>
+        /// The name XnpClientHandler subscribes with; like Subscribe it takes a SubscriptionType.
+        /// </summary>
+        Set = Subscribe
     }
 }

@@ -46,7 +46,7 @@ namespace Brimeto.Core.Variables
       {
          // Every field gets an instance, so Equals and ToBinaryStream on a default object never
          // touch a null field.
-         _ValU8 = new TU8(8);
+         _ValU8 = new TU8((byte)8);
          _ValU16 = new TU16(16);
          _ValU32 = new TU32(32);
          _ValS8 = new TS8();

@@ -136,7 +136,7 @@ namespace Brimeto.Core.XnpInternal
 			try
 			{
 			m_Time.ToBinaryStream(writer);
-			CalrivoSerializeRoot.WriteEnum(this.m_Status, writer);
+			CalrivoSerializeRoot.WriteEnum<SyncStatus>(this.m_Status, writer);
 			m_UnitDescription.ToBinaryStream(writer);
 			} catch { throw; }
 		}

@@ -12,6 +12,10 @@ namespace Brimeto.Core.XnpProtocol
         Request = 1,
         Response = 2,
         DeviceEvent = 3,
-        ClientEvent = 4
+        ClientEvent = 4,
+        /// <summary>
+        /// The name the client gives the request type when it builds request headers.
+        /// </summary>
+        DeviceRequest = Request
     }
 }

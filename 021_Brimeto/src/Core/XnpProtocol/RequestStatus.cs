@@ -23,6 +23,19 @@ namespace Brimeto.Core.XnpProtocol
         CapabilityError = 11,
         FunctionError = 12,
         LinkDown = 13,
-        XnpClientError = 14
+        XnpClientError = 14,
+        /// <summary>
+        /// Statuses the client itself gives, for failures on its side of the link. The device
+        /// does not send them; their values are placed apart from the device's.
+        /// </summary>
+        FailDefault = 0xF0,
+        Unknown = 0xF1,
+        Error = 0xF2,
+        GeneralFailure = 0xF3,
+        InterfaceErrors = 0xF4,
+        TransmissionError = 0xF5,
+        XnpError = 0xF6,
+        Canceled = 0xF7,
+        InternalError = 0xF8
     }
 }

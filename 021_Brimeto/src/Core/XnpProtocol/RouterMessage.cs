@@ -26,7 +26,7 @@ namespace Brimeto.Core.XnpProtocol
 		{
 			m_RouterPackageId = RouterPackageId.None;
 			m_Address = new TU16(0);
-			m_SubAddress = new TU8(0);
+			m_SubAddress = new TU8((byte)0);
 		}
 		/// <summary>
 		/// Constructor
@@ -134,7 +134,7 @@ namespace Brimeto.Core.XnpProtocol
 		{
 			try
 			{
-			CalrivoSerializeRoot.WriteEnum(this.m_RouterPackageId, writer);
+			CalrivoSerializeRoot.WriteEnum<RouterPackageId>(this.m_RouterPackageId, writer);
 			m_Address.ToBinaryStream(writer);
 			m_SubAddress.ToBinaryStream(writer);
 			} catch { throw; }

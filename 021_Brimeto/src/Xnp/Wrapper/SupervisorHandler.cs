@@ -9,7 +9,7 @@ namespace Brimeto.Xnp.Wrapper
     /// <summary>
     /// Defines handler for supervisor device messages and events
     /// </summary>
-    internal class SupervisorHandler : DeviceHandlerBase, IXnpSupervisorDeviceHandler
+    internal partial class SupervisorHandler : DeviceHandlerBase, IXnpSupervisorDeviceHandler
     {
         #region Private members
 

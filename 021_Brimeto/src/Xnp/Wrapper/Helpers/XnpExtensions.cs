@@ -90,23 +90,23 @@ namespace Brimeto.Xnp.Wrapper.Helpers
 				{
 					case RequestStatus.ClientSoftwareError:
 						// A code with no matching enum member prints as its number.
-						ClientSwErrorCode clientSwErrCode = (ClientSwErrorCode)error.ErrorCode;
+						ClientSwErrorCode clientSwErrCode = (ClientSwErrorCode)(byte)error.ErrorCode;
 						return clientSwErrCode.ToString();
 
 					case RequestStatus.CriticialExepctionError:
-						CriticalExceptionErrorCode criticalErrCode = (CriticalExceptionErrorCode)error.ErrorCode;
+						CriticalExceptionErrorCode criticalErrCode = (CriticalExceptionErrorCode)(byte)error.ErrorCode;
 						return criticalErrCode.ToString();
 
 					case RequestStatus.ProtocolError:
-						ProtocolErrorCode protocolErrCode = (ProtocolErrorCode)error.ErrorCode;
+						ProtocolErrorCode protocolErrCode = (ProtocolErrorCode)(byte)error.ErrorCode;
 						return protocolErrCode.ToString();
 
 					case RequestStatus.RuntimeError:
-						RuntimeErrorCode runtimeErrCode = (RuntimeErrorCode)error.ErrorCode;
+						RuntimeErrorCode runtimeErrCode = (RuntimeErrorCode)(byte)error.ErrorCode;
 						return runtimeErrCode.ToString();
 
 					case RequestStatus.XnpClientError:
-						var clientError = (XnpClientResult)error.ErrorCode;
+						var clientError = (XnpClientResult)(byte)error.ErrorCode;
 						return clientError.ToString();
 				}
             }

@@ -18,7 +18,7 @@ namespace Brimeto.Xnp.Wrapper.Reflection
         private static List<string> AssemblySearchPatterns { get; set; } = new List<string>();
         public static bool LoadDefaultAssemblies { get; set; } = false;
 
-        public static TypeCollection ValueTypes { get; private set; } = new TypeCollection();
+        public static TypeCollection ValueTypes { get; private set; } = new TypeCollection(nameof(ValueTypes));
 
         public static FunctionMap RequestFunctions { get; private set; } = new FunctionMap();
         public static FunctionMap ResponseFunctions { get; private set; } = new FunctionMap();

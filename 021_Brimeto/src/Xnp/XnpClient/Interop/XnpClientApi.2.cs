@@ -22,6 +22,7 @@ namespace Brimeto.Xnp.XnpClient.Interop
 		InvalidParameter = 5,    // = 5
 		Exception = 6,           // = 6
 		WrongAddress = 7,        // = 7
-		AllocationError = 8      // = 8
+		AllocationError = 8,     // = 8
+		XNP_ESUCCESS = Ok        // the native name of Ok
 	}
 }

@@ -7,7 +7,7 @@ namespace Brimeto.Xnp.XnpClient.Interop
     /// <summary>
     /// Container for the xnpclient API.
     /// </summary>
-    internal class XnpClientApi
+    internal partial class XnpClientApi
     {
         /// <summary>
         /// Default TCP client ping timeout.

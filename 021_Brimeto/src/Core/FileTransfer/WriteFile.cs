@@ -1,0 +1,62 @@
+// Wire layout derived from the callers in this assembly: the fields in the order listed.
+using Brimeto.Core.Core;
+using Brimeto.Types.Devices;
+using Brimeto.Types;
+
+namespace Brimeto.Core.FileTransfer
+{
+    /// <summary>
+    /// Request of FileTransfer.WriteFile.
+    /// </summary>
+    [Request]
+    internal class WriteFile_Request : FieldRequest<WriteFile_Request>
+    {
+        private TU32 count = new TU32();
+        private TBlob buffer = new TBlob();
+        private EnumField<FileArea> area = new EnumField<FileArea>();
+        private TStringA fileName = new TStringA();
+        private TU32 offset = new TU32();
+
+        public WriteFile_Request() : base(InterfaceId.FileTransfer, FunctionId.WriteFile)
+        {
+        }
+
+        public WriteFile_Request(TU32 count, TBlob buffer, FileArea area, TStringA fileName, TU32 offset) : this()
+        {
+            this.count = count;
+            this.buffer = buffer;
+            this.area = new EnumField<FileArea>(area);
+            this.fileName = fileName;
+            this.offset = offset;
+        }
+
+        public TU32 Count { get { return count; } set { count = value; } }
+
+        public TBlob Buffer { get { return buffer; } set { buffer = value; } }
+
+        public FileArea Area { get { return area.Value; } set { area.Value = value; } }
+
+        public TStringA FileName { get { return fileName; } set { fileName = value; } }
+
+        public TU32 Offset { get { return offset; } set { offset = value; } }
+
+        protected override ICalrivoTypeSerialize[] Fields => new ICalrivoTypeSerialize[] { count, buffer, area, fileName, offset };
+    }
+
+    /// <summary>
+    /// Response of FileTransfer.WriteFile.
+    /// </summary>
+    [Response]
+    internal class WriteFile_Response : FieldResponse<WriteFile_Response>
+    {
+        private TU32 count = new TU32();
+
+        public WriteFile_Response() : base(InterfaceId.FileTransfer, FunctionId.WriteFile)
+        {
+        }
+
+        public TU32 Count { get { return count; } set { count = value; } }
+
+        protected override ICalrivoTypeSerialize[] Fields => new ICalrivoTypeSerialize[] { count };
+    }
+}

@@ -10,7 +10,7 @@ namespace Brimeto.Core.CommonTypes
     /// Represents a single capability used for capability reporting
     /// </summary>
     [Data]
-    internal class CapabilityV2 : DeviceValueType
+    internal partial class CapabilityV2 : DeviceValueType
     {
         /// <summary>
         /// Every field gets a non-null default so a default instance can be compared and written.

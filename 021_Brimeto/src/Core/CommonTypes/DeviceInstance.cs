@@ -10,7 +10,7 @@ namespace Brimeto.Core.CommonTypes
     /// Used to scope states, data, and variables to a device instance
     /// </summary>
     [Data]
-    internal class DeviceInstance : DeviceValueType
+    internal partial class DeviceInstance : DeviceValueType
     {
         /// <summary>
         /// Type and Serial start as empty wrappers, so a default instance can be compared and

@@ -9,7 +9,7 @@ namespace Brimeto.Core.Supervisor
     /// registered to.
     /// </summary>
     [Data]
-    internal class ClientInfo : DeviceValueType
+    internal partial class ClientInfo : DeviceValueType
     {
         /// <summary>
         /// Type_Id reports this value, so it should stay unique among DeviceValueType types.

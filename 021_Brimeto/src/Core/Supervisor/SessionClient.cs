@@ -10,7 +10,7 @@ namespace Brimeto.Core.Supervisor
 	/// binary stream in a fixed field order.
 	/// </summary>
 	[Data]
-	internal class SessionClient: DeviceValueType
+	internal partial class SessionClient: DeviceValueType
 	{
 		// private variable declarations
 		private ClientInfo		client;

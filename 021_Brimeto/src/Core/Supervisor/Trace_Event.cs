@@ -19,7 +19,7 @@ namespace Brimeto.Core.Supervisor
       DefaultSubscribed = false,
       IsSubscribableMulti = false,
       IsInternal = false)]
-    internal class Trace_Event : DeviceEventFromServer<Trace_Event>
+    internal partial class Trace_Event : DeviceEventFromServer<Trace_Event>
     {
         /// <summary>
         /// These fields are serialized header first, then data blob.

@@ -8,7 +8,7 @@ namespace Brimeto.Core.XnpProtocol
 	/// and data offset.
 	/// </summary>
 	[Data]
-	internal class FiHeader : DeviceValueType
+	internal partial class FiHeader : DeviceValueType
 	{
 		TU8 _mInterfaceId;
 		FiMessageType _mMessageType;

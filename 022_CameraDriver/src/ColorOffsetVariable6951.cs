@@ -11,7 +11,7 @@ namespace CameraDriver
     /// </summary>
     [Brimeto.Types.Variable]
 	[Obsolete]
-    class ColorOffsetVariable6951 : VariableType
+    partial class ColorOffsetVariable6951 : VariableType
     {
         #region Fields
         #region Variable Size

@@ -8,7 +8,7 @@ namespace CameraDriver
     /// column, so Cell23 is row 2, column 3.
     /// </summary>
     [Brimeto.Types.Variable]
-    internal class Matrix3x3Variable : Brimeto.Types.Devices.VariableType
+    internal partial class Matrix3x3Variable : Brimeto.Types.Devices.VariableType
     {
         private Brimeto.Types.TD32 _Cell11;
 

@@ -38,7 +38,25 @@ namespace Brimeto.Types
         Unknown,
         Complete,
         Partial,
-        Failed
+        Failed,
+        /// <summary>
+        /// Other names the value types set the outcome under; ParsedOk reads Complete.
+        /// </summary>
+        Parsed = Complete,
+        ParsedAll = Complete,
+        ParsedOk = Complete,
+        ParsedSuccessfully = Complete,
+        Pass = Complete,
+        Success = Complete,
+        Error = Failed,
+        Fail = Failed,
+        FormatError = Failed,
+        ParseError = Failed,
+        ParseFailed = Failed,
+        ParseFailure = Failed,
+        ParsedError = Failed,
+        ParsedFailed = Failed,
+        ParsingError = Failed
     }
 
     /// <summary>

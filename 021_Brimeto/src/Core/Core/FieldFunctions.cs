@@ -66,6 +66,35 @@ namespace Brimeto.Core.Core
     {
         protected abstract ICalrivoTypeSerialize[] Fields { get; }
 
+        /// <summary>
+        /// Equal when of the same type with equal fields.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as FieldValueType;
+            if (other == null || other.GetType() != GetType())
+            {
+                return false;
+            }
+
+            var fields = Fields;
+            var otherFields = other.Fields;
+            for (int i = 0; i < fields.Length; i++)
+            {
+                if (!Equals(fields[i], otherFields[i]))
+                {
+                    return false;
+                }
+            }
+
+            return true;
+        }
+
+        public override int GetHashCode()
+        {
+            return 0;
+        }
+
         public override void ToBinaryStream(BinaryWriter writer)
         {
             WireFields.Write(Fields, writer);

@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using Brimeto.Types;
+
+namespace CameraDriver
+{
+    // Reading side of the camera variables whose files hold only the writing side. Each reads
+    // its fields in the order ToBinaryStream writes them.
+
+    partial class ColorOffsetVariable6951
+    {
+        public override void ParseBinaryStream(BinaryReader reader, int count)
+        {
+            try
+            {
+                Globals.UnPack(reader, out this.redOffset);
+                Globals.UnPack(reader, out this.greenOffset);
+                Globals.UnPack(reader, out this.blueOffset);
+                Parsed = ParsedStatus.Complete;
+            }
+            catch (Exception)
+            {
+                Parsed = ParsedStatus.Failed;
+                throw;
+            }
+        }
+    }
+
+    internal partial class Matrix3x3Variable
+    {
+        public override void ParseBinaryStream(BinaryReader reader, int count)
+        {
+            try
+            {
+                Globals.UnPack(reader, out this._Cell11);
+                Globals.UnPack(reader, out this._Cell12);
+                Globals.UnPack(reader, out this._Cell13);
+                Globals.UnPack(reader, out this._Cell21);
+                Globals.UnPack(reader, out this._Cell22);
+                Globals.UnPack(reader, out this._Cell23);
+                Globals.UnPack(reader, out this._Cell31);
+                Globals.UnPack(reader, out this._Cell32);
+                Globals.UnPack(reader, out this._Cell33);
+                Parsed = ParsedStatus.Complete;
+            }
+            catch (Exception)
+            {
+                Parsed = ParsedStatus.Failed;
+                throw;
+            }
+        }
+    }
+}

@@ -12,7 +12,7 @@ namespace CameraDriver
 	/// interface 27. On the wire it is told apart only by variable id 6981.
 	/// </summary>
 	[Variable]
-	internal class SecondMatrixVariable : VariableType
+	internal partial class SecondMatrixVariable : VariableType
 	{
 		private TD32 element11;
 

@@ -50,4 +50,29 @@ namespace CameraDriver
             }
         }
     }
+
+    internal partial class SecondMatrixVariable
+    {
+        public override void ParseBinaryStream(BinaryReader reader, int count)
+        {
+            try
+            {
+                Globals.UnPack(reader, out this.element11);
+                Globals.UnPack(reader, out this.element12);
+                Globals.UnPack(reader, out this.element13);
+                Globals.UnPack(reader, out this.element21);
+                Globals.UnPack(reader, out this.element22);
+                Globals.UnPack(reader, out this.element23);
+                Globals.UnPack(reader, out this.element31);
+                Globals.UnPack(reader, out this.element32);
+                Globals.UnPack(reader, out this.element33);
+                Parsed = ParsedStatus.Complete;
+            }
+            catch (Exception)
+            {
+                Parsed = ParsedStatus.Failed;
+                throw;
+            }
+        }
+    }
 }

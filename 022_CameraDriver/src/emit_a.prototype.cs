@@ -1,5 +1,6 @@
 using System;
 using Brimeto.Sally;
+using CameraS = Brimeto.Sally.CameraS;
 using Brimeto.Types;
 using Brimeto.Types.Devices;
 

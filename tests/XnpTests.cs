@@ -6,6 +6,8 @@ using System.IO;
 using xnp::Brimeto.Core.Supervisor;
 using xnp::Brimeto.Core.XnpProtocol;
 using xnp::Brimeto.Types;
+using xnp::Brimeto.Xnp.Wrapper.Helpers;
+using xnp::Brimeto.Xnp.Wrapper.Reflection;
 using Xunit;
 
 namespace Tests
@@ -34,8 +36,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// A response frame as the client reads it: the FI header, then the body, which must be
-        /// used up exactly.
+        /// A response frame as the client reads it: the FI header, then the body of the function
+        /// registered for it, which must be used up exactly.
         /// </summary>
         [Fact]
         public void GetDeviceInfoResponseFrameIsReadToTheEnd()
@@ -51,9 +53,10 @@ namespace Tests
             };
             var reader = new BinaryReader(new MemoryStream(frame));
 
+            DeviceSetupHelper.Load(typeof(FiHeader).Assembly);
             var header = new FiHeader();
             header.ParseBinaryStream(reader, 1);
-            var response = new GetDeviceInfo_Response();
+            var response = Assert.IsType<GetDeviceInfo_Response>(header.GetDeviceFuncBase());
             response.ParseBinaryStream(reader, 1);
 
             Assert.Equal(RequestStatus.Ok, header.RequestStatus);

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Brimeto.Types;
 
@@ -11,17 +10,10 @@ namespace Brimeto.Core.Supervisor
     {
         public override void ParseBinaryStream(BinaryReader reader, int count)
         {
-            try
-            {
-                Globals.UnPack(reader, out this.pinCodeValue);
-                Globals.UnPack(reader, out this.pinTriesLeft);
-                Parsed = ParsedStatus.Complete;
-            }
-            catch (Exception)
-            {
-                Parsed = ParsedStatus.Failed;
-                throw;
-            }
+            Parsed = ParsedStatus.Failed;
+            Globals.UnPack(reader, out this.pinCodeValue);
+            Globals.UnPack(reader, out this.pinTriesLeft);
+            Parsed = ParsedStatus.Complete;
         }
     }
 
@@ -29,17 +21,10 @@ namespace Brimeto.Core.Supervisor
     {
         public override void ParseBinaryStream(BinaryReader reader, int count)
         {
-            try
-            {
-                Globals.UnPack(reader, out this.systemUptime);
-                Globals.UnPack(reader, out this.lastServiceUptime);
-                Parsed = ParsedStatus.Complete;
-            }
-            catch (Exception)
-            {
-                Parsed = ParsedStatus.Failed;
-                throw;
-            }
+            Parsed = ParsedStatus.Failed;
+            Globals.UnPack(reader, out this.systemUptime);
+            Globals.UnPack(reader, out this.lastServiceUptime);
+            Parsed = ParsedStatus.Complete;
         }
     }
 
@@ -47,17 +32,10 @@ namespace Brimeto.Core.Supervisor
     {
         public override void ParseBinaryStream(BinaryReader reader, int count)
         {
-            try
-            {
-                Globals.UnPack(reader, out this.servicePeriod);
-                Globals.UnPack(reader, out this.performedServices);
-                Parsed = ParsedStatus.Complete;
-            }
-            catch (Exception)
-            {
-                Parsed = ParsedStatus.Failed;
-                throw;
-            }
+            Parsed = ParsedStatus.Failed;
+            Globals.UnPack(reader, out this.servicePeriod);
+            Globals.UnPack(reader, out this.performedServices);
+            Parsed = ParsedStatus.Complete;
         }
     }
 
@@ -65,18 +43,11 @@ namespace Brimeto.Core.Supervisor
     {
         public override void ParseBinaryStream(BinaryReader reader, int count)
         {
-            try
-            {
-                Globals.UnPack(reader, out this.dx);
-                Globals.UnPack(reader, out this.dy);
-                Globals.UnPack(reader, out this.dz);
-                Parsed = ParsedStatus.Complete;
-            }
-            catch (Exception)
-            {
-                Parsed = ParsedStatus.Failed;
-                throw;
-            }
+            Parsed = ParsedStatus.Failed;
+            Globals.UnPack(reader, out this.dx);
+            Globals.UnPack(reader, out this.dy);
+            Globals.UnPack(reader, out this.dz);
+            Parsed = ParsedStatus.Complete;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Brimeto.Types
     [DebuggerDisplay("Value = {data}")]
     [TypeConverter(typeof(System.ComponentModel.TypeConverter))]
     [Data]
-    class TBlob : CalrivoType, ICalrivoTypeParseString
+    class TBlob : CalrivoTypeBase, ICalrivoTypeParseString
     {
         /// <summary>
         /// This may be null. Length, CalculateSize and ToBinaryStream all treat null as zero bytes.
@@ -146,7 +146,7 @@ namespace Brimeto.Types
         public override string ToString()
         {
             // The length is printed as 8 hex digits, e.g. 3 bytes gives "[00000003] ...".
-            return String.Format("[{0:x8}] {1}", this.Length, HexConverter.ToString(data, " "));
+            return String.Format("[{0:x8}] {1}", this.Length, HexConverter.ToString(data, " ", string.Empty));
         }
 
         public override bool Equals(object obj)

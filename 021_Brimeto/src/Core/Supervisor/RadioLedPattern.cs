@@ -10,7 +10,7 @@ namespace Brimeto.Core.Supervisor
     /// Encapsulates RadioLedState
     /// </summary>
     [Data(Description = "Supervisor.I.RadioLedPattern", Length = 8 + sizeof(uint) + (LedCycleDutyLength * TypesLimits.MaxNumLedCycles))]
-    internal class RadioLedPattern : Types.Devices.DeviceValueType
+    internal partial class RadioLedPattern : Types.Devices.DeviceValueType
     {
         /// <summary>
         /// The wire layout follows field order: state, radio link type, then the array of LED cycle
@@ -145,8 +145,8 @@ namespace Brimeto.Core.Supervisor
             {
                 // The write order must mirror ParseBinaryStream: state, radio, pattern. Any
                 // reordering breaks round-tripping with the device.
-                base.WriteEnum<StateId>(this.eState, writer);
-                base.WriteEnum<LinkTypes>(this.eRadio, writer);
+                WriteEnum<StateId>(this.eState, writer);
+                WriteEnum<LinkTypes>(this.eRadio, writer);
                 // The pattern writes itself, including whatever count or length prefix TArray
                 // uses, and Globals.UnPack reads that same layout back.
                 pattern.ToBinaryStream(writer);

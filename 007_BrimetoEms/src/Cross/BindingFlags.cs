@@ -6,6 +6,7 @@ namespace Brimeto.Ems.Cross
     [Code(Developers.Peter)]
     public enum BindingFlags
     {
+        Default = 0,
         Public = 1,
         NonPublic = 2,
         Instance = 4,

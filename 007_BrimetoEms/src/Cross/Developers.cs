@@ -28,6 +28,54 @@ namespace Brimeto.Ems.Cross
         Jianlin = 32,
 
         [Description("Dev Golf, dev_golf@company.example")]
-        Wesley = 64
+        Wesley = 64,
+
+        Melsatix = 128,
+
+        Richard = 256,
+
+        Null = 512,
+
+        Cyclone = 1024,
+
+        ZePing = 2048,
+
+        Valsavel = 4096,
+
+        Kevin = 8192,
+
+        HH = 16384,
+
+        Drameto = 32768,
+
+        Seldaren = 65536,
+
+        LiuZheng = 131072,
+
+        Ken = 262144,
+
+        Ethan = 524288,
+
+        Yang = 1048576,
+
+        William = 2097152,
+
+        Velnefen = 4194304,
+
+        RenreDex = 8388608,
+
+        Lorrotro = 16777216,
+
+        Kim = 33554432,
+
+        JonayS = 67108864,
+
+        HL = 134217728,
+
+        GuoYang = 268435456,
+
+        GeophyDong = 536870912,
+
+        Dravovik = 1073741824
     }
 }

@@ -5,7 +5,7 @@ namespace Brimeto.Ems.Units
 	/// <summary>
 	/// 面积单位：平方米
 	/// </summary>
-	public class SquareMeter : UnitBase 
+	public partial class SquareMeter : UnitBase 
 	{
 	}
 }

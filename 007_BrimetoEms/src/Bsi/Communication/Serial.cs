@@ -12,7 +12,8 @@ namespace Brimeto.Ems.Bsi.Communication
         Odd,
         Even,
         Mark,
-        Space
+        Space,
+        Default
     }
     /// <summary>
     /// Kind of data-received notification on a serial link. The order fixes the byte values.
@@ -44,6 +45,7 @@ namespace Brimeto.Ems.Bsi.Communication
         None,
         One,
         Two,
-        OnePointDive
+        OnePointDive,
+        Default
     }
 }

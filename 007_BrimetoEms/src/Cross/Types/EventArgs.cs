@@ -1,0 +1,16 @@
+namespace Brimeto.Ems.Cross.Types
+{
+    /// <summary>
+    /// Event data holding one value.
+    /// </summary>
+    [Code(Developers.Peter)]
+    public class EventArgs<T> : System.EventArgs
+    {
+        public EventArgs(T value)
+        {
+            Value = value;
+        }
+
+        public T Value { get; private set; }
+    }
+}

@@ -29,9 +29,9 @@ namespace Brimeto.Ems.Cross {
     }
 
     // This is a positional attribute
-    public CodeAttribute(Developers author, params string[] revisions) {
+    public CodeAttribute(Developers author, params string[] comments) {
       this.Author = author;
-      this.Revisions = revisions;
+      this.Revisions = comments;
       this.Copyright = Copyrights.Brimeto;
       this.License = Licenses.TIPL;
     }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Brimeto.Ems.Base;
 using Brimeto.Ems.Base.Interfaces;
-using Brimeto.Ems.Base.Interfaces.Internal;
-using Brimeto.Ems.Base.Serialization;
 using Brimeto.Ems.Cogo;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Cross.Mathematic;

@@ -4,7 +4,6 @@ using System.Composition;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using Brimeto.Ems.Cross;
-using Brimeto.Ems.Common;
 using Brimeto.Ems.Lsi;
 using Brimeto.Ems.Bsi;
 using Brimeto.Ems.Bsi.Sensors;

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Composition;
 using Brimeto.Ems.Base;
 using Brimeto.Ems.Base.Interfaces;
-using Brimeto.Ems.Bsi.Models;
 using Brimeto.Ems.Bsi.Platform;
 using Brimeto.Ems.Bsi.Sensors;
 using Brimeto.Ems.Bsi.Util;
@@ -15,10 +14,8 @@ using Brimeto.Ems.Cross.Handler;
 using Brimeto.Ems.Cross.Types;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.DomainModel;
-using Brimeto.Ems.Io.Kml;
 using Brimeto.Ems.Lsi;
 using Brimeto.Ems.Lsl.Internal;
-using Brimeto.Ems.Physical;
 
 namespace Brimeto.Ems.Lsl
 {

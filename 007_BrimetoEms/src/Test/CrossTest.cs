@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Threading.Tasks;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Cross.Storage;
-using Brimeto.Ems.Cross.Location;
 
 namespace Brimeto.Ems.Test
 {

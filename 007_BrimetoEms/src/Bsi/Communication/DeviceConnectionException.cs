@@ -1,7 +1,6 @@
 using System;
 using Brimeto.Ems.Base;
 using Brimeto.Ems.Cross;
-using Brimeto.Ems.Cross.Logging;
 using Brimeto.Ems.Definition;
 
 namespace Brimeto.Ems.Bsi.Communication

@@ -10,6 +10,16 @@ namespace Brimeto.Ems.Bsi.Sensors
         TpsdkDeveloper,
         TpsdkSP80,
         TpsdkRSeries, //Tp rs2,tp rs5
-        TpsdkNikonTotalStation
+        TpsdkNikonTotalStation,
+        // Driver kinds the app layer selects.
+        DataBase,
+        Development,
+        GnssBluetooth,
+        GnssInternal,
+        McpRG,
+        McpRS,
+        SP80,
+        TEMS,
+        TpsInternal
     }
 }

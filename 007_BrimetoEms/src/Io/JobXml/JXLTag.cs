@@ -1,8 +1,4 @@
 using Brimeto.Ems.Base.Interfaces;
-using Brimeto.Ems.Base.Measurement;
-using Brimeto.Ems.Bsi.Collections;
-using Brimeto.Ems.Bsi.Math;
-using Brimeto.Ems.Core.Measurement;
 using Brimeto.Ems.Cross;
 
 namespace Brimeto.Ems.Io.JobXml

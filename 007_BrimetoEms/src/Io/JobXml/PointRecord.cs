@@ -1,6 +1,4 @@
 using Brimeto.Ems.Bsi;
-using Brimeto.Ems.Bsi.Geometry;
-using Brimeto.Ems.Bsi.Stakeout.Interfaces;
 using Brimeto.Ems.Cross;
 using System.Collections.Generic;
 using Brimeto.Ems.Lsi;

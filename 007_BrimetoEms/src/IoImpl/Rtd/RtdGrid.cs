@@ -1,6 +1,4 @@
 using Brimeto.Ems.Base;
-using Brimeto.Ems.Base.CommonUtils;
-using Brimeto.Ems.IoImpl.JobCache;
 
 using System.IO;
 using System.Runtime.InteropServices;

@@ -10,7 +10,6 @@ using Brimeto.Ems.Io.Shape;
 using Brimeto.Ems.Lsi;
 using Brimeto.Ems.Units;
 using System.Globalization;
-using Brimeto.Ems.Base.Datatype;
 using GeometryType = Brimeto.Ems.Geometries.GeometryType;
 
 namespace Brimeto.Ems.Lsl.ImporterExporter {

@@ -8,7 +8,6 @@ using Brimeto.Ems.Cross.Handler;
 using System.Collections.Concurrent;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Lsi;
-using Brimeto.Ems.Physical;
 
 namespace Brimeto.Ems.Lsl.Internal
 {

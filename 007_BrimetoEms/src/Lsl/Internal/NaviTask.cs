@@ -7,7 +7,6 @@ using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Internal;
 using Brimeto.Ems.Lsi;
-using Brimeto.Ems.Physical;
 
 namespace Brimeto.Ems.Lsl.Internal
 {

@@ -9,7 +9,7 @@ namespace Brimeto.Ems.Maps.Animation
     internal abstract class BaseAnimator: System.IDisposable
     {
         private int counter;
-        private ITimer timer;
+        private Brimeto.Ems.Bsi.Platform.ITimer timer;
         private int period;
 
         abstract protected void DoAnimation(int index);

@@ -1,6 +1,4 @@
 using Brimeto.Ems.Cross;
-using Brimeto.Ems.Definition.Cross;
-using Brimeto.Ems.Definition.Extensions;
 
 namespace Brimeto.Ems.Maps.Tile
 {

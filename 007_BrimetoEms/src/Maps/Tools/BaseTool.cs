@@ -1,5 +1,4 @@
 using Brimeto.Ems.Cross;
-using Brimeto.Ems.Maps.Analysis;
 using Brimeto.Ems.Maps.Decorations;
 using Brimeto.Ems.Shapes;
 

@@ -10,7 +10,7 @@ namespace Brimeto.Ems.Base
     /// longitude when known. For geographic coordinates X is the latitude and Y the longitude.
     /// </summary>
     [Code(Developers.Peter)]
-    public class Coordinate : ISpatialEquatable
+    public class Coordinate : ISpatialEquatable, IPosition
     {
         public Coordinate()
             : this(0, 0, CoordinateType.Geographic)
@@ -36,6 +36,11 @@ namespace Brimeto.Ems.Base
         public CoordinateType CoordinateType { get; private set; }
         public double Latitude { get; private set; }
         public double Longitude { get; private set; }
+
+        Coordinate IPosition.GetCoordinate()
+        {
+            return this;
+        }
 
         public virtual bool Is3D { get { return false; } }
         public virtual bool IsMeasured { get { return false; } }

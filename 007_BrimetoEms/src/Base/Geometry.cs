@@ -38,10 +38,5 @@ namespace Brimeto.Ems.Base
         {
             return GetHashCode(GeoContext.Current.EqualityOptions);
         }
-
-        public string ToWktString()
-        {
-            return Wkt.Serialize(this);
-        }
     }
 }

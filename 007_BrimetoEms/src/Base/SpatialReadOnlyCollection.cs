@@ -7,7 +7,7 @@ using Brimeto.Ems.Cross;
 namespace Brimeto.Ems.Base
 {
     [Code(Developers.Peter)]
-    public class SpatialReadOnlyCollection<TElement> : ReadOnlyCollection<TElement>, ISpatialEquatable where TElement : ISpatialEquatable
+    public partial class SpatialReadOnlyCollection<TElement> : ReadOnlyCollection<TElement>, ISpatialEquatable where TElement : ISpatialEquatable
     {
         /// <summary>
         /// Equal only to another collection of this element type with the same count and spatially

@@ -6,6 +6,10 @@ namespace Brimeto.Ems.Calculation
     public enum Criteria
     {
         RELATIVE_ERROR,
-        ABSOLUTE_ERROR
+        ABSOLUTE_ERROR,
+        /// <summary>
+        /// The change of the residual between iterations, i.e. the relative criterion.
+        /// </summary>
+        Plane_difference = RELATIVE_ERROR
     }
 }

@@ -19,6 +19,6 @@ namespace Brimeto.Ems.Cross
             AntiMeridianCoordinatesAreEqual = true
         };
 
-        public IGeodeticCalculator GeodeticCalculator { get; set; }
+        public IGeodeticCalculator GeodeticCalculator { get; set; } = new SphericalCalculator();
     }
 }

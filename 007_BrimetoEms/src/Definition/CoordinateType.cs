@@ -5,28 +5,6 @@ namespace Brimeto.Ems.Definition
     /// </summary>
     public enum CoordinateType : byte
     {
-        Unknown = 0,
-        Geographic = 1,
-        Grid = 2,
-        Local = 3,
-        LocalGridStandard = 4,
-        Cartesian = 5,
-        // Other names the callers use for the same kinds.
-        Geo = Geographic,
-        LatLong = Geographic,
-        Latlong = Geographic,
-        LatLon = Geographic,
-        LLA = Geographic,
-        LLH = Geographic,
-        NEE = Grid,
-        NEZ = Grid,
-        NorthEasting = Grid,
-        EastNorth = Grid,
-        GridENUpZ = Grid,
-        XYZ = Cartesian,
-        ECEF = Cartesian,
-        Ecef = Cartesian,
-        LatLongECEF = Cartesian,
         LLH = 0,      ///< Latitude, longitude, ellipsoidal height
         NEE = 1,      ///< North, east, elevation/height
         XYZ = 2,      ///< ECEF XYZ

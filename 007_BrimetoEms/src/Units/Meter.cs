@@ -29,7 +29,7 @@ namespace Brimeto.Ems.Units
             return meter.Value;
         }
 
-        public static explicit operator Meter(double value)
+        public static implicit operator Meter(double value)
         {
             return new Meter(value);
         }

@@ -27,7 +27,7 @@ namespace Brimeto.Ems.Units
             return radian.Value;
         }
 
-        public static explicit operator Radian(double value)
+        public static implicit operator Radian(double value)
         {
             return new Radian(value);
         }

@@ -20,7 +20,7 @@ namespace Brimeto.Ems.Units
             return area.Value;
         }
 
-        public static explicit operator SquareMeter(double value)
+        public static implicit operator SquareMeter(double value)
         {
             return new SquareMeter(value);
         }

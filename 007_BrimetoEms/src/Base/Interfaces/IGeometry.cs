@@ -13,6 +13,5 @@ namespace Brimeto.Ems.Base.Interfaces
         bool Is3D { get; }
         bool IsMeasured { get; }
         EnvelopeLL GetBoundingBox();
-        string ToWktString();
     }
 }

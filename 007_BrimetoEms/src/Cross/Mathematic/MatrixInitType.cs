@@ -29,5 +29,9 @@ namespace Brimeto.Ems.Cross.Mathematic
         /// | 0 1 |
         /// </summary>
         Identity,
+        /// <summary>
+        /// Another name for Zero.
+        /// </summary>
+        InitZero = Zero,
     }
 }

@@ -15,5 +15,10 @@ namespace Brimeto.Ems.Cross.Mathematic
         /// A matrix type that uses the simgle-threaded Survey matrix library.
         /// </summary>
         GeneralMatrix = 1,
+        /// <summary>
+        /// Other names the callers use for the Math.Net dense matrix.
+        /// </summary>
+        Dense = MathNetMatrix,
+        Square = MathNetMatrix,
     }
 }

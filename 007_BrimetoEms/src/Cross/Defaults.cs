@@ -137,7 +137,7 @@ namespace Brimeto.Ems.Cross {
     /// </summary>
     /// <param name="value">double value to check</param>
     /// <returns>true if the specified double value conforms to default</returns>
-    public static bool IsDefaultValue(double value) {
+    public static bool IsDefaultValue(this double value) {
       // IsNaN is needed because NaN never equals itself, so comparing with Double would always be
       // false.
       return double.IsNaN(value);

@@ -199,7 +199,26 @@ namespace Brimeto.Ems.Definition
         Unlicensed,
         Disconnected,
         Connected,
-        Ready
+        Ready,
+        // States the instrument layers report as well.
+        ConnectFailed,
+        Connecting,
+        Error,
+        Idle,
+        Initializing,
+        NotConnected,
+        NotLoaded,
+        NotStarted,
+        Off,
+        P2PReady,
+        Powered,
+        ReConnected,
+        ResourceNotInstalled,
+        SensorUnavailable,
+        inusable,
+        ready,
+        transceiving,
+        useable
     }
 
     [Code(Developers.Jack)]

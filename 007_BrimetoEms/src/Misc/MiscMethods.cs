@@ -10,7 +10,7 @@ namespace Brimeto.Ems.Misc
         /// Empty input counts as not raw. Otherwise it matches Off, or any frame name that contains
         /// ITRF, ignoring case.
         /// </summary>
-        public static Boolean IsRawRtx(string referenceFrame)
+        public static Boolean IsRawRtx(this string referenceFrame)
 	    {
 	        if (string.IsNullOrWhiteSpace(referenceFrame) == true)
 	        {
@@ -23,7 +23,7 @@ namespace Brimeto.Ems.Misc
         /// <summary>
         /// Every branch, and empty input too, gives Itrf08LLH, so only that value is ever returned.
         /// </summary>
-        public static CoordinateTypes GetCoordinateTypeByReferenceFrame(string referenceFrame)
+        public static CoordinateTypes GetCoordinateTypeByReferenceFrame(this string referenceFrame)
         {
             if(string.IsNullOrWhiteSpace(referenceFrame) == true)
             {

@@ -47,11 +47,19 @@ namespace Brimeto.Ems
                     }
                 }
                 host = new Hoster(assemblies);
-                if (GetLogFilePath() != null)
+                try
                 {
-                    fileTracer = new DefaultTracer(() => new StreamWriter(new FileStream(GetLogFilePath(), FileMode.Append, FileAccess.Write, FileShare.ReadWrite)) { AutoFlush = true });
-                    lock (Log.Tracers)
-                        Log.Tracers.Add(fileTracer);
+                    if (GetLogFilePath() != null)
+                    {
+                        fileTracer = new DefaultTracer(() => new StreamWriter(new FileStream(GetLogFilePath(), FileMode.Append, FileAccess.Write, FileShare.ReadWrite)) { AutoFlush = true });
+                        lock (Log.Tracers)
+                            Log.Tracers.Add(fileTracer);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    // Without the platform's folders there is no log file; the host still runs.
+                    Log.Logger(typeof(PlatBase).Name).Warn("No log file: {0}", ex.Message);
                 }
             }
         }

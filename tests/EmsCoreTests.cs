@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using Brimeto.Ems;
+using Brimeto.Ems.Bsi.Sensors;
+using Brimeto.Ems.Calculation;
+using Brimeto.Ems.Lsl;
+using Xunit;
+
+namespace Tests
+{
+    public class EmsCoreTests
+    {
+        private static CalibrationPointPair Pair(double n1, double e1, double h1, double n2, double e2, double h2)
+        {
+            return new CalibrationPointPair
+            {
+                PointSource = new CalibrationPoint { North = n1, East = e1, Elev = h1 },
+                PointTarget = new CalibrationPoint { North = n2, East = e2, Elev = h2 }
+            };
+        }
+
+        // Four corners of a 100 m square (centroid N 1050, E 1050), mapped by hand: turned 30°
+        // clockwise about the centroid ((e, n) -> (e·cos30 + n/2, n·cos30 - e/2)), scaled by 2,
+        // shifted E +20 and N -10; heights raised by 5. E.g. N1000/E1000: offset (-50, -50) ->
+        // (-68.301, -18.301) -> (-136.603, -36.603) -> E933.397/N1003.397.
+        [Fact]
+        public void SiteCalibrate_FourPoints_RecoversRotationScaleShiftAndHeight()
+        {
+            var pairs = new List<CalibrationPointPair>
+            {
+                Pair(1000, 1000, 100, 1003.3974596215561, 933.3974596215561, 105),
+                Pair(1000, 1100, 101, 903.3974596215561, 1106.6025403784439, 106),
+                Pair(1100, 1100, 102, 1076.6025403784439, 1206.6025403784439, 107),
+                Pair(1100, 1000, 103, 1176.6025403784439, 1033.3974596215561, 108),
+            };
+
+            var result = CalculationManager.SiteCalibrate(pairs, 1e-6, 20);
+
+            Assert.NotNull(result);
+            Assert.True(result.Converged);
+            Assert.Equal(1050, result.HorOriginNorth, 6);
+            Assert.Equal(1050, result.HorOriginEast, 6);
+            Assert.Equal(2.0, result.Scale, 6);
+            Assert.Equal(Math.PI / 6, result.Rotation, 6);
+            Assert.Equal(-10, result.TransNorth, 4);
+            Assert.Equal(20, result.TransEast, 4);
+            Assert.Equal(5, result.ConstantAdjustment, 4);
+            Assert.Equal(0, result.SlopeNorth, 6);
+            Assert.Equal(0, result.SlopeEast, 6);
+            Assert.True(result.RMS < 1e-4);
+        }
+
+        // One pair fixes only the shift: N +12.5, E -7.25, no turn, unit scale, height +3.
+        [Fact]
+        public void SiteCalibrate_OnePoint_GivesShiftOnly()
+        {
+            var result = CalculationManager.SiteCalibrate(new List<CalibrationPointPair> { Pair(500, 400, 10, 512.5, 392.75, 13) });
+
+            Assert.NotNull(result);
+            Assert.Equal(12.5, result.TransNorth, 6);
+            Assert.Equal(-7.25, result.TransEast, 6);
+            Assert.Equal(0, result.Rotation, 9);
+            Assert.Equal(1, result.Scale, 9);
+            Assert.Equal(3, result.ConstantAdjustment, 6);
+        }
+
+        [Fact]
+        public void SiteCalibrate_NoUsablePair_ReturnsNull()
+        {
+            var unused = Pair(1, 2, 3, 4, 5, 6);
+            unused.IsInUse = false;
+
+            Assert.Null(CalculationManager.SiteCalibrate(new List<CalibrationPointPair>()));
+            Assert.Null(CalculationManager.SiteCalibrate(new List<CalibrationPointPair> { unused }));
+        }
+
+        // Start-up: the host composes the core's exports, hands out the shared instance, and after
+        // Reset refuses until started again.
+        [Fact]
+        public void PlatBase_StartsHostServesSharedManagersAndResets()
+        {
+            PlatBase.StartWithAssemblies(new string[0]);
+            try
+            {
+                var factory = PlatBase.GetManager<IGnssInstrumentControllerFactory>();
+                Assert.NotNull(factory);
+                Assert.Same(factory, PlatBase.GetService<IGnssInstrumentControllerFactory>());
+                Assert.Null(factory.GetOrCreate(PositionInstrumentType.None));
+            }
+            finally
+            {
+                PlatBase.Reset();
+            }
+            Assert.Throws<InvalidOperationException>(() => PlatBase.GetService<IGnssInstrumentControllerFactory>());
+        }
+    }
+}

@@ -120,9 +120,26 @@ namespace Brimeto.Ems
             get { return jsonNetSerializer ?? (jsonNetSerializer = GetDenpendency<IPlatformServices>().CreateJsonNetSerializer()); }
         }
 
+        /// <summary>
+        /// The image asset of the given name from the localized resources, or null when there is
+        /// none.
+        /// </summary>
+        public static Maps.Renderer.Elements.INativeImage GetResourceImage(string name, System.Globalization.CultureInfo cultureInfo = null)
+        {
+            using (var stream = ResourcesProvider.GetAsset(name, cultureInfo))
+            {
+                return stream == null ? null : GetDenpendency<Maps.Renderer.Elements.INativeImageFactory>().CreateImageFromStream(stream);
+            }
+        }
+
         public static ITimer CreateTimer(Action<object> callback)
         {
             return GetDenpendency<IPlatformServices>().CreateTimer(callback);
+        }
+
+        public static ITimer CreateTimer(Action<object> callback, object state, int dueTime, int period)
+        {
+            return GetDenpendency<IPlatformServices>().CreateTimer(callback, state, dueTime, period);
         }
 
         private static IHost Host

@@ -10,21 +10,21 @@ namespace Brimeto.Ems
     [Code(Developers.Peter)]
     public static class ProtectedEventHandlerHelper
     {
-        public static void Publish(ProtectedEventHandler handler)
+        public static void Publish(this ProtectedEventHandler handler)
         {
             var copy = handler;
             if (copy != null)
                 copy();
         }
 
-        public static void Publish<T>(ProtectedEventHandler<T> handler, T param)
+        public static void Publish<T>(this ProtectedEventHandler<T> handler, T param)
         {
             var copy = handler;
             if (copy != null)
                 copy(param);
         }
 
-        public static void Publish<T1, T2>(ProtectedEventHandler<T1, T2> handler, T1 param1, T2 param2)
+        public static void Publish<T1, T2>(this ProtectedEventHandler<T1, T2> handler, T1 param1, T2 param2)
         {
             var copy = handler;
             if (copy != null)

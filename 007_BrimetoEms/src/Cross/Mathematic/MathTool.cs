@@ -62,6 +62,14 @@ namespace Brimeto.Ems.Cross.Mathematic
             return Math.Min(diff, 2 * Math.PI - diff) <= tolerance;
         }
 
+        /// <summary>
+        /// value limited to [min, max].
+        /// </summary>
+        public static double Clip(this double value, double min, double max)
+        {
+            return Math.Min(Math.Max(value, min), max);
+        }
+
         public static T Max<T>(T a, T b) where T : IComparable<T>
         {
             return a.CompareTo(b) >= 0 ? a : b;

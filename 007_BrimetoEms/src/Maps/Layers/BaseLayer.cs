@@ -93,7 +93,7 @@ namespace Brimeto.Ems.Maps.Layers
 
 
 
-        internal event Handler.ProtectedEventHandler<BaseLayer> LayerChanged;
+        internal event Cross.Handler.ProtectedEventHandler<BaseLayer> LayerChanged;
         protected virtual void OnLayerChanged()
         {
             if (LayerChanged != null) LayerChanged(this);

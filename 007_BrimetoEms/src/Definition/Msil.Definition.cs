@@ -199,7 +199,26 @@ namespace Brimeto.Ems.Definition
         Unlicensed,
         Disconnected,
         Connected,
-        Ready
+        Ready,
+        // States the instrument layers report as well.
+        ConnectFailed,
+        Connecting,
+        Error,
+        Idle,
+        Initializing,
+        NotConnected,
+        NotLoaded,
+        NotStarted,
+        Off,
+        P2PReady,
+        Powered,
+        ReConnected,
+        ResourceNotInstalled,
+        SensorUnavailable,
+        inusable,
+        ready,
+        transceiving,
+        useable
     }
 
     [Code(Developers.Jack)]
@@ -417,7 +436,83 @@ namespace Brimeto.Ems.Definition
         [Description("The NTRIP authorization exception")]
         Error_Driver_NTRIPSetupException_Authorization= 602,
         [Description("The wrong static log session")]
-        Error_Driver_WrongStaticLogSession= 603
+        Error_Driver_WrongStaticLogSession= 603,
+
+        // Success codes the callers use under other names (200-399 count as success).
+        OK = 210,
+        Success = 211,
+        Succeeded = 212,
+        NoError = 213,
+        AddSuccess = 214,
+        UpdateSuccess = 215,
+        Configuration_Update_Sucessful = 216,
+        New_Configuration_Created = 217,
+        InstrumentDriverLoadOK = 218,
+
+        // Logic errors of the callers.
+        ArgumentOutOfRangeException = 410,
+        InvalidParameter = 411,
+        InvalidFileName = 412,
+        NameAlreadyExists = 413,
+        FileExists = 414,
+        NotFoundFile = 415,
+        DataIsEmpty = 416,
+        ExportHasNoTargets = 417,
+        UserCanceled = 418,
+        CRSDOWNLOAD_USER_CANCELED = 419,
+        InvalidOperationException = 420,
+        STATE_INVALID = 421,
+        TYPE_ISSUE = 422,
+
+        // Internal errors of the callers.
+        Failed = 530,
+        Unknown = 531,
+        Unkown = 532,
+        OTHER_FAILURE = 533,
+        INTERNAL_ERROR = 534,
+        Internal_Error = 535,
+        InternalProviderError = 536,
+        ExecutionError = 537,
+        ServerError = 538,
+        NotImplementError = 539,
+        NotImplementedException = 540,
+        NotSupported = 541,
+        NotSupportedException = 542,
+        NotReady = 543,
+        CRSDOWNLOAD_FAIL = 544,
+        InitializeContextFailed = 545,
+        ProvideOptionsFailed = 546,
+        SetConditionsFailed = 547,
+        PositionStopping = 548,
+        GetReadingTimedOut = 549,
+
+        // Instrument and driver errors of the callers.
+        ConnectionToDeviceFail = 610,
+        CorrectorConnectionFailed = 611,
+        CreateSessionToDeviceFail = 612,
+        DeleteSessionToDeviceFail = 613,
+        DisconnectionToDeviceFail = 614,
+        DriverAlreadyStarted = 615,
+        GsmModemNotSetUp = 616,
+        INSTRUMENT_NOT_CONFIGURED = 617,
+        INSTRUMENT_NOT_CONNECTED = 618,
+        InitializeStationFailed = 619,
+        InstrumentDriverLoadFailed = 620,
+        InstrumentDriverNotLoad = 621,
+        InstrumentIsBusy = 622,
+        InstrumentNotAvailable = 623,
+        LaserLockFailed = 624,
+        NoInstrumentConnectOrR900NoLicense = 625,
+        NtripAuthenticationFail = 626,
+        NtripInternetConnectionFail = 627,
+        RTCMMessagesNotReceived = 628,
+        RXSENSOR_CMD_FAILED = 629,
+        Sensor_Not_Connected = 630,
+        SetDeviceAntennaheightFail = 631,
+        SetDeviceDefaultFail = 632,
+        SetSatelliteMinElevationFail = 633,
+        SetSatelliteTackFail = 634,
+        StopCurrentSessionToDeviceFail = 635
     }
 
     public enum RtcmDatumCalculationType

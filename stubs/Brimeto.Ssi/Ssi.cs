@@ -2,6 +2,9 @@
 // sensor and interface-type contracts, spherical angles and the SDK's exception family. Written
 // from the callers in this repository.
 using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Brimeto.Ssi.Connection;
 
 namespace Brimeto.Ssi
 {
@@ -20,12 +23,82 @@ namespace Brimeto.Ssi
     {
     }
 
-    /// <summary>An instrument reached through a driver; its features are interfaces.</summary>
+    /// <summary>
+    /// An instrument reached through a driver; its features are interfaces. The Begin/End forms
+    /// run the connect and disconnect methods as operations.
+    /// </summary>
     public interface ISensor
     {
+        event EventHandler<ConnectionStateChangedEventArgs> ConnectionStateChanged;
+
+        /// <summary>The settings of the last connect.</summary>
+        ConnectionSettings ConnectionSettings { get; }
+
+        IConnectionParameter CreateConnectionParameter(ConnectionParameterType connectionParameterType);
+
+        IEnumerable<DisconnectMode> ListSupportedDisconnectModes();
+
+        void Connect(ConnectionSettings connectionSettings);
+
+        void CancelConnect();
+
+        void Disconnect();
+
         bool IsSupported(InterfaceType interfaceType);
 
         TInterface GetInterface<TInterface>() where TInterface : ISsiInterface;
+
+        /// <summary>Connects again with the settings of the last connect.</summary>
+        IAsyncResult BeginConnect(AsyncCallback callback, object state)
+        {
+            var settings = ConnectionSettings;
+            if (settings == null)
+                throw new InvalidOperationException("The sensor has no connection settings to connect with.");
+            return SensorOperation.Begin(() => Connect(settings), callback, state);
+        }
+
+        void EndConnect(IAsyncResult asyncResult)
+        {
+            SensorOperation.End(asyncResult);
+        }
+
+        IAsyncResult BeginCancelConnect(AsyncCallback callback, object state)
+        {
+            return SensorOperation.Begin(CancelConnect, callback, state);
+        }
+
+        void EndCancelConnect(IAsyncResult asyncResult)
+        {
+            SensorOperation.End(asyncResult);
+        }
+
+        IAsyncResult BeginDisconnect(AsyncCallback callback, object state)
+        {
+            return SensorOperation.Begin(Disconnect, callback, state);
+        }
+
+        void EndDisconnect(IAsyncResult asyncResult)
+        {
+            SensorOperation.End(asyncResult);
+        }
+    }
+
+    /// <summary>Runs a sensor's method on the thread pool as a Begin/End operation.</summary>
+    internal static class SensorOperation
+    {
+        public static IAsyncResult Begin(Action method, AsyncCallback callback, object state)
+        {
+            var task = Task.Factory.StartNew(_ => method(), state);
+            if (callback != null)
+                task.ContinueWith(t => callback(t), TaskContinuationOptions.ExecuteSynchronously);
+            return task;
+        }
+
+        /// <summary>Waits for the operation and rethrows the exception of the method.</summary>
+        public static void End(IAsyncResult asyncResult)
+        {
+            ((Task)asyncResult).GetAwaiter().GetResult();
+        }
     }
 
     /// <summary>A feature interface of a sensor.</summary>

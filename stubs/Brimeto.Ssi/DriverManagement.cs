@@ -217,6 +217,12 @@ namespace Brimeto.Ssi.DriverManagement
             public string LicenseName { get; private set; }
 
             public IsvDetails IsvDetails { get; private set; }
+
+            /// <summary>No licence this manager grants covers the advanced total-station features.</summary>
+            public bool IsTotalStationAdvancedAllowed()
+            {
+                return false;
+            }
         }
     }
 }

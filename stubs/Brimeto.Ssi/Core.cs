@@ -1,4 +1,4 @@
-// Stand-in for the instrument maker's SDK, namespaces Brimeto.Ssi.Core and Brimeto.Ssi.Core.Portable:
+// Stand-in for the instrument maker's SDK, namespace Brimeto.Ssi.Core (and the Core.* namespaces imported):
 // a receiver's on-board logging sessions and its factory defaults. Written from the callers in this
 // repository (008's GNSS controller).
 using System;
@@ -91,9 +91,72 @@ namespace Brimeto.Ssi.Core
     }
 }
 
+// The drivers, the platform (008) and the app (002) import these namespaces but use none of their types.
 namespace Brimeto.Ssi.Core.Portable
 {
-    // The drivers and the platform import this namespace but use none of its types.
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.Core.Portable.Enum
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.Core.Exceptions
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.Core.Geodesy
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.Core.Geodesy.Globals
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.Core.Geodesy.Units
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.Core.Interfaces
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.Core.Logging
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.Core.Math
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.Core.Poco
+{
     internal static class NamespaceMarker
     {
     }

@@ -226,3 +226,11 @@ namespace Brimeto.Ssi.DriverManagement
         }
     }
 }
+
+namespace Brimeto.Ssi.DriverManagement.Android
+{
+    // A part of 008's GNSS controller imports this namespace but uses none of its types.
+    internal static class NamespaceMarker
+    {
+    }
+}

@@ -5,6 +5,7 @@ namespace Brimeto.Ssi.Interfaces.Vision.Property
     /// </summary>
     public interface IImagingProperty
     {
+        ImagingPropertyType ImagingPropertyType { get; }
     }
 
     public interface ICameraImagePropertySerialNumber : IImagingProperty

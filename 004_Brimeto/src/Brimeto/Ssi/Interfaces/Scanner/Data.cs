@@ -24,7 +24,7 @@ namespace Brimeto.Ssi.Interfaces.Scanner
     {
         string InstrumentFileFolder { get; set; }
 
-        string NextScanName { get; }
+        int NextScanId { get; }
     }
 
     /// <summary>
@@ -195,14 +195,32 @@ namespace Brimeto.Ssi.Interfaces.Scanner
 
         Speed,
 
-        PresetSpeed
+        PresetSpeed,
+
+        AngularResolution = Angular,
+
+        SpatialResolution = Spatial,
+
+        PresetAngularResolution = PresetAngles,
+
+        TimeBasedResolution = TimeBased,
+
+        SpeedResolution = Speed,
+
+        PresetSpeedResolution = PresetSpeed
     }
 
     public enum ScanManageType
     {
         InternalStorage,
 
-        ExternalStorage
+        ExternalStorage,
+
+        InternalManageOnly,
+
+        DownloadFile,
+
+        Manual
     }
 
     /// <summary>
@@ -219,5 +237,7 @@ namespace Brimeto.Ssi.Interfaces.Scanner
         Suspended,
         Resuming,
         Stopping,
+        Stopped,
+        Streaming,
     }
 }

@@ -1,7 +1,7 @@
 using System.Linq;
 using Brimeto.Ssi.Interfaces.Vision.Image;
 using Brimeto.Ssi.Interfaces.Vision.Property;
-using Brimeto.Contracts.SpatialImaging;
+using LensType = Brimeto.Vce.Geometry.OpticLens.LensType;
 using Brimeto.Vce.Geometry;
 
 

@@ -1,0 +1,29 @@
+// Stand-in for namespaces of the instrument maker's SDK that the drivers import but whose types
+// they do not use. Each holds an internal marker so that the namespace exists for their usings.
+namespace Brimeto.Ssi.DriverCommon.Core
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.DriverCommon.Interfaces.Utilities.Types
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.Result
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Contracts.ExceptionHandling
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

@@ -25,6 +25,8 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Observations
         Mode,
         DistancePrecision,
         DirectionalPrecision,
+        ParameterTypeDirectionalPrecision,
+        ParameterTypeEdmTimeout,
         PointList
     }
 

@@ -27,3 +27,24 @@ namespace Brimeto.Contracts.ExceptionHandling
     {
     }
 }
+
+namespace Brimeto.Ssi.ComponentModel
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.Exceptions
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.DriverCommon.Generic
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

@@ -34,10 +34,19 @@ namespace Brimeto.Ssi
         InterfaceType InterfaceType { get; }
     }
 
-    /// <summary>Marks the class of a driver assembly that creates its sensors.</summary>
+    /// <summary>
+    /// Marks the class of a driver assembly that creates its sensors, and names the type that
+    /// describes the driver.
+    /// </summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
     public sealed class SensorDriverAttribute : Attribute
     {
+        public SensorDriverAttribute(Type driverInformationType)
+        {
+            DriverInformationType = driverInformationType;
+        }
+
+        public Type DriverInformationType { get; private set; }
     }
 
     /// <summary>A kind known by its name; the SDK's type-safe enumerations derive from it.</summary>

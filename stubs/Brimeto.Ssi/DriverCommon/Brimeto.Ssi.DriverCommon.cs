@@ -139,7 +139,7 @@ namespace Brimeto.Ssi.DriverCommon
     /// </summary>
     public abstract class SensorBase : ISensor, IDisposable
     {
-        private ConnectionState connectionState = ConnectionState.Close;
+        private ConnectionState connectionState = ConnectionState.Disconnected;
 
         public event EventHandler<ConnectionStateChangedEventArgs> ConnectionStateChanged;
 
@@ -149,7 +149,10 @@ namespace Brimeto.Ssi.DriverCommon
 
         public ConnectionSettings ConnectionSettings { get; protected set; }
 
-        /// <summary>Setting a new state raises ConnectionStateChanged; the same state raises nothing.</summary>
+        /// <summary>
+        /// Setting a new state raises ConnectionStateChanged; the same state raises nothing. A sensor
+        /// starts disconnected.
+        /// </summary>
         public ConnectionState ConnectionState
         {
             get { return connectionState; }
@@ -158,8 +161,22 @@ namespace Brimeto.Ssi.DriverCommon
                 if (value == connectionState)
                     return;
                 connectionState = value;
+                if (value == ConnectionState.Connected)
+                    OnConnected();
+                else if (value == ConnectionState.Disconnecting)
+                    OnDisconnecting();
                 ConnectionStateChanged?.Invoke(this, new ConnectionStateChangedEventArgs(this, value));
             }
+        }
+
+        /// <summary>Called when the sensor has connected, before ConnectionStateChanged is raised.</summary>
+        protected virtual void OnConnected()
+        {
+        }
+
+        /// <summary>Called when the sensor starts disconnecting, before ConnectionStateChanged is raised.</summary>
+        protected virtual void OnDisconnecting()
+        {
         }
 
         protected virtual ILogger Logger { get; set; }

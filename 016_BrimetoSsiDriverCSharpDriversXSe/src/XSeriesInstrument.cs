@@ -1147,7 +1147,7 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries
             key = info?.Key;
             securityMode = info?.SecurityMode ?? SecurityMode.open;
             regionCode = info?.RegionCode;
-            wifiBand = info?.WifiBand ?? WifiBand._5GHZ;
+            wifiBand = info?.WifiBand ?? WifiBand.only_5_GHz;
             indoorOnly = info?.IndoorOnly ?? false;
             currentChannel = info?.CurrentChannel ?? 0;
             useDf60S = info?.UseDFS60s ?? false;

@@ -361,7 +361,7 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries
                 AutoDistanceCalibration = distanceCalibration,
                 AutoLeveling = measureTilt,
                 ColorAutoExpositionMode = exposureMode,
-                ColorMode = doPanorama ? (hdr ? ColorMode.colorHdr : ColorMode.color) : ColorMode.noColor,
+                ColorMode = doPanorama ? (hdr ? ColorMode.HDR : ColorMode.ON) : ColorMode.OFF,
                 ColorNbPosition = colorNbPosition,
                 ExposureTime = exposureTime,
                 ProjectName = projectName,

@@ -5,6 +5,7 @@ namespace Brimeto.Ssi.Interfaces.Vision.Camera
     /// </summary>
     public interface ICameraFeature
     {
+        CameraFeatureType FeatureType { get; }
     }
 
     public interface ICameraFeatureImage : ICameraFeature

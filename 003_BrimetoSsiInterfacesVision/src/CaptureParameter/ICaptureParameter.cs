@@ -15,15 +15,12 @@ namespace Brimeto.Ssi.Interfaces.Vision.CaptureParameter
         Camera,
         Compression,
         DynamicRange,
-        ManualDynamicRange,
         Exposure,
         ExposureMode,
-        FirstMosaicOverlap,
         Frame,
         FrameRateMaximum,
         ImageFormat,
         ImageResolution,
-        ImageResolutionProperty,
         OpticalZoom,
         Panorama,
         PanoramaOverlap,
@@ -32,17 +29,22 @@ namespace Brimeto.Ssi.Interfaces.Vision.CaptureParameter
         VideoDigitalZoom,
         VideoQuality,
         VideoResolution,
-        VideoResoultion,
         WhiteBalance,
-        CaptureParameterMagnificationFactor,
-        CaptureParameterMagnificationFactorVideo,
-        CaptureParameterPanoramaExposureMode,
-        CaptureParameterPanoramaOverlap,
-        CaptureParameterPanoramaResolution,
-        CaptureParameterSharpness,
-        CaptureParameterVideoQuality,
-        CaptureParameterVideoResolution,
-        CaptureParameterWhiteBalance
+
+        // Other names the drivers use for the same settings.
+        ManualDynamicRange = DynamicRange,
+        FirstMosaicOverlap = PanoramaOverlap,
+        ImageResolutionProperty = ImageResolution,
+        VideoResoultion = VideoResolution,
+        CaptureParameterMagnificationFactor = OpticalZoom,
+        CaptureParameterMagnificationFactorVideo = VideoDigitalZoom,
+        CaptureParameterPanoramaExposureMode = ExposureMode,
+        CaptureParameterPanoramaOverlap = PanoramaOverlap,
+        CaptureParameterPanoramaResolution = Resolution,
+        CaptureParameterSharpness = Sharpness,
+        CaptureParameterVideoQuality = VideoQuality,
+        CaptureParameterVideoResolution = VideoResolution,
+        CaptureParameterWhiteBalance = WhiteBalance
     }
 
     public enum DynamicRange

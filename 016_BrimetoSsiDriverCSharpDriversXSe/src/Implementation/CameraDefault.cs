@@ -13,7 +13,7 @@ using WhiteBalanceType = Brimeto.Ssi.Interfaces.Vision.Image.WhiteBalanceType;
 
 namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries.Implementation
 {
-    internal class CameraDefault : CameraBase
+    internal partial class CameraDefault : CameraBase
     {
         private readonly XSeriesSensorImpl _sensor;
 

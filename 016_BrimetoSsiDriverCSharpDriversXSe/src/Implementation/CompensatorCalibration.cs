@@ -9,7 +9,7 @@ using Brimeto.Ssi.Interfaces.TotalStation.Calibration;
 
 namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries.Implementation
 {
-    internal class CompensatorCalibration : Interfaces.TotalStation.Calibration.CompensatorCalibration
+    internal partial class CompensatorCalibration : Interfaces.TotalStation.Calibration.CompensatorCalibration
     {
         private readonly XSeriesSensorImpl _sensor;
         private readonly SsiCalibrationBase _calibrationBase;

@@ -6,7 +6,7 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries.Implementation
     /// <summary>
     /// Reads idle angles under the synchronization provided by the base class.
     /// </summary>
-    internal class SsiIdleAngles : SynchronizedSsiIdleAnglesBase
+    internal partial class SsiIdleAngles : SynchronizedSsiIdleAnglesBase
     {
         private readonly XSeriesSensorImpl _sensor;
 

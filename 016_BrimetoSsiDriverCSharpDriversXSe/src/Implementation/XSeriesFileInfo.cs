@@ -38,7 +38,7 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries.Implementation
         public IEnumerable<string> FilesInside { get; set; }
     }
 
-    internal class XSeriesScanFileInfo : XSeriesFileInfo, IScanFileInfo, IFileInfo
+    internal partial class XSeriesScanFileInfo : XSeriesFileInfo, IScanFileInfo, IFileInfo
     {
         public new FileType Type { get; } = FileType.ScanFile;
         public int ScanId { get; set; }

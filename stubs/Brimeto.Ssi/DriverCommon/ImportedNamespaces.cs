@@ -48,3 +48,80 @@ namespace Brimeto.Ssi.DriverCommon.Generic
     {
     }
 }
+
+namespace Brimeto.Ssi.Core.Portable
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.Interfaces.Portable
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.Interfaces.Scanner.Portable
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.Interfaces.TotalStation.Portable
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.Interfaces.Vision.Portable
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.DriverCommon.Interfaces.Android
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.DriverCommon.Interfaces.Scanner.Android
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.Android
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.DriverCommon.Interfaces.Vision.Android
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.DriverCommon.MemoryWipe
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.DriverCommon.Extensions
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

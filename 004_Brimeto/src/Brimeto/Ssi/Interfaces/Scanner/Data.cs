@@ -179,6 +179,8 @@ namespace Brimeto.Ssi.Interfaces.Scanner
         Fine,
 
         SuperFine,
+
+        Superfine = SuperFine,
     }
 
     public enum ResolutionType
@@ -196,6 +198,8 @@ namespace Brimeto.Ssi.Interfaces.Scanner
         Speed,
 
         PresetSpeed,
+
+        Preset,
 
         AngularResolution = Angular,
 

@@ -8,5 +8,7 @@ namespace Brimeto.Ssi.Interfaces.Scanner.Points
         CartesianCoordinates,
         CartesianCoordinatesAndLuminance,
         CartesianCoordinatesLuminanceRGB,
+        Undefined,
+        Xyz009,
     }
 }

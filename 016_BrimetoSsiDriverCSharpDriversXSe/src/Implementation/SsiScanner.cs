@@ -154,7 +154,8 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries.Implementation
                     {
                         ScanningState = ScanState.Running;
                     }
-                    FireScanStatusUpdateEvent(LatestScanEstimate, scanTask.Percentage);
+                    // The instrument counts in percent; the progress event takes a fraction.
+                    FireScanStatusUpdateEvent(LatestScanEstimate, scanTask.Percentage / 100.0);
                     break;
                 case InternalState.paused:
                     ScanningState = ScanState.Suspended;

@@ -91,7 +91,6 @@ namespace Brimeto.Ssi
         public static readonly InterfaceType<Interfaces.Tilt.ISsiPressure> Pressure = new InterfaceType<Interfaces.Tilt.ISsiPressure>("Pressure");
         public static readonly InterfaceType<Interfaces.Tilt.ISsiPpmCorrectionParameter> PpmCorrectionParameter = new InterfaceType<Interfaces.Tilt.ISsiPpmCorrectionParameter>("PpmCorrectionParameter");
         public static readonly InterfaceType<Interfaces.Subscriptions.ISsiSubscriptions> Subscriptions = new InterfaceType<Interfaces.Subscriptions.ISsiSubscriptions>("Subscriptions");
-        public static readonly InterfaceType<Interfaces.Calibration.ISsiCalibration> Calibration = new InterfaceType<Interfaces.Calibration.ISsiCalibration>("Calibration");
         public static readonly InterfaceType<Interfaces.Files.ISsiInstrumentFiles> InstrumentFiles = new InterfaceType<Interfaces.Files.ISsiInstrumentFiles>("InstrumentFiles");
         public static readonly InterfaceType<Interfaces.WifiConfiguration.ISsiWifiConfiguration> WifiConfiguration = new InterfaceType<Interfaces.WifiConfiguration.ISsiWifiConfiguration>("WifiConfiguration");
         public static readonly InterfaceType<Interfaces.Diagnostics.ISsiDiagnostics> Diagnostics = new InterfaceType<Interfaces.Diagnostics.ISsiDiagnostics>("Diagnostics");

@@ -24,7 +24,7 @@ namespace Brimeto.Ssi.Interfaces.Scanner
     {
         string InstrumentFileFolder { get; set; }
 
-        string NextScanName { get; }
+        int NextScanId { get; }
     }
 
     /// <summary>
@@ -179,6 +179,8 @@ namespace Brimeto.Ssi.Interfaces.Scanner
         Fine,
 
         SuperFine,
+
+        Superfine = SuperFine,
     }
 
     public enum ResolutionType
@@ -195,14 +197,34 @@ namespace Brimeto.Ssi.Interfaces.Scanner
 
         Speed,
 
-        PresetSpeed
+        PresetSpeed,
+
+        Preset,
+
+        AngularResolution = Angular,
+
+        SpatialResolution = Spatial,
+
+        PresetAngularResolution = PresetAngles,
+
+        TimeBasedResolution = TimeBased,
+
+        SpeedResolution = Speed,
+
+        PresetSpeedResolution = PresetSpeed
     }
 
     public enum ScanManageType
     {
         InternalStorage,
 
-        ExternalStorage
+        ExternalStorage,
+
+        InternalManageOnly,
+
+        DownloadFile,
+
+        Manual
     }
 
     /// <summary>
@@ -219,5 +241,7 @@ namespace Brimeto.Ssi.Interfaces.Scanner
         Suspended,
         Resuming,
         Stopping,
+        Stopped,
+        Streaming,
     }
 }

@@ -29,7 +29,6 @@ namespace Android.App
         public bool ExcludeFromRecents { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
-        public LaunchMode LaunchMode { get; set; }
         public SoftInput WindowSoftInputMode { get; set; }
         public string ParentActivity { get; set; }
         public Type ParentActivityType { get; set; }
@@ -50,15 +49,6 @@ namespace Android.App
         public string Name { get; set; }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ServiceAttribute : Attribute
-    {
-        public string Name { get; set; }
-        public bool Exported { get; set; }
-        public bool Enabled { get; set; }
-        public string Label { get; set; }
-    }
-
     public class Application : ContextWrapper
     {
         public Application() { }
@@ -71,19 +61,7 @@ namespace Android.App
         public override Context ApplicationContext => this;
     }
 
-    public abstract class Service : ContextWrapper
-    {
-        protected Service() { }
-        protected Service(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
-        public virtual void OnCreate() { }
-        public abstract IBinder OnBind(Intent intent);
-        public virtual StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId) => StartCommandResult.Sticky;
-        public virtual void OnDestroy() { }
-        public void StopSelf() { }
-    }
 
-    public enum StartCommandResult { StickyCompatibility = 0, Sticky = 1, NotSticky = 2, RedeliverIntent = 3 }
-    [Flags] public enum StartCommandFlags { None = 0, Redelivery = 1, Retry = 2 }
 
     public class ContextThemeWrapper : ContextWrapper
     {
@@ -228,7 +206,6 @@ namespace Android.App
         public string Subtitle { get; set; }
         public bool IsShowing { get; private set; } = true;
         public View CustomView { get; set; }
-        public ActionBarDisplayOptions DisplayOptions { get; set; }
         public void Show() => IsShowing = true;
         public void Hide() => IsShowing = false;
         public void SetDisplayHomeAsUpEnabled(bool b) { }
@@ -252,9 +229,6 @@ namespace Android.App
             public GravityFlags Gravity { get; set; }
         }
     }
-
-    [Flags]
-    public enum ActionBarDisplayOptions { UseLogo = 1, ShowHome = 2, HomeAsUp = 4, ShowTitle = 8, ShowCustom = 16 }
 
     /// <summary>A dialog: Show records it with the host (AndroidHost.Dialogs); nothing is drawn.</summary>
     public class Dialog : Java.Lang.Object, IDialogInterface
@@ -458,5 +432,4 @@ namespace Android.App
         }
     }
 
-    public class PendingIntent : Java.Lang.Object { }
 }

@@ -170,7 +170,6 @@ namespace Android.Content.Res
             return raw;
         }
 
-        public ColorStateList GetColorStateList(int id) => new ColorStateList(GetColor(id));
 
         /// <summary>Dimensions in dp/sp are scaled by the display density; px is kept.</summary>
         public float GetDimension(int id)
@@ -197,23 +196,5 @@ namespace Android.Content.Res
         public class Theme : Java.Lang.Object { }
     }
 
-    public class ColorStateList : Java.Lang.Object
-    {
-        public ColorStateList(Color c) { DefaultColor = c.ToArgb(); }
-        public int DefaultColor { get; }
-        public static ColorStateList ValueOf(Color c) => new ColorStateList(c);
-    }
 
-    /// <summary>The app's assets: files in the Assets folder beside the resource folder.</summary>
-    public class AssetManager : Java.Lang.Object
-    {
-        internal static readonly AssetManager Instance = new AssetManager();
-        string Dir => global::System.IO.Path.Combine(global::System.IO.Path.GetDirectoryName(global::System.IO.Path.GetFullPath(AndroidHost.ResourceFolder ?? ".")), "Assets");
-        public global::System.IO.Stream Open(string fileName) => global::System.IO.File.OpenRead(global::System.IO.Path.Combine(Dir, fileName));
-        public string[] List(string path)
-        {
-            var d = global::System.IO.Path.Combine(Dir, path);
-            return global::System.IO.Directory.Exists(d) ? global::System.IO.Directory.GetFileSystemEntries(d).Select(global::System.IO.Path.GetFileName).ToArray() : new string[0];
-        }
-    }
 }

@@ -21,8 +21,6 @@ namespace Android.Content
         GrantReadUriPermission = 1, GrantWriteUriPermission = 2
     }
 
-    [Flags]
-    public enum Bind { AutoCreate = 1, DebugUnbind = 2, NotForeground = 4 }
 
     public abstract class Context : Java.Lang.Object
     {
@@ -64,11 +62,8 @@ namespace Android.Content
                     WifiService => new Android.Net.Wifi.WifiManager(),
                     SensorService => new Android.Hardware.SensorManager(),
                     CameraService => new Android.Hardware.Camera2.CameraManager(),
-                    VibratorService => new Vibrator(),
-                    PowerService => new PowerManager(),
                     InputMethodService => new Android.Views.InputMethods.InputMethodManager(),
                     LayoutInflaterService => new Android.Views.LayoutInflater(this),
-                    BluetoothService => new Android.Bluetooth.BluetoothManager(),
                     WindowService => new Android.Views.WindowManager(),
                     _ => null
                 };
@@ -83,7 +78,6 @@ namespace Android.Content
         public virtual Android.Content.Res.Resources Resources => Android.Content.Res.Resources.Instance;
         public virtual Android.Content.PM.PackageManager PackageManager => Android.Content.PM.PackageManager.Instance;
         public virtual ContentResolver ContentResolver => ContentResolver.Instance;
-        public virtual Android.Content.Res.AssetManager Assets => Android.Content.Res.AssetManager.Instance;
         public virtual Java.IO.File FilesDir => AndroidHost.Folder(System.IO.Path.Combine("data", "data", PackageName, "files"));
         public virtual Java.IO.File CacheDir => AndroidHost.Folder(System.IO.Path.Combine("data", "data", PackageName, "cache"));
         public virtual Java.IO.File DataDir => AndroidHost.Folder(System.IO.Path.Combine("data", "data", PackageName));
@@ -103,8 +97,6 @@ namespace Android.Content
         public virtual void SendBroadcast(Intent intent) => AndroidHost.SendBroadcast(intent);
         public virtual ComponentName StartService(Intent service) => null;
         public virtual bool StopService(Intent service) => false;
-        public virtual bool BindService(Intent service, IServiceConnection conn, Bind flags) => false;
-        public virtual void UnbindService(IServiceConnection conn) { }
         public virtual Android.Content.PM.Permission CheckSelfPermission(string permission) => Android.Content.PM.Permission.Granted;
         public virtual Android.Content.Res.Resources.Theme Theme => null;
         public virtual Android.Content.PM.ApplicationInfo ApplicationInfo => new Android.Content.PM.ApplicationInfo();
@@ -122,11 +114,6 @@ namespace Android.Content
         public Context BaseContext { get; }
     }
 
-    public interface IServiceConnection : IJavaObject
-    {
-        void OnServiceConnected(ComponentName name, IBinder service);
-        void OnServiceDisconnected(ComponentName name);
-    }
 
     public interface IDialogInterface : IJavaObject
     {
@@ -292,16 +279,6 @@ namespace Android.Content
         public string Permission { get; set; }
     }
 
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class IntentFilterAttribute : Attribute
-    {
-        public IntentFilterAttribute(string[] actions) { Actions = actions; }
-        public string[] Actions { get; }
-        public string[] Categories { get; set; }
-        public string DataScheme { get; set; }
-        public string DataMimeType { get; set; }
-        public int Priority { get; set; }
-    }
 
     public class ClipData : Java.Lang.Object
     {

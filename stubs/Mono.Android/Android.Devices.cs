@@ -11,10 +11,7 @@ namespace Android.Bluetooth
 {
     public enum State { Off = 10, TurningOn = 11, On = 12, TurningOff = 13, Disconnected = 0, Connecting = 1, Connected = 2, Disconnecting = 3 }
     public enum Bond { None = 10, Bonding = 11, Bonded = 12 }
-    public enum ScanMode { None = 20, Connectable = 21, ConnectableDiscoverable = 23 }
-    public enum BluetoothDeviceType { Unknown = 0, Classic = 1, Le = 2, Dual = 3 }
 
-    public class BluetoothManager : Java.Lang.Object { public BluetoothAdapter Adapter => BluetoothAdapter.DefaultAdapter; }
 
     /// <summary>The phone's Bluetooth adapter: switched off, nothing paired, and discovery finds no device.</summary>
     public sealed class BluetoothAdapter : Java.Lang.Object
@@ -39,7 +36,6 @@ namespace Android.Bluetooth
         public State State { get; private set; } = State.Off;
         public bool IsEnabled => State == State.On;
         public bool IsDiscovering { get; private set; }
-        public ScanMode ScanMode => ScanMode.None;
         public ICollection<BluetoothDevice> BondedDevices => new List<BluetoothDevice>();
 
         /// <summary>Switches on; the state change is broadcast as on a phone.</summary>
@@ -72,12 +68,6 @@ namespace Android.Bluetooth
         public BluetoothServerSocket ListenUsingInsecureRfcommWithServiceRecord(string name, Java.Util.UUID uuid) => ListenUsingRfcommWithServiceRecord(name, uuid);
     }
 
-    public class BluetoothClass : Java.Lang.Object
-    {
-        public int DeviceClass => 0;
-        public MajorDeviceClass MajorDeviceClass => MajorDeviceClass.Uncategorized;
-    }
-    public enum MajorDeviceClass { Misc = 0, Computer = 256, Phone = 512, Networking = 768, AudioVideo = 1024, Peripheral = 1280, Imaging = 1536, Wearable = 1792, Toy = 2048, Health = 2304, Uncategorized = 7936 }
 
     /// <summary>A remote device by address; none is ever in range, so connecting fails.</summary>
     public sealed class BluetoothDevice : Java.Lang.Object
@@ -96,8 +86,6 @@ namespace Android.Bluetooth
         public string Address { get; }
         public string Name => null;
         public Bond BondState => Bond.None;
-        public BluetoothClass BluetoothClass { get; } = new BluetoothClass();
-        public BluetoothDeviceType Type => BluetoothDeviceType.Unknown;
         public bool CreateBond() => false;
         public bool SetPin(byte[] pin) => false;
         public BluetoothSocket CreateRfcommSocketToServiceRecord(Java.Util.UUID uuid) => new BluetoothSocket(this);
@@ -156,7 +144,6 @@ namespace Android.Hardware
 namespace Android.Hardware.Usb
 {
     public class UsbDevice : Java.Lang.Object { public string DeviceName { get; set; } public int VendorId { get; set; } public int ProductId { get; set; } }
-    public class UsbAccessory : Java.Lang.Object { }
 
     /// <summary>No USB device or accessory is attached.</summary>
     public class UsbManager : Java.Lang.Object
@@ -168,9 +155,7 @@ namespace Android.Hardware.Usb
         public const string ExtraDevice = "device";
         public const string ExtraPermissionGranted = "permission";
         public IDictionary<string, UsbDevice> DeviceList => new Dictionary<string, UsbDevice>();
-        public UsbAccessory[] GetAccessoryList() => null;
         public bool HasPermission(UsbDevice device) => false;
-        public void RequestPermission(UsbDevice device, Android.App.PendingIntent pi) { }
     }
 }
 
@@ -255,16 +240,6 @@ namespace Android.Net.Wifi
         public int Frequency { get; set; }
     }
 
-    public class WifiInfo : Java.Lang.Object
-    {
-        public string SSID => "<unknown ssid>";
-        public string BSSID => null;
-        public int NetworkId => -1;
-        public int Rssi => -127;
-        public int IpAddress => 0;
-        public string MacAddress => "02:00:00:00:00:00";
-        public int LinkSpeed => -1;
-    }
 
     public class WifiConfiguration : Java.Lang.Object
     {
@@ -311,7 +286,6 @@ namespace Android.Net.Wifi
             return true;
         }
         public IList<ScanResult> ScanResults => new List<ScanResult>();
-        public WifiInfo ConnectionInfo => new WifiInfo();
         public IList<WifiConfiguration> ConfiguredNetworks => IsWifiEnabled ? new List<WifiConfiguration>(configured) : null;
         public int AddNetwork(WifiConfiguration config)
         {
@@ -381,9 +355,6 @@ namespace Android.Locations
         void OnStatusChanged(string provider, [GeneratedEnum] Availability status, Bundle extras);
     }
 
-    public class Criteria : Java.Lang.Object { public Accuracy Accuracy { get; set; } public Power PowerRequirement { get; set; } }
-    public enum Accuracy { NoRequirement = 0, Fine = 1, Coarse = 2, Low = 1, Medium = 2, High = 3 }
-    public enum Power { NoRequirement = 0, Low = 1, Medium = 2, High = 3 }
 
     public class GpsSatellite : Java.Lang.Object
     {
@@ -414,7 +385,6 @@ namespace Android.Locations
         public bool IsProviderEnabled(string provider) => false;
         public IList<string> AllProviders => new List<string> { GpsProvider, NetworkProvider, PassiveProvider };
         public IList<string> GetProviders(bool enabledOnly) => enabledOnly ? new List<string>() : AllProviders;
-        public string GetBestProvider(Criteria criteria, bool enabledOnly) => enabledOnly ? null : GpsProvider;
         public Location GetLastKnownLocation(string provider) => null;
         public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener) { }
         public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener, Looper looper) { }
@@ -423,10 +393,7 @@ namespace Android.Locations
         public bool AddGpsStatusListener(GpsStatus.IListener listener) => true;
         public void RemoveGpsStatusListener(GpsStatus.IListener listener) { }
         public GpsStatus GetGpsStatus(GpsStatus status) => status ?? new GpsStatus();
-        public bool AddNmeaListener(IOnNmeaMessageListener listener) => true;
-        public void RemoveNmeaListener(IOnNmeaMessageListener listener) { }
     }
-    public interface IOnNmeaMessageListener : IJavaObject { void OnNmeaMessage(string message, long timestamp); }
 }
 
 namespace Android.Telephony
@@ -435,7 +402,6 @@ namespace Android.Telephony
     public enum DataConnectionStatus { Disconnected = 0, Connecting = 1, Connected = 2, Suspended = 3 }
     public enum PhoneType { None = 0, Gsm = 1, Cdma = 2, Sip = 3 }
     public enum NetworkType { Unknown = 0, Gprs = 1, Edge = 2, Umts = 3, Hsdpa = 8, Lte = 13, Nr = 20 }
-    public enum CallState { Idle = 0, Ringing = 1, Offhook = 2 }
 
     /// <summary>A phone with no SIM card.</summary>
     public class TelephonyManager : Java.Lang.Object
@@ -443,7 +409,6 @@ namespace Android.Telephony
         public SimState SimState => SimState.Absent;
         public DataConnectionStatus DataState => DataConnectionStatus.Disconnected;
         public PhoneType PhoneType => PhoneType.None;
-        public CallState CallState => CallState.Idle;
         public string NetworkOperator => "";
         public string NetworkOperatorName => "";
         public string NetworkCountryIso => "";
@@ -467,8 +432,6 @@ namespace Android.Telephony
 namespace Android.Speech.Tts
 {
     public enum OperationResult { Error = -1, Success = 0, LangMissingData = -1, LangNotSupported = -2 }
-    public enum QueueMode { Flush = 0, Add = 1 }
-    public enum LanguageAvailableResult { MissingData = -1, NotSupported = -2, Available = 0, CountryAvailable = 1, CountryVarAvailable = 2 }
 
     /// <summary>No speech engine is installed: initialisation reports an error and nothing is spoken.</summary>
     public class TextToSpeech : Java.Lang.Object
@@ -477,10 +440,6 @@ namespace Android.Speech.Tts
         {
             Android.App.AndroidHost.Enqueue(null, () => listener?.OnInit(OperationResult.Error), 0);
         }
-        public LanguageAvailableResult SetLanguage(Java.Util.Locale loc) => LanguageAvailableResult.NotSupported;
-        public LanguageAvailableResult IsLanguageAvailable(Java.Util.Locale loc) => LanguageAvailableResult.NotSupported;
-        public OperationResult Speak(string text, QueueMode queueMode, IDictionary<string, string> @params) => OperationResult.Error;
-        public OperationResult Speak(Java.Lang.ICharSequence text, QueueMode queueMode, Bundle @params, string utteranceId) => OperationResult.Error;
         public OperationResult SetSpeechRate(float rate) => OperationResult.Success;
         public OperationResult SetPitch(float pitch) => OperationResult.Success;
         public OperationResult Stop() => OperationResult.Success;
@@ -492,18 +451,7 @@ namespace Android.Speech.Tts
 
 namespace Android.Media
 {
-    public enum Stream { VoiceCall = 0, System = 1, Ring = 2, Music = 3, Alarm = 4, Notification = 5 }
-    public enum Tone { PropBeep = 24, PropAck = 25, PropNack = 26, CdmaAlertCallGuard = 93 }
 
-    /// <summary>No sound is played on this host.</summary>
-    public class ToneGenerator : Java.Lang.Object
-    {
-        public ToneGenerator(Stream stream, int volume) { }
-        public bool StartTone(Tone tone) => true;
-        public bool StartTone(Tone tone, int durationMs) => true;
-        public void StopTone() { }
-        public void Release() { }
-    }
 
     public class MediaPlayer : Java.Lang.Object
     {
@@ -517,26 +465,7 @@ namespace Android.Media
         public event EventHandler Completion;
     }
 
-    public class MediaScannerConnection : Java.Lang.Object
-    {
-        public static void ScanFile(Context context, string[] paths, string[] mimeTypes, IOnScanCompletedListener callback) { }
-        public interface IOnScanCompletedListener : IJavaObject { void OnScanCompleted(string path, Android.Net.Uri uri); }
-    }
 
-    public class ExifInterface : Java.Lang.Object
-    {
-        readonly Dictionary<string, string> attrs = new Dictionary<string, string>();
-        public ExifInterface(string filename) { }
-        public string GetAttribute(string tag) => attrs.TryGetValue(tag, out var v) ? v : null;
-        public void SetAttribute(string tag, string value) => attrs[tag] = value;
-        public void SaveAttributes() { }
-        public int GetAttributeInt(string tag, int defaultValue) => int.TryParse(GetAttribute(tag), out var v) ? v : defaultValue;
-        public const string TagOrientation = "Orientation";
-        public const string TagDatetime = "DateTime";
-        public const string TagGpsLatitude = "GPSLatitude";
-        public const string TagGpsLongitude = "GPSLongitude";
-        public const string TagGpsAltitude = "GPSAltitude";
-    }
 }
 
 namespace Android.Views.Animations
@@ -544,30 +473,36 @@ namespace Android.Views.Animations
     public class Animation : Java.Lang.Object
     {
         public long Duration { get; set; }
-        public int RepeatCount { get; set; }
-        public RepeatMode RepeatMode { get; set; }
         public bool FillAfter { get; set; }
-        public void Cancel() { }
-        public void Reset() { }
+        public int RepeatCount { get; set; }
+        public RepeatMode RepeatMode { get; set; } = RepeatMode.Restart;
         public IInterpolator Interpolator { get; set; }
+        bool running;
+        /// <summary>Runs on the host's loop: AnimationStart at once, AnimationEnd after Duration x (RepeatCount + 1); an infinite repeat (-1) never ends by itself.</summary>
+        internal void Begin()
+        {
+            running = true;
+            Android.App.AndroidHost.Enqueue(null, () => AnimationStart?.Invoke(this, new AnimationStartEventArgs()), 0);
+            if (RepeatCount >= 0) Android.App.AndroidHost.Enqueue(null, End, Duration * (RepeatCount + 1));
+        }
+        void End() { if (!running) return; running = false; AnimationEnd?.Invoke(this, new AnimationEndEventArgs()); }
+        public void Cancel() => End();
+        public void Reset() => running = false;
         public event EventHandler<AnimationStartEventArgs> AnimationStart;
         public event EventHandler<AnimationEndEventArgs> AnimationEnd;
         public class AnimationStartEventArgs : EventArgs { }
         public class AnimationEndEventArgs : EventArgs { }
     }
     public enum RepeatMode { Restart = 1, Reverse = 2 }
+    public class AlphaAnimation : Animation { public AlphaAnimation(float fromAlpha, float toAlpha) { } }
     public interface IInterpolator : IJavaObject { }
     public class LinearInterpolator : Java.Lang.Object, IInterpolator { }
-    public class AlphaAnimation : Animation { public AlphaAnimation(float from, float to) { } }
     public class RotateAnimation : Animation
     {
-        public RotateAnimation(float fromDegrees, float toDegrees) { }
         public RotateAnimation(float fromDegrees, float toDegrees, Dimension pivotXType, float pivotX, Dimension pivotYType, float pivotY) { }
     }
     public class TranslateAnimation : Animation { public TranslateAnimation(float fromX, float toX, float fromY, float toY) { } }
-    public class ScaleAnimation : Animation { public ScaleAnimation(float fromX, float toX, float fromY, float toY) { } }
     public enum Dimension { Absolute = 0, RelativeToSelf = 1, RelativeToParent = 2 }
-    public static class AnimationUtils { public static Animation LoadAnimation(Context context, int id) => new Animation(); }
 }
 
 // Namespaces the code imports without using a type from them.

@@ -94,8 +94,6 @@ namespace Android.Graphics
         public bool UnderlineText { get; set; }
         public Typeface Typeface { get; private set; }
         public PathEffect PathEffect { get; private set; }
-        public Shader Shader { get; private set; }
-        public ColorFilter ColorFilter { get; private set; }
         public Style GetStyle() => style; Style style;
         public void SetStyle(Style s) => style = s;
         public Align TextAlign { get; set; }
@@ -108,8 +106,6 @@ namespace Android.Graphics
         public void SetAntiAlias(bool aa) => AntiAlias = aa;
         public Typeface SetTypeface(Typeface t) { Typeface = t; return t; }
         public PathEffect SetPathEffect(PathEffect e) { PathEffect = e; return e; }
-        public Shader SetShader(Shader s) { Shader = s; return s; }
-        public ColorFilter SetColorFilter(ColorFilter f) { ColorFilter = f; return f; }
         public void SetShadowLayer(float radius, float dx, float dy, Color color) { }
         /// <summary>Text width estimated as 0.55 em per character (no font is measured here).</summary>
         public float MeasureText(string text) => (text?.Length ?? 0) * TextSize * 0.55f;
@@ -122,11 +118,6 @@ namespace Android.Graphics
 
     public class PathEffect : Java.Lang.Object { }
     public class DashPathEffect : PathEffect { public DashPathEffect(float[] intervals, float phase) { Intervals = intervals; Phase = phase; } public float[] Intervals { get; } public float Phase { get; } }
-    public class Shader : Java.Lang.Object { public enum TileMode { Clamp = 0, Repeat = 1, Mirror = 2 } }
-    public class LinearGradient : Shader { public LinearGradient(float x0, float y0, float x1, float y1, int c0, int c1, TileMode tile) { } }
-    public class ColorFilter : Java.Lang.Object { }
-    public class PorterDuffColorFilter : ColorFilter { public PorterDuffColorFilter(Color color, PorterDuff.Mode mode) { } }
-    public class PorterDuff : Java.Lang.Object { public enum Mode { Clear = 0, Src = 1, Dst = 2, SrcOver = 3, SrcIn = 5, SrcAtop = 9, Multiply = 13, Screen = 14 } }
 
     public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3 }
 
@@ -144,12 +135,10 @@ namespace Android.Graphics
         public static Typeface Monospace { get; } = new Typeface("monospace", TypefaceStyle.Normal);
         public static Typeface Create(string familyName, TypefaceStyle style) => new Typeface(familyName, style);
         public static Typeface Create(Typeface family, TypefaceStyle style) => new Typeface(family?.Family ?? "sans-serif", style);
-        public static Typeface CreateFromAsset(Android.Content.Res.AssetManager mgr, string path) => new Typeface(path, TypefaceStyle.Normal);
         public static Typeface CreateFromFile(string path) => new Typeface(path, TypefaceStyle.Normal);
     }
 
     public class Point : Java.Lang.Object { public int X; public int Y; public Point() { } public Point(int x, int y) { X = x; Y = y; } }
-    public class PointF : Java.Lang.Object { public float X; public float Y; public PointF() { } public PointF(float x, float y) { X = x; Y = y; } }
 
     public class Rect : Java.Lang.Object
     {
@@ -164,18 +153,6 @@ namespace Android.Graphics
         public bool Contains(int x, int y) => x >= Left && x < Right && y >= Top && y < Bottom;
     }
 
-    public class RectF : Java.Lang.Object
-    {
-        public float Left, Top, Right, Bottom;
-        public RectF() { }
-        public RectF(float l, float t, float r, float b) { Set(l, t, r, b); }
-        public void Set(float l, float t, float r, float b) { Left = l; Top = t; Right = r; Bottom = b; }
-        public float Width() => Right - Left;
-        public float Height() => Bottom - Top;
-        public float CenterX() => (Left + Right) / 2;
-        public float CenterY() => (Top + Bottom) / 2;
-        public bool Contains(float x, float y) => x >= Left && x < Right && y >= Top && y < Bottom;
-    }
 
     public class Path : Java.Lang.Object
     {
@@ -183,9 +160,7 @@ namespace Android.Graphics
         public void LineTo(float x, float y) { }
         public void QuadTo(float x1, float y1, float x2, float y2) { }
         public void CubicTo(float x1, float y1, float x2, float y2, float x3, float y3) { }
-        public void ArcTo(RectF oval, float startAngle, float sweepAngle) { }
         public void AddCircle(float x, float y, float r, Direction dir) { }
-        public void AddRect(RectF rect, Direction dir) { }
         public void Close() { }
         public void Reset() { }
         public void Rewind() { }
@@ -211,7 +186,6 @@ namespace Android.Graphics
         public int Width { get; }
         public int Height { get; }
         public void DrawColor(Color color) { }
-        public void DrawColor(Color color, PorterDuff.Mode mode) { }
         public void DrawRGB(int r, int g, int b) { }
         public void DrawARGB(int a, int r, int g, int b) { }
         public void DrawPaint(Paint paint) { }
@@ -221,18 +195,14 @@ namespace Android.Graphics
         public void DrawPoints(float[] pts, Paint paint) { }
         public void DrawRect(float l, float t, float r, float b, Paint paint) { }
         public void DrawRect(Rect rect, Paint paint) { }
-        public void DrawRect(RectF rect, Paint paint) { }
-        public void DrawRoundRect(RectF rect, float rx, float ry, Paint paint) { }
         public void DrawCircle(float cx, float cy, float radius, Paint paint) { }
-        public void DrawOval(RectF oval, Paint paint) { }
-        public void DrawArc(RectF oval, float startAngle, float sweepAngle, bool useCenter, Paint paint) { }
+        public void DrawArc(float left, float top, float right, float bottom, float startAngle, float sweepAngle, bool useCenter, Paint paint) { }
         public void DrawPath(Path path, Paint paint) { }
         public void DrawText(string text, float x, float y, Paint paint) { }
         public void DrawText(char[] text, int index, int count, float x, float y, Paint paint) { }
         public void DrawTextOnPath(string text, Path path, float h, float v, Paint paint) { }
         public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) { }
         public void DrawBitmap(Bitmap bitmap, Rect src, Rect dst, Paint paint) { }
-        public void DrawBitmap(Bitmap bitmap, Rect src, RectF dst, Paint paint) { }
         public void DrawBitmap(Bitmap bitmap, Matrix matrix, Paint paint) { }
         int saves;
         public int Save() => ++saves;
@@ -321,8 +291,6 @@ namespace Android.Graphics.Drawables
         public Rect Bounds { get; } = new Rect();
         public int Alpha { get; set; } = 255;
         public void SetBounds(int l, int t, int r, int b) => Bounds.Set(l, t, r, b);
-        public void SetColorFilter(Color color, PorterDuff.Mode mode) { }
-        public void SetColorFilter(ColorFilter filter) { }
         public void ClearColorFilter() { }
         public virtual void Draw(Canvas canvas) { }
         public Drawable Mutate() => this;
@@ -336,31 +304,5 @@ namespace Android.Graphics.Drawables
         public BitmapDrawable(Android.Content.Res.Resources res, Bitmap bitmap) { Bitmap = bitmap; }
         public Bitmap Bitmap { get; }
     }
-    public class GradientDrawable : Drawable
-    {
-        public Color Color { get; private set; }
-        public void SetColor(Color color) => Color = color;
-        public void SetColor(int color) => Color = new Color(color);
-        public void SetStroke(int width, Color color) { }
-        public void SetCornerRadius(float radius) { }
-        public void SetShape(ShapeType shape) { }
-        public enum ShapeType { Rectangle = 0, Oval = 1, Line = 2, Ring = 3 }
-    }
-    public class ShapeDrawable : Drawable
-    {
-        public ShapeDrawable() { }
-        public ShapeDrawable(Shapes.Shape s) { }
-        public Paint Paint { get; } = new Paint();
-    }
     public class AnimationDrawable : Drawable { public void Start() { } public void Stop() { } public bool IsRunning => false; }
-    public class StateListDrawable : Drawable { public void AddState(int[] stateSet, Drawable d) { } }
-    public class LayerDrawable : Drawable { public LayerDrawable(Drawable[] layers) { } }
-}
-
-namespace Android.Graphics.Drawables.Shapes
-{
-    public class Shape : Java.Lang.Object { }
-    public class RectShape : Shape { }
-    public class OvalShape : Shape { }
-    public class RoundRectShape : Shape { public RoundRectShape(float[] outerRadii, RectF inset, float[] innerRadii) { } }
 }

@@ -223,7 +223,6 @@ namespace Android.OS
         public static Looper MyLooper() => Android.App.AndroidHost.OnLoopThread ? main : null;
         public static void Prepare() { }
         public static void Loop() => Android.App.AndroidHost.RunLoop();
-        public Java.Lang.Thread Thread => null;
         public void Quit() { }
     }
 
@@ -290,7 +289,6 @@ namespace Android.OS
         public void Close() { }
     }
 
-    public abstract class AsyncTask : Java.Lang.Object { }
 
     public static class Process
     {
@@ -299,39 +297,9 @@ namespace Android.OS
         public static int MyUid() => 0;
     }
 
-    public class StatFs : Java.Lang.Object
-    {
-        readonly System.IO.DriveInfo drive;
-        public StatFs(string path) { drive = new System.IO.DriveInfo(System.IO.Path.GetPathRoot(System.IO.Path.GetFullPath(path))); }
-        public long BlockSizeLong => 4096;
-        public long AvailableBlocksLong => drive.AvailableFreeSpace / 4096;
-        public long BlockCountLong => drive.TotalSize / 4096;
-        public long AvailableBytes => drive.AvailableFreeSpace;
-        public long TotalBytes => drive.TotalSize;
-        public long FreeBytes => drive.TotalFreeSpace;
-    }
 
-    public static class SystemClock
-    {
-        public static long ElapsedRealtime() => System.Environment.TickCount64;
-        public static long UptimeMillis() => System.Environment.TickCount64;
-        public static void Sleep(long ms) => System.Threading.Thread.Sleep((int)ms);
-    }
 
-    /// <summary>Vibration is not felt on this host; calls are accepted and do nothing.</summary>
-    public class Vibrator : Java.Lang.Object
-    {
-        public bool HasVibrator => false;
-        public void Vibrate(long milliseconds) { }
-        public void Vibrate(long[] pattern, int repeat) { }
-        public void Cancel() { }
-    }
 
-    public class PowerManager : Java.Lang.Object
-    {
-        public bool IsScreenOn => true;
-        public bool IsInteractive => true;
-    }
 }
 
 namespace Java.IO

@@ -10,21 +10,7 @@ namespace Android.Runtime
     [AttributeUsage(AttributeTargets.All)]
     public class GeneratedEnumAttribute : Attribute { }
 
-    [AttributeUsage(AttributeTargets.All)]
-    public class RegisterAttribute : Attribute
-    {
-        public RegisterAttribute(string name) { Name = name; }
-        public RegisterAttribute(string name, string signature, string connector) { Name = name; }
-        public string Name { get; }
-        public bool DoNotGenerateAcw { get; set; }
-    }
 
-    [AttributeUsage(AttributeTargets.All)]
-    public class PreserveAttribute : Attribute
-    {
-        public bool AllMembers { get; set; }
-        public bool Conditional { get; set; }
-    }
 
     /// <summary>Resource ids are fixed constants here; nothing needs updating.</summary>
     public static class ResourceIdManager

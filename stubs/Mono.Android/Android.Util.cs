@@ -23,18 +23,6 @@ namespace Android.Util
 
     public enum DisplayMetricsDensity { Low = 120, Medium = 160, High = 240, Xhigh = 320, Xxhigh = 480, Xxxhigh = 640, Default = 160 }
 
-    public static class TypedValue
-    {
-        public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics) => unit switch
-        {
-            ComplexUnitType.Dip => value * metrics.Density,
-            ComplexUnitType.Sp => value * metrics.ScaledDensity,
-            ComplexUnitType.Pt => value * metrics.Xdpi / 72f,
-            ComplexUnitType.In => value * metrics.Xdpi,
-            ComplexUnitType.Mm => value * metrics.Xdpi / 25.4f,
-            _ => value
-        };
-    }
 
     /// <summary>Android's log, written to standard error as "level/tag: message".</summary>
     public static class Log
@@ -52,21 +40,9 @@ namespace Android.Util
         public static int Info(string tag, string format, params object[] args) => Write("I", tag, string.Format(format, args));
         public static int Warn(string tag, string format, params object[] args) => Write("W", tag, string.Format(format, args));
         public static int Error(string tag, string format, params object[] args) => Write("E", tag, string.Format(format, args));
-        public static bool IsLoggable(string tag, LogPriority level) => true;
     }
 
-    public enum LogPriority { Verbose = 2, Debug = 3, Info = 4, Warn = 5, Error = 6, Assert = 7 }
 
-    public class SparseBooleanArray : Java.Lang.Object
-    {
-        readonly SortedDictionary<int, bool> map = new SortedDictionary<int, bool>();
-        public void Put(int key, bool value) => map[key] = value;
-        public bool Get(int key) => map.TryGetValue(key, out var v) && v;
-        public bool Get(int key, bool def) => map.TryGetValue(key, out var v) ? v : def;
-        public int Size() => map.Count;
-        public int KeyAt(int index) => new List<int>(map.Keys)[index];
-        public bool ValueAt(int index) => new List<bool>(map.Values)[index];
-    }
 
     public static class Base64
     {
@@ -152,38 +128,21 @@ namespace Android.Text
         public IEditable Editable { get; }
     }
 
-    public static class TextUtils
-    {
-        public static bool IsEmpty(string s) => string.IsNullOrEmpty(s);
-        public static bool IsEmpty(Java.Lang.ICharSequence s) => s == null || s.Length() == 0;
-        public static string Join(string delimiter, System.Collections.IEnumerable tokens) { var l = new List<string>(); foreach (var t in tokens) l.Add(t?.ToString()); return string.Join(delimiter, l); }
-        public static bool IsDigitsOnly(string s) => s != null && System.Linq.Enumerable.All(s, char.IsDigit);
-        public enum TruncateAt { Start = 0, Middle = 1, End = 2, Marquee = 3 }
-    }
 
-    public static class Html
-    {
-        public static ISpanned FromHtml(string source) => new Editable(System.Text.RegularExpressions.Regex.Replace(source ?? "", "<br\\s*/?>", "\n").Let(s => System.Text.RegularExpressions.Regex.Replace(s, "<[^>]+>", "")));
-        public static ISpanned FromHtml(string source, FromHtmlOptions flags) => FromHtml(source);
-        static string Let(this string s, Func<string, string> f) => f(s);
-    }
-    public enum FromHtmlOptions { ModeLegacy = 0, ModeCompact = 63 }
 }
 
 namespace Android.Text.Method
 {
     public interface IMovementMethod : IJavaObject { }
     public interface IKeyListener : IJavaObject { }
-    public interface ITransformationMethod : IJavaObject { }
-    public class ScrollingMovementMethod : Java.Lang.Object, IMovementMethod { public static IMovementMethod Instance { get; } = new ScrollingMovementMethod(); }
-    public class LinkMovementMethod : Java.Lang.Object, IMovementMethod { public static IMovementMethod Instance { get; } = new LinkMovementMethod(); }
+    /// <summary>Accepts the given characters; the stand-in keeps the set (keys are not typed on this host).</summary>
     public class DigitsKeyListener : Java.Lang.Object, IKeyListener
     {
-        public static DigitsKeyListener GetInstance(string accepted) => new DigitsKeyListener();
-        public static DigitsKeyListener GetInstance(bool sign, bool @decimal) => new DigitsKeyListener();
+        DigitsKeyListener(string accepted) { Accepted = accepted; }
+        public string Accepted { get; }
+        public static DigitsKeyListener GetInstance(string accepted) => new DigitsKeyListener(accepted);
     }
-    public class PasswordTransformationMethod : Java.Lang.Object, ITransformationMethod { public static PasswordTransformationMethod Instance { get; } = new PasswordTransformationMethod(); }
-    public class HideReturnsTransformationMethod : Java.Lang.Object, ITransformationMethod { public static HideReturnsTransformationMethod Instance { get; } = new HideReturnsTransformationMethod(); }
+    public class ScrollingMovementMethod : Java.Lang.Object, IMovementMethod { public static IMovementMethod Instance { get; } = new ScrollingMovementMethod(); }
 }
 
 namespace Java.Lang

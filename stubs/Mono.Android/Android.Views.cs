@@ -183,12 +183,12 @@ namespace Android.Views
         protected void SetMeasuredDimension(int w, int h) { Width = w; Height = h; }
         public bool Post(Action action) { Android.App.AndroidHost.Enqueue(null, action, 0); return true; }
         public bool PostDelayed(Action action, long delay) { Android.App.AndroidHost.Enqueue(null, action, delay); return true; }
-        public void StartAnimation(Android.Views.Animations.Animation a) { }
-        public void ClearAnimation() { }
+        public Android.Views.Animations.Animation Animation { get; private set; }
+        public void StartAnimation(Android.Views.Animations.Animation a) { Animation?.Cancel(); Animation = a; a.Begin(); }
+        public void ClearAnimation() { Animation?.Cancel(); Animation = null; }
         public void BringToFront() { }
         public void GetLocationOnScreen(int[] location) { location[0] = Left; location[1] = Top; }
         public void GetLocationInWindow(int[] location) => GetLocationOnScreen(location);
-        public void SetLayerType(LayerType type, Paint paint) { }
         public bool IsInEditMode => false;
         public bool SaveEnabled { get; set; } = true;
         public int NextFocusForwardId { get; set; } = NoId;
@@ -227,7 +227,6 @@ namespace Android.Views
         public interface IOnClickListener : IJavaObject { void OnClick(View v); }
         public interface IOnTouchListener : IJavaObject { bool OnTouch(View v, MotionEvent e); }
         public interface IOnLongClickListener : IJavaObject { bool OnLongClick(View v); }
-        public interface IOnKeyListener : IJavaObject { bool OnKey(View v, Keycode keyCode, KeyEvent e); }
 
         public class LongClickEventArgs : EventArgs { public LongClickEventArgs(bool handled) { Handled = handled; } public bool Handled { get; set; } }
         public class TouchEventArgs : EventArgs
@@ -271,7 +270,6 @@ namespace Android.Views
     }
 
     public enum MeasureSpecMode { Unspecified = 0, Exactly = 1073741824, AtMost = -2147483648 }
-    public enum LayerType { None = 0, Software = 1, Hardware = 2 }
 
     public interface IViewParent : IJavaObject { }
 
@@ -441,6 +439,7 @@ namespace Android.Views
         public void GetSize(Point p) { p.X = Width; p.Y = Height; }
         public void GetRealSize(Point p) => GetSize(p);
     }
+
 
     public enum SurfaceOrientation { Rotation0 = 0, Rotation90 = 1, Rotation180 = 2, Rotation270 = 3 }
 

@@ -70,9 +70,7 @@ namespace Android.Widget
         public void SetTextSize(ComplexUnitType unit, float size) => TextSize = size;
         public Color CurrentTextColor { get; private set; } = Color.Black;
         public void SetTextColor(Color color) => CurrentTextColor = color;
-        public void SetTextColor(Android.Content.Res.ColorStateList colors) => CurrentTextColor = new Color(colors.DefaultColor);
         public void SetHintTextColor(Color color) { }
-        public Android.Content.Res.ColorStateList TextColors => new Android.Content.Res.ColorStateList(CurrentTextColor);
         public GravityFlags Gravity { get; set; }
         public InputTypes InputType { get; set; } = InputTypes.ClassText;
         public Typeface Typeface { get; set; }
@@ -95,8 +93,6 @@ namespace Android.Widget
         public int CompoundDrawablePadding { get; set; }
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
         public Android.Text.Method.IKeyListener KeyListener { get; set; }
-        public Android.Text.Method.ITransformationMethod TransformationMethod { get; set; }
-        public TextUtils.TruncateAt Ellipsize { get; set; }
         public PaintFlags PaintFlags { get; set; }
         public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
         public bool Editable => false;
@@ -155,6 +151,7 @@ namespace Android.Widget
         public void SetRawInputType(InputTypes type) => InputType = type;
     }
 
+
     public class AutoCompleteTextView : EditText
     {
         public AutoCompleteTextView(Context context) : base(context) { }
@@ -162,9 +159,18 @@ namespace Android.Widget
         public IListAdapter Adapter { get; set; }
         public void SetAdapter<T>(T adapter) where T : IListAdapter => Adapter = adapter;
         public int Threshold { get; set; }
+        public int ListSelection { get; set; } = AdapterView.InvalidPosition;
+        /// <summary>The user picks the suggestion at ListSelection: its text is entered and ItemClick runs.</summary>
+        public void PerformCompletion()
+        {
+            if (Adapter == null || ListSelection < 0 || ListSelection >= Adapter.Count) return;
+            Text = Adapter.GetItem(ListSelection)?.ToString();
+            ItemClick?.Invoke(this, new AdapterView.ItemClickEventArgs(null, null, ListSelection, Adapter.GetItemId(ListSelection)));
+        }
         public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
-        public void ShowDropDown() { }
-        public void DismissDropDown() { }
+        public bool IsPopupShowing { get; private set; }
+        public void ShowDropDown() => IsPopupShowing = true;
+        public void DismissDropDown() => IsPopupShowing = false;
     }
 
     public class Button : TextView
@@ -184,7 +190,7 @@ namespace Android.Widget
         public virtual bool Checked
         {
             get => isChecked;
-            set { if (isChecked == value) return; isChecked = value; CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value)); (Parent as RadioGroup)?.ChildChecked(this); }
+            set { if (isChecked == value) return; isChecked = value; CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value)); }
         }
         public virtual void Toggle() => Checked = !Checked;
         internal override void OnClickInternal() => Toggle();
@@ -203,36 +209,9 @@ namespace Android.Widget
         public CheckBox(Context context, IAttributeSet attrs) : base(context) { }
     }
 
-    public class RadioButton : CompoundButton
-    {
-        public RadioButton(Context context) : base(context) { }
-        public RadioButton(Context context, IAttributeSet attrs) : base(context) { }
-        public override void Toggle() { if (!Checked) Checked = true; }
-    }
 
-    public class Switch : CompoundButton
-    {
-        public Switch(Context context) : base(context) { }
-        public Switch(Context context, IAttributeSet attrs) : base(context) { }
-        public string TextOn { get; set; }
-        public string TextOff { get; set; }
-    }
 
-    public class ToggleButton : CompoundButton
-    {
-        public ToggleButton(Context context) : base(context) { }
-        public ToggleButton(Context context, IAttributeSet attrs) : base(context) { }
-        public string TextOn { get; set; }
-        public string TextOff { get; set; }
-    }
 
-    public class CheckedTextView : TextView, ICheckable
-    {
-        public CheckedTextView(Context context) : base(context) { }
-        public CheckedTextView(Context context, IAttributeSet attrs) : base(context) { }
-        public bool Checked { get; set; }
-        public void Toggle() => Checked = !Checked;
-    }
 
     public class ImageView : View
     {
@@ -249,7 +228,6 @@ namespace Android.Widget
         public void SetImageDrawable(Android.Graphics.Drawables.Drawable d) { Drawable = d; ImageResource = d?.ResourceId ?? 0; ImageBitmap = null; }
         public void SetImageURI(Android.Net.Uri uri) { }
         public void SetColorFilter(Color color) { }
-        public void SetColorFilter(Color color, PorterDuff.Mode mode) { }
         public void ClearColorFilter() { }
         public ScaleType ScaleType { get; set; }
         public void SetScaleType(ScaleType type) => ScaleType = type;
@@ -391,54 +369,11 @@ namespace Android.Widget
         public ScrollView(Context context, IAttributeSet attrs) : base(context) { }
         public void ScrollTo(int x, int y) { ScrollX = x; ScrollY = y; }
         public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
-        public bool FullScroll(FocusSearchDirection direction) => true;
-        public event EventHandler<ScrollChangeEventArgs> ScrollChange;
     }
 
-    public class HorizontalScrollView : FrameLayout
-    {
-        public HorizontalScrollView(Context context) : base(context) { }
-        public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context) { }
-        public void ScrollTo(int x, int y) { ScrollX = x; ScrollY = y; }
-        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
-        public bool FullScroll(FocusSearchDirection direction) => true;
-    }
 
-    public enum FocusSearchDirection { Backward = 1, Forward = 2, Left = 17, Up = 33, Right = 66, Down = 130 }
 
-    public class ScrollChangeEventArgs : EventArgs { }
 
-    public class RadioGroup : LinearLayout
-    {
-        public RadioGroup(Context context) : base(context) { }
-        public RadioGroup(Context context, IAttributeSet attrs) : base(context) { }
-        public int CheckedRadioButtonId { get; private set; } = -1;
-        /// <summary>Checks the child with that id (and unchecks the others); -1 clears.</summary>
-        public void Check(int id)
-        {
-            if (id == -1) { ClearCheck(); return; }
-            FindViewById<RadioButton>(id).Checked = true;
-        }
-        public void ClearCheck()
-        {
-            foreach (var b in Children.OfType<RadioButton>()) b.Checked = false;
-            SetChecked(-1);
-        }
-        internal void ChildChecked(CompoundButton b)
-        {
-            if (!b.Checked) return;
-            foreach (var other in Children.OfType<RadioButton>().Where(o => o != b)) other.Checked = false;
-            SetChecked(b.Id);
-        }
-        void SetChecked(int id)
-        {
-            if (CheckedRadioButtonId == id) return;
-            CheckedRadioButtonId = id;
-            CheckedChange?.Invoke(this, new CheckedChangeEventArgs(id));
-        }
-        public event EventHandler<CheckedChangeEventArgs> CheckedChange;
-        public class CheckedChangeEventArgs : EventArgs { public CheckedChangeEventArgs(int checkedId) { CheckedId = checkedId; } public int CheckedId { get; } }
-    }
 
     public class ProgressBar : View
     {
@@ -455,24 +390,7 @@ namespace Android.Widget
         public void IncrementProgressBy(int diff) => Progress += diff;
     }
 
-    public class SeekBar : ProgressBar
-    {
-        public SeekBar(Context context) : base(context) { }
-        public SeekBar(Context context, IAttributeSet attrs) : base(context) { }
-        internal override void OnProgressSet() => ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(this, Progress, false));
-        public event EventHandler<ProgressChangedEventArgs> ProgressChanged;
-        public event EventHandler<StartTrackingTouchEventArgs> StartTrackingTouch;
-        public event EventHandler<StopTrackingTouchEventArgs> StopTrackingTouch;
-        public class ProgressChangedEventArgs : EventArgs
-        {
-            public ProgressChangedEventArgs(SeekBar seekBar, int progress, bool fromUser) { SeekBar = seekBar; Progress = progress; FromUser = fromUser; }
-            public SeekBar SeekBar { get; } public int Progress { get; } public bool FromUser { get; }
-        }
-        public class StartTrackingTouchEventArgs : EventArgs { }
-        public class StopTrackingTouchEventArgs : EventArgs { }
-    }
 
-    public class RatingBar : ProgressBar { public RatingBar(Context context) : base(context) { } public float Rating { get; set; } }
 
     // ---- adapters ----
 
@@ -563,15 +481,6 @@ namespace Android.Widget
         public void Remove(T item) { items.Remove(item); Changed(); }
     }
 
-    public class SimpleAdapter : BaseAdapter
-    {
-        readonly IList<IDictionary<string, object>> data;
-        public SimpleAdapter(Context context, IList<IDictionary<string, object>> data, int resource, string[] from, int[] to) { this.data = data; }
-        public override int Count => data.Count;
-        public override Java.Lang.Object GetItem(int position) => null;
-        public override long GetItemId(int position) => position;
-        public override View GetView(int position, View convertView, ViewGroup parent) => convertView ?? new LinearLayout(parent?.Context);
-    }
 
     public interface IFilterable : IJavaObject { Filter Filter { get; } }
     public abstract class Filter : Java.Lang.Object { }
@@ -705,7 +614,6 @@ namespace Android.Widget
             if (value) checkedItems.Add(position); else checkedItems.Remove(position);
         }
         public void ClearChoices() => checkedItems.Clear();
-        public SparseBooleanArray CheckedItemPositions { get { var a = new SparseBooleanArray(); foreach (var i in checkedItems) a.Put(i, true); return a; } }
         internal override void OnItemClicked(int position)
         {
             if (ChoiceMode == ChoiceMode.Single) SetItemChecked(position, true);
@@ -766,13 +674,7 @@ namespace Android.Widget
         public void SetPopupBackgroundResource(int resId) { }
     }
 
-    public class ExpandableListView : ListView
-    {
-        public ExpandableListView(Context context) : base(context) { }
-        public ExpandableListView(Context context, IAttributeSet attrs) : base(context) { }
-    }
 
-    public class TabHost : FrameLayout { public TabHost(Context context) : base(context) { } }
 
     public class PopupWindow : Java.Lang.Object
     {
@@ -796,35 +698,9 @@ namespace Android.Widget
         public event EventHandler DismissEvent;
     }
 
-    public class PopupMenu : Java.Lang.Object
-    {
-        public PopupMenu(Context context, View anchor) { }
-        public IMenu Menu { get; } = new Menu();
-        public MenuInflater MenuInflater { get; } = new MenuInflater();
-        public void Show() { }
-        public void Dismiss() { }
-        public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
-        public class MenuItemClickEventArgs : EventArgs
-        {
-            public MenuItemClickEventArgs(bool handled, IMenuItem item) { Handled = handled; Item = item; }
-            public bool Handled { get; set; } public IMenuItem Item { get; }
-        }
-    }
 
-    public class NumberPicker : LinearLayout
-    {
-        public NumberPicker(Context context) : base(context) { }
-        public int Value { get; set; }
-        public int MinValue { get; set; }
-        public int MaxValue { get; set; }
-    }
 
-    public class DatePicker : FrameLayout { public DatePicker(Context context) : base(context) { } }
-    public class TimePicker : FrameLayout { public TimePicker(Context context) : base(context) { } }
-    public class VideoView : SurfaceView { public VideoView(Context context) : base(context) { } }
-    public class WebView : ViewGroup { public WebView(Context context) : base(context) { } }
 
-    public class Space : View { public Space(Context context) : base(context) { } }
 }
 
 namespace Android.Database

@@ -97,10 +97,6 @@ namespace Android.Provider
     public static class ContactsContract { }
 }
 
-namespace Android.Preferences
-{
-    public static class PreferenceManager
-    {
-        public static ISharedPreferences GetDefaultSharedPreferences(Context context) => context.GetSharedPreferences(context.PackageName + "_preferences", FileCreationMode.Private);
-    }
-}
+// Namespaces the code imports without using a type from them.
+namespace Android.Preferences { internal static class NamespaceMarker { } }
+namespace Android.Graphics.Drawables.Shapes { internal static class NamespaceMarker { } }

@@ -34,9 +34,6 @@ namespace Java.Lang
     }
 
     public interface IRunnable : IJavaObject, IDisposable { void Run(); }
-    public interface ICloneable { }
-    public interface IComparable { }
-    public interface IIterable { }
 
     public class Class : Object
     {
@@ -152,7 +149,6 @@ namespace Java.Lang
         public SecurityException(string message) : base(message) { }
     }
 
-    public class InterruptedException : Exception { }
     public class ReflectiveOperationException : Exception { public ReflectiveOperationException(string message) : base(message) { } }
 
     /// <summary>Java's Runtime: processes are not started on this host; Exec reports that.</summary>
@@ -186,15 +182,6 @@ namespace Java.Lang
         public abstract void Destroy();
     }
 
-    public class Thread : Object
-    {
-        readonly System.Threading.Thread thread;
-        public Thread(Action action) { thread = new System.Threading.Thread(() => action()); }
-        public Thread(IRunnable runnable) : this(runnable.Run) { }
-        public void Start() => thread.Start();
-        public static void Sleep(long ms) => System.Threading.Thread.Sleep((int)ms);
-        public static Thread CurrentThread() => new Thread(() => { });
-    }
 
     public static class JavaSystem
     {
@@ -205,7 +192,6 @@ namespace Java.Lang
         public static string GetProperty(string key) => null;
     }
 
-    public static class JavaSystemExtensions { }
 }
 
 namespace Java.Lang.Reflect
@@ -297,12 +283,6 @@ namespace Java.IO
         public bool Valid() => Path != null;
     }
 
-    public class FileInputStream : System.IO.FileStream
-    {
-        public FileInputStream(string path) : base(path, System.IO.FileMode.Open, System.IO.FileAccess.Read) { }
-        public FileInputStream(File file) : this(file.Path) { }
-        public void Close() => Dispose();
-    }
 }
 
 namespace Java.Util
@@ -352,16 +332,4 @@ namespace Java.Interop
         public string Name { get; }
     }
 
-    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Constructor)]
-    public class ExportAttribute : Attribute
-    {
-        public ExportAttribute() { }
-        public ExportAttribute(string name) { Name = name; }
-        public string Name { get; }
-    }
-
-    public static class JavaObjectExtensions
-    {
-        public static T JavaCast<T>(this Android.Runtime.IJavaObject instance) where T : class => instance as T;
-    }
 }

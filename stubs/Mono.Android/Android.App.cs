@@ -233,14 +233,14 @@ namespace Android.App
     /// <summary>A dialog: Show records it with the host (AndroidHost.Dialogs); nothing is drawn.</summary>
     public class Dialog : Java.Lang.Object, IDialogInterface
     {
-        public Dialog(Context context) { Context = context; }
+        public Dialog(Context context) { Context = context; content = new FrameLayout(context); }
         public Dialog(Context context, int themeResId) : this(context) { }
         public Context Context { get; }
         public Window Window => new Window(Context);
         public bool IsShowing { get; private set; }
         public string Title { get; private set; }
         public View ContentView { get; private set; }
-        readonly ViewGroup content = new FrameLayout(null);
+        readonly ViewGroup content;
         public event EventHandler DismissEvent;
         public event EventHandler CancelEvent;
         public event EventHandler ShowEvent;
@@ -283,7 +283,7 @@ namespace Android.App
         readonly Dictionary<DialogButtonType, Button> buttonViews = new Dictionary<DialogButtonType, Button>();
         internal string[] items; internal EventHandler<DialogClickEventArgs> itemHandler; internal int checkedItem = -1;
         internal bool[] checkedItems; internal EventHandler<DialogMultiChoiceClickEventArgs> multiHandler;
-        protected internal AlertDialog(Context context) : base(context) { }
+        protected internal AlertDialog(Context context) : base(context) { ListView = new ListView(context); }
         public string Message { get; private set; }
         public IReadOnlyList<string> Items => items;
         public View View { get; private set; }
@@ -294,7 +294,7 @@ namespace Android.App
         public void SetButton(string text, EventHandler<DialogClickEventArgs> handler) => buttons[DialogButtonType.Positive] = (text, handler);
         public void SetButton2(string text, EventHandler<DialogClickEventArgs> handler) => buttons[DialogButtonType.Negative] = (text, handler);
         public void SetIcon(int resId) { }
-        public ListView ListView { get; } = new ListView(null);
+        public ListView ListView { get; }
 
         public Button GetButton(int whichButton)
         {

@@ -306,15 +306,23 @@ namespace Android.Views
 
         public override T FindViewById<T>(int id)
         {
-            var found = Descendants().OfType<T>().FirstOrDefault(v => v.Id == id);
-            if (found != null || id == NoId || id == 0) return found;
-            if (byId.TryGetValue(id, out var v) && v is T t) return t;
-            if (Descendants().Any(d => d.Id == id && d != v)) return null;
+            var existing = Descendants().FirstOrDefault(v => v.Id == id);
+            if (existing is T found) return found;
+            if (id == NoId || id == 0) return null;
+            // A view the code added itself keeps its type; one made here is remade as the asked type in its place.
+            if (existing != null && !(byId.TryGetValue(id, out var mine) && mine == existing)) return null;
             var made = Make<T>(Context);
             made.Id = id;
-            if (v != null) { made.Visibility = v.Visibility; made.Enabled = v.Enabled; }
+            if (existing != null)
+            {
+                made.Visibility = existing.Visibility; made.Enabled = existing.Enabled;
+                var parent = existing.Parent;
+                int index = parent.IndexOfChild(existing);
+                parent.RemoveView(existing);
+                parent.AddView(made, index);
+            }
+            else AddView(made);
             byId[id] = made;
-            AddView(made);
             return made;
         }
 

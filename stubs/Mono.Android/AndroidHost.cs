@@ -74,6 +74,15 @@ namespace Android.App
             set { application = value; value?.OnCreate(); }
         }
 
+        /// <summary>Creates the app's Application class (as Android does from the manifest) and calls its OnCreate.</summary>
+        public static T StartApplication<T>() where T : Application
+        {
+            var ctor = typeof(T).GetConstructor(Type.EmptyTypes);
+            var app = ctor != null ? (T)ctor.Invoke(null) : (T)Activator.CreateInstance(typeof(T), IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);
+            Application = app;
+            return app;
+        }
+
         // ---- the main loop's queue ----
 
         /// <summary>Milliseconds on the loop's clock; it moves only in <see cref="Advance"/>.</summary>
@@ -130,6 +139,22 @@ namespace Android.App
         }
 
         public static void RunLoop() => RunPending();
+
+        /// <summary>Runs the loop in real time (its clock follows the wall clock) until <paramref name="done"/> holds or the time is up.</summary>
+        public static bool RunUntil(Func<bool> done, long timeoutMilliseconds)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            long last = 0;
+            while (true)
+            {
+                long now = watch.ElapsedMilliseconds;
+                Advance(now - last);
+                last = now;
+                if (done()) return true;
+                if (now >= timeoutMilliseconds) return false;
+                System.Threading.Thread.Sleep(5);
+            }
+        }
 
         /// <summary>Number of posts waiting (due or delayed).</summary>
         public static int Pending { get { lock (gate) return queue.Count; } }

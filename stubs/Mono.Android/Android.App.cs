@@ -61,8 +61,6 @@ namespace Android.App
         public override Context ApplicationContext => this;
     }
 
-
-
     public class ContextThemeWrapper : ContextWrapper
     {
         public ContextThemeWrapper() { }
@@ -431,5 +429,4 @@ namespace Android.App
             return top == null ? new List<RunningTaskInfo>() : new List<RunningTaskInfo> { new RunningTaskInfo { TopActivity = new ComponentName(top, top.GetType()), BaseActivity = new ComponentName(top, AndroidHost.Activities[0].GetType()) } };
         }
     }
-
 }

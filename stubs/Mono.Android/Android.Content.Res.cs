@@ -170,7 +170,6 @@ namespace Android.Content.Res
             return raw;
         }
 
-
         /// <summary>Dimensions in dp/sp are scaled by the display density; px is kept.</summary>
         public float GetDimension(int id)
         {
@@ -195,6 +194,4 @@ namespace Android.Content.Res
 
         public class Theme : Java.Lang.Object { }
     }
-
-
 }

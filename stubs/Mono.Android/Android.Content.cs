@@ -21,7 +21,6 @@ namespace Android.Content
         GrantReadUriPermission = 1, GrantWriteUriPermission = 2
     }
 
-
     public abstract class Context : Java.Lang.Object
     {
         public const string ActivityService = "activity";
@@ -113,7 +112,6 @@ namespace Android.Content
         public ContextWrapper(IntPtr handle, JniHandleOwnership transfer) { }
         public Context BaseContext { get; }
     }
-
 
     public interface IDialogInterface : IJavaObject
     {
@@ -278,7 +276,6 @@ namespace Android.Content
         public string Label { get; set; }
         public string Permission { get; set; }
     }
-
 
     public class ClipData : Java.Lang.Object
     {

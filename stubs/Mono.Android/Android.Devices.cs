@@ -12,7 +12,6 @@ namespace Android.Bluetooth
     public enum State { Off = 10, TurningOn = 11, On = 12, TurningOff = 13, Disconnected = 0, Connecting = 1, Connected = 2, Disconnecting = 3 }
     public enum Bond { None = 10, Bonding = 11, Bonded = 12 }
 
-
     /// <summary>The phone's Bluetooth adapter: switched off, nothing paired, and discovery finds no device.</summary>
     public sealed class BluetoothAdapter : Java.Lang.Object
     {
@@ -67,7 +66,6 @@ namespace Android.Bluetooth
             IsEnabled ? new BluetoothServerSocket() : throw new Java.IO.IOException("Bluetooth is off");
         public BluetoothServerSocket ListenUsingInsecureRfcommWithServiceRecord(string name, Java.Util.UUID uuid) => ListenUsingRfcommWithServiceRecord(name, uuid);
     }
-
 
     /// <summary>A remote device by address; none is ever in range, so connecting fails.</summary>
     public sealed class BluetoothDevice : Java.Lang.Object
@@ -240,7 +238,6 @@ namespace Android.Net.Wifi
         public int Frequency { get; set; }
     }
 
-
     public class WifiConfiguration : Java.Lang.Object
     {
         public string Ssid { get; set; }
@@ -355,7 +352,6 @@ namespace Android.Locations
         void OnStatusChanged(string provider, [GeneratedEnum] Availability status, Bundle extras);
     }
 
-
     public class GpsSatellite : Java.Lang.Object
     {
         public float Azimuth { get; set; }
@@ -451,8 +447,6 @@ namespace Android.Speech.Tts
 
 namespace Android.Media
 {
-
-
     public class MediaPlayer : Java.Lang.Object
     {
         public static MediaPlayer Create(Context context, int resid) => new MediaPlayer();
@@ -464,8 +458,6 @@ namespace Android.Media
         public void SetVolume(float left, float right) { }
         public event EventHandler Completion;
     }
-
-
 }
 
 namespace Android.Views.Animations

@@ -153,7 +153,6 @@ namespace Android.Graphics
         public bool Contains(int x, int y) => x >= Left && x < Right && y >= Top && y < Bottom;
     }
 
-
     public class Path : Java.Lang.Object
     {
         public void MoveTo(float x, float y) { }

@@ -288,18 +288,6 @@ namespace Android.OS
         public Java.IO.FileDescriptor FileDescriptor { get; }
         public void Close() { }
     }
-
-
-    public static class Process
-    {
-        public static int MyPid() => System.Environment.ProcessId;
-        public static void KillProcess(int pid) { if (pid == System.Environment.ProcessId) Android.App.AndroidHost.Exit(); }
-        public static int MyUid() => 0;
-    }
-
-
-
-
 }
 
 namespace Java.IO

@@ -10,8 +10,6 @@ namespace Android.Runtime
     [AttributeUsage(AttributeTargets.All)]
     public class GeneratedEnumAttribute : Attribute { }
 
-
-
     /// <summary>Resource ids are fixed constants here; nothing needs updating.</summary>
     public static class ResourceIdManager
     {

@@ -23,7 +23,6 @@ namespace Android.Util
 
     public enum DisplayMetricsDensity { Low = 120, Medium = 160, High = 240, Xhigh = 320, Xxhigh = 480, Xxxhigh = 640, Default = 160 }
 
-
     /// <summary>Android's log, written to standard error as "level/tag: message".</summary>
     public static class Log
     {
@@ -41,8 +40,6 @@ namespace Android.Util
         public static int Warn(string tag, string format, params object[] args) => Write("W", tag, string.Format(format, args));
         public static int Error(string tag, string format, params object[] args) => Write("E", tag, string.Format(format, args));
     }
-
-
 
     public static class Base64
     {
@@ -127,8 +124,6 @@ namespace Android.Text
         public AfterTextChangedEventArgs(IEditable editable) { Editable = editable; }
         public IEditable Editable { get; }
     }
-
-
 }
 
 namespace Android.Text.Method

@@ -448,7 +448,6 @@ namespace Android.Views
         public void GetRealSize(Point p) => GetSize(p);
     }
 
-
     public enum SurfaceOrientation { Rotation0 = 0, Rotation90 = 1, Rotation180 = 2, Rotation270 = 3 }
 
     public interface IViewTreeObserver : IJavaObject { }
@@ -656,5 +655,4 @@ namespace Android.Views.InputMethods
         public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) { }
         public bool IsActive => false;
     }
-
 }

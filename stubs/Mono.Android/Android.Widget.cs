@@ -151,7 +151,6 @@ namespace Android.Widget
         public void SetRawInputType(InputTypes type) => InputType = type;
     }
 
-
     public class AutoCompleteTextView : EditText
     {
         public AutoCompleteTextView(Context context) : base(context) { }
@@ -208,10 +207,6 @@ namespace Android.Widget
         public CheckBox(Context context) : base(context) { }
         public CheckBox(Context context, IAttributeSet attrs) : base(context) { }
     }
-
-
-
-
 
     public class ImageView : View
     {
@@ -371,10 +366,6 @@ namespace Android.Widget
         public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
     }
 
-
-
-
-
     public class ProgressBar : View
     {
         public ProgressBar(Context context) : base(context) { }
@@ -389,8 +380,6 @@ namespace Android.Widget
         public Android.Graphics.Drawables.Drawable ProgressDrawable { get; set; }
         public void IncrementProgressBy(int diff) => Progress += diff;
     }
-
-
 
     // ---- adapters ----
 
@@ -480,7 +469,6 @@ namespace Android.Widget
         public void Insert(T item, int index) { items.Insert(index, item); Changed(); }
         public void Remove(T item) { items.Remove(item); Changed(); }
     }
-
 
     public interface IFilterable : IJavaObject { Filter Filter { get; } }
     public abstract class Filter : Java.Lang.Object { }
@@ -674,8 +662,6 @@ namespace Android.Widget
         public void SetPopupBackgroundResource(int resId) { }
     }
 
-
-
     public class PopupWindow : Java.Lang.Object
     {
         public PopupWindow(Context context) { }
@@ -697,10 +683,6 @@ namespace Android.Widget
         public int AnimationStyle { get; set; }
         public event EventHandler DismissEvent;
     }
-
-
-
-
 }
 
 namespace Android.Database

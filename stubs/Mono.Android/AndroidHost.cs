@@ -169,7 +169,6 @@ namespace Android.App
         /// <summary>The activity on top (the one the user sees), or null.</summary>
         public static Activity Current => stack.Count == 0 ? null : stack[stack.Count - 1].activity;
         public static IReadOnlyList<Activity> Activities => stack.Select(s => s.activity).ToList();
-        public static bool Exited { get; private set; }
 
         /// <summary>Creates an activity as the launcher does and runs it to resumed (then drains the queue).</summary>
         public static T Start<T>(Intent intent = null) where T : Activity => (T)Start(typeof(T), intent);
@@ -253,11 +252,6 @@ namespace Android.App
             RunPending();
         }
 
-        internal static void Exit()
-        {
-            while (stack.Count > 0) Destroy(stack[stack.Count - 1].activity);
-            Exited = true;
-        }
 
         // ---- what the app shows ----
 
@@ -284,7 +278,7 @@ namespace Android.App
         {
             lock (gate) { queue.Clear(); receivers.Clear(); }
             stack.Clear(); Dialogs.Clear(); Toasts.Clear(); UnresolvedIntents.Clear();
-            application = null; Exited = false; Now = 0; loopThread = -1; firstActivity = null;
+            application = null; Now = 0; loopThread = -1; firstActivity = null;
             Android.Content.SharedPreferencesStore.Clear();
         }
     }

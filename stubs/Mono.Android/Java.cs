@@ -182,16 +182,19 @@ namespace Java.Lang
         public abstract void Destroy();
     }
 
-
     public static class JavaSystem
     {
-        public static long CurrentTimeMillis() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-        public static long NanoTime() => System.Diagnostics.Stopwatch.GetTimestamp() * (1000000000L / System.Diagnostics.Stopwatch.Frequency);
-        public static void Exit(int code) => Environment.Exit(code);
-        public static void Gc() => GC.Collect();
-        public static string GetProperty(string key) => null;
+        /// <summary>The system properties of this machine that Java names (os.arch, os.name, os.version, line.separator, user.dir).</summary>
+        public static string GetProperty(string key) => key switch
+        {
+            "os.arch" => System.Runtime.InteropServices.RuntimeInformation.OSArchitecture.ToString().ToLowerInvariant(),
+            "os.name" => System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows) ? "Windows" : "Linux",
+            "os.version" => Environment.OSVersion.Version.ToString(),
+            "line.separator" => Environment.NewLine,
+            "user.dir" => Environment.CurrentDirectory,
+            _ => null
+        };
     }
-
 }
 
 namespace Java.Lang.Reflect
@@ -282,7 +285,6 @@ namespace Java.IO
         internal string Path { get; }
         public bool Valid() => Path != null;
     }
-
 }
 
 namespace Java.Util
@@ -331,5 +333,4 @@ namespace Java.Interop
         public ExportFieldAttribute(string name) { Name = name; }
         public string Name { get; }
     }
-
 }

@@ -17,11 +17,10 @@ namespace Org.Json
         readonly JsonObject obj;
         public JSONObject() { obj = new JsonObject(); }
         internal JSONObject(JsonObject o) { obj = o; }
-        public JSONObject(string json)
+        public JSONObject(string json) { obj = Parse(json) as JsonObject ?? throw new JSONException("Value " + json + " cannot be converted to JSONObject"); }
+        internal static JsonNode Parse(string json)
         {
-            JsonNode n;
-            try { n = JsonNode.Parse(json); } catch (JsonException e) { throw new JSONException(e.Message); }
-            obj = n as JsonObject ?? throw new JSONException("Value " + json + " cannot be converted to JSONObject");
+            try { return JsonNode.Parse(json); } catch (JsonException e) { throw new JSONException(e.Message); }
         }
         public int Length() => obj.Count;
         public bool Has(string name) => obj.ContainsKey(name);
@@ -53,12 +52,7 @@ namespace Org.Json
         readonly JsonArray arr;
         public JSONArray() { arr = new JsonArray(); }
         internal JSONArray(JsonArray a) { arr = a; }
-        public JSONArray(string json)
-        {
-            JsonNode n;
-            try { n = JsonNode.Parse(json); } catch (JsonException e) { throw new JSONException(e.Message); }
-            arr = n as JsonArray ?? throw new JSONException("Value " + json + " cannot be converted to JSONArray");
-        }
+        public JSONArray(string json) { arr = JSONObject.Parse(json) as JsonArray ?? throw new JSONException("Value " + json + " cannot be converted to JSONArray"); }
         public int Length() => arr.Count;
         JsonNode Get(int i) => i >= 0 && i < arr.Count ? arr[i] : throw new JSONException("Index " + i + " out of range [0.." + arr.Count + ")");
         public string GetString(int index) => AsString(Get(index));

@@ -24,16 +24,8 @@ namespace Android.App
         public bool MainLauncher { get; set; }
         public bool NoHistory { get; set; }
         public bool Exported { get; set; }
-        public bool ClearTaskOnLaunch { get; set; }
-        public bool AlwaysRetainTaskState { get; set; }
-        public bool ExcludeFromRecents { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
-        public SoftInput WindowSoftInputMode { get; set; }
-        public string ParentActivity { get; set; }
-        public Type ParentActivityType { get; set; }
-        public string TaskAffinity { get; set; }
-        public bool HardwareAccelerated { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -42,10 +34,6 @@ namespace Android.App
         public string Label { get; set; }
         public string Icon { get; set; }
         public string Theme { get; set; }
-        public bool Debuggable { get; set; }
-        public bool AllowBackup { get; set; }
-        public bool LargeHeap { get; set; }
-        public bool HardwareAccelerated { get; set; }
         public string Name { get; set; }
     }
 
@@ -56,8 +44,6 @@ namespace Android.App
         /// <summary>The running application's context (the host's).</summary>
         public static Context Context => AndroidHost.Application;
         public virtual void OnCreate() { }
-        public virtual void OnTerminate() { }
-        public virtual void OnLowMemory() { }
         public override Context ApplicationContext => this;
     }
 
@@ -65,7 +51,6 @@ namespace Android.App
     {
         public ContextThemeWrapper() { }
         public ContextThemeWrapper(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
-        public virtual void SetTheme(int resid) { }
     }
 
     /// <summary>
@@ -95,10 +80,8 @@ namespace Android.App
         public virtual string Title { get; set; }
         public Java.Lang.ICharSequence TitleFormatted { get => new Java.Lang.String(Title); set => Title = value?.ToString(); }
         public void SetTitle(int resId) => Title = GetString(resId);
-        public virtual ScreenOrientation RequestedOrientation { get; set; }
         public View CurrentFocus => content.FocusedChild;
         public Activity Parent => null;
-        public Activity CallingActivity => null;
 
         public bool IsFinishing { get; private set; }
         public bool IsDestroyed { get; private set; }
@@ -139,20 +122,16 @@ namespace Android.App
         protected virtual void OnTitleChanged(Java.Lang.ICharSequence title, Android.Graphics.Color color) { }
         public virtual void OnBackPressed() => Finish();
         public virtual bool OnCreateOptionsMenu(IMenu menu) => true;
-        public virtual bool OnPrepareOptionsMenu(IMenu menu) => true;
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
         public virtual bool OnKeyDown([GeneratedEnum] Keycode keyCode, KeyEvent e) { if (keyCode == Keycode.Back) { OnBackPressed(); return true; } return false; }
         public virtual bool OnKeyUp([GeneratedEnum] Keycode keyCode, KeyEvent e) => false;
-        public virtual bool DispatchKeyEvent(KeyEvent e) => e.Action == KeyEventActions.Down ? OnKeyDown(e.KeyCode, e) : OnKeyUp(e.KeyCode, e);
         public virtual bool DispatchTouchEvent(MotionEvent ev) => false;
         public virtual bool OnTouchEvent(MotionEvent e) => false;
         public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
         public virtual void OnWindowFocusChanged(bool hasFocus) { }
         public virtual void OnAttachedToWindow() { }
         public virtual void OnDetachedFromWindow() { }
-        public virtual void OnLowMemory() { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
-        public virtual void OnContentChanged() { }
 
         public virtual void SetContentView(int layoutResID) { ContentLayout = layoutResID; }
         public virtual void SetContentView(View view) { content.RemoveAllViews(); content.AddView(view); }
@@ -169,17 +148,12 @@ namespace Android.App
             IsFinishing = true;
             AndroidHost.Finished(this);
         }
-        public void FinishAffinity() { foreach (var a in AndroidHost.Activities) a.Finish(); }
-        public void FinishAndRemoveTask() => Finish();
-        public bool MoveTaskToBack(bool nonRoot) => true;
-        public void Recreate() { }
         public void SetResult([GeneratedEnum] Result resultCode) { ResultCode = resultCode; ResultData = null; }
         public void SetResult([GeneratedEnum] Result resultCode, Intent data) { ResultCode = resultCode; ResultData = data; }
 
         public override void StartActivity(Intent intent) => AndroidHost.StartFrom(this, intent, -1);
         public virtual void StartActivityForResult(Intent intent, int requestCode) => AndroidHost.StartFrom(this, intent, requestCode);
         public virtual void StartActivityForResult(Type type, int requestCode) => StartActivityForResult(new Intent(this, type), requestCode);
-        public void OverridePendingTransition(int enterAnim, int exitAnim) { }
 
         /// <summary>Runs at once on the loop's thread, else is posted to the loop.</summary>
         public void RunOnUiThread(Action action) => AndroidHost.RunOnLoop(action);
@@ -191,11 +165,7 @@ namespace Android.App
         public bool ShouldShowRequestPermissionRationale(string permission) => false;
 
         public void InvalidateOptionsMenu() { }
-        public void RegisterForContextMenu(View view) { }
-        public Dialog ShowDialog(int id) => null;
         public new Android.Content.Res.Resources Resources => base.Resources;
-        public ISharedPreferences GetPreferences(FileCreationMode mode) => GetSharedPreferences(GetType().FullName, mode);
-        public View FindFocus() => CurrentFocus;
     }
 
     public class ActionBar : Java.Lang.Object
@@ -208,17 +178,8 @@ namespace Android.App
         public void Hide() => IsShowing = false;
         public void SetDisplayHomeAsUpEnabled(bool b) { }
         public void SetHomeButtonEnabled(bool b) { }
-        public void SetDisplayShowHomeEnabled(bool b) { }
-        public void SetDisplayShowTitleEnabled(bool b) { }
-        public void SetDisplayShowCustomEnabled(bool b) { }
-        public void SetDisplayUseLogoEnabled(bool b) { }
         public void SetIcon(int resId) { }
-        public void SetLogo(int resId) { }
-        public void SetCustomView(View view) => CustomView = view;
-        public void SetCustomView(View view, ActionBar.LayoutParams p) => CustomView = view;
-        public void SetCustomView(int resId) { }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) { }
-        public void SetHomeAsUpIndicator(int resId) { }
         public void SetTitle(int resId) => Title = AndroidHost.Application.GetString(resId);
         public class LayoutParams : ViewGroup.MarginLayoutParams
         {
@@ -267,30 +228,25 @@ namespace Android.App
         public T FindViewById<T>(int id) where T : View => content.FindViewById<T>(id);
         public View FindViewById(int id) => content.FindViewById(id);
         public virtual void OnBackPressed() { if (Cancelable) Cancel(); }
-        public void SetOnDismissListener(IDialogInterfaceOnDismissListener l) => DismissEvent += (s, e) => l.OnDismiss(this);
         /// <summary>The user clicks one of the dialog's buttons (DialogButtonType.Positive, Negative or Neutral).</summary>
         public virtual void ClickButton(DialogButtonType which) { }
     }
 
     public enum DialogButtonType { Positive = -1, Negative = -2, Neutral = -3 }
 
-    /// <summary>An alert: title, message, items and up to three buttons; clicking a button runs its handler, then dismisses.</summary>
+    /// <summary>An alert: title, message, view and up to three buttons; clicking a button runs its handler, then dismisses.</summary>
     public class AlertDialog : Dialog
     {
         internal readonly Dictionary<DialogButtonType, (string text, EventHandler<DialogClickEventArgs> handler)> buttons = new Dictionary<DialogButtonType, (string, EventHandler<DialogClickEventArgs>)>();
         readonly Dictionary<DialogButtonType, Button> buttonViews = new Dictionary<DialogButtonType, Button>();
-        internal string[] items; internal EventHandler<DialogClickEventArgs> itemHandler; internal int checkedItem = -1;
-        internal bool[] checkedItems; internal EventHandler<DialogMultiChoiceClickEventArgs> multiHandler;
         protected internal AlertDialog(Context context) : base(context) { ListView = new ListView(context); }
         public string Message { get; private set; }
-        public IReadOnlyList<string> Items => items;
         public View View { get; private set; }
         public string ButtonText(DialogButtonType which) => buttons.TryGetValue(which, out var b) ? b.text : null;
         public void SetMessage(string message) => Message = message;
         public void SetView(View view) { View = view; SetContentView(view); }
         public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => buttons[(DialogButtonType)whichButton] = (text, handler);
         public void SetButton(string text, EventHandler<DialogClickEventArgs> handler) => buttons[DialogButtonType.Positive] = (text, handler);
-        public void SetButton2(string text, EventHandler<DialogClickEventArgs> handler) => buttons[DialogButtonType.Negative] = (text, handler);
         public void SetIcon(int resId) { }
         public ListView ListView { get; }
 
@@ -313,14 +269,6 @@ namespace Android.App
             GetButton((int)which).PerformClick();
         }
 
-        /// <summary>The user picks item <paramref name="which"/> of the dialog's list.</summary>
-        public void ClickItem(int which)
-        {
-            if (checkedItems != null) { checkedItems[which] = !checkedItems[which]; multiHandler?.Invoke(this, new DialogMultiChoiceClickEventArgs(which, checkedItems[which])); return; }
-            checkedItem = which;
-            itemHandler?.Invoke(this, new DialogClickEventArgs(which));
-            if (checkedItem < 0 || buttons.Count == 0) Dismiss();
-        }
 
         public class Builder : Java.Lang.Object
         {
@@ -338,42 +286,12 @@ namespace Android.App
             public Builder SetIcon(Android.Graphics.Drawables.Drawable icon) => this;
             public Builder SetView(View view) { d.SetView(view); return this; }
             public Builder SetView(int layoutResId) => this;
-            public Builder SetCustomTitle(View view) => this;
             public Builder SetCancelable(bool b) { d.SetCancelable(b); return this; }
-            Builder Button(DialogButtonType t, string text, EventHandler<DialogClickEventArgs> h) { d.buttons[t] = (text, h); return this; }
-            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Positive, text, handler);
-            public Builder SetPositiveButton(int resId, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Positive, d.Context.GetString(resId), handler);
-            public Builder SetPositiveButton(string text, IDialogInterfaceOnClickListener l) => Button(DialogButtonType.Positive, text, l == null ? null : (s, e) => l.OnClick(d, e.Which));
-            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Negative, text, handler);
-            public Builder SetNegativeButton(int resId, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Negative, d.Context.GetString(resId), handler);
-            public Builder SetNegativeButton(string text, IDialogInterfaceOnClickListener l) => Button(DialogButtonType.Negative, text, l == null ? null : (s, e) => l.OnClick(d, e.Which));
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Neutral, text, handler);
-            public Builder SetNeutralButton(int resId, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Neutral, d.Context.GetString(resId), handler);
-            public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { d.items = items; d.itemHandler = handler; return this; }
-            public Builder SetItems(int resId, EventHandler<DialogClickEventArgs> handler) => SetItems(d.Context.Resources.GetStringArray(resId), handler);
-            public Builder SetSingleChoiceItems(string[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler) { d.items = items; d.checkedItem = checkedItem; d.itemHandler = handler; return this; }
-            public Builder SetSingleChoiceItems(int resId, int checkedItem, EventHandler<DialogClickEventArgs> handler) => SetSingleChoiceItems(d.Context.Resources.GetStringArray(resId), checkedItem, handler);
-            public Builder SetSingleChoiceItems(IListAdapter adapter, int checkedItem, EventHandler<DialogClickEventArgs> handler)
-            {
-                var items = new string[adapter.Count];
-                for (int i = 0; i < items.Length; i++) items[i] = adapter.GetItem(i)?.ToString();
-                return SetSingleChoiceItems(items, checkedItem, handler);
-            }
-            public Builder SetMultiChoiceItems(string[] items, bool[] checkedItems, EventHandler<DialogMultiChoiceClickEventArgs> handler) { d.items = items; d.checkedItems = checkedItems ?? new bool[items.Length]; d.multiHandler = handler; return this; }
-            public Builder SetAdapter(IListAdapter adapter, EventHandler<DialogClickEventArgs> handler) => SetSingleChoiceItems(adapter, -1, handler);
-            public Builder SetOnDismissListener(IDialogInterfaceOnDismissListener l) { d.SetOnDismissListener(l); return this; }
-            public Builder SetOnCancelListener(IDialogInterfaceOnCancelListener l) { d.CancelEvent += (s, e) => l.OnCancel(d); return this; }
             public AlertDialog Create() => d;
             public AlertDialog Show() { d.Show(); return d; }
         }
     }
 
-    public class DialogMultiChoiceClickEventArgs : EventArgs
-    {
-        public DialogMultiChoiceClickEventArgs(int which, bool isChecked) { Which = which; IsChecked = isChecked; }
-        public int Which { get; }
-        public bool IsChecked { get; }
-    }
 
     public enum ProgressDialogStyle { Spinner = 0, Horizontal = 1 }
 
@@ -386,7 +304,6 @@ namespace Android.App
         public bool Indeterminate { get; set; }
         public void SetProgressStyle(ProgressDialogStyle style) { }
         public void SetMessage(Java.Lang.ICharSequence message) => SetMessage(message?.ToString());
-        public void IncrementProgressBy(int diff) => Progress += diff;
         public static ProgressDialog Show(Context context, string title, string message)
         {
             var p = new ProgressDialog(context); p.SetTitle(title); p.SetMessage(message); p.Show(); return p;
@@ -413,7 +330,6 @@ namespace Android.App
             info.Threshold = gc.HighMemoryLoadThresholdBytes;
             info.LowMemory = gc.MemoryLoadBytes >= gc.HighMemoryLoadThresholdBytes;
         }
-        public int MemoryClass => (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20);
         public void KillBackgroundProcesses(string packageName) { }
         public class RunningServiceInfo : Java.Lang.Object { public ComponentName Service { get; set; } public bool Started { get; set; } }
         /// <summary>The app runs no service on this host.</summary>

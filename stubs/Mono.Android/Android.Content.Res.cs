@@ -18,9 +18,6 @@ namespace Android.Content.Res
         public Java.Util.Locale Locale { get; set; } = Java.Util.Locale.Default;
         public Orientation Orientation { get; set; } = Orientation.Portrait;
         public float FontScale { get; set; } = 1f;
-        public int ScreenWidthDp { get; set; } = 411;
-        public int ScreenHeightDp { get; set; } = 731;
-        public int DensityDpi { get; set; } = 420;
         public void SetLocale(Java.Util.Locale locale) => Locale = locale;
         public ScreenLayout ScreenLayout { get; set; } = ScreenLayout.SizeNormal | ScreenLayout.LongNo;
         public Android.OS.LocaleList Locales { get => new Android.OS.LocaleList(Locale); set { if (value.Size() > 0) Locale = value.Get(0); } }
@@ -37,7 +34,6 @@ namespace Android.Content.Res
         readonly int length;
         internal TypedArray(int length) { this.length = length; }
         public int Length() => length;
-        public int IndexCount => 0;
         public bool HasValue(int index) => false;
         public string GetString(int index) => null;
         public Java.Lang.ICharSequence GetText(int index) => null;
@@ -45,11 +41,8 @@ namespace Android.Content.Res
         public int GetInteger(int index, int defValue) => defValue;
         public bool GetBoolean(int index, bool defValue) => defValue;
         public float GetFloat(int index, float defValue) => defValue;
-        public float GetDimension(int index, float defValue) => defValue;
-        public int GetDimensionPixelSize(int index, int defValue) => defValue;
         public Color GetColor(int index, Color defValue) => defValue;
         public int GetColor(int index, int defValue) => defValue;
-        public int GetResourceId(int index, int defValue) => defValue;
         public void Recycle() { }
     }
 
@@ -70,7 +63,6 @@ namespace Android.Content.Res
         public void UpdateConfiguration(Configuration config, Android.Util.DisplayMetrics metrics) { if (config != null) Configuration.Locale = config.Locale; }
 
         /// <summary>The name of an id in the designer class's nested class (String, Array, Color, ...).</summary>
-        public string GetResourceEntryName(int id) => FindName(id, null) ?? throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
 
         internal string NameOf(int id, string category) => FindName(id, category);
 
@@ -154,7 +146,6 @@ namespace Android.Content.Res
 
         public string[] GetStringArray(int id) => Lookup(id, "Array", "string-array").Elements("item").Select(e => Text(e.Value)).ToArray();
 
-        public int[] GetIntArray(int id) => Lookup(id, "Array", "integer-array").Elements("item").Select(e => int.Parse(e.Value.Trim())).ToArray();
 
         public int GetInteger(int id) => int.Parse(Lookup(id, "Integer", "integer").Value.Trim());
 
@@ -177,8 +168,6 @@ namespace Android.Content.Res
             float v = float.Parse(m.Groups[1].Value, global::System.Globalization.CultureInfo.InvariantCulture);
             return m.Groups[2].Value == "px" ? v : v * DisplayMetrics.Density;
         }
-        public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
-        public int GetDimensionPixelOffset(int id) => (int)GetDimension(id);
 
         /// <summary>No image is decoded on this host: a drawable stands for the id.</summary>
         public Android.Graphics.Drawables.Drawable GetDrawable(int id) => new Android.Graphics.Drawables.Drawable { ResourceId = id };

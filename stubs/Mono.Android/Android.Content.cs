@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android's Android.Content (+ .PM, .Res): Context, Intent, broadcasts and SharedPreferences,
+// Stand-in for Mono.Android's Android.Content (+ .PM, .Res): Context, Intent and broadcasts,
 // backed by the stand-in's host (AndroidHost): folders under its data root, resources read from its resource folder.
 using System;
 using System.Collections.Generic;
@@ -9,7 +9,6 @@ using Android.Runtime;
 
 namespace Android.Content
 {
-    public enum FileCreationMode { Private = 0, WorldReadable = 1, WorldWriteable = 2, Append = 32768, MultiProcess = 4 }
 
     [Flags]
     public enum ActivityFlags
@@ -63,7 +62,6 @@ namespace Android.Content
                     CameraService => new Android.Hardware.Camera2.CameraManager(),
                     InputMethodService => new Android.Views.InputMethods.InputMethodManager(),
                     LayoutInflaterService => new Android.Views.LayoutInflater(this),
-                    WindowService => new Android.Views.WindowManager(),
                     _ => null
                 };
                 if (s != null && name != LayoutInflaterService) services[name] = s;
@@ -77,25 +75,15 @@ namespace Android.Content
         public virtual Android.Content.Res.Resources Resources => Android.Content.Res.Resources.Instance;
         public virtual Android.Content.PM.PackageManager PackageManager => Android.Content.PM.PackageManager.Instance;
         public virtual ContentResolver ContentResolver => ContentResolver.Instance;
-        public virtual Java.IO.File FilesDir => AndroidHost.Folder(System.IO.Path.Combine("data", "data", PackageName, "files"));
-        public virtual Java.IO.File CacheDir => AndroidHost.Folder(System.IO.Path.Combine("data", "data", PackageName, "cache"));
-        public virtual Java.IO.File DataDir => AndroidHost.Folder(System.IO.Path.Combine("data", "data", PackageName));
-        public virtual Java.IO.File ExternalCacheDir => AndroidHost.Folder(System.IO.Path.Combine("sdcard", "Android", "data", PackageName, "cache"));
         public virtual Java.IO.File GetExternalFilesDir(string type) => AndroidHost.Folder(System.IO.Path.Combine("sdcard", "Android", "data", PackageName, "files", type ?? ""));
-        public virtual Java.IO.File[] GetExternalFilesDirs(string type) => new[] { GetExternalFilesDir(type) };
-        public virtual Java.IO.File GetDir(string name, FileCreationMode mode) => AndroidHost.Folder(System.IO.Path.Combine("data", "data", PackageName, "app_" + name));
-        public virtual Java.IO.File GetDatabasePath(string name) => new Java.IO.File(AndroidHost.Folder(System.IO.Path.Combine("data", "data", PackageName, "databases")).Path, name);
         public virtual string GetString(int resId) => Resources.GetString(resId);
         public virtual string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
         public Java.Lang.ICharSequence GetText(int resId) => new Java.Lang.String(Resources.GetString(resId));
-        public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferencesStore.Get(name);
         public virtual void StartActivity(Intent intent) => AndroidHost.StartFrom(this as Activity, intent, -1);
         public virtual void StartActivity(Type type) => StartActivity(new Intent(this, type));
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { AndroidHost.Register(receiver, filter); return null; }
         public virtual void UnregisterReceiver(BroadcastReceiver receiver) => AndroidHost.Unregister(receiver);
         public virtual void SendBroadcast(Intent intent) => AndroidHost.SendBroadcast(intent);
-        public virtual ComponentName StartService(Intent service) => null;
-        public virtual bool StopService(Intent service) => false;
         public virtual Android.Content.PM.Permission CheckSelfPermission(string permission) => Android.Content.PM.Permission.Granted;
         public virtual Android.Content.Res.Resources.Theme Theme => null;
         public virtual Android.Content.PM.ApplicationInfo ApplicationInfo => new Android.Content.PM.ApplicationInfo();
@@ -195,24 +183,12 @@ namespace Android.Content
         public ActivityFlags Flags { get; set; }
         public ComponentName Component => ComponentType == null ? null : new ComponentName(AndroidHost.PackageName, ComponentType.FullName);
         public Bundle Extras => extras.IsEmpty ? null : extras;
-        public ICollection<string> Categories => categories;
 
         public Intent SetAction(string action) { Action = action; return this; }
-        public Intent SetData(Android.Net.Uri uri) { Data = uri; return this; }
         public Intent SetType(string type) { Type = type; return this; }
-        public Intent SetDataAndType(Android.Net.Uri uri, string type) { Data = uri; Type = type; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
-        public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
         public Intent AddCategory(string category) { categories.Add(category); return this; }
-        public Intent SetClass(Context context, Type type) { ComponentType = type; return this; }
-        public Intent SetComponent(ComponentName component) { return this; }
-        public Intent SetPackage(string package) { return this; }
-        public static Intent CreateChooser(Intent target, string title) => target;
-        public static Intent CreateChooser(Intent target, Java.Lang.ICharSequence title) => target;
 
-        public bool HasExtra(string name) => extras.ContainsKey(name);
-        public Intent PutExtras(Bundle b) { extras.PutAll(b); return this; }
-        public Intent PutExtras(Intent i) { extras.PutAll(i.extras); return this; }
         public Intent PutExtra(string name, string value) { extras.PutString(name, value); return this; }
         public Intent PutExtra(string name, int value) { extras.PutInt(name, value); return this; }
         public Intent PutExtra(string name, long value) { extras.PutLong(name, value); return this; }
@@ -226,23 +202,11 @@ namespace Android.Content
         public Intent PutExtra(string name, Bundle value) { extras.PutBundle(name, value); return this; }
         public Intent PutExtra(string name, IParcelable value) { extras.PutParcelable(name, value); return this; }
         public Intent PutExtra(string name, Java.IO.ISerializable value) { extras.PutSerializable(name, value); return this; }
-        public Intent PutStringArrayListExtra(string name, IList<string> value) { extras.PutStringArrayList(name, value); return this; }
         public Intent PutParcelableArrayListExtra(string name, IList<IParcelable> value) { extras.values[name] = value; return this; }
         public string GetStringExtra(string name) => extras.GetString(name);
         public int GetIntExtra(string name, int defaultValue) => extras.GetInt(name, defaultValue);
-        public long GetLongExtra(string name, long defaultValue) => extras.GetLong(name, defaultValue);
         public bool GetBooleanExtra(string name, bool defaultValue) => extras.GetBoolean(name, defaultValue);
-        public double GetDoubleExtra(string name, double defaultValue) => extras.GetDouble(name, defaultValue);
-        public float GetFloatExtra(string name, float defaultValue) => extras.GetFloat(name, defaultValue);
-        public string[] GetStringArrayExtra(string name) => extras.GetStringArray(name);
-        public IList<string> GetStringArrayListExtra(string name) => extras.GetStringArrayList(name);
-        public int[] GetIntArrayExtra(string name) => extras.GetIntArray(name);
-        public double[] GetDoubleArrayExtra(string name) => extras.GetDoubleArray(name);
-        public byte[] GetByteArrayExtra(string name) => extras.GetByteArray(name);
-        public Bundle GetBundleExtra(string name) => extras.GetBundle(name);
         public Java.Lang.Object GetParcelableExtra(string name) => extras.GetParcelable(name);
-        public Java.IO.ISerializable GetSerializableExtra(string name) => extras.GetSerializable(name);
-        public void RemoveExtra(string name) => extras.Remove(name);
     }
 
     public class IntentFilter : Java.Lang.Object
@@ -253,8 +217,6 @@ namespace Android.Content
         public void AddAction(string action) => actions.Add(action);
         public void AddDataScheme(string scheme) { }
         public bool HasAction(string action) => actions.Contains(action);
-        public int CountActions() => actions.Count;
-        public string GetAction(int i) => actions[i];
         public int Priority { get; set; }
     }
 
@@ -263,8 +225,6 @@ namespace Android.Content
         protected BroadcastReceiver() { }
         protected BroadcastReceiver(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
         public abstract void OnReceive(Context context, Intent intent);
-        public bool IsInitialStickyBroadcast => false;
-        public void AbortBroadcast() { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -283,95 +243,19 @@ namespace Android.Content
         public string Label { get; }
         public string Text { get; }
         public static ClipData NewPlainText(string label, string text) => new ClipData(label, text);
-        public int ItemCount => 1;
     }
 
     public class ContentResolver : Java.Lang.Object
     {
         internal static readonly ContentResolver Instance = new ContentResolver();
-        public System.IO.Stream OpenInputStream(Android.Net.Uri uri) => System.IO.File.OpenRead(uri.Path);
-        public System.IO.Stream OpenOutputStream(Android.Net.Uri uri) => System.IO.File.Create(uri.Path);
         public string GetType(Android.Net.Uri uri) => null;
         /// <summary>Opens a file:// uri (content providers do not exist on this host: other uris are not found).</summary>
         public Android.OS.ParcelFileDescriptor OpenFileDescriptor(Android.Net.Uri uri, string mode) =>
             uri.Scheme == "file" ? new Android.OS.ParcelFileDescriptor(new Java.IO.FileDescriptor(uri.Path)) : throw new Java.IO.FileNotFoundException("No content provider: " + uri);
     }
 
-    public interface ISharedPreferences : IJavaObject
-    {
-        IDictionary<string, object> All { get; }
-        bool Contains(string key);
-        ISharedPreferencesEditor Edit();
-        bool GetBoolean(string key, bool defValue);
-        float GetFloat(string key, float defValue);
-        int GetInt(string key, int defValue);
-        long GetLong(string key, long defValue);
-        string GetString(string key, string defValue);
-        ICollection<string> GetStringSet(string key, ICollection<string> defValues);
-    }
 
-    public interface ISharedPreferencesEditor : IJavaObject
-    {
-        void Apply();
-        ISharedPreferencesEditor Clear();
-        bool Commit();
-        ISharedPreferencesEditor PutBoolean(string key, bool value);
-        ISharedPreferencesEditor PutFloat(string key, float value);
-        ISharedPreferencesEditor PutInt(string key, int value);
-        ISharedPreferencesEditor PutLong(string key, long value);
-        ISharedPreferencesEditor PutString(string key, string value);
-        ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values);
-        ISharedPreferencesEditor Remove(string key);
-    }
 
-    /// <summary>SharedPreferences kept by the host for the life of the process: an editor's changes apply on Commit/Apply.</summary>
-    public static class SharedPreferencesStore
-    {
-        static readonly Dictionary<string, Prefs> all = new Dictionary<string, Prefs>();
-        public static ISharedPreferences Get(string name) { lock (all) return all.TryGetValue(name ?? "", out var p) ? p : all[name ?? ""] = new Prefs(); }
-        internal static void Clear() { lock (all) all.Clear(); }
-
-        sealed class Prefs : Java.Lang.Object, ISharedPreferences
-        {
-            internal readonly Dictionary<string, object> values = new Dictionary<string, object>();
-            public IDictionary<string, object> All { get { lock (values) return new Dictionary<string, object>(values); } }
-            public bool Contains(string key) { lock (values) return values.ContainsKey(key); }
-            public ISharedPreferencesEditor Edit() => new Editor(this);
-            T Get<T>(string key, T def) { lock (values) return values.TryGetValue(key, out var v) && v is T t ? t : def; }
-            public bool GetBoolean(string key, bool defValue) => Get(key, defValue);
-            public float GetFloat(string key, float defValue) => Get(key, defValue);
-            public int GetInt(string key, int defValue) => Get(key, defValue);
-            public long GetLong(string key, long defValue) => Get(key, defValue);
-            public string GetString(string key, string defValue) => Get(key, defValue);
-            public ICollection<string> GetStringSet(string key, ICollection<string> defValues) => Get(key, defValues);
-        }
-
-        sealed class Editor : Java.Lang.Object, ISharedPreferencesEditor
-        {
-            readonly Prefs prefs; readonly Dictionary<string, object> changes = new Dictionary<string, object>(); bool clear;
-            public Editor(Prefs p) { prefs = p; }
-            ISharedPreferencesEditor Put(string key, object v) { changes[key] = v; return this; }
-            public void Apply() => Commit();
-            public bool Commit()
-            {
-                lock (prefs.values)
-                {
-                    if (clear) prefs.values.Clear();
-                    foreach (var kv in changes) { if (kv.Value == null) prefs.values.Remove(kv.Key); else prefs.values[kv.Key] = kv.Value; }
-                }
-                changes.Clear(); clear = false;
-                return true;
-            }
-            public ISharedPreferencesEditor Clear() { clear = true; return this; }
-            public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value);
-            public ISharedPreferencesEditor PutFloat(string key, float value) => Put(key, value);
-            public ISharedPreferencesEditor PutInt(string key, int value) => Put(key, value);
-            public ISharedPreferencesEditor PutLong(string key, long value) => Put(key, value);
-            public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
-            public ISharedPreferencesEditor PutStringSet(string key, ICollection<string> values) => Put(key, values == null ? null : new List<string>(values));
-            public ISharedPreferencesEditor Remove(string key) => Put(key, null);
-        }
-    }
 }
 
 namespace Android.Content.PM
@@ -401,16 +285,11 @@ namespace Android.Content.PM
         public string PackageName { get; set; }
         public string VersionName { get; set; }
         public int VersionCode { get; set; }
-        public long LongVersionCode => VersionCode;
-        public long FirstInstallTime { get; set; }
-        public long LastUpdateTime { get; set; }
         public ApplicationInfo ApplicationInfo { get; set; } = new ApplicationInfo();
     }
 
     public class ApplicationInfo : Java.Lang.Object
     {
-        public string DataDir => AndroidHost.Folder(System.IO.Path.Combine("data", "data", AndroidHost.PackageName)).Path;
-        public string SourceDir => AppContext.BaseDirectory;
         public string PackageName => AndroidHost.PackageName;
         public string NativeLibraryDir => AppContext.BaseDirectory;
         public Android.OS.Bundle MetaData { get; } = new Android.OS.Bundle();
@@ -438,8 +317,6 @@ namespace Android.Content.PM
         }
         public PackageInfo GetPackageInfo(string packageName, int flags) => GetPackageInfo(packageName, (PackageInfoFlags)flags);
         public ApplicationInfo GetApplicationInfo(string packageName, PackageInfoFlags flags) => new ApplicationInfo();
-        public bool HasSystemFeature(string name) => false;
-        public Intent GetLaunchIntentForPackage(string packageName) => null;
         /// <summary>The app's label: the entry assembly's product name, else its name.</summary>
         public string GetApplicationLabel(ApplicationInfo info)
         {

@@ -35,7 +35,6 @@ namespace Android.Bluetooth
         public State State { get; private set; } = State.Off;
         public bool IsEnabled => State == State.On;
         public bool IsDiscovering { get; private set; }
-        public ICollection<BluetoothDevice> BondedDevices => new List<BluetoothDevice>();
 
         /// <summary>Switches on; the state change is broadcast as on a phone.</summary>
         public bool Enable() => Switch(State.On);
@@ -64,7 +63,6 @@ namespace Android.Bluetooth
         }
         public BluetoothServerSocket ListenUsingRfcommWithServiceRecord(string name, Java.Util.UUID uuid) =>
             IsEnabled ? new BluetoothServerSocket() : throw new Java.IO.IOException("Bluetooth is off");
-        public BluetoothServerSocket ListenUsingInsecureRfcommWithServiceRecord(string name, Java.Util.UUID uuid) => ListenUsingRfcommWithServiceRecord(name, uuid);
     }
 
     /// <summary>A remote device by address; none is ever in range, so connecting fails.</summary>
@@ -84,7 +82,6 @@ namespace Android.Bluetooth
         public string Address { get; }
         public string Name => null;
         public Bond BondState => Bond.None;
-        public bool CreateBond() => false;
         public bool SetPin(byte[] pin) => false;
         public BluetoothSocket CreateRfcommSocketToServiceRecord(Java.Util.UUID uuid) => new BluetoothSocket(this);
         public BluetoothSocket CreateInsecureRfcommSocketToServiceRecord(Java.Util.UUID uuid) => new BluetoothSocket(this);
@@ -120,12 +117,9 @@ namespace Android.Hardware
     {
         public const float GravityEarth = 9.80665f;
         public Sensor GetDefaultSensor(SensorType type) => null;
-        public IList<Sensor> GetSensorList(SensorType type) => new List<Sensor>();
         public bool RegisterListener(ISensorEventListener listener, Sensor sensor, SensorDelay rate) => false;
         public void UnregisterListener(ISensorEventListener listener) { }
         public void UnregisterListener(ISensorEventListener listener, Sensor sensor) { }
-        public static bool GetRotationMatrix(float[] r, float[] i, float[] gravity, float[] geomagnetic) => false;
-        public static float[] GetOrientation(float[] r, float[] values) => values;
     }
     public enum SensorType { All = -1, Accelerometer = 1, MagneticField = 2, Orientation = 3, Gyroscope = 4, Light = 5, Pressure = 6, Gravity = 9, LinearAcceleration = 10, RotationVector = 11 }
     public enum SensorDelay { Fastest = 0, Game = 1, Ui = 2, Normal = 3 }
@@ -153,7 +147,6 @@ namespace Android.Hardware.Usb
         public const string ExtraDevice = "device";
         public const string ExtraPermissionGranted = "permission";
         public IDictionary<string, UsbDevice> DeviceList => new Dictionary<string, UsbDevice>();
-        public bool HasPermission(UsbDevice device) => false;
     }
 }
 
@@ -176,8 +169,6 @@ namespace Android.Net
         public ConnectivityType Type { get; }
         public string TypeName => Type.ToString().ToUpperInvariant();
         public bool IsConnected => false;
-        public bool IsConnectedOrConnecting => false;
-        public bool IsAvailable => false;
         public NetworkInfoState GetState() => NetworkInfoState.Disconnected;
     }
     public enum NetworkInfoState { Connecting = 0, Connected = 1, Suspended = 2, Disconnecting = 3, Disconnected = 4, Unknown = 5 }
@@ -188,8 +179,6 @@ namespace Android.Net
         public const string ConnectivityAction = "android.net.conn.CONNECTIVITY_CHANGE";
         public NetworkInfo ActiveNetworkInfo => null;
         public NetworkInfo GetNetworkInfo(ConnectivityType type) => new NetworkInfo(type);
-        public NetworkInfo[] GetAllNetworkInfo() => new[] { new NetworkInfo(ConnectivityType.Mobile), new NetworkInfo(ConnectivityType.Wifi) };
-        public bool IsActiveNetworkMetered => false;
     }
 
     /// <summary>A URI (scheme:ssp#fragment); file paths are the local path.</summary>
@@ -209,10 +198,8 @@ namespace Android.Net
         }
         public static string Decode(string s) => System.Uri.UnescapeDataString(s ?? "");
         public string Scheme => text.IndexOf(':') > 0 ? text.Substring(0, text.IndexOf(':')) : null;
-        public string SchemeSpecificPart => Scheme == null ? text : text.Substring(Scheme.Length + 1);
         public string Path => Scheme == "file" ? Decode(text.Substring(7)) : System.Uri.TryCreate(text, UriKind.Absolute, out var u) ? u.AbsolutePath : text;
         public string Host => System.Uri.TryCreate(text, UriKind.Absolute, out var u) ? u.Host : null;
-        public string LastPathSegment => System.IO.Path.GetFileName(Path);
         public override string ToString() => text;
         public int DescribeContents() => 0;
         public void WriteToParcel(Android.OS.Parcel dest, Android.OS.ParcelableWriteFlags flags) => dest.WriteString(text);
@@ -289,13 +276,9 @@ namespace Android.Net.Wifi
             if (!IsWifiEnabled) return -1;
             config.NetworkId = configured.Count; configured.Add(config); return config.NetworkId;
         }
-        public bool RemoveNetwork(int netId) => configured.RemoveAll(c => c.NetworkId == netId) > 0;
         public bool SaveConfiguration() => IsWifiEnabled;
         public bool EnableNetwork(int netId, bool disableOthers) => IsWifiEnabled && configured.Exists(c => c.NetworkId == netId);
-        public bool DisableNetwork(int netId) => configured.Exists(c => c.NetworkId == netId);
         public bool Disconnect() => IsWifiEnabled;
-        public bool Reconnect() => IsWifiEnabled;
-        public static int CalculateSignalLevel(int rssi, int numLevels) => rssi <= -100 ? 0 : rssi >= -55 ? numLevels - 1 : (int)((rssi + 100) * (numLevels - 1) / 45f);
     }
 }
 
@@ -308,7 +291,6 @@ namespace Java.Util
         public void Clear(int i) => bits.Remove(i);
         public void Clear() => bits.Clear();
         public bool Get(int i) => bits.Contains(i);
-        public int Cardinality() => bits.Count;
     }
 }
 
@@ -329,8 +311,6 @@ namespace Android.Locations
         public float Speed { get; set; }
         public float Bearing { get; set; }
         public long Time { get; set; }
-        public long ElapsedRealtimeNanos { get; set; }
-        public bool HasAltitude => Altitude != 0;
         public bool HasAccuracy => Accuracy != 0;
         public bool HasSpeed => Speed != 0;
         public bool HasBearing => Bearing != 0;
@@ -358,15 +338,11 @@ namespace Android.Locations
         public float Elevation { get; set; }
         public int Prn { get; set; }
         public float Snr { get; set; }
-        public bool HasAlmanac() => false;
-        public bool HasEphemeris() => false;
         public bool UsedInFix() => false;
     }
 
     public class GpsStatus : Java.Lang.Object
     {
-        public int MaxSatellites => 255;
-        public int TimeToFirstFix => 0;
         public IEnumerable<GpsSatellite> Satellites => new List<GpsSatellite>();
         public interface IListener : IJavaObject { void OnGpsStatusChanged([GeneratedEnum] GpsEvent e); }
     }
@@ -379,12 +355,8 @@ namespace Android.Locations
         public const string PassiveProvider = "passive";
         public const string ProvidersChangedAction = "android.location.PROVIDERS_CHANGED";
         public bool IsProviderEnabled(string provider) => false;
-        public IList<string> AllProviders => new List<string> { GpsProvider, NetworkProvider, PassiveProvider };
-        public IList<string> GetProviders(bool enabledOnly) => enabledOnly ? new List<string>() : AllProviders;
-        public Location GetLastKnownLocation(string provider) => null;
         public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener) { }
         public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener, Looper looper) { }
-        public void RequestSingleUpdate(string provider, ILocationListener listener, Looper looper) { }
         public void RemoveUpdates(ILocationListener listener) { }
         public bool AddGpsStatusListener(GpsStatus.IListener listener) => true;
         public void RemoveGpsStatusListener(GpsStatus.IListener listener) { }
@@ -409,18 +381,10 @@ namespace Android.Telephony
         public string NetworkOperatorName => "";
         public string NetworkCountryIso => "";
         public string SimCountryIso => "";
-        public string SimOperator => "";
-        public string SimOperatorName => "";
-        public string SimSerialNumber => null;
-        public string Line1Number => null;
         public bool IsNetworkRoaming => false;
         public string DeviceId => null;
-        public string Imei => null;
-        public string Meid => null;
         public string GetImei(int slot) => null;
         public string GetMeid(int slot) => null;
-        public string SubscriberId => null;
-        public int PhoneCount => 0;
         public NetworkType NetworkType => NetworkType.Unknown;
     }
 }
@@ -436,11 +400,7 @@ namespace Android.Speech.Tts
         {
             Android.App.AndroidHost.Enqueue(null, () => listener?.OnInit(OperationResult.Error), 0);
         }
-        public OperationResult SetSpeechRate(float rate) => OperationResult.Success;
-        public OperationResult SetPitch(float pitch) => OperationResult.Success;
         public OperationResult Stop() => OperationResult.Success;
-        public void Shutdown() { }
-        public bool IsSpeaking => false;
         public interface IOnInitListener : IJavaObject { void OnInit([GeneratedEnum] OperationResult status); }
     }
 }
@@ -454,7 +414,6 @@ namespace Android.Media
         public void Stop() { }
         public void Release() { }
         public void Reset() { }
-        public bool IsPlaying => false;
         public void SetVolume(float left, float right) { }
         public event EventHandler Completion;
     }

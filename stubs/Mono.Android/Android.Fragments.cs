@@ -27,19 +27,14 @@ namespace Android.App
         public string Tag { get; internal set; }
         public int Id { get; internal set; }
         public bool IsAdded { get; internal set; }
-        public bool IsDetached => !IsAdded;
         public bool IsRemoving { get; internal set; }
         public bool IsResumed { get; internal set; }
         public bool IsHidden { get; internal set; }
         public bool IsVisible => IsAdded && !IsHidden && View != null;
-        public bool UserVisibleHint { get; set; } = true;
-        public bool RetainInstance { get; set; }
-        public bool HasOptionsMenu { get; private set; }
         public Android.Content.Res.Resources Resources => (Activity ?? (Context)AndroidHost.Application).Resources;
         public LayoutInflater LayoutInflater => new LayoutInflater(Activity);
         public string GetString(int resId) => Resources.GetString(resId);
         public string GetString(int resId, params Java.Lang.Object[] args) => Resources.GetString(resId, args);
-        public void SetHasOptionsMenu(bool b) => HasOptionsMenu = b;
 
         public virtual void OnAttach(Context context) { if (context is Activity a) OnAttach(a); }
         public virtual void OnAttach(Activity activity) { }
@@ -55,13 +50,11 @@ namespace Android.App
         public virtual void OnDestroy() { }
         public virtual void OnDetach() { }
         public virtual void OnHiddenChanged(bool hidden) { }
-        public virtual void OnSaveInstanceState(Bundle outState) { }
         public virtual void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data) { }
         internal virtual void DeliverResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults) { }
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
         public virtual void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater) { }
-        public virtual void SetUserVisibleHint(bool isVisibleToUser) => UserVisibleHint = isVisibleToUser;
 
         public void StartActivity(Intent intent) => Activity.StartActivity(intent);
         public void StartActivity(Type type) => Activity.StartActivity(type);
@@ -113,9 +106,6 @@ namespace Android.App
         public int BackStackEntryCount => backStack.Count;
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
         public Fragment FindFragmentByTag(string tag) => added.FirstOrDefault(f => f.Tag == tag);
-        public Fragment FindFragmentById(int id) => added.LastOrDefault(f => f.Id == id);
-        public bool ExecutePendingTransactions() => AndroidHost.RunPending() > 0;
-        public void PopBackStack() => AndroidHost.Enqueue(null, () => PopBackStackImmediate(), 0);
         public bool PopBackStackImmediate()
         {
             if (backStack.Count == 0) return false;
@@ -184,16 +174,9 @@ namespace Android.App
         public FragmentTransaction Hide(Fragment f) { ops.Add(() => { if (f.IsHidden) return; f.IsHidden = true; if (f.View != null) f.View.Visibility = ViewStates.Gone; f.OnHiddenChanged(true); }); return this; }
         public FragmentTransaction Show(Fragment f) { ops.Add(() => { if (!f.IsHidden) return; f.IsHidden = false; if (f.View != null) f.View.Visibility = ViewStates.Visible; f.OnHiddenChanged(false); }); return this; }
         public FragmentTransaction Detach(Fragment f) => Remove(f);
-        public FragmentTransaction Attach(Fragment f) { ops.Add(() => fm.AddNow(f, fm.Container(f.Id), f.Id, f.Tag)); return this; }
         public FragmentTransaction AddToBackStack(string name) { toBackStack = true; backStackName = name; return this; }
-        public FragmentTransaction SetTransition(int transit) => this;
-        public FragmentTransaction SetCustomAnimations(int enter, int exit) => this;
-        public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) => this;
         public bool IsEmpty => ops.Count == 0;
         public int Commit() { AndroidHost.Enqueue(null, Run, 0); return toBackStack ? fm.BackStackEntryCount : -1; }
-        public int CommitAllowingStateLoss() => Commit();
-        public void CommitNow() => Run();
-        public void CommitNowAllowingStateLoss() => Run();
         void Run()
         {
             foreach (var op in ops) op();
@@ -216,7 +199,6 @@ namespace Android.App
         public virtual void Show(FragmentManager manager, string tag) => manager.BeginTransaction().Add(this, tag).Commit();
         public virtual int Show(FragmentTransaction transaction, string tag) => transaction.Add(this, tag).Commit();
         public virtual void Dismiss() { if (IsAdded) FragmentManager.BeginTransaction().Remove(this).Commit(); }
-        public virtual void DismissAllowingStateLoss() => Dismiss();
         public override void OnActivityCreated(Bundle savedInstanceState)
         {
             base.OnActivityCreated(savedInstanceState);
@@ -315,7 +297,6 @@ namespace Android.Support.V4.App
             return f;
         }
         public override void DestroyItem(global::Android.Views.View container, int position, Java.Lang.Object @object) { }
-        public override bool IsViewFromObject(global::Android.Views.View view, Java.Lang.Object @object) => (@object as Fragment)?.View == view;
     }
 
     public static class ActivityCompat
@@ -340,10 +321,8 @@ namespace Android.Support.V4.View
     public abstract class PagerAdapter : Java.Lang.Object
     {
         public abstract int Count { get; }
-        public abstract bool IsViewFromObject(Android.Views.View view, Java.Lang.Object @object);
         public virtual Java.Lang.Object InstantiateItem(ViewGroup container, int position) => null;
         public virtual void DestroyItem(Android.Views.View container, int position, Java.Lang.Object @object) { }
-        public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) => null;
         public virtual void NotifyDataSetChanged() => Changed?.Invoke();
         internal event Action Changed;
     }

@@ -27,10 +27,6 @@ namespace Android.Graphics
 
         public static Color Argb(int a, int r, int g, int b) => new Color(r, g, b, a);
         public static Color Rgb(int r, int g, int b) => new Color(r, g, b);
-        public static int GetAlphaComponent(int c) => (c >> 24) & 0xff;
-        public static int GetRedComponent(int c) => (c >> 16) & 0xff;
-        public static int GetGreenComponent(int c) => (c >> 8) & 0xff;
-        public static int GetBlueComponent(int c) => c & 0xff;
         /// <summary>Parses #RGB, #ARGB, #RRGGBB, #AARRGGBB and the named colors Android knows.</summary>
         public static Color ParseColor(string s)
         {
@@ -60,8 +56,6 @@ namespace Android.Graphics
         public static Color Cyan => new Color(unchecked((int)0xff00ffff));
         public static Color Magenta => new Color(unchecked((int)0xffff00ff));
         public static Color Gray => new Color(unchecked((int)0xff888888));
-        public static Color DarkGray => new Color(unchecked((int)0xff444444));
-        public static Color LightGray => new Color(unchecked((int)0xffcccccc));
         public static Color Orange => new Color(unchecked((int)0xffffa500));
         public static Color Lime => new Color(unchecked((int)0xff00ff00));
         public static Color DarkGreen => new Color(unchecked((int)0xff006400));
@@ -89,30 +83,16 @@ namespace Android.Graphics
         public float StrokeWidth { get; set; }
         public float TextSize { get; set; } = 12f;
         public bool AntiAlias { get; set; }
-        public bool Dither { get; set; }
-        public bool FakeBoldText { get; set; }
         public bool UnderlineText { get; set; }
         public Typeface Typeface { get; private set; }
         public PathEffect PathEffect { get; private set; }
-        public Style GetStyle() => style; Style style;
+        Style style;
         public void SetStyle(Style s) => style = s;
         public Align TextAlign { get; set; }
-        public void SetTextAlign(Align a) => TextAlign = a;
-        public Cap StrokeCap { get; set; }
-        public Join StrokeJoin { get; set; }
-        public void SetStrokeCap(Cap c) => StrokeCap = c;
-        public void SetStrokeJoin(Join j) => StrokeJoin = j;
-        public void SetARGB(int a, int r, int g, int b) => Color = Color.Argb(a, r, g, b);
-        public void SetAntiAlias(bool aa) => AntiAlias = aa;
         public Typeface SetTypeface(Typeface t) { Typeface = t; return t; }
         public PathEffect SetPathEffect(PathEffect e) { PathEffect = e; return e; }
-        public void SetShadowLayer(float radius, float dx, float dy, Color color) { }
         /// <summary>Text width estimated as 0.55 em per character (no font is measured here).</summary>
         public float MeasureText(string text) => (text?.Length ?? 0) * TextSize * 0.55f;
-        public void GetTextBounds(string text, int start, int end, Rect bounds) { bounds.Set(0, -(int)Math.Round(TextSize * 0.75f), (int)Math.Round(MeasureText(text.Substring(start, end - start))), (int)Math.Round(TextSize * 0.25f)); }
-        public float Ascent() => -TextSize * 0.75f;
-        public float Descent() => TextSize * 0.25f;
-        public FontMetrics GetFontMetrics() => new FontMetrics { Ascent = Ascent(), Descent = Descent(), Top = Ascent(), Bottom = Descent() };
         public class FontMetrics : Java.Lang.Object { public float Ascent; public float Descent; public float Top; public float Bottom; public float Leading; }
     }
 
@@ -126,13 +106,7 @@ namespace Android.Graphics
         Typeface(string family, TypefaceStyle style) { Family = family; Style = style; }
         public string Family { get; }
         public TypefaceStyle Style { get; }
-        public bool IsBold => (Style & TypefaceStyle.Bold) != 0;
-        public bool IsItalic => (Style & TypefaceStyle.Italic) != 0;
         public static Typeface Default { get; } = new Typeface("sans-serif", TypefaceStyle.Normal);
-        public static Typeface DefaultBold { get; } = new Typeface("sans-serif", TypefaceStyle.Bold);
-        public static Typeface SansSerif { get; } = new Typeface("sans-serif", TypefaceStyle.Normal);
-        public static Typeface Serif { get; } = new Typeface("serif", TypefaceStyle.Normal);
-        public static Typeface Monospace { get; } = new Typeface("monospace", TypefaceStyle.Normal);
         public static Typeface Create(string familyName, TypefaceStyle style) => new Typeface(familyName, style);
         public static Typeface Create(Typeface family, TypefaceStyle style) => new Typeface(family?.Family ?? "sans-serif", style);
         public static Typeface CreateFromFile(string path) => new Typeface(path, TypefaceStyle.Normal);
@@ -148,8 +122,6 @@ namespace Android.Graphics
         public void Set(int l, int t, int r, int b) { Left = l; Top = t; Right = r; Bottom = b; }
         public int Width() => Right - Left;
         public int Height() => Bottom - Top;
-        public int CenterX() => (Left + Right) / 2;
-        public int CenterY() => (Top + Bottom) / 2;
         public bool Contains(int x, int y) => x >= Left && x < Right && y >= Top && y < Bottom;
     }
 
@@ -157,25 +129,15 @@ namespace Android.Graphics
     {
         public void MoveTo(float x, float y) { }
         public void LineTo(float x, float y) { }
-        public void QuadTo(float x1, float y1, float x2, float y2) { }
-        public void CubicTo(float x1, float y1, float x2, float y2, float x3, float y3) { }
-        public void AddCircle(float x, float y, float r, Direction dir) { }
         public void Close() { }
         public void Reset() { }
-        public void Rewind() { }
         public bool IsEmpty => true;
         public enum Direction { Cw = 0, Ccw = 1 }
     }
 
     public class Matrix : Java.Lang.Object
     {
-        public bool PostRotate(float degrees) => true;
-        public bool PostRotate(float degrees, float px, float py) => true;
-        public bool PostScale(float sx, float sy) => true;
-        public bool PostTranslate(float dx, float dy) => true;
-        public void SetRotate(float degrees) { }
         public void Reset() { }
-        public void MapPoints(float[] pts) { }
     }
 
     public class Canvas : Java.Lang.Object
@@ -184,36 +146,20 @@ namespace Android.Graphics
         public Canvas(Bitmap bitmap) { Width = bitmap.Width; Height = bitmap.Height; }
         public int Width { get; }
         public int Height { get; }
-        public void DrawColor(Color color) { }
-        public void DrawRGB(int r, int g, int b) { }
-        public void DrawARGB(int a, int r, int g, int b) { }
-        public void DrawPaint(Paint paint) { }
         public void DrawLine(float x0, float y0, float x1, float y1, Paint paint) { }
-        public void DrawLines(float[] pts, Paint paint) { }
         public void DrawPoint(float x, float y, Paint paint) { }
-        public void DrawPoints(float[] pts, Paint paint) { }
-        public void DrawRect(float l, float t, float r, float b, Paint paint) { }
-        public void DrawRect(Rect rect, Paint paint) { }
         public void DrawCircle(float cx, float cy, float radius, Paint paint) { }
         public void DrawArc(float left, float top, float right, float bottom, float startAngle, float sweepAngle, bool useCenter, Paint paint) { }
         public void DrawPath(Path path, Paint paint) { }
         public void DrawText(string text, float x, float y, Paint paint) { }
         public void DrawText(char[] text, int index, int count, float x, float y, Paint paint) { }
-        public void DrawTextOnPath(string text, Path path, float h, float v, Paint paint) { }
-        public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) { }
-        public void DrawBitmap(Bitmap bitmap, Rect src, Rect dst, Paint paint) { }
-        public void DrawBitmap(Bitmap bitmap, Matrix matrix, Paint paint) { }
         int saves;
         public int Save() => ++saves;
         public void Restore() { if (saves > 0) saves--; }
-        public void RestoreToCount(int count) => saves = Math.Max(0, count - 1);
         public void Translate(float dx, float dy) { }
         public void Rotate(float degrees) { }
         public void Rotate(float degrees, float px, float py) { }
         public void Scale(float sx, float sy) { }
-        public bool ClipRect(float l, float t, float r, float b) => true;
-        public bool ClipRect(Rect r) => true;
-        public bool ClipPath(Path p) => true;
         public void Concat(Matrix m) { }
     }
 
@@ -226,18 +172,12 @@ namespace Android.Graphics
         public int Height { get; }
         public Config GetConfig { get; }
         public bool IsRecycled { get; private set; }
-        public int ByteCount => pixels.Length * 4;
         public static Bitmap CreateBitmap(int w, int h, Config config) => new Bitmap(w, h, config);
         public static Bitmap CreateBitmap(Bitmap src) => new Bitmap(src.Width, src.Height, src.GetConfig);
         public static Bitmap CreateBitmap(Bitmap src, int x, int y, int w, int h) => new Bitmap(w, h, src.GetConfig);
         public static Bitmap CreateBitmap(Bitmap src, int x, int y, int w, int h, Matrix m, bool filter) => new Bitmap(w, h, src.GetConfig);
-        public static Bitmap CreateScaledBitmap(Bitmap src, int w, int h, bool filter) => new Bitmap(w, h, src.GetConfig);
-        public int GetPixel(int x, int y) => pixels[y * Width + x];
-        public void SetPixel(int x, int y, Color c) => pixels[y * Width + x] = c.ToArgb();
-        public void EraseColor(Color c) => Array.Fill(pixels, c.ToArgb());
         public void Recycle() => IsRecycled = true;
         /// <summary>No encoder is present: nothing is written and false is returned, as Android does when compression fails.</summary>
-        public bool Compress(CompressFormat format, int quality, System.IO.Stream stream) => false;
         public Bitmap Copy(Config config, bool mutable) => new Bitmap(Width, Height, config);
         public enum CompressFormat { Jpeg = 0, Png = 1, Webp = 2 }
         public sealed class Config : Java.Lang.Object
@@ -259,12 +199,10 @@ namespace Android.Graphics
             public int InSampleSize { get; set; } = 1;
             public int OutWidth { get; set; }
             public int OutHeight { get; set; }
-            public Bitmap.Config InPreferredConfig { get; set; }
         }
         public static Bitmap DecodeFile(string path) => DecodeFile(path, null);
         public static Bitmap DecodeFile(string path, Options opts) => System.IO.File.Exists(path) ? DecodeByteArray(System.IO.File.ReadAllBytes(path), 0, (int)new System.IO.FileInfo(path).Length, opts) : null;
         public static Bitmap DecodeStream(System.IO.Stream s) { var ms = new System.IO.MemoryStream(); s.CopyTo(ms); var b = ms.ToArray(); return DecodeByteArray(b, 0, b.Length, null); }
-        public static Bitmap DecodeByteArray(byte[] data, int offset, int length) => DecodeByteArray(data, offset, length, null);
         public static Bitmap DecodeByteArray(byte[] data, int offset, int length, Options opts)
         {
             if (length < 24 || data[offset + 1] != (byte)'P' || data[offset + 2] != (byte)'N' || data[offset + 3] != (byte)'G') return null;
@@ -274,8 +212,6 @@ namespace Android.Graphics
             if (opts != null) { opts.OutWidth = w / s; opts.OutHeight = h / s; if (opts.InJustDecodeBounds) return null; }
             return Bitmap.CreateBitmap(w / s, h / s, Bitmap.Config.Argb8888);
         }
-        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id) => null;
-        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id, Options opts) => null;
     }
 }
 
@@ -285,15 +221,8 @@ namespace Android.Graphics.Drawables
     public class Drawable : Java.Lang.Object
     {
         public int ResourceId { get; set; }
-        public int IntrinsicWidth { get; set; }
-        public int IntrinsicHeight { get; set; }
         public Rect Bounds { get; } = new Rect();
         public int Alpha { get; set; } = 255;
-        public void SetBounds(int l, int t, int r, int b) => Bounds.Set(l, t, r, b);
-        public void ClearColorFilter() { }
-        public virtual void Draw(Canvas canvas) { }
-        public Drawable Mutate() => this;
-        public void SetAlpha(int alpha) => Alpha = alpha;
     }
     public class ColorDrawable : Drawable { public ColorDrawable() { } public ColorDrawable(Color color) { Color = color; } public Color Color { get; set; } }
     public class BitmapDrawable : Drawable

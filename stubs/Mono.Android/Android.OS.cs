@@ -22,16 +22,13 @@ namespace Android.OS
         public static string Device => "standin";
         public static string Product => "standin";
         public static string Hardware => "standin";
-        public static string Board => "standin";
         public static string Display => "standin";
         public static string Id => "standin";
         public const string Unknown = "unknown";
         public static string Serial => Unknown;
         public static string CpuAbi => SupportedAbis[0];
-        public static string Fingerprint => "standin/net10";
         public static string Host => System.Environment.MachineName;
         public static string[] SupportedAbis => new[] { System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture.ToString().ToLowerInvariant() };
-        public static string GetSerial() => Serial;
         public static class VERSION
         {
             public static BuildVersionCodes SdkInt => BuildVersionCodes.S;
@@ -45,18 +42,10 @@ namespace Android.OS
     {
         public const string MediaMounted = "mounted";
         public const string MediaRemoved = "removed";
-        public static string DirectoryDownloads => "Download";
-        public static string DirectoryPictures => "Pictures";
-        public static string DirectoryDocuments => "Documents";
-        public static string DirectoryDcim => "DCIM";
         public static string ExternalStorageState => MediaMounted;
-        public static string GetExternalStorageState(Java.IO.File path) => MediaMounted;
         public static Java.IO.File ExternalStorageDirectory => Android.App.AndroidHost.Folder("sdcard");
         public static Java.IO.File DataDirectory => Android.App.AndroidHost.Folder("data");
         public static Java.IO.File DownloadCacheDirectory => Android.App.AndroidHost.Folder("cache");
-        public static Java.IO.File RootDirectory => Android.App.AndroidHost.Folder("system");
-        public static Java.IO.File GetExternalStoragePublicDirectory(string type) => Android.App.AndroidHost.Folder(System.IO.Path.Combine("sdcard", type ?? ""));
-        public static bool IsExternalStorageRemovable => false;
     }
 
     /// <summary>A key/value bundle held in memory.</summary>
@@ -65,7 +54,6 @@ namespace Android.OS
         internal readonly Dictionary<string, object> values = new Dictionary<string, object>();
         public Bundle() { }
         public Bundle(Bundle other) { if (other != null) foreach (var kv in other.values) values[kv.Key] = kv.Value; }
-        public ICollection<string> KeySet() => values.Keys;
         public bool ContainsKey(string key) => values.ContainsKey(key);
         public bool IsEmpty => values.Count == 0;
         public int Size() => values.Count;
@@ -94,20 +82,13 @@ namespace Android.OS
         public bool GetBoolean(string key, bool defaultValue) => Read(key, defaultValue);
         public void PutStringArray(string key, string[] value) => values[key] = value;
         public string[] GetStringArray(string key) => Read<string[]>(key, null);
-        public void PutStringArrayList(string key, IList<string> value) => values[key] = value;
-        public IList<string> GetStringArrayList(string key) => Read<IList<string>>(key, null);
         public void PutIntArray(string key, int[] value) => values[key] = value;
-        public int[] GetIntArray(string key) => Read<int[]>(key, null);
         public void PutDoubleArray(string key, double[] value) => values[key] = value;
-        public double[] GetDoubleArray(string key) => Read<double[]>(key, null);
         public void PutByteArray(string key, byte[] value) => values[key] = value;
-        public byte[] GetByteArray(string key) => Read<byte[]>(key, null);
         public void PutBundle(string key, Bundle value) => values[key] = value;
-        public Bundle GetBundle(string key) => Read<Bundle>(key, null);
         public void PutParcelable(string key, IParcelable value) => values[key] = value;
         public Java.Lang.Object GetParcelable(string key) => Read<object>(key, null) as Java.Lang.Object;
         public void PutSerializable(string key, Java.IO.ISerializable value) => values[key] = value;
-        public Java.IO.ISerializable GetSerializable(string key) => Read<Java.IO.ISerializable>(key, null);
     }
 
     public interface IParcelable : IJavaObject
@@ -132,25 +113,15 @@ namespace Android.OS
         int position;
         public static Parcel Obtain() => new Parcel();
         public void Recycle() { items.Clear(); position = 0; }
-        public int DataPosition() => position;
         public void SetDataPosition(int pos) => position = pos;
-        public int DataSize() => items.Count;
         void Put(object v) { if (position < items.Count) items[position] = v; else items.Add(v); position++; }
         object Take() => position < items.Count ? items[position++] : null;
         public void WriteString(string v) => Put(v);
         public string ReadString() => Take() as string;
         public void WriteInt(int v) => Put(v);
         public int ReadInt() => Take() is int i ? i : 0;
-        public void WriteLong(long v) => Put(v);
-        public long ReadLong() => Take() is long l ? l : 0;
-        public void WriteDouble(double v) => Put(v);
         public double ReadDouble() => Take() is double d ? d : 0;
-        public void WriteFloat(float v) => Put(v);
-        public float ReadFloat() => Take() is float f ? f : 0;
-        public void WriteByte(sbyte v) => Put(v);
         public sbyte ReadByte() => Take() is sbyte b ? b : (sbyte)0;
-        public void WriteStringArray(string[] v) => Put(v);
-        public string[] CreateStringArray() => Take() as string[];
         /// <summary>A list travels as its elements (in-process: the same objects come back).</summary>
         public void WriteList(System.Collections.IList list) => Put(list == null ? null : new System.Collections.ArrayList(list));
         public System.Collections.IList ReadArrayList(Java.Lang.ClassLoader loader) => Take() is System.Collections.ArrayList l ? new System.Collections.ArrayList(l) : null;
@@ -162,7 +133,6 @@ namespace Android.OS
         }
         public void WriteNoException() => Put(null);
         public void ReadException() { if (Take() is System.Exception e) throw e; }
-        public void WriteException(System.Exception e) => Put(e);
     }
 
     public interface IInterface : IJavaObject { IBinder AsBinder(); }
@@ -210,8 +180,6 @@ namespace Android.OS
             if (code == BinderConsts.InterfaceTransaction) { reply.WriteString(descriptor); return true; }
             return false;
         }
-        public static int CallingUid => 0;
-        public static int CallingPid => System.Environment.ProcessId;
     }
 
     /// <summary>The host's single loop: every looper is the main looper and posts go to the host's queue.</summary>
@@ -223,21 +191,17 @@ namespace Android.OS
         public static Looper MyLooper() => Android.App.AndroidHost.OnLoopThread ? main : null;
         public static void Prepare() { }
         public static void Loop() => Android.App.AndroidHost.RunLoop();
-        public void Quit() { }
     }
 
     public class Message : Java.Lang.Object
     {
         public int What { get; set; }
-        public int Arg1 { get; set; }
-        public int Arg2 { get; set; }
         public Java.Lang.Object Obj { get; set; }
         public Bundle Data { get; set; } = new Bundle();
         public Handler Target { get; set; }
         public static Message Obtain() => new Message();
         public static Message Obtain(Handler h, int what) => new Message { Target = h, What = what };
         public static Message Obtain(Handler h, int what, Java.Lang.Object obj) => new Message { Target = h, What = what, Obj = obj };
-        public void SendToTarget() => Target?.SendMessage(this);
     }
 
     /// <summary>Posts work to the host's queue; the host runs it when it drains the queue.</summary>
@@ -253,18 +217,6 @@ namespace Android.OS
         public bool Post(Java.Lang.IRunnable r) => Post(r.Run);
         public bool PostDelayed(Action action, long delayMillis) { Android.App.AndroidHost.Enqueue(this, action, delayMillis); return true; }
         public bool PostDelayed(Java.Lang.IRunnable r, long delayMillis) => PostDelayed(r.Run, delayMillis);
-        public void RemoveCallbacks(Action action) => Android.App.AndroidHost.RemoveQueued(this, action);
-        public void RemoveCallbacks(Java.Lang.IRunnable r) => Android.App.AndroidHost.RemoveQueued(this, r.Run);
-        public void RemoveCallbacksAndMessages(Java.Lang.Object token) => Android.App.AndroidHost.RemoveQueued(this, null);
-        public bool SendMessage(Message msg) => SendMessageDelayed(msg, 0);
-        public bool SendMessageDelayed(Message msg, long delayMillis) { msg.Target = this; Android.App.AndroidHost.Enqueue(this, () => DispatchMessage(msg), delayMillis); return true; }
-        public bool SendEmptyMessage(int what) => SendMessage(new Message { What = what });
-        public bool SendEmptyMessageDelayed(int what, long delayMillis) => SendMessageDelayed(new Message { What = what }, delayMillis);
-        public Message ObtainMessage() => new Message { Target = this };
-        public Message ObtainMessage(int what) => new Message { Target = this, What = what };
-        public Message ObtainMessage(int what, Java.Lang.Object obj) => new Message { Target = this, What = what, Obj = obj };
-        public void DispatchMessage(Message msg) { if (callback != null) callback(msg); else HandleMessage(msg); }
-        public virtual void HandleMessage(Message msg) { }
     }
 
     /// <summary>The locale list; the default is the process's current culture.</summary>

@@ -26,12 +26,7 @@ namespace Android.Runtime
     /// <summary>No Java VM is present: handles are plain values and nothing is called through JNI.</summary>
     public static class JNIEnv
     {
-        public static IntPtr FindClass(string name) => IntPtr.Zero;
-        public static IntPtr GetStaticMethodID(IntPtr cls, string name, string sig) => IntPtr.Zero;
         public static IntPtr GetMethodID(IntPtr cls, string name, string sig) => IntPtr.Zero;
-        public static void DeleteLocalRef(IntPtr r) { }
-        public static void DeleteGlobalRef(IntPtr r) { }
-        public static IntPtr NewGlobalRef(IntPtr r) => r;
         public static IntPtr Handle => IntPtr.Zero;
         public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod, params JValue[] parms) => IntPtr.Zero;
     }

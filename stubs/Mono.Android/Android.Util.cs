@@ -13,8 +13,6 @@ namespace Android.Util
     public class DisplayMetrics : Java.Lang.Object
     {
         public float Density { get; set; } = 2.625f;
-        public DisplayMetricsDensity DensityDpi { get; set; } = (DisplayMetricsDensity)420;
-        public float ScaledDensity { get; set; } = 2.625f;
         public int WidthPixels { get; set; } = 1080;
         public int HeightPixels { get; set; } = 1920;
         public float Xdpi { get; set; } = 420f;
@@ -27,14 +25,11 @@ namespace Android.Util
     public static class Log
     {
         static int Write(string level, string tag, string msg) { Console.Error.WriteLine(level + "/" + tag + ": " + msg); return 0; }
-        public static int Verbose(string tag, string msg) => Write("V", tag, msg);
         public static int Debug(string tag, string msg) => Write("D", tag, msg);
         public static int Info(string tag, string msg) => Write("I", tag, msg);
         public static int Warn(string tag, string msg) => Write("W", tag, msg);
         public static int Error(string tag, string msg) => Write("E", tag, msg);
         public static int Error(string tag, string msg, Java.Lang.Throwable tr) => Write("E", tag, msg + "\n" + tr);
-        public static int Wtf(string tag, string msg) => Write("F", tag, msg);
-        public static int Verbose(string tag, string format, params object[] args) => Write("V", tag, string.Format(format, args));
         public static int Debug(string tag, string format, params object[] args) => Write("D", tag, string.Format(format, args));
         public static int Info(string tag, string format, params object[] args) => Write("I", tag, string.Format(format, args));
         public static int Warn(string tag, string format, params object[] args) => Write("W", tag, string.Format(format, args));

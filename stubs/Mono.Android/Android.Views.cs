@@ -39,22 +39,16 @@ namespace Android.Views
         public virtual int Id { get; set; } = NoId;
         public Java.Lang.Object Tag { get; set; }
         readonly Dictionary<int, Java.Lang.Object> tags = new Dictionary<int, Java.Lang.Object>();
-        public void SetTag(int key, Java.Lang.Object tag) => tags[key] = tag;
-        public Java.Lang.Object GetTag(int key) => tags.TryGetValue(key, out var t) ? t : null;
         public virtual ViewStates Visibility { get; set; }
         public virtual bool Enabled { get; set; } = true;
         public bool Clickable { get; set; } = true;
-        public bool LongClickable { get; set; }
         public bool Focusable { get; set; } = true;
-        public bool FocusableInTouchMode { get; set; } = true;
         public bool Selected { get; set; }
-        public bool Activated { get; set; }
         public bool Pressed { get; set; }
         public bool IsFocused { get; private set; }
         public bool HasFocus => IsFocused;
         public bool IsShown => Visibility == ViewStates.Visible && (Parent == null || Parent.IsShown);
         public ViewGroup Parent { get; internal set; }
-        public IViewParent ParentView => Parent;
         public View RootView { get { var v = this; while (v.Parent != null) v = v.Parent; return v; } }
         public virtual ViewGroup.LayoutParams LayoutParameters { get; set; }
         public int Width { get; set; }
@@ -67,37 +61,25 @@ namespace Android.Views
         public int Bottom => Top + Height;
         public float Alpha { get; set; } = 1f;
         public float Rotation { get; set; }
-        public float ScaleX { get; set; } = 1f;
-        public float ScaleY { get; set; } = 1f;
         public float TranslationX { get; set; }
         public float TranslationY { get; set; }
         public float GetX() => Left + TranslationX;
         public float GetY() => Top + TranslationY;
-        public void SetX(float x) => TranslationX = x - Left;
-        public void SetY(float y) => TranslationY = y - Top;
         public int PaddingLeft { get; private set; }
         public int PaddingTop { get; private set; }
         public int PaddingRight { get; private set; }
         public int PaddingBottom { get; private set; }
         public void SetPadding(int left, int top, int right, int bottom) { PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom; }
-        public int MinimumHeight { get; set; }
-        public int MinimumWidth { get; set; }
-        public void SetMinimumHeight(int h) => MinimumHeight = h;
-        public void SetMinimumWidth(int w) => MinimumWidth = w;
         public Android.Graphics.Drawables.Drawable Background { get; set; }
         public Color BackgroundColor { get; private set; }
-        public virtual void SetBackgroundColor(Color color) => BackgroundColor = color;
         public virtual void SetBackgroundResource(int resid) => BackgroundResource = resid;
         public int BackgroundResource { get; private set; }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) => Background = d;
         public Android.Content.Res.Resources Resources => Context?.Resources ?? Android.Content.Res.Resources.Instance;
         public ISurfaceHolder Holder { get; } = new SurfaceHolder();
         public IViewTreeObserver ViewTreeObserver { get; } = new ViewTreeObserver();
-        public bool KeepScreenOn { get; set; }
         public int ScrollX { get; set; }
         public int ScrollY { get; set; }
-        public bool WillNotDraw { get; set; }
-        public void SetWillNotDraw(bool b) => WillNotDraw = b;
 
         public event EventHandler Click;
         public event EventHandler<LongClickEventArgs> LongClick;
@@ -107,10 +89,7 @@ namespace Android.Views
         public event EventHandler<LayoutChangeEventArgs> LayoutChange;
         public event EventHandler ViewAttachedToWindow;
 
-        public void SetOnClickListener(IOnClickListener l) { clickListener = l; }
         IOnClickListener clickListener;
-        public void SetOnTouchListener(IOnTouchListener l) { Touch += (s, e) => e.Handled = l.OnTouch(this, e.Event); }
-        public void SetOnLongClickListener(IOnLongClickListener l) { LongClick += (s, e) => e.Handled = l.OnLongClick(this); }
 
         /// <summary>Clicks the view: its Click handlers and listener run when it is enabled.</summary>
         public virtual bool PerformClick()
@@ -123,7 +102,6 @@ namespace Android.Views
             return handled;
         }
         internal virtual void OnClickInternal() { }
-        public bool CallOnClick() => PerformClick();
         public bool PerformLongClick()
         {
             if (!Enabled) return false;
@@ -166,15 +144,11 @@ namespace Android.Views
 
         public virtual T FindViewById<T>(int id) where T : View => Id == id ? this as T : null;
         public View FindViewById(int id) => FindViewById<View>(id);
-        public View FindViewWithTag(Java.Lang.Object tag) => Descendants().FirstOrDefault(v => Equals(v.Tag, tag));
 
         public void Invalidate() { }
-        public void PostInvalidate() { }
-        public void RequestLayout() { }
         public void Measure(int w, int h) { }
         public void Layout(int l, int t, int r, int b) { Left = l; Top = t; Width = r - l; Height = b - t; LayoutChange?.Invoke(this, new LayoutChangeEventArgs(l, t, r, b)); }
         protected virtual void OnDraw(Canvas canvas) { }
-        public virtual void Draw(Canvas canvas) => OnDraw(canvas);
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
         protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom) { }
         protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
@@ -185,14 +159,10 @@ namespace Android.Views
         public bool PostDelayed(Action action, long delay) { Android.App.AndroidHost.Enqueue(null, action, delay); return true; }
         public Android.Views.Animations.Animation Animation { get; private set; }
         public void StartAnimation(Android.Views.Animations.Animation a) { Animation?.Cancel(); Animation = a; a.Begin(); }
-        public void ClearAnimation() { Animation?.Cancel(); Animation = null; }
-        public void BringToFront() { }
         public void GetLocationOnScreen(int[] location) { location[0] = Left; location[1] = Top; }
         public void GetLocationInWindow(int[] location) => GetLocationOnScreen(location);
-        public bool IsInEditMode => false;
         public bool SaveEnabled { get; set; } = true;
         public int NextFocusForwardId { get; set; } = NoId;
-        public int NextFocusDownId { get; set; } = NoId;
         public bool GetGlobalVisibleRect(Rect r) { r.Set(Left, Top, Right, Bottom); return IsShown; }
         /// <summary>Inflates a layout (see LayoutInflater) and attaches it to <paramref name="root"/> when given.</summary>
         public static View Inflate(Context context, int resource, ViewGroup root) => new LayoutInflater(context).Inflate(resource, root);
@@ -250,9 +220,7 @@ namespace Android.Views
         }
         public static class MeasureSpec
         {
-            public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => size | (int)mode;
             public static int GetSize(int spec) => spec & 0x3fffffff;
-            public static MeasureSpecMode GetMode(int spec) => (MeasureSpecMode)(spec & unchecked((int)0xc0000000));
         }
     }
 
@@ -302,7 +270,6 @@ namespace Android.Views
         public virtual void RemoveViewAt(int index) => RemoveView(Children[index]);
         public virtual void RemoveViews(int start, int count) { foreach (var c in Children.Skip(start).Take(count).ToList()) RemoveView(c); }
         public virtual void RemoveAllViews() { foreach (var c in Children.ToList()) RemoveView(c); }
-        public void RemoveAllViewsInLayout() => RemoveAllViews();
 
         public override T FindViewById<T>(int id)
         {
@@ -401,31 +368,21 @@ namespace Android.Views
     {
         readonly Context context;
         public Window(Context context) { this.context = context; }
-        public View DecorView => new Android.Widget.FrameLayout(context);
         public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
         public WindowManagerFlags Flags { get; private set; }
-        public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
         public void ClearFlags(WindowManagerFlags flags) => Flags &= ~flags;
         public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) => Flags = (Flags & ~mask) | (flags & mask);
         public void SetSoftInputMode(SoftInput mode) { }
-        public bool RequestFeature(WindowFeatures feature) => true;
-        public void SetFeatureInt(WindowFeatures feature, int value) { }
-        public void SetLayout(int width, int height) { }
-        public void SetGravity(GravityFlags gravity) { }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) { }
-        public void SetBackgroundDrawableResource(int resId) { }
         public void SetTitle(string title) { }
-        public void SetStatusBarColor(Color c) { }
     }
 
     public class WindowManagerLayoutParams : ViewGroup.LayoutParams
     {
         public WindowManagerLayoutParams() : base(MatchParent, MatchParent) { }
-        public float ScreenBrightness { get; set; } = -1f;
         public GravityFlags Gravity { get; set; }
         public int X { get; set; }
         public int Y { get; set; }
-        public float DimAmount { get; set; }
         public WindowManagerFlags Flags { get; set; }
     }
 
@@ -442,10 +399,7 @@ namespace Android.Views
         public int Width => 1080;
         public int Height => 1920;
         public SurfaceOrientation Rotation => SurfaceOrientation.Rotation0;
-        public void GetMetrics(DisplayMetrics m) { }
-        public void GetRealMetrics(DisplayMetrics m) { }
         public void GetSize(Point p) { p.X = Width; p.Y = Height; }
-        public void GetRealSize(Point p) => GetSize(p);
     }
 
     public enum SurfaceOrientation { Rotation0 = 0, Rotation90 = 1, Rotation180 = 2, Rotation270 = 3 }
@@ -454,7 +408,6 @@ namespace Android.Views
     public class ViewTreeObserver : Java.Lang.Object, IViewTreeObserver
     {
         public event EventHandler GlobalLayout;
-        public bool IsAlive => true;
     }
 
     // ---- surfaces ----
@@ -499,7 +452,6 @@ namespace Android.Views
         public SurfaceView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context) { }
         public SurfaceView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context) { }
         protected SurfaceView(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
-        public void SetZOrderOnTop(bool onTop) { }
     }
 
     // ---- input ----
@@ -512,8 +464,6 @@ namespace Android.Views
         public MotionEvent(MotionEventActions action, params (float x, float y)[] points) { Action = action; this.points = points.Length == 0 ? new[] { (0f, 0f) } : points; }
         public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState) => new MotionEvent(action, (x, y));
         public MotionEventActions Action { get; }
-        public MotionEventActions ActionMasked => (MotionEventActions)((int)Action & 0xff);
-        public int ActionIndex => ((int)Action >> 8) & 0xff;
         public int PointerCount => points.Length;
         public float GetX() => points[0].x;
         public float GetY() => points[0].y;
@@ -521,9 +471,6 @@ namespace Android.Views
         public float GetY(int i) => points[i].y;
         public float RawX => points[0].x;
         public float RawY => points[0].y;
-        public int GetPointerId(int i) => i;
-        public long EventTime { get; set; }
-        public long DownTime { get; set; }
         public void Recycle() { }
     }
 
@@ -563,9 +510,6 @@ namespace Android.Views
         public KeyEventActions Action { get; }
         public Keycode KeyCode { get; }
         public int RepeatCount { get; set; }
-        public bool IsShiftPressed => false;
-        public bool IsCtrlPressed => false;
-        public int UnicodeChar => KeyCode >= Keycode.A && KeyCode <= Keycode.Z ? 'a' + (KeyCode - Keycode.A) : KeyCode >= Keycode.Num0 && KeyCode <= Keycode.Num9 ? '0' + (KeyCode - Keycode.Num0) : 0;
     }
 
     public enum Keycode
@@ -650,9 +594,6 @@ namespace Android.Views.InputMethods
     /// <summary>No soft keyboard is shown on this host; the calls report success.</summary>
     public class InputMethodManager : Java.Lang.Object
     {
-        public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) => true;
         public bool ShowSoftInput(View view, ShowFlags flags) => true;
-        public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) { }
-        public bool IsActive => false;
     }
 }

@@ -26,7 +26,6 @@ namespace Android.Widget
         public static Toast MakeText(Context context, Java.Lang.ICharSequence text, ToastLength duration) => MakeText(context, text?.ToString(), duration);
         public void SetText(string text) => Text = text;
         public void SetText(int resId) => Text = Android.App.AndroidHost.Application.GetString(resId);
-        public void SetGravity(GravityFlags gravity, int x, int y) { }
         public void Show() => Android.App.AndroidHost.Toasts.Add(Text ?? (View as TextView)?.Text);
         public void Cancel() { }
     }
@@ -54,9 +53,7 @@ namespace Android.Widget
                 AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(new Editable(value)));
             }
         }
-        public Java.Lang.ICharSequence TextFormatted { get => new Java.Lang.String(Text); set => Text = value?.ToString(); }
         protected virtual void OnTextChanged(Java.Lang.ICharSequence text, int start, int lengthBefore, int lengthAfter) { }
-        public IEditable EditableText => new Editable(Text);
         public void SetText(string t, BufferType type) => Text = t;
         public void SetText(int resId) => Text = Context.GetString(resId);
         public void SetText(Java.Lang.ICharSequence t, BufferType type) => Text = t?.ToString();
@@ -64,37 +61,23 @@ namespace Android.Widget
         public void Append(string t) => Text += t;
         public int Length() => Text.Length;
         public string Hint { get; set; }
-        public Java.Lang.ICharSequence HintFormatted { get => new Java.Lang.String(Hint); set => Hint = value?.ToString(); }
         public void SetHint(int resId) => Hint = Context.GetString(resId);
         public float TextSize { get; set; } = 14f;
         public void SetTextSize(ComplexUnitType unit, float size) => TextSize = size;
         public Color CurrentTextColor { get; private set; } = Color.Black;
         public void SetTextColor(Color color) => CurrentTextColor = color;
-        public void SetHintTextColor(Color color) { }
         public GravityFlags Gravity { get; set; }
         public InputTypes InputType { get; set; } = InputTypes.ClassText;
         public Typeface Typeface { get; set; }
         public void SetTypeface(Typeface tf, TypefaceStyle style) => Typeface = tf;
         public void SetSingleLine() => SetSingleLine(true);
         public void SetSingleLine(bool singleLine) { }
-        public void SetLines(int lines) { }
-        public void SetMaxLines(int lines) { }
-        public void SetMinLines(int lines) { }
-        public int MaxLines { get; set; }
-        public void SetMaxEms(int ems) { }
-        public void SetEms(int ems) { }
-        public void SetLineSpacing(float add, float mult) { }
         public void SetTextIsSelectable(bool b) { }
         public void SetTextAppearance(int resId) { }
         public void SetTextAppearance(Context c, int resId) { }
-        public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
-        public void SetCompoundDrawablesWithIntrinsicBounds(Android.Graphics.Drawables.Drawable left, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable right, Android.Graphics.Drawables.Drawable bottom) { }
-        public void SetCompoundDrawables(Android.Graphics.Drawables.Drawable left, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable right, Android.Graphics.Drawables.Drawable bottom) { }
-        public int CompoundDrawablePadding { get; set; }
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
         public Android.Text.Method.IKeyListener KeyListener { get; set; }
         public PaintFlags PaintFlags { get; set; }
-        public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
         public bool Editable => false;
         public void SetFilters(IInputFilter[] filters) => Filters = filters;
         public IInputFilter[] Filters { get; private set; }
@@ -108,7 +91,6 @@ namespace Android.Widget
             TextChanged += (s, e) => watcher.OnTextChanged(e.Text, e.Start, e.BeforeCount, e.AfterCount);
             AfterTextChanged += (s, e) => watcher.AfterTextChanged(e.Editable);
         }
-        public void SetOnEditorActionListener(IOnEditorActionListener l) => EditorAction += (s, e) => e.Handled = l.OnEditorAction(this, e.ActionId, e.Event);
 
         public event EventHandler<TextChangedEventArgs> BeforeTextChanged;
         public event EventHandler<TextChangedEventArgs> TextChanged;
@@ -146,9 +128,7 @@ namespace Android.Widget
             if (start < 0 || stop > Text.Length) throw new Java.Lang.IndexOutOfBoundsException("setSpan (" + start + " ... " + stop + ") ends beyond length " + Text.Length);
             SelectionStart = start; SelectionEnd = stop; OnSelectionChanged(start, stop);
         }
-        public void SelectAll() => SetSelection(0, Text.Length);
         protected virtual void OnSelectionChanged(int selStart, int selEnd) { }
-        public void SetRawInputType(InputTypes type) => InputType = type;
     }
 
     public class AutoCompleteTextView : EditText
@@ -169,7 +149,6 @@ namespace Android.Widget
         public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
         public bool IsPopupShowing { get; private set; }
         public void ShowDropDown() => IsPopupShowing = true;
-        public void DismissDropDown() => IsPopupShowing = false;
     }
 
     public class Button : TextView
@@ -194,7 +173,6 @@ namespace Android.Widget
         public virtual void Toggle() => Checked = !Checked;
         internal override void OnClickInternal() => Toggle();
         public void SetButtonDrawable(int resId) { }
-        public void SetOnCheckedChangeListener(IOnCheckedChangeListener l) => CheckedChange += (s, e) => l.OnCheckedChanged(this, e.IsChecked);
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
         public class CheckedChangeEventArgs : EventArgs { public CheckedChangeEventArgs(bool isChecked) { IsChecked = isChecked; } public bool IsChecked { get; } }
         public interface IOnCheckedChangeListener : IJavaObject { void OnCheckedChanged(CompoundButton buttonView, bool isChecked); }
@@ -221,14 +199,7 @@ namespace Android.Widget
         public void SetImageResource(int resId) { ImageResource = resId; ImageBitmap = null; Drawable = new Android.Graphics.Drawables.Drawable { ResourceId = resId }; }
         public void SetImageBitmap(Bitmap bm) { ImageBitmap = bm; ImageResource = 0; Drawable = null; }
         public void SetImageDrawable(Android.Graphics.Drawables.Drawable d) { Drawable = d; ImageResource = d?.ResourceId ?? 0; ImageBitmap = null; }
-        public void SetImageURI(Android.Net.Uri uri) { }
-        public void SetColorFilter(Color color) { }
-        public void ClearColorFilter() { }
         public ScaleType ScaleType { get; set; }
-        public void SetScaleType(ScaleType type) => ScaleType = type;
-        public bool AdjustViewBounds { get; set; }
-        public void SetAdjustViewBounds(bool b) => AdjustViewBounds = b;
-        public int ImageAlpha { get; set; } = 255;
     }
 
     public enum ScaleType { Matrix = 0, FitXy = 1, FitStart = 2, FitCenter = 3, FitEnd = 4, Center = 5, CenterCrop = 6, CenterInside = 7 }
@@ -267,9 +238,7 @@ namespace Android.Widget
         /// <summary>The layout this view was "inflated" from (not read).</summary>
         public int LayoutResource { get; internal set; }
         public Orientation Orientation { get; set; }
-        public void SetGravity(GravityFlags gravity) => Gravity = gravity;
         public GravityFlags Gravity { get; set; }
-        public float WeightSum { get; set; }
         public new class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }
@@ -288,16 +257,11 @@ namespace Android.Widget
         public RelativeLayout(Context context, IAttributeSet attrs) : base(context) { }
         public RelativeLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context) { }
         protected RelativeLayout(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
-        public void SetGravity(GravityFlags gravity) { }
         public new class LayoutParams : MarginLayoutParams
         {
             readonly Dictionary<LayoutRules, int> rules = new Dictionary<LayoutRules, int>();
             public LayoutParams(int width, int height) : base(width, height) { }
             public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
-            public void AddRule(LayoutRules verb) => rules[verb] = -1;
-            public void AddRule(LayoutRules verb, int anchor) => rules[verb] = anchor;
-            public void RemoveRule(LayoutRules verb) => rules.Remove(verb);
-            public int[] GetRules() => Enum.GetValues(typeof(LayoutRules)).Cast<LayoutRules>().Select(r => rules.TryGetValue(r, out var v) ? v : 0).ToArray();
         }
     }
 
@@ -305,11 +269,6 @@ namespace Android.Widget
     {
         public TableLayout(Context context) : base(context) { }
         public TableLayout(Context context, IAttributeSet attrs) : base(context) { }
-        public void SetColumnStretchable(int column, bool stretchable) { }
-        public void SetColumnShrinkable(int column, bool shrinkable) { }
-        public void SetColumnCollapsed(int column, bool collapsed) { }
-        public bool StretchAllColumns { get; set; }
-        public bool ShrinkAllColumns { get; set; }
         public new class LayoutParams : LinearLayout.LayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }
@@ -321,8 +280,6 @@ namespace Android.Widget
     {
         public TableRow(Context context) : base(context) { }
         public TableRow(Context context, IAttributeSet attrs) : base(context) { }
-        public View GetVirtualChildAt(int i) => GetChildAt(i);
-        public int VirtualChildCount => ChildCount;
         public new class LayoutParams : LinearLayout.LayoutParams
         {
             public LayoutParams() : base(MatchParent, WrapContent) { }
@@ -330,7 +287,6 @@ namespace Android.Widget
             public LayoutParams(int width, int height) : base(width, height) { }
             public LayoutParams(int width, int height, float weight) : base(width, height, weight) { }
             public int Column { get; set; }
-            public int Span { get; set; } = 1;
         }
     }
 
@@ -363,7 +319,6 @@ namespace Android.Widget
         public ScrollView(Context context) : base(context) { }
         public ScrollView(Context context, IAttributeSet attrs) : base(context) { }
         public void ScrollTo(int x, int y) { ScrollX = x; ScrollY = y; }
-        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
     }
 
     public class ProgressBar : View
@@ -375,10 +330,7 @@ namespace Android.Widget
         public virtual int Progress { get => progress; set { progress = Math.Max(0, Math.Min(Max, value)); OnProgressSet(); } }
         internal virtual void OnProgressSet() { }
         public int Max { get; set; } = 100;
-        public int SecondaryProgress { get; set; }
         public bool Indeterminate { get; set; }
-        public Android.Graphics.Drawables.Drawable ProgressDrawable { get; set; }
-        public void IncrementProgressBy(int diff) => Progress += diff;
     }
 
     // ---- adapters ----
@@ -405,14 +357,9 @@ namespace Android.Widget
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
         public virtual View GetDropDownView(int position, View convertView, ViewGroup parent) => GetView(position, convertView, parent);
-        public virtual bool HasStableIds => false;
         public virtual bool IsEmpty => Count == 0;
-        public virtual int ViewTypeCount => 1;
-        public virtual int GetItemViewType(int position) => 0;
-        public virtual bool AreAllItemsEnabled() => true;
         public virtual bool IsEnabled(int position) => true;
         public virtual void NotifyDataSetChanged() { foreach (var o in observers.ToList()) o.OnChanged(); }
-        public virtual void NotifyDataSetInvalidated() { foreach (var o in observers.ToList()) o.OnInvalidated(); }
         public void RegisterDataSetObserver(Android.Database.DataSetObserver observer) => observers.Add(observer);
         public void UnregisterDataSetObserver(Android.Database.DataSetObserver observer) => observers.Remove(observer);
     }
@@ -445,7 +392,6 @@ namespace Android.Widget
             return tv;
         }
         public void SetDropDownViewResource(int resource) => DropDownViewResource = resource;
-        public void SetNotifyOnChange(bool notify) => NotifyOnChange = notify;
         internal bool NotifyOnChange = true;
         internal void Changed() { if (NotifyOnChange) NotifyDataSetChanged(); }
         public void Clear() { items.Clear(); Changed(); }
@@ -465,7 +411,6 @@ namespace Android.Widget
         public new T GetItem(int position) => (T)items[position];
         public int GetPosition(T item) => items.IndexOf(item);
         public void Add(T item) { items.Add(item); Changed(); }
-        public void AddAll(ICollection<T> collection) { items.AddRange(collection.Cast<object>()); Changed(); }
         public void Insert(T item, int index) { items.Insert(index, item); Changed(); }
         public void Remove(T item) { items.Remove(item); Changed(); }
     }
@@ -483,15 +428,8 @@ namespace Android.Widget
         internal IAdapter RawAdapter { get; set; }
         public int Count => RawAdapter?.Count ?? 0;
         public int SelectedItemPosition { get; private set; } = InvalidPosition;
-        public long SelectedItemId => SelectedItemPosition;
         public Java.Lang.Object SelectedItem => SelectedItemPosition >= 0 && SelectedItemPosition < Count ? RawAdapter.GetItem(SelectedItemPosition) : null;
         public View SelectedView => SelectedItemPosition >= 0 && SelectedItemPosition < Count ? RawAdapter.GetView(SelectedItemPosition, null, this) : null;
-        public Java.Lang.Object GetItemAtPosition(int position) => position >= 0 && position < Count ? RawAdapter.GetItem(position) : null;
-        public long GetItemIdAtPosition(int position) => position >= 0 && position < Count ? RawAdapter.GetItemId(position) : InvalidPosition;
-        public int FirstVisiblePosition => 0;
-        public int LastVisiblePosition => Count - 1;
-        public View EmptyView { get; set; }
-        public int GetPositionForView(View view) => InvalidPosition;
 
         internal void AdapterChanged()
         {
@@ -534,10 +472,6 @@ namespace Android.Widget
         public event EventHandler<NothingSelectedEventArgs> NothingSelected;
         public event EventHandler<ItemClickEventArgs> ItemClick;
         public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
-        public IOnItemSelectedListener OnItemSelectedListener { set { ItemSelected += (s, e) => value.OnItemSelected(this, e.View, e.Position, e.Id); NothingSelected += (s, e) => value.OnNothingSelected(this); } }
-        public IOnItemClickListener OnItemClickListener { set => ItemClick += (s, e) => value.OnItemClick(this, e.View, e.Position, e.Id); }
-        public void SetOnItemSelectedListener(IOnItemSelectedListener l) => OnItemSelectedListener = l;
-        public void SetOnItemClickListener(IOnItemClickListener l) => OnItemClickListener = l;
 
         public class ItemSelectedEventArgs : EventArgs
         {
@@ -593,24 +527,17 @@ namespace Android.Widget
         protected AbsListView(Context context, IAttributeSet attrs) : base(context) { }
         readonly HashSet<int> checkedItems = new HashSet<int>();
         public ChoiceMode ChoiceMode { get; set; }
-        public int CheckedItemPosition => checkedItems.Count == 1 && ChoiceMode == ChoiceMode.Single ? checkedItems.First() : InvalidPosition;
-        public int CheckedItemCount => checkedItems.Count;
         public bool IsItemChecked(int position) => checkedItems.Contains(position);
         public void SetItemChecked(int position, bool value)
         {
             if (ChoiceMode == ChoiceMode.Single && value) checkedItems.Clear();
             if (value) checkedItems.Add(position); else checkedItems.Remove(position);
         }
-        public void ClearChoices() => checkedItems.Clear();
         internal override void OnItemClicked(int position)
         {
             if (ChoiceMode == ChoiceMode.Single) SetItemChecked(position, true);
             else if (ChoiceMode == ChoiceMode.Multiple || ChoiceMode == ChoiceMode.MultipleModal) SetItemChecked(position, !IsItemChecked(position));
         }
-        public bool FastScrollEnabled { get; set; }
-        public bool SmoothScrollbarEnabled { get; set; }
-        public bool StackFromBottom { get; set; }
-        public void SmoothScrollToPosition(int position) { }
         public event EventHandler<ScrollEventArgs> Scroll;
         public event EventHandler<ScrollStateChangedEventArgs> ScrollStateChanged;
         public class ScrollEventArgs : EventArgs { }
@@ -623,21 +550,14 @@ namespace Android.Widget
         public ListView(Context context, IAttributeSet attrs) : base(context) { }
         public ListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context) { }
         public Android.Graphics.Drawables.Drawable Divider { get; set; }
-        public int DividerHeight { get; set; }
-        public void AddHeaderView(View v) { }
-        public void AddFooterView(View v) { }
         public void SetSelector(int resId) { }
         public void SetSelector(Android.Graphics.Drawables.Drawable d) { }
-        public bool RemoveFooterView(View v) => true;
-        public int HeaderViewsCount => 0;
     }
 
     public class GridView : AbsListView
     {
         public GridView(Context context) : base(context) { }
         public GridView(Context context, IAttributeSet attrs) : base(context) { }
-        public int NumColumns { get; set; }
-        public void SetNumColumns(int n) => NumColumns = n;
     }
 
     public abstract class AbsSpinner : AdapterView<ISpinnerAdapter>
@@ -654,12 +574,7 @@ namespace Android.Widget
         public Spinner(Context context) : base(context) { }
         public Spinner(Context context, IAttributeSet attrs) : base(context) { }
         public Spinner(Context context, IAttributeSet attrs, int defStyleAttr) : base(context) { }
-        public string Prompt { get; set; }
-        public void SetPromptId(int resId) => Prompt = Context?.GetString(resId);
         public int DropDownWidth { get; set; }
-        public int DropDownVerticalOffset { get; set; }
-        public int DropDownHorizontalOffset { get; set; }
-        public void SetPopupBackgroundResource(int resId) { }
     }
 
     public class PopupWindow : Java.Lang.Object
@@ -674,8 +589,6 @@ namespace Android.Widget
         public int Width { get; set; }
         public int Height { get; set; }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) { }
-        public void ShowAsDropDown(View anchor) => IsShowing = true;
-        public void ShowAsDropDown(View anchor, int x, int y) => IsShowing = true;
         public void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) => IsShowing = true;
         public void Dismiss() { if (!IsShowing) return; IsShowing = false; DismissEvent?.Invoke(this, EventArgs.Empty); }
         public void Update() { }
@@ -690,6 +603,5 @@ namespace Android.Database
     public abstract class DataSetObserver : Java.Lang.Object
     {
         public virtual void OnChanged() { }
-        public virtual void OnInvalidated() { }
     }
 }

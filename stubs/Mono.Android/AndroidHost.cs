@@ -279,7 +279,6 @@ namespace Android.App
             lock (gate) { queue.Clear(); receivers.Clear(); }
             stack.Clear(); Dialogs.Clear(); Toasts.Clear(); UnresolvedIntents.Clear();
             application = null; Now = 0; loopThread = -1; firstActivity = null;
-            Android.Content.SharedPreferencesStore.Clear();
         }
     }
 }

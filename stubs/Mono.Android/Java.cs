@@ -17,7 +17,6 @@ namespace Java.Lang
         public Class Class => new Class(GetType());
         /// <summary>The managed peer of a Java handle: none exist on this host, so a zero handle gives null.</summary>
         public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => null;
-        public virtual string JavaToString() => ToString();
         public static implicit operator Object(string s) => s == null ? null : new String(s);
         public static implicit operator Object(int v) => new Integer(v);
         public static implicit operator Object(bool v) => new Boolean(v);
@@ -42,7 +41,6 @@ namespace Java.Lang
         public string Name => Type.FullName;
         public ClassLoader ClassLoader => new ClassLoader();
         public string SimpleName => Type.Name;
-        public static Class FromType(Type t) => new Class(t);
         /// <summary>A method of the .NET type with that name (any case); NoSuchMethodException when there is none.</summary>
         public Reflect.Method GetMethod(string name, params Class[] parameterTypes)
         {
@@ -74,7 +72,6 @@ namespace Java.Lang
         public static readonly Boolean True = new Boolean(true);
         public static readonly Boolean False = new Boolean(false);
         public static readonly Class Type = new Class(typeof(bool));
-        public bool BooleanValue() => Value;
         public override string ToString() => Value ? "true" : "false";
     }
 
@@ -82,9 +79,6 @@ namespace Java.Lang
     {
         public int Value { get; }
         public Integer(int v) { Value = v; }
-        public int IntValue() => Value;
-        public static int ParseInt(string s) => int.Parse(s);
-        public static string ToHexString(int v) => v.ToString("x");
         public override string ToString() => Value.ToString();
     }
 
@@ -92,7 +86,6 @@ namespace Java.Lang
     {
         public long Value { get; }
         public Long(long v) { Value = v; }
-        public long LongValue() => Value;
         public override string ToString() => Value.ToString();
     }
 
@@ -100,7 +93,6 @@ namespace Java.Lang
     {
         public double Value { get; }
         public Double(double v) { Value = v; }
-        public double DoubleValue() => Value;
         public override string ToString() => Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
 
@@ -109,8 +101,6 @@ namespace Java.Lang
         public Throwable() { }
         public Throwable(string message) : base(message) { }
         public Throwable(string message, System.Exception inner) : base(message, inner) { }
-        public virtual string LocalizedMessage => Message;
-        public void PrintStackTrace() => Console.Error.WriteLine(this);
     }
 
     public class Exception : Throwable
@@ -156,13 +146,6 @@ namespace Java.Lang
     {
         static readonly Runtime runtime = new Runtime();
         public static Runtime GetRuntime() => runtime;
-        public Process Exec(string command) => throw new Java.IO.IOException("Cannot run program \"" + command + "\": no shell on this host");
-        public Process Exec(string[] command) => Exec(string.Join(" ", command));
-        public long TotalMemory() => GC.GetTotalMemory(false);
-        public long FreeMemory() => Math.Max(0, MaxMemory() - GC.GetTotalMemory(false));
-        public long MaxMemory() => GC.GetGCMemoryInfo().TotalAvailableMemoryBytes;
-        public int AvailableProcessors() => Environment.ProcessorCount;
-        public void Gc() => GC.Collect();
         /// <summary>Loads lib{name}.so (or the platform's form of the name) from the app folder or the system paths; UnsatisfiedLinkError when absent.</summary>
         public void LoadLibrary(string libname)
         {
@@ -178,7 +161,6 @@ namespace Java.Lang
     {
         public abstract System.IO.Stream InputStream { get; }
         public abstract System.IO.Stream OutputStream { get; }
-        public abstract int WaitFor();
         public abstract void Destroy();
     }
 
@@ -204,7 +186,6 @@ namespace Java.Lang.Reflect
     {
         readonly Type type; readonly string name;
         public Method(Type type, string name) { this.type = type; this.name = name; }
-        public bool Accessible { get; set; }
         public Java.Lang.Object Invoke(Java.Lang.Object receiver, params Java.Lang.Object[] args)
         {
             var m = type.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static)
@@ -244,16 +225,12 @@ namespace Java.IO
         public File(File parent, string child) : this(parent.Path, child) { }
         public string Path { get; }
         public string AbsolutePath => System.IO.Path.GetFullPath(Path);
-        public string CanonicalPath => AbsolutePath;
         public string Name => System.IO.Path.GetFileName(Path.TrimEnd('/', '\\'));
         public string Parent => System.IO.Path.GetDirectoryName(AbsolutePath);
-        public File ParentFile => Parent == null ? null : new File(Parent);
         public bool Exists() => System.IO.File.Exists(Path) || System.IO.Directory.Exists(Path);
         public bool IsDirectory => System.IO.Directory.Exists(Path);
         public bool IsFile => System.IO.File.Exists(Path);
         public long Length() => IsFile ? new System.IO.FileInfo(Path).Length : 0;
-        public bool Mkdirs() { if (Exists()) return false; System.IO.Directory.CreateDirectory(Path); return true; }
-        public bool Mkdir() => Mkdirs();
         public bool Delete()
         {
             if (IsFile) { System.IO.File.Delete(Path); return true; }
@@ -262,9 +239,6 @@ namespace Java.IO
         }
         public File[] ListFiles() => IsDirectory ? Array.ConvertAll(System.IO.Directory.GetFileSystemEntries(Path), p => new File(p)) : null;
         public string[] List() => IsDirectory ? Array.ConvertAll(System.IO.Directory.GetFileSystemEntries(Path), System.IO.Path.GetFileName) : null;
-        public long FreeSpace => new System.IO.DriveInfo(System.IO.Path.GetPathRoot(AbsolutePath)).AvailableFreeSpace;
-        public long TotalSpace => new System.IO.DriveInfo(System.IO.Path.GetPathRoot(AbsolutePath)).TotalSize;
-        public long UsableSpace => FreeSpace;
         public override string ToString() => Path;
     }
 
@@ -294,7 +268,6 @@ namespace Java.Util
         readonly Guid guid;
         UUID(Guid g) { guid = g; }
         public static UUID FromString(string s) => new UUID(Guid.Parse(s));
-        public static UUID RandomUUID() => new UUID(Guid.NewGuid());
         public override string ToString() => guid.ToString();
         public override bool Equals(object o) => o is UUID u && u.guid == guid;
         public override int GetHashCode() => guid.GetHashCode();

@@ -24,19 +24,15 @@ namespace Org.Json
         }
         public int Length() => obj.Count;
         public bool Has(string name) => obj.ContainsKey(name);
-        public bool IsNull(string name) => !obj.TryGetPropertyValue(name, out var v) || v == null;
         /// <summary>Names of the members, or null when there are none (as org.json does).</summary>
         public JSONArray Names() => obj.Count == 0 ? null : new JSONArray(new JsonArray(obj.Select(p => (JsonNode)JsonValue.Create(p.Key)).ToArray()));
         JsonNode Get(string name) => obj.TryGetPropertyValue(name, out var v) ? v : throw new JSONException("No value for " + name);
         public string GetString(string name) => JSONArray.AsString(Get(name));
-        public string OptString(string name) => OptString(name, "");
-        public string OptString(string name, string fallback) => obj.TryGetPropertyValue(name, out var v) && v != null ? JSONArray.AsString(v) : fallback;
         public int GetInt(string name) => (int)GetDouble(name);
         public long GetLong(string name) => (long)GetDouble(name);
         public double GetDouble(string name) => JSONArray.AsDouble(Get(name), name);
         public bool GetBoolean(string name) => Get(name) is JsonValue v && (v.TryGetValue(out bool b) ? b : v.TryGetValue(out string s) && bool.TryParse(s, out b) ? b : throw new JSONException(name + " is not a boolean")) ;
         public JSONObject GetJSONObject(string name) => Get(name) is JsonObject o ? new JSONObject(o) : throw new JSONException(name + " is not a JSONObject");
-        public JSONArray GetJSONArray(string name) => Get(name) is JsonArray a ? new JSONArray(a) : throw new JSONException(name + " is not a JSONArray");
         public JSONObject Put(string name, string value) { obj[name] = value; return this; }
         public JSONObject Put(string name, int value) { obj[name] = value; return this; }
         public JSONObject Put(string name, long value) { obj[name] = value; return this; }
@@ -59,7 +55,6 @@ namespace Org.Json
         public int GetInt(int index) => (int)AsDouble(Get(index), index.ToString());
         public double GetDouble(int index) => AsDouble(Get(index), index.ToString());
         public JSONObject GetJSONObject(int index) => Get(index) is JsonObject o ? new JSONObject(o) : throw new JSONException("Value at " + index + " is not a JSONObject");
-        public JSONArray GetJSONArray(int index) => Get(index) is JsonArray a ? new JSONArray(a) : throw new JSONException("Value at " + index + " is not a JSONArray");
         public JSONArray Put(string value) { arr.Add(value); return this; }
         public JSONArray Put(int value) { arr.Add(value); return this; }
         public JSONArray Put(JSONObject value) { arr.Add(JsonNode.Parse(value.ToString())); return this; }

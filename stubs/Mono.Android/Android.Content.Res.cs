@@ -26,7 +26,7 @@ namespace Android.Content.Res
     }
 
     [Flags]
-    public enum ScreenLayout { SizeUndefined = 0, SizeSmall = 1, SizeNormal = 2, SizeLarge = 3, SizeXlarge = 4, SizeMask = 15, LongNo = 16, LongYes = 32, LongMask = 48 }
+    public enum ScreenLayout { SizeNormal = 2, SizeMask = 15, LongNo = 16 }
 
     /// <summary>The styled attributes of a view: no layout XML is inflated, so every attribute is absent and reads give the default.</summary>
     public class TypedArray : Java.Lang.Object

@@ -121,9 +121,9 @@ namespace Android.Hardware
         public void UnregisterListener(ISensorEventListener listener) { }
         public void UnregisterListener(ISensorEventListener listener, Sensor sensor) { }
     }
-    public enum SensorType { All = -1, Accelerometer = 1, MagneticField = 2, Orientation = 3, Gyroscope = 4, Light = 5, Pressure = 6, Gravity = 9, LinearAcceleration = 10, RotationVector = 11 }
-    public enum SensorDelay { Fastest = 0, Game = 1, Ui = 2, Normal = 3 }
-    public enum SensorStatus { Unreliable = 0, AccuracyLow = 1, AccuracyMedium = 2, AccuracyHigh = 3 }
+    public enum SensorType { All = -1, Accelerometer = 1, Orientation = 3, Gyroscope = 4, Light = 5, Pressure = 6, Gravity = 9 }
+    public enum SensorDelay { Ui = 2, Normal = 3 }
+    public enum SensorStatus { }
     public class Sensor : Java.Lang.Object { public SensorType Type { get; } public string Name { get; } }
     public class SensorEvent : Java.Lang.Object { public Sensor Sensor { get; set; } public IList<float> Values { get; set; } public SensorStatus Accuracy { get; set; } public long Timestamp { get; set; } }
     public interface ISensorEventListener : IJavaObject
@@ -161,7 +161,7 @@ namespace Android.Hardware.Camera2
 
 namespace Android.Net
 {
-    public enum ConnectivityType { Mobile = 0, Wifi = 1, Wimax = 6, Ethernet = 9, Bluetooth = 7, Dummy = 8, MobileDun = 4, Vpn = 17 }
+    public enum ConnectivityType { Mobile = 0, Wifi = 1, Ethernet = 9, Bluetooth = 7, Dummy = 8 }
 
     public class NetworkInfo : Java.Lang.Object
     {
@@ -211,10 +211,10 @@ namespace Android.Net.Wifi
     public enum WifiState { Disabling = 0, Disabled = 1, Enabling = 2, Enabled = 3, Unknown = 4 }
     public enum WifiStatus { Current = 0, Disabled = 1, Enabled = 2 }
     public enum ProtocolType { Wpa = 0, Rsn = 1 }
-    public enum KeyManagementType { None = 0, WpaPsk = 1, WpaEap = 2, Ieee8021x = 3 }
+    public enum KeyManagementType { None = 0, WpaPsk = 1 }
     public enum PairwiseCipherType { None = 0, Tkip = 1, Ccmp = 2 }
     public enum GroupCipherType { Wep40 = 0, Wep104 = 1, Tkip = 2, Ccmp = 3 }
-    public enum AuthAlgorithmType { Open = 0, Shared = 1, Leap = 2 }
+    public enum AuthAlgorithmType { Open = 0, Shared = 1 }
 
     public class ScanResult : Java.Lang.Object
     {
@@ -296,8 +296,8 @@ namespace Java.Util
 
 namespace Android.Locations
 {
-    public enum Availability { OutOfService = 0, TemporarilyUnavailable = 1, Available = 2 }
-    public enum GpsEvent { Started = 1, Stopped = 2, FirstFix = 3, SatelliteStatus = 4 }
+    public enum Availability { OutOfService = 0, Available = 2 }
+    public enum GpsEvent { Started = 1, Stopped = 2, SatelliteStatus = 4 }
 
     public class Location : Java.Lang.Object
     {
@@ -366,10 +366,10 @@ namespace Android.Locations
 
 namespace Android.Telephony
 {
-    public enum SimState { Unknown = 0, Absent = 1, PinRequired = 2, PukRequired = 3, NetworkLocked = 4, Ready = 5 }
+    public enum SimState { Unknown = 0, Absent = 1, Ready = 5 }
     public enum DataConnectionStatus { Disconnected = 0, Connecting = 1, Connected = 2, Suspended = 3 }
-    public enum PhoneType { None = 0, Gsm = 1, Cdma = 2, Sip = 3 }
-    public enum NetworkType { Unknown = 0, Gprs = 1, Edge = 2, Umts = 3, Hsdpa = 8, Lte = 13, Nr = 20 }
+    public enum PhoneType { None = 0 }
+    public enum NetworkType { Unknown = 0, Nr = 20 }
 
     /// <summary>A phone with no SIM card.</summary>
     public class TelephonyManager : Java.Lang.Object
@@ -391,7 +391,7 @@ namespace Android.Telephony
 
 namespace Android.Speech.Tts
 {
-    public enum OperationResult { Error = -1, Success = 0, LangMissingData = -1, LangNotSupported = -2 }
+    public enum OperationResult { Error = -1, Success = 0 }
 
     /// <summary>No speech engine is installed: initialisation reports an error and nothing is spoken.</summary>
     public class TextToSpeech : Java.Lang.Object
@@ -453,7 +453,7 @@ namespace Android.Views.Animations
         public RotateAnimation(float fromDegrees, float toDegrees, Dimension pivotXType, float pivotX, Dimension pivotYType, float pivotY) { }
     }
     public class TranslateAnimation : Animation { public TranslateAnimation(float fromX, float toX, float fromY, float toY) { } }
-    public enum Dimension { Absolute = 0, RelativeToSelf = 1, RelativeToParent = 2 }
+    public enum Dimension { Absolute = 0, RelativeToSelf = 1 }
 }
 
 // Namespaces the code imports without using a type from them.

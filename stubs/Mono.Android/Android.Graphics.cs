@@ -64,16 +64,16 @@ namespace Android.Graphics
         public static Color Transparent => new Color(0);
     }
 
-    public enum Format { Unknown = 0, Translucent = -3, Transparent = -2, Opaque = -1, Rgba8888 = 1, Rgbx8888 = 2, Rgb888 = 3, Rgb565 = 4 }
+    public enum Format { Unknown = 0, Transparent = -2, Opaque = -1 }
 
-    [Flags] public enum PaintFlags { AntiAlias = 1, FilterBitmap = 2, Dither = 4, UnderlineText = 8, StrikeThruText = 16, FakeBoldText = 32 }
+    [Flags] public enum PaintFlags { AntiAlias = 1, UnderlineText = 8 }
 
     public class Paint : Java.Lang.Object
     {
         public enum Style { Fill = 0, Stroke = 1, FillAndStroke = 2 }
         public enum Align { Left = 0, Center = 1, Right = 2 }
-        public enum Cap { Butt = 0, Round = 1, Square = 2 }
-        public enum Join { Miter = 0, Round = 1, Bevel = 2 }
+        public enum Cap { Round = 1, Square = 2 }
+        public enum Join { Round = 1 }
         public Paint() { }
         public Paint(PaintFlags flags) { Flags = flags; }
         public Paint(Paint other) { Color = other.Color; StrokeWidth = other.StrokeWidth; TextSize = other.TextSize; Flags = other.Flags; }
@@ -132,7 +132,7 @@ namespace Android.Graphics
         public void Close() { }
         public void Reset() { }
         public bool IsEmpty => true;
-        public enum Direction { Cw = 0, Ccw = 1 }
+        public enum Direction { }
     }
 
     public class Matrix : Java.Lang.Object
@@ -179,7 +179,7 @@ namespace Android.Graphics
         public void Recycle() => IsRecycled = true;
         /// <summary>No encoder is present: nothing is written and false is returned, as Android does when compression fails.</summary>
         public Bitmap Copy(Config config, bool mutable) => new Bitmap(Width, Height, config);
-        public enum CompressFormat { Jpeg = 0, Png = 1, Webp = 2 }
+        public enum CompressFormat { Jpeg = 0, Png = 1 }
         public sealed class Config : Java.Lang.Object
         {
             Config(string n) { name = n; } readonly string name;

@@ -8,9 +8,7 @@ namespace Android.OS
 {
     public enum BuildVersionCodes
     {
-        Base = 1, Donut = 4, Eclair = 5, Froyo = 8, Gingerbread = 9, Honeycomb = 11, IceCreamSandwich = 14, JellyBean = 16,
-        JellyBeanMr1 = 17, JellyBeanMr2 = 18, Kitkat = 19, Lollipop = 21, LollipopMr1 = 22, M = 23, N = 24, NMr1 = 25, O = 26,
-        OMr1 = 27, P = 28, Q = 29, R = 30, S = 31
+        Base = 1, M = 23, N = 24, O = 26, P = 28, Q = 29, R = 30, S = 31
     }
 
     /// <summary>The device description; this host reports itself as a plain handset on the newest level it knows.</summary>
@@ -147,7 +145,7 @@ namespace Android.OS
     }
 
     [Flags]
-    public enum TransactionFlags { None = 0, Oneway = 1 }
+    public enum TransactionFlags { None = 0 }
 
     public static class BinderConsts
     {

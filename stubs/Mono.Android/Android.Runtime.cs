@@ -5,7 +5,7 @@ namespace Android.Runtime
 {
     public interface IJavaObject : IDisposable { IntPtr Handle { get; } }
 
-    public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
+    public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1 }
 
     [AttributeUsage(AttributeTargets.All)]
     public class GeneratedEnumAttribute : Attribute { }

@@ -8,7 +8,7 @@ namespace Android.Util
 {
     public interface IAttributeSet : IJavaObject { int AttributeCount { get; } string GetAttributeValue(string ns, string name); }
 
-    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
+    public enum ComplexUnitType { Px = 0, Pt = 3, In = 4 }
 
     public class DisplayMetrics : Java.Lang.Object
     {
@@ -19,7 +19,7 @@ namespace Android.Util
         public float Ydpi { get; set; } = 420f;
     }
 
-    public enum DisplayMetricsDensity { Low = 120, Medium = 160, High = 240, Xhigh = 320, Xxhigh = 480, Xxxhigh = 640, Default = 160 }
+    public enum DisplayMetricsDensity { Low = 120, Medium = 160, High = 240, Default = 160 }
 
     /// <summary>Android's log, written to standard error as "level/tag: message".</summary>
     public static class Log
@@ -41,7 +41,7 @@ namespace Android.Util
         public static byte[] Decode(string s, Base64Flags flags) => Convert.FromBase64String(s);
         public static string EncodeToString(byte[] b, Base64Flags flags) => Convert.ToBase64String(b);
     }
-    [Flags] public enum Base64Flags { Default = 0, NoPadding = 1, NoWrap = 2, Crlf = 4, UrlSafe = 8 }
+    [Flags] public enum Base64Flags { Default = 0, NoWrap = 2, UrlSafe = 8 }
 }
 
 namespace Android.Text
@@ -49,11 +49,8 @@ namespace Android.Text
     [Flags]
     public enum InputTypes
     {
-        Null = 0, ClassText = 1, ClassNumber = 2, ClassPhone = 3, ClassDatetime = 4,
-        NumberFlagSigned = 4096, NumberFlagDecimal = 8192, NumberVariationPassword = 16,
-        TextVariationPassword = 128, TextVariationVisiblePassword = 144, TextVariationEmailAddress = 32, TextVariationUri = 16,
-        TextFlagCapCharacters = 4096, TextFlagCapWords = 8192, TextFlagCapSentences = 16384, TextFlagMultiLine = 131072, TextFlagNoSuggestions = 524288,
-        DatetimeVariationDate = 16, DatetimeVariationTime = 32
+        Null = 0, ClassText = 1, ClassNumber = 2, NumberVariationPassword = 16, TextVariationPassword = 128,
+        TextVariationVisiblePassword = 144
     }
 
     public interface IEditable : Java.Lang.ICharSequence

@@ -15,16 +15,16 @@ namespace Android.Views
     [Flags]
     public enum GravityFlags
     {
-        NoGravity = 0, Left = 3, Right = 5, Top = 48, Bottom = 80, CenterHorizontal = 1, CenterVertical = 16, Center = 17,
-        Start = 8388611, End = 8388613, FillHorizontal = 7, FillVertical = 112, Fill = 119, ClipHorizontal = 8, ClipVertical = 128
+        NoGravity = 0, Left = 3, Right = 5, Top = 48, Bottom = 80, CenterVertical = 16, Center = 17, Start = 8388611,
+        End = 8388613, Fill = 119
     }
 
-    public enum SoftInput { StateUnspecified = 0, StateUnchanged = 1, StateHidden = 2, StateAlwaysHidden = 3, StateVisible = 4, StateAlwaysVisible = 5, AdjustResize = 16, AdjustPan = 32, AdjustNothing = 48 }
+    public enum SoftInput { StateHidden = 2 }
 
     [Flags]
-    public enum WindowManagerFlags { KeepScreenOn = 128, Fullscreen = 1024, ForceNotFullscreen = 2048, Secure = 8192, AltFocusableIm = 131072, DimBehind = 2, NotFocusable = 8 }
+    public enum WindowManagerFlags { Secure = 8192, DimBehind = 2 }
 
-    public enum WindowFeatures { NoTitle = 1, ActionBar = 8, CustomTitle = 7, IndeterminateProgress = 5 }
+    public enum WindowFeatures { NoTitle = 1, ActionBar = 8 }
 
     public class View : Java.Lang.Object
     {
@@ -224,7 +224,7 @@ namespace Android.Views
         }
     }
 
-    public enum DragAction { Started = 1, Location = 2, Drop = 3, Ended = 4, Entered = 5, Exited = 6 }
+    public enum DragAction { Started = 1, Location = 2, Drop = 3, Ended = 4, Entered = 5 }
 
     public class DragEvent : Java.Lang.Object
     {
@@ -237,7 +237,7 @@ namespace Android.Views
         public bool Result => Action == DragAction.Ended;
     }
 
-    public enum MeasureSpecMode { Unspecified = 0, Exactly = 1073741824, AtMost = -2147483648 }
+    public enum MeasureSpecMode { Unspecified = 0, Exactly = 1073741824 }
 
     public interface IViewParent : IJavaObject { }
 
@@ -402,7 +402,7 @@ namespace Android.Views
         public void GetSize(Point p) { p.X = Width; p.Y = Height; }
     }
 
-    public enum SurfaceOrientation { Rotation0 = 0, Rotation90 = 1, Rotation180 = 2, Rotation270 = 3 }
+    public enum SurfaceOrientation { Rotation0 = 0 }
 
     public interface IViewTreeObserver : IJavaObject { }
     public class ViewTreeObserver : Java.Lang.Object, IViewTreeObserver
@@ -456,7 +456,7 @@ namespace Android.Views
 
     // ---- input ----
 
-    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4, PointerDown = 5, PointerUp = 6, Pointer1Down = 5, Pointer2Down = 261, Pointer3Down = 517, Pointer1Up = 6, Pointer2Up = 262, Pointer3Up = 518, Mask = 255 }
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4, Pointer2Down = 261, Pointer3Down = 517, Mask = 255 }
 
     public class MotionEvent : Java.Lang.Object
     {
@@ -514,15 +514,11 @@ namespace Android.Views
 
     public enum Keycode
     {
-        Unknown = 0, SoftLeft = 1, SoftRight = 2, Home = 3, Back = 4, Call = 5, Endcall = 6,
-        Num0 = 7, Num1 = 8, Num2 = 9, Num3 = 10, Num4 = 11, Num5 = 12, Num6 = 13, Num7 = 14, Num8 = 15, Num9 = 16,
-        Star = 17, Pound = 18, DpadUp = 19, DpadDown = 20, DpadLeft = 21, DpadRight = 22, DpadCenter = 23,
-        VolumeUp = 24, VolumeDown = 25, Power = 26, Camera = 27, Clear = 28,
-        A = 29, B = 30, C = 31, D = 32, E = 33, F = 34, G = 35, H = 36, I = 37, J = 38, K = 39, L = 40, M = 41, N = 42, O = 43, P = 44,
-        Q = 45, R = 46, S = 47, T = 48, U = 49, V = 50, W = 51, X = 52, Y = 53, Z = 54,
-        Comma = 55, Period = 56, Tab = 61, Space = 62, Enter = 66, Del = 67, Minus = 69, Menu = 82, Search = 84, Escape = 111,
-        ForwardDel = 112, F1 = 131, F2 = 132, F3 = 133, F4 = 134, F5 = 135, F6 = 136, F7 = 137, F8 = 138, F9 = 139, F10 = 140,
-        F11 = 141, F12 = 142, NumpadEnter = 160, ButtonL1 = 102, ButtonR1 = 103
+        Unknown = 0, Home = 3, Back = 4, Call = 5, VolumeUp = 24, VolumeDown = 25, Power = 26, Camera = 27, Clear = 28,
+        A = 29, B = 30, C = 31, D = 32, E = 33, F = 34, G = 35, H = 36, I = 37, J = 38, K = 39, L = 40, M = 41, N = 42,
+        O = 43, P = 44, Q = 45, R = 46, S = 47, T = 48, U = 49, V = 50, W = 51, X = 52, Y = 53, Z = 54, Comma = 55,
+        Tab = 61, Space = 62, Enter = 66, Minus = 69, Menu = 82, Search = 84, F1 = 131, F2 = 132, F3 = 133, F4 = 134,
+        F6 = 136, F8 = 138, F9 = 139, F10 = 140
     }
 
     // ---- menus ----
@@ -550,7 +546,7 @@ namespace Android.Views
         void SetShowAsAction(ShowAsAction action);
     }
 
-    [Flags] public enum ShowAsAction { Never = 0, IfRoom = 1, Always = 2, WithText = 4, CollapseActionView = 8 }
+    [Flags] public enum ShowAsAction { Never = 0, Always = 2 }
 
     /// <summary>A menu held in memory; a host selects an item by passing it to the activity's OnOptionsItemSelected.</summary>
     public class Menu : Java.Lang.Object, IMenu
@@ -587,9 +583,9 @@ namespace Android.Views
 
 namespace Android.Views.InputMethods
 {
-    [Flags] public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
+    [Flags] public enum HideSoftInputFlags { None = 0 }
     [Flags] public enum ShowFlags { Implicit = 1, Forced = 2 }
-    public enum ImeAction { Unspecified = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6, Previous = 7 }
+    public enum ImeAction { Unspecified = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5 }
 
     /// <summary>No soft keyboard is shown on this host; the calls report success.</summary>
     public class InputMethodManager : Java.Lang.Object

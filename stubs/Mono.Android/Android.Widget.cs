@@ -113,7 +113,7 @@ namespace Android.Widget
             public KeyEvent Event { get; }
         }
         public interface IOnEditorActionListener : IJavaObject { bool OnEditorAction(TextView v, Android.Views.InputMethods.ImeAction actionId, KeyEvent e); }
-        public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
+        public enum BufferType { Normal = 0, Editable = 2 }
     }
 
     public class EditText : TextView
@@ -202,7 +202,7 @@ namespace Android.Widget
         public ScaleType ScaleType { get; set; }
     }
 
-    public enum ScaleType { Matrix = 0, FitXy = 1, FitStart = 2, FitCenter = 3, FitEnd = 4, Center = 5, CenterCrop = 6, CenterInside = 7 }
+    public enum ScaleType { Matrix = 0, Center = 5 }
 
     public class ImageButton : ImageView
     {
@@ -249,7 +249,7 @@ namespace Android.Widget
         }
     }
 
-    public enum LayoutRules { LeftOf = 0, RightOf = 1, Above = 2, Below = 3, AlignBaseline = 4, AlignLeft = 5, AlignTop = 6, AlignRight = 7, AlignBottom = 8, AlignParentLeft = 9, AlignParentTop = 10, AlignParentRight = 11, AlignParentBottom = 12, CenterInParent = 13, CenterHorizontal = 14, CenterVertical = 15, AlignParentStart = 20, AlignParentEnd = 21 }
+    public enum LayoutRules { Below = 3, CenterVertical = 15 }
 
     public class RelativeLayout : ViewGroup
     {

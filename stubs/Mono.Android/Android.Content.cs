@@ -20,24 +20,15 @@ namespace Android.Content
     public abstract class Context : Java.Lang.Object
     {
         public const string ActivityService = "activity";
-        public const string AlarmService = "alarm";
-        public const string AudioService = "audio";
-        public const string BluetoothService = "bluetooth";
         public const string CameraService = "camera";
-        public const string ClipboardService = "clipboard";
         public const string ConnectivityService = "connectivity";
         public const string InputMethodService = "input_method";
         public const string LayoutInflaterService = "layout_inflater";
         public const string LocationService = "location";
-        public const string NotificationService = "notification";
-        public const string PowerService = "power";
         public const string SensorService = "sensor";
         public const string TelephonyService = "phone";
         public const string UsbService = "usb";
-        public const string VibratorService = "vibrator";
         public const string WifiService = "wifi";
-        public const string WindowService = "window";
-        public const string StorageService = "storage";
 
         static readonly Dictionary<string, Java.Lang.Object> services = new Dictionary<string, Java.Lang.Object>();
 
@@ -125,37 +116,22 @@ namespace Android.Content
     /// <summary>An intent: its action, data, extras and (for this app's activities) the activity type to create.</summary>
     public class Intent : Java.Lang.Object
     {
-        public const string ActionMain = "android.intent.action.MAIN";
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionDial = "android.intent.action.DIAL";
-        public const string ActionCall = "android.intent.action.CALL";
-        public const string ActionSend = "android.intent.action.SEND";
         public const string ActionSendto = "android.intent.action.SENDTO";
         public const string ActionSendMultiple = "android.intent.action.SEND_MULTIPLE";
         public const string ActionGetContent = "android.intent.action.GET_CONTENT";
-        public const string ActionOpenDocument = "android.intent.action.OPEN_DOCUMENT";
         public const string ActionOpenDocumentTree = "android.intent.action.OPEN_DOCUMENT_TREE";
         public const string ActionCreateDocument = "android.intent.action.CREATE_DOCUMENT";
-        public const string ActionPick = "android.intent.action.PICK";
-        public const string ActionEdit = "android.intent.action.EDIT";
         public const string ActionBatteryChanged = "android.intent.action.BATTERY_CHANGED";
         public const string ActionMediaMounted = "android.intent.action.MEDIA_MOUNTED";
         public const string ActionMediaChecking = "android.intent.action.MEDIA_CHECKING";
         public const string ActionMediaEject = "android.intent.action.MEDIA_EJECT";
         public const string ActionMediaRemoved = "android.intent.action.MEDIA_REMOVED";
-        public const string ActionMediaUnmounted = "android.intent.action.MEDIA_UNMOUNTED";
-        public const string ActionMediaScannerScanFile = "android.intent.action.MEDIA_SCANNER_SCAN_FILE";
-        public const string ActionScreenOn = "android.intent.action.SCREEN_ON";
-        public const string ActionScreenOff = "android.intent.action.SCREEN_OFF";
-        public const string ActionBootCompleted = "android.intent.action.BOOT_COMPLETED";
         public const string ActionLocaleChanged = "android.intent.action.LOCALE_CHANGED";
-        public const string CategoryLauncher = "android.intent.category.LAUNCHER";
-        public const string CategoryDefault = "android.intent.category.DEFAULT";
-        public const string CategoryHome = "android.intent.category.HOME";
         public const string CategoryOpenable = "android.intent.category.OPENABLE";
         public const string ExtraText = "android.intent.extra.TEXT";
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
-        public const string ExtraEmail = "android.intent.extra.EMAIL";
         public const string ExtraStream = "android.intent.extra.STREAM";
         public const string ExtraTitle = "android.intent.extra.TITLE";
 
@@ -294,12 +270,6 @@ namespace Android.Content.PM
     public class PackageManager : Java.Lang.Object
     {
         internal static readonly PackageManager Instance = new PackageManager();
-        public const string FeatureBluetooth = "android.hardware.bluetooth";
-        public const string FeatureCamera = "android.hardware.camera";
-        public const string FeatureLocationGps = "android.hardware.location.gps";
-        public const string FeatureUsbHost = "android.hardware.usb.host";
-        public const string FeatureWifi = "android.hardware.wifi";
-        public const string FeatureTelephony = "android.hardware.telephony";
 
         public class NameNotFoundException : Java.Lang.Exception { public NameNotFoundException(string name) : base(name) { } }
 

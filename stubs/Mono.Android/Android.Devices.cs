@@ -19,11 +19,8 @@ namespace Android.Bluetooth
         public const string ActionDiscoveryStarted = "android.bluetooth.adapter.action.DISCOVERY_STARTED";
         public const string ActionDiscoveryFinished = "android.bluetooth.adapter.action.DISCOVERY_FINISHED";
         public const string ActionConnectionStateChanged = "android.bluetooth.adapter.action.CONNECTION_STATE_CHANGED";
-        public const string ActionRequestEnable = "android.bluetooth.adapter.action.REQUEST_ENABLE";
-        public const string ActionRequestDiscoverable = "android.bluetooth.adapter.action.REQUEST_DISCOVERABLE";
         public const string ExtraState = "android.bluetooth.adapter.extra.STATE";
         public const string ExtraPreviousState = "android.bluetooth.adapter.extra.PREVIOUS_STATE";
-        public const string ExtraConnectionState = "android.bluetooth.adapter.extra.CONNECTION_STATE";
         public const int Error = int.MinValue;
 
         static readonly BluetoothAdapter adapter = new BluetoothAdapter();
@@ -70,14 +67,7 @@ namespace Android.Bluetooth
     {
         public const string ActionFound = "android.bluetooth.device.action.FOUND";
         public const string ActionBondStateChanged = "android.bluetooth.device.action.BOND_STATE_CHANGED";
-        public const string ActionAclConnected = "android.bluetooth.device.action.ACL_CONNECTED";
-        public const string ActionAclDisconnected = "android.bluetooth.device.action.ACL_DISCONNECTED";
-        public const string ActionPairingRequest = "android.bluetooth.device.action.PAIRING_REQUEST";
         public const string ExtraDevice = "android.bluetooth.device.extra.DEVICE";
-        public const string ExtraBondState = "android.bluetooth.device.extra.BOND_STATE";
-        public const string ExtraPreviousBondState = "android.bluetooth.device.extra.PREVIOUS_BOND_STATE";
-        public const string ExtraRssi = "android.bluetooth.device.extra.RSSI";
-        public const string ExtraName = "android.bluetooth.device.extra.NAME";
         internal BluetoothDevice(string address) { Address = address; }
         public string Address { get; }
         public string Name => null;
@@ -115,7 +105,6 @@ namespace Android.Hardware
 {
     public class SensorManager : Java.Lang.Object
     {
-        public const float GravityEarth = 9.80665f;
         public Sensor GetDefaultSensor(SensorType type) => null;
         public bool RegisterListener(ISensorEventListener listener, Sensor sensor, SensorDelay rate) => false;
         public void UnregisterListener(ISensorEventListener listener) { }
@@ -142,10 +131,7 @@ namespace Android.Hardware.Usb
     {
         public const string ActionUsbDeviceAttached = "android.hardware.usb.action.USB_DEVICE_ATTACHED";
         public const string ActionUsbDeviceDetached = "android.hardware.usb.action.USB_DEVICE_DETACHED";
-        public const string ActionUsbAccessoryAttached = "android.hardware.usb.action.USB_ACCESSORY_ATTACHED";
-        public const string ActionUsbAccessoryDetached = "android.hardware.usb.action.USB_ACCESSORY_DETACHED";
         public const string ExtraDevice = "device";
-        public const string ExtraPermissionGranted = "permission";
         public IDictionary<string, UsbDevice> DeviceList => new Dictionary<string, UsbDevice>();
     }
 }
@@ -176,7 +162,6 @@ namespace Android.Net
     /// <summary>No network is connected: ActiveNetworkInfo is null and every network reports disconnected.</summary>
     public class ConnectivityManager : Java.Lang.Object
     {
-        public const string ConnectivityAction = "android.net.conn.CONNECTIVITY_CHANGE";
         public NetworkInfo ActiveNetworkInfo => null;
         public NetworkInfo GetNetworkInfo(ConnectivityType type) => new NetworkInfo(type);
     }
@@ -248,7 +233,6 @@ namespace Android.Net.Wifi
     {
         public const string ScanResultsAvailableAction = "android.net.wifi.SCAN_RESULTS";
         public const string WifiStateChangedAction = "android.net.wifi.WIFI_STATE_CHANGED";
-        public const string NetworkStateChangedAction = "android.net.wifi.STATE_CHANGE";
         public const string ExtraWifiState = "wifi_state";
         public const string ExtraPreviousWifiState = "previous_wifi_state";
         readonly List<WifiConfiguration> configured = new List<WifiConfiguration>();
@@ -351,9 +335,6 @@ namespace Android.Locations
     public class LocationManager : Java.Lang.Object
     {
         public const string GpsProvider = "gps";
-        public const string NetworkProvider = "network";
-        public const string PassiveProvider = "passive";
-        public const string ProvidersChangedAction = "android.location.PROVIDERS_CHANGED";
         public bool IsProviderEnabled(string provider) => false;
         public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener) { }
         public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener, Looper looper) { }

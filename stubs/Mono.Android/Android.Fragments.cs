@@ -221,13 +221,10 @@ namespace Android
         public static class Permission
         {
             public const string AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION";
-            public const string AccessCoarseLocation = "android.permission.ACCESS_COARSE_LOCATION";
             public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
-            public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
             public const string ReadPhoneState = "android.permission.READ_PHONE_STATE";
             public const string Camera = "android.permission.CAMERA";
             public const string Bluetooth = "android.permission.BLUETOOTH";
-            public const string BluetoothAdmin = "android.permission.BLUETOOTH_ADMIN";
             public const string Internet = "android.permission.INTERNET";
             public const string GetTasks = "android.permission.GET_TASKS";
         }
@@ -239,12 +236,8 @@ namespace Android
         public static class Id { public const int Home = 16908332; public const int Text1 = 16908308; public const int Content = 16908290; }
         public static class Layout
         {
-            public const int SimpleListItem1 = 17367043;
-            public const int SimpleSpinnerItem = 17367048;
-            public const int SimpleSpinnerDropDownItem = 17367049;
             public const int SimpleDropDownItem1Line = 17367050;
             public const int SelectDialogItem = 17367057;
-            public const int SimpleListItemSingleChoice = 17367055;
         }
     }
 }

@@ -184,8 +184,6 @@ namespace Android.Graphics
         {
             Config(string n) { name = n; } readonly string name;
             public static readonly Config Argb8888 = new Config("ARGB_8888");
-            public static readonly Config Rgb565 = new Config("RGB_565");
-            public static readonly Config Alpha8 = new Config("ALPHA_8");
             public override string ToString() => name;
         }
     }

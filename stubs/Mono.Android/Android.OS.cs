@@ -39,7 +39,6 @@ namespace Android.OS
     public static class Environment
     {
         public const string MediaMounted = "mounted";
-        public const string MediaRemoved = "removed";
         public static string ExternalStorageState => MediaMounted;
         public static Java.IO.File ExternalStorageDirectory => Android.App.AndroidHost.Folder("sdcard");
         public static Java.IO.File DataDirectory => Android.App.AndroidHost.Folder("data");
@@ -149,10 +148,7 @@ namespace Android.OS
 
     public static class BinderConsts
     {
-        public const int FirstCallTransaction = 1;
-        public const int LastCallTransaction = 16777215;
         public const int InterfaceTransaction = 1598968902;
-        public const int PingTransaction = 1599098439;
     }
 
     /// <summary>An in-process binder: Transact calls OnTransact directly, as for a local service.</summary>

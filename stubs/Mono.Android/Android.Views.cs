@@ -15,16 +15,16 @@ namespace Android.Views
     [Flags]
     public enum GravityFlags
     {
-        NoGravity = 0, Left = 3, Right = 5, Top = 48, Bottom = 80, CenterHorizontal = 1, CenterVertical = 16, Center = 17,
-        Start = 8388611, End = 8388613, FillHorizontal = 7, FillVertical = 112, Fill = 119, ClipHorizontal = 8, ClipVertical = 128
+        NoGravity = 0, Left = 3, Right = 5, Top = 48, Bottom = 80, CenterVertical = 16, Center = 17, Start = 8388611,
+        End = 8388613, Fill = 119
     }
 
-    public enum SoftInput { StateUnspecified = 0, StateUnchanged = 1, StateHidden = 2, StateAlwaysHidden = 3, StateVisible = 4, StateAlwaysVisible = 5, AdjustResize = 16, AdjustPan = 32, AdjustNothing = 48 }
+    public enum SoftInput { StateHidden = 2 }
 
     [Flags]
-    public enum WindowManagerFlags { KeepScreenOn = 128, Fullscreen = 1024, ForceNotFullscreen = 2048, Secure = 8192, AltFocusableIm = 131072, DimBehind = 2, NotFocusable = 8 }
+    public enum WindowManagerFlags { Secure = 8192, DimBehind = 2 }
 
-    public enum WindowFeatures { NoTitle = 1, ActionBar = 8, CustomTitle = 7, IndeterminateProgress = 5 }
+    public enum WindowFeatures { NoTitle = 1, ActionBar = 8 }
 
     public class View : Java.Lang.Object
     {
@@ -39,22 +39,16 @@ namespace Android.Views
         public virtual int Id { get; set; } = NoId;
         public Java.Lang.Object Tag { get; set; }
         readonly Dictionary<int, Java.Lang.Object> tags = new Dictionary<int, Java.Lang.Object>();
-        public void SetTag(int key, Java.Lang.Object tag) => tags[key] = tag;
-        public Java.Lang.Object GetTag(int key) => tags.TryGetValue(key, out var t) ? t : null;
         public virtual ViewStates Visibility { get; set; }
         public virtual bool Enabled { get; set; } = true;
         public bool Clickable { get; set; } = true;
-        public bool LongClickable { get; set; }
         public bool Focusable { get; set; } = true;
-        public bool FocusableInTouchMode { get; set; } = true;
         public bool Selected { get; set; }
-        public bool Activated { get; set; }
         public bool Pressed { get; set; }
         public bool IsFocused { get; private set; }
         public bool HasFocus => IsFocused;
         public bool IsShown => Visibility == ViewStates.Visible && (Parent == null || Parent.IsShown);
         public ViewGroup Parent { get; internal set; }
-        public IViewParent ParentView => Parent;
         public View RootView { get { var v = this; while (v.Parent != null) v = v.Parent; return v; } }
         public virtual ViewGroup.LayoutParams LayoutParameters { get; set; }
         public int Width { get; set; }
@@ -67,37 +61,25 @@ namespace Android.Views
         public int Bottom => Top + Height;
         public float Alpha { get; set; } = 1f;
         public float Rotation { get; set; }
-        public float ScaleX { get; set; } = 1f;
-        public float ScaleY { get; set; } = 1f;
         public float TranslationX { get; set; }
         public float TranslationY { get; set; }
         public float GetX() => Left + TranslationX;
         public float GetY() => Top + TranslationY;
-        public void SetX(float x) => TranslationX = x - Left;
-        public void SetY(float y) => TranslationY = y - Top;
         public int PaddingLeft { get; private set; }
         public int PaddingTop { get; private set; }
         public int PaddingRight { get; private set; }
         public int PaddingBottom { get; private set; }
         public void SetPadding(int left, int top, int right, int bottom) { PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom; }
-        public int MinimumHeight { get; set; }
-        public int MinimumWidth { get; set; }
-        public void SetMinimumHeight(int h) => MinimumHeight = h;
-        public void SetMinimumWidth(int w) => MinimumWidth = w;
         public Android.Graphics.Drawables.Drawable Background { get; set; }
         public Color BackgroundColor { get; private set; }
-        public virtual void SetBackgroundColor(Color color) => BackgroundColor = color;
         public virtual void SetBackgroundResource(int resid) => BackgroundResource = resid;
         public int BackgroundResource { get; private set; }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) => Background = d;
         public Android.Content.Res.Resources Resources => Context?.Resources ?? Android.Content.Res.Resources.Instance;
         public ISurfaceHolder Holder { get; } = new SurfaceHolder();
         public IViewTreeObserver ViewTreeObserver { get; } = new ViewTreeObserver();
-        public bool KeepScreenOn { get; set; }
         public int ScrollX { get; set; }
         public int ScrollY { get; set; }
-        public bool WillNotDraw { get; set; }
-        public void SetWillNotDraw(bool b) => WillNotDraw = b;
 
         public event EventHandler Click;
         public event EventHandler<LongClickEventArgs> LongClick;
@@ -107,10 +89,7 @@ namespace Android.Views
         public event EventHandler<LayoutChangeEventArgs> LayoutChange;
         public event EventHandler ViewAttachedToWindow;
 
-        public void SetOnClickListener(IOnClickListener l) { clickListener = l; }
         IOnClickListener clickListener;
-        public void SetOnTouchListener(IOnTouchListener l) { Touch += (s, e) => e.Handled = l.OnTouch(this, e.Event); }
-        public void SetOnLongClickListener(IOnLongClickListener l) { LongClick += (s, e) => e.Handled = l.OnLongClick(this); }
 
         /// <summary>Clicks the view: its Click handlers and listener run when it is enabled.</summary>
         public virtual bool PerformClick()
@@ -123,7 +102,6 @@ namespace Android.Views
             return handled;
         }
         internal virtual void OnClickInternal() { }
-        public bool CallOnClick() => PerformClick();
         public bool PerformLongClick()
         {
             if (!Enabled) return false;
@@ -166,15 +144,11 @@ namespace Android.Views
 
         public virtual T FindViewById<T>(int id) where T : View => Id == id ? this as T : null;
         public View FindViewById(int id) => FindViewById<View>(id);
-        public View FindViewWithTag(Java.Lang.Object tag) => Descendants().FirstOrDefault(v => Equals(v.Tag, tag));
 
         public void Invalidate() { }
-        public void PostInvalidate() { }
-        public void RequestLayout() { }
         public void Measure(int w, int h) { }
         public void Layout(int l, int t, int r, int b) { Left = l; Top = t; Width = r - l; Height = b - t; LayoutChange?.Invoke(this, new LayoutChangeEventArgs(l, t, r, b)); }
         protected virtual void OnDraw(Canvas canvas) { }
-        public virtual void Draw(Canvas canvas) => OnDraw(canvas);
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
         protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom) { }
         protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
@@ -183,16 +157,12 @@ namespace Android.Views
         protected void SetMeasuredDimension(int w, int h) { Width = w; Height = h; }
         public bool Post(Action action) { Android.App.AndroidHost.Enqueue(null, action, 0); return true; }
         public bool PostDelayed(Action action, long delay) { Android.App.AndroidHost.Enqueue(null, action, delay); return true; }
-        public void StartAnimation(Android.Views.Animations.Animation a) { }
-        public void ClearAnimation() { }
-        public void BringToFront() { }
+        public Android.Views.Animations.Animation Animation { get; private set; }
+        public void StartAnimation(Android.Views.Animations.Animation a) { Animation?.Cancel(); Animation = a; a.Begin(); }
         public void GetLocationOnScreen(int[] location) { location[0] = Left; location[1] = Top; }
         public void GetLocationInWindow(int[] location) => GetLocationOnScreen(location);
-        public void SetLayerType(LayerType type, Paint paint) { }
-        public bool IsInEditMode => false;
         public bool SaveEnabled { get; set; } = true;
         public int NextFocusForwardId { get; set; } = NoId;
-        public int NextFocusDownId { get; set; } = NoId;
         public bool GetGlobalVisibleRect(Rect r) { r.Set(Left, Top, Right, Bottom); return IsShown; }
         /// <summary>Inflates a layout (see LayoutInflater) and attaches it to <paramref name="root"/> when given.</summary>
         public static View Inflate(Context context, int resource, ViewGroup root) => new LayoutInflater(context).Inflate(resource, root);
@@ -227,7 +197,6 @@ namespace Android.Views
         public interface IOnClickListener : IJavaObject { void OnClick(View v); }
         public interface IOnTouchListener : IJavaObject { bool OnTouch(View v, MotionEvent e); }
         public interface IOnLongClickListener : IJavaObject { bool OnLongClick(View v); }
-        public interface IOnKeyListener : IJavaObject { bool OnKey(View v, Keycode keyCode, KeyEvent e); }
 
         public class LongClickEventArgs : EventArgs { public LongClickEventArgs(bool handled) { Handled = handled; } public bool Handled { get; set; } }
         public class TouchEventArgs : EventArgs
@@ -251,13 +220,11 @@ namespace Android.Views
         }
         public static class MeasureSpec
         {
-            public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => size | (int)mode;
             public static int GetSize(int spec) => spec & 0x3fffffff;
-            public static MeasureSpecMode GetMode(int spec) => (MeasureSpecMode)(spec & unchecked((int)0xc0000000));
         }
     }
 
-    public enum DragAction { Started = 1, Location = 2, Drop = 3, Ended = 4, Entered = 5, Exited = 6 }
+    public enum DragAction { Started = 1, Location = 2, Drop = 3, Ended = 4, Entered = 5 }
 
     public class DragEvent : Java.Lang.Object
     {
@@ -270,8 +237,7 @@ namespace Android.Views
         public bool Result => Action == DragAction.Ended;
     }
 
-    public enum MeasureSpecMode { Unspecified = 0, Exactly = 1073741824, AtMost = -2147483648 }
-    public enum LayerType { None = 0, Software = 1, Hardware = 2 }
+    public enum MeasureSpecMode { Unspecified = 0, Exactly = 1073741824 }
 
     public interface IViewParent : IJavaObject { }
 
@@ -304,19 +270,26 @@ namespace Android.Views
         public virtual void RemoveViewAt(int index) => RemoveView(Children[index]);
         public virtual void RemoveViews(int start, int count) { foreach (var c in Children.Skip(start).Take(count).ToList()) RemoveView(c); }
         public virtual void RemoveAllViews() { foreach (var c in Children.ToList()) RemoveView(c); }
-        public void RemoveAllViewsInLayout() => RemoveAllViews();
 
         public override T FindViewById<T>(int id)
         {
-            var found = Descendants().OfType<T>().FirstOrDefault(v => v.Id == id);
-            if (found != null || id == NoId || id == 0) return found;
-            if (byId.TryGetValue(id, out var v) && v is T t) return t;
-            if (Descendants().Any(d => d.Id == id && d != v)) return null;
+            var existing = Descendants().FirstOrDefault(v => v.Id == id);
+            if (existing is T found) return found;
+            if (id == NoId || id == 0) return null;
+            // A view the code added itself keeps its type; one made here is remade as the asked type in its place.
+            if (existing != null && !(byId.TryGetValue(id, out var mine) && mine == existing)) return null;
             var made = Make<T>(Context);
             made.Id = id;
-            if (v != null) { made.Visibility = v.Visibility; made.Enabled = v.Enabled; }
+            if (existing != null)
+            {
+                made.Visibility = existing.Visibility; made.Enabled = existing.Enabled;
+                var parent = existing.Parent;
+                int index = parent.IndexOfChild(existing);
+                parent.RemoveView(existing);
+                parent.AddView(made, index);
+            }
+            else AddView(made);
             byId[id] = made;
-            AddView(made);
             return made;
         }
 
@@ -336,7 +309,6 @@ namespace Android.Views
         public new class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int FillParent = -1;
             public const int WrapContent = -2;
             public LayoutParams(int width, int height) { Width = width; Height = height; }
             public LayoutParams(LayoutParams source) : this(source.Width, source.Height) { }
@@ -395,31 +367,21 @@ namespace Android.Views
     {
         readonly Context context;
         public Window(Context context) { this.context = context; }
-        public View DecorView => new Android.Widget.FrameLayout(context);
         public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
         public WindowManagerFlags Flags { get; private set; }
-        public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
         public void ClearFlags(WindowManagerFlags flags) => Flags &= ~flags;
         public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) => Flags = (Flags & ~mask) | (flags & mask);
         public void SetSoftInputMode(SoftInput mode) { }
-        public bool RequestFeature(WindowFeatures feature) => true;
-        public void SetFeatureInt(WindowFeatures feature, int value) { }
-        public void SetLayout(int width, int height) { }
-        public void SetGravity(GravityFlags gravity) { }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) { }
-        public void SetBackgroundDrawableResource(int resId) { }
         public void SetTitle(string title) { }
-        public void SetStatusBarColor(Color c) { }
     }
 
     public class WindowManagerLayoutParams : ViewGroup.LayoutParams
     {
         public WindowManagerLayoutParams() : base(MatchParent, MatchParent) { }
-        public float ScreenBrightness { get; set; } = -1f;
         public GravityFlags Gravity { get; set; }
         public int X { get; set; }
         public int Y { get; set; }
-        public float DimAmount { get; set; }
         public WindowManagerFlags Flags { get; set; }
     }
 
@@ -436,19 +398,15 @@ namespace Android.Views
         public int Width => 1080;
         public int Height => 1920;
         public SurfaceOrientation Rotation => SurfaceOrientation.Rotation0;
-        public void GetMetrics(DisplayMetrics m) { }
-        public void GetRealMetrics(DisplayMetrics m) { }
         public void GetSize(Point p) { p.X = Width; p.Y = Height; }
-        public void GetRealSize(Point p) => GetSize(p);
     }
 
-    public enum SurfaceOrientation { Rotation0 = 0, Rotation90 = 1, Rotation180 = 2, Rotation270 = 3 }
+    public enum SurfaceOrientation { Rotation0 = 0 }
 
     public interface IViewTreeObserver : IJavaObject { }
     public class ViewTreeObserver : Java.Lang.Object, IViewTreeObserver
     {
         public event EventHandler GlobalLayout;
-        public bool IsAlive => true;
     }
 
     // ---- surfaces ----
@@ -493,12 +451,11 @@ namespace Android.Views
         public SurfaceView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context) { }
         public SurfaceView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context) { }
         protected SurfaceView(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
-        public void SetZOrderOnTop(bool onTop) { }
     }
 
     // ---- input ----
 
-    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4, PointerDown = 5, PointerUp = 6, Pointer1Down = 5, Pointer2Down = 261, Pointer3Down = 517, Pointer1Up = 6, Pointer2Up = 262, Pointer3Up = 518, Mask = 255 }
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4, Pointer2Down = 261, Pointer3Down = 517, Mask = 255 }
 
     public class MotionEvent : Java.Lang.Object
     {
@@ -506,8 +463,6 @@ namespace Android.Views
         public MotionEvent(MotionEventActions action, params (float x, float y)[] points) { Action = action; this.points = points.Length == 0 ? new[] { (0f, 0f) } : points; }
         public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState) => new MotionEvent(action, (x, y));
         public MotionEventActions Action { get; }
-        public MotionEventActions ActionMasked => (MotionEventActions)((int)Action & 0xff);
-        public int ActionIndex => ((int)Action >> 8) & 0xff;
         public int PointerCount => points.Length;
         public float GetX() => points[0].x;
         public float GetY() => points[0].y;
@@ -515,9 +470,6 @@ namespace Android.Views
         public float GetY(int i) => points[i].y;
         public float RawX => points[0].x;
         public float RawY => points[0].y;
-        public int GetPointerId(int i) => i;
-        public long EventTime { get; set; }
-        public long DownTime { get; set; }
         public void Recycle() { }
     }
 
@@ -557,22 +509,15 @@ namespace Android.Views
         public KeyEventActions Action { get; }
         public Keycode KeyCode { get; }
         public int RepeatCount { get; set; }
-        public bool IsShiftPressed => false;
-        public bool IsCtrlPressed => false;
-        public int UnicodeChar => KeyCode >= Keycode.A && KeyCode <= Keycode.Z ? 'a' + (KeyCode - Keycode.A) : KeyCode >= Keycode.Num0 && KeyCode <= Keycode.Num9 ? '0' + (KeyCode - Keycode.Num0) : 0;
     }
 
     public enum Keycode
     {
-        Unknown = 0, SoftLeft = 1, SoftRight = 2, Home = 3, Back = 4, Call = 5, Endcall = 6,
-        Num0 = 7, Num1 = 8, Num2 = 9, Num3 = 10, Num4 = 11, Num5 = 12, Num6 = 13, Num7 = 14, Num8 = 15, Num9 = 16,
-        Star = 17, Pound = 18, DpadUp = 19, DpadDown = 20, DpadLeft = 21, DpadRight = 22, DpadCenter = 23,
-        VolumeUp = 24, VolumeDown = 25, Power = 26, Camera = 27, Clear = 28,
-        A = 29, B = 30, C = 31, D = 32, E = 33, F = 34, G = 35, H = 36, I = 37, J = 38, K = 39, L = 40, M = 41, N = 42, O = 43, P = 44,
-        Q = 45, R = 46, S = 47, T = 48, U = 49, V = 50, W = 51, X = 52, Y = 53, Z = 54,
-        Comma = 55, Period = 56, Tab = 61, Space = 62, Enter = 66, Del = 67, Minus = 69, Menu = 82, Search = 84, Escape = 111,
-        ForwardDel = 112, F1 = 131, F2 = 132, F3 = 133, F4 = 134, F5 = 135, F6 = 136, F7 = 137, F8 = 138, F9 = 139, F10 = 140,
-        F11 = 141, F12 = 142, NumpadEnter = 160, ButtonL1 = 102, ButtonR1 = 103
+        Unknown = 0, Home = 3, Back = 4, Call = 5, VolumeUp = 24, VolumeDown = 25, Power = 26, Camera = 27, Clear = 28,
+        A = 29, B = 30, C = 31, D = 32, E = 33, F = 34, G = 35, H = 36, I = 37, J = 38, K = 39, L = 40, M = 41, N = 42,
+        O = 43, P = 44, Q = 45, R = 46, S = 47, T = 48, U = 49, V = 50, W = 51, X = 52, Y = 53, Z = 54, Comma = 55,
+        Tab = 61, Space = 62, Enter = 66, Minus = 69, Menu = 82, Search = 84, F1 = 131, F2 = 132, F3 = 133, F4 = 134,
+        F6 = 136, F8 = 138, F9 = 139, F10 = 140
     }
 
     // ---- menus ----
@@ -600,7 +545,7 @@ namespace Android.Views
         void SetShowAsAction(ShowAsAction action);
     }
 
-    [Flags] public enum ShowAsAction { Never = 0, IfRoom = 1, Always = 2, WithText = 4, CollapseActionView = 8 }
+    [Flags] public enum ShowAsAction { Never = 0, Always = 2 }
 
     /// <summary>A menu held in memory; a host selects an item by passing it to the activity's OnOptionsItemSelected.</summary>
     public class Menu : Java.Lang.Object, IMenu
@@ -637,17 +582,13 @@ namespace Android.Views
 
 namespace Android.Views.InputMethods
 {
-    [Flags] public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
+    [Flags] public enum HideSoftInputFlags { None = 0 }
     [Flags] public enum ShowFlags { Implicit = 1, Forced = 2 }
-    public enum ImeAction { Unspecified = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6, Previous = 7 }
+    public enum ImeAction { Unspecified = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5 }
 
     /// <summary>No soft keyboard is shown on this host; the calls report success.</summary>
     public class InputMethodManager : Java.Lang.Object
     {
-        public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) => true;
         public bool ShowSoftInput(View view, ShowFlags flags) => true;
-        public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) { }
-        public bool IsActive => false;
     }
-
 }

@@ -26,7 +26,6 @@ namespace Android.Widget
         public static Toast MakeText(Context context, Java.Lang.ICharSequence text, ToastLength duration) => MakeText(context, text?.ToString(), duration);
         public void SetText(string text) => Text = text;
         public void SetText(int resId) => Text = Android.App.AndroidHost.Application.GetString(resId);
-        public void SetGravity(GravityFlags gravity, int x, int y) { }
         public void Show() => Android.App.AndroidHost.Toasts.Add(Text ?? (View as TextView)?.Text);
         public void Cancel() { }
     }
@@ -54,9 +53,7 @@ namespace Android.Widget
                 AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(new Editable(value)));
             }
         }
-        public Java.Lang.ICharSequence TextFormatted { get => new Java.Lang.String(Text); set => Text = value?.ToString(); }
         protected virtual void OnTextChanged(Java.Lang.ICharSequence text, int start, int lengthBefore, int lengthAfter) { }
-        public IEditable EditableText => new Editable(Text);
         public void SetText(string t, BufferType type) => Text = t;
         public void SetText(int resId) => Text = Context.GetString(resId);
         public void SetText(Java.Lang.ICharSequence t, BufferType type) => Text = t?.ToString();
@@ -64,41 +61,23 @@ namespace Android.Widget
         public void Append(string t) => Text += t;
         public int Length() => Text.Length;
         public string Hint { get; set; }
-        public Java.Lang.ICharSequence HintFormatted { get => new Java.Lang.String(Hint); set => Hint = value?.ToString(); }
         public void SetHint(int resId) => Hint = Context.GetString(resId);
         public float TextSize { get; set; } = 14f;
         public void SetTextSize(ComplexUnitType unit, float size) => TextSize = size;
         public Color CurrentTextColor { get; private set; } = Color.Black;
         public void SetTextColor(Color color) => CurrentTextColor = color;
-        public void SetTextColor(Android.Content.Res.ColorStateList colors) => CurrentTextColor = new Color(colors.DefaultColor);
-        public void SetHintTextColor(Color color) { }
-        public Android.Content.Res.ColorStateList TextColors => new Android.Content.Res.ColorStateList(CurrentTextColor);
         public GravityFlags Gravity { get; set; }
         public InputTypes InputType { get; set; } = InputTypes.ClassText;
         public Typeface Typeface { get; set; }
         public void SetTypeface(Typeface tf, TypefaceStyle style) => Typeface = tf;
         public void SetSingleLine() => SetSingleLine(true);
         public void SetSingleLine(bool singleLine) { }
-        public void SetLines(int lines) { }
-        public void SetMaxLines(int lines) { }
-        public void SetMinLines(int lines) { }
-        public int MaxLines { get; set; }
-        public void SetMaxEms(int ems) { }
-        public void SetEms(int ems) { }
-        public void SetLineSpacing(float add, float mult) { }
         public void SetTextIsSelectable(bool b) { }
         public void SetTextAppearance(int resId) { }
         public void SetTextAppearance(Context c, int resId) { }
-        public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
-        public void SetCompoundDrawablesWithIntrinsicBounds(Android.Graphics.Drawables.Drawable left, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable right, Android.Graphics.Drawables.Drawable bottom) { }
-        public void SetCompoundDrawables(Android.Graphics.Drawables.Drawable left, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable right, Android.Graphics.Drawables.Drawable bottom) { }
-        public int CompoundDrawablePadding { get; set; }
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
         public Android.Text.Method.IKeyListener KeyListener { get; set; }
-        public Android.Text.Method.ITransformationMethod TransformationMethod { get; set; }
-        public TextUtils.TruncateAt Ellipsize { get; set; }
         public PaintFlags PaintFlags { get; set; }
-        public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
         public bool Editable => false;
         public void SetFilters(IInputFilter[] filters) => Filters = filters;
         public IInputFilter[] Filters { get; private set; }
@@ -112,7 +91,6 @@ namespace Android.Widget
             TextChanged += (s, e) => watcher.OnTextChanged(e.Text, e.Start, e.BeforeCount, e.AfterCount);
             AfterTextChanged += (s, e) => watcher.AfterTextChanged(e.Editable);
         }
-        public void SetOnEditorActionListener(IOnEditorActionListener l) => EditorAction += (s, e) => e.Handled = l.OnEditorAction(this, e.ActionId, e.Event);
 
         public event EventHandler<TextChangedEventArgs> BeforeTextChanged;
         public event EventHandler<TextChangedEventArgs> TextChanged;
@@ -135,7 +113,7 @@ namespace Android.Widget
             public KeyEvent Event { get; }
         }
         public interface IOnEditorActionListener : IJavaObject { bool OnEditorAction(TextView v, Android.Views.InputMethods.ImeAction actionId, KeyEvent e); }
-        public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
+        public enum BufferType { Normal = 0, Editable = 2 }
     }
 
     public class EditText : TextView
@@ -150,9 +128,7 @@ namespace Android.Widget
             if (start < 0 || stop > Text.Length) throw new Java.Lang.IndexOutOfBoundsException("setSpan (" + start + " ... " + stop + ") ends beyond length " + Text.Length);
             SelectionStart = start; SelectionEnd = stop; OnSelectionChanged(start, stop);
         }
-        public void SelectAll() => SetSelection(0, Text.Length);
         protected virtual void OnSelectionChanged(int selStart, int selEnd) { }
-        public void SetRawInputType(InputTypes type) => InputType = type;
     }
 
     public class AutoCompleteTextView : EditText
@@ -162,9 +138,17 @@ namespace Android.Widget
         public IListAdapter Adapter { get; set; }
         public void SetAdapter<T>(T adapter) where T : IListAdapter => Adapter = adapter;
         public int Threshold { get; set; }
+        public int ListSelection { get; set; } = AdapterView.InvalidPosition;
+        /// <summary>The user picks the suggestion at ListSelection: its text is entered and ItemClick runs.</summary>
+        public void PerformCompletion()
+        {
+            if (Adapter == null || ListSelection < 0 || ListSelection >= Adapter.Count) return;
+            Text = Adapter.GetItem(ListSelection)?.ToString();
+            ItemClick?.Invoke(this, new AdapterView.ItemClickEventArgs(null, null, ListSelection, Adapter.GetItemId(ListSelection)));
+        }
         public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
-        public void ShowDropDown() { }
-        public void DismissDropDown() { }
+        public bool IsPopupShowing { get; private set; }
+        public void ShowDropDown() => IsPopupShowing = true;
     }
 
     public class Button : TextView
@@ -184,12 +168,11 @@ namespace Android.Widget
         public virtual bool Checked
         {
             get => isChecked;
-            set { if (isChecked == value) return; isChecked = value; CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value)); (Parent as RadioGroup)?.ChildChecked(this); }
+            set { if (isChecked == value) return; isChecked = value; CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value)); }
         }
         public virtual void Toggle() => Checked = !Checked;
         internal override void OnClickInternal() => Toggle();
         public void SetButtonDrawable(int resId) { }
-        public void SetOnCheckedChangeListener(IOnCheckedChangeListener l) => CheckedChange += (s, e) => l.OnCheckedChanged(this, e.IsChecked);
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
         public class CheckedChangeEventArgs : EventArgs { public CheckedChangeEventArgs(bool isChecked) { IsChecked = isChecked; } public bool IsChecked { get; } }
         public interface IOnCheckedChangeListener : IJavaObject { void OnCheckedChanged(CompoundButton buttonView, bool isChecked); }
@@ -201,37 +184,6 @@ namespace Android.Widget
     {
         public CheckBox(Context context) : base(context) { }
         public CheckBox(Context context, IAttributeSet attrs) : base(context) { }
-    }
-
-    public class RadioButton : CompoundButton
-    {
-        public RadioButton(Context context) : base(context) { }
-        public RadioButton(Context context, IAttributeSet attrs) : base(context) { }
-        public override void Toggle() { if (!Checked) Checked = true; }
-    }
-
-    public class Switch : CompoundButton
-    {
-        public Switch(Context context) : base(context) { }
-        public Switch(Context context, IAttributeSet attrs) : base(context) { }
-        public string TextOn { get; set; }
-        public string TextOff { get; set; }
-    }
-
-    public class ToggleButton : CompoundButton
-    {
-        public ToggleButton(Context context) : base(context) { }
-        public ToggleButton(Context context, IAttributeSet attrs) : base(context) { }
-        public string TextOn { get; set; }
-        public string TextOff { get; set; }
-    }
-
-    public class CheckedTextView : TextView, ICheckable
-    {
-        public CheckedTextView(Context context) : base(context) { }
-        public CheckedTextView(Context context, IAttributeSet attrs) : base(context) { }
-        public bool Checked { get; set; }
-        public void Toggle() => Checked = !Checked;
     }
 
     public class ImageView : View
@@ -247,18 +199,10 @@ namespace Android.Widget
         public void SetImageResource(int resId) { ImageResource = resId; ImageBitmap = null; Drawable = new Android.Graphics.Drawables.Drawable { ResourceId = resId }; }
         public void SetImageBitmap(Bitmap bm) { ImageBitmap = bm; ImageResource = 0; Drawable = null; }
         public void SetImageDrawable(Android.Graphics.Drawables.Drawable d) { Drawable = d; ImageResource = d?.ResourceId ?? 0; ImageBitmap = null; }
-        public void SetImageURI(Android.Net.Uri uri) { }
-        public void SetColorFilter(Color color) { }
-        public void SetColorFilter(Color color, PorterDuff.Mode mode) { }
-        public void ClearColorFilter() { }
         public ScaleType ScaleType { get; set; }
-        public void SetScaleType(ScaleType type) => ScaleType = type;
-        public bool AdjustViewBounds { get; set; }
-        public void SetAdjustViewBounds(bool b) => AdjustViewBounds = b;
-        public int ImageAlpha { get; set; } = 255;
     }
 
-    public enum ScaleType { Matrix = 0, FitXy = 1, FitStart = 2, FitCenter = 3, FitEnd = 4, Center = 5, CenterCrop = 6, CenterInside = 7 }
+    public enum ScaleType { Matrix = 0, Center = 5 }
 
     public class ImageButton : ImageView
     {
@@ -294,9 +238,7 @@ namespace Android.Widget
         /// <summary>The layout this view was "inflated" from (not read).</summary>
         public int LayoutResource { get; internal set; }
         public Orientation Orientation { get; set; }
-        public void SetGravity(GravityFlags gravity) => Gravity = gravity;
         public GravityFlags Gravity { get; set; }
-        public float WeightSum { get; set; }
         public new class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }
@@ -307,7 +249,7 @@ namespace Android.Widget
         }
     }
 
-    public enum LayoutRules { LeftOf = 0, RightOf = 1, Above = 2, Below = 3, AlignBaseline = 4, AlignLeft = 5, AlignTop = 6, AlignRight = 7, AlignBottom = 8, AlignParentLeft = 9, AlignParentTop = 10, AlignParentRight = 11, AlignParentBottom = 12, CenterInParent = 13, CenterHorizontal = 14, CenterVertical = 15, AlignParentStart = 20, AlignParentEnd = 21 }
+    public enum LayoutRules { Below = 3, CenterVertical = 15 }
 
     public class RelativeLayout : ViewGroup
     {
@@ -315,16 +257,11 @@ namespace Android.Widget
         public RelativeLayout(Context context, IAttributeSet attrs) : base(context) { }
         public RelativeLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context) { }
         protected RelativeLayout(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
-        public void SetGravity(GravityFlags gravity) { }
         public new class LayoutParams : MarginLayoutParams
         {
             readonly Dictionary<LayoutRules, int> rules = new Dictionary<LayoutRules, int>();
             public LayoutParams(int width, int height) : base(width, height) { }
             public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
-            public void AddRule(LayoutRules verb) => rules[verb] = -1;
-            public void AddRule(LayoutRules verb, int anchor) => rules[verb] = anchor;
-            public void RemoveRule(LayoutRules verb) => rules.Remove(verb);
-            public int[] GetRules() => Enum.GetValues(typeof(LayoutRules)).Cast<LayoutRules>().Select(r => rules.TryGetValue(r, out var v) ? v : 0).ToArray();
         }
     }
 
@@ -332,11 +269,6 @@ namespace Android.Widget
     {
         public TableLayout(Context context) : base(context) { }
         public TableLayout(Context context, IAttributeSet attrs) : base(context) { }
-        public void SetColumnStretchable(int column, bool stretchable) { }
-        public void SetColumnShrinkable(int column, bool shrinkable) { }
-        public void SetColumnCollapsed(int column, bool collapsed) { }
-        public bool StretchAllColumns { get; set; }
-        public bool ShrinkAllColumns { get; set; }
         public new class LayoutParams : LinearLayout.LayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }
@@ -348,8 +280,6 @@ namespace Android.Widget
     {
         public TableRow(Context context) : base(context) { }
         public TableRow(Context context, IAttributeSet attrs) : base(context) { }
-        public View GetVirtualChildAt(int i) => GetChildAt(i);
-        public int VirtualChildCount => ChildCount;
         public new class LayoutParams : LinearLayout.LayoutParams
         {
             public LayoutParams() : base(MatchParent, WrapContent) { }
@@ -357,7 +287,6 @@ namespace Android.Widget
             public LayoutParams(int width, int height) : base(width, height) { }
             public LayoutParams(int width, int height, float weight) : base(width, height, weight) { }
             public int Column { get; set; }
-            public int Span { get; set; } = 1;
         }
     }
 
@@ -390,54 +319,6 @@ namespace Android.Widget
         public ScrollView(Context context) : base(context) { }
         public ScrollView(Context context, IAttributeSet attrs) : base(context) { }
         public void ScrollTo(int x, int y) { ScrollX = x; ScrollY = y; }
-        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
-        public bool FullScroll(FocusSearchDirection direction) => true;
-        public event EventHandler<ScrollChangeEventArgs> ScrollChange;
-    }
-
-    public class HorizontalScrollView : FrameLayout
-    {
-        public HorizontalScrollView(Context context) : base(context) { }
-        public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context) { }
-        public void ScrollTo(int x, int y) { ScrollX = x; ScrollY = y; }
-        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
-        public bool FullScroll(FocusSearchDirection direction) => true;
-    }
-
-    public enum FocusSearchDirection { Backward = 1, Forward = 2, Left = 17, Up = 33, Right = 66, Down = 130 }
-
-    public class ScrollChangeEventArgs : EventArgs { }
-
-    public class RadioGroup : LinearLayout
-    {
-        public RadioGroup(Context context) : base(context) { }
-        public RadioGroup(Context context, IAttributeSet attrs) : base(context) { }
-        public int CheckedRadioButtonId { get; private set; } = -1;
-        /// <summary>Checks the child with that id (and unchecks the others); -1 clears.</summary>
-        public void Check(int id)
-        {
-            if (id == -1) { ClearCheck(); return; }
-            FindViewById<RadioButton>(id).Checked = true;
-        }
-        public void ClearCheck()
-        {
-            foreach (var b in Children.OfType<RadioButton>()) b.Checked = false;
-            SetChecked(-1);
-        }
-        internal void ChildChecked(CompoundButton b)
-        {
-            if (!b.Checked) return;
-            foreach (var other in Children.OfType<RadioButton>().Where(o => o != b)) other.Checked = false;
-            SetChecked(b.Id);
-        }
-        void SetChecked(int id)
-        {
-            if (CheckedRadioButtonId == id) return;
-            CheckedRadioButtonId = id;
-            CheckedChange?.Invoke(this, new CheckedChangeEventArgs(id));
-        }
-        public event EventHandler<CheckedChangeEventArgs> CheckedChange;
-        public class CheckedChangeEventArgs : EventArgs { public CheckedChangeEventArgs(int checkedId) { CheckedId = checkedId; } public int CheckedId { get; } }
     }
 
     public class ProgressBar : View
@@ -449,30 +330,8 @@ namespace Android.Widget
         public virtual int Progress { get => progress; set { progress = Math.Max(0, Math.Min(Max, value)); OnProgressSet(); } }
         internal virtual void OnProgressSet() { }
         public int Max { get; set; } = 100;
-        public int SecondaryProgress { get; set; }
         public bool Indeterminate { get; set; }
-        public Android.Graphics.Drawables.Drawable ProgressDrawable { get; set; }
-        public void IncrementProgressBy(int diff) => Progress += diff;
     }
-
-    public class SeekBar : ProgressBar
-    {
-        public SeekBar(Context context) : base(context) { }
-        public SeekBar(Context context, IAttributeSet attrs) : base(context) { }
-        internal override void OnProgressSet() => ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(this, Progress, false));
-        public event EventHandler<ProgressChangedEventArgs> ProgressChanged;
-        public event EventHandler<StartTrackingTouchEventArgs> StartTrackingTouch;
-        public event EventHandler<StopTrackingTouchEventArgs> StopTrackingTouch;
-        public class ProgressChangedEventArgs : EventArgs
-        {
-            public ProgressChangedEventArgs(SeekBar seekBar, int progress, bool fromUser) { SeekBar = seekBar; Progress = progress; FromUser = fromUser; }
-            public SeekBar SeekBar { get; } public int Progress { get; } public bool FromUser { get; }
-        }
-        public class StartTrackingTouchEventArgs : EventArgs { }
-        public class StopTrackingTouchEventArgs : EventArgs { }
-    }
-
-    public class RatingBar : ProgressBar { public RatingBar(Context context) : base(context) { } public float Rating { get; set; } }
 
     // ---- adapters ----
 
@@ -498,14 +357,9 @@ namespace Android.Widget
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
         public virtual View GetDropDownView(int position, View convertView, ViewGroup parent) => GetView(position, convertView, parent);
-        public virtual bool HasStableIds => false;
         public virtual bool IsEmpty => Count == 0;
-        public virtual int ViewTypeCount => 1;
-        public virtual int GetItemViewType(int position) => 0;
-        public virtual bool AreAllItemsEnabled() => true;
         public virtual bool IsEnabled(int position) => true;
         public virtual void NotifyDataSetChanged() { foreach (var o in observers.ToList()) o.OnChanged(); }
-        public virtual void NotifyDataSetInvalidated() { foreach (var o in observers.ToList()) o.OnInvalidated(); }
         public void RegisterDataSetObserver(Android.Database.DataSetObserver observer) => observers.Add(observer);
         public void UnregisterDataSetObserver(Android.Database.DataSetObserver observer) => observers.Remove(observer);
     }
@@ -538,7 +392,6 @@ namespace Android.Widget
             return tv;
         }
         public void SetDropDownViewResource(int resource) => DropDownViewResource = resource;
-        public void SetNotifyOnChange(bool notify) => NotifyOnChange = notify;
         internal bool NotifyOnChange = true;
         internal void Changed() { if (NotifyOnChange) NotifyDataSetChanged(); }
         public void Clear() { items.Clear(); Changed(); }
@@ -558,19 +411,8 @@ namespace Android.Widget
         public new T GetItem(int position) => (T)items[position];
         public int GetPosition(T item) => items.IndexOf(item);
         public void Add(T item) { items.Add(item); Changed(); }
-        public void AddAll(ICollection<T> collection) { items.AddRange(collection.Cast<object>()); Changed(); }
         public void Insert(T item, int index) { items.Insert(index, item); Changed(); }
         public void Remove(T item) { items.Remove(item); Changed(); }
-    }
-
-    public class SimpleAdapter : BaseAdapter
-    {
-        readonly IList<IDictionary<string, object>> data;
-        public SimpleAdapter(Context context, IList<IDictionary<string, object>> data, int resource, string[] from, int[] to) { this.data = data; }
-        public override int Count => data.Count;
-        public override Java.Lang.Object GetItem(int position) => null;
-        public override long GetItemId(int position) => position;
-        public override View GetView(int position, View convertView, ViewGroup parent) => convertView ?? new LinearLayout(parent?.Context);
     }
 
     public interface IFilterable : IJavaObject { Filter Filter { get; } }
@@ -586,15 +428,8 @@ namespace Android.Widget
         internal IAdapter RawAdapter { get; set; }
         public int Count => RawAdapter?.Count ?? 0;
         public int SelectedItemPosition { get; private set; } = InvalidPosition;
-        public long SelectedItemId => SelectedItemPosition;
         public Java.Lang.Object SelectedItem => SelectedItemPosition >= 0 && SelectedItemPosition < Count ? RawAdapter.GetItem(SelectedItemPosition) : null;
         public View SelectedView => SelectedItemPosition >= 0 && SelectedItemPosition < Count ? RawAdapter.GetView(SelectedItemPosition, null, this) : null;
-        public Java.Lang.Object GetItemAtPosition(int position) => position >= 0 && position < Count ? RawAdapter.GetItem(position) : null;
-        public long GetItemIdAtPosition(int position) => position >= 0 && position < Count ? RawAdapter.GetItemId(position) : InvalidPosition;
-        public int FirstVisiblePosition => 0;
-        public int LastVisiblePosition => Count - 1;
-        public View EmptyView { get; set; }
-        public int GetPositionForView(View view) => InvalidPosition;
 
         internal void AdapterChanged()
         {
@@ -637,10 +472,6 @@ namespace Android.Widget
         public event EventHandler<NothingSelectedEventArgs> NothingSelected;
         public event EventHandler<ItemClickEventArgs> ItemClick;
         public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
-        public IOnItemSelectedListener OnItemSelectedListener { set { ItemSelected += (s, e) => value.OnItemSelected(this, e.View, e.Position, e.Id); NothingSelected += (s, e) => value.OnNothingSelected(this); } }
-        public IOnItemClickListener OnItemClickListener { set => ItemClick += (s, e) => value.OnItemClick(this, e.View, e.Position, e.Id); }
-        public void SetOnItemSelectedListener(IOnItemSelectedListener l) => OnItemSelectedListener = l;
-        public void SetOnItemClickListener(IOnItemClickListener l) => OnItemClickListener = l;
 
         public class ItemSelectedEventArgs : EventArgs
         {
@@ -696,25 +527,17 @@ namespace Android.Widget
         protected AbsListView(Context context, IAttributeSet attrs) : base(context) { }
         readonly HashSet<int> checkedItems = new HashSet<int>();
         public ChoiceMode ChoiceMode { get; set; }
-        public int CheckedItemPosition => checkedItems.Count == 1 && ChoiceMode == ChoiceMode.Single ? checkedItems.First() : InvalidPosition;
-        public int CheckedItemCount => checkedItems.Count;
         public bool IsItemChecked(int position) => checkedItems.Contains(position);
         public void SetItemChecked(int position, bool value)
         {
             if (ChoiceMode == ChoiceMode.Single && value) checkedItems.Clear();
             if (value) checkedItems.Add(position); else checkedItems.Remove(position);
         }
-        public void ClearChoices() => checkedItems.Clear();
-        public SparseBooleanArray CheckedItemPositions { get { var a = new SparseBooleanArray(); foreach (var i in checkedItems) a.Put(i, true); return a; } }
         internal override void OnItemClicked(int position)
         {
             if (ChoiceMode == ChoiceMode.Single) SetItemChecked(position, true);
             else if (ChoiceMode == ChoiceMode.Multiple || ChoiceMode == ChoiceMode.MultipleModal) SetItemChecked(position, !IsItemChecked(position));
         }
-        public bool FastScrollEnabled { get; set; }
-        public bool SmoothScrollbarEnabled { get; set; }
-        public bool StackFromBottom { get; set; }
-        public void SmoothScrollToPosition(int position) { }
         public event EventHandler<ScrollEventArgs> Scroll;
         public event EventHandler<ScrollStateChangedEventArgs> ScrollStateChanged;
         public class ScrollEventArgs : EventArgs { }
@@ -727,21 +550,14 @@ namespace Android.Widget
         public ListView(Context context, IAttributeSet attrs) : base(context) { }
         public ListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context) { }
         public Android.Graphics.Drawables.Drawable Divider { get; set; }
-        public int DividerHeight { get; set; }
-        public void AddHeaderView(View v) { }
-        public void AddFooterView(View v) { }
         public void SetSelector(int resId) { }
         public void SetSelector(Android.Graphics.Drawables.Drawable d) { }
-        public bool RemoveFooterView(View v) => true;
-        public int HeaderViewsCount => 0;
     }
 
     public class GridView : AbsListView
     {
         public GridView(Context context) : base(context) { }
         public GridView(Context context, IAttributeSet attrs) : base(context) { }
-        public int NumColumns { get; set; }
-        public void SetNumColumns(int n) => NumColumns = n;
     }
 
     public abstract class AbsSpinner : AdapterView<ISpinnerAdapter>
@@ -758,21 +574,8 @@ namespace Android.Widget
         public Spinner(Context context) : base(context) { }
         public Spinner(Context context, IAttributeSet attrs) : base(context) { }
         public Spinner(Context context, IAttributeSet attrs, int defStyleAttr) : base(context) { }
-        public string Prompt { get; set; }
-        public void SetPromptId(int resId) => Prompt = Context?.GetString(resId);
         public int DropDownWidth { get; set; }
-        public int DropDownVerticalOffset { get; set; }
-        public int DropDownHorizontalOffset { get; set; }
-        public void SetPopupBackgroundResource(int resId) { }
     }
-
-    public class ExpandableListView : ListView
-    {
-        public ExpandableListView(Context context) : base(context) { }
-        public ExpandableListView(Context context, IAttributeSet attrs) : base(context) { }
-    }
-
-    public class TabHost : FrameLayout { public TabHost(Context context) : base(context) { } }
 
     public class PopupWindow : Java.Lang.Object
     {
@@ -786,8 +589,6 @@ namespace Android.Widget
         public int Width { get; set; }
         public int Height { get; set; }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) { }
-        public void ShowAsDropDown(View anchor) => IsShowing = true;
-        public void ShowAsDropDown(View anchor, int x, int y) => IsShowing = true;
         public void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) => IsShowing = true;
         public void Dismiss() { if (!IsShowing) return; IsShowing = false; DismissEvent?.Invoke(this, EventArgs.Empty); }
         public void Update() { }
@@ -795,36 +596,6 @@ namespace Android.Widget
         public int AnimationStyle { get; set; }
         public event EventHandler DismissEvent;
     }
-
-    public class PopupMenu : Java.Lang.Object
-    {
-        public PopupMenu(Context context, View anchor) { }
-        public IMenu Menu { get; } = new Menu();
-        public MenuInflater MenuInflater { get; } = new MenuInflater();
-        public void Show() { }
-        public void Dismiss() { }
-        public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
-        public class MenuItemClickEventArgs : EventArgs
-        {
-            public MenuItemClickEventArgs(bool handled, IMenuItem item) { Handled = handled; Item = item; }
-            public bool Handled { get; set; } public IMenuItem Item { get; }
-        }
-    }
-
-    public class NumberPicker : LinearLayout
-    {
-        public NumberPicker(Context context) : base(context) { }
-        public int Value { get; set; }
-        public int MinValue { get; set; }
-        public int MaxValue { get; set; }
-    }
-
-    public class DatePicker : FrameLayout { public DatePicker(Context context) : base(context) { } }
-    public class TimePicker : FrameLayout { public TimePicker(Context context) : base(context) { } }
-    public class VideoView : SurfaceView { public VideoView(Context context) : base(context) { } }
-    public class WebView : ViewGroup { public WebView(Context context) : base(context) { } }
-
-    public class Space : View { public Space(Context context) : base(context) { } }
 }
 
 namespace Android.Database
@@ -832,6 +603,5 @@ namespace Android.Database
     public abstract class DataSetObserver : Java.Lang.Object
     {
         public virtual void OnChanged() { }
-        public virtual void OnInvalidated() { }
     }
 }

@@ -74,6 +74,15 @@ namespace Android.App
             set { application = value; value?.OnCreate(); }
         }
 
+        /// <summary>Creates the app's Application class (as Android does from the manifest) and calls its OnCreate.</summary>
+        public static T StartApplication<T>() where T : Application
+        {
+            var ctor = typeof(T).GetConstructor(Type.EmptyTypes);
+            var app = ctor != null ? (T)ctor.Invoke(null) : (T)Activator.CreateInstance(typeof(T), IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);
+            Application = app;
+            return app;
+        }
+
         // ---- the main loop's queue ----
 
         /// <summary>Milliseconds on the loop's clock; it moves only in <see cref="Advance"/>.</summary>
@@ -131,6 +140,22 @@ namespace Android.App
 
         public static void RunLoop() => RunPending();
 
+        /// <summary>Runs the loop in real time (its clock follows the wall clock) until <paramref name="done"/> holds or the time is up.</summary>
+        public static bool RunUntil(Func<bool> done, long timeoutMilliseconds)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            long last = 0;
+            while (true)
+            {
+                long now = watch.ElapsedMilliseconds;
+                Advance(now - last);
+                last = now;
+                if (done()) return true;
+                if (now >= timeoutMilliseconds) return false;
+                System.Threading.Thread.Sleep(5);
+            }
+        }
+
         /// <summary>Number of posts waiting (due or delayed).</summary>
         public static int Pending { get { lock (gate) return queue.Count; } }
 
@@ -144,7 +169,6 @@ namespace Android.App
         /// <summary>The activity on top (the one the user sees), or null.</summary>
         public static Activity Current => stack.Count == 0 ? null : stack[stack.Count - 1].activity;
         public static IReadOnlyList<Activity> Activities => stack.Select(s => s.activity).ToList();
-        public static bool Exited { get; private set; }
 
         /// <summary>Creates an activity as the launcher does and runs it to resumed (then drains the queue).</summary>
         public static T Start<T>(Intent intent = null) where T : Activity => (T)Start(typeof(T), intent);
@@ -228,11 +252,6 @@ namespace Android.App
             RunPending();
         }
 
-        internal static void Exit()
-        {
-            while (stack.Count > 0) Destroy(stack[stack.Count - 1].activity);
-            Exited = true;
-        }
 
         // ---- what the app shows ----
 
@@ -259,8 +278,7 @@ namespace Android.App
         {
             lock (gate) { queue.Clear(); receivers.Clear(); }
             stack.Clear(); Dialogs.Clear(); Toasts.Clear(); UnresolvedIntents.Clear();
-            application = null; Exited = false; Now = 0; loopThread = -1; firstActivity = null;
-            Android.Content.SharedPreferencesStore.Clear();
+            application = null; Now = 0; loopThread = -1; firstActivity = null;
         }
     }
 }

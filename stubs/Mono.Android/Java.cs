@@ -17,7 +17,6 @@ namespace Java.Lang
         public Class Class => new Class(GetType());
         /// <summary>The managed peer of a Java handle: none exist on this host, so a zero handle gives null.</summary>
         public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => null;
-        public virtual string JavaToString() => ToString();
         public static implicit operator Object(string s) => s == null ? null : new String(s);
         public static implicit operator Object(int v) => new Integer(v);
         public static implicit operator Object(bool v) => new Boolean(v);
@@ -34,9 +33,6 @@ namespace Java.Lang
     }
 
     public interface IRunnable : IJavaObject, IDisposable { void Run(); }
-    public interface ICloneable { }
-    public interface IComparable { }
-    public interface IIterable { }
 
     public class Class : Object
     {
@@ -45,7 +41,6 @@ namespace Java.Lang
         public string Name => Type.FullName;
         public ClassLoader ClassLoader => new ClassLoader();
         public string SimpleName => Type.Name;
-        public static Class FromType(Type t) => new Class(t);
         /// <summary>A method of the .NET type with that name (any case); NoSuchMethodException when there is none.</summary>
         public Reflect.Method GetMethod(string name, params Class[] parameterTypes)
         {
@@ -77,7 +72,6 @@ namespace Java.Lang
         public static readonly Boolean True = new Boolean(true);
         public static readonly Boolean False = new Boolean(false);
         public static readonly Class Type = new Class(typeof(bool));
-        public bool BooleanValue() => Value;
         public override string ToString() => Value ? "true" : "false";
     }
 
@@ -85,9 +79,6 @@ namespace Java.Lang
     {
         public int Value { get; }
         public Integer(int v) { Value = v; }
-        public int IntValue() => Value;
-        public static int ParseInt(string s) => int.Parse(s);
-        public static string ToHexString(int v) => v.ToString("x");
         public override string ToString() => Value.ToString();
     }
 
@@ -95,7 +86,6 @@ namespace Java.Lang
     {
         public long Value { get; }
         public Long(long v) { Value = v; }
-        public long LongValue() => Value;
         public override string ToString() => Value.ToString();
     }
 
@@ -103,7 +93,6 @@ namespace Java.Lang
     {
         public double Value { get; }
         public Double(double v) { Value = v; }
-        public double DoubleValue() => Value;
         public override string ToString() => Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
 
@@ -112,8 +101,6 @@ namespace Java.Lang
         public Throwable() { }
         public Throwable(string message) : base(message) { }
         public Throwable(string message, System.Exception inner) : base(message, inner) { }
-        public virtual string LocalizedMessage => Message;
-        public void PrintStackTrace() => Console.Error.WriteLine(this);
     }
 
     public class Exception : Throwable
@@ -152,7 +139,6 @@ namespace Java.Lang
         public SecurityException(string message) : base(message) { }
     }
 
-    public class InterruptedException : Exception { }
     public class ReflectiveOperationException : Exception { public ReflectiveOperationException(string message) : base(message) { } }
 
     /// <summary>Java's Runtime: processes are not started on this host; Exec reports that.</summary>
@@ -160,13 +146,6 @@ namespace Java.Lang
     {
         static readonly Runtime runtime = new Runtime();
         public static Runtime GetRuntime() => runtime;
-        public Process Exec(string command) => throw new Java.IO.IOException("Cannot run program \"" + command + "\": no shell on this host");
-        public Process Exec(string[] command) => Exec(string.Join(" ", command));
-        public long TotalMemory() => GC.GetTotalMemory(false);
-        public long FreeMemory() => Math.Max(0, MaxMemory() - GC.GetTotalMemory(false));
-        public long MaxMemory() => GC.GetGCMemoryInfo().TotalAvailableMemoryBytes;
-        public int AvailableProcessors() => Environment.ProcessorCount;
-        public void Gc() => GC.Collect();
         /// <summary>Loads lib{name}.so (or the platform's form of the name) from the app folder or the system paths; UnsatisfiedLinkError when absent.</summary>
         public void LoadLibrary(string libname)
         {
@@ -182,30 +161,22 @@ namespace Java.Lang
     {
         public abstract System.IO.Stream InputStream { get; }
         public abstract System.IO.Stream OutputStream { get; }
-        public abstract int WaitFor();
         public abstract void Destroy();
-    }
-
-    public class Thread : Object
-    {
-        readonly System.Threading.Thread thread;
-        public Thread(Action action) { thread = new System.Threading.Thread(() => action()); }
-        public Thread(IRunnable runnable) : this(runnable.Run) { }
-        public void Start() => thread.Start();
-        public static void Sleep(long ms) => System.Threading.Thread.Sleep((int)ms);
-        public static Thread CurrentThread() => new Thread(() => { });
     }
 
     public static class JavaSystem
     {
-        public static long CurrentTimeMillis() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-        public static long NanoTime() => System.Diagnostics.Stopwatch.GetTimestamp() * (1000000000L / System.Diagnostics.Stopwatch.Frequency);
-        public static void Exit(int code) => Environment.Exit(code);
-        public static void Gc() => GC.Collect();
-        public static string GetProperty(string key) => null;
+        /// <summary>The system properties of this machine that Java names (os.arch, os.name, os.version, line.separator, user.dir).</summary>
+        public static string GetProperty(string key) => key switch
+        {
+            "os.arch" => System.Runtime.InteropServices.RuntimeInformation.OSArchitecture.ToString().ToLowerInvariant(),
+            "os.name" => System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows) ? "Windows" : "Linux",
+            "os.version" => Environment.OSVersion.Version.ToString(),
+            "line.separator" => Environment.NewLine,
+            "user.dir" => Environment.CurrentDirectory,
+            _ => null
+        };
     }
-
-    public static class JavaSystemExtensions { }
 }
 
 namespace Java.Lang.Reflect
@@ -215,7 +186,6 @@ namespace Java.Lang.Reflect
     {
         readonly Type type; readonly string name;
         public Method(Type type, string name) { this.type = type; this.name = name; }
-        public bool Accessible { get; set; }
         public Java.Lang.Object Invoke(Java.Lang.Object receiver, params Java.Lang.Object[] args)
         {
             var m = type.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static)
@@ -255,16 +225,12 @@ namespace Java.IO
         public File(File parent, string child) : this(parent.Path, child) { }
         public string Path { get; }
         public string AbsolutePath => System.IO.Path.GetFullPath(Path);
-        public string CanonicalPath => AbsolutePath;
         public string Name => System.IO.Path.GetFileName(Path.TrimEnd('/', '\\'));
         public string Parent => System.IO.Path.GetDirectoryName(AbsolutePath);
-        public File ParentFile => Parent == null ? null : new File(Parent);
         public bool Exists() => System.IO.File.Exists(Path) || System.IO.Directory.Exists(Path);
         public bool IsDirectory => System.IO.Directory.Exists(Path);
         public bool IsFile => System.IO.File.Exists(Path);
         public long Length() => IsFile ? new System.IO.FileInfo(Path).Length : 0;
-        public bool Mkdirs() { if (Exists()) return false; System.IO.Directory.CreateDirectory(Path); return true; }
-        public bool Mkdir() => Mkdirs();
         public bool Delete()
         {
             if (IsFile) { System.IO.File.Delete(Path); return true; }
@@ -273,9 +239,6 @@ namespace Java.IO
         }
         public File[] ListFiles() => IsDirectory ? Array.ConvertAll(System.IO.Directory.GetFileSystemEntries(Path), p => new File(p)) : null;
         public string[] List() => IsDirectory ? Array.ConvertAll(System.IO.Directory.GetFileSystemEntries(Path), System.IO.Path.GetFileName) : null;
-        public long FreeSpace => new System.IO.DriveInfo(System.IO.Path.GetPathRoot(AbsolutePath)).AvailableFreeSpace;
-        public long TotalSpace => new System.IO.DriveInfo(System.IO.Path.GetPathRoot(AbsolutePath)).TotalSize;
-        public long UsableSpace => FreeSpace;
         public override string ToString() => Path;
     }
 
@@ -296,13 +259,6 @@ namespace Java.IO
         internal string Path { get; }
         public bool Valid() => Path != null;
     }
-
-    public class FileInputStream : System.IO.FileStream
-    {
-        public FileInputStream(string path) : base(path, System.IO.FileMode.Open, System.IO.FileAccess.Read) { }
-        public FileInputStream(File file) : this(file.Path) { }
-        public void Close() => Dispose();
-    }
 }
 
 namespace Java.Util
@@ -312,7 +268,6 @@ namespace Java.Util
         readonly Guid guid;
         UUID(Guid g) { guid = g; }
         public static UUID FromString(string s) => new UUID(Guid.Parse(s));
-        public static UUID RandomUUID() => new UUID(Guid.NewGuid());
         public override string ToString() => guid.ToString();
         public override bool Equals(object o) => o is UUID u && u.guid == guid;
         public override int GetHashCode() => guid.GetHashCode();
@@ -350,18 +305,5 @@ namespace Java.Interop
     {
         public ExportFieldAttribute(string name) { Name = name; }
         public string Name { get; }
-    }
-
-    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Constructor)]
-    public class ExportAttribute : Attribute
-    {
-        public ExportAttribute() { }
-        public ExportAttribute(string name) { Name = name; }
-        public string Name { get; }
-    }
-
-    public static class JavaObjectExtensions
-    {
-        public static T JavaCast<T>(this Android.Runtime.IJavaObject instance) where T : class => instance as T;
     }
 }

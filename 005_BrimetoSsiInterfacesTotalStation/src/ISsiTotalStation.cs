@@ -5,6 +5,10 @@ namespace Brimeto.Ssi.Interfaces.TotalStation
 {
     public enum InstrumentFace
     {
+        Face1,
+        Face2,
+        FaceOne,
+        FaceTwo
     }
 
     /// <summary>

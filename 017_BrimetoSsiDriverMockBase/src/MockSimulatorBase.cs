@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using Brimeto.Ssi.Interfaces.Joystick;
 using Brimeto.Ssi.Interfaces.Tilt;
 
 namespace Brimeto.Ssi.Driver.MockBase
@@ -188,6 +189,31 @@ namespace Brimeto.Ssi.Driver.MockBase
         public void SetInstrumentTimer(int ms)
         {
             _instrumentTimerInterval = ms;
+        }
+
+        /// <summary>Starts turning; the speeds are added to the idle angles on every timer tick.</summary>
+        public virtual void StartJoystick(double horizontalSpeed, double verticalSpeed)
+        {
+            _horizontalRate = horizontalSpeed;
+            _verticalRate = verticalSpeed;
+        }
+
+        /// <summary>Starts turning in a preset direction at the given speed in hundredths.</summary>
+        public virtual void StartJoystick(DirectionPreset turn, int speed)
+        {
+            double rate = speed / 100.0;
+            _horizontalRate = turn == DirectionPreset.Right || turn == DirectionPreset.UpRight || turn == DirectionPreset.DownRight ? rate
+                : turn == DirectionPreset.Left || turn == DirectionPreset.UpLeft || turn == DirectionPreset.DownLeft ? -rate : 0;
+            // The vertical angle is a zenith angle, so turning up decreases it.
+            _verticalRate = turn == DirectionPreset.Down || turn == DirectionPreset.DownLeft || turn == DirectionPreset.DownRight ? rate
+                : turn == DirectionPreset.Up || turn == DirectionPreset.UpLeft || turn == DirectionPreset.UpRight ? -rate : 0;
+        }
+
+        /// <summary>Stops a joystick turn.</summary>
+        public void StopJoystick()
+        {
+            _horizontalRate = 0;
+            _verticalRate = 0;
         }
 
         /// <summary> Sets the horizontal angle correction. </summary>

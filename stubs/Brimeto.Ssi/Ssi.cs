@@ -18,6 +18,8 @@ namespace Brimeto.Ssi
     /// <summary>The licence a driver was granted by the application.</summary>
     public interface IApplicationLicense
     {
+        /// <summary>Whether the licence grants the advanced total-station features, such as scanning.</summary>
+        bool IsTotalStationAdvancedAllowed();
     }
 
     /// <summary>An instrument reached through a driver; its features are interfaces.</summary>
@@ -34,10 +36,19 @@ namespace Brimeto.Ssi
         InterfaceType InterfaceType { get; }
     }
 
-    /// <summary>Marks the class of a driver assembly that creates its sensors.</summary>
+    /// <summary>
+    /// Marks the class of a driver assembly that creates its sensors, and names the type that
+    /// describes the driver.
+    /// </summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
     public sealed class SensorDriverAttribute : Attribute
     {
+        public SensorDriverAttribute(Type driverInformationType)
+        {
+            DriverInformationType = driverInformationType;
+        }
+
+        public Type DriverInformationType { get; private set; }
     }
 
     /// <summary>A kind known by its name; the SDK's type-safe enumerations derive from it.</summary>
@@ -68,6 +79,18 @@ namespace Brimeto.Ssi
         /// interface is declared in the TotalStation interfaces, which build on this assembly.
         /// </summary>
         public static readonly InterfaceType CorrectionValues = new InterfaceType("CorrectionValues");
+
+        // The features receivers and total stations share.
+        public static readonly InterfaceType<Interfaces.SensorProperties.ISsiSensorProperties> SensorProperties = new InterfaceType<Interfaces.SensorProperties.ISsiSensorProperties>("SensorProperties");
+        public static readonly InterfaceType<Interfaces.Power.ISsiPower> Power = new InterfaceType<Interfaces.Power.ISsiPower>("Power");
+        public static readonly InterfaceType<Interfaces.Joystick.ISsiJoystick> Joystick = new InterfaceType<Interfaces.Joystick.ISsiJoystick>("Joystick");
+        public static readonly InterfaceType<Interfaces.Servo.ISsiServo> Servo = new InterfaceType<Interfaces.Servo.ISsiServo>("Servo");
+        public static readonly InterfaceType<Interfaces.Tilt.ISsiTilt> Tilt = new InterfaceType<Interfaces.Tilt.ISsiTilt>("Tilt");
+        public static readonly InterfaceType<Interfaces.Tilt.ISsiTiltCompensator> TiltCompensator = new InterfaceType<Interfaces.Tilt.ISsiTiltCompensator>("TiltCompensator");
+        public static readonly InterfaceType<Interfaces.Tilt.ISsiTemperature> Temperature = new InterfaceType<Interfaces.Tilt.ISsiTemperature>("Temperature");
+        public static readonly InterfaceType<Interfaces.Tilt.ISsiPressure> Pressure = new InterfaceType<Interfaces.Tilt.ISsiPressure>("Pressure");
+        public static readonly InterfaceType<Interfaces.Tilt.ISsiPpmCorrectionParameter> PpmCorrectionParameter = new InterfaceType<Interfaces.Tilt.ISsiPpmCorrectionParameter>("PpmCorrectionParameter");
+        public static readonly InterfaceType<Interfaces.Subscriptions.ISsiSubscriptions> Subscriptions = new InterfaceType<Interfaces.Subscriptions.ISsiSubscriptions>("Subscriptions");
     }
 
     /// <summary>Names the feature interface <typeparamref name="TInterface"/>.</summary>

@@ -25,6 +25,8 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Observations
         Mode,
         DistancePrecision,
         DirectionalPrecision,
+        ParameterTypeDirectionalPrecision,
+        ParameterTypeEdmTimeout,
         PointList
     }
 
@@ -44,8 +46,14 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Observations
 
     public enum MeasurementState
     {
+        Unknown,
         Idle,
+        Ready,
         Measuring,
+        InProgress,
+        Completed,
+        Canceling,
+        Cancelling,
         STOPPED
     }
 

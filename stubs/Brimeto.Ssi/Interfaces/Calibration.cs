@@ -83,7 +83,8 @@ namespace Brimeto.Ssi.Interfaces.Calibration
     public enum CalibrationState
     {
         Finished,
-        Canceled
+        Canceled,
+        CANCELED
     }
 
     public enum ManualAction

@@ -491,6 +491,8 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Positioning
 
     public enum SolutionType
     {
+        Autonomous,
+        RtkFixed
     }
 
     public enum RTKErrorStatus
@@ -746,35 +748,33 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Rtk
 
     public enum SurveyState
     {
+        Idle,
         NotRunning,
         Starting,
+        StartingSurvey,
+        Started,
         Running,
+        SurveyOngoing,
         Ending,
+        EndingSurvey,
         LinkDown
     }
 
-    /// <summary>A radio channel the internal radio found.</summary>
-    public class RadioChannel
+    /// <summary>A radio channel the radio found.</summary>
+    public interface IRadioChannel
     {
-        public RadioChannel(int id, double frequency, bool inUse)
-        {
-            Id = id;
-            Frequency = frequency;
-            InUse = inUse;
-        }
+        int Id { get; }
 
-        public int Id { get; private set; }
+        double Frequency { get; }
 
-        public double Frequency { get; private set; }
-
-        public bool InUse { get; private set; }
+        bool InUse { get; }
     }
 
     public interface ILinkParameterInternalRadioSettings : ILinkParameter
     {
         int ChannelId { get; set; }
 
-        IEnumerable<RadioChannel> ScanForChannels();
+        IEnumerable<IRadioChannel> ScanForChannels();
     }
 
     /// <summary>Where the corrections come from.</summary>
@@ -782,17 +782,22 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Rtk
     {
     }
 
-    public class BluetoothDevice
+    public interface IBluetoothDevice
     {
-        public BluetoothDevice(string name, string address)
+        string Name { get; }
+
+        string Address { get; }
+    }
+
+    /// <summary>The Bluetooth devices a scan found.</summary>
+    public class BluetoothDeviceListContainer
+    {
+        public BluetoothDeviceListContainer(IEnumerable<IBluetoothDevice> bluetoothDevices)
         {
-            Name = name;
-            Address = address;
+            BluetoothDevices = new List<IBluetoothDevice>(bluetoothDevices);
         }
 
-        public string Name { get; private set; }
-
-        public string Address { get; private set; }
+        public IReadOnlyList<IBluetoothDevice> BluetoothDevices { get; private set; }
     }
 
     public enum RTXDataStream
@@ -824,16 +829,6 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Rtk
         public ICorrectionDataSource CorrectionDataSource { get; private set; }
 
         public IEnumerable<IRtkFeature> Features { get; private set; }
-    }
-
-    public class SurveyStateChangedEventArgs : EventArgs
-    {
-        public SurveyStateChangedEventArgs(SurveyState surveyState)
-        {
-            SurveyState = surveyState;
-        }
-
-        public SurveyState SurveyState { get; private set; }
     }
 
     public interface IAdvancedBaseData
@@ -919,18 +914,16 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Rtk
         public IList<double> AltOffsets { get; set; }
     }
 
-    /// <summary>Corrections from a base reached over Bluetooth; the scan fills BluetoothDevices.</summary>
+    /// <summary>Corrections from a base reached over Bluetooth.</summary>
     public interface ICorrectionDataSourceBluetoothRoverSettings : ICorrectionDataSource
     {
-        IEnumerable<BluetoothDevice> BluetoothDevices { get; }
-
         IAsyncResult BeginLoadBluetoothDevices(AsyncCallback callback, object state);
-        ICorrectionDataSourceBluetoothRoverSettings EndLoadBluetoothDevices(IAsyncResult asyncResult);
+        BluetoothDeviceListContainer EndLoadBluetoothDevices(IAsyncResult asyncResult);
     }
 
     public interface ISsiRtkSurvey : ISsiInterface
     {
-        event EventHandler<SurveyStateChangedEventArgs> SurveyStateChanged;
+        event EventHandler<Survey.SurveyStateChangedEventArgs> SurveyStateChanged;
 
         event EventHandler<ReferenceStationUpdateEventArgs> ReferenceStationUpdated;
 
@@ -996,6 +989,17 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Satellites
 {
     public enum SatelliteType
     {
+        GPS,
+        Gps,
+        GPSWAAS,
+        SBAS,
+        Glonass,
+        GLONASS,
+        Galileo,
+        BeiDou,
+        Beidou,
+        QZSS,
+        Omnistar
     }
 
     public interface ISatellite
@@ -1238,5 +1242,20 @@ namespace Brimeto.Ssi.Interfaces.Gnss.SensorProperties
 
         public static readonly SensorPropertyType ReceiverId = new SensorPropertyTypeGnss("ReceiverId");
         public static readonly SensorPropertyType NumberOfChannels = new SensorPropertyTypeGnss("NumberOfChannels");
+    }
+}
+
+namespace Brimeto.Ssi.Interfaces.Gnss.Survey
+{
+    using Brimeto.Ssi.Interfaces.Gnss.Rtk;
+
+    public class SurveyStateChangedEventArgs : EventArgs
+    {
+        public SurveyStateChangedEventArgs(SurveyState surveyState)
+        {
+            SurveyState = surveyState;
+        }
+
+        public SurveyState SurveyState { get; private set; }
     }
 }

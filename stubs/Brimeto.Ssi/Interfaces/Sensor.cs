@@ -1,6 +1,6 @@
 // Stand-in for the instrument maker's SDK, namespaces Brimeto.Ssi.Interfaces (root), .Power, .Joystick,
-// .SensorProperties, .Servo, .Subscriptions and .Tilt (ISsiTilt itself is in 005, beside the tilt
-// observation it returns): sensor features common to receivers and total stations. Written from the callers in this repository.
+// .SensorProperties, .Servo, .Subscriptions and .Tilt: sensor features common to receivers and
+// total stations. Written from the callers in this repository.
 using System;
 using System.Collections.Generic;
 
@@ -60,14 +60,20 @@ namespace Brimeto.Ssi.Interfaces.Power
     {
         Unknown,
         Critical,
+        ExCritical,
+        Extremely,
         Low,
         Normal,
         High,
-        Charged
+        Charged,
+        AttachedAndCharging
     }
 
     public enum ExternalPowerState
     {
+        Unknown,
+        Online,
+        Loaded
     }
 
     public interface IPowerSource
@@ -118,11 +124,23 @@ namespace Brimeto.Ssi.Interfaces.Joystick
     public enum JoystickTurnType
     {
         PresetDirection,
-        VariableDirection
+        VariableDirection,
+        Preset,
+        Variable,
+        ByPreset,
+        ByValue
     }
 
     public enum TurningState
     {
+        Idle,
+        Starting,
+        Started,
+        Running,
+        Turning,
+        InProgress,
+        Stopping,
+        Stopped
     }
 
     public interface IJoystickTurn
@@ -198,6 +216,7 @@ namespace Brimeto.Ssi.Interfaces.Servo
 {
     public enum TurnToParameterType
     {
+        Angle,
         TurnToAngle,
         TurnToHorizontalAngle,
         TurnToVerticalAngle
@@ -209,6 +228,12 @@ namespace Brimeto.Ssi.Interfaces.Servo
 
     public enum TurnToState
     {
+        Idle,
+        Ready,
+        Running,
+        InProgress,
+        TurningTo,
+        Completed
     }
 
     public interface ITurnToParameter
@@ -270,6 +295,44 @@ namespace Brimeto.Ssi.Interfaces.Tilt
 {
     public enum TiltState
     {
+        None,
+        Ok,
+        Normal,
+        Success,
+        Warning,
+        Error,
+        OutOfRange,
+        HighTilt,
+        Under,
+        Over,
+        CompensatorOff
+    }
+
+    /// <summary>Tilt of the instrument across (trunnion) and along (sighting) the telescope.</summary>
+    public class LevelTilt
+    {
+        public LevelTilt(TiltState state, double trunnion, double sighting)
+        {
+            State = state;
+            Trunnion = trunnion;
+            Sighting = sighting;
+        }
+
+        public TiltState State { get; private set; }
+
+        public double Trunnion { get; private set; }
+
+        public double Sighting { get; private set; }
+    }
+
+    public class TiltChangedEventArgs : EventArgs
+    {
+        public TiltChangedEventArgs(LevelTilt tilt)
+        {
+            Tilt = tilt;
+        }
+
+        public LevelTilt Tilt { get; private set; }
     }
 
     public class TiltStateChangedEventArgs : EventArgs
@@ -280,6 +343,26 @@ namespace Brimeto.Ssi.Interfaces.Tilt
         }
 
         public TiltState TiltState { get; private set; }
+    }
+
+    /// <summary>The instrument's tilt sensor: single readings or a stream of them.</summary>
+    public interface ISsiTilt : ISsiInterface
+    {
+        event EventHandler<TiltChangedEventArgs> TiltChanged;
+
+        event EventHandler<TiltStateChangedEventArgs> TiltStateChanged;
+
+        event EventHandler<StreamingStateChangedEventArgs> StreamingStateChanged;
+
+        StreamingState StreamingState { get; }
+
+        void StartStreamingTiltValues();
+
+        void StopStreamingTiltValues();
+
+        LevelTilt GetTilt();
+        IAsyncResult BeginGetTilt(AsyncCallback callback, object state);
+        LevelTilt EndGetTilt(IAsyncResult asyncResult);
     }
 
     public interface ISsiTiltCompensator : ISsiInterface

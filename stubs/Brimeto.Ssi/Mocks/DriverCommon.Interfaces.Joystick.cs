@@ -1,0 +1,90 @@
+// Stand-in for the instrument maker's SDK, namespace Brimeto.Ssi.DriverCommon.Interfaces.Joystick: the
+// joystick feature base and its turn objects. Written from the callers in this repository.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Brimeto.Ssi.Interfaces.Joystick;
+
+namespace Brimeto.Ssi.DriverCommon.Interfaces.Joystick
+{
+    public abstract class SsiJoystickBase : ISsiJoystick
+    {
+        public InterfaceType InterfaceType
+        {
+            get { return InterfaceType.Joystick; }
+        }
+
+        public TurningState TurningState { get; protected set; }
+
+        public bool IsSupported(JoystickTurnType turnType)
+        {
+            return ListSupportedTurnTypes().Contains(turnType);
+        }
+
+        public abstract IEnumerable<JoystickTurnType> ListSupportedTurnTypes();
+
+        public abstract IJoystickTurn CreateTurn(JoystickTurnType turnType);
+
+        public abstract void StartJoystick(IJoystickTurn turn);
+
+        public abstract void StopJoystick();
+
+        public IAsyncResult BeginStartJoystick(IJoystickTurn turn, AsyncCallback callback, object state)
+        {
+            return AsyncHelper.BeginMethod(StartJoystick, turn, callback, state);
+        }
+
+        public void EndStartJoystick(IAsyncResult asyncResult)
+        {
+            AsyncHelper.EndMethod(asyncResult);
+        }
+
+        public IAsyncResult BeginStopJoystick(AsyncCallback callback, object state)
+        {
+            return AsyncHelper.BeginMethod(StopJoystick, callback, state);
+        }
+
+        public void EndStopJoystick(IAsyncResult asyncResult)
+        {
+            AsyncHelper.EndMethod(asyncResult);
+        }
+    }
+
+    public class JoystickTurnPresetDirection : IJoystickTurnPresetDirection
+    {
+        public JoystickTurnPresetDirection(double maximumSpeed)
+        {
+            MaximumSpeed = maximumSpeed;
+        }
+
+        public JoystickTurnType Type
+        {
+            get { return JoystickTurnType.PresetDirection; }
+        }
+
+        public DirectionPreset Preset { get; set; }
+
+        public double Speed { get; set; }
+
+        public double MaximumSpeed { get; private set; }
+    }
+
+    public class JoystickTurnVariableDirection : IJoystickTurnVariableDirection
+    {
+        public JoystickTurnVariableDirection(double maximumSpeed)
+        {
+            MaximumSpeed = maximumSpeed;
+        }
+
+        public JoystickTurnType Type
+        {
+            get { return JoystickTurnType.VariableDirection; }
+        }
+
+        public double HorizontalSpeed { get; set; }
+
+        public double VerticalSpeed { get; set; }
+
+        public double MaximumSpeed { get; private set; }
+    }
+}

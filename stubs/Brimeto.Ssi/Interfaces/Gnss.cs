@@ -35,6 +35,13 @@ namespace Brimeto.Ssi.Interfaces.Gnss
         }
 
         public static readonly InterfaceType<RtxQuickStart.ISsiRtxQuickStartBeta> RtxQuickStartBeta = new InterfaceType<RtxQuickStart.ISsiRtxQuickStartBeta>("RtxQuickStartBeta");
+        public static readonly InterfaceType<Positioning.ISsiPositioning> Positioning = new InterfaceType<Positioning.ISsiPositioning>("Positioning");
+        public static readonly InterfaceType<Rtk.ISsiRtkSurvey> RtkSurvey = new InterfaceType<Rtk.ISsiRtkSurvey>("RtkSurvey");
+        public static readonly InterfaceType<Satellites.ISsiSatellites> Satellites = new InterfaceType<Satellites.ISsiSatellites>("Satellites");
+        public static readonly InterfaceType<Antenna.ISsiAntenna> Antenna = new InterfaceType<Antenna.ISsiAntenna>("Antenna");
+        public static readonly InterfaceType<ElectronicBubble.ISsiElectronicBubbleBeta> ElectronicBubbleBeta = new InterfaceType<ElectronicBubble.ISsiElectronicBubbleBeta>("ElectronicBubbleBeta");
+        public static readonly InterfaceType<NMEAOutput.ISsiNmeaOutputBeta> NmeaOutputBeta = new InterfaceType<NMEAOutput.ISsiNmeaOutputBeta>("NmeaOutputBeta");
+        public static readonly InterfaceType<ISsiOptionCode> OptionCode = new InterfaceType<ISsiOptionCode>("OptionCode");
     }
 
     public enum LoggingInfoType
@@ -482,11 +489,13 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Positioning
     public enum PositioningParameterType
     {
         MotionState,
-        PositionRate
+        PositionRate,
+        kPPT_MotionState
     }
 
     public enum MotionState
     {
+        kMotionStateDynamic
     }
 
     public enum SolutionType
@@ -702,6 +711,10 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Positioning
 
         IEnumerable<PositioningParameterType> ListSupportedPositioningParameterTypes();
 
+        void StartPositioning(PositioningSettings settings);
+
+        void StopPositioning();
+
         IAsyncResult BeginStopPositioning(AsyncCallback callback, object state);
         void EndStopPositioning(IAsyncResult asyncResult);
     }
@@ -727,7 +740,8 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Rtk
         LinkParameterTypeRadioInternal,
         LinkParameterTypeRadioExternal,
         LinkParameterTypeSatelliteRtx,
-        LinkParameterTypeBluetooth
+        LinkParameterTypeBluetooth,
+        PPPService
     }
 
     public enum CorrectionDataSourceType
@@ -780,6 +794,7 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Rtk
     /// <summary>Where the corrections come from.</summary>
     public interface ICorrectionDataSource
     {
+        CorrectionDataSourceType Type { get; }
     }
 
     public interface IBluetoothDevice
@@ -959,7 +974,8 @@ namespace Brimeto.Ssi.Interfaces.Gnss.RtxQuickStart
         NotInitializable,
         Initializable,
         Initializing,
-        Initialized
+        Initialized,
+        RTX_Init_BRTX_Init_B_Available
     }
 
     public class RtxInitializationStateChangedEventArgs : EventArgs
@@ -1044,6 +1060,7 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Satellites
 
     public enum SatelliteMaskParameterType
     {
+        MinimumElevation,
         MinElevation,
         MIN_ELEVATION,
         TrackGPS,

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Brimeto.Ssi.Driver.MockGnss;
-using Brimeto.Ssi.Driver.MockGnss.__Platform_Specific_Implementation__;
 using Brimeto.Ssi.DriverCommon.Interfaces.Gnss.Positioning;
-using Brimeto.Ssi.DriverCommon.Logging;
 using Brimeto.Ssi.Interfaces;
 using Brimeto.Ssi.Interfaces.Gnss.Positioning;
 using Connection = Brimeto.Ssi.Connection;

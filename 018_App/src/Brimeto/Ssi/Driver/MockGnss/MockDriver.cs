@@ -2,7 +2,6 @@ using App.MockGnssDriver;
 using Brimeto.Ssi;
 using Brimeto.Ssi.Driver.MockBase;
 using Brimeto.Ssi.DriverCommon;
-using Brimeto.Ssi.DriverCommon.License;
 
 namespace Brimeto.Ssi.Driver.MockGnss
 {

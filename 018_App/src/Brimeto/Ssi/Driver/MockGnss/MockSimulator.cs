@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Brimeto.Ssi.DriverCommon.Interfaces.SignalStrength;
 using Brimeto.Ssi.Interfaces.Gnss.Positioning;
 using Brimeto.Ssi.DriverCommon.Interfaces.Gnss.Positioning;
 using Brimeto.Ssi.Interfaces.Gnss;
@@ -260,17 +259,17 @@ namespace Brimeto.Ssi.Driver.MockGnss
             antennaSnSet = String.Empty; ;
         }
 
-        internal void SetInternalAntennaHeight(AntennaHeightConfiguration antennaHeight)
+        internal void SetInternalAntennaHeightConfiguration(AntennaHeightConfiguration antennaHeight)
         {
             insAntennaHeight = antennaHeight;
         }
 
-        internal void SetAntennaHeight(AntennaHeightConfiguration antennaHeight)
+        internal void SetAntennaHeightConfiguration(AntennaHeightConfiguration antennaHeight)
         {
             this.antennaHeight = antennaHeight;
         }
 
-        internal void SetAntenna(int newAntennaID, string newAntennaSn)
+        internal void SetAntennaSnAndType(int newAntennaID, string newAntennaSn)
         {
             antennaTypeLastSet = newAntennaID;
 
@@ -305,7 +304,7 @@ namespace Brimeto.Ssi.Driver.MockGnss
         /// </summary>
         public event EventHandler<ElectronicBubbleStateChangedEventArgs> NewElectronicBubbleState;
         
-		internal void StartTiltValues()
+		internal void StartStreaming()
 		{
 			WaitTimeOut(200);
 			DoTiltValuesEvents = true;
@@ -324,7 +323,7 @@ namespace Brimeto.Ssi.Driver.MockGnss
 			NewElectronicBubbleState(this, new ElectronicBubbleStateChangedEventArgs(SensorCommonState.DeviceReady));
 		}
 
-		internal void StopTiltValues()
+		internal void StopStreaming()
 		{
 			DoTiltValuesEvents = false;
 			WaitTimeOut(200);
@@ -335,17 +334,17 @@ namespace Brimeto.Ssi.Driver.MockGnss
 			CancelTilt();
 		}
 
-		internal void SetCalibrationHours(int hours)
+		internal void SetCalibrationValidityDurationDays(int hours)
 		{
 			_hoursLimit = hours;
 		}
 
-		internal int GetCalibrationHours()
+		internal int GetCalibrationValidityDurationDays()
 		{
 			return _hoursLimit;
 		}
 
-		internal DateTime GetCurrentTime()
+		internal DateTime GetTimeLastCalibration()
 		{
 			//simulate
 			return DateTime.Now;
@@ -366,7 +365,7 @@ namespace Brimeto.Ssi.Driver.MockGnss
 				};
 		}
 
-		internal TiltValues CreateTiltValues()
+		internal TiltValues GetTiltValues()
 		{
 			return new TiltValues
 				{
@@ -376,7 +375,7 @@ namespace Brimeto.Ssi.Driver.MockGnss
 		}
 		#endregion
 
-		internal void ApplyOptionCode(string code)
+		internal void SimulateInstallHardwareFeature(string code)
 		{
 			if (code == null) throw new ArgumentNullException("code");
 
@@ -543,7 +542,7 @@ namespace Brimeto.Ssi.Driver.MockGnss
 
 		public event EventHandler<SatelliteUpdateEventArgs> NewSatelliteValues;
 
-		internal void ConfigureTracking(double elevation, bool trackGPS, bool trackGlonass, bool trackGalieo, bool trackQZSS)
+		internal void SetSatelliteSupport(double elevation, bool trackGPS, bool trackGlonass, bool trackGalieo, bool trackQZSS)
 		{
 			LimitSatellitesBelowElevation = elevation;
 			TrackGPS = trackGPS;
@@ -553,7 +552,7 @@ namespace Brimeto.Ssi.Driver.MockGnss
 			TrackBeiDou = trackQZSS;
 		}
 
-		internal void GetTrackingConfiguration(out double minElevation, out double maxPdop, out bool trackGPS, out bool trackGlonass, out bool trackGalileo, out bool trackBeiDou, out bool trackQZSS)
+		internal void GetSatelliteSupport(out double minElevation, out double maxPdop, out bool trackGPS, out bool trackGlonass, out bool trackGalileo, out bool trackBeiDou, out bool trackQZSS)
 		{
 			minElevation = LimitSatellitesBelowElevation;
 			maxPdop = 5;
@@ -564,13 +563,13 @@ namespace Brimeto.Ssi.Driver.MockGnss
 			trackQZSS = TrackQZSS;
 		}
 
-		internal void StopSatelliteUpdates()
+		internal void PauseSatelliteStreaming()
 		{
 			WaitTimeOut(200);
 			DoSatelliteTableEvents = false;
 		}
 
-		internal void StartSatelliteUpdates()
+		internal void ResumeSatelliteStreaming()
 		{
 			DoSatelliteTableEvents = true;
 			WaitTimeOut(200);

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Brimeto.Ssi.DriverCommon.Interfaces;
 using Brimeto.Ssi.DriverCommon.Interfaces.Subscriptions;
 using Brimeto.Ssi.DriverCommon.Interfaces.Service;
-using Brimeto.Ssi.DriverCommon.Core.Utils;
-using Brimeto.Ssi.Interfaces.Receiver;
 using Brimeto.Ssi.Interfaces.Subscriptions;
 using System;
 using Brimeto.Ssi.Interfaces.Gnss.Subscriptions;

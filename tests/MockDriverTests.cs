@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Brimeto.Ssi;
+using Brimeto.Ssi.Connection;
+using Brimeto.Ssi.DriverCommon;
+using Brimeto.Ssi.Interfaces.Gnss;
+using Brimeto.Ssi.Interfaces.Gnss.Positioning;
+using Xunit;
+
+namespace Tests
+{
+    public class MockDriverTests
+    {
+        // What the driver manager hands a driver under LicensingMode.None: no licence server is
+        // asked, so the licence grants no licensed feature.
+        class UnlicensedApplicationLicense : IApplicationLicense
+        {
+            public bool IsTotalStationAdvancedAllowed()
+            {
+                return false;
+            }
+        }
+
+        // Loads a driver assembly as the SDK's driver manager does: the class marked [SensorDriver]
+        // names its description; the driver is built through its non-public constructor with the
+        // application's licence, then asked for a sensor, which is connected virtually.
+        static SensorBase ConnectMockSensor(string assemblyName, string licenseName)
+        {
+            var driverType = Assembly.Load(assemblyName).GetTypes().Single(t => t.GetCustomAttribute<SensorDriverAttribute>() != null);
+            var information = (IDriverInformation)Activator.CreateInstance(driverType.GetCustomAttribute<SensorDriverAttribute>().DriverInformationType, nonPublic: true);
+            Assert.Equal(licenseName, information.LicenseName);
+            var driver = (DriverBase)Activator.CreateInstance(driverType, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public,
+                null, new object[] { new UnlicensedApplicationLicense() }, null);
+            Assert.Equal(licenseName, driver.LicenseName);
+            var sensor = (SensorBase)driver.CreateSensor();
+            sensor.Connect(new ConnectionSettings(ConnectionType.Virtual, new IConnectionParameter[0]));
+            Assert.Equal(ConnectionState.Connected, sensor.ConnectionState);
+            return sensor;
+        }
+
+        [Fact]
+        public void MockGnssStreamsAutonomousPositionsAroundItsStartHeight()
+        {
+            using (var sensor = ConnectMockSensor("Brimeto.Ssi.Driver.MockGnss", "BrimetoMockGnss"))
+            {
+                var positioning = sensor.GetInterface<ISsiPositioning>();
+                var updates = new List<IObservationContainer>();
+                positioning.NewPositioningObservations += (s, e) => { lock (updates) updates.Add(e.GetObservations()); };
+
+                positioning.StartPositioning(new PositioningSettings(new IPositioningParameter[0]));
+                for (int i = 0; i < 100 && updates.Count < 3; i++)
+                    Thread.Sleep(100);
+                positioning.StopPositioning();
+                int received;
+                lock (updates) received = updates.Count;
+                Thread.Sleep(1200);
+                Assert.Equal(received, updates.Count);
+                sensor.Disconnect();
+
+                Assert.True(received >= 3);
+                var heights = new List<double>();
+                foreach (var update in updates)
+                {
+                    // Without a reference station the simulated receiver has an autonomous fix of
+                    // 0.5 to 2.5 m precision from its ten satellites.
+                    Assert.Equal(SolutionType.Autonomous, update.GetObservation<ISolutionTypeObservation>(ObservationType.SolutionType).SolutionType);
+                    var precision = update.GetObservation<IPrecisionObservation>(ObservationType.Precision);
+                    Assert.InRange(precision.HorizontalPrecision, 0.5, 2.5);
+                    Assert.InRange(precision.VerticalPrecision, 0.5, 2.5);
+                    Assert.Equal(10, update.GetObservation<ISatellitesObservation>(ObservationType.Satellites).NumberOfSatellites);
+                    heights.Add(update.GetObservation<ICoordinateObservation>(ObservationType.Coordinate).Coordinates.Height);
+                }
+                // Positions fall within a metre of the 91 m start height, on alternating sides.
+                Assert.All(heights, h => Assert.InRange(h, 90.0, 92.0));
+                for (int i = 1; i < heights.Count; i++)
+                    Assert.True((heights[i] - 91) * (heights[i - 1] - 91) <= 0);
+            }
+        }
+    }
+}

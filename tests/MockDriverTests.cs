@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class MockDriverTests
+    public partial class MockDriverTests
     {
         // What the driver manager hands a driver under LicensingMode.None: no licence server is
         // asked, so the licence grants no licensed feature.

@@ -212,6 +212,13 @@ namespace Brimeto.Ssi.DriverCommon
 
         public abstract TInterface GetInterface<TInterface>() where TInterface : ISsiInterface;
 
+        /// <summary>The interface of the given type when it is offered under the given name, else the default.</summary>
+        public TInterface GetInterface<TInterface>(InterfaceType interfaceType) where TInterface : ISsiInterface
+        {
+            var found = GetInterface<TInterface>();
+            return found != null && found.InterfaceType.ToString() == interfaceType.ToString() ? found : default(TInterface);
+        }
+
         protected void OnErrorOccurred(SensorErrorEventArgs e)
         {
             ErrorOccurred?.Invoke(this, e);

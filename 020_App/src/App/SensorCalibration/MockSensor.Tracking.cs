@@ -5,7 +5,6 @@ using Brimeto.Ssi.Driver.MockBase;
 using Brimeto.Ssi.Driver.MockTotalStation;
 using Brimeto.Ssi.DriverCommon;
 using Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.Observations;
-using Brimeto.Ssi.Interfaces.TotalStation.Measurements;
 using Brimeto.Ssi.Interfaces.TotalStation.Observations;
 using Brimeto.Ssi.Interfaces.TotalStation.Targets;
 

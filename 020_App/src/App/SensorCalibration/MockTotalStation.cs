@@ -63,6 +63,17 @@ namespace App.SensorCalibration
             MockSimulatorBase.WaitTimeOut(500);
             return Sensor.Simulator.IdleAngles;
         }
+
+        protected override void StartStreamingIdleAnglesSynchronized()
+        {
+            Sensor.ThrowSensorErrors();
+            Sensor.Simulator.IdleAnglesChanged += OnIdleAnglesChanged;
+        }
+
+        protected override void StopStreamingIdleAnglesSynchronized()
+        {
+            Sensor.Simulator.IdleAnglesChanged -= OnIdleAnglesChanged;
+        }
     }
 
     internal class MockSensorMeasurement : SsiMeasurementBase

@@ -59,6 +59,9 @@ namespace Brimeto.Ssi.Driver.MockTotalStation
             yield return new SsiTilt(this);
             yield return new AutolockCalibrationProvider(this);
             yield return new SsiHorizontalAngleAdjustment(this);
+            yield return new MockSensorFace(this);
+            yield return new IdleAnglesAdapter(this);
+            yield return new MockSensorMeasurement(this);
         }
     }
 }

@@ -347,7 +347,7 @@ namespace Brimeto.Ssi.Driver.MockTotalStation
             {
                 var distObservation = new DistanceObservation(100 + Rnd.NextDouble() * 10);
 
-                _trackingObservations(this, new TrackingObservationsEventArgs(new ObservationContainer(angleObservation, distObservation)));
+                _trackingObservations(this, new TrackingObservationsEventArgs(new ObservationContainer(new IObservation[] { angleObservation, distObservation }), null));
             }
             // Subscribers get null rather than EventArgs.Empty for the event arguments.
             _timerTicks?.Invoke(this, null);

@@ -16,6 +16,20 @@ namespace Brimeto.Ssi.Driver.MockTotalStation.Features
         private readonly SsiCalibrationBase calibrationBase;
         private readonly CalibrationRunner runner;
 
+        public AutolockCalibration(MockSensor sensor, SsiCalibrationBase calibrationBase)
+        {
+            mockSensor = sensor;
+            this.calibrationBase = calibrationBase;
+            Step1AimToTarget = new CalibrationStepManual(ManualAction.AimToTarget);
+            Step2MeasureOnFace1 = new CalibrationStepAutomatic(AutomaticAction.Automatic, p => { });
+            Step3ChangeFace = new CalibrationStepAutomatic(AutomaticAction.Automatic, ChangeFace);
+            Step4AimToTarget = new CalibrationStepManual(ManualAction.AimToTarget);
+            Step5MeasureOnFace2 = new CalibrationStepAutomatic(AutomaticAction.Automatic, p => { });
+            Step6Results = new CalibrationStepResult(SemiAutomaticColllimatorCalibration);
+            runner = new CalibrationRunner(OnCalibrationStepChanged, Step1AimToTarget, Step2MeasureOnFace1, Step3ChangeFace,
+                Step4AimToTarget, Step5MeasureOnFace2, Step6Results);
+        }
+
         public override IEnumerable<CalibrationParameterType> ListSupportedParameterTypes()
         {
             // An empty sequence: no parameter types are offered, so CreateParameter has nothing it
@@ -89,7 +103,7 @@ namespace Brimeto.Ssi.Driver.MockTotalStation.Features
         private IEnumerable<ICalibrationResult> SemiAutomaticColllimatorCalibration(IEnumerable<ICalibrationParameter> parameters)
         {
 
-            yield return new CalibrationResultCollimationError(stationError:0, targetError: 0);
+            yield return new CalibrationResultCollimationError(0, 0);
         }
 
     }

@@ -214,6 +214,8 @@ namespace Brimeto.Ssi.Interfaces.Scanner
         Idle,
         Starting,
         Running,
+        Scanning,
+        Measuring,
         PostProcessing,
         Suspending,
         Suspended,

@@ -8,5 +8,8 @@ namespace Brimeto.Ssi.Interfaces.Scanner.Points
         CartesianCoordinates,
         CartesianCoordinatesAndLuminance,
         CartesianCoordinatesLuminanceRGB,
+        StandardPoint,
+        TotalStation,
+        TerrestrialLaserScanner,
     }
 }

@@ -8,6 +8,7 @@ using Brimeto.Ssi.Connection;
 using Brimeto.Ssi.DriverCommon;
 using Brimeto.Ssi.Interfaces.Gnss;
 using Brimeto.Ssi.Interfaces.Gnss.Positioning;
+using Brimeto.Ssi.Interfaces.Gnss.Rtk;
 using Xunit;
 
 namespace Tests
@@ -77,6 +78,42 @@ namespace Tests
                 Assert.All(heights, h => Assert.InRange(h, 90.0, 92.0));
                 for (int i = 1; i < heights.Count; i++)
                     Assert.True((heights[i] - 91) * (heights[i - 1] - 91) <= 0);
+            }
+        }
+
+        [Fact]
+        public void MockGnssSurveyOverNtripGivesRtkFixedPositionsUntilEnded()
+        {
+            using (var sensor = ConnectMockSensor("Brimeto.Ssi.Driver.MockGnss", "BrimetoMockGnss"))
+            {
+                var rtk = sensor.GetInterface<ISsiRtkSurvey>();
+                var states = new List<SurveyState>();
+                var stations = new List<IReferenceStation>();
+                rtk.SurveyStateChanged += (s, e) => { lock (states) states.Add(e.SurveyState); };
+                rtk.ReferenceStationUpdated += (s, e) => { lock (stations) stations.Add(e.ReferenceStation); };
+                var link = rtk.CreateLinkParameter(LinkParameterType.InternetViaInternalDevice);
+                var source = rtk.CreateCorrectionDataSource(CorrectionDataSourceType.NTRIP);
+                rtk.EndStartSurvey(rtk.BeginStartSurvey(new SurveySettings(link, source, new IRtkFeature[0]), null, null));
+
+                var positioning = sensor.GetInterface<ISsiPositioning>();
+                var solutions = new List<SolutionType>();
+                positioning.NewPositioningObservations += (s, e) => { lock (solutions) solutions.Add(e.GetObservations().GetObservation<ISolutionTypeObservation>(ObservationType.SolutionType).SolutionType); };
+                positioning.StartPositioning(new PositioningSettings(new IPositioningParameter[0]));
+                for (int i = 0; i < 100 && (solutions.Count < 2 || stations.Count < 2); i++)
+                    Thread.Sleep(100);
+                rtk.EndEndSurvey(rtk.BeginEndSurvey(null, null));
+                int fixedCount;
+                lock (solutions) fixedCount = solutions.Count;
+                for (int i = 0; i < 100 && solutions.Count < fixedCount + 2; i++)
+                    Thread.Sleep(100);
+                positioning.StopPositioning();
+                sensor.Disconnect();
+
+                Assert.Equal(new[] { SurveyState.StartingSurvey, SurveyState.SurveyOngoing, SurveyState.EndingSurvey, SurveyState.Idle }, states);
+                // The reference station is named after the correction source it was started with.
+                Assert.All(stations.ToArray(), r => Assert.Equal("NTRIP", r.Name));
+                Assert.All(solutions.Take(fixedCount), t => Assert.Equal(SolutionType.RtkFixed, t));
+                Assert.All(solutions.Skip(fixedCount + 1), t => Assert.Equal(SolutionType.Autonomous, t));
             }
         }
     }

@@ -73,7 +73,7 @@ namespace Brimeto.Ssi.DriverCommon
     public abstract class ILogger
     {
         /// <summary>The tag a log line carries: the calling method's name.</summary>
-        public static string GetMethodName(string methodName)
+        public static string GetMethodName([CallerMemberName] string methodName = "")
         {
             return methodName;
         }
@@ -225,7 +225,7 @@ namespace Brimeto.Ssi.DriverCommon
         }
 
         /// <summary>Writes the exception to the log, then throws it.</summary>
-        public void LogAndThrowException(string tag, Exception exception, string format, params object[] args)
+        public void LogAndThrowException(string tag, Exception exception, string format = "", params object[] args)
         {
             ErrorLog(tag, exception, format, args);
             throw exception;

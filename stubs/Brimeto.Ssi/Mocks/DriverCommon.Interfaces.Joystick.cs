@@ -29,6 +29,34 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Joystick
 
         public abstract void StopJoystick();
 
+        /// <summary>
+        /// The horizontal and vertical angle rates of a turn. Positive speeds turn right and up;
+        /// up lowers the vertical (zenith) angle in face one and raises it in face two. A preset
+        /// turns at its speed along the preset direction.
+        /// </summary>
+        public static void MapJoystickTurnToDirection(IJoystickTurn turn, bool isFace1, out double horizontalSpeed, out double verticalSpeed)
+        {
+            var right = 0.0;
+            var up = 0.0;
+            if (turn is IJoystickTurnVariableDirection variable)
+            {
+                right = variable.HorizontalSpeed;
+                up = variable.VerticalSpeed;
+            }
+            else if (turn is IJoystickTurnPresetDirection preset)
+            {
+                var name = preset.Preset.ToString();
+                right = name.EndsWith("Right") ? preset.Speed : name.EndsWith("Left") ? -preset.Speed : 0.0;
+                up = name.StartsWith("Up") ? preset.Speed : name.StartsWith("Down") ? -preset.Speed : 0.0;
+            }
+            else
+            {
+                throw new ArgumentException("Unsupported joystick turn.", nameof(turn));
+            }
+            horizontalSpeed = right;
+            verticalSpeed = isFace1 ? -up : up;
+        }
+
         public IAsyncResult BeginStartJoystick(IJoystickTurn turn, AsyncCallback callback, object state)
         {
             return AsyncHelper.BeginMethod(StartJoystick, turn, callback, state);

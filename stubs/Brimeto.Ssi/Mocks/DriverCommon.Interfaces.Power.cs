@@ -29,7 +29,7 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Power
     /// <summary>A battery inside the instrument; its state follows from the level unless a driver says otherwise.</summary>
     public class InternalBattery : IInternalBattery
     {
-        private readonly BatteryState state;
+        private BatteryState state;
 
         public InternalBattery(string name, int level, BatteryChargingState chargingState, BatteryState state)
         {
@@ -48,6 +48,7 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Power
         public BatteryState State
         {
             get { return GetStateInternal(); }
+            set { state = value; }
         }
 
         protected virtual BatteryState GetStateInternal()

@@ -56,9 +56,9 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Tilt
             StreamingState = StreamingState.Stopped;
         }
 
-        protected abstract void ActivateTiltStateChangedEvents();
+        protected virtual void ActivateTiltStateChangedEvents() { }
 
-        protected abstract void DeactivateTiltStateChangedEvents();
+        protected virtual void DeactivateTiltStateChangedEvents() { }
 
         protected void OnTiltChanged(TiltChangedEventArgs e)
         {

@@ -8,6 +8,8 @@ namespace Brimeto.Ssi.Interfaces.Scanner.Points
         CartesianCoordinates,
         CartesianCoordinatesAndLuminance,
         CartesianCoordinatesLuminanceRGB,
+        Undefined,
+        Xyz009,
         StandardPoint,
         TotalStation,
         TerrestrialLaserScanner,

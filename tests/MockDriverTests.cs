@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using Brimeto.Ssi;
 using Brimeto.Ssi.Connection;
 using Brimeto.Ssi.DriverCommon;
@@ -40,6 +41,29 @@ namespace Tests
             sensor.Connect(new ConnectionSettings(ConnectionType.Virtual, new IConnectionParameter[0]));
             Assert.Equal(ConnectionState.Connected, sensor.ConnectionState);
             return sensor;
+        }
+
+        [Fact]
+        public void MockSensorOffersItsFeaturesOnlyWhileConnected()
+        {
+            using (var sensor = ConnectMockSensor("Brimeto.Ssi.Driver.MockGnss", "BrimetoMockGnss"))
+            {
+                Assert.Equal(11, sensor.ListSupportedInterfaceTypes().Count());
+                Assert.Throws<AlreadyConnectedException>(() => sensor.Connect(new ConnectionSettings(ConnectionType.Virtual, new IConnectionParameter[0])));
+                sensor.Disconnect();
+                Assert.Equal(ConnectionState.Disconnected, sensor.ConnectionState);
+                Assert.Empty(sensor.ListSupportedInterfaceTypes());
+                Assert.Throws<NotConnectedException>(() => sensor.GetInterface<ISsiPositioning>());
+                Assert.Throws<NotConnectedException>(() => sensor.Disconnect());
+
+                // A connection canceled while it is being made leaves the sensor disconnected.
+                var connecting = Task.Run(() => sensor.Connect(new ConnectionSettings(ConnectionType.Virtual, new IConnectionParameter[0])));
+                for (int i = 0; i < 50 && sensor.ConnectionState != ConnectionState.Connecting; i++)
+                    Thread.Sleep(10);
+                sensor.CancelConnect();
+                Assert.Throws<Brimeto.Ssi.OperationCanceledException>(() => connecting.GetAwaiter().GetResult());
+                Assert.Equal(ConnectionState.Disconnected, sensor.ConnectionState);
+            }
         }
 
         [Fact]

@@ -69,7 +69,13 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Targets
     public interface IGreenHighPowerLaserTarget : ITarget { }
     public interface ILaserPointerAdvancedTarget : ITarget { }
     public interface IPrismTarget : ITarget { }
-    public interface IPrismAdvancedTarget : IPrismTarget { }
+    /// <summary>A prism whose working mode is chosen and whose search state is reported.</summary>
+    public interface IPrismAdvancedTarget : IPrismTarget
+    {
+        WorkingMode WorkingMode { get; }
+
+        TargetState State { get; }
+    }
     public interface IPrismIdTarget : IPrismTarget { }
     public interface IPrismLongRangeTarget : IPrismTarget { }
     public interface IPrismFinelockTarget : IPrismTarget { }

@@ -25,9 +25,35 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Utilities.Frame
         public virtual FrameType FrameType => frameType;
     }
 
-    public class FrameRectangular : FrameBase
+    /// <summary>A frame spanned by two opposite corners; it is its own bounding frame.</summary>
+    public class FrameRectangular : FrameBase, IFrameRectangular, IFrameBounds
     {
         public FrameRectangular(double min, double max) : base(FrameType.FrameRectangular, min, max) { }
+
+        public HaVaAngles UpperLeftCorner { get; private set; }
+
+        public HaVaAngles LowerRightCorner { get; private set; }
+
+        public void SetOppositeCorners(HaVaAngles upperLeftCorner, HaVaAngles lowerRightCorner)
+        {
+            UpperLeftCorner = upperLeftCorner;
+            LowerRightCorner = lowerRightCorner;
+        }
+
+        public IFrameRectangular BoundingFrame
+        {
+            get { return this; }
+        }
+
+        public double HorizontalSpan
+        {
+            get { return System.Math.Abs(LowerRightCorner.HorizontalAngle - UpperLeftCorner.HorizontalAngle); }
+        }
+
+        public double VerticalSpan
+        {
+            get { return System.Math.Abs(LowerRightCorner.VerticalAngle - UpperLeftCorner.VerticalAngle); }
+        }
     }
 
     public class FrameRectangularComplementary : FrameBase

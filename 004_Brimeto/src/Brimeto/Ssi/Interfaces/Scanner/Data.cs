@@ -236,6 +236,8 @@ namespace Brimeto.Ssi.Interfaces.Scanner
         Idle,
         Starting,
         Running,
+        Scanning,
+        Measuring,
         PostProcessing,
         Suspending,
         Suspended,

@@ -10,5 +10,8 @@ namespace Brimeto.Ssi.Interfaces.Scanner.Points
         CartesianCoordinatesLuminanceRGB,
         Undefined,
         Xyz009,
+        StandardPoint,
+        TotalStation,
+        TerrestrialLaserScanner,
     }
 }

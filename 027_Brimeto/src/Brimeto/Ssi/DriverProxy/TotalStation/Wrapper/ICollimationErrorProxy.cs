@@ -8,7 +8,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 /// Managed view of a native collimation error object; the base class holds the upcast pointer while
 /// this class keeps the derived pointer for its own calls.
 /// </summary>
-public class ICollimationErrorProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.IInstrumentErrorProxy {
+public class ICollimationErrorProxy : IInstrumentErrorProxy {
   private HandleRef swigCPtr;
 
   internal ICollimationErrorProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.CSharp_ICollimationErrorProxy_SWIGUpcast(cPtr), cMemoryOwn) {
@@ -74,8 +74,8 @@ public class ICollimationErrorProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.IIn
   /// Native-side cast from the general instrument error; returns null when the object is not a
   /// collimation error.
   /// </summary>
-  public static ICollimationErrorProxy getICollimationError(Brimeto.Ssi.DriverProxy.Common.Wrapper.IInstrumentErrorProxy iObj) {
-    IntPtr cPtr = NativeBindings.CSharp_ICollimationErrorProxy_getICollimationError(Brimeto.Ssi.DriverProxy.Common.Wrapper.IInstrumentErrorProxy.getCPtr(iObj));
+  public static ICollimationErrorProxy getICollimationError(IInstrumentErrorProxy iObj) {
+    IntPtr cPtr = NativeBindings.CSharp_ICollimationErrorProxy_getICollimationError(IInstrumentErrorProxy.getCPtr(iObj));
     // The result does not own the native object, so disposing it never frees memory that iObj
     // still refers to.
     ICollimationErrorProxy ret = (cPtr == IntPtr.Zero) ? null : new ICollimationErrorProxy(cPtr, false);

@@ -52,8 +52,8 @@ public class IOpticalCollimationErrorProxy : ICollimationErrorProxy {
   /// Native cast of a generic instrument error; returns null when the error is not an optical
   /// collimation error or the input is null.
   /// </summary>
-  public static IOpticalCollimationErrorProxy getOpticalCollimationError(global::Brimeto.Ssi.DriverProxy.Common.Wrapper.IInstrumentErrorProxy iObj) {
-    IntPtr cPtr = NativeBindings.CSharp_IOpticalCollimationErrorProxy_getOpticalCollimationError(global::Brimeto.Ssi.DriverProxy.Common.Wrapper.IInstrumentErrorProxy.getCPtr(iObj));
+  public static IOpticalCollimationErrorProxy getOpticalCollimationError(IInstrumentErrorProxy iObj) {
+    IntPtr cPtr = NativeBindings.CSharp_IOpticalCollimationErrorProxy_getOpticalCollimationError(IInstrumentErrorProxy.getCPtr(iObj));
     if (NativeBindings.PendingException.IsPending) throw NativeBindings.PendingException.TakePendingException();
     // The result is non-owning, so it stays valid only while the native error behind iObj is
     // alive.

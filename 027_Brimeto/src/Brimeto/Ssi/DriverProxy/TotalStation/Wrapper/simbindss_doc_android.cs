@@ -127,7 +127,7 @@ public class ITiltObservationProxy : ITSObservationProxy {
 
   private HandleRef swigCPtr;
 }
-public class ITiltOffsetProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.IInstrumentErrorProxy {
+public class ITiltOffsetProxy : IInstrumentErrorProxy {
   internal ITiltOffsetProxy(IntPtr cPtr, bool cMemoryOwn) : base(NativeBindings.ITiltOffsetProxy_SWIGUpcast(cPtr), cMemoryOwn) {
     swigCPtr = new HandleRef(this, cPtr);
   }
@@ -178,8 +178,8 @@ public class ITiltOffsetProxy : Brimeto.Ssi.DriverProxy.Common.Wrapper.IInstrume
     return ret;
   }
 
-  public static ITiltOffsetProxy getTiltOffset(Brimeto.Ssi.DriverProxy.Common.Wrapper.IInstrumentErrorProxy iObj) {
-    IntPtr cPtr = NativeBindings.getTiltOffset(Brimeto.Ssi.DriverProxy.Common.Wrapper.IInstrumentErrorProxy.getCPtr(iObj));
+  public static ITiltOffsetProxy getTiltOffset(IInstrumentErrorProxy iObj) {
+    IntPtr cPtr = NativeBindings.getTiltOffset(IInstrumentErrorProxy.getCPtr(iObj));
     // A non-owning view into iObj, or null when iObj carries no tilt offset.
     ITiltOffsetProxy ret = (cPtr == IntPtr.Zero) ? null : new ITiltOffsetProxy(cPtr, false);
     if (NativeBindings.PendingException.IsPending) throw NativeBindings.PendingException.TakePendingException();
@@ -381,8 +381,8 @@ public class ITrackerCollimationErrorProxy : ICollimationErrorProxy {
     return (int)swigCPtr.Handle.ToInt64();
   }
 
-  public static ITrackerCollimationErrorProxy getTrackerCollimationError(Brimeto.Ssi.DriverProxy.Common.Wrapper.IInstrumentErrorProxy iObj) {
-    IntPtr cPtr = NativeBindings.getTrackerCollimationError(Brimeto.Ssi.DriverProxy.Common.Wrapper.IInstrumentErrorProxy.getCPtr(iObj));
+  public static ITrackerCollimationErrorProxy getTrackerCollimationError(IInstrumentErrorProxy iObj) {
+    IntPtr cPtr = NativeBindings.getTrackerCollimationError(IInstrumentErrorProxy.getCPtr(iObj));
     // A non-owning view into iObj, or null when iObj carries no tracker collimation error.
     ITrackerCollimationErrorProxy ret = (cPtr == IntPtr.Zero) ? null : new ITrackerCollimationErrorProxy(cPtr, false);
     if (NativeBindings.PendingException.IsPending) throw NativeBindings.PendingException.TakePendingException();

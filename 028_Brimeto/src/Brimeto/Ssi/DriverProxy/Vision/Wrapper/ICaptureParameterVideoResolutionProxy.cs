@@ -55,25 +55,25 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
       ResolutionVector ret = new ResolutionVector(global::CaptureParameters.NativeMethods.js(this.swigCPtr), true);
       // Native errors are recorded in a flag rather than thrown across the boundary; the flag must
       // be checked right after each native call.
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
       return ret;
     }
 
     public virtual bool isSupported(ResolutionProxy videoResolution) {
       bool ret = global::CaptureParameters.NativeMethods.jt(this.swigCPtr, (int)videoResolution);
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
       return ret;
     }
 
     public virtual ResolutionProxy getResolution() {
       int ret = global::CaptureParameters.NativeMethods.ju(this.swigCPtr);
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
       return (ResolutionProxy)ret;
     }
 
     public virtual void setResolution(ResolutionProxy resolution) {
       global::CaptureParameters.NativeMethods.jv(this.swigCPtr, (int)resolution);
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
     }
   } // ICaptureParameterVideoResolutionProxy
 } // Brimeto.Ssi.DriverProxy.Vision.Wrapper

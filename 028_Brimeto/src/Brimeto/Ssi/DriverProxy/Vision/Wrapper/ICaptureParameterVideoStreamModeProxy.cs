@@ -49,19 +49,19 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
     public virtual VideoStreamModeVector listSupportedVideoStreamModes() {
       // The result owns its native storage and must be disposed by the caller.
       VideoStreamModeVector ret = new VideoStreamModeVector(global::CaptureParameters.NativeMethods.ih(this.swigCPtr), true);
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
       return ret;
     }
 
     public virtual bool isSupported(VideoStreamModeProxy videoStreamMode) {
       bool ret = global::CaptureParameters.NativeMethods.ii(this.swigCPtr, (int)videoStreamMode);
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
       return ret;
     }
 
     public virtual VideoStreamModeProxy getVideoStreamMode() {
       int ret = global::CaptureParameters.NativeMethods.ij(this.swigCPtr);
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
       return (VideoStreamModeProxy)ret;
     }
 
@@ -69,7 +69,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
       // If the native side rejects the mode, the pending-error flag is set and turned into an
       // exception on the next line; nothing is returned on success.
       global::CaptureParameters.NativeMethods.ik(this.swigCPtr, (int)videoStreamMode);
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
     }
   } // ICaptureParameterVideoStreamModeProxy
 } // Brimeto.Ssi.DriverProxy.Vision.Wrapper

@@ -50,26 +50,26 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
     public virtual WhiteBalanceTypeVector listSupportedWhiteBalanceTypes() {
       // Ownership of the returned list passes to the new vector (true).
       WhiteBalanceTypeVector ret = new WhiteBalanceTypeVector(global::CaptureParameters.NativeMethods.jx(this.swigCPtr), true);
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
       return ret;
     }
 
     public virtual bool isSupported(WhiteBalanceTypeProxy whiteBalanceType) {
       bool ret = global::CaptureParameters.NativeMethods.jy(this.swigCPtr, (int)whiteBalanceType);
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
       return ret;
     }
 
     public virtual WhiteBalanceTypeProxy getWhiteBalanceType() {
       int ret = global::CaptureParameters.NativeMethods.jz(this.swigCPtr);
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
       return (WhiteBalanceTypeProxy)ret;
     }
 
     public virtual void setWhiteBalanceType(WhiteBalanceTypeProxy whiteBalanceType) {
       // Errors from the native setter surface as an exception via the helper flag.
       global::CaptureParameters.NativeMethods.ka(this.swigCPtr, (int)whiteBalanceType);
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
     }
   } // ICaptureParameterWhiteBalanceProxy
 } // Brimeto.Ssi.DriverProxy.Vision.Wrapper

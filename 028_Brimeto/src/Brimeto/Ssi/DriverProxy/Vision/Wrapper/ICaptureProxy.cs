@@ -46,7 +46,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
 
     public virtual CaptureTypeProxy getCaptureType() {
       int ret = global::CaptureParameters.NativeMethods.fm(this.swigCPtr);
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
       return (CaptureTypeProxy)ret;
     }
 
@@ -57,7 +57,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
       ICaptureProxy ret = cPtr == System.IntPtr.Zero ? null : new ICaptureProxy(cPtr, true);
       // The error check comes after wrapping, so when it throws, an already created clone is left
       // for its finalizer to free.
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
       return ret;
     }
   } // ICaptureProxy

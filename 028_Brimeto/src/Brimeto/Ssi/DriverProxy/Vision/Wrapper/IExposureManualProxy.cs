@@ -47,20 +47,20 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
     public virtual double getMinExposureMilliseconds() {
       // Lower bound reported by the native driver, in milliseconds.
       double ret = global::CaptureParameters.NativeMethods.dd(swigCPtr);
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
       return ret;
     }
 
     public virtual double getMaxExposureMilliseconds() {
       // Upper bound reported by the native driver, in milliseconds.
       double ret = global::CaptureParameters.NativeMethods.de(swigCPtr);
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
       return ret;
     }
 
     public virtual double getMilliseconds() {
       double ret = global::CaptureParameters.NativeMethods.df(swigCPtr);
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
       return ret;
     }
 
@@ -68,7 +68,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
       // No range check is made here; any out-of-range value is left to the native side, whose
       // error comes back as the exception thrown below.
       global::CaptureParameters.NativeMethods.dg(swigCPtr, milliseconds);
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
     }
   } // IExposureManualProxy
 } // Brimeto.Ssi.DriverProxy.Vision.Wrapper

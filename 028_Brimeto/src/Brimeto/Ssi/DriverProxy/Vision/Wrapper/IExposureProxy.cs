@@ -50,7 +50,7 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
       // The native value is cast to the enum unchecked, so an unknown code gives an undefined enum
       // value.
       int ret = global::CaptureParameters.NativeMethods.da(swigCPtr);
-      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.c) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.b();
+      if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
       return (ExposureTypeProxy)ret;
     }
   } // IExposureProxy

@@ -1,0 +1,1330 @@
+// The P/Invoke entry points of the instrument maker's native Brimeto.Ssi.CSWrapped.TotalStation library, declared from the
+// SWIG proxies that call them. The library itself is the device SDK and is not part of this build.
+namespace TotalStationTargets {
+
+using System;
+using System.Runtime.InteropServices;
+
+internal partial class NativeBindings {
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ButtonTypeVector_getitem")]
+  public static extern int ButtonTypeVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ButtonTypeVector_size")]
+  public static extern uint ButtonTypeVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IAngleAccuracyObservationProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IAngleAccuracyObservationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IAngleAccuracyObservationProxy_getHorizontalAngleAccuracy")]
+  public static extern double CSharp_IAngleAccuracyObservationProxy_getHorizontalAngleAccuracy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IAngleAccuracyObservationProxy_getVerticalAngleAccuracy")]
+  public static extern double CSharp_IAngleAccuracyObservationProxy_getVerticalAngleAccuracy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IAngleObservationProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IAngleObservationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IAngleObservationProxy_getAngles")]
+  public static extern IntPtr CSharp_IAngleObservationProxy_getAngles(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IAnglePrecisionObservationProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IAnglePrecisionObservationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IAnglePrecisionObservationProxy_getHorizontalAnglePrecision")]
+  public static extern double CSharp_IAnglePrecisionObservationProxy_getHorizontalAnglePrecision(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IAnglePrecisionObservationProxy_getVerticalAnglePrecision")]
+  public static extern double CSharp_IAnglePrecisionObservationProxy_getVerticalAnglePrecision(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IAutolockAutomaticCalibrationProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IAutolockAutomaticCalibrationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IAutolockAutomaticCalibrationProxy_getAutolockAutomaticCalibration")]
+  public static extern IntPtr CSharp_IAutolockAutomaticCalibrationProxy_getAutolockAutomaticCalibration(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IAutolockCalibrationProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IAutolockCalibrationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IAutolockCalibrationProxy_getAutolockCalibration")]
+  public static extern IntPtr CSharp_IAutolockCalibrationProxy_getAutolockCalibration(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IBoolServiceInfo_SWIGUpcast")]
+  public static extern IntPtr CSharp_IBoolServiceInfo_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IBoolServiceInfo_getValue")]
+  public static extern bool CSharp_IBoolServiceInfo_getValue(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IBrimeto360MiniTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IBrimeto360MiniTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IBrimeto360PassiveTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IBrimeto360PassiveTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICollimationErrorProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ICollimationErrorProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICollimationErrorProxy_getHorizontalAngle")]
+  public static extern double CSharp_ICollimationErrorProxy_getHorizontalAngle(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICollimationErrorProxy_getICollimationError")]
+  public static extern IntPtr CSharp_ICollimationErrorProxy_getICollimationError(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICollimationErrorProxy_getVerticalAngle")]
+  public static extern double CSharp_ICollimationErrorProxy_getVerticalAngle(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDataListenerProxy_director_connect")]
+  public static extern void CSharp_IDataListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.IDataListenerProxy.SwigDelegateIDataListenerProxy_0 jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDataListenerProxy_onDataUpdate")]
+  public static extern void CSharp_IDataListenerProxy_onDataUpdate(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDirectReflexAdvancedTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IDirectReflexAdvancedTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDirectReflexAdvancedTargetProxy_getDRSearchRangeMax")]
+  public static extern double CSharp_IDirectReflexAdvancedTargetProxy_getDRSearchRangeMax(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDirectReflexAdvancedTargetProxy_getDRSearchRangeMaxLimit")]
+  public static extern double CSharp_IDirectReflexAdvancedTargetProxy_getDRSearchRangeMaxLimit(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDirectReflexAdvancedTargetProxy_getDRSearchRangeMin")]
+  public static extern double CSharp_IDirectReflexAdvancedTargetProxy_getDRSearchRangeMin(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDirectReflexAdvancedTargetProxy_getDRSearchRangeMinLimit")]
+  public static extern double CSharp_IDirectReflexAdvancedTargetProxy_getDRSearchRangeMinLimit(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDirectReflexAdvancedTargetProxy_isUsingWeakSignal")]
+  public static extern bool CSharp_IDirectReflexAdvancedTargetProxy_isUsingWeakSignal(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDirectReflexAdvancedTargetProxy_setDRSearchRangeMax")]
+  public static extern void CSharp_IDirectReflexAdvancedTargetProxy_setDRSearchRangeMax(HandleRef jarg1, double jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDirectReflexAdvancedTargetProxy_setDRSearchRangeMin")]
+  public static extern void CSharp_IDirectReflexAdvancedTargetProxy_setDRSearchRangeMin(HandleRef jarg1, double jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDirectReflexAdvancedTargetProxy_useWeakSignal")]
+  public static extern void CSharp_IDirectReflexAdvancedTargetProxy_useWeakSignal(HandleRef jarg1, bool jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDirectReflexHighPowerLaserTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IDirectReflexHighPowerLaserTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDirectReflexHighPowerLaserTargetProxy_getLaserOffset")]
+  public static extern double CSharp_IDirectReflexHighPowerLaserTargetProxy_getLaserOffset(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDirectReflexTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IDirectReflexTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDirectReflexTargetProxy_getLaserPointerActive")]
+  public static extern bool CSharp_IDirectReflexTargetProxy_getLaserPointerActive(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDirectReflexTargetProxy_setLaserPointerActive")]
+  public static extern void CSharp_IDirectReflexTargetProxy_setLaserPointerActive(HandleRef jarg1, bool jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ILinkQualityListenerProxy_director_connect")]
+  public static extern void CSharp_ILinkQualityListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.ILinkQualityListenerProxy.LinkQualityCallback jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ILinkQualityListenerProxy_linkQuality")]
+  public static extern void CSharp_ILinkQualityListenerProxy_linkQuality(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ILongLongServiceInfo_SWIGUpcast")]
+  public static extern IntPtr CSharp_ILongLongServiceInfo_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ILongLongServiceInfo_getValue")]
+  public static extern long CSharp_ILongLongServiceInfo_getValue(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ILongServiceInfo_SWIGUpcast")]
+  public static extern IntPtr CSharp_ILongServiceInfo_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ILongServiceInfo_getValue")]
+  public static extern int CSharp_ILongServiceInfo_getValue(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterDistancePrecisionProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IMeasurementParameterDistancePrecisionProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterDistancePrecisionProxy_getStandardDeviation")]
+  public static extern double CSharp_IMeasurementParameterDistancePrecisionProxy_getStandardDeviation(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterDistancePrecisionProxy_getStandardDeviationMaxLimit")]
+  public static extern double CSharp_IMeasurementParameterDistancePrecisionProxy_getStandardDeviationMaxLimit(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterDistancePrecisionProxy_getStandardDeviationMinLimit")]
+  public static extern double CSharp_IMeasurementParameterDistancePrecisionProxy_getStandardDeviationMinLimit(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterDistancePrecisionProxy_setStandardDeviation")]
+  public static extern void CSharp_IMeasurementParameterDistancePrecisionProxy_setStandardDeviation(HandleRef jarg1, double jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterEdmTimeoutProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IMeasurementParameterEdmTimeoutProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterEdmTimeoutProxy_getEdmTimeout")]
+  public static extern int CSharp_IMeasurementParameterEdmTimeoutProxy_getEdmTimeout(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterEdmTimeoutProxy_getEdmTimeoutMaxLimit")]
+  public static extern int CSharp_IMeasurementParameterEdmTimeoutProxy_getEdmTimeoutMaxLimit(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterEdmTimeoutProxy_getEdmTimeoutMinLimit")]
+  public static extern int CSharp_IMeasurementParameterEdmTimeoutProxy_getEdmTimeoutMinLimit(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterEdmTimeoutProxy_setEdmTimeout")]
+  public static extern void CSharp_IMeasurementParameterEdmTimeoutProxy_setEdmTimeout(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterModeProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IMeasurementParameterModeProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterModeProxy_getMode")]
+  public static extern int CSharp_IMeasurementParameterModeProxy_getMode(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterModeProxy_isMeasurementModeSupported")]
+  public static extern bool CSharp_IMeasurementParameterModeProxy_isMeasurementModeSupported(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterModeProxy_listSupportedMeasurementModes")]
+  public static extern IntPtr CSharp_IMeasurementParameterModeProxy_listSupportedMeasurementModes(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterModeProxy_setMode")]
+  public static extern void CSharp_IMeasurementParameterModeProxy_setMode(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterPointListProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IMeasurementParameterPointListProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterPointListProxy_getPointList")]
+  public static extern IntPtr CSharp_IMeasurementParameterPointListProxy_getPointList(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterPointListProxy_setPointList")]
+  public static extern void CSharp_IMeasurementParameterPointListProxy_setPointList(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterProxy_getMeasurementParameterDistancePrecision")]
+  public static extern IntPtr CSharp_IMeasurementParameterProxy_getMeasurementParameterDistancePrecision(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterProxy_getMeasurementParameterEdmTimeout")]
+  public static extern IntPtr CSharp_IMeasurementParameterProxy_getMeasurementParameterEdmTimeout(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterProxy_getMeasurementParameterMode")]
+  public static extern IntPtr CSharp_IMeasurementParameterProxy_getMeasurementParameterMode(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterProxy_getMeasurementParameterPointList")]
+  public static extern IntPtr CSharp_IMeasurementParameterProxy_getMeasurementParameterPointList(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementParameterProxy_getMeasurementParameterType")]
+  public static extern int CSharp_IMeasurementParameterProxy_getMeasurementParameterType(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementStateChangedListenerProxy_director_connect")]
+  public static extern void CSharp_IMeasurementStateChangedListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.IMeasurementStateChangedListenerProxy.NativeStateChangedCallback jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementStateChangedListenerProxy_measurementStateChanged")]
+  public static extern void CSharp_IMeasurementStateChangedListenerProxy_measurementStateChanged(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IObservationVector_getitem")]
+  public static extern IntPtr CSharp_IObservationVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IObservationVector_size")]
+  public static extern uint CSharp_IObservationVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IOpticalCollimationErrorProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IOpticalCollimationErrorProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IOpticalCollimationErrorProxy_getOpticalCollimationError")]
+  public static extern IntPtr CSharp_IOpticalCollimationErrorProxy_getOpticalCollimationError(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IRadioConfigurationTSProxy_GetChannel")]
+  public static extern int CSharp_IRadioConfigurationTSProxy_GetChannel(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IRadioConfigurationTSProxy_GetChannelMax")]
+  public static extern int CSharp_IRadioConfigurationTSProxy_GetChannelMax(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IRadioConfigurationTSProxy_GetChannelMin")]
+  public static extern int CSharp_IRadioConfigurationTSProxy_GetChannelMin(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IRadioConfigurationTSProxy_GetNetworkId")]
+  public static extern int CSharp_IRadioConfigurationTSProxy_GetNetworkId(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IRadioConfigurationTSProxy_GetNetworkIdMax")]
+  public static extern int CSharp_IRadioConfigurationTSProxy_GetNetworkIdMax(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IRadioConfigurationTSProxy_GetNetworkIdMin")]
+  public static extern int CSharp_IRadioConfigurationTSProxy_GetNetworkIdMin(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IRadioConfigurationTSProxy_GetRadioMode")]
+  public static extern int CSharp_IRadioConfigurationTSProxy_GetRadioMode(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IRadioConfigurationTSProxy_SetChannel")]
+  public static extern void CSharp_IRadioConfigurationTSProxy_SetChannel(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IRadioConfigurationTSProxy_SetNetworkId")]
+  public static extern void CSharp_IRadioConfigurationTSProxy_SetNetworkId(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IReflectiveFoilStickerTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IReflectiveFoilStickerTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IRuntimeInfoProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IRuntimeInfoProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IRuntimeLeftInfoProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IRuntimeLeftInfoProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchObservationsListenerProxy_director_connect")]
+  public static extern void CSharp_ISearchObservationsListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.ISearchObservationsListenerProxy.SwigDelegateISearchObservationsListenerProxy_0 jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchObservationsListenerProxy_observationSearch")]
+  public static extern void CSharp_ISearchObservationsListenerProxy_observationSearch(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterAbsoluteAnglesProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISearchParameterAbsoluteAnglesProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterAbsoluteAnglesProxy_getHorizontalStartAngle")]
+  public static extern double CSharp_ISearchParameterAbsoluteAnglesProxy_getHorizontalStartAngle(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterAbsoluteAnglesProxy_getHorizontalStopAngle")]
+  public static extern double CSharp_ISearchParameterAbsoluteAnglesProxy_getHorizontalStopAngle(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterAbsoluteAnglesProxy_getVerticalAngle")]
+  public static extern double CSharp_ISearchParameterAbsoluteAnglesProxy_getVerticalAngle(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterAbsoluteAnglesProxy_setHorizontalStartAngle")]
+  public static extern void CSharp_ISearchParameterAbsoluteAnglesProxy_setHorizontalStartAngle(HandleRef jarg1, double jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterAbsoluteAnglesProxy_setHorizontalStopAngle")]
+  public static extern void CSharp_ISearchParameterAbsoluteAnglesProxy_setHorizontalStopAngle(HandleRef jarg1, double jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterAbsoluteAnglesProxy_setVerticalAngle")]
+  public static extern void CSharp_ISearchParameterAbsoluteAnglesProxy_setVerticalAngle(HandleRef jarg1, double jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchProgressListenerProxy_director_connect")]
+  public static extern void CSharp_ISearchProgressListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.ISearchProgressListenerProxy.SearchProgressCallback jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchProgressListenerProxy_searchProgressChanged")]
+  public static extern void CSharp_ISearchProgressListenerProxy_searchProgressChanged(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchStateChangedListenerProxy_director_connect")]
+  public static extern void CSharp_ISearchStateChangedListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.ISearchStateChangedListenerProxy.SearchStateChangedCallback jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchStateChangedListenerProxy_searchStateChanged")]
+  public static extern void CSharp_ISearchStateChangedListenerProxy_searchStateChanged(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMultiTargetSearchProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiMultiTargetSearchProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMultiTargetSearchProxy_addSearchObservationsListener")]
+  public static extern void CSharp_ISsiMultiTargetSearchProxy_addSearchObservationsListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMultiTargetSearchProxy_addSearchProgressListener")]
+  public static extern void CSharp_ISsiMultiTargetSearchProxy_addSearchProgressListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMultiTargetSearchProxy_addSearchStateChangedListener")]
+  public static extern void CSharp_ISsiMultiTargetSearchProxy_addSearchStateChangedListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMultiTargetSearchProxy_cancelSearch")]
+  public static extern void CSharp_ISsiMultiTargetSearchProxy_cancelSearch(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMultiTargetSearchProxy_createParameter")]
+  public static extern IntPtr CSharp_ISsiMultiTargetSearchProxy_createParameter(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMultiTargetSearchProxy_getSearchState")]
+  public static extern int CSharp_ISsiMultiTargetSearchProxy_getSearchState(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMultiTargetSearchProxy_getSsiMultiTargetSearch")]
+  public static extern IntPtr CSharp_ISsiMultiTargetSearchProxy_getSsiMultiTargetSearch(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMultiTargetSearchProxy_isSearchParameterSupported")]
+  public static extern bool CSharp_ISsiMultiTargetSearchProxy_isSearchParameterSupported(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMultiTargetSearchProxy_listSupportedSearchParameterTypes")]
+  public static extern IntPtr CSharp_ISsiMultiTargetSearchProxy_listSupportedSearchParameterTypes(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMultiTargetSearchProxy_removeSearchObservationsListener")]
+  public static extern void CSharp_ISsiMultiTargetSearchProxy_removeSearchObservationsListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMultiTargetSearchProxy_removeSearchProgressListener")]
+  public static extern void CSharp_ISsiMultiTargetSearchProxy_removeSearchProgressListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMultiTargetSearchProxy_removeSearchStateChangedListener")]
+  public static extern void CSharp_ISsiMultiTargetSearchProxy_removeSearchStateChangedListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMultiTargetSearchProxy_search")]
+  public static extern void CSharp_ISsiMultiTargetSearchProxy_search(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiPpmCorrectionParameterProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiPpmCorrectionParameterProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiPpmCorrectionParameterProxy_getCarrierWaveLength")]
+  public static extern double CSharp_ISsiPpmCorrectionParameterProxy_getCarrierWaveLength(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiPpmCorrectionParameterProxy_getRefractiveIndex")]
+  public static extern double CSharp_ISsiPpmCorrectionParameterProxy_getRefractiveIndex(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiPpmCorrectionParameterProxy_getSsiPpmCorrectionParameter")]
+  public static extern IntPtr CSharp_ISsiPpmCorrectionParameterProxy_getSsiPpmCorrectionParameter(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiPressureProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiPressureProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiPressureProxy_getPressure")]
+  public static extern double CSharp_ISsiPressureProxy_getPressure(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiPressureProxy_getSsiPressure")]
+  public static extern IntPtr CSharp_ISsiPressureProxy_getSsiPressure(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiRadioConfigurationTSProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiRadioConfigurationTSProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiRadioConfigurationTSProxy_createRadioConfiguration")]
+  public static extern IntPtr CSharp_ISsiRadioConfigurationTSProxy_createRadioConfiguration(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiRadioConfigurationTSProxy_getRadioConfiguration")]
+  public static extern IntPtr CSharp_ISsiRadioConfigurationTSProxy_getRadioConfiguration(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiRadioConfigurationTSProxy_getSsiRadioConfiguration")]
+  public static extern IntPtr CSharp_ISsiRadioConfigurationTSProxy_getSsiRadioConfiguration(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiRadioConfigurationTSProxy_isSupported")]
+  public static extern bool CSharp_ISsiRadioConfigurationTSProxy_isSupported(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiRadioConfigurationTSProxy_listSupportedRadioModes")]
+  public static extern IntPtr CSharp_ISsiRadioConfigurationTSProxy_listSupportedRadioModes(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiRadioConfigurationTSProxy_setRadioConfiguration")]
+  public static extern void CSharp_ISsiRadioConfigurationTSProxy_setRadioConfiguration(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetsProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiTargetsProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetsProxy_addTargetChangedListener")]
+  public static extern void CSharp_ISsiTargetsProxy_addTargetChangedListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetsProxy_createTarget")]
+  public static extern IntPtr CSharp_ISsiTargetsProxy_createTarget(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetsProxy_getCurrentTarget")]
+  public static extern IntPtr CSharp_ISsiTargetsProxy_getCurrentTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetsProxy_getSsiTargets")]
+  public static extern IntPtr CSharp_ISsiTargetsProxy_getSsiTargets(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetsProxy_isTargetSupported")]
+  public static extern bool CSharp_ISsiTargetsProxy_isTargetSupported(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetsProxy_listSupportedTargetTypes")]
+  public static extern IntPtr CSharp_ISsiTargetsProxy_listSupportedTargetTypes(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetsProxy_removeTargetChangedListener")]
+  public static extern void CSharp_ISsiTargetsProxy_removeTargetChangedListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetsProxy_setTarget")]
+  public static extern void CSharp_ISsiTargetsProxy_setTarget(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTemperatureProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiTemperatureProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTemperatureProxy_getSsiTemperature")]
+  public static extern IntPtr CSharp_ISsiTemperatureProxy_getSsiTemperature(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTemperatureProxy_getTemperature")]
+  public static extern double CSharp_ISsiTemperatureProxy_getTemperature(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltCompensatorProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiTiltCompensatorProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltCompensatorProxy_getEnabled")]
+  public static extern bool CSharp_ISsiTiltCompensatorProxy_getEnabled(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltCompensatorProxy_getSsiTiltCompensator")]
+  public static extern IntPtr CSharp_ISsiTiltCompensatorProxy_getSsiTiltCompensator(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiTiltProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltProxy_addStreamingStateChangedListener")]
+  public static extern void CSharp_ISsiTiltProxy_addStreamingStateChangedListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltProxy_addTiltChangedListener")]
+  public static extern void CSharp_ISsiTiltProxy_addTiltChangedListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltProxy_addTiltStateChangedListener")]
+  public static extern void CSharp_ISsiTiltProxy_addTiltStateChangedListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltProxy_getSsiTilt")]
+  public static extern IntPtr CSharp_ISsiTiltProxy_getSsiTilt(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltProxy_getStreamingState")]
+  public static extern int CSharp_ISsiTiltProxy_getStreamingState(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltProxy_getTilt")]
+  public static extern IntPtr CSharp_ISsiTiltProxy_getTilt(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltProxy_isTiltStateSupported")]
+  public static extern bool CSharp_ISsiTiltProxy_isTiltStateSupported(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltProxy_listSupportedTiltStates")]
+  public static extern IntPtr CSharp_ISsiTiltProxy_listSupportedTiltStates(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltProxy_removeStreamingStateChangedListener")]
+  public static extern void CSharp_ISsiTiltProxy_removeStreamingStateChangedListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltProxy_removeTiltChangedListener")]
+  public static extern void CSharp_ISsiTiltProxy_removeTiltChangedListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltProxy_removeTiltStateChangedListener")]
+  public static extern void CSharp_ISsiTiltProxy_removeTiltStateChangedListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltProxy_startStreamingTiltValues")]
+  public static extern void CSharp_ISsiTiltProxy_startStreamingTiltValues(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltProxy_stopStreamingTiltValues")]
+  public static extern void CSharp_ISsiTiltProxy_stopStreamingTiltValues(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITrackingObservationsListenerProxy_director_connect")]
+  public static extern void CSharp_ITrackingObservationsListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.ITrackingObservationsListenerProxy.ObservationTrackedCallback jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITrackingObservationsListenerProxy_observationTracked")]
+  public static extern void CSharp_ITrackingObservationsListenerProxy_observationTracked(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITrackingStateChangedListenerProxy_director_connect")]
+  public static extern void CSharp_ITrackingStateChangedListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.ITrackingStateChangedListenerProxy.TrackingStateChangedCallback jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITrackingStateChangedListenerProxy_trackingStateChanged")]
+  public static extern void CSharp_ITrackingStateChangedListenerProxy_trackingStateChanged(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITurnToParameterVerticalAngleProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ITurnToParameterVerticalAngleProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITurnToParameterVerticalAngleProxy_getTurnToParameterType")]
+  public static extern int CSharp_ITurnToParameterVerticalAngleProxy_getTurnToParameterType(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITurnToParameterVerticalAngleProxy_getVerticalAngle")]
+  public static extern double CSharp_ITurnToParameterVerticalAngleProxy_getVerticalAngle(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITurnToParameterVerticalAngleProxy_setVerticalAngle")]
+  public static extern void CSharp_ITurnToParameterVerticalAngleProxy_setVerticalAngle(HandleRef jarg1, double jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITurnToStateChangedListenerProxy_director_connect")]
+  public static extern void CSharp_ITurnToStateChangedListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.ITurnToStateChangedListenerProxy.TurnToStateChangedCallback jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITurnToStateChangedListenerProxy_turnToStateChanged")]
+  public static extern void CSharp_ITurnToStateChangedListenerProxy_turnToStateChanged(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_InstrumentFaceVector_getitem")]
+  public static extern int CSharp_InstrumentFaceVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_InstrumentFaceVector_size")]
+  public static extern uint CSharp_InstrumentFaceVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IntVectorTS_getitem")]
+  public static extern int CSharp_IntVectorTS_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IntVectorTS_size")]
+  public static extern uint CSharp_IntVectorTS_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_InvalidTrackingObservationsExceptionProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_InvalidTrackingObservationsExceptionProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_InvalidTrackingObservationsExceptionProxy_isTargetLostOnMeasurement")]
+  public static extern bool CSharp_InvalidTrackingObservationsExceptionProxy_isTargetLostOnMeasurement(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_InvalidTrackingObservationsExceptionProxy_isTiltOutOfRange")]
+  public static extern bool CSharp_InvalidTrackingObservationsExceptionProxy_isTiltOutOfRange(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_InvalidTrackingObservationsExceptionProxy_isWrongTargetDistance")]
+  public static extern bool CSharp_InvalidTrackingObservationsExceptionProxy_isWrongTargetDistance(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_InvalidTrackingObservationsExceptionProxy_multipleReflectiveObjectsDetected")]
+  public static extern bool CSharp_InvalidTrackingObservationsExceptionProxy_multipleReflectiveObjectsDetected(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_JoystickTurnTypeVector_getitem")]
+  public static extern int CSharp_JoystickTurnTypeVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_JoystickTurnTypeVector_size")]
+  public static extern uint CSharp_JoystickTurnTypeVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_RectangleProxy_Height_get")]
+  public static extern int CSharp_RectangleProxy_Height_get(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_RectangleProxy_Height_set")]
+  public static extern void CSharp_RectangleProxy_Height_set(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_RectangleProxy_Width_get")]
+  public static extern int CSharp_RectangleProxy_Width_get(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_RectangleProxy_Width_set")]
+  public static extern void CSharp_RectangleProxy_Width_set(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_RectangleProxy_X_get")]
+  public static extern int CSharp_RectangleProxy_X_get(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_RectangleProxy_X_set")]
+  public static extern void CSharp_RectangleProxy_X_set(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_RectangleProxy_Y_get")]
+  public static extern int CSharp_RectangleProxy_Y_get(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_RectangleProxy_Y_set")]
+  public static extern void CSharp_RectangleProxy_Y_set(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_SearchObservationsEventProxy_getObservation")]
+  public static extern IntPtr CSharp_SearchObservationsEventProxy_getObservation(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_SearchParameterTypeVector_getitem")]
+  public static extern int CSharp_SearchParameterTypeVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_SearchParameterTypeVector_size")]
+  public static extern uint CSharp_SearchParameterTypeVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_StatusLightTypeVector_getitem")]
+  public static extern int CSharp_StatusLightTypeVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_StatusLightTypeVector_size")]
+  public static extern uint CSharp_StatusLightTypeVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TargetAimingParameterTypeVector_getitem")]
+  public static extern int CSharp_TargetAimingParameterTypeVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TargetAimingParameterTypeVector_size")]
+  public static extern uint CSharp_TargetAimingParameterTypeVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TargetChangedEventProxy_getTarget")]
+  public static extern IntPtr CSharp_TargetChangedEventProxy_getTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TargetStateVector_getitem")]
+  public static extern int CSharp_TargetStateVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TargetStateVector_size")]
+  public static extern uint CSharp_TargetStateVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TargetTypeVector_getitem")]
+  public static extern int CSharp_TargetTypeVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TargetTypeVector_size")]
+  public static extern uint CSharp_TargetTypeVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TurnToSettingsProxy_getFeatures")]
+  public static extern IntPtr CSharp_TurnToSettingsProxy_getFeatures(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TurnToSettingsProxy_getParameter")]
+  public static extern IntPtr CSharp_TurnToSettingsProxy_getParameter(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TurnToStateChangedEventProxy_getTurnToState")]
+  public static extern int CSharp_TurnToStateChangedEventProxy_getTurnToState(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_WorkingModeVector_getitem")]
+  public static extern int CSharp_WorkingModeVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_WorkingModeVector_size")]
+  public static extern uint CSharp_WorkingModeVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IAngleAccuracyObservationProxy")]
+  public static extern void CSharp_delete_IAngleAccuracyObservationProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IAngleObservationProxy")]
+  public static extern void CSharp_delete_IAngleObservationProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IAnglePrecisionObservationProxy")]
+  public static extern void CSharp_delete_IAnglePrecisionObservationProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IAutolockAutomaticCalibrationProxy")]
+  public static extern void CSharp_delete_IAutolockAutomaticCalibrationProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IAutolockCalibrationProxy")]
+  public static extern void CSharp_delete_IAutolockCalibrationProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IBoolServiceInfo")]
+  public static extern void CSharp_delete_IBoolServiceInfo(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IBrimeto360MiniTargetProxy")]
+  public static extern void CSharp_delete_IBrimeto360MiniTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IBrimeto360PassiveTargetProxy")]
+  public static extern void CSharp_delete_IBrimeto360PassiveTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ICollimationErrorProxy")]
+  public static extern void CSharp_delete_ICollimationErrorProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IDataListenerProxy")]
+  public static extern void CSharp_delete_IDataListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IDirectReflexAdvancedTargetProxy")]
+  public static extern void CSharp_delete_IDirectReflexAdvancedTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IDirectReflexHighPowerLaserTargetProxy")]
+  public static extern void CSharp_delete_IDirectReflexHighPowerLaserTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IDirectReflexTargetProxy")]
+  public static extern void CSharp_delete_IDirectReflexTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ILinkQualityListenerProxy")]
+  public static extern void CSharp_delete_ILinkQualityListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ILongLongServiceInfo")]
+  public static extern void CSharp_delete_ILongLongServiceInfo(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ILongServiceInfo")]
+  public static extern void CSharp_delete_ILongServiceInfo(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IMeasurementParameterDistancePrecisionProxy")]
+  public static extern void CSharp_delete_IMeasurementParameterDistancePrecisionProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IMeasurementParameterEdmTimeoutProxy")]
+  public static extern void CSharp_delete_IMeasurementParameterEdmTimeoutProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IMeasurementParameterModeProxy")]
+  public static extern void CSharp_delete_IMeasurementParameterModeProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IMeasurementParameterPointListProxy")]
+  public static extern void CSharp_delete_IMeasurementParameterPointListProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IMeasurementParameterProxy")]
+  public static extern void CSharp_delete_IMeasurementParameterProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IMeasurementStateChangedListenerProxy")]
+  public static extern void CSharp_delete_IMeasurementStateChangedListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IObservationVector")]
+  public static extern void CSharp_delete_IObservationVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IOpticalCollimationErrorProxy")]
+  public static extern void CSharp_delete_IOpticalCollimationErrorProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IRadioConfigurationTSProxy")]
+  public static extern void CSharp_delete_IRadioConfigurationTSProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IReflectiveFoilStickerTargetProxy")]
+  public static extern void CSharp_delete_IReflectiveFoilStickerTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IRuntimeInfoProxy")]
+  public static extern void CSharp_delete_IRuntimeInfoProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IRuntimeLeftInfoProxy")]
+  public static extern void CSharp_delete_IRuntimeLeftInfoProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISearchObservationsListenerProxy")]
+  public static extern void CSharp_delete_ISearchObservationsListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISearchParameterAbsoluteAnglesProxy")]
+  public static extern void CSharp_delete_ISearchParameterAbsoluteAnglesProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISearchProgressListenerProxy")]
+  public static extern void CSharp_delete_ISearchProgressListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISearchStateChangedListenerProxy")]
+  public static extern void CSharp_delete_ISearchStateChangedListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiMultiTargetSearchProxy")]
+  public static extern void CSharp_delete_ISsiMultiTargetSearchProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiPpmCorrectionParameterProxy")]
+  public static extern void CSharp_delete_ISsiPpmCorrectionParameterProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiPressureProxy")]
+  public static extern void CSharp_delete_ISsiPressureProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiRadioConfigurationTSProxy")]
+  public static extern void CSharp_delete_ISsiRadioConfigurationTSProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiTargetsProxy")]
+  public static extern void CSharp_delete_ISsiTargetsProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiTemperatureProxy")]
+  public static extern void CSharp_delete_ISsiTemperatureProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiTiltCompensatorProxy")]
+  public static extern void CSharp_delete_ISsiTiltCompensatorProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiTiltProxy")]
+  public static extern void CSharp_delete_ISsiTiltProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ITrackingObservationsListenerProxy")]
+  public static extern void CSharp_delete_ITrackingObservationsListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ITrackingStateChangedListenerProxy")]
+  public static extern void CSharp_delete_ITrackingStateChangedListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ITurnToParameterVerticalAngleProxy")]
+  public static extern void CSharp_delete_ITurnToParameterVerticalAngleProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ITurnToStateChangedListenerProxy")]
+  public static extern void CSharp_delete_ITurnToStateChangedListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_InstrumentFaceVector")]
+  public static extern void CSharp_delete_InstrumentFaceVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IntVectorTS")]
+  public static extern void CSharp_delete_IntVectorTS(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_InvalidTrackingObservationsExceptionProxy")]
+  public static extern void CSharp_delete_InvalidTrackingObservationsExceptionProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_JoystickTurnTypeVector")]
+  public static extern void CSharp_delete_JoystickTurnTypeVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_RectangleProxy")]
+  public static extern void CSharp_delete_RectangleProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_SearchObservationsEventProxy")]
+  public static extern void CSharp_delete_SearchObservationsEventProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_SearchParameterTypeVector")]
+  public static extern void CSharp_delete_SearchParameterTypeVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_StatusLightTypeVector")]
+  public static extern void CSharp_delete_StatusLightTypeVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_TargetAimingParameterTypeVector")]
+  public static extern void CSharp_delete_TargetAimingParameterTypeVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_TargetChangedEventProxy")]
+  public static extern void CSharp_delete_TargetChangedEventProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_TargetStateVector")]
+  public static extern void CSharp_delete_TargetStateVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_TargetTypeVector")]
+  public static extern void CSharp_delete_TargetTypeVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_TurnToSettingsProxy")]
+  public static extern void CSharp_delete_TurnToSettingsProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_TurnToStateChangedEventProxy")]
+  public static extern void CSharp_delete_TurnToStateChangedEventProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_WorkingModeVector")]
+  public static extern void CSharp_delete_WorkingModeVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_IDataListenerProxy")]
+  public static extern IntPtr CSharp_new_IDataListenerProxy();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_ILinkQualityListenerProxy")]
+  public static extern IntPtr CSharp_new_ILinkQualityListenerProxy();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_IMeasurementStateChangedListenerProxy")]
+  public static extern IntPtr CSharp_new_IMeasurementStateChangedListenerProxy();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_IObservationVector")]
+  public static extern IntPtr CSharp_new_IObservationVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_ISearchObservationsListenerProxy")]
+  public static extern IntPtr CSharp_new_ISearchObservationsListenerProxy();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_ISearchProgressListenerProxy")]
+  public static extern IntPtr CSharp_new_ISearchProgressListenerProxy();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_ISearchStateChangedListenerProxy")]
+  public static extern IntPtr CSharp_new_ISearchStateChangedListenerProxy();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_ITrackingObservationsListenerProxy")]
+  public static extern IntPtr CSharp_new_ITrackingObservationsListenerProxy();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_ITrackingStateChangedListenerProxy")]
+  public static extern IntPtr CSharp_new_ITrackingStateChangedListenerProxy();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_ITurnToStateChangedListenerProxy")]
+  public static extern IntPtr CSharp_new_ITurnToStateChangedListenerProxy();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_InstrumentFaceVector")]
+  public static extern IntPtr CSharp_new_InstrumentFaceVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_IntVectorTS")]
+  public static extern IntPtr CSharp_new_IntVectorTS();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_InvalidTrackingObservationsExceptionProxy__SWIG_0")]
+  public static extern IntPtr CSharp_new_InvalidTrackingObservationsExceptionProxy__SWIG_0(bool jarg1, bool jarg2, bool jarg3, bool jarg4, string jarg5, int jarg6);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_InvalidTrackingObservationsExceptionProxy__SWIG_1")]
+  public static extern IntPtr CSharp_new_InvalidTrackingObservationsExceptionProxy__SWIG_1(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_JoystickTurnTypeVector")]
+  public static extern IntPtr CSharp_new_JoystickTurnTypeVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_RectangleProxy__SWIG_0")]
+  public static extern IntPtr CSharp_new_RectangleProxy__SWIG_0();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_RectangleProxy__SWIG_1")]
+  public static extern IntPtr CSharp_new_RectangleProxy__SWIG_1(int jarg1, int jarg2, int jarg3, int jarg4);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_SearchObservationsEventProxy")]
+  public static extern IntPtr CSharp_new_SearchObservationsEventProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_SearchParameterTypeVector")]
+  public static extern IntPtr CSharp_new_SearchParameterTypeVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_StatusLightTypeVector")]
+  public static extern IntPtr CSharp_new_StatusLightTypeVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_TargetAimingParameterTypeVector")]
+  public static extern IntPtr CSharp_new_TargetAimingParameterTypeVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_TargetChangedEventProxy")]
+  public static extern IntPtr CSharp_new_TargetChangedEventProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_TargetStateVector")]
+  public static extern IntPtr CSharp_new_TargetStateVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_TargetTypeVector")]
+  public static extern IntPtr CSharp_new_TargetTypeVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_TurnToSettingsProxy__SWIG_0")]
+  public static extern IntPtr CSharp_new_TurnToSettingsProxy__SWIG_0(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_TurnToSettingsProxy__SWIG_1")]
+  public static extern IntPtr CSharp_new_TurnToSettingsProxy__SWIG_1(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_TurnToStateChangedEventProxy")]
+  public static extern IntPtr CSharp_new_TurnToStateChangedEventProxy(int jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_WorkingModeVector")]
+  public static extern IntPtr CSharp_new_WorkingModeVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="DataUpdate_getObservation")]
+  public static extern IntPtr DataUpdate_getObservation(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="DisplayElementTypeVector_getitem")]
+  public static extern int DisplayElementTypeVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="DisplayElementTypeVector_size")]
+  public static extern uint DisplayElementTypeVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="IButtonListenerProxy_director_connect")]
+  public static extern void IButtonListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.IButtonListenerProxy.SwigDelegateIButtonListenerProxy_0 jarg2, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.IButtonListenerProxy.SwigDelegateIButtonListenerProxy_1 jarg3, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.IButtonListenerProxy.SwigDelegateIButtonListenerProxy_2 jarg4);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="IButtonListenerProxy_onButtonDown")]
+  public static extern void IButtonListenerProxy_onButtonDown(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="IButtonListenerProxy_onButtonLongPressed")]
+  public static extern void IButtonListenerProxy_onButtonLongPressed(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="IButtonListenerProxy_onButtonUp")]
+  public static extern void IButtonListenerProxy_onButtonUp(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ICalibrationRequirementSlopeDistanceProxy_SWIGSmartPtrUpcast")]
+  public static extern IntPtr ICalibrationRequirementSlopeDistanceProxy_SWIGSmartPtrUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ICalibrationRequirementSlopeDistanceProxy_getCalibrationRequirementSlopeDistance")]
+  public static extern IntPtr ICalibrationRequirementSlopeDistanceProxy_getCalibrationRequirementSlopeDistance(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ICalibrationRequirementSlopeDistanceProxy_getSlopeDistanceMax")]
+  public static extern double ICalibrationRequirementSlopeDistanceProxy_getSlopeDistanceMax(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ICalibrationRequirementSlopeDistanceProxy_getSlopeDistanceMin")]
+  public static extern double ICalibrationRequirementSlopeDistanceProxy_getSlopeDistanceMin(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ICalibrationRequirementVerticalAngleProxy_SWIGSmartPtrUpcast")]
+  public static extern IntPtr ICalibrationRequirementVerticalAngleProxy_SWIGSmartPtrUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ICalibrationRequirementVerticalAngleProxy_getCalibrationRequirementVerticalAngle")]
+  public static extern IntPtr ICalibrationRequirementVerticalAngleProxy_getCalibrationRequirementVerticalAngle(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ICalibrationRequirementVerticalAngleProxy_getVerticalAngleMax")]
+  public static extern double ICalibrationRequirementVerticalAngleProxy_getVerticalAngleMax(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ICalibrationRequirementVerticalAngleProxy_getVerticalAngleMin")]
+  public static extern double ICalibrationRequirementVerticalAngleProxy_getVerticalAngleMin(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITSObservationProxy_clone")]
+  public static extern IntPtr ITSObservationProxy_clone(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITSObservationProxy_getAngleAccuracyObservation")]
+  public static extern IntPtr ITSObservationProxy_getAngleAccuracyObservation(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITSObservationProxy_getAngleObservation")]
+  public static extern IntPtr ITSObservationProxy_getAngleObservation(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITSObservationProxy_getAnglePrecisionObservation")]
+  public static extern IntPtr ITSObservationProxy_getAnglePrecisionObservation(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITSObservationProxy_getDistanceAccuracyObservation")]
+  public static extern IntPtr ITSObservationProxy_getDistanceAccuracyObservation(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITSObservationProxy_getDistanceObservation")]
+  public static extern IntPtr ITSObservationProxy_getDistanceObservation(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITSObservationProxy_getDistancePrecisionObservation")]
+  public static extern IntPtr ITSObservationProxy_getDistancePrecisionObservation(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITSObservationProxy_getObservationType")]
+  public static extern int ITSObservationProxy_getObservationType(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITSObservationProxy_getTiltObservation")]
+  public static extern IntPtr ITSObservationProxy_getTiltObservation(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITSObservationProxy_getTimeObservation")]
+  public static extern IntPtr ITSObservationProxy_getTimeObservation(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetAimingParameterProxy2ITargetAimingParameterKnobSpeedProxy")]
+  public static extern IntPtr ITargetAimingParameterProxy2ITargetAimingParameterKnobSpeedProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetAimingParameterProxy2ITargetAimingParameterLostTargetFollowTimeProxy")]
+  public static extern IntPtr ITargetAimingParameterProxy2ITargetAimingParameterLostTargetFollowTimeProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetAimingParameterProxy_getTargetAimingParameterType")]
+  public static extern int ITargetAimingParameterProxy_getTargetAimingParameterType(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetChangedListenerProxy_director_callback")]
+  public static extern void ITargetChangedListenerProxy_director_callback(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.ITargetChangedListenerProxy.SwigDelegateITargetChangedListenerProxy_0 jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetChangedListenerProxy_targetChanged")]
+  public static extern void ITargetChangedListenerProxy_targetChanged(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getBrimeto360MiniTarget")]
+  public static extern IntPtr ITargetProxy_getBrimeto360MiniTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getBrimeto360PassiveTarget")]
+  public static extern IntPtr ITargetProxy_getBrimeto360PassiveTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getBrimeto360Target")]
+  public static extern IntPtr ITargetProxy_getBrimeto360Target(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getBrimetoActiveTrack360Target")]
+  public static extern IntPtr ITargetProxy_getBrimetoActiveTrack360Target(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getBrimetoMultiTrackMachineControlTarget")]
+  public static extern IntPtr ITargetProxy_getBrimetoMultiTrackMachineControlTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getBrimetoMultiTrackPassiveTarget")]
+  public static extern IntPtr ITargetProxy_getBrimetoMultiTrackPassiveTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getBrimetoMultiTrackTarget")]
+  public static extern IntPtr ITargetProxy_getBrimetoMultiTrackTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getCateye360DegreeTarget")]
+  public static extern IntPtr ITargetProxy_getCateye360DegreeTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getCateyeStickerTarget")]
+  public static extern IntPtr ITargetProxy_getCateyeStickerTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getDirectReflexAdvancedTarget")]
+  public static extern IntPtr ITargetProxy_getDirectReflexAdvancedTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getDirectReflexHighPowerLaserTarget")]
+  public static extern IntPtr ITargetProxy_getDirectReflexHighPowerLaserTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getDirectReflexTarget")]
+  public static extern IntPtr ITargetProxy_getDirectReflexTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getGreenHighPowerLaserTarget")]
+  public static extern IntPtr ITargetProxy_getGreenHighPowerLaserTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getPrism360DegreeTarget")]
+  public static extern IntPtr ITargetProxy_getPrism360DegreeTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getPrismAdvancedTarget")]
+  public static extern IntPtr ITargetProxy_getPrismAdvancedTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getPrismFinelockLongRangeTarget")]
+  public static extern IntPtr ITargetProxy_getPrismFinelockLongRangeTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getPrismFinelockTarget")]
+  public static extern IntPtr ITargetProxy_getPrismFinelockTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getPrismIdTarget")]
+  public static extern IntPtr ITargetProxy_getPrismIdTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getPrismLongRangeTarget")]
+  public static extern IntPtr ITargetProxy_getPrismLongRangeTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getPrismTarget")]
+  public static extern IntPtr ITargetProxy_getPrismTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getPrismWithSizeTarget")]
+  public static extern IntPtr ITargetProxy_getPrismWithSizeTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getReflectiveFoilStickerTarget")]
+  public static extern IntPtr ITargetProxy_getReflectiveFoilStickerTarget(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITargetProxy_getTargetType")]
+  public static extern int ITargetProxy_getTargetType(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITiltChangedListenerProxy_director_connect")]
+  public static extern void ITiltChangedListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.ITiltChangedListenerProxy.SwigDelegateITiltChangedListenerProxy_0 jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITiltChangedListenerProxy_tiltChanged")]
+  public static extern void ITiltChangedListenerProxy_tiltChanged(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITiltCompensatorCalibrationProxy_SWIGUpcast")]
+  public static extern IntPtr ITiltCompensatorCalibrationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITiltObservationProxy_SWIGUpcast")]
+  public static extern IntPtr ITiltObservationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITiltObservationProxy_getSighting")]
+  public static extern double ITiltObservationProxy_getSighting(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITiltObservationProxy_getTrunnion")]
+  public static extern double ITiltObservationProxy_getTrunnion(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITiltOffsetProxy_SWIGUpcast")]
+  public static extern IntPtr ITiltOffsetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITiltOffsetProxy_getSighting")]
+  public static extern double ITiltOffsetProxy_getSighting(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITiltOffsetProxy_getTrunnion")]
+  public static extern double ITiltOffsetProxy_getTrunnion(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITiltStateChangedListenerProxy_tiltStateChanged")]
+  public static extern void ITiltStateChangedListenerProxy_tiltStateChanged(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITimeObservationProxy_SWIGUpcast")]
+  public static extern IntPtr ITimeObservationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITimeObservationProxy_getTickCount")]
+  public static extern long ITimeObservationProxy_getTickCount(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITimeObservationProxy_getTimeUtc")]
+  public static extern double ITimeObservationProxy_getTimeUtc(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITrackerCollimationErrorProxy_SWIGUpcast")]
+  public static extern IntPtr ITrackerCollimationErrorProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITurnToFeatureDualSpeedProxy_SWIGUpcast")]
+  public static extern IntPtr ITurnToFeatureDualSpeedProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITurnToFeatureDualSpeedProxy_getHorizontalAngleSpeed")]
+  public static extern double ITurnToFeatureDualSpeedProxy_getHorizontalAngleSpeed(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITurnToFeatureDualSpeedProxy_getMaximumSpeed")]
+  public static extern double ITurnToFeatureDualSpeedProxy_getMaximumSpeed(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITurnToFeatureDualSpeedProxy_getVerticalAngleSpeed")]
+  public static extern double ITurnToFeatureDualSpeedProxy_getVerticalAngleSpeed(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITurnToFeatureDualSpeedProxy_setHorizontalAngleSpeed")]
+  public static extern void ITurnToFeatureDualSpeedProxy_setHorizontalAngleSpeed(HandleRef jarg1, double jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITurnToFeatureDualSpeedProxy_setVerticalAngleSpeed")]
+  public static extern void ITurnToFeatureDualSpeedProxy_setVerticalAngleSpeed(HandleRef jarg1, double jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITurningStateChangedListenerProxy_director_connect")]
+  public static extern void ITurningStateChangedListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.ITurningStateChangedListenerProxy.TurningStateChangedCallback jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ITurningStateChangedListenerProxy_onTurningStateChanged")]
+  public static extern void ITurningStateChangedListenerProxy_onTurningStateChanged(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="MeasurementStateChangedEventProxy_getMeasurementState")]
+  public static extern int MeasurementStateChangedEventProxy_getMeasurementState(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="MeasurementTypeVector_getitem")]
+  public static extern int MeasurementTypeVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="MeasurementTypeVector_size")]
+  public static extern uint MeasurementTypeVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="PointProxy_X_get")]
+  public static extern int PointProxy_X_get(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="PointProxy_X_set")]
+  public static extern void PointProxy_X_set(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="PointProxy_Y_get")]
+  public static extern int PointProxy_Y_get(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="PointProxy_Y_set")]
+  public static extern void PointProxy_Y_set(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="Prism360DegreeTargetLockModeVector_getitem")]
+  public static extern int Prism360DegreeTargetLockModeVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="Prism360DegreeTargetLockModeVector_size")]
+  public static extern uint Prism360DegreeTargetLockModeVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="RadioModeVector_getitem")]
+  public static extern int RadioModeVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="RadioModeVector_size")]
+  public static extern uint RadioModeVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="TSObservationContainerProxy_getObservations")]
+  public static extern IntPtr TSObservationContainerProxy_getObservations(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="TurnToFeatureTypeVector_getitem")]
+  public static extern int TurnToFeatureTypeVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="TurnToFeatureTypeVector_size")]
+  public static extern uint TurnToFeatureTypeVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="TurningStateChangedEventProxy_getTurningState")]
+  public static extern int TurningStateChangedEventProxy_getTurningState(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="abg")]
+  public static extern uint abg(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="abh")]
+  public static extern int abh(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="abi")]
+  public static extern IntPtr abi();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="abj")]
+  public static extern void abj(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="abk")]
+  public static extern uint abk(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="abl")]
+  public static extern int abl(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="abm")]
+  public static extern IntPtr abm();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="abn")]
+  public static extern void abn(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ace")]
+  public static extern uint ace(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="acf")]
+  public static extern int acf(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="acg")]
+  public static extern IntPtr acg();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="ach")]
+  public static extern void ach(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="csharp_override_tiltStateChangedFromSWIGStorageToSWIGhandler")]
+  public static extern void csharp_override_tiltStateChangedFromSWIGStorageToSWIGhandler(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.ITiltStateChangedListenerProxy.SwigDelegateITiltStateChangedListenerProxy_0 jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_ButtonTypeVector")]
+  public static extern void delete_ButtonTypeVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_DataUpdate")]
+  public static extern void delete_DataUpdate(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_DisplayElementTypeVector")]
+  public static extern void delete_DisplayElementTypeVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_IButtonListenerProxy")]
+  public static extern void delete_IButtonListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_ICalibrationRequirementSlopeDistanceProxy")]
+  public static extern void delete_ICalibrationRequirementSlopeDistanceProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_ICalibrationRequirementVerticalAngleProxy")]
+  public static extern void delete_ICalibrationRequirementVerticalAngleProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_ITSObservationProxy")]
+  public static extern void delete_ITSObservationProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_ITargetAimingParameterProxy")]
+  public static extern void delete_ITargetAimingParameterProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_ITargetChangedListenerProxy")]
+  public static extern void delete_ITargetChangedListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_ITargetProxy")]
+  public static extern void delete_ITargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_ITiltChangedListenerProxy")]
+  public static extern void delete_ITiltChangedListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_ITiltCompensatorCalibrationProxy")]
+  public static extern void delete_ITiltCompensatorCalibrationProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_ITiltObservationProxy")]
+  public static extern void delete_ITiltObservationProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_ITiltOffsetProxy")]
+  public static extern void delete_ITiltOffsetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_ITiltStateChangedListenerProxy")]
+  public static extern void delete_ITiltStateChangedListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_ITimeObservationProxy")]
+  public static extern void delete_ITimeObservationProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_ITrackerCollimationErrorProxy")]
+  public static extern void delete_ITrackerCollimationErrorProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_ITurnToFeatureDualSpeedProxy")]
+  public static extern void delete_ITurnToFeatureDualSpeedProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_ITurningStateChangedListenerProxy")]
+  public static extern void delete_ITurningStateChangedListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_MeasurementStateChangedEventProxy")]
+  public static extern void delete_MeasurementStateChangedEventProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_MeasurementTypeVector")]
+  public static extern void delete_MeasurementTypeVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_PointProxy")]
+  public static extern void delete_PointProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_Prism360DegreeTargetLockModeVector")]
+  public static extern void delete_Prism360DegreeTargetLockModeVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_RadioModeVector")]
+  public static extern void delete_RadioModeVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_TSObservationContainerProxy")]
+  public static extern void delete_TSObservationContainerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_TurnToFeatureTypeVector")]
+  public static extern void delete_TurnToFeatureTypeVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="delete_TurningStateChangedEventProxy")]
+  public static extern void delete_TurningStateChangedEventProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="getTiltCompensatorCalibration")]
+  public static extern IntPtr getTiltCompensatorCalibration(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="getTiltOffset")]
+  public static extern IntPtr getTiltOffset(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="getTrackerCollimationError")]
+  public static extern IntPtr getTrackerCollimationError(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_ButtonTypeVector")]
+  public static extern IntPtr new_ButtonTypeVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_DataUpdate")]
+  public static extern IntPtr new_DataUpdate(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_DisplayElementTypeVector")]
+  public static extern IntPtr new_DisplayElementTypeVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_IButtonListenerProxy")]
+  public static extern IntPtr new_IButtonListenerProxy();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_ITargetChangedListenerProxy")]
+  public static extern IntPtr new_ITargetChangedListenerProxy();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_ITiltChangedListenerProxy")]
+  public static extern IntPtr new_ITiltChangedListenerProxy();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_ITiltStateChangedListenerProxy")]
+  public static extern IntPtr new_ITiltStateChangedListenerProxy();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_ITurningStateChangedListenerProxy")]
+  public static extern IntPtr new_ITurningStateChangedListenerProxy();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_MeasurementStateChangedEventProxy")]
+  public static extern IntPtr new_MeasurementStateChangedEventProxy(int jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_MeasurementTypeVector")]
+  public static extern IntPtr new_MeasurementTypeVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_PointProxy")]
+  public static extern IntPtr new_PointProxy();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_PointProxy")]
+  public static extern IntPtr new_PointProxy(int jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_Prism360DegreeTargetLockModeVector")]
+  public static extern IntPtr new_Prism360DegreeTargetLockModeVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_RadioModeVector")]
+  public static extern IntPtr new_RadioModeVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_TSObservationContainerProxy__SWIG_0")]
+  public static extern IntPtr new_TSObservationContainerProxy__SWIG_0(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_TSObservationContainerProxy__SWIG_1")]
+  public static extern IntPtr new_TSObservationContainerProxy__SWIG_1();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_TSObservationContainerProxy__SWIG_2")]
+  public static extern IntPtr new_TSObservationContainerProxy__SWIG_2(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_TurnToFeatureTypeVector")]
+  public static extern IntPtr new_TurnToFeatureTypeVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_TurningStateChangedEventProxy")]
+  public static extern IntPtr new_TurningStateChangedEventProxy(int jarg1);
+}
+}

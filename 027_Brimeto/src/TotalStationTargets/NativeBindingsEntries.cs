@@ -61,6 +61,45 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IBrimeto360PassiveTargetProxy_SWIGUpcast")]
   public static extern IntPtr CSharp_IBrimeto360PassiveTargetProxy_SWIGUpcast(IntPtr jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IBrimeto360TargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IBrimeto360TargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IBrimeto360TargetProxy_getCheckIdMode")]
+  public static extern int CSharp_IBrimeto360TargetProxy_getCheckIdMode(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IBrimeto360TargetProxy_listSupportedCheckIdModes")]
+  public static extern IntPtr CSharp_IBrimeto360TargetProxy_listSupportedCheckIdModes(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IBrimeto360TargetProxy_setCheckIdMode")]
+  public static extern void CSharp_IBrimeto360TargetProxy_setCheckIdMode(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IBrimetoActiveTrack360TargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IBrimetoActiveTrack360TargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IBrimetoMultiTrackMachineControlTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IBrimetoMultiTrackMachineControlTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IBrimetoMultiTrackPassiveTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IBrimetoMultiTrackPassiveTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IBrimetoMultiTrackTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IBrimetoMultiTrackTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IBrimetoMultiTrackTargetProxy_getCheckIdMode")]
+  public static extern int CSharp_IBrimetoMultiTrackTargetProxy_getCheckIdMode(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IBrimetoMultiTrackTargetProxy_listSupportedCheckIdModes")]
+  public static extern IntPtr CSharp_IBrimetoMultiTrackTargetProxy_listSupportedCheckIdModes(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IBrimetoMultiTrackTargetProxy_setCheckIdMode")]
+  public static extern void CSharp_IBrimetoMultiTrackTargetProxy_setCheckIdMode(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICateye360DegreeTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ICateye360DegreeTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICateyeStickerTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ICateyeStickerTargetProxy_SWIGUpcast(IntPtr jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICollimationErrorProxy_SWIGUpcast")]
   public static extern IntPtr CSharp_ICollimationErrorProxy_SWIGUpcast(IntPtr jarg1);
 
@@ -120,6 +159,30 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDirectReflexTargetProxy_setLaserPointerActive")]
   public static extern void CSharp_IDirectReflexTargetProxy_setLaserPointerActive(HandleRef jarg1, bool jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDistanceAccuracyObservationProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IDistanceAccuracyObservationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDistanceObservationProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IDistanceObservationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDistancePrecisionObservationProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IDistancePrecisionObservationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IGreenHighPowerLaserCollimationErrorProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IGreenHighPowerLaserCollimationErrorProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IGreenHighPowerLaserTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IGreenHighPowerLaserTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ILaserHighPowerRuntimeInfoProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ILaserHighPowerRuntimeInfoProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ILaserLowPowerRuntimeInfoProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ILaserLowPowerRuntimeInfoProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ILaserNeedsServiceInfoProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ILaserNeedsServiceInfoProxy_SWIGUpcast(IntPtr jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ILinkQualityListenerProxy_director_connect")]
   public static extern void CSharp_ILinkQualityListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.ILinkQualityListenerProxy.LinkQualityCallback jarg2);
@@ -214,6 +277,9 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IMeasurementStateChangedListenerProxy_measurementStateChanged")]
   public static extern void CSharp_IMeasurementStateChangedListenerProxy_measurementStateChanged(HandleRef jarg1, HandleRef jarg2);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_INextServiceDateInfoProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_INextServiceDateInfoProxy_SWIGUpcast(IntPtr jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IObservationVector_getitem")]
   public static extern IntPtr CSharp_IObservationVector_getitem(HandleRef jarg1, int jarg2);
 
@@ -225,6 +291,30 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IOpticalCollimationErrorProxy_getOpticalCollimationError")]
   public static extern IntPtr CSharp_IOpticalCollimationErrorProxy_getOpticalCollimationError(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrism360DegreeTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IPrism360DegreeTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrismAdvancedTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IPrismAdvancedTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrismFinelockLongRangeTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IPrismFinelockLongRangeTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrismFinelockTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IPrismFinelockTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrismIdTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IPrismIdTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrismLongRangeTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IPrismLongRangeTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrismTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IPrismTargetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrismWithSizeTargetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IPrismWithSizeTargetProxy_SWIGUpcast(IntPtr jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IRadioConfigurationTSProxy_GetChannel")]
   public static extern int CSharp_IRadioConfigurationTSProxy_GetChannel(HandleRef jarg1);
@@ -289,6 +379,93 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterAbsoluteAnglesProxy_setVerticalAngle")]
   public static extern void CSharp_ISearchParameterAbsoluteAnglesProxy_setVerticalAngle(HandleRef jarg1, double jarg2);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterHorizontalAngleProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISearchParameterHorizontalAngleProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterHorizontalAngleProxy_getHorizontalAngle")]
+  public static extern double CSharp_ISearchParameterHorizontalAngleProxy_getHorizontalAngle(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterHorizontalAngleProxy_getHorizontalAngleMaximum")]
+  public static extern double CSharp_ISearchParameterHorizontalAngleProxy_getHorizontalAngleMaximum(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterHorizontalAngleProxy_getHorizontalAngleMinimum")]
+  public static extern double CSharp_ISearchParameterHorizontalAngleProxy_getHorizontalAngleMinimum(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterHorizontalAngleProxy_setHorizontalAngle")]
+  public static extern void CSharp_ISearchParameterHorizontalAngleProxy_setHorizontalAngle(HandleRef jarg1, double jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterModeProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISearchParameterModeProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterModeProxy_getSearchMode")]
+  public static extern int CSharp_ISearchParameterModeProxy_getSearchMode(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterModeProxy_setSearchMode")]
+  public static extern void CSharp_ISearchParameterModeProxy_setSearchMode(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterProxy_getSearchParameterAbsoluteAngles")]
+  public static extern IntPtr CSharp_ISearchParameterProxy_getSearchParameterAbsoluteAngles(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterProxy_getSearchParameterHorizontalAngle")]
+  public static extern IntPtr CSharp_ISearchParameterProxy_getSearchParameterHorizontalAngle(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterProxy_getSearchParameterMode")]
+  public static extern IntPtr CSharp_ISearchParameterProxy_getSearchParameterMode(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterProxy_getSearchParameterRelativeAngles")]
+  public static extern IntPtr CSharp_ISearchParameterProxy_getSearchParameterRelativeAngles(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterProxy_getSearchParameterTargetMode")]
+  public static extern IntPtr CSharp_ISearchParameterProxy_getSearchParameterTargetMode(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterProxy_getSearchParameterView")]
+  public static extern IntPtr CSharp_ISearchParameterProxy_getSearchParameterView(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterRelativeAnglesProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISearchParameterRelativeAnglesProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterRelativeAnglesProxy_getHorizontalAngle")]
+  public static extern double CSharp_ISearchParameterRelativeAnglesProxy_getHorizontalAngle(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterRelativeAnglesProxy_getHorizontalAngleMaximum")]
+  public static extern double CSharp_ISearchParameterRelativeAnglesProxy_getHorizontalAngleMaximum(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterRelativeAnglesProxy_getHorizontalAngleMinimum")]
+  public static extern double CSharp_ISearchParameterRelativeAnglesProxy_getHorizontalAngleMinimum(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterRelativeAnglesProxy_getVerticalAngle")]
+  public static extern double CSharp_ISearchParameterRelativeAnglesProxy_getVerticalAngle(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterRelativeAnglesProxy_getVerticalAngleMaximum")]
+  public static extern double CSharp_ISearchParameterRelativeAnglesProxy_getVerticalAngleMaximum(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterRelativeAnglesProxy_getVerticalAngleMinimum")]
+  public static extern double CSharp_ISearchParameterRelativeAnglesProxy_getVerticalAngleMinimum(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterRelativeAnglesProxy_setHorizontalAngle")]
+  public static extern void CSharp_ISearchParameterRelativeAnglesProxy_setHorizontalAngle(HandleRef jarg1, double jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterRelativeAnglesProxy_setVerticalAngle")]
+  public static extern void CSharp_ISearchParameterRelativeAnglesProxy_setVerticalAngle(HandleRef jarg1, double jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterTargetModeProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISearchParameterTargetModeProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterTargetModeProxy_getTargetMode")]
+  public static extern int CSharp_ISearchParameterTargetModeProxy_getTargetMode(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterTargetModeProxy_setTargetMode")]
+  public static extern void CSharp_ISearchParameterTargetModeProxy_setTargetMode(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterViewProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISearchParameterViewProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterViewProxy_getSearchView")]
+  public static extern int CSharp_ISearchParameterViewProxy_getSearchView(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchParameterViewProxy_setSearchView")]
+  public static extern void CSharp_ISearchParameterViewProxy_setSearchView(HandleRef jarg1, int jarg2);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchProgressListenerProxy_director_connect")]
   public static extern void CSharp_ISearchProgressListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.ISearchProgressListenerProxy.SearchProgressCallback jarg2);
 
@@ -300,6 +477,30 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISearchStateChangedListenerProxy_searchStateChanged")]
   public static extern void CSharp_ISearchStateChangedListenerProxy_searchStateChanged(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IServiceInfoProxy_getLaserHighPowerRuntimeInfo")]
+  public static extern IntPtr CSharp_IServiceInfoProxy_getLaserHighPowerRuntimeInfo(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IServiceInfoProxy_getLaserLowPowerRuntimeInfo")]
+  public static extern IntPtr CSharp_IServiceInfoProxy_getLaserLowPowerRuntimeInfo(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IServiceInfoProxy_getLaserNeedsServiceInfo")]
+  public static extern IntPtr CSharp_IServiceInfoProxy_getLaserNeedsServiceInfo(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IServiceInfoProxy_getNextServiceDateInfo")]
+  public static extern IntPtr CSharp_IServiceInfoProxy_getNextServiceDateInfo(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IServiceInfoProxy_getRuntimeInfo")]
+  public static extern IntPtr CSharp_IServiceInfoProxy_getRuntimeInfo(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IServiceInfoProxy_getRuntimeLeftInfo")]
+  public static extern IntPtr CSharp_IServiceInfoProxy_getRuntimeLeftInfo(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IServiceInfoProxy_getServiceRequiredInfo")]
+  public static extern IntPtr CSharp_IServiceInfoProxy_getServiceRequiredInfo(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IServiceRequiredInfoProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IServiceRequiredInfoProxy_SWIGUpcast(IntPtr jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMultiTargetSearchProxy_SWIGUpcast")]
   public static extern IntPtr CSharp_ISsiMultiTargetSearchProxy_SWIGUpcast(IntPtr jarg1);
@@ -472,6 +673,24 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltProxy_stopStreamingTiltValues")]
   public static extern void CSharp_ISsiTiltProxy_stopStreamingTiltValues(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITargetAimingParameterKnobSpeedProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ITargetAimingParameterKnobSpeedProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITargetAimingParameterKnobSpeedProxy_getKnobSpeedMode")]
+  public static extern int CSharp_ITargetAimingParameterKnobSpeedProxy_getKnobSpeedMode(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITargetAimingParameterKnobSpeedProxy_setKnobSpeedMode")]
+  public static extern void CSharp_ITargetAimingParameterKnobSpeedProxy_setKnobSpeedMode(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITargetAimingParameterLostTargetFollowTimeProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ITargetAimingParameterLostTargetFollowTimeProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITargetAimingParameterLostTargetFollowTimeProxy_getLostTargetFollowTime")]
+  public static extern double CSharp_ITargetAimingParameterLostTargetFollowTimeProxy_getLostTargetFollowTime(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITargetAimingParameterLostTargetFollowTimeProxy_setLostTargetFollowTime")]
+  public static extern void CSharp_ITargetAimingParameterLostTargetFollowTimeProxy_setLostTargetFollowTime(HandleRef jarg1, double jarg2);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITrackingObservationsListenerProxy_director_connect")]
   public static extern void CSharp_ITrackingObservationsListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.ITrackingObservationsListenerProxy.ObservationTrackedCallback jarg2);
 
@@ -483,6 +702,15 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITrackingStateChangedListenerProxy_trackingStateChanged")]
   public static extern void CSharp_ITrackingStateChangedListenerProxy_trackingStateChanged(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITrunnionAxisErrorProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ITrunnionAxisErrorProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITurnToParameterProxy_getTurnToParameterType")]
+  public static extern int CSharp_ITurnToParameterProxy_getTurnToParameterType(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITurnToParameterProxy_getTurnToParameterVerticalAngle")]
+  public static extern IntPtr CSharp_ITurnToParameterProxy_getTurnToParameterVerticalAngle(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITurnToParameterVerticalAngleProxy_SWIGUpcast")]
   public static extern IntPtr CSharp_ITurnToParameterVerticalAngleProxy_SWIGUpcast(IntPtr jarg1);
@@ -535,6 +763,21 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_JoystickTurnTypeVector_size")]
   public static extern uint CSharp_JoystickTurnTypeVector_size(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_LevelTiltProxy_getSighting")]
+  public static extern double CSharp_LevelTiltProxy_getSighting(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_LevelTiltProxy_getTiltState")]
+  public static extern int CSharp_LevelTiltProxy_getTiltState(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_LevelTiltProxy_getTrunnion")]
+  public static extern double CSharp_LevelTiltProxy_getTrunnion(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_MeasurementModeVector_getitem")]
+  public static extern int CSharp_MeasurementModeVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_MeasurementModeVector_size")]
+  public static extern uint CSharp_MeasurementModeVector_size(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_RectangleProxy_Height_get")]
   public static extern int CSharp_RectangleProxy_Height_get(HandleRef jarg1);
 
@@ -568,6 +811,15 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_SearchParameterTypeVector_size")]
   public static extern uint CSharp_SearchParameterTypeVector_size(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_SearchParameterVector_Add")]
+  public static extern void CSharp_SearchParameterVector_Add(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_SearchProgressEventProxy_getSearchProgress")]
+  public static extern double CSharp_SearchProgressEventProxy_getSearchProgress(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_SearchStateChangedEventProxy_getSearchState")]
+  public static extern int CSharp_SearchStateChangedEventProxy_getSearchState(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_StatusLightTypeVector_getitem")]
   public static extern int CSharp_StatusLightTypeVector_getitem(HandleRef jarg1, int jarg2);
 
@@ -594,6 +846,30 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TargetTypeVector_size")]
   public static extern uint CSharp_TargetTypeVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TiltChangedEventProxy_getTilt")]
+  public static extern IntPtr CSharp_TiltChangedEventProxy_getTilt(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TiltStateChangedEventProxy_getTiltState")]
+  public static extern int CSharp_TiltStateChangedEventProxy_getTiltState(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TiltStateVector_getitem")]
+  public static extern int CSharp_TiltStateVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TiltStateVector_size")]
+  public static extern uint CSharp_TiltStateVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TrackingObservationsEventProxy_getException")]
+  public static extern IntPtr CSharp_TrackingObservationsEventProxy_getException(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TrackingObservationsEventProxy_getObservationContainer")]
+  public static extern IntPtr CSharp_TrackingObservationsEventProxy_getObservationContainer(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TrackingObservationsEventProxy_getObservationContainerNoThrow")]
+  public static extern IntPtr CSharp_TrackingObservationsEventProxy_getObservationContainerNoThrow(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TrackingStateChangedEventProxy_getTrackingState")]
+  public static extern int CSharp_TrackingStateChangedEventProxy_getTrackingState(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TurnToSettingsProxy_getFeatures")]
   public static extern IntPtr CSharp_TurnToSettingsProxy_getFeatures(HandleRef jarg1);
@@ -634,6 +910,27 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IBrimeto360PassiveTargetProxy")]
   public static extern void CSharp_delete_IBrimeto360PassiveTargetProxy(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IBrimeto360TargetProxy")]
+  public static extern void CSharp_delete_IBrimeto360TargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IBrimetoActiveTrack360TargetProxy")]
+  public static extern void CSharp_delete_IBrimetoActiveTrack360TargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IBrimetoMultiTrackMachineControlTargetProxy")]
+  public static extern void CSharp_delete_IBrimetoMultiTrackMachineControlTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IBrimetoMultiTrackPassiveTargetProxy")]
+  public static extern void CSharp_delete_IBrimetoMultiTrackPassiveTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IBrimetoMultiTrackTargetProxy")]
+  public static extern void CSharp_delete_IBrimetoMultiTrackTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ICateye360DegreeTargetProxy")]
+  public static extern void CSharp_delete_ICateye360DegreeTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ICateyeStickerTargetProxy")]
+  public static extern void CSharp_delete_ICateyeStickerTargetProxy(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ICollimationErrorProxy")]
   public static extern void CSharp_delete_ICollimationErrorProxy(HandleRef jarg1);
 
@@ -648,6 +945,30 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IDirectReflexTargetProxy")]
   public static extern void CSharp_delete_IDirectReflexTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IDistanceAccuracyObservationProxy")]
+  public static extern void CSharp_delete_IDistanceAccuracyObservationProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IDistanceObservationProxy")]
+  public static extern void CSharp_delete_IDistanceObservationProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IDistancePrecisionObservationProxy")]
+  public static extern void CSharp_delete_IDistancePrecisionObservationProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IGreenHighPowerLaserCollimationErrorProxy")]
+  public static extern void CSharp_delete_IGreenHighPowerLaserCollimationErrorProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IGreenHighPowerLaserTargetProxy")]
+  public static extern void CSharp_delete_IGreenHighPowerLaserTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ILaserHighPowerRuntimeInfoProxy")]
+  public static extern void CSharp_delete_ILaserHighPowerRuntimeInfoProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ILaserLowPowerRuntimeInfoProxy")]
+  public static extern void CSharp_delete_ILaserLowPowerRuntimeInfoProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ILaserNeedsServiceInfoProxy")]
+  public static extern void CSharp_delete_ILaserNeedsServiceInfoProxy(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ILinkQualityListenerProxy")]
   public static extern void CSharp_delete_ILinkQualityListenerProxy(HandleRef jarg1);
@@ -676,11 +997,38 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IMeasurementStateChangedListenerProxy")]
   public static extern void CSharp_delete_IMeasurementStateChangedListenerProxy(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_INextServiceDateInfoProxy")]
+  public static extern void CSharp_delete_INextServiceDateInfoProxy(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IObservationVector")]
   public static extern void CSharp_delete_IObservationVector(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IOpticalCollimationErrorProxy")]
   public static extern void CSharp_delete_IOpticalCollimationErrorProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IPrism360DegreeTargetProxy")]
+  public static extern void CSharp_delete_IPrism360DegreeTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IPrismAdvancedTargetProxy")]
+  public static extern void CSharp_delete_IPrismAdvancedTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IPrismFinelockLongRangeTargetProxy")]
+  public static extern void CSharp_delete_IPrismFinelockLongRangeTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IPrismFinelockTargetProxy")]
+  public static extern void CSharp_delete_IPrismFinelockTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IPrismIdTargetProxy")]
+  public static extern void CSharp_delete_IPrismIdTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IPrismLongRangeTargetProxy")]
+  public static extern void CSharp_delete_IPrismLongRangeTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IPrismTargetProxy")]
+  public static extern void CSharp_delete_IPrismTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IPrismWithSizeTargetProxy")]
+  public static extern void CSharp_delete_IPrismWithSizeTargetProxy(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IRadioConfigurationTSProxy")]
   public static extern void CSharp_delete_IRadioConfigurationTSProxy(HandleRef jarg1);
@@ -700,11 +1048,35 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISearchParameterAbsoluteAnglesProxy")]
   public static extern void CSharp_delete_ISearchParameterAbsoluteAnglesProxy(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISearchParameterHorizontalAngleProxy")]
+  public static extern void CSharp_delete_ISearchParameterHorizontalAngleProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISearchParameterModeProxy")]
+  public static extern void CSharp_delete_ISearchParameterModeProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISearchParameterProxy")]
+  public static extern void CSharp_delete_ISearchParameterProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISearchParameterRelativeAnglesProxy")]
+  public static extern void CSharp_delete_ISearchParameterRelativeAnglesProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISearchParameterTargetModeProxy")]
+  public static extern void CSharp_delete_ISearchParameterTargetModeProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISearchParameterViewProxy")]
+  public static extern void CSharp_delete_ISearchParameterViewProxy(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISearchProgressListenerProxy")]
   public static extern void CSharp_delete_ISearchProgressListenerProxy(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISearchStateChangedListenerProxy")]
   public static extern void CSharp_delete_ISearchStateChangedListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IServiceInfoProxy")]
+  public static extern void CSharp_delete_IServiceInfoProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IServiceRequiredInfoProxy")]
+  public static extern void CSharp_delete_IServiceRequiredInfoProxy(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiMultiTargetSearchProxy")]
   public static extern void CSharp_delete_ISsiMultiTargetSearchProxy(HandleRef jarg1);
@@ -730,11 +1102,26 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiTiltProxy")]
   public static extern void CSharp_delete_ISsiTiltProxy(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ITargetAimingParameterKnobSpeedProxy")]
+  public static extern void CSharp_delete_ITargetAimingParameterKnobSpeedProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ITargetAimingParameterLostTargetFollowTimeProxy")]
+  public static extern void CSharp_delete_ITargetAimingParameterLostTargetFollowTimeProxy(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ITrackingObservationsListenerProxy")]
   public static extern void CSharp_delete_ITrackingObservationsListenerProxy(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ITrackingStateChangedListenerProxy")]
   public static extern void CSharp_delete_ITrackingStateChangedListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ITrunnionAxisErrorProxy")]
+  public static extern void CSharp_delete_ITrunnionAxisErrorProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ITurnToFeatureProxy")]
+  public static extern void CSharp_delete_ITurnToFeatureProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ITurnToParameterProxy")]
+  public static extern void CSharp_delete_ITurnToParameterProxy(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ITurnToParameterVerticalAngleProxy")]
   public static extern void CSharp_delete_ITurnToParameterVerticalAngleProxy(HandleRef jarg1);
@@ -754,6 +1141,15 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_JoystickTurnTypeVector")]
   public static extern void CSharp_delete_JoystickTurnTypeVector(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_LevelTiltProxy")]
+  public static extern void CSharp_delete_LevelTiltProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_LinkQualityEventProxy")]
+  public static extern void CSharp_delete_LinkQualityEventProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_MeasurementModeVector")]
+  public static extern void CSharp_delete_MeasurementModeVector(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_RectangleProxy")]
   public static extern void CSharp_delete_RectangleProxy(HandleRef jarg1);
 
@@ -762,6 +1158,18 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_SearchParameterTypeVector")]
   public static extern void CSharp_delete_SearchParameterTypeVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_SearchParameterVector")]
+  public static extern void CSharp_delete_SearchParameterVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_SearchProgressEventProxy")]
+  public static extern void CSharp_delete_SearchProgressEventProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_SearchStateChangedEventProxy")]
+  public static extern void CSharp_delete_SearchStateChangedEventProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_Spherical3DPointVector")]
+  public static extern void CSharp_delete_Spherical3DPointVector(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_StatusLightTypeVector")]
   public static extern void CSharp_delete_StatusLightTypeVector(HandleRef jarg1);
@@ -777,6 +1185,24 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_TargetTypeVector")]
   public static extern void CSharp_delete_TargetTypeVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_TiltChangedEventProxy")]
+  public static extern void CSharp_delete_TiltChangedEventProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_TiltStateChangedEventProxy")]
+  public static extern void CSharp_delete_TiltStateChangedEventProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_TiltStateVector")]
+  public static extern void CSharp_delete_TiltStateVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_TrackingObservationsEventProxy")]
+  public static extern void CSharp_delete_TrackingObservationsEventProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_TrackingStateChangedEventProxy")]
+  public static extern void CSharp_delete_TrackingStateChangedEventProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_TurnToFeatureVector")]
+  public static extern void CSharp_delete_TurnToFeatureVector(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_TurnToSettingsProxy")]
   public static extern void CSharp_delete_TurnToSettingsProxy(HandleRef jarg1);
@@ -832,6 +1258,9 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_JoystickTurnTypeVector")]
   public static extern IntPtr CSharp_new_JoystickTurnTypeVector();
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_MeasurementModeVector")]
+  public static extern IntPtr CSharp_new_MeasurementModeVector();
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_RectangleProxy__SWIG_0")]
   public static extern IntPtr CSharp_new_RectangleProxy__SWIG_0();
 
@@ -843,6 +1272,9 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_SearchParameterTypeVector")]
   public static extern IntPtr CSharp_new_SearchParameterTypeVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_SearchParameterVector")]
+  public static extern IntPtr CSharp_new_SearchParameterVector();
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_StatusLightTypeVector")]
   public static extern IntPtr CSharp_new_StatusLightTypeVector();
@@ -858,6 +1290,9 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_TargetTypeVector")]
   public static extern IntPtr CSharp_new_TargetTypeVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_TiltStateVector")]
+  public static extern IntPtr CSharp_new_TiltStateVector();
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_TurnToSettingsProxy__SWIG_0")]
   public static extern IntPtr CSharp_new_TurnToSettingsProxy__SWIG_0(HandleRef jarg1);

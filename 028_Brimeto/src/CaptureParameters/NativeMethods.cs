@@ -53,6 +53,102 @@ internal class NativeMethods {
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="FrameTypeVector_size")]
   public static extern uint FrameTypeVector_size(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraProxy_getCameraInfo")]
+  public static extern int ICameraProxy_getCameraInfo(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraProxy_getProperty")]
+  public static extern IntPtr ICameraProxy_getProperty(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraProxy_hasProperty")]
+  public static extern bool ICameraProxy_hasProperty(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterBrightnessProxy_getBrightness")]
+  public static extern int ICaptureParameterBrightnessProxy_getBrightness(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterBrightnessProxy_getMaxBrightness")]
+  public static extern int ICaptureParameterBrightnessProxy_getMaxBrightness(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterBrightnessProxy_getMinBrightness")]
+  public static extern int ICaptureParameterBrightnessProxy_getMinBrightness(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterBrightnessProxy_setBrightness")]
+  public static extern void ICaptureParameterBrightnessProxy_setBrightness(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterFrameProxy_createFrame")]
+  public static extern IntPtr ICaptureParameterFrameProxy_createFrame(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterFrameProxy_getDefaultFrame")]
+  public static extern IntPtr ICaptureParameterFrameProxy_getDefaultFrame(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterFrameProxy_getFrame")]
+  public static extern IntPtr ICaptureParameterFrameProxy_getFrame(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterFrameProxy_listAllFrameTypes")]
+  public static extern IntPtr ICaptureParameterFrameProxy_listAllFrameTypes(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterFrameProxy_setFrame")]
+  public static extern void ICaptureParameterFrameProxy_setFrame(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterFrameRateMaximumProxy_getFrameRateMaximum")]
+  public static extern int ICaptureParameterFrameRateMaximumProxy_getFrameRateMaximum(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterFrameRateMaximumProxy_isSupported")]
+  public static extern bool ICaptureParameterFrameRateMaximumProxy_isSupported(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterFrameRateMaximumProxy_listSupportedFrameRates")]
+  public static extern IntPtr ICaptureParameterFrameRateMaximumProxy_listSupportedFrameRates(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterFrameRateMaximumProxy_setFrameRateMaximum")]
+  public static extern void ICaptureParameterFrameRateMaximumProxy_setFrameRateMaximum(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterImageFormatProxy_createImageFormat")]
+  public static extern IntPtr ICaptureParameterImageFormatProxy_createImageFormat(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterImageFormatProxy_getDefaultImageFormat")]
+  public static extern IntPtr ICaptureParameterImageFormatProxy_getDefaultImageFormat(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterImageFormatProxy_getImageFormat")]
+  public static extern IntPtr ICaptureParameterImageFormatProxy_getImageFormat(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterImageFormatProxy_isSupported")]
+  public static extern bool ICaptureParameterImageFormatProxy_isSupported(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterImageFormatProxy_listSupportedImageFormatTypes")]
+  public static extern IntPtr ICaptureParameterImageFormatProxy_listSupportedImageFormatTypes(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterImageFormatProxy_setImageFormat")]
+  public static extern void ICaptureParameterImageFormatProxy_setImageFormat(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterImageResolutionProxy_getResolution")]
+  public static extern int ICaptureParameterImageResolutionProxy_getResolution(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterImageResolutionProxy_isSupported")]
+  public static extern bool ICaptureParameterImageResolutionProxy_isSupported(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterImageResolutionProxy_listSupportedResolutions")]
+  public static extern IntPtr ICaptureParameterImageResolutionProxy_listSupportedResolutions(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterImageResolutionProxy_setResolution")]
+  public static extern void ICaptureParameterImageResolutionProxy_setResolution(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterOpticalZoomProxy_getMagnification")]
+  public static extern double ICaptureParameterOpticalZoomProxy_getMagnification(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterOpticalZoomProxy_getNumberOfSteps")]
+  public static extern int ICaptureParameterOpticalZoomProxy_getNumberOfSteps(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterOpticalZoomProxy_getZoomStep")]
+  public static extern int ICaptureParameterOpticalZoomProxy_getZoomStep(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterOpticalZoomProxy_setZoomStep")]
+  public static extern void ICaptureParameterOpticalZoomProxy_setZoomStep(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterPanoramaOverlapProxy_getOverlap")]
+  public static extern int ICaptureParameterPanoramaOverlapProxy_getOverlap(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterPanoramaOverlapProxy_setOverlap")]
+  public static extern void ICaptureParameterPanoramaOverlapProxy_setOverlap(HandleRef jarg1, int jarg2);
+
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterProxy_getCaptureParameterBrightness")]
   public static extern IntPtr ICaptureParameterProxy_getCaptureParameterBrightness(HandleRef jarg1);
 
@@ -104,6 +200,24 @@ internal class NativeMethods {
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterSharpnessProxy_setSharpnessModifier")]
   public static extern void ICaptureParameterSharpnessProxy_setSharpnessModifier(HandleRef jarg1, int jarg2);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterVideoDigitalZoomProxy_getMagnification")]
+  public static extern double ICaptureParameterVideoDigitalZoomProxy_getMagnification(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterVideoDigitalZoomProxy_getNumberOfSteps")]
+  public static extern int ICaptureParameterVideoDigitalZoomProxy_getNumberOfSteps(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterVideoDigitalZoomProxy_getZoomStep")]
+  public static extern int ICaptureParameterVideoDigitalZoomProxy_getZoomStep(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterVideoDigitalZoomProxy_setZoomStep")]
+  public static extern void ICaptureParameterVideoDigitalZoomProxy_setZoomStep(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterVideoQualityProxy_getVideoQuality")]
+  public static extern double ICaptureParameterVideoQualityProxy_getVideoQuality(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterVideoQualityProxy_setVideoQuality")]
+  public static extern void ICaptureParameterVideoQualityProxy_setVideoQuality(HandleRef jarg1, double jarg2);
+
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IFocusStateChangedListenerProxy_director_connect")]
   public static extern void IFocusStateChangedListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.Vision.Wrapper.IFocusStateChangedListenerProxy.SwigDelegateIFocusStateChangedListenerProxy_0 jarg2);
 
@@ -127,6 +241,57 @@ internal class NativeMethods {
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageCaptureParameterVector_size")]
   public static extern uint IImageCaptureParameterVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageCaptureProxy_SWIGUpcast")]
+  public static extern IntPtr IImageCaptureProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageCaptureProxy_clone")]
+  public static extern IntPtr IImageCaptureProxy_clone(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageCaptureProxy_getFormat")]
+  public static extern int IImageCaptureProxy_getFormat(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageCaptureProxy_getHeight")]
+  public static extern uint IImageCaptureProxy_getHeight(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageCaptureProxy_getIImageCapture")]
+  public static extern IntPtr IImageCaptureProxy_getIImageCapture(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageCaptureProxy_getProperty")]
+  public static extern IntPtr IImageCaptureProxy_getProperty(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageCaptureProxy_getStream")]
+  public static extern int IImageCaptureProxy_getStream(HandleRef jarg1, byte[] jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageCaptureProxy_getStreamLength")]
+  public static extern int IImageCaptureProxy_getStreamLength(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageCaptureProxy_getTimeStamp")]
+  public static extern double IImageCaptureProxy_getTimeStamp(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageCaptureProxy_getWidth")]
+  public static extern uint IImageCaptureProxy_getWidth(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageCaptureProxy_hasProperty")]
+  public static extern bool IImageCaptureProxy_hasProperty(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageFormatProxy_clone")]
+  public static extern IntPtr IImageFormatProxy_clone(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageFormatProxy_getFormatType")]
+  public static extern int IImageFormatProxy_getFormatType(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagingPropertyProxy_getImagingPropertyType")]
+  public static extern int IImagingPropertyProxy_getImagingPropertyType(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IPanoramaEstimateProxy_getImagesCompleted")]
+  public static extern int IPanoramaEstimateProxy_getImagesCompleted(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IPanoramaEstimateProxy_getImagesTotal")]
+  public static extern int IPanoramaEstimateProxy_getImagesTotal(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IPanoramaEstimateProxy_getTimeEstimate")]
+  public static extern IntPtr IPanoramaEstimateProxy_getTimeEstimate(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IPanoramaImageListenerProxy_director_connect")]
   public static extern void IPanoramaImageListenerProxy_director_connect(HandleRef jarg1, global::Brimeto.Ssi.DriverProxy.Vision.Wrapper.IPanoramaImageListenerProxy.SwigDelegateIPanoramaImageListenerProxy_0 jarg2);
@@ -184,6 +349,12 @@ internal class NativeMethods {
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IVideoStreamingUpdateListenerProxy_videoStreamigUpdate")]
   public static extern void IVideoStreamingUpdateListenerProxy_videoStreamigUpdate(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ImageFormatTypeVector_getitem")]
+  public static extern int ImageFormatTypeVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ImageFormatTypeVector_size")]
+  public static extern uint ImageFormatTypeVector_size(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="PanoramaStateUpdateEventProxy_getState")]
   public static extern int PanoramaStateUpdateEventProxy_getState(HandleRef jarg1);
@@ -257,11 +428,41 @@ internal class NativeMethods {
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_FrameTypeVector")]
   public static extern void delete_FrameTypeVector(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICameraProxy")]
+  public static extern void delete_ICameraProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICaptureParameterBrightnessProxy")]
+  public static extern void delete_ICaptureParameterBrightnessProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICaptureParameterFrameProxy")]
+  public static extern void delete_ICaptureParameterFrameProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICaptureParameterFrameRateMaximumProxy")]
+  public static extern void delete_ICaptureParameterFrameRateMaximumProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICaptureParameterImageFormatProxy")]
+  public static extern void delete_ICaptureParameterImageFormatProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICaptureParameterImageResolutionProxy")]
+  public static extern void delete_ICaptureParameterImageResolutionProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICaptureParameterOpticalZoomProxy")]
+  public static extern void delete_ICaptureParameterOpticalZoomProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICaptureParameterPanoramaOverlapProxy")]
+  public static extern void delete_ICaptureParameterPanoramaOverlapProxy(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICaptureParameterProxy")]
   public static extern void delete_ICaptureParameterProxy(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICaptureParameterSharpnessProxy")]
   public static extern void delete_ICaptureParameterSharpnessProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICaptureParameterVideoDigitalZoomProxy")]
+  public static extern void delete_ICaptureParameterVideoDigitalZoomProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICaptureParameterVideoQualityProxy")]
+  public static extern void delete_ICaptureParameterVideoQualityProxy(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_IFocusStateChangedListenerProxy")]
   public static extern void delete_IFocusStateChangedListenerProxy(HandleRef jarg1);
@@ -274,6 +475,18 @@ internal class NativeMethods {
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_IImageCaptureParameterVector")]
   public static extern void delete_IImageCaptureParameterVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_IImageCaptureProxy")]
+  public static extern void delete_IImageCaptureProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_IImageFormatProxy")]
+  public static extern void delete_IImageFormatProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_IImagingPropertyProxy")]
+  public static extern void delete_IImagingPropertyProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_IPanoramaEstimateProxy")]
+  public static extern void delete_IPanoramaEstimateProxy(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_IPanoramaImageListenerProxy")]
   public static extern void delete_IPanoramaImageListenerProxy(HandleRef jarg1);
@@ -301,6 +514,9 @@ internal class NativeMethods {
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_IVideoStreamingUpdateListenerProxy")]
   public static extern void delete_IVideoStreamingUpdateListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ImageFormatTypeVector")]
+  public static extern void delete_ImageFormatTypeVector(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_PanoramaStateUpdateEventProxy")]
   public static extern void delete_PanoramaStateUpdateEventProxy(HandleRef jarg1);
@@ -433,6 +649,9 @@ internal class NativeMethods {
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="new_IVideoStreamingUpdateListenerProxy")]
   public static extern IntPtr new_IVideoStreamingUpdateListenerProxy();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="new_ImageFormatTypeVector")]
+  public static extern IntPtr new_ImageFormatTypeVector();
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="new_PanoramaStateUpdateEventProxy")]
   public static extern IntPtr new_PanoramaStateUpdateEventProxy(int jarg1);

@@ -90,6 +90,13 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
         public IFrameProxy(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
 
         public static HandleRef getCPtr(IFrameProxy obj) { return Ptr(obj); }
+
+        /// <summary>A copy of this frame that the caller owns.</summary>
+        public IFrameProxy clone()
+        {
+            IntPtr cPtr = CommonInterop.IFrameProxy_clone(Ptr(this));
+            return (cPtr == IntPtr.Zero) ? null : new IFrameProxy(cPtr, true);
+        }
     }
 
     public class I3DPointProxy : CommonProxy
@@ -156,6 +163,9 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
 
         [DllImport(Library)]
         public static extern void delete_CommonProxy(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern IntPtr IFrameProxy_clone(HandleRef jarg1);
 
         [DllImport(Library)]
         public static extern IntPtr new_SphericalAnglesProxy(double jarg1, double jarg2);

@@ -60,9 +60,9 @@ public partial class ITargetChangedListenerProxy : IDisposable {
     // A weak handle keeps the registry from holding the listener alive; if the listener is
     // collected, a callback finds a null target.
     swigGCHandle = GCHandle.Alloc(this, GCHandleType.Weak);
-    // Registration happens only when hasMethod reports targetChanged for the argument types in
+    // Registration happens only when SwigDerivedClassHasMethod reports targetChanged for the argument types in
     // swigMethodTypes0.
-    if(hasMethod("targetChanged", swigMethodTypes0)) {
+    if(SwigDerivedClassHasMethod("targetChanged", swigMethodTypes0)) {
       lock(directorGCRoot) {
         directorGCRoot.Add(swigCPtr.Handle, swigGCHandle);
       }

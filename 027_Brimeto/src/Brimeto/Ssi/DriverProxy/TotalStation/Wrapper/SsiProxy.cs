@@ -1,9 +1,7 @@
 using System;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 using Brimeto.Ssi.Interfaces;
-using Brimeto.Ssi.Interfaces.TotalStation.Event;
-using Brimeto.Ssi.Interfaces.TotalStation.Feature;
-using ISensor = Brimeto.Ssi.Interfaces.ISensor;
+using ISensor = Brimeto.Ssi.ISensor;
 
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 {

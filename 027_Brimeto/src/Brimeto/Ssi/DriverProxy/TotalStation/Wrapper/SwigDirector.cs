@@ -33,4 +33,10 @@ public partial class ITiltStateChangedListenerProxy {
   }
 }
 
+public partial class ITargetChangedListenerProxy {
+  private bool SwigDerivedClassHasMethod(string methodName, Type[] methodTypes) {
+    return SwigDirector.DerivedClassHasMethod(this, typeof(ITargetChangedListenerProxy), methodName, methodTypes);
+  }
+}
+
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Brimeto.Ssi.DriverProxy.Common.Android.Bridge;
 using Brimeto.Ssi.Interfaces;
 using TotalStationTargets;
-using ISensor = Brimeto.Ssi.Interfaces.ISensor;
+using ISensor = Brimeto.Ssi.ISensor;
 
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Android.Bridge
 {

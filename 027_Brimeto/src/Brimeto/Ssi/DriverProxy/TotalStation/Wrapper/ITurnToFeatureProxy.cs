@@ -1,0 +1,37 @@
+namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
+
+using System;
+using System.Runtime.InteropServices;
+
+public class ITurnToFeatureProxy : IDisposable {
+  private HandleRef swigCPtr;
+  protected bool swigCMemOwn;
+
+  public ITurnToFeatureProxy(IntPtr cPtr, bool cMemoryOwn) {
+    swigCMemOwn = cMemoryOwn;
+    swigCPtr = new HandleRef(this, cPtr);
+  }
+
+  public static HandleRef getCPtr(ITurnToFeatureProxy obj) {
+    return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
+  }
+
+  ~ITurnToFeatureProxy() {
+    Dispose();
+  }
+
+  public virtual void Dispose() {
+    lock(this) {
+      if (swigCPtr.Handle != IntPtr.Zero) {
+        if (swigCMemOwn) {
+          swigCMemOwn = false;
+          global::TotalStationTargets.NativeBindings.CSharp_delete_ITurnToFeatureProxy(swigCPtr);
+        }
+        swigCPtr = new HandleRef(null, IntPtr.Zero);
+      }
+      GC.SuppressFinalize(this);
+    }
+  }
+}
+
+}

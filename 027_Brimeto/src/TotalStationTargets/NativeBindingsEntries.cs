@@ -772,12 +772,6 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_LevelTiltProxy_getTrunnion")]
   public static extern double CSharp_LevelTiltProxy_getTrunnion(HandleRef jarg1);
 
-  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_MeasurementModeVector_getitem")]
-  public static extern int CSharp_MeasurementModeVector_getitem(HandleRef jarg1, int jarg2);
-
-  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_MeasurementModeVector_size")]
-  public static extern uint CSharp_MeasurementModeVector_size(HandleRef jarg1);
-
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_RectangleProxy_Height_get")]
   public static extern int CSharp_RectangleProxy_Height_get(HandleRef jarg1);
 
@@ -1258,9 +1252,6 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_JoystickTurnTypeVector")]
   public static extern IntPtr CSharp_new_JoystickTurnTypeVector();
 
-  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_MeasurementModeVector")]
-  public static extern IntPtr CSharp_new_MeasurementModeVector();
-
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_RectangleProxy__SWIG_0")]
   public static extern IntPtr CSharp_new_RectangleProxy__SWIG_0();
 
@@ -1290,9 +1281,6 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_TargetTypeVector")]
   public static extern IntPtr CSharp_new_TargetTypeVector();
-
-  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_TiltStateVector")]
-  public static extern IntPtr CSharp_new_TiltStateVector();
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_TurnToSettingsProxy__SWIG_0")]
   public static extern IntPtr CSharp_new_TurnToSettingsProxy__SWIG_0(HandleRef jarg1);

@@ -650,9 +650,6 @@ internal class NativeMethods {
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="new_IVideoStreamingUpdateListenerProxy")]
   public static extern IntPtr new_IVideoStreamingUpdateListenerProxy();
 
-  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="new_ImageFormatTypeVector")]
-  public static extern IntPtr new_ImageFormatTypeVector();
-
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="new_PanoramaStateUpdateEventProxy")]
   public static extern IntPtr new_PanoramaStateUpdateEventProxy(int jarg1);
 

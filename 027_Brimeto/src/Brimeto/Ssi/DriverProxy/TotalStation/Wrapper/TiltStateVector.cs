@@ -1,44 +1,34 @@
 namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
 
 using System;
-using System.Runtime.InteropServices;
 using System.Collections;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 
-/// <summary>
-/// Read-only view of a native list of tilt states; Count and items are read from native code
-/// on each access.
-/// </summary>
-public class TiltStateVector : IEnumerable<TiltStateProxy> {
+/// <summary>A native list of TiltStateProxy values, read from native code on each access.</summary>
+public class TiltStateVector : IEnumerable<TiltStateProxy>, IDisposable {
   private HandleRef swigCPtr;
   protected bool swigCMemOwn;
 
-  internal TiltStateVector(IntPtr cPtr, bool cMemoryOwn) {
+  public TiltStateVector(IntPtr cPtr, bool cMemoryOwn) {
     swigCMemOwn = cMemoryOwn;
     swigCPtr = new HandleRef(this, cPtr);
   }
 
-  internal static HandleRef GetHandleRef(TiltStateVector obj) {
-    if (obj != null) return obj.swigCPtr;
-    else return new HandleRef(null, IntPtr.Zero);
+  public static HandleRef getCPtr(TiltStateVector obj) {
+    return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
   }
 
-  /// <summary>
-  /// Finalizer path; frees the native list only if this wrapper still owns it and Dispose has not
-  /// already run.
-  /// </summary>
   ~TiltStateVector() {
     Dispose();
   }
 
   public virtual void Dispose() {
-    // Ownership is cleared before the native free and the handle zeroed after, so repeated Dispose
-    // calls free the memory at most once.
     lock(this) {
-      if(swigCPtr.Handle != IntPtr.Zero) {
+      if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          TotalStationTargets.NativeBindings.CSharp_delete_TiltStateVector(swigCPtr);
+          global::TotalStationTargets.NativeBindings.CSharp_delete_TiltStateVector(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -46,108 +36,26 @@ public class TiltStateVector : IEnumerable<TiltStateProxy> {
     }
   }
 
-  public TiltStateProxy this[int index]  {
-    get {
-      return getitem(index);
-    }
+  public virtual uint size() {
+    uint ret = global::TotalStationTargets.NativeBindings.CSharp_TiltStateVector_size(swigCPtr);
+    if (TotalStationTargets.NativeBindings.PendingException.IsPending) throw TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
   }
 
-  public int Count {
-    get {
-      return (int)size();
-    }
+  public virtual TiltStateProxy getitem(int index) {
+    TiltStateProxy ret = (TiltStateProxy)global::TotalStationTargets.NativeBindings.CSharp_TiltStateVector_getitem(swigCPtr, index);
+    if (TotalStationTargets.NativeBindings.PendingException.IsPending) throw TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
   }
 
-  IEnumerator<TiltStateProxy> IEnumerable<TiltStateProxy>.GetEnumerator() {
-    return new TiltStateVectorEnumerator(this);
+  public IEnumerator<TiltStateProxy> GetEnumerator() {
+    for (int i = 0; i < size(); i++)
+      yield return getitem(i);
   }
 
   IEnumerator IEnumerable.GetEnumerator() {
-    return new TiltStateVectorEnumerator(this);
+    return GetEnumerator();
   }
-
-  public TiltStateVectorEnumerator GetEnumerator() {
-    return new TiltStateVectorEnumerator(this);
-  }
-
-  // Type-safe enumerator
-  public sealed class TiltStateVectorEnumerator : System.Collections.Generic.IEnumerator<TiltStateProxy>, System.IDisposable {
-    private TiltStateVector collectionRef;
-    private int currentIndex;
-    private object currentObject;
-
-    public TiltStateVectorEnumerator(TiltStateVector collection) {
-      this.collectionRef = collection;
-      this.currentIndex = -1;
-      this.currentObject = null;
-    }
-
-    public TiltStateProxy Current {
-      get {
-        if (currentIndex == -1)
-          throw new System.InvalidOperationException("Enumeration not started.");
-        // Count is read again here, so an item left past the current native size throws instead of
-        // being returned.
-        if (currentIndex > this.collectionRef.Count - 1)
-          throw new System.InvalidOperationException("Enumeration finished.");
-        return (TiltStateProxy)currentObject;
-      }
-    }
-
-    object System.Collections.IEnumerator.Current {
-      get {
-        return Current;
-      }
-    }
-
-    public bool MoveNext() {
-      // An empty list returns false at once, leaving Current to throw "Enumeration not started."
-      int size = this.collectionRef.Count;
-      bool moveOkay = this.currentIndex + 1 < size;
-      if (moveOkay) {
-        this.currentIndex++;
-        this.currentObject = this.collectionRef[this.currentIndex];
-      }
-      return moveOkay;
-    }
-
-    public void Reset() {
-      this.currentIndex = -1;
-      this.currentObject = null;
-    }
-
-    public void Dispose() {
-      this.currentIndex = -1;
-      this.currentObject = null;
-    }
-  }
-
-  public uint size() {
-    uint ret = TotalStationTargets.NativeBindings.CSharp_TiltStateVector_size(swigCPtr);
-    // The native error flag must be taken straight after each call, or it would be thrown by some
-    // later unrelated call.
-    if (TotalStationTargets.NativeBindings.PendingException.IsPending) throw TotalStationTargets.NativeBindings.PendingException.TakePendingException();
-    return ret;
-  }
-
-  /// <summary>
-  /// No range check in managed code; an out-of-range index is reported through the pending native
-  /// exception.
-  /// </summary>
-  public TiltStateProxy getitem(int index) {
-    TiltStateProxy ret = (TiltStateProxy)TotalStationTargets.NativeBindings.CSharp_TiltStateVector_getitem(swigCPtr, index);
-    if (TotalStationTargets.NativeBindings.PendingException.IsPending) throw TotalStationTargets.NativeBindings.PendingException.TakePendingException();
-    return ret;
-  }
-
-  /// <summary>
-  /// Allocates an empty native list owned by this wrapper; a native failure throws after the handle
-  /// has been stored.
-  /// </summary>
-  public TiltStateVector() : this(TotalStationTargets.NativeBindings.CSharp_new_TiltStateVector(), true) {
-    if (TotalStationTargets.NativeBindings.PendingException.IsPending) throw TotalStationTargets.NativeBindings.PendingException.TakePendingException();
-  }
-
 }
 
 }

@@ -1,28 +1,21 @@
-using System;
-using System.Runtime.InteropServices;
-using CaptureParameters;
-
 namespace Brimeto.Ssi.DriverProxy.Vision.Wrapper {
+
+using System;
 using System.Collections;
 using System.Collections.Generic;
- 
+using System.Runtime.InteropServices;
 
- /// <summary>
- /// Read-only view of a native list of image format types; elements come back as enum values
- /// copied from native ints.
- /// </summary>
- public class ImageFormatTypeVector : IEnumerable<ImageFormatTypeProxy> 
-  , IEnumerable
- {
+/// <summary>A native list of ImageFormatTypeProxy values, read from native code on each access.</summary>
+public class ImageFormatTypeVector : IEnumerable<ImageFormatTypeProxy>, IDisposable {
   private HandleRef swigCPtr;
   protected bool swigCMemOwn;
 
-  internal ImageFormatTypeVector(IntPtr cPtr, bool cMemoryOwn) {
+  public ImageFormatTypeVector(IntPtr cPtr, bool cMemoryOwn) {
     swigCMemOwn = cMemoryOwn;
     swigCPtr = new HandleRef(this, cPtr);
   }
 
-  internal static HandleRef GetCPtr(ImageFormatTypeVector obj) {
+  public static HandleRef getCPtr(ImageFormatTypeVector obj) {
     return (obj == null) ? new HandleRef(null, IntPtr.Zero) : obj.swigCPtr;
   }
 
@@ -32,12 +25,10 @@ using System.Collections.Generic;
 
   public virtual void Dispose() {
     lock(this) {
-      if(swigCPtr.Handle != IntPtr.Zero) {
+      if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
-          // Ownership is cleared before the delete call so repeated Dispose or finalization
-          // deletes only once.
           swigCMemOwn = false;
-          NativeMethods.delete_ImageFormatTypeVector(swigCPtr);
+          global::CaptureParameters.NativeMethods.delete_ImageFormatTypeVector(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }
@@ -45,116 +36,26 @@ using System.Collections.Generic;
     }
   }
 
-  public ImageFormatTypeProxy this[int index]  
-  {
-    get 
-    {
-      return getitem(index);
-    } 
-  }
-
-  public int Count
-  {
-    get 
-    {
-      // The native size is unsigned; the cast to int assumes fewer than int.MaxValue entries.
-      return (int)size();
-    }
-  }
-
-  System.Collections.Generic.IEnumerator<ImageFormatTypeProxy> System.Collections.Generic.IEnumerable<ImageFormatTypeProxy>.GetEnumerator() {
-    return new ImageFormatTypeVectorEnumerator(this);
-  }
-  
-  System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() {
-    return new ImageFormatTypeVectorEnumerator(this);
-  }
-
-  /// <summary>
-  /// The public GetEnumerator returns the concrete enumerator type so foreach binds to it directly.
-  /// </summary>
-  public ImageFormatTypeVectorEnumerator GetEnumerator() {
-    return new ImageFormatTypeVectorEnumerator(this);
-  }
-
-  // Type-safe enumerator
-  public sealed class ImageFormatTypeVectorEnumerator : System.Collections.Generic.IEnumerator<ImageFormatTypeProxy> 
-    , System.Collections.IEnumerator
-   {
-    private ImageFormatTypeVector collectionRef;
-    private int currentIndex;
-    private object currentObject;
-
-    public ImageFormatTypeVectorEnumerator(ImageFormatTypeVector collection) {
-      collectionRef = collection;
-      currentIndex = -1;
-      currentObject = null;
-    }
-
-    // Type-safe iterator Current
-    public ImageFormatTypeProxy Current {
-      get {
-        if (currentIndex == -1)
-          throw new InvalidOperationException("Enumeration not started.");
-        // Count is re-read here, so a list that shrank since the last MoveNext also reports the
-        // enumeration as finished.
-        if (currentIndex > collectionRef.Count - 1)
-          throw new InvalidOperationException("Enumeration finished.");
-        return (ImageFormatTypeProxy)currentObject;
-      }
-    }
-
-    // Type-unsafe IEnumerator.Current
-    object System.Collections.IEnumerator.Current {
-      get {
-        return Current;
-      }
-    }
-
-    public bool MoveNext() {
-      // Count is read on every step, so each MoveNext makes a native size call.
-      int size = collectionRef.Count;
-      // For an empty list the first MoveNext returns false and Current stays unreadable.
-      bool moveOkay = (currentIndex+1 < size);
-      if (moveOkay) {
-        currentIndex++;
-        currentObject = collectionRef[currentIndex];
-      } else {
-        currentObject = null;
-      }
-      return moveOkay;
-    }
-
-    public void Reset() {
-      currentIndex = -1;
-      currentObject = null;
-    }
-    
-    public void Dispose() {
-        currentIndex = -1;
-        currentObject = null;
-    }
-  }
-  
-
-  public uint size() {
-    uint ret = NativeMethods.ImageFormatTypeVector_size(swigCPtr);
-    if (NativeMethods.NativeExceptionHelper.Pending) throw NativeMethods.NativeExceptionHelper.Retrieve();
+  public virtual uint size() {
+    uint ret = global::CaptureParameters.NativeMethods.ImageFormatTypeVector_size(swigCPtr);
+    if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
     return ret;
   }
 
-  public ImageFormatTypeProxy getitem(int index) {
-    // The native side returns the type as an int; index errors surface through the
-    // pending-exception check.
-    int ret = NativeMethods.ImageFormatTypeVector_getitem(swigCPtr, index);
-    if (NativeMethods.NativeExceptionHelper.Pending) throw NativeMethods.NativeExceptionHelper.Retrieve();
-    return (ImageFormatTypeProxy)ret;
+  public virtual ImageFormatTypeProxy getitem(int index) {
+    ImageFormatTypeProxy ret = (ImageFormatTypeProxy)global::CaptureParameters.NativeMethods.ImageFormatTypeVector_getitem(swigCPtr, index);
+    if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
+    return ret;
   }
 
-  public ImageFormatTypeVector() : this(NativeMethods.new_ImageFormatTypeVector(), true) {
-    if (NativeMethods.NativeExceptionHelper.Pending) throw NativeMethods.NativeExceptionHelper.Retrieve();
+  public IEnumerator<ImageFormatTypeProxy> GetEnumerator() {
+    for (int i = 0; i < size(); i++)
+      yield return getitem(i);
   }
 
+  IEnumerator IEnumerable.GetEnumerator() {
+    return GetEnumerator();
+  }
 }
 
 }

@@ -53,11 +53,104 @@ internal class NativeMethods {
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="FrameTypeVector_size")]
   public static extern uint FrameTypeVector_size(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureImageProxy_SWIGUpcast")]
+  public static extern IntPtr ICameraFeatureImageProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureImageProxy_captureImage")]
+  public static extern IntPtr ICameraFeatureImageProxy_captureImage(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureImageProxy_captureImage")]
+  public static extern IntPtr ICameraFeatureImageProxy_captureImage(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeaturePanoramaProxy_SWIGUpcast")]
+  public static extern IntPtr ICameraFeaturePanoramaProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeaturePanoramaProxy_addPanoramaImageListener")]
+  public static extern void ICameraFeaturePanoramaProxy_addPanoramaImageListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeaturePanoramaProxy_addPanoramaStateListener")]
+  public static extern void ICameraFeaturePanoramaProxy_addPanoramaStateListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeaturePanoramaProxy_addPanoramaStatusListener")]
+  public static extern void ICameraFeaturePanoramaProxy_addPanoramaStatusListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeaturePanoramaProxy_estimatePanorama")]
+  public static extern IntPtr ICameraFeaturePanoramaProxy_estimatePanorama(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeaturePanoramaProxy_getPanoramaState")]
+  public static extern int ICameraFeaturePanoramaProxy_getPanoramaState(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeaturePanoramaProxy_removePanoramaImageListener")]
+  public static extern void ICameraFeaturePanoramaProxy_removePanoramaImageListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeaturePanoramaProxy_removePanoramaStateListener")]
+  public static extern void ICameraFeaturePanoramaProxy_removePanoramaStateListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeaturePanoramaProxy_removePanoramaStatusListener")]
+  public static extern void ICameraFeaturePanoramaProxy_removePanoramaStatusListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeaturePanoramaProxy_startPanorama")]
+  public static extern void ICameraFeaturePanoramaProxy_startPanorama(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeaturePanoramaProxy_stopPanorama")]
+  public static extern void ICameraFeaturePanoramaProxy_stopPanorama(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureProxy_createCaptureParameter")]
+  public static extern IntPtr ICameraFeatureProxy_createCaptureParameter(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureProxy_getCameraFeatureImage")]
+  public static extern IntPtr ICameraFeatureProxy_getCameraFeatureImage(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureProxy_getCameraFeaturePanorama")]
+  public static extern IntPtr ICameraFeatureProxy_getCameraFeaturePanorama(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureProxy_getCameraFeatureVideo")]
+  public static extern IntPtr ICameraFeatureProxy_getCameraFeatureVideo(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureProxy_isSupported")]
+  public static extern bool ICameraFeatureProxy_isSupported(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureProxy_listSupportedCaptureParameterTypes")]
+  public static extern IntPtr ICameraFeatureProxy_listSupportedCaptureParameterTypes(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureVideoProxy_SWIGUpcast")]
+  public static extern IntPtr ICameraFeatureVideoProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureVideoProxy_addStreamingStateChangedListener")]
+  public static extern void ICameraFeatureVideoProxy_addStreamingStateChangedListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureVideoProxy_addVideoStreamingUpdateListener")]
+  public static extern void ICameraFeatureVideoProxy_addVideoStreamingUpdateListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureVideoProxy_changeVideo")]
+  public static extern void ICameraFeatureVideoProxy_changeVideo(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureVideoProxy_getVideoStreamingState")]
+  public static extern int ICameraFeatureVideoProxy_getVideoStreamingState(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureVideoProxy_removeStreamingStateChangedListener")]
+  public static extern void ICameraFeatureVideoProxy_removeStreamingStateChangedListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureVideoProxy_removeVideoStreamingUpdateListener")]
+  public static extern void ICameraFeatureVideoProxy_removeVideoStreamingUpdateListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureVideoProxy_startVideo")]
+  public static extern void ICameraFeatureVideoProxy_startVideo(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureVideoProxy_stopVideo")]
+  public static extern void ICameraFeatureVideoProxy_stopVideo(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraProxy_getCameraInfo")]
   public static extern int ICameraProxy_getCameraInfo(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraProxy_getFeature")]
+  public static extern IntPtr ICameraProxy_getFeature(HandleRef jarg1, int jarg2);
+
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraProxy_getProperty")]
   public static extern IntPtr ICameraProxy_getProperty(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraProxy_hasFeature")]
+  public static extern bool ICameraProxy_hasFeature(HandleRef jarg1, int jarg2);
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraProxy_hasProperty")]
   public static extern bool ICameraProxy_hasProperty(HandleRef jarg1, int jarg2);
@@ -200,6 +293,9 @@ internal class NativeMethods {
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterSharpnessProxy_setSharpnessModifier")]
   public static extern void ICaptureParameterSharpnessProxy_setSharpnessModifier(HandleRef jarg1, int jarg2);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterVector_Add")]
+  public static extern void ICaptureParameterVector_Add(HandleRef jarg1, HandleRef jarg2);
+
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICaptureParameterVideoDigitalZoomProxy_getMagnification")]
   public static extern double ICaptureParameterVideoDigitalZoomProxy_getMagnification(HandleRef jarg1, int jarg2);
 
@@ -275,11 +371,23 @@ internal class NativeMethods {
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageCaptureProxy_hasProperty")]
   public static extern bool IImageCaptureProxy_hasProperty(HandleRef jarg1, int jarg2);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageFormatJpegProxy_SWIGUpcast")]
+  public static extern IntPtr IImageFormatJpegProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageFormatJpegProxy_getQuality")]
+  public static extern double IImageFormatJpegProxy_getQuality(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageFormatJpegProxy_setQuality")]
+  public static extern void IImageFormatJpegProxy_setQuality(HandleRef jarg1, double jarg2);
+
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageFormatProxy_clone")]
   public static extern IntPtr IImageFormatProxy_clone(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageFormatProxy_getFormatType")]
   public static extern int IImageFormatProxy_getFormatType(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyWhiteBalanceProxy_getWhiteBalanceType")]
+  public static extern int IImagePropertyWhiteBalanceProxy_getWhiteBalanceType(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagingPropertyProxy_getImagingPropertyType")]
   public static extern int IImagingPropertyProxy_getImagingPropertyType(HandleRef jarg1);
@@ -428,6 +536,18 @@ internal class NativeMethods {
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_FrameTypeVector")]
   public static extern void delete_FrameTypeVector(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICameraFeatureImageProxy")]
+  public static extern void delete_ICameraFeatureImageProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICameraFeaturePanoramaProxy")]
+  public static extern void delete_ICameraFeaturePanoramaProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICameraFeatureProxy")]
+  public static extern void delete_ICameraFeatureProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICameraFeatureVideoProxy")]
+  public static extern void delete_ICameraFeatureVideoProxy(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICameraProxy")]
   public static extern void delete_ICameraProxy(HandleRef jarg1);
 
@@ -458,6 +578,9 @@ internal class NativeMethods {
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICaptureParameterSharpnessProxy")]
   public static extern void delete_ICaptureParameterSharpnessProxy(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICaptureParameterVector")]
+  public static extern void delete_ICaptureParameterVector(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_ICaptureParameterVideoDigitalZoomProxy")]
   public static extern void delete_ICaptureParameterVideoDigitalZoomProxy(HandleRef jarg1);
 
@@ -479,8 +602,14 @@ internal class NativeMethods {
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_IImageCaptureProxy")]
   public static extern void delete_IImageCaptureProxy(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_IImageFormatJpegProxy")]
+  public static extern void delete_IImageFormatJpegProxy(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_IImageFormatProxy")]
   public static extern void delete_IImageFormatProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_IImagePropertyWhiteBalanceProxy")]
+  public static extern void delete_IImagePropertyWhiteBalanceProxy(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_IImagingPropertyProxy")]
   public static extern void delete_IImagingPropertyProxy(HandleRef jarg1);
@@ -625,6 +754,9 @@ internal class NativeMethods {
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="new_FrameTypeVector")]
   public static extern IntPtr new_FrameTypeVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="new_ICaptureParameterVector")]
+  public static extern IntPtr new_ICaptureParameterVector();
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="new_IFocusStateChangedListenerProxy")]
   public static extern IntPtr new_IFocusStateChangedListenerProxy();

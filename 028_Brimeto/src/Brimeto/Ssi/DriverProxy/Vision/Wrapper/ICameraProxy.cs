@@ -51,6 +51,19 @@ public class ICameraProxy : IDisposable {
     if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
     return ret;
   }
+
+  public virtual bool hasFeature(CameraFeatureTypeProxy type) {
+    bool ret = global::CaptureParameters.NativeMethods.ICameraProxy_hasFeature(swigCPtr, (int)type);
+    if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
+    return ret;
+  }
+
+  public virtual ICameraFeatureProxy getFeature(CameraFeatureTypeProxy type) {
+    IntPtr cPtr = global::CaptureParameters.NativeMethods.ICameraProxy_getFeature(swigCPtr, (int)type);
+    ICameraFeatureProxy ret = (cPtr == IntPtr.Zero) ? null : new ICameraFeatureProxy(cPtr, false);
+    if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
+    return ret;
+  }
 }
 
 }

@@ -175,6 +175,27 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IGreenHighPowerLaserTargetProxy_SWIGUpcast")]
   public static extern IntPtr CSharp_IGreenHighPowerLaserTargetProxy_SWIGUpcast(IntPtr jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IJoystickTurnPresetDirectionProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IJoystickTurnPresetDirectionProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IJoystickTurnPresetDirectionProxy_getDirectionPreset")]
+  public static extern int CSharp_IJoystickTurnPresetDirectionProxy_getDirectionPreset(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IJoystickTurnPresetDirectionProxy_getMaximumSpeed")]
+  public static extern double CSharp_IJoystickTurnPresetDirectionProxy_getMaximumSpeed(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IJoystickTurnPresetDirectionProxy_getSpeed")]
+  public static extern double CSharp_IJoystickTurnPresetDirectionProxy_getSpeed(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IJoystickTurnPresetDirectionProxy_setDirectionPreset")]
+  public static extern void CSharp_IJoystickTurnPresetDirectionProxy_setDirectionPreset(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IJoystickTurnPresetDirectionProxy_setSpeed")]
+  public static extern void CSharp_IJoystickTurnPresetDirectionProxy_setSpeed(HandleRef jarg1, double jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IJoystickTurnProxy_getJoystickTurnPresetDirection")]
+  public static extern IntPtr CSharp_IJoystickTurnProxy_getJoystickTurnPresetDirection(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ILaserHighPowerRuntimeInfoProxy_SWIGUpcast")]
   public static extern IntPtr CSharp_ILaserHighPowerRuntimeInfoProxy_SWIGUpcast(IntPtr jarg1);
 
@@ -586,6 +607,66 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiRadioConfigurationTSProxy_setRadioConfiguration")]
   public static extern void CSharp_ISsiRadioConfigurationTSProxy_setRadioConfiguration(HandleRef jarg1, HandleRef jarg2);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiServiceInfoProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiServiceInfoProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiServiceInfoProxy_getInfo")]
+  public static extern IntPtr CSharp_ISsiServiceInfoProxy_getInfo(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiServiceInfoProxy_getSsiServiceInfo")]
+  public static extern IntPtr CSharp_ISsiServiceInfoProxy_getSsiServiceInfo(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiServoFocusProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiServoFocusProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiServoFocusProxy_SetFocusDistance")]
+  public static extern void CSharp_ISsiServoFocusProxy_SetFocusDistance(HandleRef jarg1, double jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiServoFocusProxy_getSsiServoFocus")]
+  public static extern IntPtr CSharp_ISsiServoFocusProxy_getSsiServoFocus(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiStatusLightProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiStatusLightProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiStatusLightProxy_createStatusLightConfiguration")]
+  public static extern IntPtr CSharp_ISsiStatusLightProxy_createStatusLightConfiguration(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiStatusLightProxy_getSsiStatusLight")]
+  public static extern IntPtr CSharp_ISsiStatusLightProxy_getSsiStatusLight(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiStatusLightProxy_getStatusLightConfiguration")]
+  public static extern IntPtr CSharp_ISsiStatusLightProxy_getStatusLightConfiguration(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiStatusLightProxy_listSupportedStatusLightTypes")]
+  public static extern IntPtr CSharp_ISsiStatusLightProxy_listSupportedStatusLightTypes(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiStatusLightProxy_setStatusLightConfiguration")]
+  public static extern void CSharp_ISsiStatusLightProxy_setStatusLightConfiguration(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetAimingProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiTargetAimingProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetAimingProxy_getTargetAiming")]
+  public static extern IntPtr CSharp_ISsiTargetAimingProxy_getTargetAiming(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetAimingProxy_getTargetAimingParameter")]
+  public static extern IntPtr CSharp_ISsiTargetAimingProxy_getTargetAimingParameter(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetAimingProxy_listSupportedParameterTypes")]
+  public static extern IntPtr CSharp_ISsiTargetAimingProxy_listSupportedParameterTypes(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetAimingProxy_setTargetAimingParameter")]
+  public static extern void CSharp_ISsiTargetAimingProxy_setTargetAimingParameter(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetIdScanningProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiTargetIdScanningProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetIdScanningProxy_getTargetIdScanning")]
+  public static extern IntPtr CSharp_ISsiTargetIdScanningProxy_getTargetIdScanning(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetIdScanningProxy_scanTargetId")]
+  public static extern int CSharp_ISsiTargetIdScanningProxy_scanTargetId(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTargetsProxy_SWIGUpcast")]
   public static extern IntPtr CSharp_ISsiTargetsProxy_SWIGUpcast(IntPtr jarg1);
 
@@ -672,6 +753,81 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTiltProxy_stopStreamingTiltValues")]
   public static extern void CSharp_ISsiTiltProxy_stopStreamingTiltValues(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackLightProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiTrackLightProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackLightProxy_getSsiTrackLight")]
+  public static extern IntPtr CSharp_ISsiTrackLightProxy_getSsiTrackLight(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackLightProxy_getTrackLightState")]
+  public static extern int CSharp_ISsiTrackLightProxy_getTrackLightState(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackLightProxy_isTrackLightStateSupported")]
+  public static extern bool CSharp_ISsiTrackLightProxy_isTrackLightStateSupported(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackLightProxy_listSupportedTrackLightStates")]
+  public static extern IntPtr CSharp_ISsiTrackLightProxy_listSupportedTrackLightStates(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackLightProxy_setTrackLightState")]
+  public static extern void CSharp_ISsiTrackLightProxy_setTrackLightState(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackingProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiTrackingProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackingProxy_addTrackingObservationsListener")]
+  public static extern void CSharp_ISsiTrackingProxy_addTrackingObservationsListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackingProxy_addTrackingStateChangedListener")]
+  public static extern void CSharp_ISsiTrackingProxy_addTrackingStateChangedListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackingProxy_getSsiTracking")]
+  public static extern IntPtr CSharp_ISsiTrackingProxy_getSsiTracking(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackingProxy_getTrackingState")]
+  public static extern int CSharp_ISsiTrackingProxy_getTrackingState(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackingProxy_isTargetSupported__SWIG_0")]
+  public static extern bool CSharp_ISsiTrackingProxy_isTargetSupported__SWIG_0(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackingProxy_isTargetSupported__SWIG_1")]
+  public static extern bool CSharp_ISsiTrackingProxy_isTargetSupported__SWIG_1(HandleRef jarg1, HandleRef jarg2, int jarg3);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackingProxy_listSupportedTrackingModes")]
+  public static extern IntPtr CSharp_ISsiTrackingProxy_listSupportedTrackingModes(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackingProxy_removeTrackingObservationsListener")]
+  public static extern void CSharp_ISsiTrackingProxy_removeTrackingObservationsListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackingProxy_removeTrackingStateChangedListener")]
+  public static extern void CSharp_ISsiTrackingProxy_removeTrackingStateChangedListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackingProxy_startTracking__SWIG_0")]
+  public static extern void CSharp_ISsiTrackingProxy_startTracking__SWIG_0(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackingProxy_startTracking__SWIG_1")]
+  public static extern void CSharp_ISsiTrackingProxy_startTracking__SWIG_1(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiTrackingProxy_stopTracking")]
+  public static extern void CSharp_ISsiTrackingProxy_stopTracking(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IStatusLightConfigurationProxy_getBrightness")]
+  public static extern int CSharp_IStatusLightConfigurationProxy_getBrightness(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IStatusLightConfigurationProxy_getLightState")]
+  public static extern int CSharp_IStatusLightConfigurationProxy_getLightState(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IStatusLightConfigurationProxy_getLightType")]
+  public static extern int CSharp_IStatusLightConfigurationProxy_getLightType(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IStatusLightConfigurationProxy_listSupportedStatusLightStates")]
+  public static extern IntPtr CSharp_IStatusLightConfigurationProxy_listSupportedStatusLightStates(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IStatusLightConfigurationProxy_setBrightness")]
+  public static extern void CSharp_IStatusLightConfigurationProxy_setBrightness(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IStatusLightConfigurationProxy_setLightState")]
+  public static extern void CSharp_IStatusLightConfigurationProxy_setLightState(HandleRef jarg1, int jarg2);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITargetAimingParameterKnobSpeedProxy_SWIGUpcast")]
   public static extern IntPtr CSharp_ITargetAimingParameterKnobSpeedProxy_SWIGUpcast(IntPtr jarg1);
@@ -814,6 +970,21 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_SearchStateChangedEventProxy_getSearchState")]
   public static extern int CSharp_SearchStateChangedEventProxy_getSearchState(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_StatusLightConfigurationVector_Add")]
+  public static extern void CSharp_StatusLightConfigurationVector_Add(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_StatusLightConfigurationVector_getitem")]
+  public static extern IntPtr CSharp_StatusLightConfigurationVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_StatusLightConfigurationVector_size")]
+  public static extern uint CSharp_StatusLightConfigurationVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_StatusLightStateVector_getitem")]
+  public static extern int CSharp_StatusLightStateVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_StatusLightStateVector_size")]
+  public static extern uint CSharp_StatusLightStateVector_size(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_StatusLightTypeVector_getitem")]
   public static extern int CSharp_StatusLightTypeVector_getitem(HandleRef jarg1, int jarg2);
 
@@ -852,6 +1023,12 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TiltStateVector_size")]
   public static extern uint CSharp_TiltStateVector_size(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TrackingModeVector_getitem")]
+  public static extern int CSharp_TrackingModeVector_getitem(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TrackingModeVector_size")]
+  public static extern uint CSharp_TrackingModeVector_size(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_TrackingObservationsEventProxy_getException")]
   public static extern IntPtr CSharp_TrackingObservationsEventProxy_getException(HandleRef jarg1);
@@ -954,6 +1131,12 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IGreenHighPowerLaserTargetProxy")]
   public static extern void CSharp_delete_IGreenHighPowerLaserTargetProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IJoystickTurnPresetDirectionProxy")]
+  public static extern void CSharp_delete_IJoystickTurnPresetDirectionProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IJoystickTurnProxy")]
+  public static extern void CSharp_delete_IJoystickTurnProxy(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ILaserHighPowerRuntimeInfoProxy")]
   public static extern void CSharp_delete_ILaserHighPowerRuntimeInfoProxy(HandleRef jarg1);
@@ -1084,6 +1267,21 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiRadioConfigurationTSProxy")]
   public static extern void CSharp_delete_ISsiRadioConfigurationTSProxy(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiServiceInfoProxy")]
+  public static extern void CSharp_delete_ISsiServiceInfoProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiServoFocusProxy")]
+  public static extern void CSharp_delete_ISsiServoFocusProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiStatusLightProxy")]
+  public static extern void CSharp_delete_ISsiStatusLightProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiTargetAimingProxy")]
+  public static extern void CSharp_delete_ISsiTargetAimingProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiTargetIdScanningProxy")]
+  public static extern void CSharp_delete_ISsiTargetIdScanningProxy(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiTargetsProxy")]
   public static extern void CSharp_delete_ISsiTargetsProxy(HandleRef jarg1);
 
@@ -1095,6 +1293,15 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiTiltProxy")]
   public static extern void CSharp_delete_ISsiTiltProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiTrackLightProxy")]
+  public static extern void CSharp_delete_ISsiTrackLightProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ISsiTrackingProxy")]
+  public static extern void CSharp_delete_ISsiTrackingProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IStatusLightConfigurationProxy")]
+  public static extern void CSharp_delete_IStatusLightConfigurationProxy(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ITargetAimingParameterKnobSpeedProxy")]
   public static extern void CSharp_delete_ITargetAimingParameterKnobSpeedProxy(HandleRef jarg1);
@@ -1165,6 +1372,12 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_Spherical3DPointVector")]
   public static extern void CSharp_delete_Spherical3DPointVector(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_StatusLightConfigurationVector")]
+  public static extern void CSharp_delete_StatusLightConfigurationVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_StatusLightStateVector")]
+  public static extern void CSharp_delete_StatusLightStateVector(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_StatusLightTypeVector")]
   public static extern void CSharp_delete_StatusLightTypeVector(HandleRef jarg1);
 
@@ -1188,6 +1401,9 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_TiltStateVector")]
   public static extern void CSharp_delete_TiltStateVector(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_TrackingModeVector")]
+  public static extern void CSharp_delete_TrackingModeVector(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_TrackingObservationsEventProxy")]
   public static extern void CSharp_delete_TrackingObservationsEventProxy(HandleRef jarg1);
@@ -1266,6 +1482,9 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_SearchParameterVector")]
   public static extern IntPtr CSharp_new_SearchParameterVector();
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_StatusLightConfigurationVector")]
+  public static extern IntPtr CSharp_new_StatusLightConfigurationVector();
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_new_StatusLightTypeVector")]
   public static extern IntPtr CSharp_new_StatusLightTypeVector();

@@ -56,11 +56,11 @@ internal class NativeMethods {
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureImageProxy_SWIGUpcast")]
   public static extern IntPtr ICameraFeatureImageProxy_SWIGUpcast(IntPtr jarg1);
 
-  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureImageProxy_captureImage")]
-  public static extern IntPtr ICameraFeatureImageProxy_captureImage(HandleRef jarg1);
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureImageProxy_captureImage__SWIG_0")]
+  public static extern IntPtr ICameraFeatureImageProxy_captureImage__SWIG_0(HandleRef jarg1);
 
-  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureImageProxy_captureImage")]
-  public static extern IntPtr ICameraFeatureImageProxy_captureImage(HandleRef jarg1, HandleRef jarg2);
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureImageProxy_captureImage__SWIG_1")]
+  public static extern IntPtr ICameraFeatureImageProxy_captureImage__SWIG_1(HandleRef jarg1, HandleRef jarg2);
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeaturePanoramaProxy_SWIGUpcast")]
   public static extern IntPtr ICameraFeaturePanoramaProxy_SWIGUpcast(IntPtr jarg1);

@@ -33,14 +33,14 @@ public class ICameraFeatureImageProxy : ICameraFeatureProxy {
   }
 
   public virtual ICaptureProxy captureImage() {
-    IntPtr cPtr = global::CaptureParameters.NativeMethods.ICameraFeatureImageProxy_captureImage(swigCPtr);
+    IntPtr cPtr = global::CaptureParameters.NativeMethods.ICameraFeatureImageProxy_captureImage__SWIG_0(swigCPtr);
     ICaptureProxy ret = (cPtr == IntPtr.Zero) ? null : new ICaptureProxy(cPtr, true);
     if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
     return ret;
   }
 
   public virtual ICaptureProxy captureImage(ICaptureParameterVector captureParameters) {
-    IntPtr cPtr = global::CaptureParameters.NativeMethods.ICameraFeatureImageProxy_captureImage(swigCPtr, ICaptureParameterVector.getCPtr(captureParameters));
+    IntPtr cPtr = global::CaptureParameters.NativeMethods.ICameraFeatureImageProxy_captureImage__SWIG_1(swigCPtr, ICaptureParameterVector.getCPtr(captureParameters));
     ICaptureProxy ret = (cPtr == IntPtr.Zero) ? null : new ICaptureProxy(cPtr, true);
     if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
     return ret;

@@ -73,7 +73,7 @@ namespace TotalStationTargets
 
 		public override IEnumerable<CalibrationRequirementType> ListSupportedCalibrationRequirementTypes()
 		{
-			CalibrationRequirementTypeVector requirementTypes = _wrapper.listSupportedCalibrationRequirementTypes();
+			ICalibrationRequirementTypeVector requirementTypes = _wrapper.listSupportedCalibrationRequirementTypes();
 
 			// Lazily mapped: the driver is queried when enumeration starts, not when this method
 			// is called.

@@ -100,6 +100,18 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICateyeStickerTargetProxy_SWIGUpcast")]
   public static extern IntPtr CSharp_ICateyeStickerTargetProxy_SWIGUpcast(IntPtr jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICollimationAndTrunnionAxisErrorCalibrationProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ICollimationAndTrunnionAxisErrorCalibrationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICollimationAndTrunnionAxisErrorCalibrationProxy_getCollimationAndTrunnionAxisErrorCalibration")]
+  public static extern IntPtr CSharp_ICollimationAndTrunnionAxisErrorCalibrationProxy_getCollimationAndTrunnionAxisErrorCalibration(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICollimationErrorCalibrationProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ICollimationErrorCalibrationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICollimationErrorCalibrationProxy_getCollimationErrorCalibration")]
+  public static extern IntPtr CSharp_ICollimationErrorCalibrationProxy_getCollimationErrorCalibration(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICollimationErrorProxy_SWIGUpcast")]
   public static extern IntPtr CSharp_ICollimationErrorProxy_SWIGUpcast(IntPtr jarg1);
 
@@ -168,6 +180,12 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDistancePrecisionObservationProxy_SWIGUpcast")]
   public static extern IntPtr CSharp_IDistancePrecisionObservationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IGreenHighPowerLaserCalibrationProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_IGreenHighPowerLaserCalibrationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IGreenHighPowerLaserCalibrationProxy_getGreenHighPowerLaserCalibration")]
+  public static extern IntPtr CSharp_IGreenHighPowerLaserCalibrationProxy_getGreenHighPowerLaserCalibration(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IGreenHighPowerLaserCollimationErrorProxy_SWIGUpcast")]
   public static extern IntPtr CSharp_IGreenHighPowerLaserCollimationErrorProxy_SWIGUpcast(IntPtr jarg1);
@@ -859,6 +877,12 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITrackingStateChangedListenerProxy_trackingStateChanged")]
   public static extern void CSharp_ITrackingStateChangedListenerProxy_trackingStateChanged(HandleRef jarg1, HandleRef jarg2);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITrunnionAxisErrorCalibrationProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ITrunnionAxisErrorCalibrationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITrunnionAxisErrorCalibrationProxy_getTrunnionAxisErrorCalibration")]
+  public static extern IntPtr CSharp_ITrunnionAxisErrorCalibrationProxy_getTrunnionAxisErrorCalibration(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITrunnionAxisErrorProxy_SWIGUpcast")]
   public static extern IntPtr CSharp_ITrunnionAxisErrorProxy_SWIGUpcast(IntPtr jarg1);
 
@@ -1102,6 +1126,12 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ICateyeStickerTargetProxy")]
   public static extern void CSharp_delete_ICateyeStickerTargetProxy(HandleRef jarg1);
 
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ICollimationAndTrunnionAxisErrorCalibrationProxy")]
+  public static extern void CSharp_delete_ICollimationAndTrunnionAxisErrorCalibrationProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ICollimationErrorCalibrationProxy")]
+  public static extern void CSharp_delete_ICollimationErrorCalibrationProxy(HandleRef jarg1);
+
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ICollimationErrorProxy")]
   public static extern void CSharp_delete_ICollimationErrorProxy(HandleRef jarg1);
 
@@ -1125,6 +1155,9 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IDistancePrecisionObservationProxy")]
   public static extern void CSharp_delete_IDistancePrecisionObservationProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IGreenHighPowerLaserCalibrationProxy")]
+  public static extern void CSharp_delete_IGreenHighPowerLaserCalibrationProxy(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_IGreenHighPowerLaserCollimationErrorProxy")]
   public static extern void CSharp_delete_IGreenHighPowerLaserCollimationErrorProxy(HandleRef jarg1);
@@ -1314,6 +1347,9 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ITrackingStateChangedListenerProxy")]
   public static extern void CSharp_delete_ITrackingStateChangedListenerProxy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ITrunnionAxisErrorCalibrationProxy")]
+  public static extern void CSharp_delete_ITrunnionAxisErrorCalibrationProxy(HandleRef jarg1);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_delete_ITrunnionAxisErrorProxy")]
   public static extern void CSharp_delete_ITrunnionAxisErrorProxy(HandleRef jarg1);

@@ -3,6 +3,8 @@
 // the scanner, total-station and vision proxies derive from or hand on. The native library behind
 // them (Brimeto.Ssi.CSWrapped.Common) is the device SDK and is not part of this build.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
@@ -64,11 +66,64 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
         public static HandleRef getCPtr(SsiExceptionProxy obj) { return Ptr(obj); }
     }
 
+    /// <summary>A native list; the items are read from the native library on each enumeration.</summary>
+    public abstract class CommonVector<T> : CommonProxy, IEnumerable<T>
+    {
+        protected CommonVector(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
+
+        protected abstract uint Size();
+
+        protected abstract T Item(int index);
+
+        public IEnumerator<T> GetEnumerator()
+        {
+            for (int i = 0; i < Size(); i++)
+                yield return Item(i);
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+    }
+
+    /// <summary>A calibration the instrument runs, with its steps, parameters and requirements.</summary>
     public class ICalibrationContainerProxy : CommonProxy
     {
         public ICalibrationContainerProxy(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
 
         public static HandleRef getCPtr(ICalibrationContainerProxy obj) { return Ptr(obj); }
+
+        public virtual CalibrationTypeProxy getType() { return (CalibrationTypeProxy)CommonInterop.ICalibrationContainerProxy_getType(Ptr(this)); }
+
+        public virtual ICalibrationStepVector getSteps() { return new ICalibrationStepVector(CommonInterop.ICalibrationContainerProxy_getSteps(Ptr(this)), true); }
+
+        public virtual ICalibrationParameterTypeVector listSupportedCalibrationParameterTypes()
+        {
+            return new ICalibrationParameterTypeVector(CommonInterop.ICalibrationContainerProxy_listSupportedCalibrationParameterTypes(Ptr(this)), true);
+        }
+
+        public virtual ICalibrationRequirementTypeVector listSupportedCalibrationRequirementTypes()
+        {
+            return new ICalibrationRequirementTypeVector(CommonInterop.ICalibrationContainerProxy_listSupportedCalibrationRequirementTypes(Ptr(this)), true);
+        }
+
+        public virtual ICalibrationParameterProxy createParameter(CalibrationParameterTypeProxy parameterType)
+        {
+            IntPtr cPtr = CommonInterop.ICalibrationContainerProxy_createParameter(Ptr(this), (int)parameterType);
+            return (cPtr == IntPtr.Zero) ? null : new ICalibrationParameterProxy(cPtr, true);
+        }
+
+        public virtual ICalibrationRequirementProxy getCalibrationRequirement(CalibrationRequirementTypeProxy requirementType)
+        {
+            IntPtr cPtr = CommonInterop.ICalibrationContainerProxy_getCalibrationRequirement(Ptr(this), (int)requirementType);
+            return (cPtr == IntPtr.Zero) ? null : new ICalibrationRequirementProxy(cPtr, false);
+        }
+
+        public virtual void runCalibrationBlocking(ICalibrationParameterVector parameters)
+        {
+            CommonInterop.ICalibrationContainerProxy_runCalibrationBlocking(Ptr(this), ICalibrationParameterVector.getCPtr(parameters));
+        }
     }
 
     public class ICalibrationRequirementProxy : CommonProxy
@@ -76,6 +131,87 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
         public ICalibrationRequirementProxy(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
 
         public static HandleRef getCPtr(ICalibrationRequirementProxy obj) { return Ptr(obj); }
+
+        public virtual CalibrationRequirementTypeProxy getType() { return (CalibrationRequirementTypeProxy)CommonInterop.ICalibrationRequirementProxy_getType(Ptr(this)); }
+    }
+
+    public class ICalibrationStepProxy : CommonProxy
+    {
+        public ICalibrationStepProxy(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
+
+        public static HandleRef getCPtr(ICalibrationStepProxy obj) { return Ptr(obj); }
+
+        public virtual CalibrationStepTypeProxy getType() { return (CalibrationStepTypeProxy)CommonInterop.ICalibrationStepProxy_getType(Ptr(this)); }
+    }
+
+    public class ICalibrationParameterProxy : CommonProxy
+    {
+        public ICalibrationParameterProxy(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
+
+        public static HandleRef getCPtr(ICalibrationParameterProxy obj) { return Ptr(obj); }
+    }
+
+    public class ICalibrationStepVector : CommonVector<ICalibrationStepProxy>
+    {
+        public ICalibrationStepVector(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
+
+        protected override uint Size() { return CommonInterop.ICalibrationStepVector_size(Ptr(this)); }
+
+        protected override ICalibrationStepProxy Item(int index) { return new ICalibrationStepProxy(CommonInterop.ICalibrationStepVector_getitem(Ptr(this), index), false); }
+    }
+
+    public class ICalibrationParameterTypeVector : CommonVector<CalibrationParameterTypeProxy>
+    {
+        public ICalibrationParameterTypeVector(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
+
+        protected override uint Size() { return CommonInterop.ICalibrationParameterTypeVector_size(Ptr(this)); }
+
+        protected override CalibrationParameterTypeProxy Item(int index) { return (CalibrationParameterTypeProxy)CommonInterop.ICalibrationParameterTypeVector_getitem(Ptr(this), index); }
+    }
+
+    public class ICalibrationRequirementTypeVector : CommonVector<CalibrationRequirementTypeProxy>
+    {
+        public ICalibrationRequirementTypeVector(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
+
+        protected override uint Size() { return CommonInterop.ICalibrationRequirementTypeVector_size(Ptr(this)); }
+
+        protected override CalibrationRequirementTypeProxy Item(int index) { return (CalibrationRequirementTypeProxy)CommonInterop.ICalibrationRequirementTypeVector_getitem(Ptr(this), index); }
+    }
+
+    /// <summary>The parameters a calibration runs with; filled by the caller.</summary>
+    public class ICalibrationParameterVector : CommonProxy
+    {
+        public ICalibrationParameterVector() : base(CommonInterop.new_ICalibrationParameterVector(), true) { }
+
+        public static HandleRef getCPtr(ICalibrationParameterVector obj) { return Ptr(obj); }
+
+        public void Add(ICalibrationParameterProxy parameter) { CommonInterop.ICalibrationParameterVector_Add(Ptr(this), ICalibrationParameterProxy.getCPtr(parameter)); }
+    }
+
+    public enum CalibrationTypeProxy
+    {
+        CT_AutolockCalibration,
+        CT_AutolockAutomaticCalibration,
+        CT_CollimationErrorCalibration,
+        CT_TrunnionAxisErrorCalibration,
+        CT_CollimationAndTrunnionAxisErrorCalibration,
+        CT_TiltCompensatorCalibration,
+        CT_GreenHighPowerLaserCalibration
+    }
+
+    public enum CalibrationRequirementTypeProxy
+    {
+        SlopeDistance,
+        VerticalAngle
+    }
+
+    public enum CalibrationParameterTypeProxy
+    {
+    }
+
+    public enum CalibrationStepTypeProxy
+    {
+        CST_SetTelescopeInDirectForwardPosition
     }
 
     public class IStreamingStateChangedListenerProxy : CommonProxy
@@ -166,6 +302,57 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
 
         [DllImport(Library)]
         public static extern IntPtr IFrameProxy_clone(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern int ICalibrationContainerProxy_getType(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern IntPtr ICalibrationContainerProxy_getSteps(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern IntPtr ICalibrationContainerProxy_listSupportedCalibrationParameterTypes(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern IntPtr ICalibrationContainerProxy_listSupportedCalibrationRequirementTypes(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern IntPtr ICalibrationContainerProxy_createParameter(HandleRef jarg1, int jarg2);
+
+        [DllImport(Library)]
+        public static extern IntPtr ICalibrationContainerProxy_getCalibrationRequirement(HandleRef jarg1, int jarg2);
+
+        [DllImport(Library)]
+        public static extern void ICalibrationContainerProxy_runCalibrationBlocking(HandleRef jarg1, HandleRef jarg2);
+
+        [DllImport(Library)]
+        public static extern int ICalibrationRequirementProxy_getType(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern int ICalibrationStepProxy_getType(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern uint ICalibrationStepVector_size(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern IntPtr ICalibrationStepVector_getitem(HandleRef jarg1, int jarg2);
+
+        [DllImport(Library)]
+        public static extern uint ICalibrationParameterTypeVector_size(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern int ICalibrationParameterTypeVector_getitem(HandleRef jarg1, int jarg2);
+
+        [DllImport(Library)]
+        public static extern uint ICalibrationRequirementTypeVector_size(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern int ICalibrationRequirementTypeVector_getitem(HandleRef jarg1, int jarg2);
+
+        [DllImport(Library)]
+        public static extern IntPtr new_ICalibrationParameterVector();
+
+        [DllImport(Library)]
+        public static extern void ICalibrationParameterVector_Add(HandleRef jarg1, HandleRef jarg2);
 
         [DllImport(Library)]
         public static extern IntPtr new_SphericalAnglesProxy(double jarg1, double jarg2);

@@ -82,7 +82,7 @@ namespace App.Scanning
         {
             get
             {
-                return ProxyObject.getResolutionAngular();
+                return IScanResolutionProxy.getResolutionAngular(ProxyObject);
             }
         }
 
@@ -135,7 +135,7 @@ namespace App.Scanning
         {
             get
             {
-                return ProxyObject.getResolutionPreset();
+                return IScanResolutionProxy.getResolutionPreset(ProxyObject);
             }
         }
 

@@ -50,7 +50,7 @@ namespace App.Scanning
 
         public override Brimeto.Ssi.Interfaces.Scanner.ResolutionType ResolutionType
         {
-            get { return Brimeto.Ssi.Interfaces.Scanner.ResolutionType.Preset_Based; }
+            get { return Brimeto.Ssi.Interfaces.Scanner.ResolutionType.Preset; }
         }
 
         public IEnumerable<Brimeto.Ssi.Interfaces.Scanner.PresetType> ListSupportedPresetTypes

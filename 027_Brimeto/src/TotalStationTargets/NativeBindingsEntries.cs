@@ -1978,10 +1978,10 @@ internal partial class NativeBindings {
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_MeasurementTypeVector")]
   public static extern IntPtr new_MeasurementTypeVector();
 
-  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_PointProxy")]
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_PointProxy__SWIG_0")]
   public static extern IntPtr new_PointProxy();
 
-  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_PointProxy")]
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_PointProxy__SWIG_1")]
   public static extern IntPtr new_PointProxy(int jarg1, int jarg2);
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_Prism360DegreeTargetLockModeVector")]

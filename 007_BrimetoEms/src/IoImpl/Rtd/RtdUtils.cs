@@ -3,7 +3,6 @@ namespace Brimeto.Ems.IoImpl.Rtd
    using System;
    using System.Linq;
    using System.Runtime.InteropServices;  //Marshal function
-   using SQLite.Net;
    using System.IO;    //Stream
    using Brimeto.Ems.IoImpl.Rtd;
 

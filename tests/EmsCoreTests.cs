@@ -3,6 +3,10 @@ using System.Collections.Generic;
 using Brimeto.Ems;
 using Brimeto.Ems.Bsi.Sensors;
 using Brimeto.Ems.Calculation;
+using Brimeto.Ems.Cogo;
+using Brimeto.Ems.Definition;
+using Brimeto.Ems.Geometries;
+using Brimeto.Ems.Units;
 using Brimeto.Ems.Lsl;
 using Xunit;
 
@@ -92,6 +96,51 @@ namespace Tests
                 PlatBase.Reset();
             }
             Assert.Throws<InvalidOperationException>(() => PlatBase.GetService<IGnssInstrumentControllerFactory>());
+        }
+
+        private static Transition Spiral(TransitionType type, LineDirection direction)
+        {
+            // Leaves a straight at N1000/E500 heading north, radius 200 reached after 100 m.
+            return new Transition(type, direction, 1000, 500, 10, 0, 0, 0, CoordinateType.Grid, 0, 100, 0, 200, null);
+        }
+
+        // Clothoid series with A² = R·L = 20000, L = 100: x = L - L⁵/(40A⁴) + L⁹/(3456A⁸) = 99.37681,
+        // y = L³/(6A²) - L⁷/(336A⁶) + L¹¹/(42240A¹⁰) = 8.29621; end turn L/(2R) = 0.25 rad = 14.3239°.
+        [Fact]
+        public void Clothoid_EndPointAndAzimuthMatchSeries()
+        {
+            var right = Spiral(TransitionType.Clothoid, LineDirection.Right);
+            var end = CogoManager.CalcClothoidCoordinate(right, 100);
+            Assert.Equal(1099.37681, end.X, 4);
+            Assert.Equal(508.29621, end.Y, 4);
+            Assert.Equal(14.32394, CogoManager.CalcClothoidAzimuth(right, 100), 4);
+
+            var left = CogoManager.CalcTransitionCoordinateByLength(Spiral(TransitionType.Clothoid, LineDirection.Left), 100);
+            Assert.Equal(491.70379, left.Y, 4);
+        }
+
+        // Cubic parabola: across = x³/(6RL) = 100³/120000 = 8.33333, turn atan(x²/(2RL)) = atan(0.25).
+        [Fact]
+        public void CubicParabola_OffsetAndAzimuth()
+        {
+            var spiral = Spiral(TransitionType.Cubic, LineDirection.Right);
+            var end = CogoManager.CalcTransitionCoordinateByLength(spiral, 100);
+            Assert.Equal(1100, end.X, 6);
+            Assert.Equal(508.33333, end.Y, 4);
+            Assert.Equal(14.03624, CogoManager.CalcCubicParabolaAzimuth(spiral, 100), 4);
+        }
+
+        // Imported angles: ddd.mmss DMS, gon and radians to decimal degrees; feet to metres and
+        // back (a US survey foot is 1200/3937 m, so 30.48 m is 99.9998 of them).
+        [Fact]
+        public void UnitMethods_ConvertImportedValues()
+        {
+            Assert.Equal(12.5125, UnitMethods.ConvertToAngleDouble(AngleType.DMS, 12.3045), 9);
+            Assert.Equal(-45.2583333, UnitMethods.ConvertToAngleDouble(AngleType.DMS, -45.1530), 6);
+            Assert.Equal(90, UnitMethods.ConvertToAngleDouble(AngleType.Gon, 100), 9);
+            Assert.Equal(180, UnitMethods.ConvertToAngleDouble(AngleType.Radian, Math.PI), 9);
+            Assert.Equal(30.48, UnitMethods.ConvertToMeterDouble(DistanceType.ft_int, 100), 9);
+            Assert.Equal(99.9998, UnitMethods.ConvertToDoubleFromMeter(DistanceType.us_ft, 30.48, 4), 9);
         }
     }
 }

@@ -23,5 +23,10 @@ namespace Brimeto.Ems.Definition
         AnglesOnly = 512,
         Deleted = 1024,
         All = -1,
+        // Other names the callers use.
+        None = Unknown,
+        Any = All,
+        Control = ControlPoint,
+        Stakeout = Stakeouted,
     }
 }

@@ -237,7 +237,14 @@ namespace Brimeto.Ems.Definition
     {
         Line = 0,
         Left = -1,
-        Right = 1
+        Right = 1,
+        // Other names the callers use.
+        None = Line,
+        Normal = Line,
+        Anticlockwise = Left,
+        Clockwise = Right,
+        Way1 = Left,
+        Way2 = Right
     }
 
     [Code(Developers.Jack)]
@@ -587,7 +594,10 @@ namespace Brimeto.Ems.Definition
         FastStatic,
         FastStaticOnController,
         Continue,
-        Check
+        Check,
+        // Logging sessions the receiver service starts.
+        GNSS_STATIC_SURVEY,
+        GNSS_STOP_AND_GO_SURVEY
     }
 
     public enum TectonicPlate
@@ -658,6 +668,9 @@ namespace Brimeto.Ems.Definition
     public enum TransitionType
     {
         CubicParabola = 0,
-        Clothoid = 1
+        Clothoid = 1,
+        // Other names the callers use.
+        Cubic = CubicParabola,
+        Cubic_Parabola = CubicParabola
     }
 }

@@ -15,5 +15,6 @@ namespace Brimeto.Ems.Bsi.Sensors
         WiFi,
         SerialPort,
         SerialPortOnBoard,
+        Default,
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Brimeto.Ems;
+using Base = Brimeto.Ems.Base;
 using Brimeto.Ems.Bsi.Sensors;
 using Brimeto.Ems.Calculation;
 using Brimeto.Ems.Cogo;
@@ -141,6 +142,39 @@ namespace Tests
             Assert.Equal(180, UnitMethods.ConvertToAngleDouble(AngleType.Radian, Math.PI), 9);
             Assert.Equal(30.48, UnitMethods.ConvertToMeterDouble(DistanceType.ft_int, 100), 9);
             Assert.Equal(99.9998, UnitMethods.ConvertToDoubleFromMeter(DistanceType.us_ft, 30.48, 4), 9);
+        }
+
+        // COGO on a 10 m circle about E0/N0: through E10/N0, E0/N10, E-10/N0 runs counter-clockwise
+        // from 0° to 180°; E0/N0 to E3/N4 is 5 m at azimuth atan2(3, 4) = 36.8699°; the 3-4-5
+        // triangle has an area of 6 and a perimeter of 12.
+        [Fact]
+        public void Cogo_ArcDistanceAzimuthAreaPerimeter()
+        {
+            Base.Interfaces.IHasXYZ center;
+            double start, end, radius;
+            bool clockwise;
+            Assert.True(CogoManager.CalcArcByThreePoints(CogoManager.CreateXYZ(10, 0), CogoManager.CreateXYZ(-10, 0), CogoManager.CreateXYZ(0, 10),
+                out center, out start, out end, out radius, out clockwise));
+            Assert.Equal(0, center.X, 9);
+            Assert.Equal(0, center.Y, 9);
+            Assert.Equal(10, radius, 9);
+            Assert.False(clockwise);
+            Assert.Equal(0, start, 9);
+            Assert.Equal(180, end, 9);
+            Assert.False(CogoManager.CalcArcByThreePoints(CogoManager.CreateXYZ(0, 0), CogoManager.CreateXYZ(2, 2), CogoManager.CreateXYZ(1, 1),
+                out center, out start, out end, out radius, out clockwise));
+
+            Meter distance, deltaZ, slope;
+            Degree azimuth;
+            double slopeAngle;
+            CogoManager.CalcDistanceAndAzimuth(CogoManager.CreateXYZ(0, 0, 0), CogoManager.CreateXYZ(3, 4, 5), out distance, out deltaZ, out azimuth, out slope, out slopeAngle);
+            Assert.Equal(5, distance.Value, 9);
+            Assert.Equal(36.869898, azimuth.Value, 5);
+            Assert.Equal(45, slopeAngle, 9);
+
+            var triangle = new List<Base.Interfaces.IHasXYZ> { CogoManager.CreateXYZ(0, 0), CogoManager.CreateXYZ(3, 0), CogoManager.CreateXYZ(3, 4) };
+            Assert.Equal(6, CogoManager.Calc2DArea(triangle).Value, 9);
+            Assert.Equal(12, CogoManager.Calc2DPerimeter(triangle).Value, 9);
         }
     }
 }

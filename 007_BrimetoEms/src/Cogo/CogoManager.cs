@@ -1,7 +1,9 @@
 namespace Brimeto.Ems.Cogo
 {
     using System;
+    using System.Collections.Generic;
     using Base;
+    using Base.Interfaces;
     using Cross;
     using Definition;
     using Geometries;
@@ -14,12 +16,12 @@ namespace Brimeto.Ems.Cogo
     [Code(Developers.Peter)]
     public static class CogoManager
     {
-        public static Base.Interfaces.IHasXYZ CreateXYZ(double x, double y, double z = 0)
+        public static IHasXYZ CreateXYZ(double x, double y, double z = 0)
         {
             return new XYZ(x, y, z);
         }
 
-        public static double CalcHorizontalDistanceByTwoPoints(Base.Interfaces.IHasXYZ point1, Base.Interfaces.IHasXYZ point2)
+        public static double CalcHorizontalDistanceByTwoPoints(IHasXYZ point1, IHasXYZ point2)
         {
             return MathTool.Distance(point1.X, point1.Y, point2.X, point2.Y);
         }
@@ -141,6 +143,138 @@ namespace Brimeto.Ems.Cogo
         private static Coordinate At(Transition transition, double north, double east)
         {
             return new Coordinate(north, east, transition.StartPoint.CoordinateType);
+        }
+
+        /// <summary>
+        /// From point1 to point2 (X east, Y north): horizontal distance, height difference,
+        /// azimuth in degrees clockwise from north, slope distance and the slope angle in degrees
+        /// above the horizontal.
+        /// </summary>
+        public static void CalcDistanceAndAzimuth(IHasXYZ point1, IHasXYZ point2, out Meter distance, out Meter deltaZ,
+            out Degree azimuth, out Meter slopeDistance, out double slopeAngle)
+        {
+            var dx = point2.X - point1.X;
+            var dy = point2.Y - point1.Y;
+            var dz = double.IsNaN(point2.Z - point1.Z) ? 0 : point2.Z - point1.Z;
+            var horizontal = Math.Sqrt(dx * dx + dy * dy);
+            distance = new Meter(horizontal);
+            deltaZ = new Meter(dz);
+            azimuth = new Degree(Radian.ToDegree(Math.Atan2(dx, dy)).ModPositive(360));
+            slopeDistance = new Meter(Math.Sqrt(horizontal * horizontal + dz * dz));
+            slopeAngle = Radian.ToDegree(Math.Atan2(dz, horizontal));
+        }
+
+        /// <summary>
+        /// The point hDistance away from start along azimuth (degrees from north), vDistance
+        /// higher.
+        /// </summary>
+        public static IHasXYZ CalcPoint(IHasXYZ start, Degree azimuth, Meter hDistance, Meter vDistance)
+        {
+            var a = Degree.ToRadian(azimuth.Value);
+            return new XYZ(start.X + hDistance.Value * Math.Sin(a), start.Y + hDistance.Value * Math.Cos(a), start.Z + vDistance.Value);
+        }
+
+        /// <summary>
+        /// Plan area of the polygon through the points (shoelace formula), whatever their order.
+        /// </summary>
+        public static SquareMeter Calc2DArea(List<IHasXYZ> points)
+        {
+            double twice = 0;
+            for (int i = 0; i < points.Count; i++)
+            {
+                var p = points[i];
+                var q = points[(i + 1) % points.Count];
+                twice += p.X * q.Y - q.X * p.Y;
+            }
+            return new SquareMeter(Math.Abs(twice) / 2);
+        }
+
+        /// <summary>
+        /// Plan perimeter of the polygon through the points, the closing side included.
+        /// </summary>
+        public static Meter Calc2DPerimeter(List<IHasXYZ> points)
+        {
+            double length = 0;
+            for (int i = 0; points.Count > 1 && i < points.Count; i++)
+                length += CalcHorizontalDistanceByTwoPoints(points[i], points[(i + 1) % points.Count]);
+            return new Meter(length);
+        }
+
+        /// <summary>
+        /// True when going from start through arcPoint to end turns clockwise (X east, Y north).
+        /// </summary>
+        public static bool IsClockwise(IHasXYZ start, IHasXYZ end, IHasXYZ arcPoint)
+        {
+            return Cross2D(start, arcPoint, end) < 0;
+        }
+
+        /// <summary>
+        /// Arc angles (cartesian degrees, counter-clockwise from east) and radius from its ends and
+        /// center; the start and end angles are swapped for a clockwise arc so that the arc always
+        /// runs counter-clockwise from StartAngle to EndAngle.
+        /// </summary>
+        public static bool CalcArcByTwoPointsAndCenterPoint(bool clockwise, IHasXYZ start, IHasXYZ end, IHasXYZ center,
+            out double startAngle, out double endAngle, out double radius)
+        {
+            radius = CalcHorizontalDistanceByTwoPoints(center, start);
+            ArcAngles(clockwise, start, end, center, out startAngle, out endAngle);
+            return radius > 0 && !double.IsNaN(radius);
+        }
+
+        /// <summary>
+        /// Arc center and angles from its ends and radius, the center lying right or left of the
+        /// chord looking from start to end; false when the chord is longer than the diameter.
+        /// </summary>
+        public static bool CalcArcByTwoPointsAndRadius(bool clockwise, bool centerOnRight, IHasXYZ start, IHasXYZ end, double radius,
+            out IHasXYZ center, out double startAngle, out double endAngle)
+        {
+            center = null;
+            startAngle = endAngle = double.NaN;
+            var dx = end.X - start.X;
+            var dy = end.Y - start.Y;
+            var chord = Math.Sqrt(dx * dx + dy * dy);
+            if (chord == 0 || radius <= 0 || chord > 2 * radius)
+                return false;
+            var h = Math.Sqrt(radius * radius - chord * chord / 4) * (centerOnRight ? 1 : -1);
+            center = new XYZ((start.X + end.X) / 2 + h * dy / chord, (start.Y + end.Y) / 2 - h * dx / chord, start.Z);
+            ArcAngles(clockwise, start, end, center, out startAngle, out endAngle);
+            return true;
+        }
+
+        /// <summary>
+        /// Arc through start, arcPoint and end: its center (circumcenter), angles, radius and turn;
+        /// false when the points lie on one line.
+        /// </summary>
+        public static bool CalcArcByThreePoints(IHasXYZ start, IHasXYZ end, IHasXYZ arcPoint,
+            out IHasXYZ center, out double startAngle, out double endAngle, out double radius, out bool clockwise)
+        {
+            center = null;
+            startAngle = endAngle = radius = double.NaN;
+            var d = 2 * Cross2D(start, arcPoint, end);
+            clockwise = d < 0;
+            if (Math.Abs(d) < 1e-12)
+                return false;
+            double ax = start.X, ay = start.Y, bx = arcPoint.X, by = arcPoint.Y, cx = end.X, cy = end.Y;
+            double a2 = ax * ax + ay * ay, b2 = bx * bx + by * by, c2 = cx * cx + cy * cy;
+            var ux = (a2 * (by - cy) + b2 * (cy - ay) + c2 * (ay - by)) / d;
+            var uy = (a2 * (cx - bx) + b2 * (ax - cx) + c2 * (bx - ax)) / d;
+            center = new XYZ(ux, uy, start.Z);
+            radius = CalcHorizontalDistanceByTwoPoints(center, start);
+            ArcAngles(clockwise, start, end, center, out startAngle, out endAngle);
+            return true;
+        }
+
+        private static double Cross2D(IHasXYZ a, IHasXYZ b, IHasXYZ c)
+        {
+            return (b.X - a.X) * (c.Y - b.Y) - (b.Y - a.Y) * (c.X - b.X);
+        }
+
+        private static void ArcAngles(bool clockwise, IHasXYZ start, IHasXYZ end, IHasXYZ center, out double startAngle, out double endAngle)
+        {
+            var a1 = Radian.ToDegree(Math.Atan2(start.Y - center.Y, start.X - center.X)).ModPositive(360);
+            var a2 = Radian.ToDegree(Math.Atan2(end.Y - center.Y, end.X - center.X)).ModPositive(360);
+            startAngle = clockwise ? a2 : a1;
+            endAngle = clockwise ? a1 : a2;
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Brimeto.Ems.Cross.Mathematic
         /// <summary>
         /// value modulo divisor in [0, divisor), e.g. ModPositive(-30, 360) = 330.
         /// </summary>
-        public static double ModPositive(double value, double divisor)
+        public static double ModPositive(this double value, double divisor)
         {
             var result = value % divisor;
             return result < 0 ? result + divisor : result;

@@ -38,4 +38,22 @@ namespace Brimeto.Ems.Bsi.Communication
         Bluetooth,
         Tcp = TcpIp
     }
+
+    /// <summary>
+    /// A listening end of a link that hands out connected clients.
+    /// </summary>
+    [Code(Developers.Peter)]
+    public interface IConnectionServer : IDisposable
+    {
+    }
+
+    /// <summary>
+    /// Creates and caches connection servers by kind and parameter pack.
+    /// </summary>
+    [Code(Developers.Peter)]
+    public interface IConnectionServerFactory : IDisposable
+    {
+        System.Collections.Generic.IReadOnlyList<IConnectionServer> GetAll();
+        IConnectionServer GetOrCreate(ConnectionType connType, string parameter = "");
+    }
 }

@@ -13,4 +13,12 @@ namespace Brimeto.Ems.Cross.Types
 
         public T Value { get; private set; }
     }
+
+    /// <summary>
+    /// Event data without a value, the non-generic form of <see cref="EventArgs{T}"/>.
+    /// </summary>
+    [Code(Developers.Peter)]
+    public class EventArgs : System.EventArgs
+    {
+    }
 }

@@ -176,5 +176,29 @@ namespace Tests
             Assert.Equal(6, CogoManager.Calc2DArea(triangle).Value, 9);
             Assert.Equal(12, CogoManager.Calc2DPerimeter(triangle).Value, 9);
         }
+
+        // Stored geometry text: grid polygon with a hole (coordinate type 1 = NEE/Grid) and a 3D arc
+        // come back equal, and OGC text without a prefix reads as Unknown coordinates.
+        [Fact]
+        public void Wkt_RoundTripsStoredGeometry()
+        {
+            var shell = new LinearRing(new Base.Coordinate(0, 0, CoordinateType.Grid), new Base.Coordinate(0, 10, CoordinateType.Grid),
+                new Base.Coordinate(10, 10, CoordinateType.Grid), new Base.Coordinate(0, 0, CoordinateType.Grid));
+            var hole = new LinearRing(new Base.Coordinate(1, 1, CoordinateType.Grid), new Base.Coordinate(1, 2, CoordinateType.Grid),
+                new Base.Coordinate(2, 2, CoordinateType.Grid), new Base.Coordinate(1, 1, CoordinateType.Grid));
+            var polygon = new Polygon(shell, hole);
+            var text = Base.Interfaces.Wkt.Serialize(polygon);
+            Assert.Equal("SRID=1;POLYGON ((0 0, 0 10, 10 10, 0 0), (1 1, 1 2, 2 2, 1 1))", text);
+            Assert.True(polygon.Equals(Base.Interfaces.Wkt.DeSerialize(text)));
+
+            var arc = new Arc(new Base.CoordinateZ(100.5, 200.25, 3, CoordinateType.Grid), 12.5, 30, 120, new List<Base.Coordinate>());
+            var back = (Arc)Base.Interfaces.Wkt.DeSerialize(arc.ToWktString());
+            Assert.True(arc.Equals(back));
+            Assert.Equal(3, ((Base.CoordinateZ)back.Center).Z);
+
+            var point = (Point)Base.Interfaces.Wkt.DeSerialize("POINT Z (1.5 2.5 3.5)");
+            Assert.Equal(CoordinateType.Unknown, point.Coordinate.CoordinateType);
+            Assert.Throws<FormatException>(() => Base.Interfaces.Wkt.DeSerialize("POINT (1 2"));
+        }
     }
 }

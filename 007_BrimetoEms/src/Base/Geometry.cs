@@ -38,5 +38,10 @@ namespace Brimeto.Ems.Base
         {
             return GetHashCode(GeoContext.Current.EqualityOptions);
         }
+
+        public string ToWktString()
+        {
+            return Wkt.Serialize(this);
+        }
     }
 }

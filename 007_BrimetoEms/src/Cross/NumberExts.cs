@@ -29,5 +29,12 @@ namespace Brimeto.Ems.Cross {
       // Culture-independent, like the float overload. NaN formats as "NaN".
       return number.ToString(format, NumberFormatInfo.InvariantInfo);
     }
+
+    /// <summary>
+    /// Any number in its default form, in locale independent manner, e.g. for SQL text.
+    /// </summary>
+    public static string ToInvariantString<T>(this T number) where T : System.IFormattable {
+      return number.ToString(null, NumberFormatInfo.InvariantInfo);
+    }
   }
 }

@@ -13,5 +13,6 @@ namespace Brimeto.Ems.Base.Interfaces
         bool Is3D { get; }
         bool IsMeasured { get; }
         EnvelopeLL GetBoundingBox();
+        string ToWktString();
     }
 }

@@ -200,5 +200,34 @@ namespace Tests
             Assert.Equal(CoordinateType.Unknown, point.Coordinate.CoordinateType);
             Assert.Throws<FormatException>(() => Base.Interfaces.Wkt.DeSerialize("POINT (1 2"));
         }
+
+        // Logging: a logger tagged with its type writes through the DefaultTracer in the
+        // tracer's format, formatting arguments invariantly; entries below the tracer's level
+        // (Info by default) are dropped.
+        [Fact]
+        public void Log_WritesThroughTracerAtItsLevel()
+        {
+            var stream = new System.IO.MemoryStream();
+            var writer = new System.IO.StreamWriter(stream) { AutoFlush = true };
+            var tracer = new Brimeto.Ems.Cross.DefaultTracer(() => writer);
+            lock (Brimeto.Ems.Cross.Log.Tracers)
+                Brimeto.Ems.Cross.Log.Tracers.Add(tracer);
+            try
+            {
+                var logger = Brimeto.Ems.Cross.Log.Logger<EmsCoreTests>();
+                logger.Debug("hidden");
+                logger.Info("imported {0} points", 1.5);
+                Brimeto.Ems.Cross.Log.Logger("SQL").Error("failed");
+            }
+            finally
+            {
+                lock (Brimeto.Ems.Cross.Log.Tracers)
+                    Brimeto.Ems.Cross.Log.Tracers.Remove(tracer);
+            }
+            var lines = System.Text.Encoding.UTF8.GetString(stream.ToArray()).Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(2, lines.Length);
+            Assert.EndsWith("][I][EmsCoreTests]: imported 1.5 points", lines[0]);
+            Assert.EndsWith("][E][SQL]: failed", lines[1]);
+        }
     }
 }

@@ -63,6 +63,57 @@ namespace Brimeto.Ems.Maps
             Animate(mapView, zoom, center);
         }
 
+        /// <summary>
+        /// Moves the view to newCenter at newZoom, the zoom kept within the view's limits, and
+        /// asks for a redraw when anything changed.
+        /// </summary>
+        public static void UpdateViewInternal(IMapView mapView, ref float zoomLevel, ref Coordinate center, float newZoom, Coordinate newCenter)
+        {
+            newZoom = Math.Max(mapView.MinZoomLevel, Math.Min(mapView.MaxZoomLevel, newZoom));
+            if (newZoom.Equals(zoomLevel) && ReferenceEquals(newCenter, center))
+                return;
+            zoomLevel = newZoom;
+            center = newCenter;
+            mapView.QueueInvalidate();
+        }
+
+        /// <summary>
+        /// The zoom limits of the view's map (its projection's); unchanged without a map.
+        /// </summary>
+        public static void UpdateMinMaxZoomLevel(IMapView mapView, ref float minZoomLevel, ref float maxZoomLevel)
+        {
+            if (mapView.Map == null || mapView.Map.Projection == null)
+                return;
+            minZoomLevel = mapView.Map.MinZoomLevel;
+            maxZoomLevel = mapView.Map.MaxZoomLevel;
+        }
+
+        /// <summary>
+        /// The center and zoom level that show the extents of all visible layers in the view;
+        /// false when no layer has an extent.
+        /// </summary>
+        public static bool GetExtentsCenterAndZoomLevel(IMapView mapView, out float zoomLevel, out Coordinate center)
+        {
+            zoomLevel = mapView.ZoomLevel;
+            center = mapView.Center;
+            EnvelopeLL extents = null;
+            foreach (var layer in mapView.Map.Layers)
+            {
+                var box = layer.IsVisible ? layer.BoundingBox : null;
+                if (box != null && !box.IsEmpty)
+                    extents = extents == null ? box.Clone() : extents.Combine(box);
+            }
+            if (extents == null)
+                return false;
+            var projection = mapView.Map.Projection;
+            var width = Math.Abs(projection.ToViewX(extents.Right) - projection.ToViewX(extents.Left));
+            var height = Math.Abs(projection.ToViewY(extents.Top) - projection.ToViewY(extents.Bottom));
+            var factor = Math.Min(mapView.CurrentWidth / width, mapView.CurrentHeight / height);
+            zoomLevel = (float)Math.Max(mapView.MinZoomLevel, Math.Min(mapView.MaxZoomLevel, projection.ToZoomLevel(factor)));
+            center = extents.Center;
+            return true;
+        }
+
         private static void ZoomInAround(IMapView mapView, float x, float y, out float zoom, out Coordinate center)
         {
             var projection = mapView.Map.Projection;

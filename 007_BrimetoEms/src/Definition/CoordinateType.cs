@@ -26,6 +26,8 @@ namespace Brimeto.Ems.Definition
         Cartesian = XYZ,
         ECEF = XYZ,
         Ecef = XYZ,
-        LatLongECEF = XYZ
+        LatLongECEF = XYZ,
+        NE = NEE,
+        WGS84 = LLH
     }
 }

@@ -16,7 +16,11 @@ namespace Brimeto.Ems.Definition
         /// <summary>
         /// No face.
         /// </summary>
-        None
+        None,
+        // Other names the callers use.
+        Face1 = F1,
+        Face2 = F2,
+        Unknown = None
     }
 
 }

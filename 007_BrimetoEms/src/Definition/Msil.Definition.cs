@@ -260,7 +260,10 @@ namespace Brimeto.Ems.Definition
         ExternalRadio,
         RTXSatellite,
         Satellite, //Positioning with Satellite with static surveying or RTK surveying, SBASSatellite is for SBAS Future
-        SBASSatellite
+        SBASSatellite,
+        // Other names the callers use.
+        DataLink_InternalRadio = InternalRadio,
+        DataLink_ExternalRadio = ExternalRadio
     }
 
     public enum MeasurementMode
@@ -272,7 +275,8 @@ namespace Brimeto.Ems.Definition
     public enum MeasurementType
     {	// field value, enumeration cardinal
         Angles = 0,
-        AnglesAndDistance = 1
+        AnglesAndDistance = 1,
+        Angle = Angles
     }
 
     [Code(Developers.Joshua)]
@@ -597,7 +601,9 @@ namespace Brimeto.Ems.Definition
         Check,
         // Logging sessions the receiver service starts.
         GNSS_STATIC_SURVEY,
-        GNSS_STOP_AND_GO_SURVEY
+        GNSS_STOP_AND_GO_SURVEY,
+        StaticFile,
+        StopAndGoFile
     }
 
     public enum TectonicPlate

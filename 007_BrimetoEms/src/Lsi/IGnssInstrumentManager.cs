@@ -22,7 +22,7 @@ namespace Brimeto.Ems.Lsi
 	/// callers that build those strings.
 	/// </summary>
 	[Code(Developers.Jianlin)]
-    public interface IGnssInstrumentManager : IManager
+    public interface IGnssInstrumentManager : IInstrumentManager
     {
         /// <summary>
         /// Raised when the static survey state changes; the current value can also be read from

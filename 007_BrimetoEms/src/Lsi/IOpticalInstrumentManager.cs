@@ -14,7 +14,7 @@ namespace Brimeto.Ems.Lsi
 	/// time.
 	/// </summary>
 	[Code(Developers.Ryan)]
-    public interface IOpticalInstrumentManager : IManager
+    public interface IOpticalInstrumentManager : IInstrumentManager
     {
         /// <summary>
         /// Returns the two inputs of the ppm distance correction together, through out parameters.

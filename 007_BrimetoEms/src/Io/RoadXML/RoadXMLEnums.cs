@@ -51,7 +51,8 @@ namespace Brimeto.Ems.Io.RoadXML
 		Arc = 0,
 		EntrySpiral = 1,
 		ExitSpiral = 2,
-		Straight = 3
+		Straight = 3,
+		Line = Straight
 	}
 
 	public enum PICurveType
@@ -101,7 +102,11 @@ namespace Brimeto.Ems.Io.RoadXML
 		VerticalArc = 0,
 		VerticalAsymmetricParabola = 1,
 		VerticalParabola = 2,
-		VerticalPoint = 3
+		VerticalPoint = 3,
+		// Other names the callers use.
+		Arc = VerticalArc,
+		AsymmetricParabola = VerticalAsymmetricParabola,
+		Parabola = VerticalParabola
 	}
 
 	public enum VerticalKeyinMethodType

@@ -32,6 +32,14 @@ namespace Brimeto.Ems.Cross
             ReleaseUnmanagedResources();
         }
 
+        /// <summary>
+        /// A logger tagged with this object's type.
+        /// </summary>
+        protected ILogger Logger()
+        {
+            return Log.Logger(this);
+        }
+
         protected virtual void ReleaseManagedResources()
         {
         }

@@ -74,5 +74,10 @@ namespace Brimeto.Ems.Cross
         {
             return Log.Logger(obj);
         }
+
+        public static ILogger Logger<T>(this object obj)
+        {
+            return Log.Logger<T>(obj);
+        }
     }
 }

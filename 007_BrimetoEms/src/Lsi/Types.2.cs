@@ -95,6 +95,10 @@ namespace Brimeto.Ems.Lsi
         /// <summary>
         /// Average is the only method.
         /// </summary>
-        Average
+        Average,
+        /// <summary>
+        /// The name the survey service asks for; it is computed as Average.
+        /// </summary>
+        Median = Average
     }
 }

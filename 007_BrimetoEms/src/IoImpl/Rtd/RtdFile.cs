@@ -650,6 +650,15 @@ namespace Brimeto.Ems.IoImpl.Rtd
         }
 
         //
+        // Returns true if this file already holds the given residual grid (header fields and
+        // node offsets alike); without residuals there is nothing to hold, so it is true.
+        //
+        public bool ContainsResidualGrid(DatumRtcmParameters parms, DatumRtcmGridResiduals dataumRtcmGridResiduals)
+        {
+            return !this.IsGridChanged(dataumRtcmGridResiduals, false);
+        }
+
+        //
         // Returns true if offsets stored in grid files are different that offsets stored in 
         // DatumRtcmGridResiduals
         //

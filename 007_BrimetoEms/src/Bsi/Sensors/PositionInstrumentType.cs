@@ -37,7 +37,8 @@ namespace Brimeto.Ems.Bsi.Sensors
         /// External optical instrument.
         /// </summary>
         ExternalOptical = 10,
-        // Instrument kinds the app layer selects.
+        // Instrument kinds the app layer selects; SSi and XamarinOptical are the names the
+        // platform exports the external GNSS and optical instruments under.
         Brimeto = 11,
         BrimetoTotalStation = 12,
         Camera = 13,
@@ -56,7 +57,7 @@ namespace Brimeto.Ems.Bsi.Sensors
         PositionMaster = 26,
         PrismStonex = 27,
         ProInstrument = 28,
-        SSi = 29,
+        SSi = ExternalProGnss,
         Slate = 30,
         Sp20 = 31,
         Sp85 = 32,
@@ -73,6 +74,6 @@ namespace Brimeto.Ems.Bsi.Sensors
         Ts = 43,
         TstInstrument = 44,
         Unknown = 45,
-        XamarinOptical = 46,
+        XamarinOptical = ExternalOptical,
     }
 }

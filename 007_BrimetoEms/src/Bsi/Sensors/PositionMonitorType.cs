@@ -38,5 +38,9 @@ namespace Brimeto.Ems.Bsi.Sensors
         /// The Internal or External EOS, e.g., S3,...
         /// </summary>
         ExternalOptical = 10,
+        // The names the platform exports its monitors under.
+        Native = InternalGnss,
+        SSi = ExternalProGnss,
+        XamarinOptical = ExternalOptical,
     }
 }

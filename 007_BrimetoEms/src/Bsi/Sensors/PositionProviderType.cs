@@ -40,5 +40,13 @@ namespace Brimeto.Ems.Bsi.Sensors
         /// TPSDK framework optical positions. The PI is ExternalOptical, only 1 EOS is connected.
         /// </summary>
         TpsdkOptical = 10,
+        // The names the platform exports its providers under, and those the app switches to:
+        // the phone's own location (Native, Handheld) and the connected instrument (SSi, Xamarin,
+        // Instrument).
+        Native = OysterGnss,
+        Handheld = OysterGnss,
+        SSi = TpsdkGnss,
+        Xamarin = TpsdkGnss,
+        Instrument = TpsdkGnss,
     }
 }

@@ -11,15 +11,19 @@ namespace Brimeto.Ems.Bsi.Sensors
         TpsdkSP80,
         TpsdkRSeries, //Tp rs2,tp rs5
         TpsdkNikonTotalStation,
-        // Driver kinds the app layer selects.
+        // Kinds without a driver: the instrument database only, and the optical developer driver.
         DataBase,
         Development,
-        GnssBluetooth,
-        GnssInternal,
-        McpRG,
-        McpRS,
-        SP80,
-        TEMS,
-        TpsInternal
+        // The names the platform's drivers switch on (developer R-series, SP80, R-series, M3)...
+        McpRG = TpsdkDeveloper,
+        SP80 = TpsdkSP80,
+        McpRS = TpsdkRSeries,
+        TEMS = TpsdkNikonTotalStation,
+        // ...and those the app picks by instrument series: Bluetooth receivers (SP, R4s) use the
+        // SP80 driver, built-in receivers (R2, R8s, R10, R12, SPS) the R-series driver, Nikon
+        // total stations the M3 driver.
+        GnssBluetooth = TpsdkSP80,
+        GnssInternal = TpsdkRSeries,
+        TpsInternal = TpsdkNikonTotalStation
     }
 }

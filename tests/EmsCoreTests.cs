@@ -1,8 +1,13 @@
 using System;
 using System.Collections.Generic;
 using Brimeto.Ems;
+using Base = Brimeto.Ems.Base;
 using Brimeto.Ems.Bsi.Sensors;
 using Brimeto.Ems.Calculation;
+using Brimeto.Ems.Cogo;
+using Brimeto.Ems.Definition;
+using Brimeto.Ems.Geometries;
+using Brimeto.Ems.Units;
 using Brimeto.Ems.Lsl;
 using Xunit;
 
@@ -92,6 +97,137 @@ namespace Tests
                 PlatBase.Reset();
             }
             Assert.Throws<InvalidOperationException>(() => PlatBase.GetService<IGnssInstrumentControllerFactory>());
+        }
+
+        private static Transition Spiral(TransitionType type, LineDirection direction)
+        {
+            // Leaves a straight at N1000/E500 heading north, radius 200 reached after 100 m.
+            return new Transition(type, direction, 1000, 500, 10, 0, 0, 0, CoordinateType.Grid, 0, 100, 0, 200, null);
+        }
+
+        // Clothoid series with A² = R·L = 20000, L = 100: x = L - L⁵/(40A⁴) + L⁹/(3456A⁸) = 99.37681,
+        // y = L³/(6A²) - L⁷/(336A⁶) + L¹¹/(42240A¹⁰) = 8.29621; end turn L/(2R) = 0.25 rad = 14.3239°.
+        [Fact]
+        public void Clothoid_EndPointAndAzimuthMatchSeries()
+        {
+            var right = Spiral(TransitionType.Clothoid, LineDirection.Right);
+            var end = CogoManager.CalcClothoidCoordinate(right, 100);
+            Assert.Equal(1099.37681, end.X, 4);
+            Assert.Equal(508.29621, end.Y, 4);
+            Assert.Equal(14.32394, CogoManager.CalcClothoidAzimuth(right, 100), 4);
+
+            var left = CogoManager.CalcTransitionCoordinateByLength(Spiral(TransitionType.Clothoid, LineDirection.Left), 100);
+            Assert.Equal(491.70379, left.Y, 4);
+        }
+
+        // Cubic parabola: across = x³/(6RL) = 100³/120000 = 8.33333, turn atan(x²/(2RL)) = atan(0.25).
+        [Fact]
+        public void CubicParabola_OffsetAndAzimuth()
+        {
+            var spiral = Spiral(TransitionType.Cubic, LineDirection.Right);
+            var end = CogoManager.CalcTransitionCoordinateByLength(spiral, 100);
+            Assert.Equal(1100, end.X, 6);
+            Assert.Equal(508.33333, end.Y, 4);
+            Assert.Equal(14.03624, CogoManager.CalcCubicParabolaAzimuth(spiral, 100), 4);
+        }
+
+        // Imported angles: ddd.mmss DMS, gon and radians to decimal degrees; feet to metres and
+        // back (a US survey foot is 1200/3937 m, so 30.48 m is 99.9998 of them).
+        [Fact]
+        public void UnitMethods_ConvertImportedValues()
+        {
+            Assert.Equal(12.5125, UnitMethods.ConvertToAngleDouble(AngleType.DMS, 12.3045), 9);
+            Assert.Equal(-45.2583333, UnitMethods.ConvertToAngleDouble(AngleType.DMS, -45.1530), 6);
+            Assert.Equal(90, UnitMethods.ConvertToAngleDouble(AngleType.Gon, 100), 9);
+            Assert.Equal(180, UnitMethods.ConvertToAngleDouble(AngleType.Radian, Math.PI), 9);
+            Assert.Equal(30.48, UnitMethods.ConvertToMeterDouble(DistanceType.ft_int, 100), 9);
+            Assert.Equal(99.9998, UnitMethods.ConvertToDoubleFromMeter(DistanceType.us_ft, 30.48, 4), 9);
+        }
+
+        // COGO on a 10 m circle about E0/N0: through E10/N0, E0/N10, E-10/N0 runs counter-clockwise
+        // from 0° to 180°; E0/N0 to E3/N4 is 5 m at azimuth atan2(3, 4) = 36.8699°; the 3-4-5
+        // triangle has an area of 6 and a perimeter of 12.
+        [Fact]
+        public void Cogo_ArcDistanceAzimuthAreaPerimeter()
+        {
+            Base.Interfaces.IHasXYZ center;
+            double start, end, radius;
+            bool clockwise;
+            Assert.True(CogoManager.CalcArcByThreePoints(CogoManager.CreateXYZ(10, 0), CogoManager.CreateXYZ(-10, 0), CogoManager.CreateXYZ(0, 10),
+                out center, out start, out end, out radius, out clockwise));
+            Assert.Equal(0, center.X, 9);
+            Assert.Equal(0, center.Y, 9);
+            Assert.Equal(10, radius, 9);
+            Assert.False(clockwise);
+            Assert.Equal(0, start, 9);
+            Assert.Equal(180, end, 9);
+            Assert.False(CogoManager.CalcArcByThreePoints(CogoManager.CreateXYZ(0, 0), CogoManager.CreateXYZ(2, 2), CogoManager.CreateXYZ(1, 1),
+                out center, out start, out end, out radius, out clockwise));
+
+            Meter distance, deltaZ, slope;
+            Degree azimuth;
+            double slopeAngle;
+            CogoManager.CalcDistanceAndAzimuth(CogoManager.CreateXYZ(0, 0, 0), CogoManager.CreateXYZ(3, 4, 5), out distance, out deltaZ, out azimuth, out slope, out slopeAngle);
+            Assert.Equal(5, distance.Value, 9);
+            Assert.Equal(36.869898, azimuth.Value, 5);
+            Assert.Equal(45, slopeAngle, 9);
+
+            var triangle = new List<Base.Interfaces.IHasXYZ> { CogoManager.CreateXYZ(0, 0), CogoManager.CreateXYZ(3, 0), CogoManager.CreateXYZ(3, 4) };
+            Assert.Equal(6, CogoManager.Calc2DArea(triangle).Value, 9);
+            Assert.Equal(12, CogoManager.Calc2DPerimeter(triangle).Value, 9);
+        }
+
+        // Stored geometry text: grid polygon with a hole (coordinate type 1 = NEE/Grid) and a 3D arc
+        // come back equal, and OGC text without a prefix reads as Unknown coordinates.
+        [Fact]
+        public void Wkt_RoundTripsStoredGeometry()
+        {
+            var shell = new LinearRing(new Base.Coordinate(0, 0, CoordinateType.Grid), new Base.Coordinate(0, 10, CoordinateType.Grid),
+                new Base.Coordinate(10, 10, CoordinateType.Grid), new Base.Coordinate(0, 0, CoordinateType.Grid));
+            var hole = new LinearRing(new Base.Coordinate(1, 1, CoordinateType.Grid), new Base.Coordinate(1, 2, CoordinateType.Grid),
+                new Base.Coordinate(2, 2, CoordinateType.Grid), new Base.Coordinate(1, 1, CoordinateType.Grid));
+            var polygon = new Polygon(shell, hole);
+            var text = Base.Interfaces.Wkt.Serialize(polygon);
+            Assert.Equal("SRID=1;POLYGON ((0 0, 0 10, 10 10, 0 0), (1 1, 1 2, 2 2, 1 1))", text);
+            Assert.True(polygon.Equals(Base.Interfaces.Wkt.DeSerialize(text)));
+
+            var arc = new Arc(new Base.CoordinateZ(100.5, 200.25, 3, CoordinateType.Grid), 12.5, 30, 120, new List<Base.Coordinate>());
+            var back = (Arc)Base.Interfaces.Wkt.DeSerialize(arc.ToWktString());
+            Assert.True(arc.Equals(back));
+            Assert.Equal(3, ((Base.CoordinateZ)back.Center).Z);
+
+            var point = (Point)Base.Interfaces.Wkt.DeSerialize("POINT Z (1.5 2.5 3.5)");
+            Assert.Equal(CoordinateType.Unknown, point.Coordinate.CoordinateType);
+            Assert.Throws<FormatException>(() => Base.Interfaces.Wkt.DeSerialize("POINT (1 2"));
+        }
+
+        // Logging: a logger tagged with its type writes through the DefaultTracer in the
+        // tracer's format, formatting arguments invariantly; entries below the tracer's level
+        // (Info by default) are dropped.
+        [Fact]
+        public void Log_WritesThroughTracerAtItsLevel()
+        {
+            var stream = new System.IO.MemoryStream();
+            var writer = new System.IO.StreamWriter(stream) { AutoFlush = true };
+            var tracer = new Brimeto.Ems.Cross.DefaultTracer(() => writer);
+            lock (Brimeto.Ems.Cross.Log.Tracers)
+                Brimeto.Ems.Cross.Log.Tracers.Add(tracer);
+            try
+            {
+                var logger = Brimeto.Ems.Cross.Log.Logger<EmsCoreTests>();
+                logger.Debug("hidden");
+                logger.Info("imported {0} points", 1.5);
+                Brimeto.Ems.Cross.Log.Logger("SQL").Error("failed");
+            }
+            finally
+            {
+                lock (Brimeto.Ems.Cross.Log.Tracers)
+                    Brimeto.Ems.Cross.Log.Tracers.Remove(tracer);
+            }
+            var lines = System.Text.Encoding.UTF8.GetString(stream.ToArray()).Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(2, lines.Length);
+            Assert.EndsWith("][I][EmsCoreTests]: imported 1.5 points", lines[0]);
+            Assert.EndsWith("][E][SQL]: failed", lines[1]);
         }
     }
 }

@@ -237,7 +237,14 @@ namespace Brimeto.Ems.Definition
     {
         Line = 0,
         Left = -1,
-        Right = 1
+        Right = 1,
+        // Other names the callers use.
+        None = Line,
+        Normal = Line,
+        Anticlockwise = Left,
+        Clockwise = Right,
+        Way1 = Left,
+        Way2 = Right
     }
 
     [Code(Developers.Jack)]
@@ -253,7 +260,10 @@ namespace Brimeto.Ems.Definition
         ExternalRadio,
         RTXSatellite,
         Satellite, //Positioning with Satellite with static surveying or RTK surveying, SBASSatellite is for SBAS Future
-        SBASSatellite
+        SBASSatellite,
+        // Other names the callers use.
+        DataLink_InternalRadio = InternalRadio,
+        DataLink_ExternalRadio = ExternalRadio
     }
 
     public enum MeasurementMode
@@ -265,7 +275,8 @@ namespace Brimeto.Ems.Definition
     public enum MeasurementType
     {	// field value, enumeration cardinal
         Angles = 0,
-        AnglesAndDistance = 1
+        AnglesAndDistance = 1,
+        Angle = Angles
     }
 
     [Code(Developers.Joshua)]
@@ -587,7 +598,12 @@ namespace Brimeto.Ems.Definition
         FastStatic,
         FastStaticOnController,
         Continue,
-        Check
+        Check,
+        // Logging sessions the receiver service starts.
+        GNSS_STATIC_SURVEY,
+        GNSS_STOP_AND_GO_SURVEY,
+        StaticFile,
+        StopAndGoFile
     }
 
     public enum TectonicPlate
@@ -658,6 +674,9 @@ namespace Brimeto.Ems.Definition
     public enum TransitionType
     {
         CubicParabola = 0,
-        Clothoid = 1
+        Clothoid = 1,
+        // Other names the callers use.
+        Cubic = CubicParabola,
+        Cubic_Parabola = CubicParabola
     }
 }

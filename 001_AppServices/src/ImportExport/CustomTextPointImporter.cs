@@ -10,7 +10,6 @@ using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Lsi;
 using Brimeto.Ems.Geometries;
-using Brimeto.Ems.Geometries.Utils;
 using Brimeto.Ems.Units;
 
 namespace App.Services.ImportExport

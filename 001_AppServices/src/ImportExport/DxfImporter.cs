@@ -7,13 +7,11 @@ using System.IO;
 using Brimeto.Ems.Base;
 using Brimeto.Ems.Base.Interfaces;
 using Brimeto.Ems.Cross;
-using Brimeto.Ems.Cross.ServiceLocation;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Geometries;
 using Brimeto.Ems.Lsi;
-using Brimeto.Ems.PlatBase;
+using PlatBase = Brimeto.Ems.PlatBase;
 using Brimeto.Ems.Units;
-using Brimeto.Ems.Utility;
 
 namespace App.Services.ImportExport
 {

@@ -7,6 +7,8 @@ namespace App.Services.ImportExport
     {
         Ok,
 
+        Success = Ok,
+
         ErrorBadFormat,
 
         ErrorOutOfRange,

@@ -620,19 +620,19 @@ namespace App.Services.ImportExport
             ParameterPack pp = new ParameterPack(parameters);
 
             string name = "";
-            if (!pp.TryGet(ItemParserParameter.Name, ref name))
+            if (!pp.TryGet(ItemParserParameter.Name, out name))
             {
                 return null;
             }
 
             bool mandatory = true;
-            if (!pp.TryGetBool(ItemParserParameter.Mandatory, ref mandatory))
+            if (!pp.TryGetBool(ItemParserParameter.Mandatory, out mandatory))
             {
                 return null;
             }
 
             bool is_attribute = false;
-            if (!pp.TryGetBool(ItemParserParameter.IsAttribute, ref is_attribute))
+            if (!pp.TryGetBool(ItemParserParameter.IsAttribute, out is_attribute))
             {
                 return null;
             }
@@ -645,19 +645,19 @@ namespace App.Services.ImportExport
             ParameterPack pp = new ParameterPack(parameters);
 
             string name = "";
-            if (!pp.TryGet(ItemParserParameter.Name, ref name))
+            if (!pp.TryGet(ItemParserParameter.Name, out name))
             {
                 return null;
             }
 
             bool mandatory = true;
-            if (!pp.TryGetBool(ItemParserParameter.Mandatory, ref mandatory))
+            if (!pp.TryGetBool(ItemParserParameter.Mandatory, out mandatory))
             {
                 return null;
             }
 
             bool is_attribute = false;
-            if (!pp.TryGetBool(ItemParserParameter.IsAttribute, ref is_attribute))
+            if (!pp.TryGetBool(ItemParserParameter.IsAttribute, out is_attribute))
             {
                 return null;
             }

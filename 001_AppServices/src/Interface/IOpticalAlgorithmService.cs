@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Brimeto.Ems.Algorithms.Optical;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Lsi;
-using Brimeto.Ems.Positioning;
 
 namespace App.Services.Interface
 {

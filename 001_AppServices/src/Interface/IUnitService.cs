@@ -1,7 +1,6 @@
 #region Using Directives
 
 using App.Services.Poco;
-using Brimeto.Ems.Bsi.SiteBsi.Classes;
 using Brimeto.Ems.Lsi;
 
 #endregion

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Brimeto.Ems.Definition;
-using Brimeto.Ems.Utils;
 
 namespace App.Services.Poco
 {

@@ -13,7 +13,6 @@ using Brimeto.Ems.Geometries;
 using Brimeto.Ems.Lsi;
 using Brimeto.Ems.Units;
 using Brimeto.Ems.Base;
-using Brimeto.Ems.Cogo.Calc;
 
 namespace App.Services.Services
 {

@@ -5,7 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using App.Services.Interface;
 using Brimeto.Ems.Bsi.Device;
-using Brimeto.Ems.Cross.Log;
+using Brimeto.Ems.Cross;
 using Brimeto.Ems.Lsi;
 
 namespace App.Services.Services

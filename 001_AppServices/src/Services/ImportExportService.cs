@@ -1,4 +1,3 @@
-using App.Services.ConfigModel;
 using App.Services.ImportExport;
 using App.Services.Interface;
 using App.Services.Poco;

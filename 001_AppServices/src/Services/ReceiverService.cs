@@ -14,7 +14,6 @@ using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.IoImpl.Rtd;
 using Brimeto.Ems.Lsi;
-using Brimeto.Ems.Protocol;
 
 namespace App.Services.Services
 {

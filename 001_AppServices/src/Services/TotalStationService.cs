@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Composition;
 using System.Threading.Tasks;
-using App.Models;
 using App.Services.Interface;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Lsi;
-using Shim;
 using App.Services.Poco;
 
 namespace App.Services.Services

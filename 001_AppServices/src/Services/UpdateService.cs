@@ -1,6 +1,7 @@
 using System;
 using System.Composition;
 using Brimeto.Ems.Cross;
+using Brimeto.Ems.Definition;
 using App.Services.Utils;
 using Brimeto.Ems.Lsi;
 using App.Services.Interface;

@@ -10,12 +10,8 @@ using Brimeto.Ems.Cross;
 using Brimeto.Ems.Cross.Mathematic;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Geometries;
-using Brimeto.Ems.Kernel;
 using Brimeto.Ems.Lsi;
-using Brimeto.Ems.PlatBase;
-using Brimeto.Ems.Prism;
-using Brimeto.Ems.Spatial;
-using Brimeto.Ems.Spatial.Mathematic;
+using static Brimeto.Ems.PlatBase;
 using Brimeto.Ems.Units;
 
 namespace App.Services.Utils
@@ -690,7 +686,7 @@ namespace App.Services.Utils
         /// <param name="ignore"></param>
         /// <param name="coordinates"></param>
         /// <returns></returns>
-        public static Transition TransitionPocoToTransition(GeometryTransitionPoco transitionPoco, bool ignore, List<Coordinate> coordinates = null)
+        public static Transition TransitionPocoToTransition(this GeometryTransitionPoco transitionPoco, bool ignore, List<Coordinate> coordinates = null)
         {
 
             try
@@ -912,12 +908,12 @@ namespace App.Services.Utils
         #endregion
 
         #region Serialize method
-        public static string SerialContent<T>(T content)
+        public static string SerialContent<T>(this T content)
         {
             return JsonNetSerializer.Serialize<T>(content);
         }
 
-        public static T DeserialContent<T>(string content)
+        public static T DeserialContent<T>(this string content)
         {
             return JsonNetSerializer.Deserialize<T>(content);
         }
@@ -1312,7 +1308,7 @@ namespace App.Services.Utils
         /// <param name="a"></param>
         /// <param name="b"></param>
         /// <returns></returns>
-        public static bool IsDistanceLessThan(double a, double b)
+        public static bool IsDistanceLessThan(this double a, double b)
         {
 
             return (a - b) < -EPS; //a<b
@@ -1324,7 +1320,7 @@ namespace App.Services.Utils
         /// <param name="a"></param>
         /// <param name="b"></param>
         /// <returns></returns>
-        public static bool IsDistanceLargerThan(double a, double b)
+        public static bool IsDistanceLargerThan(this double a, double b)
         {
             return (a - b) > EPS;
         }
@@ -1337,7 +1333,7 @@ namespace App.Services.Utils
         /// <param name="a"></param>
         /// <param name="b"></param>
         /// <returns></returns>
-        public static bool IsDistanceEqual(double a, double b)
+        public static bool IsDistanceEqual(this double a, double b)
         {
             return (Math.Abs(a - b) <= EPS);
         }
@@ -1349,7 +1345,7 @@ namespace App.Services.Utils
         /// <param name="a"></param>
         /// <param name="b"></param>
         /// <returns></returns>
-        public static bool IsDistanceLessThanOrEqual(double a, double b)
+        public static bool IsDistanceLessThanOrEqual(this double a, double b)
         {
             // Equal to a < b within the tolerance band. a is accepted up to 0.00001 above b.
             return IsDistanceLessThan(a, b) || IsDistanceEqual(a, b);
@@ -1362,7 +1358,7 @@ namespace App.Services.Utils
         /// <param name="a"></param>
         /// <param name="b"></param>
         /// <returns></returns>
-        public static bool IsDistanceLargerThanOrEqual(double a, double b)
+        public static bool IsDistanceLargerThanOrEqual(this double a, double b)
         {
             return IsDistanceLargerThan(a, b) || IsDistanceEqual(a, b);
         }
@@ -1373,7 +1369,7 @@ namespace App.Services.Utils
         /// decimals: 10 for the angles and 4 for the heights. Equal stations therefore give equal
         /// names.
         /// </summary>
-        public static string GetReferenceStationRecordName(Brimeto.Ems.Definition.ReferenceStation referenceStation)
+        public static string GetReferenceStationRecordName(this Brimeto.Ems.Definition.ReferenceStation referenceStation)
         {
             return string.Join(",", referenceStation.ID.ToInvariantString(),
                    referenceStation.Latitude.ToInvariantString("F10"),
@@ -1390,7 +1386,7 @@ namespace App.Services.Utils
         /// </summary>
         /// <param name="antennaRecord"></param>
         /// <returns></returns>
-        public static string GetAntennaRecordName(AntennaRecord antennaRecord)
+        public static string GetAntennaRecordName(this AntennaRecord antennaRecord)
         {
             return GetAntennaRecordName(antennaRecord.ReceiverSerialNumber, antennaRecord.AntennaNumber, antennaRecord.ReducedHeight);
         }
@@ -1409,7 +1405,7 @@ namespace App.Services.Utils
         /// </summary>
         /// <param name="stationRecord"></param>
         /// <returns></returns>
-        public static string GetStationRecordName(StationRecord stationRecord)
+        public static string GetStationRecordName(this StationRecord stationRecord)
         {
             return GetStationRecordName(stationRecord.StationName, stationRecord.Azimuth);
         }
@@ -1426,7 +1422,7 @@ namespace App.Services.Utils
         /// </summary>
         /// <param name="targetRecord"></param>
         /// <returns></returns>
-        public static string GetTargetRecordName(TargetRecord targetRecord)
+        public static string GetTargetRecordName(this TargetRecord targetRecord)
         {
             return GetTargetRecordName(targetRecord.TotalStationSerialNumber, targetRecord.PrismConstant, targetRecord.TargetHeight);
         }
@@ -1443,7 +1439,7 @@ namespace App.Services.Utils
         /// </summary>
         /// <param name="solutionType"></param>
         /// <returns></returns>
-        public static bool hasReferenceStation(SolutionType solutionType)
+        public static bool hasReferenceStation(this SolutionType solutionType)
         {
             if (
                 solutionType == SolutionType.RtkFixed

@@ -14,7 +14,7 @@ namespace App.Services.Utils
         /// </summary>
         /// <param name="value">The value.</param>
         /// <returns></returns>
-        public static double DoubleParse(string value)
+        public static double DoubleParse(this string value)
         {
             // Throws on null, empty or badly formatted text; use DoubleTryParse when input may be
             // malformed.

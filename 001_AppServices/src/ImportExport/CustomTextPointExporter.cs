@@ -163,8 +163,8 @@ namespace App.Services.ImportExport
 					elevation = point3 == null ? 0 : point3.Z;
 
 					if (crs != null)
-						crs.Transform(CoordinateTypes.GridENUp, point.X, point.Y, point3 == null ? 0 : point3.Z,
-							CoordinateTypes.LatlonDegree, out latitude, out longitude, out height);
+						crs.Transform(CoordinateTypes.OrientatedNEE, point.X, point.Y, point3 == null ? 0 : point3.Z,
+							CoordinateTypes.ReferenceGlobalLLH, out latitude, out longitude, out height);
 
 					if (point3 == null)
 						height = double.NaN;
@@ -176,8 +176,8 @@ namespace App.Services.ImportExport
 					height = point3 == null ? 0 : point3.Z;
 					if (crs != null)
 
-						crs.Transform(CoordinateTypes.LatlonDegree, point.X, point.Y, point3 == null ? 0 : point3.Z,
-							CoordinateTypes.GridENUp, out north, out east, out elevation);
+						crs.Transform(CoordinateTypes.ReferenceGlobalLLH, point.X, point.Y, point3 == null ? 0 : point3.Z,
+							CoordinateTypes.OrientatedNEE, out north, out east, out elevation);
 					if (point3 == null)
 						elevation = double.NaN;
 				}
@@ -185,12 +185,12 @@ namespace App.Services.ImportExport
 				{
 					if (crs != null)
 					{
-						crs.Transform(CoordinateTypes.Cartesian, point.X, point.Y, point3 == null ? 0 : point3.Z,
-							CoordinateTypes.LatlonDegree, out latitude, out longitude, out height);
+						crs.Transform(CoordinateTypes.ReferenceGlobalXYZ, point.X, point.Y, point3 == null ? 0 : point3.Z,
+							CoordinateTypes.ReferenceGlobalLLH, out latitude, out longitude, out height);
 						if (point3 == null)
 							height = double.NaN;
-						crs.Transform(CoordinateTypes.Cartesian, point.X, point.Y, point3 == null ? 0 : point3.Z,
-							CoordinateTypes.GridENUp, out north, out east, out elevation);
+						crs.Transform(CoordinateTypes.ReferenceGlobalXYZ, point.X, point.Y, point3 == null ? 0 : point3.Z,
+							CoordinateTypes.OrientatedNEE, out north, out east, out elevation);
 						if (point3 == null)
 							elevation = double.NaN;
 					}

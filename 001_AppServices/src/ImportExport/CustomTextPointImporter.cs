@@ -202,7 +202,7 @@ namespace App.Services.ImportExport
                 // A missing elevation is replaced by 0 only for this transform; the stored
                 // elevation stays NaN. Without a CRS the WGS84 values passed on stay 0.
                 if (crs != null)
-                    crs.Transform(CoordinateTypes.NorthEasting, _lat, _long, double.IsNaN(_height) ? 0.0 : _height, CoordinateTypes.Latlong, out latitude_wgs84, out longitude_wgs84, out ellipsoidHeight_wgs84); // tim kinh vi do WGS bang dia chi phang
+                    crs.Transform(CoordinateTypes.OrientatedNEE, _lat, _long, double.IsNaN(_height) ? 0.0 : _height, CoordinateTypes.ReferenceGlobalLLH, out latitude_wgs84, out longitude_wgs84, out ellipsoidHeight_wgs84); // tim kinh vi do WGS bang dia chi phang
                 factory.SetGeometry(topoKey, _lat, _long, _height,
                     CoordinateType.NorthEasting,
                     latitude_wgs84, longitude_wgs84, ellipsoidHeight_wgs84, toCorrect: true);

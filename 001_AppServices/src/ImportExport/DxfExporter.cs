@@ -204,14 +204,14 @@ namespace App.Services.ImportExport
                 {
                     // Transform outputs are assigned in north, east, height order, which is why y
                     // comes before x here.
-                    if (!crs.Transform(CoordinateTypes.Latlong, c.X, c.Y, cz == null ? 0.0 : cz.Z, CoordinateTypes.NorthEasting, out y, out x, out z))
+                    if (!crs.Transform(CoordinateTypes.ReferenceGlobalLLH, c.X, c.Y, cz == null ? 0.0 : cz.Z, CoordinateTypes.OrientatedNEE, out y, out x, out z))
                         return false;
                     if (cz == null)
                         z = double.NaN;
                 }
                 else if (c.CoordinateType == CoordinateType.Ecef)
                 {
-                    if (!crs.Transform(CoordinateTypes.Ecef, c.X, c.Y, cz == null ? 0.0 : cz.Z, CoordinateTypes.NorthEasting, out y, out x, out z))
+                    if (!crs.Transform(CoordinateTypes.ReferenceGlobalXYZ, c.X, c.Y, cz == null ? 0.0 : cz.Z, CoordinateTypes.OrientatedNEE, out y, out x, out z))
                         return false;
                     if (cz == null)
                         z = double.NaN;

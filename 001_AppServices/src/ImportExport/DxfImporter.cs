@@ -151,7 +151,7 @@ namespace App.Services.ImportExport
         latitude = 0;
         longitude = 0;
         height = 0;
-        crs.Transform(CoordinateTypes.LOCAL_STATE_PLANE, X, Y, Z, CoordinateTypes.WGS84, out latitude, out longitude, out height);
+        crs.Transform(CoordinateTypes.OrientatedNEE, X, Y, Z, CoordinateTypes.ReferenceGlobalLLH, out latitude, out longitude, out height);
 
         return true;
     }

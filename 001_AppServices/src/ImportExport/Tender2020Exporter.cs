@@ -133,8 +133,8 @@ namespace App.Services.ImportExport
 
 				// No transform is done for the default srid, so the derived columns stay NaN.
 				if (!isWgs84 && crs != null)
-					crs.Transform(CoordinateTypes.GridENUp, point.X, point.Y, point3 == null ? 0 : point3.Z,
-						CoordinateTypes.LatlonDegree, out latitude, out longitude, out height);
+					crs.Transform(CoordinateTypes.OrientatedNEE, point.X, point.Y, point3 == null ? 0 : point3.Z,
+						CoordinateTypes.ReferenceGlobalLLH, out latitude, out longitude, out height);
 
 				if (point3 == null)
 					height = double.NaN;
@@ -146,8 +146,8 @@ namespace App.Services.ImportExport
 				longitude = point.Y;
 				height = point3 == null ? 0 : point3.Z;
 				if (!isWgs84 && crs != null)
-					crs.Transform(CoordinateTypes.LatlonDegree, point.X, point.Y, point3 == null ? 0 : point3.Z,
-						CoordinateTypes.GridENUp, out north, out east, out elevation);
+					crs.Transform(CoordinateTypes.ReferenceGlobalLLH, point.X, point.Y, point3 == null ? 0 : point3.Z,
+						CoordinateTypes.OrientatedNEE, out north, out east, out elevation);
 				if (point3 == null)
 					elevation = double.NaN;
 				
@@ -157,12 +157,12 @@ namespace App.Services.ImportExport
 			{
 				if (!isWgs84 && crs != null)
 				{
-					crs.Transform(CoordinateTypes.Cartesian, point.X, point.Y, point3 == null ? 0 : point3.Z,
-						CoordinateTypes.LatlonDegree, out latitude, out longitude, out height);
+					crs.Transform(CoordinateTypes.ReferenceGlobalXYZ, point.X, point.Y, point3 == null ? 0 : point3.Z,
+						CoordinateTypes.ReferenceGlobalLLH, out latitude, out longitude, out height);
 					if (point3 == null)
 						height = double.NaN;
-					crs.Transform(CoordinateTypes.Cartesian, point.X, point.Y, point3 == null ? 0 : point3.Z,
-						CoordinateTypes.GridENUp, out north, out east, out elevation);
+					crs.Transform(CoordinateTypes.ReferenceGlobalXYZ, point.X, point.Y, point3 == null ? 0 : point3.Z,
+						CoordinateTypes.OrientatedNEE, out north, out east, out elevation);
 					if (point3 == null)
 						elevation = double.NaN;
 				}

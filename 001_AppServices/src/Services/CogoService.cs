@@ -408,7 +408,7 @@ namespace App.Services.Services
             IHasXYZ calculatedPoint = null;
             bool clockwise;
             var geometryArc = new GeometryArcPoco();
-            if (arcType == ArcType.StartPointAngleAndRadius)
+            if (arcType == ArcType.TwoPointsAndCenterPoints)
             {
                 // For this arc type the out parameter replaces the radius argument with a computed
                 // radius.

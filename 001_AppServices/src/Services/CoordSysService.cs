@@ -531,7 +531,7 @@ namespace App.Services.Services
                 {
                     values[i] = (string)paramDescs[i].Default;
                 }
-                else if (paramDescs[i].ValueType == ProjParamDesc.ValueTypes.Number)
+                else if (paramDescs[i].ValueType == ProjParamDesc.ValueTypes.Double)
                 {
                     values[i] = (double)paramDescs[i].Default;
                 }
@@ -539,7 +539,7 @@ namespace App.Services.Services
                 {
                     values[i] = (bool)paramDescs[i].Default;
                 }
-                else if (paramDescs[i].ValueType == ProjParamDesc.ValueTypes.StringSelect)
+                else if (paramDescs[i].ValueType == ProjParamDesc.ValueTypes.GridFile)
                 {
                     values[i] = (string)paramDescs[i].Default;
                 }

@@ -71,7 +71,7 @@ namespace App.Services.Services
         public List<LinePoco> ListLinesOfJob(JobPoco jobPoco, bool reverse, ICrs crsDefault = null, FeatureFlag flag = FeatureFlag.Any, FeatureSourceType sourceType = FeatureSourceType.All,
             int startIndex = 0, int count = 20)
         {
-            return ListOfJob(jobPoco, GeometryType.Line, reverse, flag, sourceType, startIndex, count, f => ServiceMethod.LineToLinePoco(f, null, crsDefault));
+            return ListOfJob(jobPoco, GeometryType.LineString, reverse, flag, sourceType, startIndex, count, f => ServiceMethod.LineToLinePoco(f, null, crsDefault));
         }
 
         public int GetArcsNumberOfJob(JobPoco jobPoco, bool reverse, FeatureFlag flag = FeatureFlag.Any, FeatureSourceType sourceType = FeatureSourceType.All,
@@ -124,7 +124,7 @@ namespace App.Services.Services
         {
             if (datasetIds == null || datasetIds.Length == 0)
                 return Enumerable.Empty<IGeoFeature>();
-            return dataManager.GetFeatures(datasetIds, new[] { type }, flag, FlagRelation.All, null, reverse);
+            return dataManager.GetFeatures(datasetIds, new[] { type }, flag, FlagRelation.Within, null, reverse);
         }
 
         private static List<T> Page<T>(IEnumerable<T> items, int startIndex, int count)

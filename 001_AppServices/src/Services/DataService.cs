@@ -211,19 +211,19 @@ namespace App.Services.Services
         {
             // The first and third null arguments mean no id filter and no config filter, so every
             // raster data set is listed.
-            return dataManager.GetDataSets(null, DataSetType.RasterMap, null).ToList();
+            return dataManager.GetDataSets(null, DataSetType.Tile, null).ToList();
         }
 
         public List<IDataSetMetadata> ListVectorSets()
         {
-            return dataManager.GetDataSets(null, DataSetType.VectorMap, null).ToList();
+            return dataManager.GetDataSets(null, DataSetType.Vector, null).ToList();
         }
 
         public List<IDataSetMetadata> ListDxfSets()
         {
             // The config filter is built as pattern, separator, "DXF_", pattern. Changing
             // ConfigTags or the enum name changes which data sets match.
-            return dataManager.GetDataSets(null, DataSetType.VectorMap, ConfigTags.ConfigPattern + ConfigTags.ConfigSeparator +FeatureSourceType.DXF.ToString()+"_"+ ConfigTags.ConfigPattern).ToList();
+            return dataManager.GetDataSets(null, DataSetType.Vector, ConfigTags.ConfigPattern + ConfigTags.ConfigSeparator +FeatureSourceType.DXF.ToString()+"_"+ ConfigTags.ConfigPattern).ToList();
         }
 
         public Task<List<IGeometry>> ListGeometriesOfDataSetAsync(int datasetId, bool reverse, FeatureFlag flag = FeatureFlag.Any, int startIndex = 0, int count = 20)
@@ -239,7 +239,7 @@ namespace App.Services.Services
             // start index of exactly 0 is passed to the data manager as -1 rather than as the
             // value itself. A caller asking explicitly for 20 items gets the same call as one
             // relying on the default.
-            return dataManager.GetFeatures(new[] { datasetId }, null, flag, FlagRelation.All, null, reverse, count == 20 ? -1 : count, startIndex == 0 ? -1 : startIndex).Select(x => x.Geometry).ToList();
+            return dataManager.GetFeatures(new[] { datasetId }, null, flag, FlagRelation.Within, null, reverse, count == 20 ? -1 : count, startIndex == 0 ? -1 : startIndex).Select(x => x.Geometry).ToList();
         }
 
         public Task<List<IGeoFeature>> ListGeoFeaturesOfDataSetAsync(int datasetId, bool reverse, FeatureFlag flag = FeatureFlag.Any, int startIndex = 0, int count = 20)
@@ -249,7 +249,7 @@ namespace App.Services.Services
 
         public List<IGeoFeature> ListGeoFeaturesOfDataSet(int datasetId, bool reverse, FeatureFlag flag = FeatureFlag.Any, int startIndex = 0, int count = 20)
         {
-            return dataManager.GetFeatures(new[] { datasetId }, null, flag, FlagRelation.All, null, reverse, count == 20 ? -1 : count, startIndex == 0 ? -1 : startIndex).ToList();
+            return dataManager.GetFeatures(new[] { datasetId }, null, flag, FlagRelation.Within, null, reverse, count == 20 ? -1 : count, startIndex == 0 ? -1 : startIndex).ToList();
         }
 
         public Task<List<int>> GetGeometryNumberOfDataSetsAsync(List<int> datasetIds, bool reverse, FeatureFlag flag = FeatureFlag.Any, int startIndex = 0, int count = 100000000)
@@ -279,7 +279,7 @@ namespace App.Services.Services
             // The count default here is 100000000, but the -1 mapping still tests for 20, so the
             // default count is passed through unchanged and only an explicit count of 20 becomes
             // -1.
-            return dataManager.CountFeatures(new[] { datasetId }, null, flag, FlagRelation.All, null, reverse, count == 20 ? -1 : count, startIndex == 0 ? -1 : startIndex);
+            return dataManager.CountFeatures(new[] { datasetId }, null, flag, FlagRelation.Within, null, reverse, count == 20 ? -1 : count, startIndex == 0 ? -1 : startIndex);
 
         }
 
@@ -290,7 +290,7 @@ namespace App.Services.Services
             // Dataset ids are first narrowed to those whose name maps to the requested source
             // type, so an empty or non-matching DataSetList yields an empty id array for
             // GetFeatures.
-            return dataManager.GetFeatures(datasetIds, null, flag, FlagRelation.All, null, reverse, count == 20 ? -1 : count, startIndex == 0 ? -1 : startIndex).Select(x => x.Geometry).ToList();
+            return dataManager.GetFeatures(datasetIds, null, flag, FlagRelation.Within, null, reverse, count == 20 ? -1 : count, startIndex == 0 ? -1 : startIndex).Select(x => x.Geometry).ToList();
         }
 
         public int[] GetDatasetsIdByFeatureSourceType(FeatureSourceType sourceType, List<int> datasetIds)
@@ -303,7 +303,7 @@ namespace App.Services.Services
             // This filter joins the pattern directly to the source type name with no separator,
             // unlike ListDxfSets. Only the first matching data set is used, and 0 is returned when
             // none match.
-            var datasets = dataManager.GetDataSets(datasetIds, DataSetType.VectorMap, ConfigTags.ConfigPattern + sourceType.ToString() + ConfigTags.ConfigPattern);
+            var datasets = dataManager.GetDataSets(datasetIds, DataSetType.Vector, ConfigTags.ConfigPattern + sourceType.ToString() + ConfigTags.ConfigPattern);
             var dataset = datasets.FirstOrDefault();
             return dataset == null ? 0 : dataset.Id;
         }
@@ -313,7 +313,7 @@ namespace App.Services.Services
             // Filtering happens in memory after loading every vector data set among the given ids;
             // the match is decided by the data set name, not by its config.
             return
-                dataManager.GetDataSets(datasetIds, DataSetType.VectorMap, null)
+                dataManager.GetDataSets(datasetIds, DataSetType.Vector, null)
                     .Where(ds => sourceType.Contains(ServiceMethod.GetFeatureSourceTypeByString(ds.Name))).ToArray();
         }
 
@@ -649,14 +649,14 @@ namespace App.Services.Services
                     var lla = new double[3];
                     // If this transform fails, lla stays at zeros and the cartesian step below
                     // converts from zero latitude, longitude and height.
-                    if (crs.Transform(CoordinateTypes.Grid, point.North, point.East, point.Elevation, CoordinateTypes.LatLongHeight, out lla[0], out lla[1], out lla[2]))
+                    if (crs.Transform(CoordinateTypes.OrientatedNEE, point.North, point.East, point.Elevation, CoordinateTypes.ReferenceGlobalLLH, out lla[0], out lla[1], out lla[2]))
                     {
                         point.Latitude = lla[0];
                         point.Longitude = lla[1];
                         point.Height = lla[2];
                     }
                     var xyz = new double[3];
-                    if (crs.Transform(CoordinateTypes.LatLongHeight, lla[0], lla[1], lla[2], CoordinateTypes.Cartesian, out xyz[0], out xyz[1], out xyz[2]))
+                    if (crs.Transform(CoordinateTypes.ReferenceGlobalLLH, lla[0], lla[1], lla[2], CoordinateTypes.ReferenceGlobalXYZ, out xyz[0], out xyz[1], out xyz[2]))
                     {
                         point.X = xyz[0];
                         point.Y = xyz[1];
@@ -666,7 +666,7 @@ namespace App.Services.Services
                 else if (point.CoordinateType == CoordinateType.Cartesian)
                 {
                     var lla = new double[3];
-                    if (crs.Transform(CoordinateTypes.Cartesian, point.X, point.Y, point.Z, CoordinateTypes.LatLongHeight, out lla[0], out lla[1], out lla[2]))
+                    if (crs.Transform(CoordinateTypes.ReferenceGlobalXYZ, point.X, point.Y, point.Z, CoordinateTypes.ReferenceGlobalLLH, out lla[0], out lla[1], out lla[2]))
                     {
                         point.Latitude = lla[0];
                         point.Longitude = lla[1];
@@ -677,7 +677,7 @@ namespace App.Services.Services
                     if (isGridCoor)
                     {
                         var grid = new double[3];
-                        if (crs.Transform(CoordinateTypes.LatLongHeight, lla[0], lla[1], lla[2], CoordinateTypes.Grid, out grid[0], out grid[1], out grid[2]))
+                        if (crs.Transform(CoordinateTypes.ReferenceGlobalLLH, lla[0], lla[1], lla[2], CoordinateTypes.OrientatedNEE, out grid[0], out grid[1], out grid[2]))
                         {
                             point.North = grid[0];
                             point.East = grid[1];
@@ -688,7 +688,7 @@ namespace App.Services.Services
                 else if (point.CoordinateType == CoordinateType.LLA)
                 {
                     var xyz = new double[3];
-                    if (crs.Transform(CoordinateTypes.LatLongHeight, point.Latitude, point.Longitude, point.Height, CoordinateTypes.Cartesian, out xyz[0], out xyz[1], out xyz[2]))
+                    if (crs.Transform(CoordinateTypes.ReferenceGlobalLLH, point.Latitude, point.Longitude, point.Height, CoordinateTypes.ReferenceGlobalXYZ, out xyz[0], out xyz[1], out xyz[2]))
                     {
                         point.X = xyz[0];
                         point.Y = xyz[1];
@@ -697,7 +697,7 @@ namespace App.Services.Services
                     if (isGridCoor)
                     {
                         var grid = new double[3];
-                        if (crs.Transform(CoordinateTypes.LatLongHeight, point.Latitude, point.Longitude, point.Height, CoordinateTypes.Grid, out grid[0], out grid[1], out grid[2]))
+                        if (crs.Transform(CoordinateTypes.ReferenceGlobalLLH, point.Latitude, point.Longitude, point.Height, CoordinateTypes.OrientatedNEE, out grid[0], out grid[1], out grid[2]))
                         {
                             point.North = grid[0];
                             point.East = grid[1];
@@ -714,7 +714,7 @@ namespace App.Services.Services
                 if (point.CoordinateType == CoordinateType.Cartesian)
                 {
                     var lla = new double[3];
-                    if (crsDefault.Transform(CoordinateTypes.Cartesian, point.X, point.Y, point.Z, CoordinateTypes.LatLongHeight, out lla[0], out lla[1], out lla[2]))
+                    if (crsDefault.Transform(CoordinateTypes.ReferenceGlobalXYZ, point.X, point.Y, point.Z, CoordinateTypes.ReferenceGlobalLLH, out lla[0], out lla[1], out lla[2]))
                     {
                         point.Latitude = lla[0];
                         point.Longitude = lla[1];
@@ -724,7 +724,7 @@ namespace App.Services.Services
                 else if (point.CoordinateType == CoordinateType.LLA)
                 {
                     var xyz = new double[3];
-                    if (crsDefault.Transform(CoordinateTypes.LatLongHeight, point.Latitude, point.Longitude, point.Height, CoordinateTypes.Cartesian, out xyz[0], out xyz[1], out xyz[2]))
+                    if (crsDefault.Transform(CoordinateTypes.ReferenceGlobalLLH, point.Latitude, point.Longitude, point.Height, CoordinateTypes.ReferenceGlobalXYZ, out xyz[0], out xyz[1], out xyz[2]))
                     {
                         point.X = xyz[0];
                         point.Y = xyz[1];
@@ -734,7 +734,7 @@ namespace App.Services.Services
                 else if (point.CoordinateType == CoordinateType.Grid)
                 {
                     var lla = new double[3];
-                    if (crsDefault.Transform(CoordinateTypes.Grid, point.North, point.East, point.Elevation, CoordinateTypes.LatLongHeight, out lla[0], out lla[1], out lla[2]))
+                    if (crsDefault.Transform(CoordinateTypes.OrientatedNEE, point.North, point.East, point.Elevation, CoordinateTypes.ReferenceGlobalLLH, out lla[0], out lla[1], out lla[2]))
                     {
                         point.Latitude = lla[0];
                         point.Longitude = lla[1];
@@ -753,7 +753,7 @@ namespace App.Services.Services
         {
             var crsInfo = crs ?? crsDefault;
             var xyz = new double[3];
-            if (crsInfo.Transform(CoordinateTypes.LatLongHeight, point.Latitude, point.Longitude, point.Height + antennaRealHeight, CoordinateTypes.Cartesian, out xyz[0], out xyz[1], out xyz[2]))
+            if (crsInfo.Transform(CoordinateTypes.ReferenceGlobalLLH, point.Latitude, point.Longitude, point.Height + antennaRealHeight, CoordinateTypes.ReferenceGlobalXYZ, out xyz[0], out xyz[1], out xyz[2]))
             {
                 point.ECEFX = xyz[0];
                 point.ECEFY = xyz[1];
@@ -768,7 +768,7 @@ namespace App.Services.Services
         {
             try
             {
-                if (uniqueName && NameExist(GeometryType.Line, line))
+                if (uniqueName && NameExist(GeometryType.LineString, line))
                 {
                     return new NamePoco(ReturnCode.NameAlreadyExists) { Name = line.Name };
                 }
@@ -886,7 +886,7 @@ namespace App.Services.Services
         {
             try
             {
-                if (uniqueName && NameExist(GeometryType.Line, line))
+                if (uniqueName && NameExist(GeometryType.LineString, line))
                 {
                     return new NamePoco(ReturnCode.NameAlreadyExists) { Name = line.Name };
                 }

@@ -63,7 +63,7 @@ namespace App.Services.Services
         public Task<ImportExportResult> ImportFromAsync(string path, IDataSetMetadata toDataset, int sourceSrid, bool isWgs84,
             bool isFromLlh, IImporter importer, CancellationToken ct, DistanceType distanceType, AngleType angleType)
         {
-            return importExportManager.ImportFromAsync(path, toDataset, sourceSrid, isWgs84, isFromLlh, importer, ImportMode.all, ct, distanceType, angleType);
+            return importExportManager.ImportFromAsync(path, toDataset, sourceSrid, isWgs84, isFromLlh, importer, ImportMode.SkipErrors, ct, distanceType, angleType);
         }
 
         public Task<ImportExportResult> ExportToAsync(string path, int[] datasetids, int targetSrid, ICrs crsDefault, IExporter exporter, CancellationToken ct, DistanceType distanceType, Brimeto.Ems.Definition.FeatureFlag flag = Brimeto.Ems.Definition.FeatureFlag.All, SolutionType solutionType = SolutionType.All)
@@ -76,7 +76,7 @@ namespace App.Services.Services
                          (x.Geometry.Type == GeometryType.Polygon && datasetids.Contains(x.DataSetId)) ||
                         x.Geometry.Type == GeometryType.Point && datasetids.Contains(x.DataSetId) &&
                         ServiceMethod.PointTypeContains(x.Flags, flag) && solutionType.Contains(ServiceMethod.GetSolutionType(GetExportPointSolutionType(x))))
-                        , targetSrid, crsDefault, exporter, ExportMode.all, ct, distanceType);
+                        , targetSrid, crsDefault, exporter, ExportMode.SkipErrors, ct, distanceType);
         }
 
         /// <summary>
@@ -1085,7 +1085,7 @@ namespace App.Services.Services
             node_attrs1.Add("Circle.HorizontalCircle", stationRecord.HorizontalCircle.ToString(CultureInfo.InvariantCulture));
             node_attrs1.Add("Circle.VerticalCircle", stationRecord.VerticalCircle.ToString(CultureInfo.InvariantCulture));
             node_attrs1.Add("Circle.EDMDistance", stationRecord.SlopDistance.ToString(CultureInfo.InvariantCulture));
-            node_attrs1.Add("Circle.Face", GetFaceType(FaceType.Face1.ToString()));
+            node_attrs1.Add("Circle.Face", GetFaceType(FaceType.F1.ToString()));
             node_attrs1.Add("Circle.HorizontalCircleStandardError", string.Empty);
             node_attrs1.Add("Circle.VerticalCircleStandardError", string.Empty);
             node_attrs1.Add("Circle.EDMDistanceStandardError", string.Empty);
@@ -1138,7 +1138,7 @@ namespace App.Services.Services
                 node_attrs1_1.Add("Circle.HorizontalCircle", stationRecord.HorizontalCircle.ToString(CultureInfo.InvariantCulture));
                 node_attrs1_1.Add("Circle.VerticalCircle", stationRecord.VerticalCircle.ToString(CultureInfo.InvariantCulture));
                 node_attrs1_1.Add("Circle.EDMDistance", stationRecord.SlopDistance.ToString(CultureInfo.InvariantCulture));
-                node_attrs1_1.Add("Circle.Face", GetFaceType(FaceType.Face1.ToString()));
+                node_attrs1_1.Add("Circle.Face", GetFaceType(FaceType.F1.ToString()));
                 node_attrs1_1.Add("Circle.HorizontalCircleStandardError", string.Empty);
                 node_attrs1_1.Add("Circle.VerticalCircleStandardError", string.Empty);
                 node_attrs1_1.Add("Circle.EDMDistanceStandardError", string.Empty);
@@ -1208,7 +1208,7 @@ namespace App.Services.Services
                 node_attrs1.Add("Circle.HorizontalCircle", item.HorizontalCircle.ToString(CultureInfo.InvariantCulture));
                 node_attrs1.Add("Circle.VerticalCircle", item.VerticalCircle.ToString(CultureInfo.InvariantCulture));
                 node_attrs1.Add("Circle.EDMDistance", item.SlopDistance.ToString(CultureInfo.InvariantCulture));
-                node_attrs1.Add("Circle.Face", GetFaceType(FaceType.Face1.ToString()));
+                node_attrs1.Add("Circle.Face", GetFaceType(FaceType.F1.ToString()));
                 node_attrs1.Add("Circle.HorizontalCircleStandardError", string.Empty);
                 node_attrs1.Add("Circle.VerticalCircleStandardError", string.Empty);
                 node_attrs1.Add("Circle.EDMDistanceStandardError", string.Empty);
@@ -1393,11 +1393,11 @@ namespace App.Services.Services
         /// </summary>
         private string GetFaceType(string faceTypeStr)
         {
-            if (faceTypeStr == FaceType.Face1.ToString())
+            if (faceTypeStr == FaceType.F1.ToString())
             {
                 return "Face1";
             }
-            else if (faceTypeStr == FaceType.Face2.ToString())
+            else if (faceTypeStr == FaceType.F2.ToString())
             {
                 return "Face2";
             }
@@ -1546,7 +1546,7 @@ namespace App.Services.Services
             return importExportManager.ExportToAsync(path, x =>
                 x.Geometry != null && x.Geometry.Type == GeometryType.Point && datasetids.Contains(x.DataSetId) &&
                     ServiceMethod.PointTypeContains(x.Flags, flag) && solutionType.Contains(ServiceMethod.GetSolutionType(GetExportPointSolutionType(x)))
-                , targetSrid, crsDefault, exporter, ExportMode.all, ct, distanceType);
+                , targetSrid, crsDefault, exporter, ExportMode.SkipErrors, ct, distanceType);
         }
 
         public Task<ImportExportResult> ExportForTender2020Async(string path, string jobName, DataEnvironment env, int[] datasetids, int targetSrid, ICrs crsDefault, CancellationToken ct, DistanceType distanceType, FeatureFlag flag = FeatureFlag.All, SolutionType solutionType = SolutionType.All)
@@ -1561,7 +1561,7 @@ namespace App.Services.Services
                          (x.Geometry.Type == GeometryType.Polygon && datasetids.Contains(x.DataSetId)) ||
                         x.Geometry.Type == GeometryType.Point && datasetids.Contains(x.DataSetId) &&
                         ServiceMethod.PointTypeContains(x.Flags, flag) && solutionType.Contains(ServiceMethod.GetSolutionType(GetExportPointSolutionType(x))))
-                        , targetSrid, crsDefault, exporter, ExportMode.all, ct, distanceType);
+                        , targetSrid, crsDefault, exporter, ExportMode.SkipErrors, ct, distanceType);
         }
     }
 }

@@ -183,7 +183,7 @@ namespace App.Services.Services
         {
             // Zero charge with a bad battery state is the placeholder shown until the instrument
             // reports its real power.
-            LastPowerStatus = new PowerStatus(PowerSourceType.ExternalBattery, 0, false, Brimeto.Ems.Definition.BatteryState.Bad.ToString(), false);
+            LastPowerStatus = new PowerStatus(PowerSourceType.Battery, 0, false, Brimeto.Ems.Definition.BatteryState.Critical.ToString(), false);
         }
 
         /// <summary>

@@ -177,7 +177,7 @@ namespace App.Services.Services
                 RMS = reading.RMS,
                 SolutionType = reading.SolutionType,
                 CorrectionAge = reading.AgeOfCorrection / 1000.0,
-                CoordinateType = Brimeto.Ems.Definition.CoordinateType.WGS84
+                CoordinateType = Brimeto.Ems.Definition.CoordinateType.LLH
             };
 
             // Raw RTX readings keep their own coordinates in the RTX fields. Latitude, Longitude
@@ -203,7 +203,7 @@ namespace App.Services.Services
                         reading.Latitude,
                         reading.Longitude,
                         reading.Height.IsDefaultValue() ? 0 : reading.Height,
-                        Brimeto.Ems.Lsi.CoordinateTypes.WGS84,
+                        Brimeto.Ems.Lsi.CoordinateTypes.ReferenceGlobalLLH,
                         ref epoch,
                         out destLatLonAlt[0],
                         out destLatLonAlt[1],

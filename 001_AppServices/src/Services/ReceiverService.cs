@@ -1341,7 +1341,7 @@ namespace App.Services.Services
                 }
                 else
                 {
-                    surveyType = SurveyType.StaticFile;
+                    surveyType = SurveyType.GNSS_STATIC_SURVEY;
                 }
 
                 return (await instrumentManager.StartStaticSurvey(surveyType, name, code, interval, duration, antennaHeight, measureMethod, filePath, fileName));
@@ -1383,7 +1383,7 @@ namespace App.Services.Services
                 }
                 else
                 {
-                    surveyType = SurveyType.StopAndGoFile;
+                    surveyType = SurveyType.GNSS_STOP_AND_GO_SURVEY;
                 }
 
                 return (await instrumentManager.StartStaticSurvey(surveyType, string.Empty, string.Empty, interval, duration, antennaHeight, measureMethod, filePath, fileName));

@@ -850,7 +850,7 @@ namespace App.Services.Services
                 {
                     // Parabolic vertical curves are not supported. They are reported with the
                     // spiral-type status code, because that is the code this method uses for them.
-                    if (ve.ElementType == VerticalElementType.Parabola || ve.ElementType == VerticalElementType.AsymmetricParabola)
+                    if (ve.ElementType == VerticalElementType.VerticalParabola || ve.ElementType == VerticalElementType.VerticalAsymmetricParabola)
                     {
                         return ImportRXLStatus.Failed_NotSupportSpiralType;
                     }
@@ -862,7 +862,7 @@ namespace App.Services.Services
                     v.type = AlignmentVerticalElementType.IntersectionPoint;
                     v.station = ve.IntersectionPoint.Station;
                     v.elevation = ve.IntersectionPoint.Elevation;
-                    if (ve.ElementType == VerticalElementType.Arc)
+                    if (ve.ElementType == VerticalElementType.VerticalArc)
                     {
                         v.curveRadius = ((VerticalArc)ve).Radius;
                     }

@@ -366,7 +366,7 @@ namespace App.Services.Services
             }
             Brimeto.Ems.Base.Interfaces.IHasXYZ pointXYZ = Brimeto.Ems.Cogo.CogoManager.CreateXYZ(point.East, point.North, point.Elevation);
             double startStation = transitionPoco.StartStation;
-            Brimeto.Ems.Base.Coordinate startPoint = new Brimeto.Ems.Base.Coordinate(transitionPoco.StartPoint.North, transitionPoco.StartPoint.East, Brimeto.Ems.Definition.CoordinateType.NE);
+            Brimeto.Ems.Base.Coordinate startPoint = new Brimeto.Ems.Base.Coordinate(transitionPoco.StartPoint.North, transitionPoco.StartPoint.East, Brimeto.Ems.Definition.CoordinateType.NEE);
             // In Coordinate objects, X is north and Y is east. CreateXYZ takes east first, hence
             // the (Y, X) order here and in the calls below.
             double startPointDistance = Brimeto.Ems.Cogo.CogoManager.CalcHorizontalDistanceByTwoPoints(pointXYZ, Brimeto.Ems.Cogo.CogoManager.CreateXYZ(startPoint.Y, startPoint.X, 0));

@@ -207,7 +207,7 @@ namespace App.Services.Services
                         // A default height is passed to the transform as 0.0. The transform also
                         // fills epochToTemp, which the inverse transform below uses as its source
                         // epoch.
-                        crs.Transform(position.ReferenceSystemReferenceFrame.GetCoordinateTypeByReferenceFrame(), ref epochFromTemp, position.Latitude, position.Longitude, position.Height.IsDefaultValue() ? 0.0 : position.Height, CoordinateTypes.LLH, ref epochToTemp, out t[0], out t[1], out t[2]);
+                        crs.Transform(position.ReferenceSystemReferenceFrame.GetCoordinateTypeByReferenceFrame(), ref epochFromTemp, position.Latitude, position.Longitude, position.Height.IsDefaultValue() ? 0.0 : position.Height, CoordinateTypes.ReferenceGlobalLLH, ref epochToTemp, out t[0], out t[1], out t[2]);
                         newpos.Latitude = t[0];
                         newpos.Longitude = t[1];
                         newpos.Height = t[2];
@@ -237,7 +237,7 @@ namespace App.Services.Services
                         // frame, using the same epoch pair as the forward transform.
                         epochFrom = epochToTemp;
                         epochTo = epochFromTemp;
-                        crs.Transform(Brimeto.Ems.Lsi.CoordinateTypes.LLH, ref epochFrom, newpos.Latitude, newpos.Longitude, newpos.Height.IsDefaultValue() ? 0.0 : newpos.Height, position.ReferenceSystemReferenceFrame.GetCoordinateTypeByReferenceFrame(), ref epochTo, out t2[0], out t2[1], out t2[2]);
+                        crs.Transform(Brimeto.Ems.Lsi.CoordinateTypes.ReferenceGlobalLLH, ref epochFrom, newpos.Latitude, newpos.Longitude, newpos.Height.IsDefaultValue() ? 0.0 : newpos.Height, position.ReferenceSystemReferenceFrame.GetCoordinateTypeByReferenceFrame(), ref epochTo, out t2[0], out t2[1], out t2[2]);
                         pos.LatitudeRTX = t2[0];
                         pos.LongitudeRTX = t2[1];
                         pos.HeightRTX = t2[2];
@@ -268,7 +268,7 @@ namespace App.Services.Services
                         double EpochFrom = position.ReferenceSystemEpoch;
                         double EpochTo = 0;
                         double[] t = new double[3];
-                        crs.Transform(Brimeto.Ems.Misc.MiscMethods.GetCoordinateTypeByReferenceFrame(position.ReferenceSystemReferenceFrame), ref EpochFrom, position.Latitude, position.Longitude, position.Height.IsDefaultValue() ? 0.0 : position.Height, CoordinateTypes.LLH, ref EpochTo, out t[0], out t[1], out t[2]);
+                        crs.Transform(Brimeto.Ems.Misc.MiscMethods.GetCoordinateTypeByReferenceFrame(position.ReferenceSystemReferenceFrame), ref EpochFrom, position.Latitude, position.Longitude, position.Height.IsDefaultValue() ? 0.0 : position.Height, CoordinateTypes.ReferenceGlobalLLH, ref EpochTo, out t[0], out t[1], out t[2]);
                         pos.Latitude = t[0];
                         pos.Longitude = t[1];
                         pos.Height = t[2];
@@ -353,9 +353,9 @@ namespace App.Services.Services
                     double x1, y1, z1;
                     // Uses the raw reading's latitude, longitude and height, not the transformed
                     // ones.
-                    crs.Transform(CoordinateTypes.LLH, position.Latitude, position.Longitude, roverHeight, CoordinateTypes.ECEF, out x1, out y1, out z1);
+                    crs.Transform(CoordinateTypes.ReferenceGlobalLLH, position.Latitude, position.Longitude, roverHeight, CoordinateTypes.ReferenceGlobalXYZ, out x1, out y1, out z1);
                     double x2, y2, z2;
-                    crs.Transform(CoordinateTypes.LLH, referenceStation.Latitude, referenceStation.Longtitude, baseHeight, CoordinateTypes.ECEF, out x2, out y2, out z2);
+                    crs.Transform(CoordinateTypes.ReferenceGlobalLLH, referenceStation.Latitude, referenceStation.Longtitude, baseHeight, CoordinateTypes.ReferenceGlobalXYZ, out x2, out y2, out z2);
                     pos.ECEFDeltaX = x1 - x2;
                     pos.ECEFDeltaY = y1 - y2;
                     pos.ECEFDeltaZ = z1 - z2;

@@ -813,7 +813,7 @@ namespace App.Services.Services
             // An angle-only measurement has no coordinates, so the position fields are forced to
             // NaN to mark them as absent. Other measurement types leave these fields at whatever
             // PointPoco itself initialises.
-            if (measureParam.MeasurementType == MeasurementType.Angle)
+            if (measureParam.MeasurementType == MeasurementType.Angles)
             {
                 tps.North = double.NaN;
                 tps.East = double.NaN;

@@ -70,7 +70,7 @@ namespace App.Services.Utils
                 {
                     double[] out3 = new double[3];
                     //转换
-                    if (crsDefault.Transform(CoordinateTypes.LatLon, pointPoco.Latitude, pointPoco.Longitude, (Defaults.IsDefaultValue(pointPoco.Height) ? 0 : pointPoco.Height), CoordinateTypes.ECEF, out out3[0], out out3[1], out out3[2]))
+                    if (crsDefault.Transform(CoordinateTypes.ReferenceGlobalLLH, pointPoco.Latitude, pointPoco.Longitude, (Defaults.IsDefaultValue(pointPoco.Height) ? 0 : pointPoco.Height), CoordinateTypes.ReferenceGlobalXYZ, out out3[0], out out3[1], out out3[2]))
                     {
                         pointPoco.X = out3[0];
                         pointPoco.Y = out3[1];
@@ -102,7 +102,7 @@ namespace App.Services.Utils
                 {
                     double[] out3 = new double[3];
                     //转换
-                    if (crsDefault.Transform(CoordinateTypes.ECEF, pointPoco.X, pointPoco.Y, (Defaults.IsDefaultValue(pointPoco.Z) ? 0 : pointPoco.Z), CoordinateTypes.LatLon, out out3[0], out out3[1], out out3[2]))
+                    if (crsDefault.Transform(CoordinateTypes.ReferenceGlobalXYZ, pointPoco.X, pointPoco.Y, (Defaults.IsDefaultValue(pointPoco.Z) ? 0 : pointPoco.Z), CoordinateTypes.ReferenceGlobalLLH, out out3[0], out out3[1], out out3[2]))
                     {
                         pointPoco.Latitude = out3[0];
                         pointPoco.Longitude = out3[1];
@@ -131,7 +131,7 @@ namespace App.Services.Utils
                 if (pointPoco.CoordinateType == CoordinateType.Unknown)
                 {
                     //转换
-                    if (crs.Transform(CoordinateTypes.LatLon, pointPoco.Latitude, pointPoco.Longitude, (Defaults.IsDefaultValue(pointPoco.Height) ? 0 : pointPoco.Height), CoordinateTypes.LocalGridStandard, out outLSI[0], out outLSI[1], out outLSI[2]))
+                    if (crs.Transform(CoordinateTypes.ReferenceGlobalLLH, pointPoco.Latitude, pointPoco.Longitude, (Defaults.IsDefaultValue(pointPoco.Height) ? 0 : pointPoco.Height), CoordinateTypes.OrientatedNEE, out outLSI[0], out outLSI[1], out outLSI[2]))
                     {
                         pointPoco.North = outLSI[0];
                         pointPoco.East = outLSI[1];
@@ -147,7 +147,7 @@ namespace App.Services.Utils
                 else if (pointPoco.CoordinateType == CoordinateType.LocalGridStandard)
                 {
                     //转换
-                    if (crs.Transform(CoordinateTypes.LocalGridStandard, pointPoco.North, pointPoco.East, (Defaults.IsDefaultValue(pointPoco.Elevation) ? 0 : pointPoco.Elevation), CoordinateTypes.LatLon, out outLatLon[0], out outLatLon[1], out outLatLon[2]))
+                    if (crs.Transform(CoordinateTypes.OrientatedNEE, pointPoco.North, pointPoco.East, (Defaults.IsDefaultValue(pointPoco.Elevation) ? 0 : pointPoco.Elevation), CoordinateTypes.ReferenceGlobalLLH, out outLatLon[0], out outLatLon[1], out outLatLon[2]))
                     {
                         pointPoco.Latitude = outLatLon[0];
                         pointPoco.Longitude = outLatLon[1];
@@ -160,7 +160,7 @@ namespace App.Services.Utils
                         pointPoco.Height = double.NaN;
                     }
                     //转换
-                    if (crs.Transform(CoordinateTypes.LocalGridStandard, pointPoco.North, pointPoco.East, (Defaults.IsDefaultValue(pointPoco.Elevation) ? 0 : pointPoco.Elevation), CoordinateTypes.ECEF, out outECEF[0], out outECEF[1], out outECEF[2]))
+                    if (crs.Transform(CoordinateTypes.OrientatedNEE, pointPoco.North, pointPoco.East, (Defaults.IsDefaultValue(pointPoco.Elevation) ? 0 : pointPoco.Elevation), CoordinateTypes.ReferenceGlobalXYZ, out outECEF[0], out outECEF[1], out outECEF[2]))
                     {
                         pointPoco.X = outECEF[0];
                         pointPoco.Y = outECEF[1];
@@ -176,7 +176,7 @@ namespace App.Services.Utils
                 else if (pointPoco.CoordinateType == CoordinateType.ECEF)
                 {
                     //转换
-                    if (crs.Transform(CoordinateTypes.ECEF, pointPoco.X, pointPoco.Y, (Defaults.IsDefaultValue(pointPoco.Z) ? 0 : pointPoco.Z), CoordinateTypes.LocalGridStandard, out outLSI[0], out outLSI[1], out outLSI[2]))
+                    if (crs.Transform(CoordinateTypes.ReferenceGlobalXYZ, pointPoco.X, pointPoco.Y, (Defaults.IsDefaultValue(pointPoco.Z) ? 0 : pointPoco.Z), CoordinateTypes.OrientatedNEE, out outLSI[0], out outLSI[1], out outLSI[2]))
                     {
                         pointPoco.North = outLSI[0];
                         pointPoco.East = outLSI[1];
@@ -392,7 +392,7 @@ namespace App.Services.Utils
                 }
                 else
                 {
-                    pointPoco.FaceType = FaceType.Unknown;
+                    pointPoco.FaceType = FaceType.None;
                 }
                 pointPoco.InstrumentHeight = GetAttributeDouble(geometryFeature, PointAttribute.InstrumentHeight);
                 pointPoco.TargetHeight = GetAttributeDouble(geometryFeature, PointAttribute.TargetHeight);
@@ -1298,7 +1298,7 @@ namespace App.Services.Utils
             double outY;
             double outZ;
             IHasXYZ tar = CogoManager.CalcPoint(CogoManager.CreateXYZ(y, x, z), new Degree(angle), new Meter(radius), new Meter(0));
-            crs.Transform(CoordinateTypes.LocalGridStandard, tar.Y, tar.X, tar.Z, CoordinateTypes.LatLon, out outX, out outY, out outZ);
+            crs.Transform(CoordinateTypes.OrientatedNEE, tar.Y, tar.X, tar.Z, CoordinateTypes.ReferenceGlobalLLH, out outX, out outY, out outZ);
             return new Coordinate(tar.Y, tar.X, CoordinateType.LocalGridStandard, outX, outY);
         }
 
@@ -1457,7 +1457,7 @@ namespace App.Services.Utils
         public static bool PointTypeContains(FeatureFlag flagTarget, FeatureFlag flagExpected)
         {
             // Expecting GFM_LSI_FLAG always matches, whatever the target flags are.
-            if (flagExpected == FeatureFlag.GFM_LSI_FLAG)
+            if (flagExpected == FeatureFlag.All)
             {
                 return true;
             }

@@ -6,11 +6,15 @@ using App.Services.Poco;
 using Brimeto.Ems;
 using Xunit;
 
-// PlatBase is one static host per process: tests that start it must not run side by side.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Tests
 {
+    // PlatBase is one static host per process: this collection runs alone, after the others.
+    [CollectionDefinition("PlatBase", DisableParallelization = true)]
+    public class PlatBaseCollection
+    {
+    }
+
+    [Collection("PlatBase")]
     public class AppServicesTests
     {
         // Start-up as SplashScreenActivity.InitPlateau does it, with the data folder (HOME, read for

@@ -17,15 +17,16 @@ namespace Tests
     [Collection("PlatBase")]
     public class AppServicesTests
     {
-        // Start-up as SplashScreenActivity.InitPlateau does it, with the data folder (HOME, read for
-        // SpecialFolder.Personal) in a temporary folder. Only the services whose files and imports
-        // build today are asked for; the others wait on 007's and 008's missing members.
+        // Start-up as SplashScreenActivity.InitPlateau does it, with the data folder in a temporary
+        // folder: SpecialFolder.Personal is HOME/Documents here, and empty (the working folder)
+        // when that folder is missing. Only the services whose files and imports build today are
+        // asked for; the others wait on 007's and 008's missing members.
         [Fact]
         public void InitPlateau_ComposesTheServicesOfAppServices()
         {
             var home = Environment.GetEnvironmentVariable("HOME");
             var folder = Path.Combine(Path.GetTempPath(), "appservices-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
+            Directory.CreateDirectory(Path.Combine(folder, "Documents"));
             Environment.SetEnvironmentVariable("HOME", folder);
             PlatBase.Reset();
             try

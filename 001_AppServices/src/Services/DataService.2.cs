@@ -112,7 +112,7 @@ namespace App.Services.Services
         /// </summary>
         private bool NameExist(GeometryType type, GeometryPoco geometry)
         {
-            return ListFeatures(new[] { geometry.DataSetId }, type, false, FeatureFlag.Any)
+            return ListFeatures(new[] { geometry.DataSetId }, type, false, FeatureFlag.All)
                 .Any(feature => ServiceMethod.GetAttribute(feature, PointAttribute.Name) == geometry.Name);
         }
 

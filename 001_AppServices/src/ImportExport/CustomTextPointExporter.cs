@@ -4,11 +4,9 @@ using System.Text;
 using Brimeto.Ems.Base;
 using Brimeto.Ems.Base.Interfaces;
 using Brimeto.Ems.Definition;
-using Brimeto.Ems.EntityFramework.Models;
 using Brimeto.Ems.Geometries;
 using Brimeto.Ems.Lsi;
 using Brimeto.Ems.Units;
-using CrsDefinition = Brimeto.Ems.Lsi.CrsDefinition;
 using Defaults = Brimeto.Ems.Cross.Defaults;
 using PlatBase = Brimeto.Ems.PlatBase;
 using ECA = Brimeto.Ems.Cross.CodeAttribute;
@@ -165,8 +163,8 @@ namespace App.Services.ImportExport
 					elevation = point3 == null ? 0 : point3.Z;
 
 					if (crs != null)
-						crs.Transform(CoordinateTypes.GridENUp, point.X, point.Y, point3 == null ? 0 : point3.Z,
-							CoordinateTypes.LatlonDegree, out latitude, out longitude, out height);
+						crs.Transform(CoordinateTypes.OrientatedNEE, point.X, point.Y, point3 == null ? 0 : point3.Z,
+							CoordinateTypes.ReferenceGlobalLLH, out latitude, out longitude, out height);
 
 					if (point3 == null)
 						height = double.NaN;
@@ -178,8 +176,8 @@ namespace App.Services.ImportExport
 					height = point3 == null ? 0 : point3.Z;
 					if (crs != null)
 
-						crs.Transform(CoordinateTypes.LatlonDegree, point.X, point.Y, point3 == null ? 0 : point3.Z,
-							CoordinateTypes.GridENUp, out north, out east, out elevation);
+						crs.Transform(CoordinateTypes.ReferenceGlobalLLH, point.X, point.Y, point3 == null ? 0 : point3.Z,
+							CoordinateTypes.OrientatedNEE, out north, out east, out elevation);
 					if (point3 == null)
 						elevation = double.NaN;
 				}
@@ -187,12 +185,12 @@ namespace App.Services.ImportExport
 				{
 					if (crs != null)
 					{
-						crs.Transform(CoordinateTypes.Cartesian, point.X, point.Y, point3 == null ? 0 : point3.Z,
-							CoordinateTypes.LatlonDegree, out latitude, out longitude, out height);
+						crs.Transform(CoordinateTypes.ReferenceGlobalXYZ, point.X, point.Y, point3 == null ? 0 : point3.Z,
+							CoordinateTypes.ReferenceGlobalLLH, out latitude, out longitude, out height);
 						if (point3 == null)
 							height = double.NaN;
-						crs.Transform(CoordinateTypes.Cartesian, point.X, point.Y, point3 == null ? 0 : point3.Z,
-							CoordinateTypes.GridENUp, out north, out east, out elevation);
+						crs.Transform(CoordinateTypes.ReferenceGlobalXYZ, point.X, point.Y, point3 == null ? 0 : point3.Z,
+							CoordinateTypes.OrientatedNEE, out north, out east, out elevation);
 						if (point3 == null)
 							elevation = double.NaN;
 					}

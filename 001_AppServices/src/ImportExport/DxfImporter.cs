@@ -7,13 +7,11 @@ using System.IO;
 using Brimeto.Ems.Base;
 using Brimeto.Ems.Base.Interfaces;
 using Brimeto.Ems.Cross;
-using Brimeto.Ems.Cross.ServiceLocation;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Geometries;
 using Brimeto.Ems.Lsi;
-using Brimeto.Ems.PlatBase;
+using PlatBase = Brimeto.Ems.PlatBase;
 using Brimeto.Ems.Units;
-using Brimeto.Ems.Utility;
 
 namespace App.Services.ImportExport
 {
@@ -153,7 +151,7 @@ namespace App.Services.ImportExport
         latitude = 0;
         longitude = 0;
         height = 0;
-        crs.Transform(CoordinateTypes.LOCAL_STATE_PLANE, X, Y, Z, CoordinateTypes.WGS84, out latitude, out longitude, out height);
+        crs.Transform(CoordinateTypes.OrientatedNEE, X, Y, Z, CoordinateTypes.ReferenceGlobalLLH, out latitude, out longitude, out height);
 
         return true;
     }

@@ -13,7 +13,6 @@ using Brimeto.Ems.Geometries;
 using Brimeto.Ems.Lsi;
 using Brimeto.Ems.Units;
 using Brimeto.Ems.Base;
-using Brimeto.Ems.Cogo.Calc;
 
 namespace App.Services.Services
 {
@@ -409,7 +408,7 @@ namespace App.Services.Services
             IHasXYZ calculatedPoint = null;
             bool clockwise;
             var geometryArc = new GeometryArcPoco();
-            if (arcType == ArcType.StartPointAngleAndRadius)
+            if (arcType == ArcType.TwoPointsAndCenterPoints)
             {
                 // For this arc type the out parameter replaces the radius argument with a computed
                 // radius.

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Composition;
 using System.Threading.Tasks;
-using App.Models;
 using App.Services.Interface;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Lsi;
-using Shim;
 using App.Services.Poco;
 
 namespace App.Services.Services
@@ -815,7 +813,7 @@ namespace App.Services.Services
             // An angle-only measurement has no coordinates, so the position fields are forced to
             // NaN to mark them as absent. Other measurement types leave these fields at whatever
             // PointPoco itself initialises.
-            if (measureParam.MeasurementType == MeasurementType.Angle)
+            if (measureParam.MeasurementType == MeasurementType.Angles)
             {
                 tps.North = double.NaN;
                 tps.East = double.NaN;

@@ -18,6 +18,12 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.WifiConfiguration
 
         public abstract IWifiParameter CreateWifiParameter(WifiParameterType parameterType);
 
+        /// <summary>The parameter of the given type, as the parameter interface of that type.</summary>
+        public T CreateWifiParameter<T>(WifiParameterType parameterType) where T : IWifiParameter
+        {
+            return (T)CreateWifiParameter(parameterType);
+        }
+
         public abstract WifiSettings GetWifiSettings();
 
         public abstract void SetWifiSettings(WifiSettings settings);

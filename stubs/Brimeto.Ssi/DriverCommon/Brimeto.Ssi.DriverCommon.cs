@@ -215,6 +215,11 @@ namespace Brimeto.Ssi.DriverCommon
             return ListSupportedInterfaceTypes().Contains(interfaceType);
         }
 
+        public bool IsSupported(DisconnectMode disconnectMode)
+        {
+            return ListSupportedDisconnectModes().Contains(disconnectMode);
+        }
+
         public abstract TInterface GetInterface<TInterface>() where TInterface : ISsiInterface;
 
         /// <summary>The interface of the given type when it is offered under the given name, else the default.</summary>

@@ -34,7 +34,10 @@ namespace Brimeto.Ssi.Interfaces.WifiConfiguration
     public enum EncryptionType
     {
         None,
-        WPA2PSK
+        WPA2PSK,
+        NotSpecified,
+        Wpa,
+        Wpa2
     }
 
     public interface IWifiParameter
@@ -71,12 +74,17 @@ namespace Brimeto.Ssi.Interfaces.WifiConfiguration
     /// <summary>The Wi-Fi parameters read from or written to the instrument.</summary>
     public class WifiSettings
     {
+        public WifiSettings()
+            : this(Enumerable.Empty<IWifiParameter>())
+        {
+        }
+
         public WifiSettings(IEnumerable<IWifiParameter> parameters)
         {
             Parameters = parameters.ToList();
         }
 
-        public IEnumerable<IWifiParameter> Parameters { get; private set; }
+        public IList<IWifiParameter> Parameters { get; private set; }
     }
 
     public interface ISsiWifiConfiguration : ISsiInterface

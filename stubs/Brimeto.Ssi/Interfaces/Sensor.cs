@@ -115,7 +115,7 @@ namespace Brimeto.Ssi.Interfaces.Power
 
         IPowerSource CurrentPowerSource { get; }
 
-        IEnumerable<TPowerSource> GetPowerSources<TPowerSource>() where TPowerSource : IPowerSource;
+        IEnumerable<TPowerSource> GetPowerSources<TPowerSource>() where TPowerSource : class, IPowerSource;
     }
 }
 

@@ -18,7 +18,7 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Power
 
         public IPowerSource CurrentPowerSource { get; protected set; }
 
-        public abstract IEnumerable<TPowerSource> GetPowerSources<TPowerSource>() where TPowerSource : IPowerSource;
+        public abstract IEnumerable<TPowerSource> GetPowerSources<TPowerSource>() where TPowerSource : class, IPowerSource;
 
         protected void OnCurrentPowerSourceChanged(object sender, PowerSourceEventArgs e)
         {

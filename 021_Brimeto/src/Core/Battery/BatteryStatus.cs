@@ -18,7 +18,7 @@ namespace Brimeto.Core.Battery
         private TS32 batteryAverageCurrent = new TS32();
         private EnumField<Flag> backupBatteryFlag = new EnumField<Flag>();
         private TU8 backupBatteryLifePercent = new TU8();
-        private TU32 backupBatteryVoltage = new TU32();
+        private TD32 backupBatteryVoltage = new TD32();
 
         public const ushort TypeId = 0x6001;
 
@@ -36,7 +36,7 @@ namespace Brimeto.Core.Battery
 
         public TU8 BackupBatteryLifePercent { get { return backupBatteryLifePercent; } set { backupBatteryLifePercent = value; } }
 
-        public TU32 BackupBatteryVoltage { get { return backupBatteryVoltage; } set { backupBatteryVoltage = value; } }
+        public TD32 BackupBatteryVoltage { get { return backupBatteryVoltage; } set { backupBatteryVoltage = value; } }
 
         public override ushort Type_Id => TypeId;
 

@@ -13,7 +13,6 @@ using Brimeto.Core.Supervisor;
 using Brimeto.Core.SupervisorManagement;
 using Brimeto.Core.WirelessNetworking;
 using Brimeto.Core.XnpProtocol;
-using Brimeto.Ssi.Driver.SXSeries;
 using Brimeto.Ssi.Connection;
 using Brimeto.Types;
 using Brimeto.Types.Devices;

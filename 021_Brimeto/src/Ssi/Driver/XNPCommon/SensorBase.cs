@@ -27,12 +27,12 @@ namespace Brimeto.Ssi.Driver.XNPCommon
         private const byte QueryMessageType = 1;
         private const byte QueryResponseMessageType = 4;
 
-        private readonly Brimeto.Ssi.DriverCommon.Connection.ProgressCallback connectionProgressCallback = new Brimeto.Ssi.DriverCommon.Connection.ProgressCallback();
+        private readonly ProgressCallback connectionProgressCallback = new ProgressCallback();
         private readonly DriverBase driver;
         private string currentCommand;
         private string runningCommand;
         private bool linkProtocolLogged;
-        protected readonly List<Brimeto.Ssi.Interfaces.ISsiInterface> Interfaces = new List<Brimeto.Ssi.Interfaces.ISsiInterface>();
+        protected readonly List<Brimeto.Ssi.ISsiInterface> Interfaces = new List<Brimeto.Ssi.ISsiInterface>();
 
         public Connection XnpConnection { get; protected set; }
 
@@ -458,7 +458,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
             return this.GetInterfaceInternal<T>();
         }
 
-        public T GetInterfaceInternal<T>() where T : Brimeto.Ssi.Interfaces.ISsiInterface
+        public T GetInterfaceInternal<T>() where T : Brimeto.Ssi.ISsiInterface
         {
             return this.Interfaces.OfType<T>().FirstOrDefault();
         }
@@ -527,7 +527,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
             this.Disconnect(DisconnectMode.Normal);
         }
         [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
-        protected virtual void DoConnect(LinkInfo linkInfo, Brimeto.Ssi.DriverCommon.Connection.ProgressCallback callback)
+        protected virtual void DoConnect(LinkInfo linkInfo, ProgressCallback callback)
         {
             // Broken capabilities are read as soon as the link is up. If reading them throws, the
             // link is closed before rethrowing, so Connect's catch never leaves an open link.
@@ -574,7 +574,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
             Brimeto.Core.CommonTypes.CapabilityV2[] brokenCapabilities = Instrument.GetBrokenCapabilities();
             if (brokenCapabilities.Any())
             {
-                string[] brokenCaps = brokenCapabilities.Select(c => getCabilityName(c)).ToArray();
+                string[] brokenCaps = brokenCapabilities.Select(c => getCabilityName(c.Id)).ToArray();
 
                 // get the Instrument error messages.
                 List<String> rootCauses = Instrument.GetRootCause();

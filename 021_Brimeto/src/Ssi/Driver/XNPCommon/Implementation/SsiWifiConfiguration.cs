@@ -6,6 +6,7 @@ using Brimeto.Core.CoreCommon;
 using Brimeto.Core.WirelessNetworking;
 using Brimeto.Ssi.DriverCommon.Interfaces.WifiConfiguration;
 using Brimeto.Ssi.Interfaces.WifiConfiguration;
+using EncryptionType = Brimeto.Ssi.Interfaces.WifiConfiguration.EncryptionType;
 
 namespace Brimeto.Ssi.Driver.XNPCommon.Implementation
 {

@@ -67,7 +67,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Is_South_Azimuth = new ProjParamDesc()
       {
          Name = "South azimuth",
-         ValueType = ProjParamDesc.ValueTypes.Boolean,
+         ValueType = ProjParamDesc.ValueTypes.Bool,
          Default = false,
          Options = new object[] { false, true },
       };
@@ -75,7 +75,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Is_North_Positive = new ProjParamDesc()
       {
          Name = "North positive direction",
-         ValueType = ProjParamDesc.ValueTypes.Boolean,
+         ValueType = ProjParamDesc.ValueTypes.Bool,
          Default = true,
          Options = new object[] { false, true },
       };
@@ -83,7 +83,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Is_East_Positive = new ProjParamDesc()
       {
          Name = "East positive direction",
-         ValueType = ProjParamDesc.ValueTypes.Boolean,
+         ValueType = ProjParamDesc.ValueTypes.Bool,
          Default = true,
          Options = new object[] { false, true },
       };
@@ -91,7 +91,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Ori_Lat = new ProjParamDesc()
       {
          Name = "Latitude of natural origin",
-         ValueType = ProjParamDesc.ValueTypes.Number,
+         ValueType = ProjParamDesc.ValueTypes.Double,
          Unit = CrsUnits.Degree,
          Default = 0d,
          MinValue = -90d,
@@ -102,7 +102,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Ori_Lon = new ProjParamDesc()
       {
          Name = "Longitude of natural origin",
-         ValueType = ProjParamDesc.ValueTypes.Number,
+         ValueType = ProjParamDesc.ValueTypes.Double,
          Unit = CrsUnits.Degree,
          Default = 0d,
          MinValue = -180d,
@@ -113,7 +113,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Scale = new ProjParamDesc()
       {
          Name = "Scale factor at natural origin",
-         ValueType = ProjParamDesc.ValueTypes.Number,
+         ValueType = ProjParamDesc.ValueTypes.Double,
          Unit = CrsUnits.Unity,
          Default = 1d,
          MinValue = -10d,
@@ -124,7 +124,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_False_Northing = new ProjParamDesc()
       {
          Name = "False Northing",
-         ValueType = ProjParamDesc.ValueTypes.Number,
+         ValueType = ProjParamDesc.ValueTypes.Double,
          Unit = CrsUnits.Metre,
          Default = 0d,
          MinValue = -1e+8,
@@ -135,7 +135,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_False_Easting = new ProjParamDesc()
       {
          Name = "False Easting",
-         ValueType = ProjParamDesc.ValueTypes.Number,
+         ValueType = ProjParamDesc.ValueTypes.Double,
          Unit = CrsUnits.Metre,
          Default = 0d,
          MinValue = -1e+8,
@@ -146,7 +146,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Lat_Parallel_1 = new ProjParamDesc()
       {
          Name = "Latitude of first standard parallel",
-         ValueType = ProjParamDesc.ValueTypes.Number,
+         ValueType = ProjParamDesc.ValueTypes.Double,
          Unit = CrsUnits.Degree,
          Default = 0d,
          MinValue = -90d,
@@ -157,7 +157,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Lat_Parallel_2 = new ProjParamDesc()
       {
          Name = "Latitude of second standard parallel",
-         ValueType = ProjParamDesc.ValueTypes.Number,
+         ValueType = ProjParamDesc.ValueTypes.Double,
          Unit = CrsUnits.Degree,
          Default = 0d,
          MinValue = -90d,
@@ -168,7 +168,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Is_Rectified_Coordinates = new ProjParamDesc()
       {
          Name = "Rectified coordinates",
-         ValueType = ProjParamDesc.ValueTypes.Boolean,
+         ValueType = ProjParamDesc.ValueTypes.Bool,
          Default = true,
          Options = new object[] { false, true },
       };
@@ -176,7 +176,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Origin_Type = new ProjParamDesc()
       {
          Name = "Origin location",
-         ValueType = ProjParamDesc.ValueTypes.Options,
+         ValueType = ProjParamDesc.ValueTypes.Int,
          Default = "Origin at equator",
          Options = new string[] { "Origin at equator", "Origin at center of projection" },
       };
@@ -184,7 +184,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Azimuth = new ProjParamDesc()
       {
          Name = "Azimuth",
-         ValueType = ProjParamDesc.ValueTypes.Number,
+         ValueType = ProjParamDesc.ValueTypes.Double,
          Unit = CrsUnits.Degree,
          Default = 0d,
          MinValue = -360d,
@@ -195,7 +195,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Azimuth_Type = new ProjParamDesc()
       {
          Name = "Azimuth origin",
-         ValueType = ProjParamDesc.ValueTypes.Options,
+         ValueType = ProjParamDesc.ValueTypes.Int,
          Default = "Origin at equator",
          Options = new string[] { "Origin at equator", "Origin at center of projection" },
       };
@@ -203,7 +203,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Pt1_Lat = new ProjParamDesc()
       {
          Name = "Point 1 latitude",
-         ValueType = ProjParamDesc.ValueTypes.Number,
+         ValueType = ProjParamDesc.ValueTypes.Double,
          Unit = CrsUnits.Degree,
          Default = 0d,
          MinValue = -90d,
@@ -214,7 +214,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Pt1_Lon = new ProjParamDesc()
       {
          Name = "Point 1 longitude",
-         ValueType = ProjParamDesc.ValueTypes.Number,
+         ValueType = ProjParamDesc.ValueTypes.Double,
          Unit = CrsUnits.Degree,
          Default = 0d,
          MinValue = -180d,
@@ -225,7 +225,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Pt2_Lat = new ProjParamDesc()
       {
          Name = "Point 2 latitude",
-         ValueType = ProjParamDesc.ValueTypes.Number,
+         ValueType = ProjParamDesc.ValueTypes.Double,
          Unit = CrsUnits.Degree,
          Default = 0d,
          MinValue = -90d,
@@ -236,7 +236,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Pt2_Lon = new ProjParamDesc()
       {
          Name = "Point 2 longitude",
-         ValueType = ProjParamDesc.ValueTypes.Number,
+         ValueType = ProjParamDesc.ValueTypes.Double,
          Unit = CrsUnits.Degree,
          Default = 0d,
          MinValue = -180d,
@@ -247,7 +247,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Pole = new ProjParamDesc()
       {
          Name = "Pole",
-         ValueType = ProjParamDesc.ValueTypes.Options,
+         ValueType = ProjParamDesc.ValueTypes.Int,
          Default = "North",
          Options = new string[] { "North", "South" },
       };
@@ -255,7 +255,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Ferro_Constant = new ProjParamDesc()
       {
          Name = "Ferro Constant",
-         ValueType = ProjParamDesc.ValueTypes.Number,
+         ValueType = ProjParamDesc.ValueTypes.Double,
          Unit = CrsUnits.Degree,
          Default = 0d,
          MinValue = -180d,
@@ -266,7 +266,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Denmark_Area = new ProjParamDesc()
       {
          Name = "Area",
-         ValueType = ProjParamDesc.ValueTypes.Options,
+         ValueType = ProjParamDesc.ValueTypes.Int,
          Default = "Jutland",
          Options = new string[] { "Jutland", "Zeeland", "Bornholm" },
       };
@@ -274,7 +274,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Proj_Gridfile = new ProjParamDesc()
       {
          Name = "Grid file",
-         ValueType = ProjParamDesc.ValueTypes.Filename,
+         ValueType = ProjParamDesc.ValueTypes.GridFile,
          Default = "None",
          Options = new object[0],
       };
@@ -374,7 +374,7 @@ namespace Brimeto.Ems.Lsl
 
             St_Ellipsoids = doc.Ellipsoids.Select(e =>
                new Ellipsoid(e.Name, e.SemiMajorAxis, e.SemiMajorAxis / (e.SemiMajorAxis - e.SemiMinorAxis),
-                  string.IsNullOrWhiteSpace(e.EllipsoidEPSG) ? Cross.Defaults.Integer : int.Parse(e.EllipsoidEPSG))
+                  string.IsNullOrWhiteSpace(e.EllipsoidEPSG) ? Cross.Defaults.Int : int.Parse(e.EllipsoidEPSG))
             ).ToList();
 
             El_WGS1984 = St_Ellipsoids.FirstOrDefault(e => e.Name == "World Geodetic System 1984");
@@ -388,18 +388,18 @@ namespace Brimeto.Ems.Lsl
                Datum datum = null;
                switch (d.Type)
                {
-                  case TglDatumType.WGS84_GEOD:
+                  case DatumType.WGS84Datum:
                      datum = new Datum(d.Name, el);
                      break;
 
-                  case TglDatumType.GEOCENTRIC:
+                  case DatumType.Molodensky:
                      if (d.TranslationXSpecified && d.TranslationYSpecified && d.TranslationZSpecified)
                      {
                         datum = new Datum(d.Name, el, GetDatumDirection(d), d.TranslationX, d.TranslationY, d.TranslationZ);
                      }
                      break;
 
-                  case TglDatumType.GEOCENTRIC_7PARAS:
+                  case DatumType.SevenParameter:
                      if (d.RotationXSpecified && d.RotationYSpecified && d.RotationZSpecified && d.TranslationXSpecified && d.TranslationYSpecified && d.TranslationZSpecified)
                      {
                         datum = new Datum(d.Name, el, GetDatumDirection(d),
@@ -407,7 +407,7 @@ namespace Brimeto.Ems.Lsl
                      }
                      break;
 
-                  case TglDatumType.GEOGRAPHIC:
+                  case DatumType.GridDatum:
                      datum = new Datum(d.Name, el, d.LatitudeShiftGridFileName, d.LongitudeShiftGridFileName, d.HeightShiftGridFileName);
 
                      AddGeofile(set_geofile, d.LatitudeShiftGridFileName);
@@ -423,26 +423,23 @@ namespace Brimeto.Ems.Lsl
                      }
                      break;
 
-                  case TglDatumType.GEOCENTRIC_RTD:
+                  case DatumType.RtcmDatum:
                      break;
 
-                  case TglDatumType.ROTATION:
-                     break;
-
-                  case TglDatumType.MOLODENSKY:
+                  case DatumType.MultipleRegression:
                      break;
                }
 
                if (datum != null)
                {
                   datum.SetEPSGs(
-                     string.IsNullOrWhiteSpace(d.LocalGeogCSEPSG) ? Cross.Defaults.Integer : int.Parse(d.LocalGeogCSEPSG),
-                     string.IsNullOrWhiteSpace(d.LocalGeocCSEPSG) ? Cross.Defaults.Integer : int.Parse(d.LocalGeocCSEPSG),
-                     string.IsNullOrWhiteSpace(d.LocalDatumEPSG) ? Cross.Defaults.Integer : int.Parse(d.LocalDatumEPSG),
-                     string.IsNullOrWhiteSpace(d.DatumTransfoEPSG) ? Cross.Defaults.Integer : int.Parse(d.DatumTransfoEPSG),
-                     string.IsNullOrWhiteSpace(d.GlobalGeogCSEPSG) ? Cross.Defaults.Integer : int.Parse(d.GlobalGeogCSEPSG),
-                     string.IsNullOrWhiteSpace(d.GlobalGeocCSEPSG) ? Cross.Defaults.Integer : int.Parse(d.GlobalGeocCSEPSG),
-                     string.IsNullOrWhiteSpace(d.GlobalDatumEPSG) ? Cross.Defaults.Integer : int.Parse(d.GlobalDatumEPSG));
+                     string.IsNullOrWhiteSpace(d.LocalGeogCSEPSG) ? Cross.Defaults.Int : int.Parse(d.LocalGeogCSEPSG),
+                     string.IsNullOrWhiteSpace(d.LocalGeocCSEPSG) ? Cross.Defaults.Int : int.Parse(d.LocalGeocCSEPSG),
+                     string.IsNullOrWhiteSpace(d.LocalDatumEPSG) ? Cross.Defaults.Int : int.Parse(d.LocalDatumEPSG),
+                     string.IsNullOrWhiteSpace(d.DatumTransfoEPSG) ? Cross.Defaults.Int : int.Parse(d.DatumTransfoEPSG),
+                     string.IsNullOrWhiteSpace(d.GlobalGeogCSEPSG) ? Cross.Defaults.Int : int.Parse(d.GlobalGeogCSEPSG),
+                     string.IsNullOrWhiteSpace(d.GlobalGeocCSEPSG) ? Cross.Defaults.Int : int.Parse(d.GlobalGeocCSEPSG),
+                     string.IsNullOrWhiteSpace(d.GlobalDatumEPSG) ? Cross.Defaults.Int : int.Parse(d.GlobalDatumEPSG));
 
                   list_datum.Add(datum);
                }
@@ -453,13 +450,13 @@ namespace Brimeto.Ems.Lsl
 
             St_SystemNames = zgNames;
             St_Datums = list_datum;
-            St_DatumGrids = set_geofile.Select(dg => new DatumGrid(Path.GetFileNameWithoutExtension(dg), dg, isPreset: true)).ToList();
+            St_DatumGrids = set_geofile.Select(dg => new DatumGrid(Path.GetFileNameWithoutExtension(dg), dg, isPredefined: true)).ToList();
 
             Dt_WGS1984 = new Datum("WGS 1984", El_WGS1984);
 
             St_GeoidModels = doc.Geoids.Select(g => new GeoidModel(g.Name, g.GridFileName, true,
-               string.IsNullOrWhiteSpace(g.VertCSEPSG) ? Cross.Defaults.Integer : int.Parse(g.VertCSEPSG),
-               string.IsNullOrWhiteSpace(g.VertDatumEPSG) ? Cross.Defaults.Integer : int.Parse(g.VertDatumEPSG))).ToList();
+               string.IsNullOrWhiteSpace(g.VertCSEPSG) ? Cross.Defaults.Int : int.Parse(g.VertCSEPSG),
+               string.IsNullOrWhiteSpace(g.VertDatumEPSG) ? Cross.Defaults.Int : int.Parse(g.VertDatumEPSG))).ToList();
 
             St_ShiftGrids = doc.ZoneGrids.Select(g => new ShiftGrid(g.Name, g.ShiftGridFileName, true)).ToList();
 
@@ -472,7 +469,7 @@ namespace Brimeto.Ems.Lsl
                6652, 6653, 6654, 6655, 6656, 6674, 6686, 6749, 6896
             };
 
-            St_CsdGlobalDatumEpsgs = St_Datums.Select(x => x.GlobalDatumEPSG).Distinct().SkipWhile(x => x == Cross.Defaults.Integer).OrderBy(x => x).ToList();
+            St_CsdGlobalDatumEpsgs = St_Datums.Select(x => x.GlobalDatumEPSG).Distinct().SkipWhile(x => x == Cross.Defaults.Int).OrderBy(x => x).ToList();
          }
       }
 
@@ -487,7 +484,7 @@ namespace Brimeto.Ems.Lsl
          Requires.NotNull(fileSystem, nameof(fileSystem));
          this.fileSystem = fileSystem;
          this.geodataDirPath = geodataDirPath;
-         crud = crudProviderFactory.GetOrCreate((CrudProviderType.Xml));
+         crud = crudProviderFactory.GetOrCreate((CrudProviderType.XML));
          geoServiceHelperNew = new GeoDataWebServiceHelperV2(this.geodataDirPath);
 
          Requires.NotNull(crud, "crudProvider");
@@ -513,8 +510,8 @@ namespace Brimeto.Ems.Lsl
                   string fileName = Path.GetFileName(path);
                   return FindPreGeoidModel(fileName) == null ?
                             new GeoidModel(Path.GetFileNameWithoutExtension(fileName),
-                                    fileName, isPreset: false,
-                                    Cross.Defaults.Integer, Cross.Defaults.Integer) : null;
+                                    fileName, isPredefined: false,
+                                    Cross.Defaults.Int, Cross.Defaults.Int) : null;
                }).
                Where(cs => cs != null).
                ForEach(result.Add);
@@ -602,55 +599,55 @@ namespace Brimeto.Ems.Lsl
             case ProjectionTypes.Mercator:
                return Ps_Mercator;
 
-            case ProjectionTypes.Transverse_Mercator:
+            case ProjectionTypes.TransverseMercator:
                return Ps_Transverse_Mercator;
 
-            case ProjectionTypes.Lambert_1P:
+            case ProjectionTypes.Lambert1Parallel:
                return Ps_Lambert_1P;
 
-            case ProjectionTypes.Lambert_2P:
+            case ProjectionTypes.Lambert2Parallel:
                return Ps_Lambert_2P;
 
-            case ProjectionTypes.Oblique_Mercator_Angle_RSO:
+            case ProjectionTypes.ObliqueMercatorAngleRSO:
                return Ps_Oblique_Mercator_Angle_RSO;
 
-            case ProjectionTypes.Oblique_Mercator_Two_Points:
+            case ProjectionTypes.ObliqueMercatorTwoPoints:
                return Ps_Oblique_Mercator_Two_Points;
 
-            case ProjectionTypes.Oblique_Conformal_Cylindrical:
+            case ProjectionTypes.ObliqueConformalCylindrical:
                return Ps_Oblique_Conformal_Cylindrical;
 
-            case ProjectionTypes.Oblique_Stereographic:
+            case ProjectionTypes.ObliqueStereographic:
                return Ps_Oblique_Stereographic;
 
-            case ProjectionTypes.Polar_Stereographic:
+            case ProjectionTypes.PolarStereographic:
                return Ps_Polar_Stereographic;
 
-            case ProjectionTypes.RD_Stereographic:
+            case ProjectionTypes.RDStereographic:
                return Ps_RD_Stereographic;
 
-            case ProjectionTypes.Albers_Equal_Area_Conic:
+            case ProjectionTypes.AlbersEqualAreaConic:
                return Ps_Albers_Equal_Area_Conic;
 
-            case ProjectionTypes.Cassini_Soldner:
+            case ProjectionTypes.CassiniSoldner:
                return Ps_Cassini_Soldner;
 
             case ProjectionTypes.Krovak:
                return Ps_Krovak;
 
-            case ProjectionTypes.New_Zealand_Map_Grid:
+            case ProjectionTypes.NewZealandMapGrid:
                return Ps_New_Zealand_Map_Grid;
 
             case ProjectionTypes.Denmark:
                return Ps_Denmark;
 
-            case ProjectionTypes.Hungarian_EOV:
+            case ProjectionTypes.HungarianEOV:
                return Ps_Hungarian_EOV;
 
-            case ProjectionTypes.Stereographic_Double:
+            case ProjectionTypes.StereographicDouble:
                return Ps_Stereographic_Double;
 
-            case ProjectionTypes.Grid_Projection:
+            case ProjectionTypes.GridProjection:
                return Ps_Grid_Projection;
 
             default:
@@ -727,10 +724,10 @@ namespace Brimeto.Ems.Lsl
 
       public void GetJxlFromCrs(XElement environmentElement, Definition.CoordinateSystemType coordinateSystemType, ICrs crs, bool isSouthAzimuthGridOnly)
       {
-         if ((coordinateSystemType == Definition.CoordinateSystemType.SiteGridSystem) || (coordinateSystemType == Definition.CoordinateSystemType.Grid))
+         if ((coordinateSystemType == Definition.CoordinateSystemType.NoGrid) || (coordinateSystemType == Definition.CoordinateSystemType.Grid))
          {
             ICrs grid_scale1;
-            if (coordinateSystemType == Definition.CoordinateSystemType.SiteGridSystem)
+            if (coordinateSystemType == Definition.CoordinateSystemType.NoGrid)
             {
                grid_scale1 = CreateCustomizedCrs(NoGridEmpty, Datum.None, GeoidModel.None, ShiftGrid.None, Projection.None, HorizontalAdjustment.None, VerticalAdjustment.None);
             }
@@ -759,7 +756,7 @@ namespace Brimeto.Ems.Lsl
          }
       }
 
-      public ICrs CreateCustomizedCrs(string name, Datum datum, GeoidModel geoid, ShiftGrid shiftGrid, Projection projection, HorizontalAdjustment horizAdjust, VerticalAdjustment vertAdjust, int projectedCrsEpsg = Defaults.Integer, int compoundCrsEpsg = Defaults.Integer)
+      public ICrs CreateCustomizedCrs(string name, Datum datum, GeoidModel geoid, ShiftGrid shiftGrid, Projection projection, HorizontalAdjustment horizAdjust, VerticalAdjustment vertAdjust, int projectedCrsEpsg = Defaults.Int, int compoundCrsEpsg = Defaults.Int)
       {
          Requires.NotNullOrWhiteSpace(name, nameof(name));
          Requires.NotNull(datum, nameof(datum));
@@ -791,7 +788,7 @@ namespace Brimeto.Ems.Lsl
             return null;
          }
 
-         if (datum.Type != DatumTransformationTypes.WGS84_GEOD)
+         if (datum.Type != DatumTransformationTypes.WGS84)
          {
             if (!crs.SetEllipseName(datum.Ellipsoid.Name) ||
                 !crs.SetEllipseA(datum.Ellipsoid.SemiMajorA) ||
@@ -804,10 +801,10 @@ namespace Brimeto.Ems.Lsl
 
          switch (datum.Type)
          {
-            case DatumTransformationTypes.GEOCENTRIC:
+            case DatumTransformationTypes.Molodensky:
             {
                var p = new Param3(datum.TranslationX, datum.TranslationY, datum.TranslationZ);
-               if (datum.Direction == DatumTransformationDirections.Reverse)
+               if (datum.Direction == DatumTransformationDirections.ToWgs84)
                {
                   CalculationManager.Reverse3Paras(p, out p);
                }
@@ -821,10 +818,10 @@ namespace Brimeto.Ems.Lsl
             }
             break;
 
-            case DatumTransformationTypes.GEOCENTRIC_7PARAS:
+            case DatumTransformationTypes.SevenParameter:
             {
                var p = new Param7(datum.TranslationX, datum.TranslationY, datum.TranslationZ, datum.Scale, (Radian)(ArcSecond)datum.RotationX, (Radian)(ArcSecond)datum.RotationY, (Radian)(ArcSecond)datum.RotationZ);
-               if (datum.Direction == DatumTransformationDirections.Reverse)
+               if (datum.Direction == DatumTransformationDirections.ToWgs84)
                {
                   CalculationManager.Reverse7Paras(p, out p);
                }
@@ -842,7 +839,7 @@ namespace Brimeto.Ems.Lsl
             }
             break;
 
-            case DatumTransformationTypes.GEOGRAPHIC:
+            case DatumTransformationTypes.GridDatum:
             {
                if (!crs.SetDatumLatitudeShiftGridFileName(datum.LatFilename) ||
                    !crs.SetDatumLongitudeShiftGridFileName(datum.LonFilename))
@@ -858,10 +855,10 @@ namespace Brimeto.Ems.Lsl
             }
             break;
 
-            case DatumTransformationTypes.WGS84_GEOD:
+            case DatumTransformationTypes.WGS84:
                break;
 
-            case DatumTransformationTypes.GEOCENTRIC_RTD:
+            case DatumTransformationTypes.RtcmDatum:
             {
                if (!crs.SetDatumRtdFileName(datum.RtdFileName))
                {
@@ -907,44 +904,44 @@ namespace Brimeto.Ems.Lsl
                z = csmZoneTypes.MercatorMeters;
                break;
 
-            case ProjectionTypes.Transverse_Mercator:
+            case ProjectionTypes.TransverseMercator:
                z = csmZoneTypes.TransverseMercator;
                break;
 
-            case ProjectionTypes.Lambert_1P:
-            case ProjectionTypes.Lambert_2P:
+            case ProjectionTypes.Lambert1Parallel:
+            case ProjectionTypes.Lambert2Parallel:
                z = csmZoneTypes.LambertConformalConic;
                break;
 
-            case ProjectionTypes.Oblique_Mercator_Angle_RSO:
+            case ProjectionTypes.ObliqueMercatorAngleRSO:
                z = csmZoneTypes.MercatorAngle;
                break;
 
-            case ProjectionTypes.Oblique_Mercator_Two_Points:
+            case ProjectionTypes.ObliqueMercatorTwoPoints:
                z = csmZoneTypes.MercatorAngle;
                break;
 
-            case ProjectionTypes.Oblique_Conformal_Cylindrical:
+            case ProjectionTypes.ObliqueConformalCylindrical:
                z = csmZoneTypes.KrovakModifiedProjectionType;
                break;
 
-            case ProjectionTypes.Oblique_Stereographic:
+            case ProjectionTypes.ObliqueStereographic:
                z = csmZoneTypes.ObliqueStereographic;
                break;
 
-            case ProjectionTypes.Polar_Stereographic:
+            case ProjectionTypes.PolarStereographic:
                z = csmZoneTypes.PolarStereographic;
                break;
 
-            case ProjectionTypes.RD_Stereographic:
+            case ProjectionTypes.RDStereographic:
                z = csmZoneTypes.CDOT88;
                break;
 
-            case ProjectionTypes.Albers_Equal_Area_Conic:
+            case ProjectionTypes.AlbersEqualAreaConic:
                z = csmZoneTypes.AlbersEqualAreaConic;
                break;
 
-            case ProjectionTypes.Cassini_Soldner:
+            case ProjectionTypes.CassiniSoldner:
                z = csmZoneTypes.Cassini;
                break;
 
@@ -952,7 +949,7 @@ namespace Brimeto.Ems.Lsl
                z = csmZoneTypes.KrovakProjectionType;
                break;
 
-            case ProjectionTypes.New_Zealand_Map_Grid:
+            case ProjectionTypes.NewZealandMapGrid:
                z = csmZoneTypes.NewZealandMapGrid;
                break;
 
@@ -960,15 +957,15 @@ namespace Brimeto.Ems.Lsl
                z = csmZoneTypes.DenmarkSystem;
                break;
 
-            case ProjectionTypes.Hungarian_EOV:
+            case ProjectionTypes.HungarianEOV:
                z = csmZoneTypes.HungarianEOV;
                break;
 
-            case ProjectionTypes.Stereographic_Double:
+            case ProjectionTypes.StereographicDouble:
                z = csmZoneTypes.StereographicDouble;
                break;
 
-            case ProjectionTypes.Grid_Projection:
+            case ProjectionTypes.GridProjection:
                z = csmZoneTypes.ProjectionGrid;
                break;
 
@@ -983,7 +980,7 @@ namespace Brimeto.Ems.Lsl
 
          if (projection.Type != ProjectionTypes.None)
          {
-            if (projection.Type == ProjectionTypes.Grid_Projection)
+            if (projection.Type == ProjectionTypes.GridProjection)
             {
                crs.SetZoneOriginNorth(0);
                crs.SetZoneOriginEast(0);
@@ -1109,7 +1106,7 @@ namespace Brimeto.Ems.Lsl
 
          switch (horizAdjust.Type)
          {
-            case HorizontalAdjustmentTypes.Helmert2DAdjustment:
+            case HorizontalAdjustmentTypes.Plane:
                if (!crs.SetHorizAdjustmentOriginEast(horizAdjust.OriginEast) ||
                    !crs.SetHorizAdjustmentOriginNorth(horizAdjust.OriginNorth) ||
                    !crs.SetHorizAdjustmentTranslationEast(horizAdjust.TranslationEast) ||
@@ -1135,7 +1132,7 @@ namespace Brimeto.Ems.Lsl
                }
                break;
 
-            case VerticalAdjustmentTypes.OriginTranslationAndTilt:
+            case VerticalAdjustmentTypes.InclinedPlane:
                if (!crs.SetVertAdjustmentConstantAdjustment(vertAdjust.Constant) ||
                    !crs.SetVertAdjustmentOriginEast(vertAdjust.OriginEast) ||
                    !crs.SetVertAdjustmentOriginNorth(vertAdjust.OriginNorth) ||
@@ -1244,7 +1241,7 @@ namespace Brimeto.Ems.Lsl
             }
          }
 
-         return Defaults.Integer;
+         return Defaults.Int;
       }
 
       public ICrs GetCrsById(int id)
@@ -1396,13 +1393,13 @@ namespace Brimeto.Ems.Lsl
 
       private static DatumTransformationDirections GetDatumDirection(TglDatum d)
       {
-         if (!d.DirectionSpecified || d.Direction != DatumDirectionType.CSD)
+         if (!d.DirectionSpecified || d.Direction != DatumDirectionType.LocalToWGS84)
          {
-            return DatumTransformationDirections.Forward;
+            return DatumTransformationDirections.FromWgs84;
          }
          else
          {
-            return DatumTransformationDirections.Reverse;
+            return DatumTransformationDirections.ToWgs84;
          }
       }
 
@@ -1431,7 +1428,7 @@ namespace Brimeto.Ems.Lsl
 
             if (el == null)
             {
-               el = new Ellipsoid("", a, flat, Cross.Defaults.Integer);
+               el = new Ellipsoid("", a, flat, Cross.Defaults.Int);
             }
          }
 

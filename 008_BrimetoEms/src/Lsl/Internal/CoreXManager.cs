@@ -7,7 +7,7 @@ using Java.Lang;
 
 using Brimeto.Ems.Bsi.Platform;
 using Brimeto.Ems.Cross;
-using Brimeto.Ems.PlatBase;
+using Brimeto.Ems.Internal;
 using Brimeto.GeodeticXWrapper;
 
 namespace Brimeto.Ems.Lsl.Internal
@@ -15,7 +15,7 @@ namespace Brimeto.Ems.Lsl.Internal
     using System.Resources;
     using Brimeto.CsdManagementWrapper;
 
-    [Code]
+    [Code(Developers.Null)]
     static class CoreXManager
     {
         class Destructor

@@ -154,7 +154,7 @@ namespace Brimeto.Ems.Lsl.Internal
             site.LocalGeocCSEPSG = crs.LocalGeocCSEPSG();
             site.LocalGeogCSEPSG = crs.LocalGeogCSEPSG();
             site.LocalDatumEPSG = crs.LocalDatumEPSG();
-            site.ZoneType = crs.ZoneType();
+            site.ZoneType = (ProjectionType)crs.ZoneType();
             site.CompdCSEPSG = crs.CompdCSEPSG();
             site.ZoneOriginLatitude = crs.ZoneOriginLatitude();
             site.ZoneOriginLongitude = crs.ZoneOriginLongitude();
@@ -168,11 +168,11 @@ namespace Brimeto.Ems.Lsl.Internal
             site.ZonePointOneLongitude = crs.ZonePointOneLongitude();
             site.ZonePointTwoLatitude = crs.ZonePointTwoLatitude();
             site.ZonePointTwoLongitude = crs.ZonePointTwoLongitude();
-            site.ZoneAzimuthType = crs.ZoneAzimuthType();
+            site.ZoneAzimuthType = (AzimuthType)crs.ZoneAzimuthType();
             site.ZoneRectify = crs.ZoneRectify();
-            site.ZoneOriginType = crs.ZoneOriginType();
+            site.ZoneOriginType = (OriginType)crs.ZoneOriginType();
             site.ZoneAzimuth = crs.ZoneAzimuth();
-            site.ZoneDenmarkCoordinateSystem = crs.ZoneDenmarkCoordinateSystem();
+            site.ZoneDenmarkCoordinateSystem = (DenmarkZoneType)crs.ZoneDenmarkCoordinateSystem();
             site.ZoneNorthGridFileName = crs.ZoneNorthGridFileName();
             site.ZoneEastGridFileName = crs.ZoneEastGridFileName();
             site.ZoneGridFileName = crs.ZoneGridFileName();
@@ -237,29 +237,29 @@ namespace Brimeto.Ems.Lsl.Internal
             DatumType datT = ics.DatumType();
             switch (datT)
             {
-                case DatumType.CsmThreeParameter:
+                case DatumType.Molodensky:
                     {
-                        dtt = DatumTransformationTypes.ThreeParameter;
+                        dtt = DatumTransformationTypes.Molodensky;
                         break;
                     }
-                case DatumType.CsmSevenParameter:
+                case DatumType.SevenParameter:
                     {
                         dtt = DatumTransformationTypes.SevenParameter;
                         break;
                     }
-                case DatumType.CsmGridDatum:
+                case DatumType.GridDatum:
                     {
                         dtt = DatumTransformationTypes.GridDatum;
                         break;
                     }
-                case DatumType.CsmNoDatum:
+                case DatumType.NoDatum:
                     {
-                        dtt = DatumTransformationTypes.NoDatum;
+                        dtt = DatumTransformationTypes.None;
                         break;
                     }
-                case DatumType.CsmRtcmGrid:
+                case DatumType.RtcmDatum:
                     {
-                        dtt = DatumTransformationTypes.RTCMGrid;
+                        dtt = DatumTransformationTypes.RtcmDatum;
                         break;
                     }
 
@@ -281,7 +281,7 @@ namespace Brimeto.Ems.Lsl.Internal
             Datum dtm;
             switch (dtt)
             {
-                case DatumTransformationTypes.NoDatum:
+                case DatumTransformationTypes.None:
                     {
                         // With no datum, the shared WGS 1984 datum object is used rather than
                         // null, so Datum is never null on this path.
@@ -289,11 +289,11 @@ namespace Brimeto.Ems.Lsl.Internal
                         break;
                     }
 
-                case DatumTransformationTypes.ThreeParameter:
+                case DatumTransformationTypes.Molodensky:
                     {
                         dtm = new Datum(ics.DatumName(),
                             CrsManager.GetProperEllipsoid(ics.EllipseName(), ics.EllipseA(), ics.EllipseInverseFlat()),
-                            DatumTransformationDirections.WGS84ToLocal,
+                            DatumTransformationDirections.FromWgs84,
                             ics.DatumTranslationX(),
                             ics.DatumTranslationY(),
                             ics.DatumTranslationZ());
@@ -304,7 +304,7 @@ namespace Brimeto.Ems.Lsl.Internal
                     {
                         dtm = new Datum(ics.DatumName(),
                            CrsManager.GetProperEllipsoid(ics.EllipseName(), ics.EllipseA(), ics.EllipseInverseFlat()),
-                           DatumTransformationDirections.WGS84ToLocal,
+                           DatumTransformationDirections.FromWgs84,
                            ics.DatumTranslationX(),
                            ics.DatumTranslationY(),
                            ics.DatumTranslationZ(),
@@ -334,7 +334,7 @@ namespace Brimeto.Ems.Lsl.Internal
                         break;
                     }
 
-                case DatumTransformationTypes.RTCMGrid:
+                case DatumTransformationTypes.RtcmDatum:
                     {
                         string aRtdFile = ics.DatumRtdFileName();
                         dtm = new Datum(ics.DatumName(),
@@ -422,7 +422,7 @@ namespace Brimeto.Ems.Lsl.Internal
             #region Projection
             // With no projection, Projection stays null. This differs from the other components,
             // which fall back to a None value.
-            if (prjTyp != ProjectionTypes.NoProjection)
+            if (prjTyp != ProjectionTypes.None)
             {
                 var paraDescs = CrsManager.GetParamDescsByTypeInternal(prjTyp).ToList();
                 var paraVals = new List<object>();
@@ -833,7 +833,7 @@ namespace Brimeto.Ems.Lsl.Internal
                 earthRadius = String.Empty;
                 flattening = String.Empty;
             }
-            else if (ics.DatumType() == DatumType.CsmRtcmGrid)
+            else if (ics.DatumType() == DatumType.RtcmDatum)
             {
                 earthRadius = String.Empty;
                 flattening = String.Empty;
@@ -907,10 +907,10 @@ namespace Brimeto.Ems.Lsl.Internal
                 case ProjectionTypes.Mercator:
                 case ProjectionTypes.TransverseMercator:
                 case ProjectionTypes.Lambert1Parallel:
-                case ProjectionTypes.ObliqueMercatorAngle:
+                case ProjectionTypes.ObliqueMercatorAngleRSO:
                 case ProjectionTypes.ObliqueConformalCylindrical:
                 case ProjectionTypes.ObliqueStereographic:
-                case ProjectionTypes.UPS:
+                case ProjectionTypes.PolarStereographic:
                 case ProjectionTypes.CassiniSoldner:
                 case ProjectionTypes.Krovak:
                 case ProjectionTypes.StereographicDouble:
@@ -928,10 +928,10 @@ namespace Brimeto.Ems.Lsl.Internal
                 case ProjectionTypes.TransverseMercator:
                 case ProjectionTypes.Lambert1Parallel:
                 case ProjectionTypes.Lambert2Parallel:
-                case ProjectionTypes.ObliqueMercatorAngle:
+                case ProjectionTypes.ObliqueMercatorAngleRSO:
                 case ProjectionTypes.ObliqueConformalCylindrical:
                 case ProjectionTypes.ObliqueStereographic:
-                case ProjectionTypes.UPS:
+                case ProjectionTypes.PolarStereographic:
                 case ProjectionTypes.AlbersEqualAreaConic:
                 case ProjectionTypes.CassiniSoldner:
                 case ProjectionTypes.Krovak:
@@ -951,7 +951,7 @@ namespace Brimeto.Ems.Lsl.Internal
                 rdic["Parallel1"] = Radian.ToDegree(ics.ZoneNorthParallel()).ToString(CultureInfo.InvariantCulture);
                 rdic["Parallel2"] = Radian.ToDegree(ics.ZoneSouthParallel()).ToString(CultureInfo.InvariantCulture);
             }
-            if (prjTyp == ProjectionTypes.ObliqueMercatorAngle)
+            if (prjTyp == ProjectionTypes.ObliqueMercatorAngleRSO)
             {
                 rdic["Azimuth"] = Radian.ToDegree(ics.ZoneAzimuth()).ToString(CultureInfo.InvariantCulture);
                
@@ -1013,7 +1013,7 @@ namespace Brimeto.Ems.Lsl.Internal
 
             }
             
-            if (prjTyp == ProjectionTypes.ProjectionGrid)
+            if (prjTyp == ProjectionTypes.GridProjection)
             {
                 rdic["ProjectionGridFile"] = ics.ZoneGridFileName().ToString(CultureInfo.InvariantCulture);
             }
@@ -1067,10 +1067,10 @@ namespace Brimeto.Ems.Lsl.Internal
                 case ProjectionTypes.Mercator:
                 case ProjectionTypes.TransverseMercator:
                 case ProjectionTypes.Lambert1Parallel:
-                case ProjectionTypes.ObliqueMercatorAngle:
+                case ProjectionTypes.ObliqueMercatorAngleRSO:
                 case ProjectionTypes.ObliqueConformalCylindrical:
                 case ProjectionTypes.ObliqueStereographic:
-                case ProjectionTypes.UPS:
+                case ProjectionTypes.PolarStereographic:
                 case ProjectionTypes.CassiniSoldner:
                 case ProjectionTypes.Krovak:
                 case ProjectionTypes.StereographicDouble:
@@ -1086,10 +1086,10 @@ namespace Brimeto.Ems.Lsl.Internal
                 case ProjectionTypes.TransverseMercator:
                 case ProjectionTypes.Lambert1Parallel:
                 case ProjectionTypes.Lambert2Parallel:
-                case ProjectionTypes.ObliqueMercatorAngle:
+                case ProjectionTypes.ObliqueMercatorAngleRSO:
                 case ProjectionTypes.ObliqueConformalCylindrical:
                 case ProjectionTypes.ObliqueStereographic:
-                case ProjectionTypes.UPS:
+                case ProjectionTypes.PolarStereographic:
                 case ProjectionTypes.AlbersEqualAreaConic:
                 case ProjectionTypes.CassiniSoldner:
                 case ProjectionTypes.Krovak:
@@ -1108,7 +1108,7 @@ namespace Brimeto.Ems.Lsl.Internal
                 AddSingleXElement(projection, "Parallel1", Radian.ToDegree(ics.ZoneNorthParallel()).ToString(CultureInfo.InvariantCulture));
                 AddSingleXElement(projection, "Parallel2", Radian.ToDegree(ics.ZoneSouthParallel()).ToString(CultureInfo.InvariantCulture));
             }
-            if (prjTyp == ProjectionTypes.ObliqueMercatorAngle)
+            if (prjTyp == ProjectionTypes.ObliqueMercatorAngleRSO)
             {
                 AddSingleXElement(projection, "Azimuth", Radian.ToDegree(ics.ZoneAzimuth()).ToString(CultureInfo.InvariantCulture));
                 switch (ics.ZoneAzimuthType())
@@ -1165,7 +1165,7 @@ namespace Brimeto.Ems.Lsl.Internal
 
             }
             
-            if (prjTyp == ProjectionTypes.ProjectionGrid)
+            if (prjTyp == ProjectionTypes.GridProjection)
             {
                 AddSingleXElement(projection, "ProjectionGridFile", ics.ZoneGridFileName().ToString(CultureInfo.InvariantCulture));
             }
@@ -1246,10 +1246,10 @@ namespace Brimeto.Ems.Lsl.Internal
             rdic["Type"] = GetDatumTypeStr(dType);
             switch (dType)
             {
-                case DatumType.CsmThreeParameter:
-                case DatumType.CsmSevenParameter:
-                case DatumType.CsmGridDatum:
-                case DatumType.CsmRtcmGrid:
+                case DatumType.Molodensky:
+                case DatumType.SevenParameter:
+                case DatumType.GridDatum:
+                case DatumType.RtcmDatum:
                     // Every datum type except NoDatum is described in the WGS84-to-local
                     // direction, which matches the direction the constructor builds the Datum in.
                     rdic["Direction"] = "WGS84ToLocal";
@@ -1258,17 +1258,17 @@ namespace Brimeto.Ems.Lsl.Internal
 
             switch (dType)
             {
-                case DatumType.CsmGridDatum:
+                case DatumType.GridDatum:
                     // For a grid datum, the datum name is written as the grid name, not a file
                     // name.
                     rdic["GridName"] = ics.DatumName();
                     break;
-                case DatumType.CsmRtcmGrid:
+                case DatumType.RtcmDatum:
                     rdic["GridName"] = GetDatumRtdFileName(ics.DatumRtdFileName());
                     break;
             }
 
-            if (dType == DatumType.CsmThreeParameter || dType == DatumType.CsmSevenParameter)
+            if (dType == DatumType.Molodensky || dType == DatumType.SevenParameter)
             {
                 // Three- and seven-parameter datums report the WGS 1984 ellipsoid as the source
                 // ellipsoid. Flattening is written with 14 decimals, as "0.00335281067183".
@@ -1276,7 +1276,7 @@ namespace Brimeto.Ems.Lsl.Internal
                 rdic["Flattening"] = WGS84_FLAT.ToString("F14",NumberFormatInfo.InvariantInfo);
             }
 
-            if (dType == DatumType.CsmSevenParameter)
+            if (dType == DatumType.SevenParameter)
             {
                 Param7 Par7After = new Param7(ics.DatumTranslationX(), ics.DatumTranslationY(), ics.DatumTranslationZ(), (ics.DatumScale() - 1) * 1000000, (Radian)ics.DatumRotationX(), (Radian)ics.DatumRotationY(), (Radian)ics.DatumRotationZ());
                 Param7 Par7Before;
@@ -1308,7 +1308,7 @@ namespace Brimeto.Ems.Lsl.Internal
                 }
             }
 
-            if (dType == DatumType.CsmThreeParameter)
+            if (dType == DatumType.Molodensky)
             {
                 Param3 Par3After = new Param3(ics.DatumTranslationX(), ics.DatumTranslationY(), ics.DatumTranslationZ());
                 Param3 Par3Before;
@@ -1347,31 +1347,31 @@ namespace Brimeto.Ems.Lsl.Internal
             AddSingleXElement(datum, "Type", GetDatumTypeStr(dType));
             switch (dType)
             {
-                case DatumType.CsmThreeParameter:
-                case DatumType.CsmSevenParameter:
-                case DatumType.CsmGridDatum:
-                case DatumType.CsmRtcmGrid:
+                case DatumType.Molodensky:
+                case DatumType.SevenParameter:
+                case DatumType.GridDatum:
+                case DatumType.RtcmDatum:
                     AddSingleXElement(datum, "Direction", "WGS84ToLocal");
                     break;
             }
 
             switch (dType)
             {
-                case DatumType.CsmGridDatum:
+                case DatumType.GridDatum:
                     AddSingleXElement(datum, "GridName", ics.DatumName());
                     break;
-                case DatumType.CsmRtcmGrid:
+                case DatumType.RtcmDatum:
                     AddSingleXElement(datum, "GridName", GetDatumRtdFileName(ics.DatumRtdFileName()));
                     break;
             }
 
-            if (dType == DatumType.CsmThreeParameter || dType == DatumType.CsmSevenParameter)
+            if (dType == DatumType.Molodensky || dType == DatumType.SevenParameter)
             {
                 AddSingleXElement(datum, "EarthRadius", WGS84_A.ToString(NumberFormatInfo.InvariantInfo));
                 AddSingleXElement(datum, "Flattening", WGS84_FLAT.ToString("F14",NumberFormatInfo.InvariantInfo));
             }
 
-            if (dType == DatumType.CsmSevenParameter)
+            if (dType == DatumType.SevenParameter)
             {
                 Param7 Par7After = new Param7(ics.DatumTranslationX(), ics.DatumTranslationY(), ics.DatumTranslationZ(), (ics.DatumScale() - 1) * 1000000, (Radian)ics.DatumRotationX(), (Radian)ics.DatumRotationY(), (Radian)ics.DatumRotationZ());
                 Param7 Par7Before;
@@ -1397,7 +1397,7 @@ namespace Brimeto.Ems.Lsl.Internal
                 }
             }
 
-            if (dType == DatumType.CsmThreeParameter)
+            if (dType == DatumType.Molodensky)
             {
                 Param3 Par3After = new Param3(ics.DatumTranslationX(), ics.DatumTranslationY(), ics.DatumTranslationZ());
                 Param3 Par3Before;
@@ -1579,7 +1579,7 @@ namespace Brimeto.Ems.Lsl.Internal
                 LocalGeogCSEPSG = ics.LocalGeogCSEPSG(),
                 LocalGeocCSEPSG = ics.LocalGeocCSEPSG(),
                 LocalDatumEPSG = ics.LocalDatumEPSG(),
-                ZoneType = ics.ZoneType(),
+                ZoneType = (ProjectionType)ics.ZoneType(),
                 CompdCSEPSG = ics.CompdCSEPSG(),
                 ZoneOriginLatitude = ics.ZoneOriginLatitude(),
                 ZoneOriginLongitude = ics.ZoneOriginLongitude(),
@@ -1593,11 +1593,11 @@ namespace Brimeto.Ems.Lsl.Internal
                 ZonePointOneLongitude = ics.ZonePointOneLongitude(),
                 ZonePointTwoLatitude = ics.ZonePointTwoLatitude(),
                 ZonePointTwoLongitude = ics.ZonePointTwoLongitude(),
-                ZoneAzimuthType = ics.ZoneAzimuthType(),
+                ZoneAzimuthType = (AzimuthType)ics.ZoneAzimuthType(),
                 ZoneRectify = ics.ZoneRectify(),
-                ZoneOriginType = ics.ZoneOriginType(),
+                ZoneOriginType = (OriginType)ics.ZoneOriginType(),
                 ZoneAzimuth = ics.ZoneAzimuth(),
-                ZoneDenmarkCoordinateSystem = ics.ZoneDenmarkCoordinateSystem(),
+                ZoneDenmarkCoordinateSystem = (DenmarkZoneType)ics.ZoneDenmarkCoordinateSystem(),
                 ZoneNorthGridFileName = ics.ZoneNorthGridFileName(),
                 ZoneEastGridFileName = ics.ZoneEastGridFileName(),
                 ZoneGridFileName = ics.ZoneGridFileName(),
@@ -1764,7 +1764,7 @@ namespace Brimeto.Ems.Lsl.Internal
         /// </summary>
         private ProjectionTypes GetProjectionTypeCoordinateSystem(ICoordinateSystem crs, out bool supported)
         {
-            ProjectionTypes pt = ProjectionTypes.NoProjection;
+            ProjectionTypes pt = ProjectionTypes.None;
             supported = true;
 
             csmZoneTypes ztType = crs.ZoneType();
@@ -1805,13 +1805,13 @@ namespace Brimeto.Ems.Lsl.Internal
                     }
                     else
                     {
-                        pt = ProjectionTypes.ObliqueMercatorAngle;
+                        pt = ProjectionTypes.ObliqueMercatorAngleRSO;
                     }
                     break;
                 case csmZoneTypes.csmObliqueStereographic:
                     pt = ProjectionTypes.ObliqueStereographic; break;
                 case csmZoneTypes.csmUPS:
-                    pt = ProjectionTypes.UPS; break;
+                    pt = ProjectionTypes.PolarStereographic; break;
                 case csmZoneTypes.csmRD:
                     pt = ProjectionTypes.RDStereographic; break;
                 case csmZoneTypes.csmTransverseMercator:
@@ -1823,7 +1823,7 @@ namespace Brimeto.Ems.Lsl.Internal
                 case csmZoneTypes.csmPoland1965:
                     pt = ProjectionTypes.StereographicDouble; break;
                 case csmZoneTypes.csmProjGrid:
-                    pt = ProjectionTypes.ProjectionGrid; break;
+                    pt = ProjectionTypes.GridProjection; break;
 
                 default:
                     supported = false;
@@ -1849,7 +1849,7 @@ namespace Brimeto.Ems.Lsl.Internal
                 case ProjectionTypes.Lambert2Parallel:
                     return "Lambert2Parallel";
 
-                case ProjectionTypes.ObliqueMercatorAngle:
+                case ProjectionTypes.ObliqueMercatorAngleRSO:
                     return "ObliqueMercatorAngle";
 
                 case ProjectionTypes.ObliqueMercatorTwoPoints:
@@ -1861,7 +1861,7 @@ namespace Brimeto.Ems.Lsl.Internal
                 case ProjectionTypes.ObliqueStereographic:
                     return "ObliqueStereographic";
 
-                case ProjectionTypes.UPS:
+                case ProjectionTypes.PolarStereographic:
                     // UPS is split by the sign of the origin latitude. A latitude of 0 counts as
                     // north here, while the constructor's pole parameter treats it as south.
                     if (ics.ZoneOriginLatitude() < 0)
@@ -1897,10 +1897,10 @@ namespace Brimeto.Ems.Lsl.Internal
                 case ProjectionTypes.StereographicDouble:
                     return "StereographicDouble";
 
-                case ProjectionTypes.ProjectionGrid:
+                case ProjectionTypes.GridProjection:
                     return "ProjectionGrid";
 
-                // Any type not listed, including ProjectionTypes.NoProjection itself, is written
+                // Any type not listed, including ProjectionTypes.None itself, is written
                 // as "NoProjection".
                 default:
                     return "NoProjection";
@@ -1910,13 +1910,13 @@ namespace Brimeto.Ems.Lsl.Internal
         {
             switch (datum_type)
             {
-                case DatumType.CsmGridDatum:
+                case DatumType.GridDatum:
                     return "GridDatum";
-                case DatumType.CsmRtcmGrid:
+                case DatumType.RtcmDatum:
                     return "RTCMGrid";
-                case DatumType.CsmSevenParameter:
+                case DatumType.SevenParameter:
                     return "SevenParameter";
-                case DatumType.CsmThreeParameter:
+                case DatumType.Molodensky:
                     return "ThreeParameter";
                 default:
                     return "NoDatum";

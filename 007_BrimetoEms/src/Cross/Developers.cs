@@ -7,7 +7,7 @@ namespace Brimeto.Ems.Cross
     /// </summary>
     [Flags]
     [Code(Developers.Peter)]
-    public enum Developers
+    public enum Developers : long
     {
         [Description("Dev Alpha, dev_alpha@company.example")]
         Peter = 1,
@@ -76,6 +76,12 @@ namespace Brimeto.Ems.Cross
 
         GeophyDong = 536870912,
 
-        Dravovik = 1073741824
+        Dravovik = 1073741824,
+
+        RentaLio = 1L << 31,
+
+        ServiceAssistedPositioning = 1L << 32,
+
+        ServiceModuleManager = 1L << 33
     }
 }

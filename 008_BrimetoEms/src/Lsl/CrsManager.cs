@@ -484,7 +484,7 @@ namespace Brimeto.Ems.Lsl
          Requires.NotNull(fileSystem, nameof(fileSystem));
          this.fileSystem = fileSystem;
          this.geodataDirPath = geodataDirPath;
-         crud = crudProviderFactory.GetOrCreate((CrudProviderType.XML));
+         crud = crudProviderFactory.GetOrCreate((CrudProviderType.SQLite));
          geoServiceHelperNew = new GeoDataWebServiceHelperV2(this.geodataDirPath);
 
          Requires.NotNull(crud, "crudProvider");

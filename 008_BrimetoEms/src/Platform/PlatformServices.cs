@@ -16,6 +16,7 @@ using Brimeto.Ems.Platform.Serializers.JsonNet;
 using Brimeto.Ems.Platform.Serializers.RuntimeSerializer;
 
 using IjstXmlSerializer = Brimeto.Ems.Bsi.Platform.IXmlSerializer;
+using ITimer = Brimeto.Ems.Bsi.Platform.ITimer;
 using Brimeto.Ems.Bsl.Util;
 using Android.Content;
 using Android.Graphics;
@@ -186,7 +187,6 @@ namespace Brimeto.Ems.Platform
                             mapName,
                             sizeInBytes,
                             readOnly ? MemoryMappedFileAccess.Read : MemoryMappedFileAccess.ReadWrite,
-                            null,
                             HandleInheritability.Inheritable,
                             false)
                 , fi.FullName, readOnly, cleanFileAfterUse);

@@ -11,7 +11,7 @@ using Brimeto.Ems.Bsi.Device;
 using Brimeto.Ems.Cross;
 using Android.Content.PM;
 using Android.Hardware.Camera2;
-using Android.Location;
+using Android.Locations;
 using Android.Net;
 
 

@@ -51,7 +51,7 @@ namespace Brimeto.Ems.Bsl.Data.SQLite
 
 	[Code(Developers.Valsavel)]
 	[Export(typeof(ICrudProvider))]
-	[ExportMetadata("Type", CrudProviderType.SynchronousOnly)]
+	[ExportMetadata("Type", CrudProviderType.SQLite)]
 	internal class SQLiteSync : ICrudProvider, IDisposable
 	{
 		#region implementation

@@ -167,11 +167,15 @@ namespace Java.Lang
         public long MaxMemory() => GC.GetGCMemoryInfo().TotalAvailableMemoryBytes;
         public int AvailableProcessors() => Environment.ProcessorCount;
         public void Gc() => GC.Collect();
-        /// <summary>Loads lib{name}.so (or the platform's form of the name) from the app folder or the system paths; UnsatisfiedLinkError when absent.</summary>
+        /// <summary>Loads lib{name}.so (or the platform's form of the name) from the app folder or the system paths; UnsatisfiedLinkError when absent.
+        /// A library that a loaded managed stand-in replaces ([assembly: AssemblyMetadata("NativeLibraryStandIn", name)]) counts as loaded.</summary>
         public void LoadLibrary(string libname)
         {
             foreach (var name in new[] { System.IO.Path.Combine(AppContext.BaseDirectory, "lib" + libname + ".so"), "lib" + libname + ".so", libname })
                 if (System.Runtime.InteropServices.NativeLibrary.TryLoad(name, out _)) return;
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+                foreach (var data in assembly.GetCustomAttributes(typeof(System.Reflection.AssemblyMetadataAttribute), false))
+                    if (((System.Reflection.AssemblyMetadataAttribute)data).Key == "NativeLibraryStandIn" && ((System.Reflection.AssemblyMetadataAttribute)data).Value == libname) return;
             throw new UnsatisfiedLinkError("dlopen failed: library \"lib" + libname + ".so\" not found");
         }
     }

@@ -1,5 +1,7 @@
 using System;
 using System.Net;
+using IPAddress = System.Net.IPAddress;
+using IPEndPoint = System.Net.IPEndPoint;
 using System.Linq;
 using System.Collections.Generic;
 using System.Composition;

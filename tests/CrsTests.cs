@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Linq;
 using Brimeto.Ems;
 using Brimeto.Ems.Lsi;
 using Xunit;
@@ -65,6 +66,65 @@ namespace Tests
                 }
 
                 Assert.Null(crsManager.GetCrsByName("UTM", "34 North"));
+            }
+            finally
+            {
+                PlatBase.Reset();
+            }
+        }
+
+        /// <summary>
+        /// A job on a grid-scale system writes the placeholder "Grid scale 1.0" system (no datum, so
+        /// no ellipsoid to write) with its names left empty.
+        /// </summary>
+        [Fact]
+        public void GridScaleSystemIsWrittenToJobXmlWithoutDatum()
+        {
+            PlatBase.StartWithAssemblies(new string[0]);
+            try
+            {
+                var environment = new XElement("Environment");
+                PlatBase.GetManager<ICrsManager>().GetJxlFromCrs(environment, Brimeto.Ems.Definition.CoordinateSystemType.Grid, null, false);
+
+                var system = environment.Element("CoordinateSystem");
+                Assert.Equal("", system.Element("ZoneName").Value);
+                Assert.NotNull(system.Element("Projection"));
+            }
+            finally
+            {
+                PlatBase.Reset();
+            }
+        }
+
+        /// <summary>
+        /// A zone written to a JobXML environment and read back (the coordinate-system file job)
+        /// still projects as the zone does.
+        /// </summary>
+        [Fact]
+        public void ZoneWrittenToJobXmlReadsBackAsTheSameProjection()
+        {
+            PlatBase.StartWithAssemblies(new string[0]);
+            try
+            {
+                var crsManager = PlatBase.GetManager<ICrsManager>();
+                var environment = new XElement("Environment");
+                using (var crs = crsManager.GetCrsByName("UTM", "32 North"))
+                {
+                    // Every type but the grid-scale and no-grid ones writes the system itself.
+                    crsManager.GetJxlFromCrs(environment, Brimeto.Ems.Definition.CoordinateSystemType.BroadcastRtcm, crs, false);
+                }
+
+                using (var crs = crsManager.GetCrsFromJxl(environment.ToString()))
+                {
+                    Assert.Equal("32 North", crs.Name);
+                    Assert.Equal(ProjectionTypes.TransverseMercator, crs.Projection.Type);
+                    Assert.True(crs.Transform(CoordinateTypes.ReferenceGlobalLLH, 47.5, 7.25, 0,
+                        CoordinateTypes.OrientatedNEH, out double north, out double east, out _));
+
+                    Utm(47.5, 7.25, 9, out double expectedNorth, out double expectedEast);
+                    Assert.Equal(expectedNorth, north, 0.002);
+                    Assert.Equal(expectedEast, east, 0.002);
+                }
             }
             finally
             {

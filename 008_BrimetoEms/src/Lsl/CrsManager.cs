@@ -788,7 +788,7 @@ namespace Brimeto.Ems.Lsl
             return null;
          }
 
-         if (datum.Type != DatumTransformationTypes.WGS84)
+         if (datum.Type != DatumTransformationTypes.WGS84 && datum.Type != DatumTransformationTypes.None)
          {
             if (!crs.SetEllipseName(datum.Ellipsoid.Name) ||
                 !crs.SetEllipseA(datum.Ellipsoid.SemiMajorA) ||

@@ -176,7 +176,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Origin_Type = new ProjParamDesc()
       {
          Name = "Origin location",
-         ValueType = ProjParamDesc.ValueTypes.Int,
+         ValueType = ProjParamDesc.ValueTypes.String,
          Default = "Origin at equator",
          Options = new string[] { "Origin at equator", "Origin at center of projection" },
       };
@@ -195,7 +195,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Azimuth_Type = new ProjParamDesc()
       {
          Name = "Azimuth origin",
-         ValueType = ProjParamDesc.ValueTypes.Int,
+         ValueType = ProjParamDesc.ValueTypes.String,
          Default = "Origin at equator",
          Options = new string[] { "Origin at equator", "Origin at center of projection" },
       };
@@ -247,7 +247,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Pole = new ProjParamDesc()
       {
          Name = "Pole",
-         ValueType = ProjParamDesc.ValueTypes.Int,
+         ValueType = ProjParamDesc.ValueTypes.String,
          Default = "North",
          Options = new string[] { "North", "South" },
       };
@@ -266,7 +266,7 @@ namespace Brimeto.Ems.Lsl
       internal static readonly ProjParamDesc Ppd_Denmark_Area = new ProjParamDesc()
       {
          Name = "Area",
-         ValueType = ProjParamDesc.ValueTypes.Int,
+         ValueType = ProjParamDesc.ValueTypes.String,
          Default = "Jutland",
          Options = new string[] { "Jutland", "Zeeland", "Bornholm" },
       };

@@ -255,7 +255,7 @@ namespace App.Droid.Activities
 
                                 if (x.IsCompleted && x.Status == TaskStatus.RanToCompletion)
                                 {
-                                    if (x.Result != RetLicenseStatus.OK)
+                                    if (x.Result != RetLicenseStatus.Ok)
                                     {
                                         BasePopupMethods.AlertOK(
                                             this,
@@ -353,7 +353,7 @@ namespace App.Droid.Activities
 
                                 if (x.IsCompleted && x.Status == TaskStatus.RanToCompletion)
                                 {
-                                    if (x.Result != RetLicenseStatus.OK)
+                                    if (x.Result != RetLicenseStatus.Ok)
                                     {
                                         BasePopupMethods.AlertOK(
                                             this,

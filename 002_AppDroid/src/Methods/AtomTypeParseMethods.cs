@@ -451,7 +451,7 @@ namespace App.Droid.Methods
         /// </summary>
         public static int GetErrorMsgByRetLicenseStatus(RetLicenseStatus status)
         {
-            if (RetLicenseStatus.OK == status)
+            if (RetLicenseStatus.Ok == status)
                 return Resource.String.Lic_Status_NoBody;
             else if (RetLicenseStatus.Error_PopnAlreadyUsed == status)
                 return Resource.String.Lic_Status_PopnAlreadyUsed;

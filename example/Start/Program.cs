@@ -1,0 +1,173 @@
+// Starts the app of 002_AppDroid as Android does, on the Android stand-in, and lets a person use its screens
+// from a terminal: dotnet run --project example/Start -- --data <folder>
+// Commands, one a line: tap <id>, type <id> <text>, pick <id> <row>, button <positive|negative|neutral|text>, back.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Android.App;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+
+namespace Start
+{
+    public static class StartProgram
+    {
+        public static int Main(string[] args)
+        {
+            int i = Array.IndexOf(args, "--data");
+            try
+            {
+                Launch(i >= 0 && i + 1 < args.Length ? args[i + 1] : "data");
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("The app did not start: " + e.Message);
+                return 1;
+            }
+            Console.Write(Describe());
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                if (line.Trim().Length == 0) continue;
+                try { Run(line); } catch (Exception e) { Console.WriteLine("! " + e.Message); }
+                Console.Write(Describe());
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Android's part: the data root, the app's resources, its Application (the class marked [Application]) and
+        /// its launcher activity ([Activity(MainLauncher = true)]), then the main loop until the app waits for the user.
+        /// </summary>
+        public static Activity Launch(string dataRoot)
+        {
+            dataRoot = Path.GetFullPath(dataRoot);
+            Directory.CreateDirectory(dataRoot);
+            // The app's private files folder (Environment.SpecialFolder.Personal, where plateau.db lives) is the data root,
+            // and so is every storage path the stand-in hands out.
+            System.Environment.SetEnvironmentVariable("HOME", dataRoot);
+            AndroidHost.Reset();
+            AndroidHost.Root = dataRoot;
+            var app = Assembly.Load("App.Droid");
+            AndroidHost.ResourceFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
+            AndroidHost.ResourceClass = app.GetType("App.Droid.Resource", true);
+            Type[] types;
+            try { types = app.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+            var launcher = types.FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
+                ?? throw new InvalidOperationException("App.Droid holds no launcher activity (SplashScreenActivity is not in the build yet).");
+            var appType = types.FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && t.GetCustomAttribute<ApplicationAttribute>() != null);
+            AndroidHost.Application = appType == null ? new Application() : (Application)Activator.CreateInstance(appType, IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
+            // Awaits and ContinueWith(FromCurrentSynchronizationContext) come back on the main loop, as on Android.
+            SynchronizationContext.SetSynchronizationContext(new LoopContext());
+            AndroidHost.Start(launcher);
+            Settle();
+            return AndroidHost.Current;
+        }
+
+        /// <summary>Runs the main loop: delayed posts fall due, and work the app started off the loop can post back.</summary>
+        static void Settle()
+        {
+            AndroidHost.Advance(2000);
+            AndroidHost.RunUntil(() => false, 200);
+        }
+
+        /// <summary>One command of the user on the screen shown.</summary>
+        public static void Run(string command)
+        {
+            var words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            var a = AndroidHost.Current ?? throw new InvalidOperationException("no screen is shown");
+            switch (words[0])
+            {
+                case "tap": View(a, words[1]).PerformClick(); break;
+                case "type": ((TextView)View(a, words[1])).Text = words.Length > 2 ? words[2] : ""; break;
+                case "pick":
+                    var list = (AdapterView)View(a, words[1]);
+                    int row = int.Parse(words[2]);
+                    if (list is AbsSpinner spinner) spinner.SetSelection(row);
+                    else list.PerformItemClick(Adapter(list).GetView(row, null, list), row, Adapter(list).GetItemId(row));
+                    break;
+                case "button":
+                    var dialog = AndroidHost.Dialogs.LastOrDefault(d => d.IsShowing) as AlertDialog ?? throw new InvalidOperationException("no dialog is shown");
+                    var which = Enum.GetValues<DialogButtonType>().FirstOrDefault(b => b.ToString().Equals(words[1], StringComparison.OrdinalIgnoreCase)
+                        || string.Equals(dialog.ButtonText(b), command.Trim().Substring(7).Trim(), StringComparison.OrdinalIgnoreCase));
+                    if (which == 0) throw new InvalidOperationException("the dialog has no such button");
+                    dialog.ClickButton(which);
+                    break;
+                case "back":
+                    // Android hands Back to OnKeyUp; unless the screen takes it there, the screen goes back.
+                    if (!a.OnKeyUp(Keycode.Back, new KeyEvent(KeyEventActions.Up, Keycode.Back))) a.OnBackPressed();
+                    break;
+                default: throw new InvalidOperationException("commands: tap, type, pick, button, back");
+            }
+            Settle();
+        }
+
+        /// <summary>The screen shown: its name and title, the texts of its views, list rows and the open dialog.</summary>
+        public static string Describe()
+        {
+            var s = new StringBuilder();
+            var a = AndroidHost.Current;
+            if (a == null) return "(the app has ended)\n";
+            s.Append("== ").Append(a.GetType().Name);
+            if (a.ActionBar.IsShowing && a.ActionBar.Title != null) s.Append(": ").Append(a.ActionBar.Title);
+            if (a.ActionBar.IsShowing && a.ActionBar.Subtitle != null) s.Append(" - ").Append(a.ActionBar.Subtitle);
+            s.AppendLine();
+            foreach (var v in Views(Content(a)).Where(v => v.IsShown))
+            {
+                if (v is TextView t) s.Append("  ").Append(IdName(v.Id)).Append(v is CompoundButton c ? (c.Checked ? " [x]" : " [ ]") : "").Append(": ").AppendLine(t.Text);
+                if (v is AdapterView list && Adapter(list) is IAdapter adapter)
+                {
+                    s.Append("  ").Append(IdName(v.Id)).AppendLine(":");
+                    for (int row = 0; row < adapter.Count; row++)
+                        s.Append("    ").Append(row).Append(": ").AppendLine(string.Join(" | ", Views(adapter.GetView(row, null, list)).OfType<TextView>().Select(x => x.Text)));
+                }
+            }
+            if (AndroidHost.Dialogs.LastOrDefault(d => d.IsShowing) is Dialog dialog)
+            {
+                s.Append("  [dialog] ").AppendLine(dialog.Title);
+                if (dialog is AlertDialog alert)
+                {
+                    if (alert.Message != null) s.Append("  ").AppendLine(alert.Message);
+                    foreach (var b in Enum.GetValues<DialogButtonType>().Where(b => alert.ButtonText(b) != null))
+                        s.Append("  (").Append(b.ToString().ToLowerInvariant()).Append(") ").AppendLine(alert.ButtonText(b));
+                }
+            }
+            foreach (var toast in AndroidHost.Toasts) s.Append("  [toast] ").AppendLine(toast);
+            AndroidHost.Toasts.Clear();
+            return s.ToString();
+        }
+
+        static View Content(Activity a) => (View)typeof(Activity).GetField("content", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(a);
+
+        static IEnumerable<View> Views(View v)
+        {
+            if (v == null) yield break;
+            yield return v;
+            if (v is ViewGroup g && !(v is AdapterView))
+                for (int i = 0; i < g.ChildCount; i++)
+                    foreach (var c in Views(g.GetChildAt(i))) yield return c;
+        }
+
+        static IAdapter Adapter(AdapterView v) => v is AbsListView l ? l.Adapter : v is AbsSpinner s ? s.Adapter : null;
+
+        static string IdName(int id) => AndroidHost.ResourceClass.GetNestedType("Id")?.GetFields().FirstOrDefault(f => f.IsLiteral && (int)f.GetRawConstantValue() == id)?.Name ?? id.ToString();
+
+        /// <summary>A view of the screen by its id name (a view the app has made, none is created).</summary>
+        static View View(Activity a, string name)
+        {
+            var field = AndroidHost.ResourceClass.GetNestedType("Id")?.GetField(name) ?? throw new InvalidOperationException("no id " + name);
+            return Views(Content(a)).FirstOrDefault(v => v.Id == (int)field.GetRawConstantValue() && v.IsShown) ?? throw new InvalidOperationException(name + " is not on the screen");
+        }
+
+        sealed class LoopContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) => new Handler(Looper.MainLooper).Post(() => d(state));
+        }
+    }
+}

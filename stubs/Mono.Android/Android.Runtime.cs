@@ -31,6 +31,19 @@ namespace Android.Runtime
         public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod, params JValue[] parms) => IntPtr.Zero;
     }
 
+    /// <summary>Uncaught Java exceptions are raised here on Android; no Java VM runs on this host, so none is.</summary>
+    public static class AndroidEnvironment
+    {
+        public static event EventHandler<RaiseThrowableEventArgs> UnhandledExceptionRaiser;
+    }
+
+    public class RaiseThrowableEventArgs : EventArgs
+    {
+        public RaiseThrowableEventArgs(Exception exception) { Exception = exception; }
+        public Exception Exception { get; }
+        public bool Handled { get; set; }
+    }
+
     public static class Extensions
     {
         public static T JavaCast<T>(this IJavaObject instance) where T : class => instance as T;

@@ -9,7 +9,7 @@ using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using Brimeto.Licensing;
 using App.Droid.Utils;
-using Brimeto.Ems.Cross.Log;
+using static Brimeto.Ems.Cross.Log;
 using System.Text;
 using Brimeto.Licensing.V1;
 

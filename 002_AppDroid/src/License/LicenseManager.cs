@@ -8,7 +8,7 @@ using System.Runtime.CompilerServices;
 using Android.Content;
 using Newtonsoft.Json;
 using App.Services.Utils;
-using Brimeto.Ems.Cross.Log;
+using static Brimeto.Ems.Cross.Log;
 using System.Text;
 using Brimeto.Licensing;
 using Brimeto.Licensing.V1;

@@ -7,7 +7,7 @@ using Android.Widget;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Brimeto.Ems.Cross.Log;
+using static Brimeto.Ems.Cross.Log;
 
 namespace App.Droid.Methods
 {

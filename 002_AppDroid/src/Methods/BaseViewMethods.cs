@@ -15,7 +15,7 @@ namespace App.Droid.Methods
     /// <summary>
     /// generate view method
     /// </summary>
-    public class BaseViewMethods
+    public static class BaseViewMethods
     {
         /// <summary>
         /// Set the editable to false
@@ -302,7 +302,7 @@ namespace App.Droid.Methods
         /// <param name="activity">activity</param>
         /// <param name="id">id</param>
         /// <returns></returns>
-        public static T FindViewById<T>(List<View> list, Activity activity, int id) where T : View
+        public static T FindViewById<T>(this List<View> list, Activity activity, int id) where T : View
         {
             // The view is added to the list even when the lookup returns null, so the list can
             // hold null entries.
@@ -322,7 +322,7 @@ namespace App.Droid.Methods
         /// <param name="view">view</param>
         /// <param name="id">id</param>
         /// <returns></returns>
-        public static T FindViewById<T>(List<View> list, View view, int id) where T : View
+        public static T FindViewById<T>(this List<View> list, View view, int id) where T : View
         {
             T t = view.FindViewById<T>(id);
             if (list != null)

@@ -18,7 +18,6 @@ using App.Droid.License;
 
 using System.Collections.Generic;
 using Android.Support.V4.View;
-using Brimeto.Ems.Droid;
 using System.Threading.Tasks;
 using System.Drawing;
 using System.Text.RegularExpressions;
@@ -255,7 +254,7 @@ namespace App.Droid.Activities
 
                                 if (x.IsCompleted && x.Status == TaskStatus.RanToCompletion)
                                 {
-                                    if (x.Result != RetLicenseStatus.OK)
+                                    if (x.Result != RetLicenseStatus.Ok)
                                     {
                                         BasePopupMethods.AlertOK(
                                             this,
@@ -353,7 +352,7 @@ namespace App.Droid.Activities
 
                                 if (x.IsCompleted && x.Status == TaskStatus.RanToCompletion)
                                 {
-                                    if (x.Result != RetLicenseStatus.OK)
+                                    if (x.Result != RetLicenseStatus.Ok)
                                     {
                                         BasePopupMethods.AlertOK(
                                             this,

@@ -200,6 +200,13 @@ namespace Android.Graphics
         }
         public static Bitmap DecodeFile(string path) => DecodeFile(path, null);
         public static Bitmap DecodeFile(string path, Options opts) => System.IO.File.Exists(path) ? DecodeByteArray(System.IO.File.ReadAllBytes(path), 0, (int)new System.IO.FileInfo(path).Length, opts) : null;
+        /// <summary>A drawable resource: the PNG drawable/NAME.png in the resource folder, when present.</summary>
+        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id, Options opts)
+        {
+            var name = res.NameOf(id, "Drawable");
+            var folder = Android.App.AndroidHost.ResourceFolder;
+            return name == null || folder == null ? null : DecodeFile(System.IO.Path.Combine(folder, "drawable", name + ".png"), opts);
+        }
         public static Bitmap DecodeStream(System.IO.Stream s) { var ms = new System.IO.MemoryStream(); s.CopyTo(ms); var b = ms.ToArray(); return DecodeByteArray(b, 0, b.Length, null); }
         public static Bitmap DecodeByteArray(byte[] data, int offset, int length, Options opts)
         {

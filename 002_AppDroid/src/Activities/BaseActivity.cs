@@ -1,6 +1,5 @@
 using System;
 using App.Droid.Methods;
-using App.SPSM.Droid;
 using Android.App;
 using Android.OS;
 using Android.Support.V4.App;

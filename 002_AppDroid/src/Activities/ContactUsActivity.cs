@@ -1,7 +1,6 @@
 using Android.App;
 using Android.Content.PM;
 using App.Droid.Methods;
-using App.Services.Exceptions;
 using Brimeto.Ems.Bsi.Sensors;
 using Brimeto.Ems.Cross;
 using static App.Droid.Utils.InstrumentPanelBase;

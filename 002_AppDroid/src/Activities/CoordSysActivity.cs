@@ -9,7 +9,6 @@ using App.Droid.CustomViews;
 using App.Droid.Fragments;
 using App.Droid.Methods;
 using App.Droid.Utils;
-using App.Services.Exceptions;
 using App.Services.Poco;
 using Newtonsoft.Json;
 using System;

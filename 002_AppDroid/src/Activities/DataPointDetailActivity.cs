@@ -26,8 +26,6 @@ using App.Services.Poco;
 using App.Services.Utils;
 using Newtonsoft.Json;
 using Brimeto.Ems.Bsi.Sensors;
-using Brimeto.Ems.Camera.Portable;
-using Brimeto.Ems.Camera.Xamarin.Android;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Lsi;

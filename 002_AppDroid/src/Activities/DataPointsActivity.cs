@@ -10,16 +10,8 @@ using Android.OS;
 using Android.Views;
 using Android.Runtime;
 using Java.Lang;
-using Brimeto.Ssi.Dbase;
-using Brimeto.Ems.Cross.Threading;
 using Brimeto.Ems.Cross;
-using Brimeto.Ensoft.Foundation.Utils;
-using Brimeto.Ssi.Survey;
-using Brimeto.Ssi.Space.Geometry;
 using Brimeto.Ems.Definition;
-using Brimeto.Ssi.Components.Utils;
-using Brimeto.Ssi.Utils;
-using Brimeto.Ssi.Dbase.Repository;
 using Path = System.IO.Path;
 using Environment = Android.OS.Environment;
 using App.Droid.Methods;
@@ -29,10 +21,8 @@ using Newtonsoft.Json;
 using App.Services.Poco;
 using App.Droid.Adapters;
 using App.Services.Utils;
-using App.Services.Poco.Ext;
 using App.Droid.CustomViews;
 using LineStyle = Brimeto.Ssi.Space.Geometry.LineStyle;
-using App.Droid.CustomViews.ListViewDragDrop;
 using Brimeto.Ssi.Components.Controller;
 
 namespace App.Droid.Activities

@@ -5,7 +5,6 @@ using Android.App;
 using Android.Content.PM;
 using Android.Content;
 
-using Brimeto.ITRF;
 
 using Org.Xmlpull.V1;
 using System;

@@ -16,7 +16,6 @@ using Newtonsoft.Json;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using App.Droid.Methods;
-using App.Services.Model;
 using App.Services.Poco;
 using App.Services.Utils;
 using App.Droid.Utils;

@@ -8,7 +8,6 @@ using Android.Widget;
 using App.Droid.CustomViews;
 using App.Droid.Methods;
 using App.Droid.Utils;
-using App.Services.Business;
 using App.Services.Poco;
 using App.Services.Utils;
 using Newtonsoft.Json;

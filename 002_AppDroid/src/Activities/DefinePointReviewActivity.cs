@@ -12,7 +12,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Brimeto.Ems.Cross.Log;
+using static Brimeto.Ems.Cross.Log;
 using Brimeto.Ems.Definition;
 
 namespace App.Droid.Activities

@@ -17,7 +17,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Brimeto.Ems.Bsi.Device;
 using Brimeto.Ems.Bsi.Sensors;
-using Brimeto.Ems.Cross.Log;
+using static Brimeto.Ems.Cross.Log;
 
 namespace App.Droid.Activities
 {

@@ -22,8 +22,6 @@ namespace App.Droid.Activities
     using Brimeto.Ems.Definition;
     using Brimeto.Ems.Geometries;
     using Brimeto.Ems.Lsi;
-    using Brimeto.Ems.Lsi.Dxf;
-    using Brimeto.Ssi.Interfaces.Gnss.Common;
 
     [Activity(Label = "DxfAdjustOrientationActivity", Icon = "@drawable/ic_action_atom", ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation | ConfigChanges.KeyboardHidden | ConfigChanges.Locale | ConfigChanges.LayoutDirection)]
     public class DxfAdjustOrientationActivity : AtomBaseActivity

@@ -16,15 +16,12 @@ using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Brimeto.Ems.Base.Interfaces;
-using Brimeto.Ems.Coordinate;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
-using Brimeto.Ems.Feature;
 using Brimeto.Ems.Geometries;
 using Brimeto.Ems.Lsi;
 using Brimeto.Ems.Maps;
 using Brimeto.Ems.Units;
-using static App.Droid.Utils.AlertParam;
 
 namespace App.Droid.Activities
 {

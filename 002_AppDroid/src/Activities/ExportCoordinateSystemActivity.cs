@@ -12,7 +12,6 @@ using App.Droid.CustomViews;
 using App.Droid.Methods;
 using App.Droid.Utils;
 using Newtonsoft.Json;
-using Brimeto.Ems.Core.Definition;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using static Brimeto.Ems.Cross.Log;

@@ -11,8 +11,6 @@ using App.Droid.CustomViews;
 using App.Droid.Methods;
 using App.Droid.Utils;
 using App.Services.Utils;
-using Brimeto.Ems.Core.Algo;
-using Brimeto.Ems.Core.Definition;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Lsi;

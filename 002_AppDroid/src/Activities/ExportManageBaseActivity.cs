@@ -26,8 +26,8 @@ namespace App.Droid.Activities
             categories.Add(new TextImage() { textId = Resource.String.shareTxtCsv, imageId = Resource.Drawable.common_next_icon });
             categories.Add(new TextImage() { textId = Resource.String.exportEmbededCad3dPoints, imageId = Resource.Drawable.common_next_icon });
             categories.Add(new TextImage() { textId = Resource.String.exportAutocadDxf, imageId = Resource.Drawable.common_next_icon });
-            categories.Add(new TextImage() { textId = Resource.String.roadDesignReport, imageId = Resource.Drawable.common_next_icon });
-            categories.Add(new TextImage() { textId = Resource.String.att_export_TXODOT_txt, imageId = Resource.Drawable.common_next_icon });
+            categories.Add(new TextImage() { textId = Resource.String.rxl_export, imageId = Resource.Drawable.common_next_icon });
+            categories.Add(new TextImage() { textId = Resource.String.jxl_export, imageId = Resource.Drawable.common_next_icon });
             categories.Add(new TextImage() { textId = Resource.String.exportCrs, imageId = Resource.Drawable.common_next_icon });
 
             if (instrumentType != PositionInstrumentType.Unknown)
@@ -36,8 +36,9 @@ namespace App.Droid.Activities
                 categories.Add(new TextImage() { textId = Resource.String.exportJsg, imageId = Resource.Drawable.common_next_icon });
             }
 
-            categories.Add(new TextImage() { textId = Resource.String.OpenSiteDatum, imageId = Resource.Drawable.common_next_icon });
-            categories.Add(new TextImage() { textId = Resource.String.att_export_TXODOT_dat, imageId = Resource.Drawable.common_next_icon });
+            categories.Add(new TextImage() { textId = Resource.String.cross_section, imageId = Resource.Drawable.common_next_icon });
+            categories.Add(new TextImage() { textId = Resource.String.point_code, imageId = Resource.Drawable.common_next_icon });
+            categories.Add(new TextImage() { textId = Resource.String.export_tender2020, imageId = Resource.Drawable.common_next_icon });
 
             return categories;
         }

@@ -8,7 +8,7 @@ using App.Droid.Methods;
 using App.Droid.Utils;
 using Java.Lang;
 using Newtonsoft.Json;
-using Brimeto.Ems.Cross.Log;
+using Brimeto.Ems.Cross;
 
 namespace App.Droid.Activities
 {

@@ -16,7 +16,6 @@ using Android.Graphics.Drawables;
 using App.Services.Poco;
 using Brimeto.Ems.Bsi.Sensors;
 using Android.Support.V7.Widget;
-using Brimeto.Ems.Bsi.Point;
 using Android.Support.V4.View;
 using static App.Droid.Utils.ConstValue;
 using App.Services.ImportExport;

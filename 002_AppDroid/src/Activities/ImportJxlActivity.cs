@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using ZALBEZO.Droid;
 using Brimeto.Ems.Cross;
 using App.Services.Poco;
 using App.Droid.Utils;

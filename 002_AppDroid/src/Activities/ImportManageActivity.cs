@@ -4,7 +4,6 @@ using Android.Content.PM;
 using Android.Views;
 using Android.Widget;
 using App.Droid.Adapters;
-using ZALBEZO.Droid;
 using App.Droid.Utils;
 using App.Droid.Methods;
 using Brimeto.Ems.Cross;

@@ -23,11 +23,11 @@ namespace App.Droid.Activities
 
             //Jobdata do not export
             categories.Add(new TextImage() { textId = Resource.String.shareTxtCsv, imageId = Resource.Drawable.common_next_icon });
-            categories.Add(new TextImage() { textId = Resource.String.exportAutocadDxf, imageId = Resource.Drawable.common_next_icon });
-            categories.Add(new TextImage() { textId = Resource.String.roadDesignReport, imageId = Resource.Drawable.common_next_icon });
-            categories.Add(new TextImage() { textId = Resource.String.att_export_TXODOT_txt, imageId = Resource.Drawable.common_next_icon });
+            categories.Add(new TextImage() { textId = Resource.String.stringImportDXF, imageId = Resource.Drawable.common_next_icon });
+            categories.Add(new TextImage() { textId = Resource.String.stringImportRXLData, imageId = Resource.Drawable.common_next_icon });
+            categories.Add(new TextImage() { textId = Resource.String.stringImportJXLData, imageId = Resource.Drawable.common_next_icon });
             categories.Add(new TextImage() { textId = Resource.String.exportCrs, imageId = Resource.Drawable.common_next_icon });
-            categories.Add(new TextImage() { textId = Resource.String.att_export_TXODOT_dat, imageId = Resource.Drawable.common_next_icon });
+            categories.Add(new TextImage() { textId = Resource.String.stringImportPointCode, imageId = Resource.Drawable.common_next_icon });
 
             return categories;
         }

@@ -7,7 +7,6 @@ using Android.Views;
 using Android.Widget;
 using App.Droid.CustomViews;
 using App.Droid.License;
-using App.Droid.Menu;
 using App.Droid.Methods;
 using App.Droid.Utils;
 using App.Services;
@@ -23,14 +22,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using Brimeto.Ems;
 using Brimeto.Ems.Base.Interfaces;
-using Brimeto.Ems.Bsi.Interfaces;
 using Brimeto.Ems.Bsi.Sensors;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
-using Brimeto.Ems.Detox.Coordinate;
-using Brimeto.Ems.Detox.UnitOfMeasurement;
 using Brimeto.Ems.Lsi;
-using Brimeto.Ems.Mvsi;
 
 namespace App.Droid.Activities
 {

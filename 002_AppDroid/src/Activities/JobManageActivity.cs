@@ -5,7 +5,6 @@ using Android.Support.V4.App;
 using Android.Support.V4.Widget;
 using Android.Views;
 using Android.Widget;
-using App.Droid.Activities.Base;
 using App.Droid.Adapters;
 using App.Droid.CustomViews;
 using App.Droid.Methods;

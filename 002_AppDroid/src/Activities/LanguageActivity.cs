@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Support.V4.Widget;
 using Android.Views;
 using Android.Widget;
-using App.Droid.Activities.Base;
 using App.Droid.Adapters;
 using App.Droid.Methods;
 using Brimeto.Ems.Cross;

@@ -18,7 +18,6 @@ using App.Droid.License;
 
 using System.Collections.Generic;
 using Android.Support.V4.View;
-using Brimeto.Ems.Droid;
 using System.Threading.Tasks;
 using System.Drawing;
 using System.Text.RegularExpressions;

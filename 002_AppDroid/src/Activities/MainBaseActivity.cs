@@ -11,7 +11,7 @@ using Java.Lang;
 using System;
 using System.Collections.Generic;
 using Brimeto.Ems.Bsi.Sensors;
-using Brimeto.Ems.Cross.Log;
+using Brimeto.Ems.Cross;
 
 namespace App.Droid.Activities
 {

@@ -13,8 +13,6 @@ using Brimeto.Ems.Bsi.Sensors;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Lsi;
-using Brimeto.Ems.Lsi.Coordinates;
-using Brimeto.Ems.Survey.Survey;
 using App.Droid.Adapters;
 using App.Droid.CustomViews;
 using App.Droid.Methods;

@@ -10,7 +10,6 @@ using Android.Widget;
 using App.Droid.Adapters;
 using App.Droid.Methods;
 using App.Droid.Utils;
-using App.Droid.Utils.Controllers;
 using App.Services.Poco;
 using App.Services.Utils;
 using Newtonsoft.Json;

@@ -11,7 +11,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using Brimeto.Ems.Cross.Log;
+using Brimeto.Ems.Cross;
 using static App.Droid.Utils.PlateauService;
 using Result = Android.App.Result;
 using View = Android.Views.View;

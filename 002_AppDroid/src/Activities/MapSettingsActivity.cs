@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using App.Droid.Methods;
-using App.Droid.Others;
 using App.Droid.Utils;
 using App.Services.Poco;
 using Newtonsoft.Json;

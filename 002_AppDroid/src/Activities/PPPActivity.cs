@@ -14,12 +14,10 @@ using Brimeto.Ems.Bsi.Sensors;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using Brimeto.Ssi.Core.Poco;
-using Brimeto.Ssi.Interfaces.Core;
 using Brimeto.Ssi.Interfaces.Gnss;
 using Android.Content;
 using Microsoft.AppCenter.Crashes;
 using Brimeto.Ssi.Core.Exceptions;
-using Brimeto.Ssi.Interfaces.GnssYield;
 using Newtonsoft.Json;
 
 namespace App.Droid.Activities

@@ -7,7 +7,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using App.Droid.Fragments;
-using App.Services.Auth;
 using App.Services.Poco;
 using App.Services.Roads;
 using Brimeto.Ems.Cross;

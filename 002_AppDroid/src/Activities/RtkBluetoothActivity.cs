@@ -9,12 +9,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Brimeto.Ems.Bsi.Sensors;
-using Brimeto.Ems.Cross.Log;
+using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
-using Brimeto.Ems.Definition.Instruments;
-using Brimeto.Ems.Droid.Managers;
-using Brimeto.Ssi.Components.Controller.AndroidClient;
-using Brimeto.Ssi.Controller;
 using Brimeto.Ssi.Driver;
 
 namespace App.Droid.Activities

@@ -9,17 +9,15 @@ using App.Droid.CustomViews;
 using App.Droid.Methods;
 using App.Droid.Utils;
 using App.Services.Poco;
-using App.Services.Translation;
 using App.Services.Utils;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Linq;
-using Brimeto.Ems.Cross.Log;
+using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using Brimeto.Ssi.Interfaces.Gnss.Rtk;
-using Brimeto.Ssi.Interfaces.Gnss.Services;
 using Brimeto.Ssi.Core;
 
 namespace App.Droid.Activities

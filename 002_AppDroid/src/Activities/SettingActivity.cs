@@ -13,12 +13,10 @@ using App.Droid.CustomViews;
 using App.Droid.Methods;
 using App.Droid.Utils;
 using App.Services.Poco;
-using App.Services.ServiceInterface;
 using App.Services.Utils;
 using Brimeto.Ems.Bsi;
 using Brimeto.Ems.Bsi.Sensors;
 using Brimeto.Ems.Cross;
-using Brimeto.Ems.Data.Sqlite;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Units;
 

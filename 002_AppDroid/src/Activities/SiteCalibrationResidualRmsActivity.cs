@@ -11,18 +11,13 @@ using Android.Preferences;
 
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Units;
-using Brimeto.Ems.Geometry;
 using Brimeto.Ems.Lsi;
-using Brimeto.Ems.Data;
-using Brimeto.Ems.Measure;
-using Brimeto.Ems.Device;
 using Brimeto.Ems.Definition;
 
 using App.Services.Poco;
 using App.Services.Interface;
 
 using App.Droid.Utils;
-using App.Droid.Data;
 using App.Droid.Adapters;
 using App.Droid.CustomViews;
 using App.Droid.Methods;

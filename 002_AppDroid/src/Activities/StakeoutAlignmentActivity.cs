@@ -15,7 +15,6 @@ using Android.Widget;
 
 using Newtonsoft.Json;
 
-using Brimeto.Ssi.Gnss.Portable;
 
 using App.Droid.CustomViews;
 using App.Droid.Fragments;

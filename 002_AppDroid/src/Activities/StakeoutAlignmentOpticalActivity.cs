@@ -21,7 +21,6 @@ using Android.Widget;
 using Newtonsoft.Json;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
-using Brimeto.Ems.Droid.Loggers;
 using Brimeto.Ems.Lsi;
 
 namespace App.Droid.Activities

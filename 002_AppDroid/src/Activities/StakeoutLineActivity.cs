@@ -19,14 +19,13 @@ using App.Droid.Utils;
 using App.Services.Interface;
 using App.Services.Poco;
 using App.Services.Utils;
-using App.Services.Work;
 using Newtonsoft.Json;
 using Brimeto.Ems.Base;
 using Brimeto.Ems.Bsi.Sensors;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Lsi;
 using Brimeto.Ems.Units;
-using Brimeto.Ems.Cross.Log;
+using Brimeto.Ems.Cross;
 
 namespace App.Droid.Activities
 {

@@ -23,7 +23,6 @@ using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Lsi;
 using Brimeto.Ems.Units;
-using Brimeto.Ems.UnitsManager;
 using static Brimeto.Ems.Cross.Log;
 
 namespace App.Droid.Activities

@@ -18,7 +18,7 @@ using App.Services.Poco;
 using App.Services.Utils;
 using Newtonsoft.Json;
 using Brimeto.Ems.Bsi.Sensors;
-using Brimeto.Ems.Cross.Log;
+using static Brimeto.Ems.Cross.Log;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Lsi;
 

@@ -17,7 +17,7 @@ using App.Droid.Utils;
 using App.Services.Poco;
 using App.Services.Utils;
 using Newtonsoft.Json;
-using Brimeto.Ems.Cross.Log;
+using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Lsi;
 using Brimeto.Ems.Units;

@@ -7,7 +7,7 @@ using Android.Content;
 using Android.Widget;
 using Android.OS;
 using Newtonsoft.Json;
-using Brimeto.Ems.Cross.Log;
+using Brimeto.Ems.Cross;
 
 using App.Droid.Methods;
 using App.Droid.Utils;

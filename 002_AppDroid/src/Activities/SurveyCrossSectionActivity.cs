@@ -4,7 +4,6 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using App.DAL;
 using App.Droid.Adapter;
 using App.Droid.Fragments;
 using App.Droid.Methods;
@@ -15,10 +14,8 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using Android.Graphics;
-using Brimeto.Ssi.Measurement;
-using Brimeto.Ssi.GeneralData;
 using Android.Support.V4.View;
-using Brimeto.Ems.Cross.Log;
+using Brimeto.Ems.Cross;
 
 namespace App.Droid.Activities
 {

@@ -7,7 +7,6 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Widget;
 using Brimeto.Ems.Bsi.Sensors;
-using BrimetoAtom.Droid.Activities.Base;
 using Brimeto.Ems.Cross;
 using Brimeto.Ssi.Core.Portable.Enum;
 using App.Services.Poco;

@@ -11,7 +11,7 @@ using App.Services.Poco;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;
-using Brimeto.Ems.Cross.Log;
+using Brimeto.Ems.Cross;
 
 namespace App.Droid.Activities
 {

@@ -9,18 +9,14 @@ namespace App.Droid.Activities
     using Android.Runtime;
     using Android.Views;
     using Android.Widget;
-    using App.Droid.AtomControl;
     using App.Droid.CustomViews;
     using App.Services.Poco;
     using App.Services.Services;
     using Brimeto.Ems.Cross;
-    using Brimeto.Ems.ApplicationServer.Models.Lss;
-    using App.Services.AtomUtils;
     using App.Droid.Methods;
     using Brimeto.Ems.Lsi;
     using App.Services.Utils;
     using App.Droid.Adapters;
-    using Brimeto.Ssi.Mathematics.Geometry;
     using Newtonsoft.Json;
     using App.Droid.Utils;
     using System.Globalization;

@@ -5,10 +5,8 @@ using Android.Runtime;
 using Android.Util;
 using Android.Widget;
 using Brimeto.Ems.Cross;
-using App.Services.Init;
 using App.Droid.Utils;
 using App.Services.Utils;
-using Brimeto.Ems.Gnss;
 using Android.Views;
 using App.Services.Poco;
 

@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.Util;
 using App.Droid.Methods;
-using App.Services.Init;
 using App.Droid.Utils;
 using Brimeto.Ems.Cross;
 using Android.Views;

@@ -6,7 +6,7 @@ using Android.Content;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using Brimeto.Ems.Cross.Log;
+using Brimeto.Ems.Cross;
 using App.Droid.Adapters;
 using App.Droid.Methods;
 using App.Droid.Utils;

@@ -6,7 +6,6 @@ using App.Services.Poco;
 using System;
 using System.Globalization;
 using App.Services.Interface;
-using App.Automation;
 using App.Droid.Utils;
 using Brimeto.Ems.Units;
 using Android.Util;

@@ -11,7 +11,6 @@ using System.Globalization;
 using System.Linq;
 using App.Services.Interface;
 using App.Services.Poco;
-using App.Automation;
 using App.Droid.Methods;
 using App.Droid.Utils;
 using Java.Text;

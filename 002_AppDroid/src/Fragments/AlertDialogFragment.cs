@@ -5,7 +5,7 @@ using Android.Widget;
 using System;
 using App.Droid.Methods;
 using App.Droid.Utils;
-using Brimeto.Ems.Cross.Log;
+using Brimeto.Ems.Cross;
 using static Android.Views.ViewGroup;
 
 namespace App.Droid.Fragments

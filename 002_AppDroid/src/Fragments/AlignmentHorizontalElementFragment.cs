@@ -8,13 +8,11 @@ using App.Droid.Activities;
 using App.Droid.Adapters;
 using App.Droid.CustomViews;
 using App.Droid.Methods;
-using App.Droid.Resources;
-using App.Droid.Resources.Layout;
 using App.Droid.Utils;
 using App.Services.Poco;
 using App.Services.Roads;
 using App.Services.Utils;
-using Brimeto.Ems.Cross.Log;
+using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 
 namespace App.Droid.Fragments

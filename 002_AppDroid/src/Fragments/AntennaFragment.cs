@@ -6,7 +6,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using App.Droid.CustomViews;
-using App.Droid.Layouts;
 using App.Droid.Methods;
 using App.Droid.Utils;
 using App.Services;

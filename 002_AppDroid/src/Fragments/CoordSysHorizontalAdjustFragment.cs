@@ -6,7 +6,7 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 using Brimeto.Ems.Lsi;
-using Brimeto.Ems.Cross.Log;
+using Brimeto.Ems.Cross;
 using Brimeto.Ems.Units;
 using App.Droid.CustomViews;
 using App.Droid.Methods;

@@ -12,10 +12,7 @@ using Brimeto.Ems.Lsi;
 using Java.Lang;
 using Android.App;
 using App.Droid.Utils;
-using Brimeto.Ems.Cross.UI;
 using System.Globalization;
-using Brimeto.Ems.Lsi.Service;
-using Brimeto.Ems.Common;
 
 namespace App.Droid.Fragments
 {

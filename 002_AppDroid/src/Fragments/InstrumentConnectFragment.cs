@@ -16,9 +16,6 @@ namespace App.Droid.Fragments
     using CustomViews;
     using Methods;
     using Newtonsoft.Json;
-    using PortableModel.Survey;
-    using Brimeto.Ems.Bsi.Gnss.ReceivedData;
-    using Brimeto.Ems.Bsi.Gnss.Sensors;
     using Brimeto.Ems.Bsi.Sensors;
     using Brimeto.Ems.Cross;
     using Brimeto.Ems.Definition;

@@ -12,15 +12,12 @@ using App.Droid.Activities;
 using App.Droid.CustomViews;
 using App.Droid.Methods;
 using App.Droid.Utils;
-using App.Services.Common;
-using App.Services.Custom;
 using App.Services.Poco;
 using App.Services.Utils;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Lsi;
 using Brimeto.Ems.Misc;
-using Brimeto.Ems.Services;
 using static Brimeto.Ems.Cross.Log;
 
 namespace App.Droid.Fragments

@@ -19,7 +19,6 @@ using App.Droid.Methods;
 using App.Droid.CustomViews;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
-using Brimeto.Ems.Bsi.Antenna.Portable.ItrfAntennaInformation;
 using Brimeto.Ems.Lsi;
 using App.Services;
 using Brimeto.Ems.Bsi.Sensors;

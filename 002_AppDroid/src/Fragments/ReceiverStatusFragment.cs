@@ -1,12 +1,10 @@
 using System;
 using Android.OS;
 using Android.Views;
-using Brimeto.Ems.Cross.Log;
+using Brimeto.Ems.Cross;
 
-using Brimeto.Ssi.Interfaces.Gnss.LocalizedResources;
 using App.Droid.Methods;
 using App.Services.Poco;
-using App.Driver.Plateau;
 using Android.Graphics;
 using App.Droid.Utils;
 using App.Services.Utils;
@@ -15,7 +13,6 @@ using App.Droid.CustomViews;
 using Android.Widget;
 using System.Collections.Generic;
 using Brimeto.Ems.Definition;
-using Brimeto.Jobs.Lsi;
 using Brimeto.Ssi.Interfaces.Gnss.Satellites;
 using Brimeto.Ems.Misc;
 using Brimeto.Ems.Lsi;

@@ -3,7 +3,6 @@ using App.Droid.Adapters;
 using App.Droid.CustomViews;
 using App.Droid.Methods;
 using App.Droid.Utils;
-using Apps.ATOM20.Droid;
 using System;
 
 namespace App.Droid.Fragments

@@ -5,7 +5,6 @@ using System.Linq;
 using Android.Content;
 using App.Services.Poco;
 using App.Services.Utils;
-using Brimeto.Ems.Algorithm;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Lsi;

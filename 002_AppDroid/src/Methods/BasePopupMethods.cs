@@ -7,7 +7,7 @@ using Android.Widget;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Brimeto.Ems.Cross.Log;
+using Brimeto.Ems.Cross;
 
 namespace App.Droid.Methods
 {

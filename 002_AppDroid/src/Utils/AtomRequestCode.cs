@@ -1,4 +1,3 @@
-using App.Survey.Poco;
 
 namespace App.Droid.Utils
 {

@@ -1,9 +1,5 @@
-using App.Points.DataAccess;
-using App.Points.DataAccess.Converter;
-using App.Points.DataAccess.CoordinateSystem;
 using App.Services.Utils;
 
-using Brimeto.Ems.ReferenceEllipsoid;
 using System.Collections.Generic;
 
 namespace App.Droid.Utils

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using App.Droid.Resources;
 
 namespace App.Droid.Utils
 {

@@ -1,9 +1,7 @@
-using App.Droid.Const;
 using App.Services;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Lsi;
 using System;
-using Brimeto.Ems.Convert;
 
 namespace App.Droid.Utils
 {

@@ -1,0 +1,134 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Android.App;
+using Android.Content.PM;
+using Android.Widget;
+using App.Droid.CustomViews;
+using App.Droid.Methods;
+using App.Droid.Utils;
+using App.Services.Poco;
+using Brimeto.Ems.Cross;
+
+namespace App.Droid.Activities
+{
+    /// <summary>
+    /// Reads point codes back from a text file as the point code export writes them (names
+    /// joined by commas) and adds the new ones to the active job's point codes.
+    /// </summary>
+    [Activity(Label = "ImportPointCodeActivity", Icon = "@drawable/ic_action_atom", ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = UIHelperCreator.connguration)]
+    public class ImportPointCodeActivity : AtomBaseActivity
+    {
+        private Button startImport;
+        private ImageView importExpand;
+        private ImportExportFileListView fileList;
+        private JobPoco jobPoco;
+        private ProgressDialogView progress;
+
+        protected override void SetContentView()
+        {
+            SetContentView(Resource.Layout.import_point_code_activity);
+        }
+
+        protected override void OnResume()
+        {
+            base.OnResume();
+            if (ActionBar != null)
+                AtomActionBarMethods.SetTitle(ActionBar, Resources.GetString(Resource.String.import_point_code), PlateauService.jobService.ActiveJob);
+            fileList.ListFiles(FileExt.txt);
+        }
+
+        protected override void FindViews()
+        {
+            startImport = BaseViewMethods.FindViewById<Button>(viewList, this, Resource.Id.import_point_code_start_import);
+            importExpand = BaseViewMethods.FindViewById<ImageView>(viewList, this, Resource.Id.import_point_code_import_expand);
+            fileList = BaseViewMethods.FindViewById<ImportExportFileListView>(viewList, this, Resource.Id.import_point_code_file_list);
+        }
+
+        protected override void InitFields()
+        {
+            progress = new ProgressDialogView(this, Resource.String.ProgressWait);
+        }
+
+        protected override void InitConfig()
+        {
+            try
+            {
+                fileList.ImportExportType = ImportExport.Import;
+                fileList.ListFiles(FileExt.txt);
+                jobPoco = PlateauService.jobService.GetActiveJob();
+            }
+            catch (Exception ex)
+            {
+                this.Logger().Error(ex.ToString());
+            }
+        }
+
+        protected override void InitViews()
+        {
+            startImport.Click += startImport_Click;
+            importExpand.Click += ImportExpand_Click;
+        }
+
+        protected override void DestroyEvents()
+        {
+            if (startImport != null) startImport.Click -= startImport_Click;
+            if (importExpand != null) importExpand.Click -= ImportExpand_Click;
+        }
+
+        protected override void DestroyObjects()
+        {
+            if (progress != null) progress.Dismiss();
+        }
+
+        private void startImport_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                string path = fileList.GetPath();
+                if (string.IsNullOrWhiteSpace(path))
+                {
+                    BasePopupMethods.AlertOK(this, Resource.String.import_file_not_selected);
+                    return;
+                }
+                PlateauService.importExportService.ImportStringAsync(path).ContinueWith(x =>
+                {
+                    progress.Dismiss();
+                    if (x.Status == TaskStatus.RanToCompletion && x.Result != null && jobPoco != null)
+                    {
+                        // Codes already in the job keep their use count; names are added once,
+                        // compared exactly as the point code screen does.
+                        var pointCodes = PlateauService.jobService.GetPointCodes(jobPoco);
+                        foreach (var name in x.Result.Split(',').Select(t => t.Trim()).Where(t => t.Length > 0))
+                        {
+                            if (!pointCodes.Exists(p => p.Name == name))
+                                pointCodes.Add(new PointCode { Name = name });
+                        }
+                        PlateauService.jobService.UpdatePointCodes(pointCodes, jobPoco);
+                        BasePopupMethods.ToastShow(this, Resource.String.import_point_code_success);
+                    }
+                    else
+                    {
+                        BasePopupMethods.AlertOK(this, Resource.String.import_point_code_failed);
+                    }
+                }, TaskScheduler.FromCurrentSynchronizationContext());
+                progress.Show();
+            }
+            catch (Exception ex)
+            {
+                if (progress.IsShowing) progress.Dismiss();
+                this.Logger().Error(ex.ToString());
+                BasePopupMethods.AlertOK(this, Resource.String.import_point_code_failed);
+            }
+        }
+
+        private void ImportExpand_Click(object sender, EventArgs e)
+        {
+            AtomViewMethods.GetImportExportFileSystemInfo(this, (ImageView)sender, (t) =>
+            {
+                fileList.SetPath(t);
+                fileList.ListFiles(FileExt.txt);
+            }, ImportExport.Import);
+        }
+    }
+}

@@ -224,7 +224,7 @@ namespace App.Droid.Activities
                 cancelTokenSrcExport = new CancellationTokenSource();
                 string file = Path.Combine(fileList.GetPath(), name);
                 PlateauService.importExportService.ExportToAsync(file, jobPoco.DataSetList.ToArray(), GetJobSridExport(jobPoco), PlateauService.coordSysService.DefaultCrs, GetExporter(),
-                    cancelTokenSrcExport.Token, AtomTypeParseMethods.GetLengthType(Resources, SelectedDistanceItem), FeatureFlag.ALL, SolutionType.All).ContinueWith(t =>
+                    cancelTokenSrcExport.Token, AtomTypeParseMethods.GetLengthType(Resources, SelectedDistanceItem), FeatureFlag.All, SolutionType.All).ContinueWith(t =>
                 {
                     progress.Dismiss();
                     if (t.Status == TaskStatus.RanToCompletion && t.Result.OpResult.IsSuccess())

@@ -33,7 +33,7 @@ namespace App.Droid.Adapters
                 convertView = ((LayoutInflater)context.GetSystemService(Context.LayoutInflaterService)).Inflate(Resource.Layout.arcs_item, parent, false);
                 holder = new ViewHolder();
                 holder.name = convertView.FindViewById<TextView>(Resource.Id.textView_point_name);
-                holder.arcType = convertView.FindViewById<TextView>(Resource.Id.item_arc);
+                holder.arcType = convertView.FindViewById<TextView>(Resource.Id.arcType);
                 holder.startPoint = convertView.FindViewById<TextView>(Resource.Id.textView_point_startPoint);
                 holder.endPoint = convertView.FindViewById<TextView>(Resource.Id.textView_point_endPoint);
                 holder.interval = convertView.FindViewById<DistanceTextView>(Resource.Id.textView_point_interval);

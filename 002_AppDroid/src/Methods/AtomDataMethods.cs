@@ -12,14 +12,14 @@ namespace App.Droid.Methods
     /// <summary>
     /// Atom data methods
     /// </summary>
-    public class AtomDataMethods
+    public static class AtomDataMethods
     {
         /// <summary>
         /// Update SRID of job datasets
         /// </summary>
         /// <param name="jobPoco">JobPoco</param>
         /// <returns>Is operation succeed</returns>
-        public static bool UpdateDataSetSrid(JobPoco jobPoco)
+        public static bool UpdateDataSetSrid(this JobPoco jobPoco)
         {
             // Returns on the first LSI instance data set found, so at most one data set is
             // updated; other data sets are skipped, and false is returned when none is of that
@@ -106,7 +106,7 @@ namespace App.Droid.Methods
         /// <param name="jobName">Job name</param>
         /// <param name="srid">Work site id</param>
         /// <returns>List of the all job dataset id</returns>
-        public static List<int> GetJobDataSets(string jobName, int srid)
+        public static List<int> GetJobDataSets(this string jobName, int srid)
         {
             // Either all four data sets are created or an empty list is returned; an empty list
             // also means a blank job name.

@@ -33,7 +33,7 @@ namespace App.Droid.Methods
     /// <summary>
     /// 其他 - 方法
     /// </summary>
-    public class AtomMiscMethods
+    public static class AtomMiscMethods
     {
         /// <summary>
         /// 切换定位来源
@@ -55,7 +55,7 @@ namespace App.Droid.Methods
         /// </summary>
         /// <param name="context"></param>
         /// <param name="fileAbsPaths"></param>
-        public static void FourceFileVisble(Context context, string[] fileAbsPaths)
+        public static void FourceFileVisble(this Context context, string[] fileAbsPaths)
         {
             try
             {
@@ -77,7 +77,7 @@ namespace App.Droid.Methods
         /// <param name="showDialog">是否显示下载进度框</param>
         /// <param name="progressChanged">下载过程中的进度回调</param>
         /// <returns></returns>
-        public static void DownloadGeoFiles(Context context, IReadOnlyList<string> files,
+        public static void DownloadGeoFiles(this Context context, IReadOnlyList<string> files,
                                             Action success = null, Action failed = null, bool showDialog = true, Action<DownloadProgress> progressChanged = null)
         {
             BasePopupMethods.AlertConfirm(
@@ -236,7 +236,7 @@ namespace App.Droid.Methods
         /// <summary>
         /// add geo file
         /// </summary>
-        public static void LoadGeoFiles(Context context, Action<string> callback)
+        public static void LoadGeoFiles(this Context context, Action<string> callback)
         {
             try
             {
@@ -472,7 +472,7 @@ namespace App.Droid.Methods
         /// <param name="index">被选择的index</param>
         /// <param name="offset">上移为负数、下移为正数</param>
         /// <returns></returns>
-        public static int GetInsertIndex(int count, int index, int offset)
+        public static int GetInsertIndex(this int count, int index, int offset)
         {
             // A negative offset moves up: the result is index plus offset, clamped at 0. For
             // example index 2 with offset -5 gives 0, and index 4 with offset -1 gives 3.
@@ -499,7 +499,7 @@ namespace App.Droid.Methods
         /// <param name="index"></param>
         /// <param name="offset">上移为负数、下移为正数</param>
         /// <returns></returns>
-        public static int GetRemoveIndex(int index, int offset)
+        public static int GetRemoveIndex(this int index, int offset)
         {
             // When an item moves up, the copy is inserted before the original, which shifts the
             // original one place further down, so it is removed at index+1; when it moves down,
@@ -690,7 +690,7 @@ namespace App.Droid.Methods
             }
         }
 
-        public static ICrs GetCrs(JobPoco jobPoco, ref bool isGridCoor, 
+        public static ICrs GetCrs(this JobPoco jobPoco, ref bool isGridCoor, 
                                   bool isStakeout = false, StakeoutNavigation stakeoutNavigation = null, StakeoutNavigationOptical stakeoutNavigationOptical = null)
         {
             try

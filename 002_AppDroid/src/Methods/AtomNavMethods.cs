@@ -16,7 +16,7 @@ namespace App.Droid.Methods
     /// Fragment type. Each screen's settings are sent as a JSON string under ConstValue.NavToKey,
     /// so the receiving screen must read that extra and deserialize the same param type.
     /// </summary>
-    public class AtomNavMethods
+    public static class AtomNavMethods
     {
         #region ===StartActivity==
 
@@ -67,7 +67,7 @@ namespace App.Droid.Methods
         /// <param name="fromActivity"></param>
         /// <param name="param"></param>
         /// <param name="requestCode"></param>
-        public static void StartDataPointsActivity(Activity fromActivity, ViewPointsParam param, int requestCode = -1)
+        public static void StartDataPointsActivity(this Activity fromActivity, ViewPointsParam param, int requestCode = -1)
         {
             // Any failure while building or starting the intent is logged and swallowed. The
             // caller gets no exception and no sign that the screen did not open.
@@ -87,7 +87,7 @@ namespace App.Droid.Methods
         /// <param name="fromFragment"></param>
         /// <param name="param"></param>
         /// <param name="requestCode"></param>
-        public static void StartDataPointsActivity(Android.Support.V4.App.Fragment fromFragment, ViewPointsParam param, int requestCode = -1)
+        public static void StartDataPointsActivity(this Android.Support.V4.App.Fragment fromFragment, ViewPointsParam param, int requestCode = -1)
         {
             try
             {
@@ -107,7 +107,7 @@ namespace App.Droid.Methods
         /// <param name="fromFragment"></param>
         /// <param name="param"></param>
         /// <param name="requestCode"></param>
-        public static void StartDataPointsActivity(Android.App.Fragment fromFragment, ViewPointsParam param, int requestCode = -1)
+        public static void StartDataPointsActivity(this Android.App.Fragment fromFragment, ViewPointsParam param, int requestCode = -1)
         {
             try
             {
@@ -143,7 +143,7 @@ namespace App.Droid.Methods
         /// <param name="fromActivity"></param>
         /// <param name="param"></param>
         /// <param name="requestCode"></param>
-        public static void StartDataLinesActivity(Activity fromActivity, ViewLinesParam param, int requestCode = -1)
+        public static void StartDataLinesActivity(this Activity fromActivity, ViewLinesParam param, int requestCode = -1)
         {
             try
             {
@@ -161,7 +161,7 @@ namespace App.Droid.Methods
         /// <param name="fromFragment"></param>
         /// <param name="param"></param>
         /// <param name="requestCode"></param>
-        public static void StartDataLinesActivity(Android.Support.V4.App.Fragment fromFragment, ViewLinesParam param, int requestCode = -1)
+        public static void StartDataLinesActivity(this Android.Support.V4.App.Fragment fromFragment, ViewLinesParam param, int requestCode = -1)
         {
             try
             {
@@ -191,7 +191,7 @@ namespace App.Droid.Methods
         /// <param name="fromActivity"></param>
         /// <param name="param"></param>
         /// <param name="requestCode"></param>
-        public static void StartDataArcsActivity(Activity fromActivity, ViewArcsParam param, int requestCode = -1)
+        public static void StartDataArcsActivity(this Activity fromActivity, ViewArcsParam param, int requestCode = -1)
         {
             try
             {
@@ -209,7 +209,7 @@ namespace App.Droid.Methods
         /// <param name="fromFragment"></param>
         /// <param name="param"></param>
         /// <param name="requestCode"></param>
-        public static void StartDataArcsActivity(Android.Support.V4.App.Fragment fromFragment, ViewArcsParam param, int requestCode = -1)
+        public static void StartDataArcsActivity(this Android.Support.V4.App.Fragment fromFragment, ViewArcsParam param, int requestCode = -1)
         {
             try
             {
@@ -234,7 +234,7 @@ namespace App.Droid.Methods
 
         #region =====DataTransitions=====
 
-        public static void StartDataTransitionsActivity(Activity fromActivity, ViewTransitionsParam param, int requestCode = -1)
+        public static void StartDataTransitionsActivity(this Activity fromActivity, ViewTransitionsParam param, int requestCode = -1)
         {
             try
             {
@@ -246,7 +246,7 @@ namespace App.Droid.Methods
             }
         }
 
-        public static void StartDataTransitionsActivity(Android.Support.V4.App.Fragment fromFragment, ViewTransitionsParam param, int requestCode = -1)
+        public static void StartDataTransitionsActivity(this Android.Support.V4.App.Fragment fromFragment, ViewTransitionsParam param, int requestCode = -1)
         {
             try
             {

@@ -5,7 +5,7 @@ using App.Services.Poco;
 
 namespace App.Droid.Methods
 {
-    public class AtomPocoMethods
+    public static class AtomPocoMethods
     {
         /// <summary>
         /// Returns the first item whose Name equals name, using ordinal and case-sensitive
@@ -32,7 +32,7 @@ namespace App.Droid.Methods
             return tempPoco;
         }
 
-        public static bool IsNullNamePoco(NamePoco poco)
+        public static bool IsNullNamePoco(this NamePoco poco)
         {
             // The casts to object force reference comparison, so an overloaded == operator on
             // NamePoco is bypassed. A whitespace-only Name also counts as null.

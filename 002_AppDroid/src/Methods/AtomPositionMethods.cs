@@ -11,7 +11,7 @@ using Brimeto.Ems.Lsi;
 
 namespace App.Droid.Methods
 {
-    public class AtomPositionMethods
+    public static class AtomPositionMethods
     {
         /// <summary>
         /// Converts a grid position to geodetic coordinates in place, writing Latitude, Longitude
@@ -68,7 +68,7 @@ namespace App.Droid.Methods
         /// 角度测量，根据盘位来判断是否需要测量两次
         /// </summary>
         /// <param name="actionAfterMeasure">需要传PointPoco,角度测量不携带边长信息</param>
-        public static void MeasureWithFace(Context context, PointPoco position, MeasurementType measurementType, Action actionMeasure,
+        public static void MeasureWithFace(this Context context, PointPoco position, MeasurementType measurementType, Action actionMeasure,
             Action<PointPoco> actionAfterMeasure, FaceOrderSurvey faceOrder, FaceType faceType, Action actionChangeFace, ref PointPoco f1Point,
             double prismconst, double targetHeight, OpticalStation opticalStation, bool isBacksight)
         {
@@ -366,7 +366,7 @@ namespace App.Droid.Methods
             return string.Empty;
         }
 
-        public static void ConfigTotalStationPositionLinkNames(PointPoco point, OpticalStation stationSetup, OpticalTarget target, bool hasStation = true)
+        public static void ConfigTotalStationPositionLinkNames(this PointPoco point, OpticalStation stationSetup, OpticalTarget target, bool hasStation = true)
         {
             try
             {
@@ -391,7 +391,7 @@ namespace App.Droid.Methods
             }
         }
 
-        public static string GetTotalStationRecordName(DevicePoco device)
+        public static string GetTotalStationRecordName(this DevicePoco device)
         {
             if (device == null)
             {

@@ -10,7 +10,7 @@ namespace App.Droid.Methods
     /// Trial-mode limit checks. Each Is...Exceed check alerts the user and returns true only in
     /// trial mode when the count has reached the limit.
     /// </summary>
-    public class AtomTrialMethods
+    public static class AtomTrialMethods
     {
         /// <summary>
         /// 如果是演示模式, 检查Job数量
@@ -98,7 +98,7 @@ namespace App.Droid.Methods
         /// <summary>
         /// 放样点所在里程超过试用限制时, 不予测量
         /// </summary>
-        public static bool IsStakeoutStationExceed(Context context, JobPoco job, double station)
+        public static bool IsStakeoutStationExceed(this Context context, JobPoco job, double station)
         {
             // The limit applies to the stakeout station value itself, not to a count; a station
             // equal to the limit is already refused.
@@ -129,7 +129,7 @@ namespace App.Droid.Methods
             BasePopupMethods.AlertOK(context, context.Resources.GetString(Resource.String.ExceedingTrialDXF).Replace(ConstValue.StringReplaceX, TrialVersionLimitation.DxfNumber.ToString(CultureInfo.InvariantCulture)));
         }
 
-        public static bool IsPointNumberExceed(Context context, JobPoco job)
+        public static bool IsPointNumberExceed(this Context context, JobPoco job)
         {
             // The point count uses the current data order and default coordinate system, which
             // must match how the job's points are listed elsewhere.
@@ -196,7 +196,7 @@ namespace App.Droid.Methods
             BasePopupMethods.AlertOK(context, context.Resources.GetString(Resource.String.ExceedingTrialJobFeature).Replace(ConstValue.StringReplaceX, context.Resources.GetString(Resource.String.FeatureTransition)).Replace(ConstValue.StringReplaceY, TrialVersionLimitation.TransitionNumberInJob.ToString(CultureInfo.InvariantCulture)));
         }
 
-        public static bool IsTraverseNumberExceed(Context context, JobPoco job)
+        public static bool IsTraverseNumberExceed(this Context context, JobPoco job)
         {
             // Traverses are counted per job with ListTraverses(job, false) against
             // TraverseNumberInJob.

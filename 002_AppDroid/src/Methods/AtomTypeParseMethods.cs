@@ -23,13 +23,13 @@ namespace App.Droid.Methods
     /// method maps unmatched input to a fixed default rather than throwing, so a bad value is
     /// silently replaced, not reported.
     /// </summary>
-    public class AtomTypeParseMethods
+    public static class AtomTypeParseMethods
     {
         /// <summary>
         /// Unknown DistanceType values show as the survey-foot text. This default matches the parse
         /// default in GetLengthType, so an unknown value round-trips to SURVEYFOOT.
         /// </summary>
-        public static string GetLengthString(Resources rscs, DistanceType type)
+        public static string GetLengthString(this Resources rscs, DistanceType type)
         {
             if (DistanceType.SURVEYFOOT == type)
                 return rscs.GetString(Resource.String.Length_Foot);
@@ -46,7 +46,7 @@ namespace App.Droid.Methods
         /// AreaType.SQUAREMETER. If their texts are ever made equal, GetAreaType will return Meter
         /// for both, because that check comes first.
         /// </summary>
-        public static string GetAreaString(Resources rscs, AreaType type)
+        public static string GetAreaString(this Resources rscs, AreaType type)
         {
             if (AreaType.Meter == type)
                 return rscs.GetString(Resource.String.Area_Meter);
@@ -66,7 +66,7 @@ namespace App.Droid.Methods
         /// AngleType.GRAD is shown with the Angle_Gon text. Unknown values fall back to the SDMS
         /// text.
         /// </summary>
-        public static string GetAngleString(Resources rscs, AngleType type)
+        public static string GetAngleString(this Resources rscs, AngleType type)
         {
             if (AngleType.SDMS == type)
                 return rscs.GetString(Resource.String.Angle_SDMS);
@@ -83,7 +83,7 @@ namespace App.Droid.Methods
         /// <summary>
         /// Unknown TemperatureType values show as Celsius, the same as the parse default.
         /// </summary>
-        public static string GetTemperatureString(Resources rscs, TemperatureType type)
+        public static string GetTemperatureString(this Resources rscs, TemperatureType type)
         {
             if (TemperatureType.Celsius == type)
                 return rscs.GetString(Resource.String.Temperature_Celsius);
@@ -96,7 +96,7 @@ namespace App.Droid.Methods
         /// <summary>
         /// Unknown PressureType values show as MMHG, the same as the parse default.
         /// </summary>
-        public static string GetPressureString(Resources rscs, PressureType type)
+        public static string GetPressureString(this Resources rscs, PressureType type)
         {
             if (PressureType.MMHG == type)
                 return rscs.GetString(Resource.String.Pressure_MMHG);
@@ -114,7 +114,7 @@ namespace App.Droid.Methods
         /// Parses a displayed length unit. Null, empty and unrecognized texts all give SURVEYFOOT,
         /// so a caller cannot tell "foot selected" from "nothing matched".
         /// </summary>
-        public static DistanceType GetLengthType(Resources rscs, string type)
+        public static DistanceType GetLengthType(this Resources rscs, string type)
         {
             if (null == type)
                 return DistanceType.SURVEYFOOT;
@@ -133,7 +133,7 @@ namespace App.Droid.Methods
         /// Null or unmatched text gives AreaType.Meter, not SQUAREMETER, even though both have
         /// their own display text.
         /// </summary>
-        public static AreaType GetAreaType(Resources rscs, string type)
+        public static AreaType GetAreaType(this Resources rscs, string type)
         {
             if (null == type)
                 return AreaType.Meter;
@@ -156,7 +156,7 @@ namespace App.Droid.Methods
         /// Branches are tested top to bottom, and the first resource text equal to the input wins.
         /// Null or unknown input gives SDMS.
         /// </summary>
-        public static AngleType GetAngleType(Resources rscs, string type)
+        public static AngleType GetAngleType(this Resources rscs, string type)
         {
             if (null == type)
                 return AngleType.SDMS;
@@ -176,7 +176,7 @@ namespace App.Droid.Methods
         /// <summary>
         /// Null or unknown input gives Celsius.
         /// </summary>
-        public static TemperatureType GetTemperatureType(Resources rscs, string type)
+        public static TemperatureType GetTemperatureType(this Resources rscs, string type)
         {
             if (null == type)
                 return TemperatureType.Celsius;
@@ -192,7 +192,7 @@ namespace App.Droid.Methods
         /// <summary>
         /// Null or unknown input gives MMHG.
         /// </summary>
-        public static PressureType GetPressureType(Resources rscs, string type)
+        public static PressureType GetPressureType(this Resources rscs, string type)
         {
             if (null == type)
                 return PressureType.MMHG;
@@ -394,7 +394,7 @@ namespace App.Droid.Methods
         /// uses the Ellipsoid_NSSA1975 text and Krassowsky1940 the Ellipsoid_Krassovsky38 text, so
         /// the resource names do not mirror the internal names.
         /// </summary>
-        public static String GetEllipsoidShowName(Resources rscs, String name)
+        public static String GetEllipsoidShowName(this Resources rscs, String name)
         {
             if (name == EllipsoidTypeUsed.CGCS2000)
                 return rscs.GetString(Resource.String.Ellipsoid_CGCS2000);
@@ -421,7 +421,7 @@ namespace App.Droid.Methods
         /// Inverse of GetEllipsoidShowName. Each pair here must match a pair there so that
         /// show-then-real returns the original EllipsoidTypeUsed value.
         /// </summary>
-        public static String GetEllipsoidRealName(Resources rscs, String name)
+        public static String GetEllipsoidRealName(this Resources rscs, String name)
         {
             if (name == rscs.GetString(Resource.String.Ellipsoid_CGCS2000))
                 return EllipsoidTypeUsed.CGCS2000;
@@ -634,7 +634,7 @@ namespace App.Droid.Methods
         /// localized text. A null name gives an empty string. A name that matches no entry is
         /// returned unchanged, so custom projection names pass through.
         /// </summary>
-        public static string GetProjectionShowName(Dictionary<ProjectionTypes, int> list, Resources rscs, string name)
+        public static string GetProjectionShowName(this Dictionary<ProjectionTypes, int> list, Resources rscs, string name)
         {
             if (null == name)
                 return string.Empty;
@@ -653,7 +653,7 @@ namespace App.Droid.Methods
         /// whose localized text equals the input. If two entries share a text, the earlier one in
         /// dictionary enumeration order wins.
         /// </summary>
-        public static string GetProjectionRealName(Dictionary<ProjectionTypes, int> list, Resources rscs, string name)
+        public static string GetProjectionRealName(this Dictionary<ProjectionTypes, int> list, Resources rscs, string name)
         {
             if (null == name)
                 return string.Empty;
@@ -826,7 +826,7 @@ namespace App.Droid.Methods
         /// The returned suffix starts with a space so it can be appended directly to a datum name.
         /// Any other transformation type gives an empty string, so nothing is appended.
         /// </summary>
-        public static string GetDatumTypeShortString(DatumTransformationTypes type)
+        public static string GetDatumTypeShortString(this DatumTransformationTypes type)
         {
             if (type == DatumTransformationTypes.Molodensky)
                 return " (Mol)";
@@ -999,7 +999,7 @@ namespace App.Droid.Methods
         /// <summary>
         /// Unknown values show as MeasZone_Left.
         /// </summary>
-        public static string GetFaceString(Resources rscs, Brimeto.Ems.Definition.FaceType type)
+        public static string GetFaceString(this Resources rscs, Brimeto.Ems.Definition.FaceType type)
         {
             if (type == Brimeto.Ems.Definition.FaceType.FaceLeft)
                 return rscs.GetString(Resource.String.MeasZone_Left);
@@ -1084,7 +1084,7 @@ namespace App.Droid.Methods
         /// <summary>
         /// Unknown values show as DataOrder_Ascending.
         /// </summary>
-        public static string GetDataOrderString(Resources rscs, DataOrder type)
+        public static string GetDataOrderString(this Resources rscs, DataOrder type)
         {
             if (DataOrder.TimeAscending == type)
                 return rscs.GetString(Resource.String.DataOrder_Ascending);
@@ -1247,7 +1247,7 @@ namespace App.Droid.Methods
         /// AlignmentHorizontalIntersectionPointType.None, so each text is only meaningful within
         /// its own method pair. Null and unknown texts give Grade.
         /// </summary>
-        public static App.Services.Roads.AlignmentVerticalElementType GetAlignmentVerticalElementType(Resources rscs, string type)
+        public static App.Services.Roads.AlignmentVerticalElementType GetAlignmentVerticalElementType(this Resources rscs, string type)
         {
             if (null == type)
                 return App.Services.Roads.AlignmentVerticalElementType.Grade;
@@ -1281,7 +1281,7 @@ namespace App.Droid.Methods
         /// Zone_Parabola) must stay paired with the same enum values in the String method below, or
         /// a round trip will change the value.
         /// </summary>
-        public static App.Services.Roads.AlignmentHorizontalIntersectionPointType GetAlignmentHorizontalIntersectionPointType(Resources rscs, string type)
+        public static App.Services.Roads.AlignmentHorizontalIntersectionPointType GetAlignmentHorizontalIntersectionPointType(this Resources rscs, string type)
         {
             if (null == type)
                 return App.Services.Roads.AlignmentHorizontalIntersectionPointType.None;
@@ -1298,7 +1298,7 @@ namespace App.Droid.Methods
         /// <summary>
         /// Unknown values show as Zone_Horizontal, which parses back as None.
         /// </summary>
-        public static string GetAlignmentHorizontalIntersectionPointTypeString(Resources rscs, App.Services.Roads.AlignmentHorizontalIntersectionPointType type)
+        public static string GetAlignmentHorizontalIntersectionPointTypeString(this Resources rscs, App.Services.Roads.AlignmentHorizontalIntersectionPointType type)
         {
             if (App.Services.Roads.AlignmentHorizontalIntersectionPointType.None == type)
                 return rscs.GetString(Resource.String.Zone_Horizontal);

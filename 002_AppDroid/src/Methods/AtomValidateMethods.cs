@@ -17,7 +17,7 @@ using Brimeto.Ems.Definition;
 
 namespace App.Droid.Methods
 {
-    public class AtomValidateMethods
+    public static class AtomValidateMethods
     {
         #region coord sys
 
@@ -26,7 +26,7 @@ namespace App.Droid.Methods
         /// (no datum/projection or grid scale 1.0), and when it comes from a broadcast RTCM source
         /// must carry both a system and a zone name.
         /// </summary>
-        public static bool IsCoordSysExist(CoordSysPoco coordSys)
+        public static bool IsCoordSysExist(this CoordSysPoco coordSys)
         {
             return coordSys != null &&
                 !IsNoDatumNoProjection(coordSys) &&
@@ -34,7 +34,7 @@ namespace App.Droid.Methods
                 (!coordSys.IsBroadcastRtcm || (!string.IsNullOrWhiteSpace(coordSys.SystemName) && !string.IsNullOrWhiteSpace(coordSys.ZoneName)));
         }
 
-        public static bool IsNoDatumNoProjection(CoordSysPoco coordSys)
+        public static bool IsNoDatumNoProjection(this CoordSysPoco coordSys)
         {
             return coordSys != null &&
                 (
@@ -43,14 +43,14 @@ namespace App.Droid.Methods
                 );
         }
 
-        public static bool IsNoDatumNoProjection(string systemName, string zoneName)
+        public static bool IsNoDatumNoProjection(this string systemName, string zoneName)
         {
             return
                     systemName == PlateauService.coordSysService.CustomizedSystem &&
                     zoneName == "No datum no projection";
         }
 
-        public static bool IsGridScale(CoordSysPoco coordSys)
+        public static bool IsGridScale(this CoordSysPoco coordSys)
         {
             return coordSys != null &&
                 (
@@ -59,14 +59,14 @@ namespace App.Droid.Methods
                 );
         }
 
-        public static bool IsGridScale(string systemName, string zoneName)
+        public static bool IsGridScale(this string systemName, string zoneName)
         {
             return
                     systemName == PlateauService.coordSysService.CustomizedSystem &&
                     zoneName == "Grid scale 1.0";
         }
 
-        public static bool IsSameCoordSys(CoordSysPoco src, CoordSysPoco dst)
+        public static bool IsSameCoordSys(this CoordSysPoco src, CoordSysPoco dst)
         {
             // Two null systems count as the same; one null and one set do not.
             if (src == null && dst == null) { return true; }
@@ -244,7 +244,7 @@ namespace App.Droid.Methods
             }
         }
 
-        public static bool ValidateNetwork(Context context)
+        public static bool ValidateNetwork(this Context context)
         {
             if (!IsNetworkConnected(context))
             {

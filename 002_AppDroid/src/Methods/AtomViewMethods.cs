@@ -17,7 +17,7 @@ using Brimeto.Ems.Cross;
 
 namespace App.Droid.Methods
 {
-    public class AtomViewMethods
+    public static class AtomViewMethods
     {
         public static void TolerenceExceedJudgeGnss(Context context, Android.Content.Res.Resources resource, PointPoco position, bool freeze, Action<PointPoco, bool> actionOk,
              Action actionCancel = null)
@@ -371,7 +371,7 @@ namespace App.Droid.Methods
         /// each foresight in order. ForesightsF2 must have at least as many entries as
         /// ForesightsF1.
         /// </summary>
-        public static void TwoCDiscrepancyExceedTolerance(Activity activity, MeasureRoundsData data, double tolerance,
+        public static void TwoCDiscrepancyExceedTolerance(this Activity activity, MeasureRoundsData data, double tolerance,
             Action actionOk, Action actionCancel)
         {
             var twoCs = new List<double>();
@@ -389,7 +389,7 @@ namespace App.Droid.Methods
         /// A traverse round has a single foresight, so at most two 2C values go into the
         /// discrepancy.
         /// </summary>
-        public static void TwoCDiscrepancyExceedTolerance(Activity activity, TraverseMeasureRoundsData data, double tolerance,
+        public static void TwoCDiscrepancyExceedTolerance(this Activity activity, TraverseMeasureRoundsData data, double tolerance,
             Action actionOk, Action actionCancel)
         {
             var twoCs = new List<double>();
@@ -447,7 +447,7 @@ namespace App.Droid.Methods
             };
             view.StartAnimation(animation);
         }
-        public static void SwitchViewPaddingAndBackground(View view, bool opt, int rsc0, int rsc1, int left = 0, int bottom = 0, int right = 10, int top = 0)
+        public static void SwitchViewPaddingAndBackground(this View view, bool opt, int rsc0, int rsc1, int left = 0, int bottom = 0, int right = 10, int top = 0)
         {
             view.SetPadding(left, bottom, right, top);
             view.SetBackgroundResource(opt ? rsc0 : rsc1);
@@ -577,7 +577,7 @@ namespace App.Droid.Methods
         }
         #endregion
 
-        public static void SwapNorthEast(ViewGroup viewGroupParent, View viewNorth, View viewEast)
+        public static void SwapNorthEast(this ViewGroup viewGroupParent, View viewNorth, View viewEast)
         {
             try
             {

@@ -11,7 +11,7 @@ namespace App.Droid.Methods
         /// Shows the layout as the action bar's custom view and hooks each action's handler to the
         /// click of its view; returns those views in the order of the actions.
         /// </summary>
-        public static List<View> setActionBarCustomView(Activity activity, ActionBar actionBar, int layoutId, List<CustomViewAction> actions)
+        public static List<View> setActionBarCustomView(this Activity activity, ActionBar actionBar, int layoutId, List<CustomViewAction> actions)
         {
             var customView = LayoutInflater.From(activity).Inflate(layoutId, null);
             actionBar.CustomView = customView;

@@ -16,7 +16,7 @@ namespace App.Droid.Methods
     /// layouts. Each method catches its own exceptions and logs them through the context logger
     /// instead of throwing.
     /// </summary>
-    public class BasePopupMethods
+    public static class BasePopupMethods
     {
         /// <summary>
         /// Shared only by the AlertOK overloads, so that a new information panel first dismisses
@@ -31,7 +31,7 @@ namespace App.Droid.Methods
         /// <param name="context"></param>
         /// <param name="messageId">消息的资源ID</param>
         /// <param name="length">Toast显示的时长</param>
-        public static void ToastShow(Context context, int messageId, ToastLength length = ToastLength.Short)
+        public static void ToastShow(this Context context, int messageId, ToastLength length = ToastLength.Short)
         {
             Toast.MakeText(context, messageId, length).Show();
         }
@@ -42,7 +42,7 @@ namespace App.Droid.Methods
         /// <param name="context"></param>
         /// <param name="message">消息内容</param>
         /// <param name="length">Toast显示的时长</param>
-        public static void ToastShow(Context context, string message, ToastLength length = ToastLength.Short)
+        public static void ToastShow(this Context context, string message, ToastLength length = ToastLength.Short)
         {
             Toast.MakeText(context, message, length).Show();
         }
@@ -55,7 +55,7 @@ namespace App.Droid.Methods
         /// <param name="actionList">列表项对应的事件集合</param>
         /// <param name="title">标题</param>
         /// <param name="cancelHandler"></param>
-        public static void AlertSelect(Context context, List<string> itemStrList, List<Action> actionList, string title = "", EventHandler cancelHandler = null)
+        public static void AlertSelect(this Context context, List<string> itemStrList, List<Action> actionList, string title = "", EventHandler cancelHandler = null)
         {
             try
             {
@@ -127,7 +127,7 @@ namespace App.Droid.Methods
         /// <param name="action">列表项对应的事件</param>
         /// <param name="title">标题</param>
         /// <param name="cancelHandler"></param>
-        public static void AlertList(Context context, List<string> itemStrList, EventHandler<AdapterView.ItemClickEventArgs> action, string title = "", EventHandler cancelHandler = null)
+        public static void AlertList(this Context context, List<string> itemStrList, EventHandler<AdapterView.ItemClickEventArgs> action, string title = "", EventHandler cancelHandler = null)
         {
             try
             {
@@ -189,7 +189,7 @@ namespace App.Droid.Methods
         /// <param name="message">显示信息</param>
         /// <param name="title">显示标题</param>
         /// <param name="callback">按下确定后的执行事件</param>
-        public static void AlertOK(Context context, string message, string title = "", Func<bool> callback = null)
+        public static void AlertOK(this Context context, string message, string title = "", Func<bool> callback = null)
         {
             try
             {
@@ -246,19 +246,19 @@ namespace App.Droid.Methods
             }
         }
 
-        public static void AlertOK(Context context, int messageId)
+        public static void AlertOK(this Context context, int messageId)
         {
             AlertOK(context, context.GetString(messageId));
         }
 
-        public static void AlertOK(Context context, string message)
+        public static void AlertOK(this Context context, string message)
         {
             // This uses the "Information" string as the title, so the short overloads always show
             // a title bar.
             AlertOK(context, message, context.Resources.GetString(Resource.String.Information), null);
         }
 
-        public static void AlertOK(Context context, string[] messages)
+        public static void AlertOK(this Context context, string[] messages)
         {
             string msg = string.Empty;
             foreach (var item in messages)
@@ -270,17 +270,17 @@ namespace App.Droid.Methods
             AlertOK(context, msg.TrimEnd('\n'), context.Resources.GetString(Resource.String.Information), null);
         }
 
-        public static void AlertOK(Context context, int messageId, Func<bool> callback)
+        public static void AlertOK(this Context context, int messageId, Func<bool> callback)
         {
             AlertOK(context, context.GetString(messageId), callback);
         }
 
-        public static void AlertOK(Context context, string message, Func<bool> callback)
+        public static void AlertOK(this Context context, string message, Func<bool> callback)
         {
             AlertOK(context, message, context.Resources.GetString(Resource.String.Information), callback);
         }
 
-        public static void AlertConfirm(Context context, string title, string message, Func<bool> actionOk, Func<bool> actionNeutral = null, string neutralStr = null, EventHandler actionCancel = null, bool cancelable = true, string okStr = null, string cancelStr = null)
+        public static void AlertConfirm(this Context context, string title, string message, Func<bool> actionOk, Func<bool> actionNeutral = null, string neutralStr = null, EventHandler actionCancel = null, bool cancelable = true, string okStr = null, string cancelStr = null)
         {
             try
             {
@@ -381,7 +381,7 @@ namespace App.Droid.Methods
             }
         }
 
-        public static void AlertConfirm(Context context, int titleId, int messageId, Func<bool> actionOk, Func<bool> actionNeutral = null, int netralStrId = 0, EventHandler actionCancel = null, bool cancelable = true, int okId = 0, int cancelId = 0)
+        public static void AlertConfirm(this Context context, int titleId, int messageId, Func<bool> actionOk, Func<bool> actionNeutral = null, int netralStrId = 0, EventHandler actionCancel = null, bool cancelable = true, int okId = 0, int cancelId = 0)
         {
             // Zero means "use the layout's default text". Zero is never a valid resource ID, so it
             // serves as the sentinel.
@@ -391,7 +391,7 @@ namespace App.Droid.Methods
             AlertConfirm(context, context.GetString(titleId), context.GetString(messageId), actionOk, actionNeutral, neutralStr, actionCancel, cancelable, okStr, cancelStr);
         }
 
-        public static AlertDialog AlertCustomView(Context context, string title, View customView, Func<bool> actionOk, Func<bool> actionNeutral = null, string neutralStr = null, EventHandler actionCancel = null, bool cancelable = true, string okStr = null, string cancelStr = null, bool okVisible = true, bool cancelVisible = true, bool operationVisible = true, bool containerPadding = true, bool cancelTouchOutside = false)
+        public static AlertDialog AlertCustomView(this Context context, string title, View customView, Func<bool> actionOk, Func<bool> actionNeutral = null, string neutralStr = null, EventHandler actionCancel = null, bool cancelable = true, string okStr = null, string cancelStr = null, bool okVisible = true, bool cancelVisible = true, bool operationVisible = true, bool containerPadding = true, bool cancelTouchOutside = false)
         {
             try
             {
@@ -525,7 +525,7 @@ namespace App.Droid.Methods
             }
         }
 
-        public static AlertDialog AlertCustomView(Context context, int titleId, View customView, Func<bool> actionOk, Func<bool> actionNeutral = null, int netralStrId = 0, EventHandler actionCancel = null, bool cancelable = true, int okId = 0, int cancelId = 0, bool okVisible = true, bool cancelVisible = true, bool operationVisible = true, bool containerPadding = true, bool cancelTouchOutside = false)
+        public static AlertDialog AlertCustomView(this Context context, int titleId, View customView, Func<bool> actionOk, Func<bool> actionNeutral = null, int netralStrId = 0, EventHandler actionCancel = null, bool cancelable = true, int okId = 0, int cancelId = 0, bool okVisible = true, bool cancelVisible = true, bool operationVisible = true, bool containerPadding = true, bool cancelTouchOutside = false)
         {
             string neutralStr = (netralStrId == 0) ? null : context.GetString(netralStrId);
             string okStr = (okId == 0) ? null : context.GetString(okId);

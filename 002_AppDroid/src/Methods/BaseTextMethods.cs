@@ -5,22 +5,22 @@ namespace App.Droid.Methods
     /// <summary>
     /// text
     /// </summary>
-    public class BaseTextMethods
+    public static class BaseTextMethods
     {
-        public static string CombineNameMac(string name, string mac)
+        public static string CombineNameMac(this string name, string mac)
         {
             // The name and address are joined by a newline, so the name itself must not contain
             // '\n' for the split methods to recover both parts.
             return name + "\n" + mac;
         }
 
-        public static string GetMacByFullName(string fullName)
+        public static string GetMacByFullName(this string fullName)
         {
             // This throws IndexOutOfRange when the text has no newline.
             return fullName.Split('\n')[1];
         }
 
-        public static string GetNameByFullName(string fullName)
+        public static string GetNameByFullName(this string fullName)
         {
             return fullName.Split('\n')[0];
         }
@@ -31,7 +31,7 @@ namespace App.Droid.Methods
         /// </summary>
         /// <param name="name"></param>
         /// <returns></returns>
-        public static string NextNameWithNumber(string name)
+        public static string NextNameWithNumber(this string name)
         {
             if (name != null && name.Length > 0)
             {

@@ -10,7 +10,7 @@ namespace App.Droid.Methods
     /// Static helpers for angle conversion and for parsing and formatting numbers that carry a unit
     /// suffix. The output is invariant-culture text.
     /// </summary>
-    public class BaseUnitMethods
+    public static class BaseUnitMethods
     {
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace App.Droid.Methods
         /// <param name="value">带单位的数值，例如 10m</param>
         /// <param name="isPercent">是否百分比</param>
         /// <returns></returns>
-        public static double UnitValueWithUnitToUnitValue(string unit, string value, bool isPercent = false)
+        public static double UnitValueWithUnitToUnitValue(this string unit, string value, bool isPercent = false)
         {
             try
             {
@@ -113,7 +113,7 @@ namespace App.Droid.Methods
         /// <param name="zeroEndChanged">保留小数位数后是否对数据进行格式化</param>
         /// <param name="isPercent">是否百分比</param>
         /// <returns></returns>
-        public static double UnitValueWithUnitToUnitValue(string unit, string value, int decimalCount, out bool zeroEndChanged, bool isPercent = false)
+        public static double UnitValueWithUnitToUnitValue(this string unit, string value, int decimalCount, out bool zeroEndChanged, bool isPercent = false)
         {
             try
             {
@@ -147,7 +147,7 @@ namespace App.Droid.Methods
         /// <param name="value">不带单位的数值，例如 10</param>
         /// <param name="isPercent">是否百分比</param>
         /// <returns></returns>
-        public static string UnitValueToUnitValueWithUnit(string unit, double value, bool isPercent = false)
+        public static string UnitValueToUnitValueWithUnit(this string unit, double value, bool isPercent = false)
         {
             // When the value is a percentage, it is multiplied by 100, which reverses the division
             // in the parse overloads. For example, 0.5 becomes "50%".
@@ -161,7 +161,7 @@ namespace App.Droid.Methods
         /// <param name="value">不带单位的数值，例如 10</param>
         /// <param name="isPercent">是否百分比</param>
         /// <returns></returns>
-        public static string UnitValueToUnitValueWithUnit(string unit, string value, bool isPercent = false)
+        public static string UnitValueToUnitValueWithUnit(this string unit, string value, bool isPercent = false)
         {
             return (isPercent ? (ValueParseMethods.DoubleParse(value) * 100).ToString() : value) + unit;
         }
@@ -188,7 +188,7 @@ namespace App.Droid.Methods
         /// <param name="minusOnly">仅输入负号</param>
         /// <param name="positiveOnly">仅正数</param>
         /// <returns></returns>
-        public static bool IsUnitFormat(string unitStr, string text, out bool minusOnly, bool positiveOnly = false)
+        public static bool IsUnitFormat(this string unitStr, string text, out bool minusOnly, bool positiveOnly = false)
         {
             if (IsRegMatch(unitStr, text, positiveOnly))
             {
@@ -230,7 +230,7 @@ namespace App.Droid.Methods
         /// <param name="text"></param>
         /// <param name="positiveOnly"></param>
         /// <returns></returns>
-        public static bool IsUnitFormat(string unitStr, string text, bool positiveOnly = false)
+        public static bool IsUnitFormat(this string unitStr, string text, bool positiveOnly = false)
         {
             if (IsRegMatch(unitStr, text, positiveOnly))
             {
@@ -269,7 +269,7 @@ namespace App.Droid.Methods
         /// </summary>
         /// <param name="inputValue"></param>
         /// <param name="decimalCount">The decimal places.</param>
-        public static string FormatStringCut(string inputValue, int decimalCount)
+        public static string FormatStringCut(this string inputValue, int decimalCount)
         {
             return FormatStringCut(ValueParseMethods.DoubleParse(inputValue), decimalCount);
         }
@@ -279,7 +279,7 @@ namespace App.Droid.Methods
         /// </summary>
         /// <param name="inputValue"></param>
         /// <param name="decimalCount">The decimal places.</param>
-        public static string FormatStringCut(double inputValue, int decimalCount)
+        public static string FormatStringCut(this double inputValue, int decimalCount)
         {
             if (double.IsNaN(inputValue))
             {
@@ -295,12 +295,12 @@ namespace App.Droid.Methods
             }
         }
 
-        public static string FormatString(string inputValue, int decimalCount)
+        public static string FormatString(this string inputValue, int decimalCount)
         {
             return FormatString(ValueParseMethods.DoubleParse(inputValue), decimalCount);
         }
 
-        public static string FormatString(double inputValue, int decimalCount)
+        public static string FormatString(this double inputValue, int decimalCount)
         {
             var valueStr = inputValue.ToString(CultureInfo.InvariantCulture);
             // With exponent notation, only the mantissa is fixed to decimalCount places and the

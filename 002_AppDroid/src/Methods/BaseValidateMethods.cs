@@ -17,14 +17,14 @@ namespace App.Droid.Methods
     /// <summary>
     /// validate class
     /// </summary>
-    public class BaseValidateMethods
+    public static class BaseValidateMethods
     {
         /// <summary>
         /// Parses the text, then checks it against min and max, each bound inclusive or exclusive
         /// by its flag. An unparsable string is reported as out of range with the raw text in the
         /// message, and false is returned.
         /// </summary>
-        public static bool IsInRange(Context context, string input, double min, double max, string name = "", bool isMinClosed = true, bool isMaxClosed = true)
+        public static bool IsInRange(this Context context, string input, double min, double max, string name = "", bool isMinClosed = true, bool isMaxClosed = true)
         {
             bool ret = false;
 
@@ -51,7 +51,7 @@ namespace App.Droid.Methods
         /// NaN stands for "no value entered" here and passes without a warning, so callers must
         /// check emptiness separately if the field is required.
         /// </summary>
-        public static bool IsInRange(Context context, double inputValue, double min, double max, string name = "", bool isMinClosed = true, bool isMaxClosed = true)
+        public static bool IsInRange(this Context context, double inputValue, double min, double max, string name = "", bool isMinClosed = true, bool isMaxClosed = true)
         {
             //If input value is NaN, no need to check range, directly return success.
             if (double.IsNaN(inputValue))
@@ -74,7 +74,7 @@ namespace App.Droid.Methods
         /// The double bounds are clamped into decimal's range before casting, because casting a
         /// double outside that range, such as double.MinValue, throws an OverflowException.
         /// </summary>
-        public static bool IsInRange(Context context, decimal inputValue, double min, double max, string name = "", bool isMinClosed = true, bool isMaxClosed = true)
+        public static bool IsInRange(this Context context, decimal inputValue, double min, double max, string name = "", bool isMinClosed = true, bool isMaxClosed = true)
         {
             decimal minValue;
             // Uses the closed comparison, so a min equal to decimal.MinValue as a double also
@@ -118,7 +118,7 @@ namespace App.Droid.Methods
         /// <param name="name">value name</param>
         /// <param name="isMinClosed">to indicate min boundary is open or closed, true by default</param>
         /// <param name="isMaxClosed">to indicate max boundary is open or closed, true by default</param>
-        public static bool IsInRange(Context context, string input, int min, int max, string name = "", bool isMinClosed = true, bool isMaxClosed = true)
+        public static bool IsInRange(this Context context, string input, int min, int max, string name = "", bool isMinClosed = true, bool isMaxClosed = true)
         {
             bool ret = false;
             int inputValue;
@@ -141,7 +141,7 @@ namespace App.Droid.Methods
             return ret;
         }
 
-        public static bool IsInRange(Context context, int inputValue, int min, int max, string name = "", bool isMinClosed = true, bool isMaxClosed = true)
+        public static bool IsInRange(this Context context, int inputValue, int min, int max, string name = "", bool isMinClosed = true, bool isMaxClosed = true)
         {
             bool ret = IsLargerThan(inputValue, min, isMinClosed) && IsLessThan(inputValue, max, isMaxClosed);
 
@@ -348,19 +348,19 @@ namespace App.Droid.Methods
             return ret;
         }
 
-        public static bool IsNullWhiteSpaceOrNaN(string value)
+        public static bool IsNullWhiteSpaceOrNaN(this string value)
         {
             // Also treats the literal "NaN" text as empty, because the NaN value used for "no
             // number" elsewhere round-trips to that string.
             return string.IsNullOrWhiteSpace(value) || value == double.NaN.ToString(CultureInfo.InvariantCulture);
         }
 
-        public static bool IsNullWhiteSpaceOrNaNPopup(Context context, string inputValue, int inputNameId)
+        public static bool IsNullWhiteSpaceOrNaNPopup(this Context context, string inputValue, int inputNameId)
         {
             return IsNullWhiteSpaceOrNaNPopup(context, inputValue, context.GetString(inputNameId));
         }
 
-        public static bool IsNullWhiteSpaceOrNaNPopup(Context context, string inputValue, string inputName)
+        public static bool IsNullWhiteSpaceOrNaNPopup(this Context context, string inputValue, string inputName)
         {
             bool ret = false;
             // Shows the empty-input warning naming the field, and returns true when the value
@@ -376,12 +376,12 @@ namespace App.Droid.Methods
             return ret;
         }
 
-        public static bool IsInputEmptyOrOnlySpacePopup(Context context, string inputValue, int inputNameId)
+        public static bool IsInputEmptyOrOnlySpacePopup(this Context context, string inputValue, int inputNameId)
         {
             return IsInputEmptyOrOnlySpacePopup(context, inputValue, context.GetString(inputNameId));
         }
 
-        public static bool IsInputEmptyOrOnlySpacePopup(Context context, string inputValue, string inputName)
+        public static bool IsInputEmptyOrOnlySpacePopup(this Context context, string inputValue, string inputName)
         {
             bool ret = false;
             if (string.IsNullOrWhiteSpace(inputValue))
@@ -416,7 +416,7 @@ namespace App.Droid.Methods
             return ret;
         }
 
-        public static bool IsStringExist(List<string> list, string obj)
+        public static bool IsStringExist(this List<string> list, string obj)
         {
             // Ordinal, case-sensitive comparison with no trimming, unlike IsInputExist below.
             foreach (string t in list)
@@ -430,7 +430,7 @@ namespace App.Droid.Methods
             return false;
         }
 
-        public static bool IsInputExist(Context context, string inputValue, List<string> exists)
+        public static bool IsInputExist(this Context context, string inputValue, List<string> exists)
         {
             // Both sides are trimmed before comparing, so "A " matches "A". The comparison is
             // still case-sensitive. A null entry in the list would throw.
@@ -513,7 +513,7 @@ namespace App.Droid.Methods
         /// <param name="max">max</param>
         ///  <param name="isMinClosed">to indicate min boundary is open or closed</param>
         /// <param name="isMaxClosed">to indicate max boundary is open or closed</param>
-        public static void ShowNameOutOfRangeToast(Context context, string name, double min, double max, bool isMinClosed = true, bool isMaxClosed = true)
+        public static void ShowNameOutOfRangeToast(this Context context, string name, double min, double max, bool isMinClosed = true, bool isMaxClosed = true)
         {
             string msg = context.GetString(Resource.String.NameNotRange_tip)
                 .Replace(ConstValue.StringReplaceX, name)
@@ -616,7 +616,7 @@ namespace App.Droid.Methods
             BasePopupMethods.AlertOK(context, msg);
         }
 
-        public static void ShowSaveFailResult(Context context, NamePoco ret, int failString)
+        public static void ShowSaveFailResult(this Context context, NamePoco ret, int failString)
         {
             // A 409 Conflict from the save call means the name is already taken, so the
             // duplicate-name warning is shown instead of the generic failure text.

@@ -15,14 +15,14 @@ namespace App.Droid.Methods
     /// <summary>
     /// generate view method
     /// </summary>
-    public class BaseViewMethods
+    public static class BaseViewMethods
     {
         /// <summary>
         /// Set the editable to false
         /// </summary>
         /// <param name="view">view</param>
         /// <param name="enable">false is to disable</param>
-        public static void SetViewEditable(View view, bool enable)
+        public static void SetViewEditable(this View view, bool enable)
         {
             view.Enabled = enable;
         }
@@ -32,7 +32,7 @@ namespace App.Droid.Methods
         /// </summary>
         /// <param name="vg">viewgroup</param>
         /// <param name="editable">editable</param>
-        public static void SetViewGroupEditable(ViewGroup vg, bool editable)
+        public static void SetViewGroupEditable(this ViewGroup vg, bool editable)
         {
             // A null group is ignored. Child groups are recursed into first and then disabled
             // themselves, so every level of the tree receives the flag.
@@ -50,7 +50,7 @@ namespace App.Droid.Methods
             }
         }
 
-        public static bool SetSpinnerSelection(Spinner spinner, int pos)
+        public static bool SetSpinnerSelection(this Spinner spinner, int pos)
         {
             //Spinner default value is int.MaxValue, need to judge int.MaxValue
             if (pos != int.MaxValue)
@@ -69,7 +69,7 @@ namespace App.Droid.Methods
         /// </summary>
         /// <param name="visible">visible</param>
         /// <returns></returns>
-        public static ViewStates GetVisblility(bool visible)
+        public static ViewStates GetVisblility(this bool visible)
         {
             if (!visible)
             {
@@ -82,7 +82,7 @@ namespace App.Droid.Methods
         /// <summary>
         /// Set Standard TextView Style
         /// </summary>
-        public static void SetTextViewMarginLeft(Context context, TextView textview)
+        public static void SetTextViewMarginLeft(this Context context, TextView textview)
         {
             SetTextViewTextAppearance(textview, Resource.Style.StandardTextView, context);
             TableRow.LayoutParams param = new TableRow.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
@@ -92,7 +92,7 @@ namespace App.Droid.Methods
             textview.LayoutParameters = param;
         }
 
-        public static void SetSpinner(Context context, Spinner spinner)
+        public static void SetSpinner(this Context context, Spinner spinner)
         {
             TableRow.LayoutParams param = new TableRow.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
             param.Gravity = GravityFlags.CenterVertical;
@@ -104,7 +104,7 @@ namespace App.Droid.Methods
         /// </summary>
         /// <param name="context">context</param>
         /// <param name="row">row</param>
-        public static void SetTableRow(Context context, TableRow row)
+        public static void SetTableRow(this Context context, TableRow row)
         {
             TableRow.LayoutParams layoutParams = new TableRow.LayoutParams(
                 ViewGroup.LayoutParams.MatchParent,
@@ -120,7 +120,7 @@ namespace App.Droid.Methods
         /// SetCheckBox
         /// </summary>
         /// <param name="checkBox">checkBox</param>
-        public static void SetCheckBox(CheckBox checkBox)
+        public static void SetCheckBox(this CheckBox checkBox)
         {
             checkBox.SetButtonDrawable(Resource.Drawable.check_box);
             TableRow.LayoutParams param = new TableRow.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
@@ -131,7 +131,7 @@ namespace App.Droid.Methods
 
         #region edittext
 
-        public static void SetRangeEditText(Activity activity, RangeEditText rangeEditText, double min, double max)
+        public static void SetRangeEditText(this Activity activity, RangeEditText rangeEditText, double min, double max)
         {
             rangeEditText.SetBackgroundResource(Resource.Drawable.cell_rect_input);
             rangeEditText.Min = min;
@@ -159,7 +159,7 @@ namespace App.Droid.Methods
             };
         }
 
-        public static void SetAngleEditText(Activity activity, AngleEditText angleEditText, double min, double max)
+        public static void SetAngleEditText(this Activity activity, AngleEditText angleEditText, double min, double max)
         {
             angleEditText.SetBackgroundResource(Resource.Drawable.cell_rect_input);
             angleEditText.Min = min;
@@ -302,7 +302,7 @@ namespace App.Droid.Methods
         /// <param name="activity">activity</param>
         /// <param name="id">id</param>
         /// <returns></returns>
-        public static T FindViewById<T>(List<View> list, Activity activity, int id) where T : View
+        public static T FindViewById<T>(this List<View> list, Activity activity, int id) where T : View
         {
             // The view is added to the list even when the lookup returns null, so the list can
             // hold null entries.
@@ -322,7 +322,7 @@ namespace App.Droid.Methods
         /// <param name="view">view</param>
         /// <param name="id">id</param>
         /// <returns></returns>
-        public static T FindViewById<T>(List<View> list, View view, int id) where T : View
+        public static T FindViewById<T>(this List<View> list, View view, int id) where T : View
         {
             T t = view.FindViewById<T>(id);
             if (list != null)
@@ -349,7 +349,7 @@ namespace App.Droid.Methods
         /// SetEditTextCursorEnd
         /// </summary>
         /// <param name="editText">editText</param>
-        public static void SetEditTextCursorEnd(EditText editText)
+        public static void SetEditTextCursorEnd(this EditText editText)
         {
             // Places the cursor after the last character. Unlike SetEditTextCursor, this throws on
             // a null editText because Text is read first.

@@ -11,7 +11,7 @@ namespace App.Droid.Methods
     /// </summary>
     public static class BaseDisposeMethods
     {
-        public static void DisposeView(this View view)
+        public static void DisposeView(View view)
         {
             view?.Dispose();
         }
@@ -26,6 +26,11 @@ namespace App.Droid.Methods
         }
 
         public static void DisposeAdapter(this BaseAdapter adapter)
+        {
+            adapter?.Dispose();
+        }
+
+        public static void DisposeAdapter<T>(this ArrayAdapter<T> adapter)
         {
             adapter?.Dispose();
         }

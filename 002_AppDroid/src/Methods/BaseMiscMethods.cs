@@ -35,7 +35,7 @@ namespace App.Droid.Methods
         /// True when the screen named className (an activity's LocalClassName) is the one in
         /// front.
         /// </summary>
-        public static bool IsTopActivity(this Activity activity, string className)
+        public static bool IsTopActivity(Activity activity, string className)
         {
             var activityManager = (ActivityManager)activity.GetSystemService(Context.ActivityService);
             var tasks = activityManager?.GetRunningTasks(1);

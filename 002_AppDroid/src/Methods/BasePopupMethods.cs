@@ -31,7 +31,7 @@ namespace App.Droid.Methods
         /// <param name="context"></param>
         /// <param name="messageId">消息的资源ID</param>
         /// <param name="length">Toast显示的时长</param>
-        public static void ToastShow(this Context context, int messageId, ToastLength length = ToastLength.Short)
+        public static void ToastShow(Context context, int messageId, ToastLength length = ToastLength.Short)
         {
             Toast.MakeText(context, messageId, length).Show();
         }
@@ -42,7 +42,7 @@ namespace App.Droid.Methods
         /// <param name="context"></param>
         /// <param name="message">消息内容</param>
         /// <param name="length">Toast显示的时长</param>
-        public static void ToastShow(this Context context, string message, ToastLength length = ToastLength.Short)
+        public static void ToastShow(Context context, string message, ToastLength length = ToastLength.Short)
         {
             Toast.MakeText(context, message, length).Show();
         }
@@ -189,7 +189,7 @@ namespace App.Droid.Methods
         /// <param name="message">显示信息</param>
         /// <param name="title">显示标题</param>
         /// <param name="callback">按下确定后的执行事件</param>
-        public static void AlertOK(this Context context, string message, string title = "", Func<bool> callback = null)
+        public static void AlertOK(Context context, string message, string title = "", Func<bool> callback = null)
         {
             try
             {
@@ -246,19 +246,19 @@ namespace App.Droid.Methods
             }
         }
 
-        public static void AlertOK(this Context context, int messageId)
+        public static void AlertOK(Context context, int messageId)
         {
             AlertOK(context, context.GetString(messageId));
         }
 
-        public static void AlertOK(this Context context, string message)
+        public static void AlertOK(Context context, string message)
         {
             // This uses the "Information" string as the title, so the short overloads always show
             // a title bar.
             AlertOK(context, message, context.Resources.GetString(Resource.String.Information), null);
         }
 
-        public static void AlertOK(this Context context, string[] messages)
+        public static void AlertOK(Context context, string[] messages)
         {
             string msg = string.Empty;
             foreach (var item in messages)
@@ -270,12 +270,12 @@ namespace App.Droid.Methods
             AlertOK(context, msg.TrimEnd('\n'), context.Resources.GetString(Resource.String.Information), null);
         }
 
-        public static void AlertOK(this Context context, int messageId, Func<bool> callback)
+        public static void AlertOK(Context context, int messageId, Func<bool> callback)
         {
             AlertOK(context, context.GetString(messageId), callback);
         }
 
-        public static void AlertOK(this Context context, string message, Func<bool> callback)
+        public static void AlertOK(Context context, string message, Func<bool> callback)
         {
             AlertOK(context, message, context.Resources.GetString(Resource.String.Information), callback);
         }

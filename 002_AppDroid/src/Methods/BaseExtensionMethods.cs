@@ -1,0 +1,37 @@
+using System;
+using Android.App;
+using Android.Content;
+using Android.Views;
+using Android.Widget;
+
+namespace App.Droid.Methods
+{
+    /// <summary>
+    /// The extension forms (view.DisposeView(), this.AlertOK(...)) of helpers that some screens
+    /// also call by their simple name through "using static"; that directive brings extension
+    /// methods in only as extensions, so the plain methods stay in their classes and these
+    /// forward to them.
+    /// </summary>
+    public static class BaseExtensionMethods
+    {
+        public static void DisposeView(this View view) => BaseDisposeMethods.DisposeView(view);
+
+        public static bool IsTopActivity(this Activity activity, string className) => BaseMiscMethods.IsTopActivity(activity, className);
+
+        public static void ToastShow(this Context context, int messageId, ToastLength length = ToastLength.Short) => BasePopupMethods.ToastShow(context, messageId, length);
+
+        public static void ToastShow(this Context context, string message, ToastLength length = ToastLength.Short) => BasePopupMethods.ToastShow(context, message, length);
+
+        public static void AlertOK(this Context context, string message, string title = "", Func<bool> callback = null) => BasePopupMethods.AlertOK(context, message, title, callback);
+
+        public static void AlertOK(this Context context, int messageId) => BasePopupMethods.AlertOK(context, messageId);
+
+        public static void AlertOK(this Context context, string message) => BasePopupMethods.AlertOK(context, message);
+
+        public static void AlertOK(this Context context, string[] messages) => BasePopupMethods.AlertOK(context, messages);
+
+        public static void AlertOK(this Context context, int messageId, Func<bool> callback) => BasePopupMethods.AlertOK(context, messageId, callback);
+
+        public static void AlertOK(this Context context, string message, Func<bool> callback) => BasePopupMethods.AlertOK(context, message, callback);
+    }
+}

@@ -1,5 +1,6 @@
 using App.Services;
 using App.Services.Poco;
+using App.Services.Utils;
 using Brimeto.Ems;
 using Brimeto.Ems.Definition;
 using Brimeto.Ssi.Interfaces.Gnss.Satellites;

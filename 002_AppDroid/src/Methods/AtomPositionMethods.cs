@@ -5,14 +5,13 @@ using System.Linq;
 using Android.Content;
 using App.Services.Poco;
 using App.Services.Utils;
-using Brimeto.Ems.Algorithm;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using Brimeto.Ems.Lsi;
 
 namespace App.Droid.Methods
 {
-    public class AtomPositionMethods
+    public static class AtomPositionMethods
     {
         /// <summary>
         /// Converts a grid position to geodetic coordinates in place, writing Latitude, Longitude
@@ -69,7 +68,7 @@ namespace App.Droid.Methods
         /// 角度测量，根据盘位来判断是否需要测量两次
         /// </summary>
         /// <param name="actionAfterMeasure">需要传PointPoco,角度测量不携带边长信息</param>
-        public static void MeasureWithFace(Context context, PointPoco position, MeasurementType measurementType, Action actionMeasure,
+        public static void MeasureWithFace(this Context context, PointPoco position, MeasurementType measurementType, Action actionMeasure,
             Action<PointPoco> actionAfterMeasure, FaceOrderSurvey faceOrder, FaceType faceType, Action actionChangeFace, ref PointPoco f1Point,
             double prismconst, double targetHeight, OpticalStation opticalStation, bool isBacksight)
         {
@@ -367,7 +366,7 @@ namespace App.Droid.Methods
             return string.Empty;
         }
 
-        public static void ConfigTotalStationPositionLinkNames(PointPoco point, OpticalStation stationSetup, OpticalTarget target, bool hasStation = true)
+        public static void ConfigTotalStationPositionLinkNames(this PointPoco point, OpticalStation stationSetup, OpticalTarget target, bool hasStation = true)
         {
             try
             {
@@ -392,7 +391,7 @@ namespace App.Droid.Methods
             }
         }
 
-        public static string GetTotalStationRecordName(DevicePoco device)
+        public static string GetTotalStationRecordName(this DevicePoco device)
         {
             if (device == null)
             {

@@ -183,7 +183,7 @@ namespace App.Services.ImportExport
                 // la LLH : Latitude, Longitude, Height
                 factory.SetGeometry(topoKey, _lat, _long, _height,
                     CoordinateType.Latlong,
-                    double.NaN, double.NaN, double.NaN, toCorrect: true);
+                    double.NaN, double.NaN, double.NaN, createNew: true);
             }
             else
             {
@@ -205,7 +205,7 @@ namespace App.Services.ImportExport
                     crs.Transform(CoordinateTypes.OrientatedNEE, _lat, _long, double.IsNaN(_height) ? 0.0 : _height, CoordinateTypes.ReferenceGlobalLLH, out latitude_wgs84, out longitude_wgs84, out ellipsoidHeight_wgs84); // tim kinh vi do WGS bang dia chi phang
                 factory.SetGeometry(topoKey, _lat, _long, _height,
                     CoordinateType.NorthEasting,
-                    latitude_wgs84, longitude_wgs84, ellipsoidHeight_wgs84, toCorrect: true);
+                    latitude_wgs84, longitude_wgs84, ellipsoidHeight_wgs84, createNew: true);
             }
 
             // The same topoKey is reused for every line, so each call overwrites the factory

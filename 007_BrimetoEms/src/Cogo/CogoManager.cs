@@ -175,6 +175,35 @@ namespace Brimeto.Ems.Cogo
         }
 
         /// <summary>
+        /// The point hDistance away from start in the direction turned by turnAngle (clockwise)
+        /// from the line start to reference, vDistance higher.
+        /// </summary>
+        public static IHasXYZ CalcPoint(IHasXYZ start, IHasXYZ reference, Degree turnAngle, Meter hDistance, Meter vDistance)
+        {
+            var azimuth = Radian.ToDegree(Math.Atan2(reference.X - start.X, reference.Y - start.Y)) + turnAngle.Value;
+            return CalcPoint(start, new Degree(azimuth), hDistance, vDistance);
+        }
+
+        /// <summary>
+        /// The two plan intersections of the circles around center0 and center1; false when the
+        /// circles do not meet (or share their center).
+        /// </summary>
+        public static bool CalcPoint(IHasXYZ center0, Meter radius0, IHasXYZ center1, Meter radius1, out IHasXYZ point1, out IHasXYZ point2)
+        {
+            point1 = point2 = null;
+            double dx = center1.X - center0.X, dy = center1.Y - center0.Y;
+            double d = Math.Sqrt(dx * dx + dy * dy);
+            if (d < double.Epsilon || d > radius0.Value + radius1.Value || d < Math.Abs(radius0.Value - radius1.Value))
+                return false;
+            double a = (radius0.Value * radius0.Value - radius1.Value * radius1.Value + d * d) / (2 * d);
+            double h = Math.Sqrt(Math.Max(0, radius0.Value * radius0.Value - a * a));
+            double x = center0.X + a * dx / d, y = center0.Y + a * dy / d;
+            point1 = new XYZ(x + h * dy / d, y - h * dx / d, center0.Z);
+            point2 = new XYZ(x - h * dy / d, y + h * dx / d, center0.Z);
+            return true;
+        }
+
+        /// <summary>
         /// Plan area of the polygon through the points (shoelace formula), whatever their order.
         /// </summary>
         public static SquareMeter Calc2DArea(List<IHasXYZ> points)

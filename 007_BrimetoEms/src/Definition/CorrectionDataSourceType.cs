@@ -21,5 +21,14 @@ namespace Brimeto.Ems.Definition
         BrimetoHub,
         RTXViaIP,
         PPPService,            ///< e.g. ITrans.
+        RTXTest,
+        // Other names the app uses.
+        RTXNetwork = RTXViaIP,
+        RTKNetwork = NTRIP,
+        RTKNetworkRelay = DirectIP,
+        RTKNetworkFreeRelay = DirectIPBase,
+        Bluetooth = BluetoothRover,
+        Controller = BluetoothBase,
+        Direct = RadioBase,
     };
 }

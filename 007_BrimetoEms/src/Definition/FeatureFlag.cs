@@ -28,5 +28,7 @@ namespace Brimeto.Ems.Definition
         Any = All,
         Control = ControlPoint,
         Stakeout = Stakeouted,
+        Point = Imported,
+        SPS = Measured,
     }
 }

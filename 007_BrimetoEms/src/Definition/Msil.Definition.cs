@@ -263,7 +263,8 @@ namespace Brimeto.Ems.Definition
         SBASSatellite,
         // Other names the callers use.
         DataLink_InternalRadio = InternalRadio,
-        DataLink_ExternalRadio = ExternalRadio
+        DataLink_ExternalRadio = ExternalRadio,
+        DataLink_Cellular = InternalModem
     }
 
     public enum MeasurementMode

@@ -4,6 +4,7 @@ using Brimeto.Ems.Base;
 using Brimeto.Ems.Base.Interfaces;
 using Brimeto.Ems.Cogo;
 using Brimeto.Ems.Cross;
+using Brimeto.Ems.Definition;
 using Brimeto.Ems.Units;
 
 namespace Brimeto.Ems.Geometries
@@ -20,6 +21,12 @@ namespace Brimeto.Ems.Geometries
             Center = center;
             Radius = radius;
             Coordinates = coordinates ?? new List<Coordinate>();
+        }
+
+        public Circle(double x, double y, double z, double radius, CoordinateType coordinateType, List<Coordinate> coordinates,
+            double latitude = Double.NaN, double longitude = Double.NaN, double height = Double.NaN)
+            : this(new CoordinateZ(x, y, z, coordinateType, latitude, longitude, height), radius, coordinates)
+        {
         }
 
         public Coordinate Center { get; private set; }

@@ -75,7 +75,7 @@ namespace Brimeto.Ems.Lsi
         /// <summary>
         /// Creates the metadata object only. AddDataSet stores it.
         /// </summary>
-        IDataSetMetadata CreateDataSet(string name, int srid, DataSetType type = DataSetType.Vector);
+        IDataSetMetadata CreateDataSet(string name, int srid = Defaults.Id, DataSetType type = DataSetType.Vector);
 
         /// <summary>
         /// Return all datasets that are of any of the specified DataSetTypes and

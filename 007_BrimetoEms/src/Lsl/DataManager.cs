@@ -347,7 +347,7 @@ namespace Brimeto.Ems.Lsl
 			return ReturnCode.Error_Internal_OperationFailed;
 		}
 
-		public IDataSetMetadata CreateDataSet(string name, int srid, DataSetType type = DataSetType.Vector)
+		public IDataSetMetadata CreateDataSet(string name, int srid = Defaults.Id, DataSetType type = DataSetType.Vector)
 		{
 			Requires.NotNullOrWhiteSpace(name, nameof(name));
 

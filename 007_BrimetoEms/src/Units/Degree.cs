@@ -42,6 +42,11 @@ namespace Brimeto.Ems.Units
             return new Degree(value);
         }
 
+        public static Degree operator +(Degree degree, double value)
+        {
+            return new Degree(degree.Value + value);
+        }
+
         public static explicit operator Radian(Degree degree)
         {
             return new Radian(ToRadian(degree.Value));

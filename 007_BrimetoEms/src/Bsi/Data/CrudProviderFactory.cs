@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Composition;
 using System.Linq;
 using Brimeto.Ems.Cross;
+using Brimeto.Ems.DomainModel;
+using Brimeto.Ems.DomainModel.CoreX;
 
 namespace Brimeto.Ems.Bsi.Data
 {
@@ -87,6 +89,8 @@ namespace Brimeto.Ems.Bsi.Data
                     // call creates and opens another.
                     if (crudProvider != null && crudProvider.Open(parameter))
                     {
+                        if (parameter == _defaultCrudPath)
+                            CreateTables(crudProvider);
                         _cruds.Add(parameter, crudProvider);
                     }
 
@@ -95,6 +99,30 @@ namespace Brimeto.Ems.Bsi.Data
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// The tables of the domain entities in the default database; tables already there keep
+        /// their rows and get the columns they lack. StyleEntity shares Entity_Config with
+        /// ConfigEntity and nothing stores styles, so the config table is made from ConfigEntity.
+        /// </summary>
+        private static void CreateTables(ICrudProvider crud)
+        {
+            crud.CreateTable<ConfigEntity>();
+            crud.CreateTable<AntennaEntity>();
+            crud.CreateTable<DataSetEntity>();
+            crud.CreateTable<FeatureEntity>();
+            crud.CreateTable<AreaEntity>();
+            crud.CreateTable<CrsEntity>();
+            crud.CreateTable<SiteEntity>();
+            crud.CreateTable<DatumEntity>();
+            crud.CreateTable<EllipsoidEntity>();
+            crud.CreateTable<GeoidModelEntity>();
+            crud.CreateTable<ZoneGroupEntity>();
+            crud.CreateTable<ZoneEntity>();
+            crud.CreateTable<ShiftGridEntity>();
+            crud.CreateTable<ProjectionGridEntity>();
+            crud.CreateTable<DBVersionEntity>();
         }
 
         public void Dispose()

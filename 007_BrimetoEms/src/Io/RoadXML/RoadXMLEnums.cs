@@ -3,14 +3,16 @@ namespace Brimeto.Ems.Io.RoadXML
 	public enum CrosssectionInterpolationMethodType
 	{
 		Elevation = 0,
-		CrossSlope = 1
+		CrossSlope = 1,
+		Template = 2
 	}
 
 	public enum DefinitionType
 	{
 		Road = 0,
 		Alignment = 1,
-		Polyline = 2
+		Polyline = 2,
+		DefinedInLocalCoordinateSystem = 3
 	}
 
 	public enum DirectionType
@@ -29,13 +31,15 @@ namespace Brimeto.Ems.Io.RoadXML
 		EndCoordinates = 5,
 		ExistingPoint = 6,
 		EndCoordinatesAndCentrePointCoordinates = 7,
-		ExistingPointAndCentrePoint = 8
+		ExistingPointAndCentrePoint = 8,
+		NorthEastAzLenRad = 9
 	}
 
 	public enum HorizKeyinSpiralMethodType
 	{
 		RadiusAndLength = 0,
-		RadiusAndEndStation = 1
+		RadiusAndEndStation = 1,
+		NorthEastAzLenRadInOut = 2
 	}
 
 	public enum HorizKeyinStraightMethodType
@@ -43,7 +47,8 @@ namespace Brimeto.Ems.Io.RoadXML
 		AzimuthAndLength = 0,
 		AzimuthAndEndStation = 1,
 		UserDefinedCoordinates = 2,
-		ExistingPoint = 3
+		ExistingPoint = 3,
+		NorthEastLength = 4
 	}
 
 	public enum HorizontalElementType
@@ -52,7 +57,9 @@ namespace Brimeto.Ems.Io.RoadXML
 		EntrySpiral = 1,
 		ExitSpiral = 2,
 		Straight = 3,
-		Line = Straight
+		Line = Straight,
+		Spiral = 4,
+		SpiralCompound = 5
 	}
 
 	public enum PICurveType
@@ -60,19 +67,26 @@ namespace Brimeto.Ems.Io.RoadXML
 		PI = 0,
 		Circular = 1,
 		SpiralArcSpiral = 2,
-		SpiralSpiral = 3
+		SpiralSpiral = 3,
+		// Other names the callers use.
+		Tangent = PI,
+		SimpleCurve = Circular,
+		CompoundCurve = SpiralArcSpiral,
+		Spiral = SpiralSpiral
 	}
 
 	public enum PIKeyinMethodType
 	{
 		UserDefinedCoordinates = 0,
-		ExistingPoint = 1
+		ExistingPoint = 1,
+		PI = UserDefinedCoordinates
 	}
 
 	public enum RoadStartMethodType
 	{
 		UserDefinedCoordinates = 0,
-		ExistingPoint = 1
+		ExistingPoint = 1,
+		NorthEast = UserDefinedCoordinates
 	}
 
 	/// <summary>
@@ -84,7 +98,8 @@ namespace Brimeto.Ems.Io.RoadXML
 		Cubic = 1,
 		Bloss = 2,
 		KoreanCubicParabola = 3,
-		NSWCubicParabola = 4
+		NSWCubicParabola = 4,
+		SevenParameter = 5
 	}
 
 	/// <summary>
@@ -94,7 +109,8 @@ namespace Brimeto.Ems.Io.RoadXML
 	{
 		UserDefined = 0,
 		None = 1,
-		Interpolate = 2
+		Interpolate = 2,
+		AdvanceTemplate = UserDefined
 	}
 
 	public enum VerticalElementType
@@ -112,6 +128,7 @@ namespace Brimeto.Ems.Io.RoadXML
 	public enum VerticalKeyinMethodType
 	{
 		VPI = 0,
-		StartAndEndPoints = 1
+		StartAndEndPoints = 1,
+		StationAndElevation = VPI
 	}
 }

@@ -1,9 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Threading;
+using App.Services.ImportExport;
 using App.Services.Interface;
 using App.Services.Poco;
 using Brimeto.Ems;
+using Brimeto.Ems.Bsi.Data;
+using Brimeto.Ems.Definition;
+using Brimeto.Ems.Io.RoadXML;
+using Brimeto.Ems.Lsi;
+using Brimeto.Ems.Units;
 using Xunit;
 
 namespace Tests
@@ -14,46 +22,153 @@ namespace Tests
     {
     }
 
-    [Collection("PlatBase")]
-    public class AppServicesTests
+    /// <summary>
+    /// Test double for 008's RoadFileHoster, which does not compile yet (its RoadXML schema waits
+    /// on the RoadXML work): the import/export manager takes one, and these tests read no roads.
+    /// </summary>
+    [System.Composition.Export(typeof(IRoadXMLHoster))]
+    public class NoRoadXMLHoster : IRoadXMLHoster
     {
+        public BrimetoRoad ReadRxl(string path) { return null; }
+
+        public bool WriteRxl(string path, BrimetoRoad roadInfo) { return false; }
+    }
+
+    [Collection("PlatBase")]
+    public class AppServicesTests : IDisposable
+    {
+        private readonly string home = Environment.GetEnvironmentVariable("HOME");
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "appservices-" + Guid.NewGuid().ToString("N"));
+
         // Start-up as SplashScreenActivity.InitPlateau does it, with the data folder in a temporary
         // folder: SpecialFolder.Personal is HOME/Documents here, and empty (the working folder)
-        // when that folder is missing. Only the services whose files and imports build today are
-        // asked for; the others wait on 007's and 008's missing members.
+        // when that folder is missing.
+        public AppServicesTests()
+        {
+            Directory.CreateDirectory(Path.Combine(folder, "Documents"));
+            Environment.SetEnvironmentVariable("HOME", folder);
+            Start();
+        }
+
+        public void Dispose()
+        {
+            PlatBase.Reset();
+            Environment.SetEnvironmentVariable("HOME", home);
+            Directory.Delete(folder, true);
+        }
+
+        // "Tests" adds the road-file double above; everything else is as the app composes it.
+        private static void Start()
+        {
+            PlatBase.Reset();
+            PlatBase.StartWithAssemblies(new[] { "App.Services", "Tests" });
+        }
+
         [Fact]
         public void InitPlateau_ComposesTheServicesOfAppServices()
         {
-            var home = Environment.GetEnvironmentVariable("HOME");
-            var folder = Path.Combine(Path.GetTempPath(), "appservices-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(folder, "Documents"));
-            Environment.SetEnvironmentVariable("HOME", folder);
-            PlatBase.Reset();
-            try
+            // ICommunicateService waits on 008's DeviceControl (IDeviceControl), which does not
+            // compile yet; IImportExportService and IRoadService compose here through the road-file
+            // double only (008's RoadFileHoster does not compile yet).
+            Assert.All(new object[]
             {
-                PlatBase.StartWithAssemblies(new[] { "App.Services" });
+                PlatBase.GetService<IJobService>(), PlatBase.GetService<ISystemSettingService>(),
+                PlatBase.GetService<ICoordSysService>(), PlatBase.GetService<IAtomSurveyService>(),
+                PlatBase.GetService<IStakeoutService>(), PlatBase.GetService<IDataService>(),
+                PlatBase.GetService<IPositioningService>(), PlatBase.GetService<IImportExportService>(),
+                PlatBase.GetService<ICalculationService>(), PlatBase.GetService<IAtomCogoService>(),
+                PlatBase.GetService<IUnitService>(), PlatBase.GetService<IInstrumentService>(),
+                PlatBase.GetService<IReceiverService>(), PlatBase.GetService<ITotalStationService>(),
+                PlatBase.GetService<IAntennaService>(), PlatBase.GetService<IUpdateService>(),
+                PlatBase.GetService<IAgreementService>(), PlatBase.GetService<IUtilService>(),
+                PlatBase.GetService<IRoadService>(), PlatBase.GetService<ITargetService>(),
+                PlatBase.GetService<IOpticalAlgorithmService>(), PlatBase.GetService<IDataEnvironmentService>(),
+            }, Assert.NotNull);
 
-                var calculation = PlatBase.GetService<ICalculationService>();
-                var unit = PlatBase.GetService<IUnitService>();
-                Assert.NotNull(calculation);
-                Assert.NotNull(unit);
+            var calculation = PlatBase.GetService<ICalculationService>();
+            var unit = PlatBase.GetService<IUnitService>();
 
-                // The composed service does its work: a pure shift of 10 m north, 5 m east.
-                var pairs = new List<Tuple<PointPoco, PointPoco>>
-                {
-                    Tuple.Create(new PointPoco { North = 100, East = 200 }, new PointPoco { North = 110, East = 205 }),
-                    Tuple.Create(new PointPoco { North = 300, East = 200 }, new PointPoco { North = 310, East = 205 }),
-                };
-                Assert.True(calculation.CalculatePlaneTrans(pairs, out var adjustment, out var param4));
-                Assert.NotNull(adjustment);
-                Assert.Equal(12.5125, unit.ToDegree("12 30 45"), 9);
-            }
-            finally
+            // The composed service does its work: a pure shift of 10 m north, 5 m east.
+            var pairs = new List<Tuple<PointPoco, PointPoco>>
             {
-                PlatBase.Reset();
-                Environment.SetEnvironmentVariable("HOME", home);
-                Directory.Delete(folder, true);
+                Tuple.Create(new PointPoco { North = 100, East = 200 }, new PointPoco { North = 110, East = 205 }),
+                Tuple.Create(new PointPoco { North = 300, East = 200 }, new PointPoco { North = 310, East = 205 }),
+            };
+            Assert.True(calculation.CalculatePlaneTrans(pairs, out var adjustment, out var param4));
+            Assert.NotNull(adjustment);
+            Assert.Equal(12.5125, unit.ToDegree("12 30 45"), 9);
+        }
+
+        [Fact]
+        public void JobWithCoordinateSystem_IsStoredAndReopenedAfterARestart()
+        {
+            var coordSys = PlatBase.GetService<ICoordSysService>();
+            // The app asks for the last job at start, which makes the entry that opening updates.
+            Assert.Equal("", PlatBase.GetService<IJobService>().GetJobLastOpened().Name ?? "");
+            var created = PlatBase.GetService<IJobService>().Create(new JobPoco { Name = "J1", CoordSys = new CoordSysPoco("UTM", "33 North", coordSys) });
+            Assert.Equal(ReturnCode.New_Configuration_Created, created.Status);
+            Assert.NotEqual(0, new CoordSysPoco("UTM", "33 North", coordSys).Id);
+            // A second job of the same name is refused.
+            Assert.NotEqual(ReturnCode.New_Configuration_Created, PlatBase.GetService<IJobService>().Create(new JobPoco { Name = "J1" }).Status);
+
+            Start();
+            var jobs = PlatBase.GetService<IJobService>();
+            Assert.Equal("J1", jobs.GetJobLastOpened().Name);
+            var job = jobs.Open(new NamePoco { Name = "J1" });
+            Assert.Equal(("UTM", "33 North"), (job.CoordSys.SystemName, job.CoordSys.ZoneName));
+            Assert.Equal(new CoordSysPoco("UTM", "33 North", PlatBase.GetService<ICoordSysService>()).Id, job.CoordSys.Id);
+            Assert.Equal("J1", jobs.GetActiveJob().Name);
+        }
+
+        [Fact]
+        public void PointsExportedToDxf_ImportBackWithTheirNamesCodesAndCoordinates()
+        {
+            var data = PlatBase.GetService<IDataService>();
+            var importExport = PlatBase.GetService<IImportExportService>();
+            var crs = PlatBase.GetService<ICoordSysService>().GetCoordSys("UTM", "33 North");
+            var layer = data.CreateDataSet("points", 0, DataSetType.Vector);
+            var points = new List<PointPoco>
+            {
+                new PointPoco { Name = "P1", Code = "TREE", North = 5500000.25, East = 400000.5, Elevation = 12.5, DataSetId = layer.Id, CoordinateType = CoordinateType.Grid },
+                new PointPoco { Name = "P2", Code = "", North = 5500010, East = 400020.75, Elevation = 13, DataSetId = layer.Id, CoordinateType = CoordinateType.Grid },
+            };
+            Assert.True(data.SavePoints(points, crs, crs, true).Status.IsSuccess());
+
+            string path = Path.Combine(folder, "points.dxf");
+            var exported = importExport.ExportToAsync(path, new[] { layer.Id }, 0, crs, new DxfExporter(ImportExportDxfVersion.R2000) { ExportPointsAsBlocks = true }, CancellationToken.None, DistanceType.Meter, FeatureFlag.All).Result;
+            Assert.Equal((ReturnCode.Ok_Created, 2), (exported.OpResult, exported.CorrectCount));
+
+            var back = data.CreateDataSet("back", 0, DataSetType.Vector);
+            var imported = importExport.ImportFromAsync(path, back, crs.Id, false, false, new DxfImporter(), CancellationToken.None, DistanceType.Meter, AngleType.Decimal).Result;
+            Assert.Equal((ReturnCode.Ok_Created, 2, 0), (imported.OpResult, imported.CorrectCount, imported.ErrorCount));
+            var read = data.ListPointsOfDataLayer(back.Id, false, crs).OrderBy(p => p.Name).ToList();
+            Assert.Equal(new[] { "P1", "P2" }, read.Select(p => p.Name));
+            Assert.Equal("TREE", read[0].Code);
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.Equal(points[i].North, read[i].North, 6);
+                Assert.Equal(points[i].East, read[i].East, 6);
+                Assert.Equal(points[i].Elevation, read[i].Elevation, 6);
             }
+        }
+
+        [Fact]
+        public void SettingsAreRowsOfTheConfigTable_UnderTheEntityColumnNames()
+        {
+            var config = PlatBase.GetManager<IConfigureManager>();
+            Assert.True(config.Add("Units", "metre").IsSuccess());
+            Assert.True(config.Update("Units", "foot").IsSuccess());
+            Assert.Equal(ReturnCode.Error_Logic_NotFound, config.Update("Missing", "x"));
+
+            var crud = PlatBase.GetDenpendency<ICrudProviderFactory>().GetOrCreate(CrudProviderType.SQLite);
+            Assert.Equal("foot", crud.ExecuteScalar<string>("select Value from Entity_Config where Name = ?", "Units"));
+            Assert.Equal(new[] { "CreateTime", "Name", "ReadOnly", "UpdateTime", "Value" },
+                crud.ExecuteScalar<string>("select group_concat(name) from pragma_table_info('Entity_Config')").Split(',').OrderBy(n => n));
+            Assert.Equal(1, crud.ExecuteScalar<int>("select count(*) from sqlite_master where type = 'table' and name = 'Entity_Feature'"));
+
+            Start();
+            Assert.True(PlatBase.GetManager<IConfigureManager>().TryGetValue("Units", out string value).IsSuccess());
+            Assert.Equal("foot", value);
         }
     }
 }

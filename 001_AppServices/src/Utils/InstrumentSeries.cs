@@ -15,6 +15,9 @@ namespace App.Services.Utils {
         SPS,
         R2,
         R10,
-        R12
+        R12,
+        TSC3,
+        Slate,
+        Series_600_m
     }
 }

@@ -8,10 +8,11 @@ namespace Brimeto.Ems.Definition
         LLH = 0,      ///< Latitude, longitude, ellipsoidal height
         NEE = 1,      ///< North, east, elevation/height
         XYZ = 2,      ///< ECEF XYZ
-        Local = 3,
-        LocalGridStandard = 4,
-        Unknown = 5,
-        // Other names the callers use for the same kinds.
+        // Other names the callers use for the same kinds. App.Services reads Unknown as
+        // latitude/longitude and LocalGridStandard (and the DXF importer's Local) as north/east.
+        Unknown = LLH,
+        Local = NEE,
+        LocalGridStandard = NEE,
         Geographic = LLH,
         Geo = LLH,
         LatLong = LLH,

@@ -180,7 +180,7 @@ namespace Brimeto.Ems.Lsl
                     // both sides are plain values.
                     if ((entities.Count > 10000) | isEnd)
                     {
-                        if (crud.Create(entities) != Constants.DBCreateFailed)
+                        if (crud.Create<FeatureEntity>(entities) != Constants.DBCreateFailed)
                         {
                             // Ids are only known after Create, so they are collected after the
                             // insert for a possible rollback.
@@ -208,7 +208,7 @@ namespace Brimeto.Ems.Lsl
                 // without hitting the flush condition.
                 if (entities.Count != 0)
                 {
-                    if (crud.Create(entities) != Constants.DBCreateFailed)
+                    if (crud.Create<FeatureEntity>(entities) != Constants.DBCreateFailed)
                     {
                         correct.AddRange(entities.Select(x => x.Id));
                     }

@@ -153,6 +153,24 @@ namespace Tests
         }
 
         [Fact]
+        public void CogoPoints_ByTurnedAngleAndByTwoDistances()
+        {
+            var cogo = PlatBase.GetService<IAtomCogoService>();
+            var start = new GeometryPointPoco { North = 100, East = 200, Elevation = 10 };
+            // Backsight due north, turned 90 degrees clockwise: 30 m east, 2 m up.
+            var p = cogo.CalcPoint(start, new GeometryPointPoco { North = 150, East = 200 }, 30, 2, 90);
+            Assert.Equal((100.0, 230.0, 12.0), (Math.Round(p.North, 9), Math.Round(p.East, 9), p.Elevation));
+
+            // Circles of 5 m around points 8 m apart meet 4 m along and 3 m to each side.
+            Assert.True(cogo.CalcPoint(start, 5, new GeometryPointPoco { North = 100, East = 208 }, 5, out var a, out var b));
+            Assert.Equal(new[] { (97.0, 204.0), (103.0, 204.0) }, new[] { a, b }.Select(q => (Math.Round(q.North, 9), Math.Round(q.East, 9))).OrderBy(q => q));
+            // Touching circles give one point; circles apart give none.
+            Assert.True(cogo.CalcPoint(start, 4, new GeometryPointPoco { North = 100, East = 208 }, 4, out a, out b));
+            Assert.Null(b);
+            Assert.False(cogo.CalcPoint(start, 3, new GeometryPointPoco { North = 100, East = 208 }, 3, out a, out b));
+        }
+
+        [Fact]
         public void SettingsAreRowsOfTheConfigTable_UnderTheEntityColumnNames()
         {
             var config = PlatBase.GetManager<IConfigureManager>();

@@ -10,7 +10,7 @@ namespace Tests
         [Fact]
         public void MockTotalStationMeasuresAnglesAndTheSameDistanceToItsPrism()
         {
-            using (var sensor = ConnectMockSensor("Brimeto.Ssi.Driver.MockTotalStation", "BrimetoMockTS"))
+            using (var sensor = ConnectMockSensor(TotalStationDriver, "BrimetoMockTS"))
             {
                 var measurement = sensor.GetInterface<ISsiMeasurement>();
                 var onTarget = measurement.Measure(new MeasurementSettings(MeasurementType.AngleAndDistanceOnTarget));

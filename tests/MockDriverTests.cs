@@ -4,9 +4,11 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
+using Android.App;
 using Brimeto.Ssi;
 using Brimeto.Ssi.Connection;
 using Brimeto.Ssi.DriverCommon;
+using Brimeto.Ssi.DriverManagement;
 using Brimeto.Ssi.Interfaces.Gnss;
 using Brimeto.Ssi.Interfaces.Gnss.Positioning;
 using Brimeto.Ssi.Interfaces.Gnss.Rtk;
@@ -16,37 +18,52 @@ namespace Tests
 {
     public partial class MockDriverTests
     {
-        // What the driver manager hands a driver under LicensingMode.None: no licence server is
-        // asked, so the licence grants no licensed feature.
-        class UnlicensedApplicationLicense : IApplicationLicense
+        const string GnssDriver = "Brimeto.Ssi.Driver.CarpoBased.Driver.RSeries.Android";
+        const string TotalStationDriver = "Brimeto.Ssi.Driver.CarpoBased.Driver.M3.Android";
+
+        // The setting that has this machine's mocks answer for the drivers 008 loads by name.
+        static MockDriverTests()
         {
-            public bool IsTotalStationAdvancedAllowed()
-            {
-                return false;
-            }
+            Environment.SetEnvironmentVariable("SSI_DRIVER_STANDINS", GnssDriver + "=Brimeto.Ssi.Driver.MockGnss;"
+                + "Brimeto.Ssi.Driver.CarpoBased.Driver.SP80.Android=Brimeto.Ssi.Driver.MockGnss;" + TotalStationDriver + "=Brimeto.Ssi.Driver.MockTotalStation");
         }
 
-        // Loads a driver assembly as the SDK's driver manager does: the class marked [SensorDriver]
-        // names its description; the driver is built through its non-public constructor with the
-        // application's licence, then asked for a sensor, which is connected virtually.
+        // Loads a driver as 008's StartDriver does: the SDK's driver manager registers the assembly
+        // loaded by name and hands the driver on through NewDriver; its sensor is then connected virtually.
         static SensorBase ConnectMockSensor(string assemblyName, string licenseName)
         {
-            var driverType = Assembly.Load(assemblyName).GetTypes().Single(t => t.GetCustomAttribute<SensorDriverAttribute>() != null);
-            var information = (IDriverInformation)Activator.CreateInstance(driverType.GetCustomAttribute<SensorDriverAttribute>().DriverInformationType, nonPublic: true);
-            Assert.Equal(licenseName, information.LicenseName);
-            var driver = (DriverBase)Activator.CreateInstance(driverType, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public,
-                null, new object[] { new UnlicensedApplicationLicense() }, null);
-            Assert.Equal(licenseName, driver.LicenseName);
-            var sensor = (SensorBase)driver.CreateSensor();
+            var driverManager = new DriverManager(LicensingMode.None, IsvDetails.Developer, Application.Context);
+            driverManager.RegisterDriverAssembly(Assembly.Load(assemblyName));
+            SensorBase sensor = null;
+            driverManager.NewDriver += (o, e) =>
+            {
+                Assert.Equal(licenseName, ((DriverBase)e.Driver).LicenseName);
+                sensor = (SensorBase)e.Driver.CreateSensor();
+            };
             sensor.Connect(new ConnectionSettings(ConnectionType.Virtual, new IConnectionParameter[0]));
             Assert.Equal(ConnectionState.Connected, sensor.ConnectionState);
             return sensor;
         }
 
+        // 008 loads the GNSS driver under AdminPc: the licence service refuses the mock's licence.
+        [Fact]
+        public void MockGnssUnderTheGnssDriverNameIsRefusedWithoutTheLicenceService()
+        {
+            var driverManager = new DriverManager(LicensingMode.AdminPc, IsvDetails.Developer, Application.Context);
+            driverManager.RegisterDriverAssembly(Assembly.Load(GnssDriver));
+            var refusals = new List<LicenseExceptionEventArgs>();
+            int drivers = 0;
+            driverManager.LicenseException += (o, e) => refusals.Add(e);
+            driverManager.NewDriver += (o, e) => drivers++;
+
+            Assert.Equal(0, drivers);
+            Assert.Equal("BrimetoMockGnss", Assert.Single(refusals).DriverInformation.LicenseName);
+        }
+
         [Fact]
         public void MockSensorOffersItsFeaturesOnlyWhileConnected()
         {
-            using (var sensor = ConnectMockSensor("Brimeto.Ssi.Driver.MockGnss", "BrimetoMockGnss"))
+            using (var sensor = ConnectMockSensor(GnssDriver, "BrimetoMockGnss"))
             {
                 Assert.Equal(11, sensor.ListSupportedInterfaceTypes().Count());
                 Assert.Throws<AlreadyConnectedException>(() => sensor.Connect(new ConnectionSettings(ConnectionType.Virtual, new IConnectionParameter[0])));
@@ -69,7 +86,7 @@ namespace Tests
         [Fact]
         public void MockGnssStreamsAutonomousPositionsAroundItsStartHeight()
         {
-            using (var sensor = ConnectMockSensor("Brimeto.Ssi.Driver.MockGnss", "BrimetoMockGnss"))
+            using (var sensor = ConnectMockSensor(GnssDriver, "BrimetoMockGnss"))
             {
                 var positioning = sensor.GetInterface<ISsiPositioning>();
                 var updates = new List<IObservationContainer>();
@@ -108,7 +125,7 @@ namespace Tests
         [Fact]
         public void MockGnssSurveyOverNtripGivesRtkFixedPositionsUntilEnded()
         {
-            using (var sensor = ConnectMockSensor("Brimeto.Ssi.Driver.MockGnss", "BrimetoMockGnss"))
+            using (var sensor = ConnectMockSensor(GnssDriver, "BrimetoMockGnss"))
             {
                 var rtk = sensor.GetInterface<ISsiRtkSurvey>();
                 var states = new List<SurveyState>();

@@ -1,7 +1,9 @@
 // Stand-in for the instrument maker's SDK, namespace Brimeto.Ssi.DriverManagement: the driver
 // manager that finds the drivers in the assemblies the application registers, has their licences
 // granted and creates them. Written from the callers in this repository. Licences are asked of the
-// licence service (Brimeto.Licensing), whose stand-in grants none.
+// licence service (Brimeto.Licensing), whose stand-in grants none. The instrument drivers the
+// application loads by name are not on this machine: SSI_DRIVER_STANDINS ("name=assembly;...") names
+// the assembly that answers for each (see DriverManager's static constructor).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -95,6 +97,20 @@ namespace Brimeto.Ssi.DriverManagement
         private readonly Context context;
         private EventHandler<NewDriverEventArgs> newDriver;
         private EventHandler<LicenseExceptionEventArgs> licenseException;
+
+        /// <summary>
+        /// A driver assembly the application loads by name and this machine lacks is answered by the
+        /// stand-in assembly SSI_DRIVER_STANDINS names for it ("name=assembly;name=assembly").
+        /// </summary>
+        static DriverManager()
+        {
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
+            {
+                var standIn = (Environment.GetEnvironmentVariable("SSI_DRIVER_STANDINS") ?? string.Empty).Split(';')
+                    .Select(p => p.Split('=')).FirstOrDefault(p => p.Length == 2 && p[0].Trim() == new AssemblyName(args.Name).Name);
+                return standIn == null ? null : Assembly.Load(standIn[1].Trim());
+            };
+        }
 
         public DriverManager(LicensingMode licensingMode, IsvDetails isvDetails, Context context)
         {

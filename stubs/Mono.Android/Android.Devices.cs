@@ -1,6 +1,6 @@
 // Stand-in for Mono.Android's device APIs (Android.Bluetooth, Android.Hardware(.Usb/.Camera2), Android.Net(.Wifi),
 // Android.Locations, Android.Telephony, Android.Speech.Tts, Android.Media): what a phone reports when no Bluetooth,
-// USB, Wi-Fi or mobile network is attached and no position is known.
+// USB, Wi-Fi or mobile network is attached; Devices.Settings.cs adds the positions and Bluetooth devices a setting names.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -12,8 +12,8 @@ namespace Android.Bluetooth
     public enum State { Off = 10, TurningOn = 11, On = 12, TurningOff = 13, Disconnected = 0, Connecting = 1, Connected = 2, Disconnecting = 3 }
     public enum Bond { None = 10, Bonding = 11, Bonded = 12 }
 
-    /// <summary>The phone's Bluetooth adapter: switched off, nothing paired, and discovery finds no device.</summary>
-    public sealed class BluetoothAdapter : Java.Lang.Object
+    /// <summary>The phone's Bluetooth adapter, switched off at first.</summary>
+    public sealed partial class BluetoothAdapter : Java.Lang.Object
     {
         public const string ActionStateChanged = "android.bluetooth.adapter.action.STATE_CHANGED";
         public const string ActionDiscoveryStarted = "android.bluetooth.adapter.action.DISCOVERY_STARTED";
@@ -44,14 +44,6 @@ namespace Android.Bluetooth
             Android.App.AndroidHost.SendBroadcast(i);
             return true;
         }
-        /// <summary>Discovery starts and finishes at once: no device is in range.</summary>
-        public bool StartDiscovery()
-        {
-            if (!IsEnabled) return false;
-            Android.App.AndroidHost.SendBroadcast(new Intent(ActionDiscoveryStarted));
-            Android.App.AndroidHost.SendBroadcast(new Intent(ActionDiscoveryFinished));
-            return true;
-        }
         public bool CancelDiscovery() { IsDiscovering = false; return true; }
         public BluetoothDevice GetRemoteDevice(string address)
         {
@@ -62,16 +54,14 @@ namespace Android.Bluetooth
             IsEnabled ? new BluetoothServerSocket() : throw new Java.IO.IOException("Bluetooth is off");
     }
 
-    /// <summary>A remote device by address; none is ever in range, so connecting fails.</summary>
-    public sealed class BluetoothDevice : Java.Lang.Object
+    /// <summary>A remote device by address; connecting fails, as no device answers.</summary>
+    public sealed partial class BluetoothDevice : Java.Lang.Object
     {
         public const string ActionFound = "android.bluetooth.device.action.FOUND";
         public const string ActionBondStateChanged = "android.bluetooth.device.action.BOND_STATE_CHANGED";
         public const string ExtraDevice = "android.bluetooth.device.extra.DEVICE";
         internal BluetoothDevice(string address) { Address = address; }
         public string Address { get; }
-        public string Name => null;
-        public Bond BondState => Bond.None;
         public bool SetPin(byte[] pin) => false;
         public BluetoothSocket CreateRfcommSocketToServiceRecord(Java.Util.UUID uuid) => new BluetoothSocket(this);
         public BluetoothSocket CreateInsecureRfcommSocketToServiceRecord(Java.Util.UUID uuid) => new BluetoothSocket(this);
@@ -331,14 +321,10 @@ namespace Android.Locations
         public interface IListener : IJavaObject { void OnGpsStatusChanged([GeneratedEnum] GpsEvent e); }
     }
 
-    /// <summary>The phone's location service with no GPS fix and no network position: providers are off, nothing is reported.</summary>
-    public class LocationManager : Java.Lang.Object
+    /// <summary>The phone's location service with no network position.</summary>
+    public partial class LocationManager : Java.Lang.Object
     {
         public const string GpsProvider = "gps";
-        public bool IsProviderEnabled(string provider) => false;
-        public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener) { }
-        public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener, Looper looper) { }
-        public void RemoveUpdates(ILocationListener listener) { }
         public bool AddGpsStatusListener(GpsStatus.IListener listener) => true;
         public void RemoveGpsStatusListener(GpsStatus.IListener listener) { }
         public GpsStatus GetGpsStatus(GpsStatus status) => status ?? new GpsStatus();

@@ -24,48 +24,48 @@ namespace Brimeto.Ems.IoImpl.ShapeFile
             Shape ret = null;
             switch (shpObj.shpType)
             {
-                case ShapeType.SHPT_NULL:
+                case ShapeType.NullShape:
                     ret = new ShapeNull(dbfTypeBuilder, shpObj, meta);
                     break;
-                case ShapeType.SHPT_POINT:
+                case ShapeType.Point:
                     ret = new ShapePoint(dbfTypeBuilder, shpObj, meta);
                     break;
-                case ShapeType.SHPT_ARC:
+                case ShapeType.PolyLine:
                     ret = new ShapePolyLine(dbfTypeBuilder, shpObj, meta);
                     break;
-                case ShapeType.SHPT_POLYGON:
+                case ShapeType.Polygon:
                     ret = new ShapePolygon(dbfTypeBuilder, shpObj, meta);
                     break;
-                case ShapeType.SHPT_MULTIPOINT:
+                case ShapeType.MultiPoint:
                     ret = new ShapeMultiPoint(dbfTypeBuilder, shpObj, meta);
                     break;
-                case ShapeType.SHPT_POINTZ:
+                case ShapeType.PointZ:
                     ret = new ShapePointZ(dbfTypeBuilder, shpObj, meta);
                     break;
-                case ShapeType.SHPT_ARCZ:
+                case ShapeType.PolyLineZ:
                     ret = new ShapePolyLineZ(dbfTypeBuilder, shpObj, meta);
                     break;
 
-                case ShapeType.SHPT_POLYGONZ:
+                case ShapeType.PolygonZ:
                     ret = new ShapePolygonZ(dbfTypeBuilder, shpObj, meta);
                     break;
-                case ShapeType.SHPT_MULTIPOINTZ:
+                case ShapeType.MultiPointZ:
                     ret = new ShapeMultiPointZ(dbfTypeBuilder, shpObj, meta);
                     break;
-                case ShapeType.SHPT_POINTM:
+                case ShapeType.PointM:
                     ret = new ShapePointM(dbfTypeBuilder, shpObj, meta);
                     break;
-                case ShapeType.SHPT_ARCM:
+                case ShapeType.PolyLineM:
                     ret = new ShapePolyLineM(dbfTypeBuilder, shpObj, meta);
                     break;
 
-                case ShapeType.SHPT_POLYGONM:
+                case ShapeType.PolygonM:
                     ret = new ShapePolygonM(dbfTypeBuilder, shpObj, meta);
                     break;
-                case ShapeType.SHPT_MULTIPOINTM:
+                case ShapeType.MultiPointM:
                     ret = new ShapeMultiPointM(dbfTypeBuilder, shpObj, meta);
                     break;
-                case ShapeType.SHPT_MULTIPATCH:
+                case ShapeType.MultiPatch:
                     ret = new ShapeMultiPatch(dbfTypeBuilder, shpObj, meta);
                     break;
                 default:

@@ -169,7 +169,7 @@ namespace Brimeto.Ems.IoImpl.ShapeFile
         public int WriteObject(IShape s)
         {
             // Only shapes of the file's type or null shapes are accepted.
-            if (s.Type != ShapeType && s.Type != ShapeType.SHPT_NULL)
+            if (s.Type != ShapeType && s.Type != ShapeType.NullShape)
                 throw new ArgumentException();
 
             var shape = s as Shape;

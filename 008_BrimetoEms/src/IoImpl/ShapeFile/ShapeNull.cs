@@ -18,7 +18,7 @@ namespace Brimeto.Ems.IoImpl.ShapeFile
         {
             // No coordinates: CreateObject needs only the type and a zero vertex count, and passes
             // null for every array.
-            Type = ShapeType.Null;
+            Type = ShapeType.NullShape;
             Vertices = 0;
         }
 

@@ -386,22 +386,22 @@ namespace Brimeto.Ems.IoImpl.RoadXML
                         {
                             templateRecord.Name = temp.Items[i] as string;
                         }
-                        else if(temp.Items[i].GetType().Equals(typeof(Brimeto.Ems.IoImpl.RoadXML.Schema.booleanType)))
+                        else if(temp.Items[i].GetType().Equals(typeof(booleanType)))
                         {
                             // The boolean is compared against the schema's true member. Any other
                             // value, including the false member, maps to false.
-                            templateRecord.Deleted = ((Brimeto.Ems.IoImpl.RoadXML.Schema.booleanType)temp.Items[i]) == RoadXMLSchema.booleanType.@true ? true : false;
+                            templateRecord.Deleted = ((booleanType)temp.Items[i]) == booleanType.True ? true : false;
                         }
                         else if(temp.Items[i].GetType().Equals(typeof(Brimeto.Ems.IoImpl.RoadXML.Schema.DistanceAndGrade)))
                         {
                             RoadXMLSchema.DistanceAndGrade disGrade = temp.Items[i] as RoadXMLSchema.DistanceAndGrade;
                             Ems.Io.RoadXML.DistanceAndGrade rDisGrade = new Ems.Io.RoadXML.DistanceAndGrade();
                             rDisGrade.Code = disGrade.Code;
-                            rDisGrade.ApplySuperelevation = (disGrade.ApplySuperelevation == RoadXMLSchema.booleanType.@true) ? true : false;
-                            rDisGrade.ApplyWidening = (disGrade.ApplyWidening == RoadXMLSchema.booleanType.@true) ? true : false;                        
+                            rDisGrade.ApplySuperelevation = (disGrade.ApplySuperelevation == booleanType.True) ? true : false;
+                            rDisGrade.ApplyWidening = (disGrade.ApplyWidening == booleanType.True) ? true : false;                        
                             rDisGrade.HorizontalDistance = disGrade.HorizontalDistance ;
                             rDisGrade.Grade = disGrade.Grade;
-                            rDisGrade.ApplyRollover = (disGrade.ApplyRollover == RoadXMLSchema.booleanType.@true) ? true : false;
+                            rDisGrade.ApplyRollover = (disGrade.ApplyRollover == booleanType.True) ? true : false;
                             rDisGrade.RolloverGrade = StringToDouble(disGrade.RolloverGrade);
                             templateRecord.Items.Add(rDisGrade);
                         }
@@ -511,7 +511,7 @@ namespace Brimeto.Ems.IoImpl.RoadXML
             items.Add(tr.RoadScaleFactor);
             itemsElement.Add(RoadXMLSchema.ItemsChoiceType2.RoadScaleFactor);
 
-            items.Add(StringToEnum<RoadXMLSchema.definitionType>(tr.Type));
+            items.Add(StringToEnum<definitionType>(tr.Type));
             itemsElement.Add(RoadXMLSchema.ItemsChoiceType2.Type);
 
             RoadXMLSchema.HorizontalAlignment horiAlignment = LoadHorizontalAlignment(tr);
@@ -568,7 +568,7 @@ namespace Brimeto.Ems.IoImpl.RoadXML
                 return null;
 
             RoadXMLSchema.HorizontalAlignment horiAlignment = new RoadXMLSchema.HorizontalAlignment();
-            horiAlignment.spiralType = StringToEnum<RoadXMLSchema.spiralDefnType>(tr.HorizontalAlignment.spiralType);
+            horiAlignment.spiralType = StringToEnum<spiralDefnType>(tr.HorizontalAlignment.spiralType);
             List<Object> items = new List<object>();
             List<RoadXMLSchema.ItemsChoiceType> itemsElement = new List<RoadXMLSchema.ItemsChoiceType>();
             // StartStation, EndStation and StartPoint are always written, even when unset. NaN
@@ -586,7 +586,7 @@ namespace Brimeto.Ems.IoImpl.RoadXML
                 {
                     Brimeto.Ems.Io.RoadXML.Straight straight = hElement as Brimeto.Ems.Io.RoadXML.Straight;
                     RoadXMLSchema.Straight rStraight = new RoadXMLSchema.Straight();
-                    rStraight.KeyinMethod = StringToEnum<RoadXMLSchema.horizKeyinStraightMethodType>(straight.KeyinMethod);
+                    rStraight.KeyinMethod = StringToEnum<horizKeyinStraightMethodType>(straight.KeyinMethod);
                     rStraight.StartStation = straight.StartStation;
                     rStraight.StartAzimuth = straight.StartAzimuth;
                     rStraight.StartCoordinate = ToRXLSchemaCoord2DType(straight.StartCoordinate);
@@ -602,11 +602,11 @@ namespace Brimeto.Ems.IoImpl.RoadXML
                 {
                     Brimeto.Ems.Io.RoadXML.ArcElement arc = hElement as Brimeto.Ems.Io.RoadXML.ArcElement;
                     RoadXMLSchema.arcType rArc = new RoadXMLSchema.arcType();
-                    rArc.KeyinMethod = StringToEnum<RoadXMLSchema.horizKeyinArcMethodType>(arc.KeyinMethod);
+                    rArc.KeyinMethod = StringToEnum<horizKeyinArcMethodType>(arc.KeyinMethod);
                     rArc.StartStation = arc.StartStation;
                     rArc.StartAzimuth = arc.StartAzimuth;
                     rArc.StartCoordinate = ToRXLSchemaCoord2DType(arc.StartCoordinate);
-                    rArc.Direction = StringToEnum<RoadXMLSchema.directionType>(arc.Direction);
+                    rArc.Direction = StringToEnum<directionType>(arc.Direction);
                     rArc.Length = arc.Length;
                     rArc.Radius = arc.Radius;
                     rArc.Angle = arc.Angle;
@@ -622,11 +622,11 @@ namespace Brimeto.Ems.IoImpl.RoadXML
                 {
                     Brimeto.Ems.Io.RoadXML.SpiralType spiral = hElement as Brimeto.Ems.Io.RoadXML.SpiralType;
                     RoadXMLSchema.spiralType rSpiral = new RoadXMLSchema.spiralType();
-                    rSpiral.KeyinMethod = StringToEnum<RoadXMLSchema.horizKeyinSpiralMethodType>(spiral.KeyinMethod);
+                    rSpiral.KeyinMethod = StringToEnum<horizKeyinSpiralMethodType>(spiral.KeyinMethod);
                     rSpiral.StartStation = spiral.StartStation;
                     rSpiral.StartAzimuth = spiral.StartAzimuth;
                     rSpiral.StartCoordinate = ToRXLSchemaCoord2DType(spiral.StartCoordinate);
-                    rSpiral.Direction = StringToEnum<RoadXMLSchema.directionType>(spiral.Direction);
+                    rSpiral.Direction = StringToEnum<directionType>(spiral.Direction);
                     rSpiral.Length = spiral.Length;
                     rSpiral.TransitionXc = spiral.TransitionXc;
                     rSpiral.StartRadius = DoubleToString(spiral.StartRadius);
@@ -651,7 +651,7 @@ namespace Brimeto.Ems.IoImpl.RoadXML
         {
             return new RoadXMLSchema.StartPoint()
             {
-                KeyinMethod = StringToEnum<RoadXMLSchema.roadStartMethodType>(sp.KeyinMethod),
+                KeyinMethod = StringToEnum<roadStartMethodType>(sp.KeyinMethod),
                 StartStation = sp.StartStation,
                 StartCoordinate = ToRXLSchemaCoord2DType(sp.StartCoordinate),
                 StartCoordinatesFromPoint = sp.StartCoordinatesFromPoint,
@@ -703,7 +703,7 @@ namespace Brimeto.Ems.IoImpl.RoadXML
             {
                 return new RoadXMLSchema.templateSideType()
                 {
-                    Type = StringToEnum<RoadXMLSchema.templateType>(tst.Type),
+                    Type = StringToEnum<templateType>(tst.Type),
                     Name = tst.Name,
                 };
             }
@@ -720,14 +720,14 @@ namespace Brimeto.Ems.IoImpl.RoadXML
                 return null;
 
             RoadXMLSchema.HorizontalAlignmentPIs horiAlignmentPis = new RoadXMLSchema.HorizontalAlignmentPIs();
-            horiAlignmentPis.spiralType = StringToEnum<RoadXMLSchema.spiralDefnType>(tr.HorizontalAlignmentPIs.spiralType);
+            horiAlignmentPis.spiralType = StringToEnum<spiralDefnType>(tr.HorizontalAlignmentPIs.spiralType);
 
             List<Object> items = new List<object>();
             // The start PI is always written as the first item, ahead of all other PIs. Unlike the
             // other collections, these items carry no parallel element-name array, so each element
             // is identified by its object type.
             RoadXMLSchema.StartPI startPI = new RoadXMLSchema.StartPI();
-            startPI.KeyinMethod = StringToEnum<RoadXMLSchema.PIKeyinMethodType>(tr.HorizontalAlignmentPIs.StartPI.KeyinMethod);
+            startPI.KeyinMethod = StringToEnum<PIKeyinMethodType>(tr.HorizontalAlignmentPIs.StartPI.KeyinMethod);
             startPI.StartStation = tr.HorizontalAlignmentPIs.StartPI.StartStation;
             startPI.PICoordinate = ToRXLSchemaCoord2DType(tr.HorizontalAlignmentPIs.StartPI.PICoordinate);
             startPI.PICoordinatesFromPoint = tr.HorizontalAlignmentPIs.StartPI.PICoordinatesFromPoint;
@@ -735,8 +735,8 @@ namespace Brimeto.Ems.IoImpl.RoadXML
             foreach (Brimeto.Ems.Io.RoadXML.PI pi in tr.HorizontalAlignmentPIs.PIs)
             {
                 RoadXMLSchema.PI rPi = new RoadXMLSchema.PI();
-                rPi.CurveType = StringToEnum<RoadXMLSchema.PICurveType>(pi.CurveType);
-                rPi.KeyinMethod = StringToEnum<RoadXMLSchema.PIKeyinMethodType>(pi.KeyinMethod);
+                rPi.CurveType = StringToEnum<PICurveType>(pi.CurveType);
+                rPi.KeyinMethod = StringToEnum<PIKeyinMethodType>(pi.KeyinMethod);
                 rPi.PICoordinate = ToRXLSchemaCoord2DType(pi.PICoordinate);
                 // On write, a PI value is emitted only when it differs from the shared default
                 // value. The Specified flag tells XmlSerializer whether to write the element at
@@ -790,7 +790,7 @@ namespace Brimeto.Ems.IoImpl.RoadXML
                 {
                     Brimeto.Ems.Io.RoadXML.VerticalPoint vp = ve as Brimeto.Ems.Io.RoadXML.VerticalPoint;
                     RoadXMLSchema.VerticalPoint rvp = new RoadXMLSchema.VerticalPoint();
-                    rvp.KeyinMethod = StringToEnum<RoadXMLSchema.verticalKeyinMethodType>(vp.KeyinMethod);
+                    rvp.KeyinMethod = StringToEnum<verticalKeyinMethodType>(vp.KeyinMethod);
                     rvp.IntersectionPoint = ToRXLSchemaRoadPointType(vp.IntersectionPoint);
                     rvp.GradeIn = DoubleToString(vp.GradeIn);
                     rvp.GradeOut = DoubleToString(vp.GradeOut);
@@ -801,7 +801,7 @@ namespace Brimeto.Ems.IoImpl.RoadXML
                 {
                     Brimeto.Ems.Io.RoadXML.VerticalArc va = ve as Brimeto.Ems.Io.RoadXML.VerticalArc;
                     RoadXMLSchema.VerticalArc rva = new RoadXMLSchema.VerticalArc();
-                    rva.KeyinMethod = StringToEnum<RoadXMLSchema.verticalKeyinMethodType>(va.KeyinMethod);
+                    rva.KeyinMethod = StringToEnum<verticalKeyinMethodType>(va.KeyinMethod);
                     rva.IntersectionPoint = ToRXLSchemaRoadPointType(va.IntersectionPoint);
                     rva.Radius = va.Radius;
                     rva.Length = DoubleToString(va.Length);
@@ -835,7 +835,7 @@ namespace Brimeto.Ems.IoImpl.RoadXML
             RoadXMLSchema.TemplatePositioning temPosition = new RoadXMLSchema.TemplatePositioning();
             List<RoadXMLSchema.ApplyTemplates> appTemList = new List<RoadXMLSchema.ApplyTemplates>();
 
-            temPosition.crosssectionInterpolationMethod = StringToEnum<RoadXMLSchema.crosssectionInterpolationMethodType>(tr.TemplatePosition.crosssectionInterpolationMethod);
+            temPosition.crosssectionInterpolationMethod = StringToEnum<crosssectionInterpolationMethodType>(tr.TemplatePosition.crosssectionInterpolationMethod);
             foreach(Brimeto.Ems.Io.RoadXML.ApplyTemplates tem in tr.TemplatePosition.ApplyTemplatesList)
             {
                 RoadXMLSchema.ApplyTemplates rTem = new RoadXMLSchema.ApplyTemplates();
@@ -893,9 +893,9 @@ namespace Brimeto.Ems.IoImpl.RoadXML
         /// Maps a bool onto the schema's true and false members, the form the reader compares
         /// against.
         /// </summary>
-        private RoadXMLSchema.booleanType ToRXLSchemaBool(bool isTrue)
+        private booleanType ToRXLSchemaBool(bool isTrue)
         {
-            return isTrue == true ? RoadXMLSchema.booleanType.@true : RoadXMLSchema.booleanType.@false;
+            return isTrue == true ? booleanType.True : booleanType.False;
         }
     }
 }

@@ -14,6 +14,11 @@ namespace Brimeto.Ems.Base
         public double Height { get; private set; }
         public double Z { get; private set; }
         
+        public CoordinateZ(double latitude, double longitude, double height)
+            : this(latitude, longitude, height, CoordinateType.Geographic)
+        {
+        }
+
         public CoordinateZ(double x, double y, double z, CoordinateType coordinateType, double latitude = double.NaN, double longitude = double.NaN, double height = double.NaN)
             : base(x, y, coordinateType, latitude, longitude)
         {

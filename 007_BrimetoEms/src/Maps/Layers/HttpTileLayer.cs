@@ -29,6 +29,11 @@ namespace Brimeto.Ems.Maps.Layers
         private readonly HttpTileProvider tileProvider;
         private readonly INativeImageFactory imageFactory;
 
+        internal HttpTileLayer(Definition.KnownTileSource source, int cacheSize, string name, string apiKey, string clientId, string urlFormat)
+            : this(HttpTileProvider.Create(source, apiKey, null, clientId, urlFormat), cacheSize, name)
+        {
+        }
+
         /// <summary>
         /// cacheSize must be at least 11; the provider is opened here if it isn't already, and
         /// construction fails if that fails.

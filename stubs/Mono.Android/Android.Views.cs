@@ -26,7 +26,7 @@ namespace Android.Views
 
     public enum WindowFeatures { NoTitle = 1, ActionBar = 8 }
 
-    public class View : Java.Lang.Object
+    public partial class View : Java.Lang.Object
     {
         public const int NoId = -1;
         public View(Context context) { Context = context; }

@@ -30,7 +30,7 @@ namespace Android.Widget
         public void Cancel() { }
     }
 
-    public class TextView : View
+    public partial class TextView : View
     {
         public TextView(Context context) : base(context) { }
         public TextView(Context context, IAttributeSet attrs) : base(context) { }

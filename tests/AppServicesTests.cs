@@ -22,18 +22,6 @@ namespace Tests
     {
     }
 
-    /// <summary>
-    /// Test double for 008's RoadFileHoster, which does not compile yet (its RoadXML schema waits
-    /// on the RoadXML work): the import/export manager takes one, and these tests read no roads.
-    /// </summary>
-    [System.Composition.Export(typeof(IRoadXMLHoster))]
-    public class NoRoadXMLHoster : IRoadXMLHoster
-    {
-        public BrimetoRoad ReadRxl(string path) { return null; }
-
-        public bool WriteRxl(string path, BrimetoRoad roadInfo) { return false; }
-    }
-
     [Collection("PlatBase")]
     public class AppServicesTests : IDisposable
     {
@@ -61,7 +49,7 @@ namespace Tests
         private static void Start()
         {
             PlatBase.Reset();
-            PlatBase.StartWithAssemblies(new[] { "App.Services", "Tests" });
+            PlatBase.StartWithAssemblies(new[] { "App.Services" });
         }
 
         [Fact]

@@ -304,7 +304,14 @@ namespace Brimeto.Ems.Definition
         Disabled,
         Enabled,
         Ready,
-        OutOfService
+        OutOfService,
+        // The names the platform's providers report under.
+        Disable = Disabled,
+        NotEnabled = Disabled,
+        Enable = Enabled,
+        Connected = Enabled,
+        Ok = Ready,
+        HardwareFailed = OutOfService
     }
 
     [Code(Developers.Jack)]
@@ -568,7 +575,9 @@ namespace Brimeto.Ems.Definition
         Accelerometer = 1,
         Orientation = 3,
         Gyroscope = 4,
-        Gnss = 1001
+        Gnss = 1001,
+        // The name the platform's phone-GPS provider starts its sensor under.
+        GnssPosition = Gnss
     }
 
     [Code(Developers.Peter)]

@@ -345,6 +345,8 @@ namespace Brimeto.Ems.Bsl.Communication
             _socket = socket;
         }
 
+        private readonly BluetoothSocket _socket;
+
         public override int Read(byte[] buffer, int offset, int count)
         {
             try 

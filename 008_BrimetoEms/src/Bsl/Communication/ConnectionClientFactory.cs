@@ -10,7 +10,6 @@ using Brimeto.Ems.Bsi.Util;
 using Brimeto.Ems.Bsi.Communication;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Cross.Types;
-using Brimeto.Ems.System.Communication;
 
 namespace Brimeto.Ems.Bsl.Communication
 {

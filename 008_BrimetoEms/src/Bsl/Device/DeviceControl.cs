@@ -15,7 +15,7 @@ namespace Brimeto.Ems.Bsl.Device
     [Export(typeof(Brimeto.Ems.Bsi.Device.IDeviceControl))]
     [System.Composition.Shared]
     [Brimeto.Ems.Cross.Code(Brimeto.Ems.Cross.Developers.Ethan)]
-    class DeviceControl : Brimeto.Ems.Bsi.Device.IDeviceControl
+    partial class DeviceControl : Brimeto.Ems.Bsi.Device.IDeviceControl
     {
         /// <summary>
         /// Subscribes to the shared Bluetooth controller once per instance. The handlers are never

@@ -5,7 +5,6 @@ using System.Linq;
 using Android.Locations;
 using Android.OS;
 using Android.Runtime;
-using Brimeto.Ems.Bsi.Exceptions;
 using Brimeto.Ems.Bsi.Sensors;
 using Brimeto.Ems.Bsl.Sensors;
 using Brimeto.Ems.Bsl.Util;
@@ -24,7 +23,7 @@ namespace Brimeto.Ems.Bsl.Sensors
   [Export(typeof(IGnssPositionProvider))]
   [ExportMetadata(nameof(IGnssPositionProvider.Provider), PositionProviderType.Native)]
   [Export(typeof(IGnssInstrumentMonitor))]
-  [ExportMetadata(nameof(IGnssInstrumentMonitor.Monitor), PositionMonitorType.Native)]
+  [ExportMetadata(nameof(IPositionMonitor.Monitor), PositionMonitorType.Native)]
   [Code(
     Developers.JonayS,
     "2015-03-13, rewrite this class inherited from OsSensorBase"

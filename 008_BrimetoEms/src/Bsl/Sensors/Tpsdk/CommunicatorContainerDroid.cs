@@ -4,7 +4,6 @@ namespace Brimeto.Ems.Bsl.Sensors.Tpsdk
 
     using System.Composition;
     using Brimeto.Ems.Cross;
-    using Brimeto.Ems.Bsl.Sensors.Tpsdk.communication;
 
     [Code(Developers.Cyclone)]
     internal class CommunicatorContainerDroid : CommunicatorContainer
@@ -25,11 +24,11 @@ namespace Brimeto.Ems.Bsl.Sensors.Tpsdk
         public override ICommunicatorProvider CreateCommunicatorProvider(ConnectionType connectionType) {
             switch (connectionType) {
                 case ConnectionType.BluetoothConnection:
-                    return new TpsdkBluetoothCommunicatorProvider();
+                    return new BluetoothCommunicatorProvider();
                 case ConnectionType.TcpIpConnection:
-                    return new TpsdkTCPCommunicatorProvider();
+                    return new TCPCommunicatorProvider();
                 case ConnectionType.OnboardSerialConnection:
-                    return new TpsdkOnboardSerialCommunicatorProvider();
+                    return new OnboardSerialCommunicatorProvider();
                 default:
                     return null;
             }

@@ -46,6 +46,9 @@ namespace Brimeto.Ssi
 
         void Disconnect();
 
+        /// <summary>Disconnects in one of the modes ListSupportedDisconnectModes gives.</summary>
+        void Disconnect(DisconnectMode disconnectMode);
+
         bool IsSupported(InterfaceType interfaceType);
 
         TInterface GetInterface<TInterface>() where TInterface : ISsiInterface;

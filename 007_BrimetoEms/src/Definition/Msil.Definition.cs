@@ -337,7 +337,8 @@ namespace Brimeto.Ems.Definition
     {
         None,
         Battery,
-        ExternalPower
+        ExternalPower,
+        External = ExternalPower
     }
 
     [Code(Developers.Peter)]

@@ -271,6 +271,7 @@ namespace Brimeto.Ssi.Interfaces.Servo
         void TurnTo(TurnToSettings settings);
         void TurnTo(ITurnToParameter parameter);
         IAsyncResult BeginTurnTo(TurnToSettings settings, AsyncCallback callback, object state);
+        IAsyncResult BeginTurnTo(ITurnToParameter parameter, AsyncCallback callback, object state);
         void EndTurnTo(IAsyncResult asyncResult);
 
         void CancelTurnTo();

@@ -6,6 +6,14 @@ namespace Brimeto.Ssi.Interfaces.Subscriptions
     /// <summary>A subscription held on an instrument.</summary>
     public interface ISubscription
     {
+        System.DateTime Start { get; }
+
+        System.DateTime End { get; }
+
+        SubscriptionType SubscriptionType { get; }
+
+        /// <summary>The option the subscription was bought with, as its description names it.</summary>
+        string Option { get; }
     }
 
     /// <summary>Names a kind of subscription; the subclasses list the kinds as static fields.</summary>

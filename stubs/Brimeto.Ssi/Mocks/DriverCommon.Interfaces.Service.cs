@@ -23,5 +23,9 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Service
         public DateTime End { get; private set; }
 
         public string Description { get; private set; }
+
+        public SubscriptionType SubscriptionType => Type;
+
+        public string Option => Description;
     }
 }

@@ -34,6 +34,11 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Servo
             return AsyncHelper.BeginMethod<TurnToSettings>(TurnTo, settings, callback, state);
         }
 
+        public IAsyncResult BeginTurnTo(ITurnToParameter parameter, AsyncCallback callback, object state)
+        {
+            return AsyncHelper.BeginMethod<ITurnToParameter>(TurnTo, parameter, callback, state);
+        }
+
         public void EndTurnTo(IAsyncResult asyncResult)
         {
             AsyncHelper.EndMethod(asyncResult);

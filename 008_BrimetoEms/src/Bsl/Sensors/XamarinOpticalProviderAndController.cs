@@ -31,6 +31,9 @@ using Brimeto.Ssi.Interfaces.TotalStation.Targets;
 using Brimeto.Ssi.Interfaces.Tilt;
 using Brimeto.Ems.Units;
 using Brimeto.Ssi.Interfaces.Gnss.SensorProperties;
+using BatteryState = Brimeto.Ssi.Interfaces.Power.BatteryState;
+using MeasurementMode = Brimeto.Ssi.Interfaces.TotalStation.Observations.MeasurementMode;
+using MeasurementType = Brimeto.Ssi.Interfaces.TotalStation.Observations.MeasurementType;
 
 
 namespace Brimeto.Ems.Bsl.Sensors

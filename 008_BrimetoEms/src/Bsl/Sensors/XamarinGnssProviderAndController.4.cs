@@ -20,7 +20,6 @@ using IBrimetoSsi2Port = Brimeto.Ssi.Interfaces.IBrimetoSsi2Port;
 using ReceiverFile = Brimeto.Ssi.Interfaces.Gnss.ReceiverFiles.ReceiverFile;
 using Brimeto.Ems.Definition;
 using Log = Brimeto.Ems.Cross.Log;
-using Version = Brimeto.Ems.Definition.Version;
 using Brimeto.Ssi.Interfaces.Gnss.SensorProperties;
 
 namespace Brimeto.Ems.Bsl.Sensors

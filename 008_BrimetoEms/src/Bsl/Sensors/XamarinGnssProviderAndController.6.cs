@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Brimeto.Ems.Bsi;
 using Brimeto.Ems.Bsi.Sensors;
-using Brimeto.Ems.Bsm.Sensors;
 using Brimeto.Ems.Bsl.Sensors;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;

@@ -32,7 +32,6 @@ using Brimeto.Ssi.Interfaces.Gnss.Satellites;
 using Brimeto.Ssi.GNSS.Receiver;
 
 using Brimeto.Ems.Bsl.Sensors.Tpsdk;
-using Brimeto.Ems.Bsl.Sensors.Tpsdk.CommSettingsTpsdk;
 
 
 

@@ -1,0 +1,34 @@
+// Stand-in for the instrument maker's SDK: namespaces that 008's GNSS controller imports.
+// Written from the callers in this repository.
+
+namespace Brimeto.Ssi.TotalStation
+{
+    // The GNSS controller imports this namespace but uses none of its types.
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.TotalStation.Interfaces
+{
+    // The GNSS controller imports this namespace but uses none of its types.
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.GNSS.Receiver
+{
+    // The GNSS controller imports this namespace but uses none of its types.
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.Components
+{
+    // The GNSS controller imports this namespace but uses none of its types.
+    internal static class NamespaceMarker
+    {
+    }
+}

@@ -32,20 +32,21 @@ namespace Brimeto.Ssi.Connection
     {
         Other,
         Serial,
-        Bluetooth,
         BluetoothConnection,
         SerialConnectionOncePerBluetoothMethod2,
         OnboardSerialConnection,
-        SerialPortOnboard,
         TcpIpConnection,
         IPConnection,
-        Tcp,
         UsbTcpConnection,
         WifiServerConnection,
         Wifi,
         XnpTcpIpV4OverEthernet,
         XnpTcpIpV4OverWiFi,
-        Virtual
+        Virtual,
+        // Other names of the Bluetooth, onboard serial and TCP/IP links.
+        Bluetooth = BluetoothConnection,
+        SerialPortOnboard = OnboardSerialConnection,
+        Tcp = TcpIpConnection
     }
 
     public enum DisconnectMode

@@ -305,7 +305,14 @@ namespace Brimeto.Ems.Definition
         Disabled,
         Enabled,
         Ready,
-        OutOfService
+        OutOfService,
+        // The names the platform's providers report under.
+        Disable = Disabled,
+        NotEnabled = Disabled,
+        Enable = Enabled,
+        Connected = Enabled,
+        Ok = Ready,
+        HardwareFailed = OutOfService
     }
 
     [Code(Developers.Jack)]
@@ -331,7 +338,8 @@ namespace Brimeto.Ems.Definition
     {
         None,
         Battery,
-        ExternalPower
+        ExternalPower,
+        External = ExternalPower
     }
 
     [Code(Developers.Peter)]
@@ -569,7 +577,9 @@ namespace Brimeto.Ems.Definition
         Accelerometer = 1,
         Orientation = 3,
         Gyroscope = 4,
-        Gnss = 1001
+        Gnss = 1001,
+        // The name the platform's phone-GPS provider starts its sensor under.
+        GnssPosition = Gnss
     }
 
     [Code(Developers.Peter)]

@@ -18,14 +18,15 @@ namespace Brimeto.Ssi.Connection
         Idle,
         Connected,
         Disconnected,
-        NotConnected,
         Restarted,
         Available,
         Unavailable,
         ConnectingToFirmware,
-        PendingConnect,
-        PendingDisconnect,
-        CONNECTED
+        CONNECTED,
+        // The names the portable drivers use for the same states.
+        NotConnected = Disconnected,
+        PendingConnect = Connecting,
+        PendingDisconnect = Disconnecting
     }
 
     public enum ConnectionType

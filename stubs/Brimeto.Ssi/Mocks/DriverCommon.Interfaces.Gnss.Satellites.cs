@@ -38,6 +38,22 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Gnss.Satellites
         public bool Enabled { get; set; }
     }
 
+    /// <summary>The satellites of one update.</summary>
+    public class SatelliteContainer : ISatelliteContainer
+    {
+        private readonly List<ISatellite> satellites = new List<ISatellite>();
+
+        public void Add(ISatellite satellite)
+        {
+            satellites.Add(satellite);
+        }
+
+        public IEnumerable<ISatellite> Satellites
+        {
+            get { return satellites; }
+        }
+    }
+
     public class SatellitesObservation : Observation, ISatellitesObservation
     {
         public SatellitesObservation(int numberOfSatellites) : base(ObservationType.Satellites)
@@ -131,9 +147,16 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Gnss.Satellites
             return ListSupportedSatelliteTypes().ToList();
         }
 
-        public abstract void StartSatelliteStreaming();
+        /// <summary>Marks the stream running; drivers whose source needs starting override this.</summary>
+        public virtual void StartSatelliteStreaming()
+        {
+            CurrentStreamingState = StreamingState.Running;
+        }
 
-        public abstract void StopSatelliteStreaming();
+        public virtual void StopSatelliteStreaming()
+        {
+            CurrentStreamingState = StreamingState.Stopped;
+        }
 
         public abstract void SetSatelliteEnabled(ISatellite satellite, bool enabled);
 

@@ -15,7 +15,7 @@ namespace Brimeto.Ssi.Driver.AndroidInternal.Gps.Driver.Android
 	/// <summary>
 	/// Callback implementation for a sensor.
 	/// </summary>
-	public class Sensor : SensorBase
+	public partial class Sensor : SensorBase
 	{
 		/// <summary>
 		/// Application context.

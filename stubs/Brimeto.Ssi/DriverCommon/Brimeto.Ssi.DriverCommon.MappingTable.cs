@@ -25,7 +25,10 @@ namespace Brimeto.Ssi.DriverCommon
             get { return Instance.Value; }
         }
 
-        protected abstract void Fill();
+        /// <summary>Adds the table's pairs; a table without pairs keeps this empty default.</summary>
+        protected virtual void Fill()
+        {
+        }
 
         protected void Add(TKey key, TValue value)
         {

@@ -233,6 +233,11 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
             IntPtr cPtr = CommonInterop.IFrameProxy_clone(Ptr(this));
             return (cPtr == IntPtr.Zero) ? null : new IFrameProxy(cPtr, true);
         }
+
+        public FrameTypeProxy getFrameType()
+        {
+            return (FrameTypeProxy)CommonInterop.IFrameProxy_getFrameType(Ptr(this));
+        }
     }
 
     public class I3DPointProxy : CommonProxy
@@ -240,6 +245,62 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
         public I3DPointProxy(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
 
         public static HandleRef getCPtr(I3DPointProxy obj) { return Ptr(obj); }
+
+        /// <summary>The point's Cartesian coordinates (a view the point keeps owning).</summary>
+        public static Cartesian3DPointProxy getCartesian3DPoint(I3DPointProxy point)
+        {
+            IntPtr cPtr = CommonInterop.I3DPointProxy_getCartesian3DPoint(Ptr(point));
+            return (cPtr == IntPtr.Zero) ? null : new Cartesian3DPointProxy(cPtr, false);
+        }
+    }
+
+    /// <summary>The attributes of a point beside its coordinates: luminance and colour.</summary>
+    public static class I2DPointProxy
+    {
+        public static ILuminanceProxy getLuminance(I3DPointProxy point)
+        {
+            IntPtr cPtr = CommonInterop.I2DPointProxy_getLuminance(I3DPointProxy.getCPtr(point));
+            return (cPtr == IntPtr.Zero) ? null : new ILuminanceProxy(cPtr, false);
+        }
+
+        public static IColorProxy getColor(I3DPointProxy point)
+        {
+            IntPtr cPtr = CommonInterop.I2DPointProxy_getColor(I3DPointProxy.getCPtr(point));
+            return (cPtr == IntPtr.Zero) ? null : new IColorProxy(cPtr, false);
+        }
+    }
+
+    public class ILuminanceProxy : CommonProxy
+    {
+        public ILuminanceProxy(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
+
+        public static HandleRef getCPtr(ILuminanceProxy obj) { return Ptr(obj); }
+
+        public static OneByteLuminanceProxy getOneByteLuminance(ILuminanceProxy luminance)
+        {
+            IntPtr cPtr = CommonInterop.ILuminanceProxy_getOneByteLuminance(Ptr(luminance));
+            return (cPtr == IntPtr.Zero) ? null : new OneByteLuminanceProxy(cPtr, false);
+        }
+    }
+
+    public class OneByteLuminanceProxy : CommonProxy
+    {
+        public OneByteLuminanceProxy(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
+
+        public byte getLuminance() { return CommonInterop.OneByteLuminanceProxy_getLuminance(Ptr(this)); }
+    }
+
+    public class IColorProxy : CommonProxy
+    {
+        public IColorProxy(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
+
+        public static HandleRef getCPtr(IColorProxy obj) { return Ptr(obj); }
+
+        public static IRGBColorModelProxy getRGBColorModel(IColorProxy color)
+        {
+            IntPtr cPtr = CommonInterop.IColorProxy_getRGBColorModel(Ptr(color));
+            return (cPtr == IntPtr.Zero) ? null : new IRGBColorModelProxy(cPtr, false);
+        }
     }
 
     public class Cartesian3DPointProxy : CommonProxy
@@ -247,6 +308,12 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
         public Cartesian3DPointProxy(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
 
         public static HandleRef getCPtr(Cartesian3DPointProxy obj) { return Ptr(obj); }
+
+        public double getX() { return CommonInterop.Cartesian3DPointProxy_getX(Ptr(this)); }
+
+        public double getY() { return CommonInterop.Cartesian3DPointProxy_getY(Ptr(this)); }
+
+        public double getZ() { return CommonInterop.Cartesian3DPointProxy_getZ(Ptr(this)); }
     }
 
     public class IRGBColorModelProxy : CommonProxy
@@ -254,6 +321,12 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
         public IRGBColorModelProxy(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
 
         public static HandleRef getCPtr(IRGBColorModelProxy obj) { return Ptr(obj); }
+
+        public byte getRed() { return CommonInterop.IRGBColorModelProxy_getRed(Ptr(this)); }
+
+        public byte getGreen() { return CommonInterop.IRGBColorModelProxy_getGreen(Ptr(this)); }
+
+        public byte getBlue() { return CommonInterop.IRGBColorModelProxy_getBlue(Ptr(this)); }
     }
 
     /// <summary>A horizontal and a vertical angle held by the native library.</summary>
@@ -287,6 +360,13 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
 
     public enum FrameTypeProxy
     {
+        FrameType_Rectangular,
+        FrameType_RectangularComplementary,
+        FrameType_Polygonal,
+        FrameType_Full,
+        FrameType_Ring,
+        FrameType_Dome,
+        FrameType_Planar
     }
 
     public enum StreamingStateProxy
@@ -302,6 +382,45 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
 
         [DllImport(Library)]
         public static extern IntPtr IFrameProxy_clone(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern int IFrameProxy_getFrameType(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern IntPtr I3DPointProxy_getCartesian3DPoint(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern IntPtr I2DPointProxy_getLuminance(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern IntPtr I2DPointProxy_getColor(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern IntPtr ILuminanceProxy_getOneByteLuminance(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern byte OneByteLuminanceProxy_getLuminance(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern IntPtr IColorProxy_getRGBColorModel(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern double Cartesian3DPointProxy_getX(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern double Cartesian3DPointProxy_getY(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern double Cartesian3DPointProxy_getZ(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern byte IRGBColorModelProxy_getRed(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern byte IRGBColorModelProxy_getGreen(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern byte IRGBColorModelProxy_getBlue(HandleRef jarg1);
 
         [DllImport(Library)]
         public static extern int ICalibrationContainerProxy_getType(HandleRef jarg1);

@@ -122,3 +122,11 @@ namespace Brimeto.Ssi.Interfaces.Utilities.Point
         public double Z { get; private set; }
     }
 }
+
+namespace Brimeto.Ssi.Interfaces.Utilities.Scanning
+{
+    // The scanner bridge imports this namespace but uses none of its types.
+    internal static class NamespaceMarker
+    {
+    }
+}

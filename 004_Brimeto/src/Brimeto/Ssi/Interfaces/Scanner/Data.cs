@@ -245,5 +245,12 @@ namespace Brimeto.Ssi.Interfaces.Scanner
         Stopping,
         Stopped,
         Streaming,
+        IDLE = Idle,
+        STARTING = Starting,
+        RUNNING = Running,
+        SUSPENDING = Suspending,
+        SUSPENDED = Suspended,
+        RESUMING = Resuming,
+        STOPPING = Stopping,
     }
 }

@@ -90,9 +90,9 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Joystick
             get { return JoystickTurnType.PresetDirection; }
         }
 
-        public DirectionPreset Preset { get; set; }
+        public virtual DirectionPreset Preset { get; set; }
 
-        public double Speed { get; set; }
+        public virtual double Speed { get; set; }
 
         public double MaximumSpeed { get; private set; }
     }

@@ -13,9 +13,9 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Tilt
     /// </summary>
     public abstract class SsiTiltBase : ISsiTilt
     {
-        public event EventHandler<TiltChangedEventArgs> TiltChanged;
+        public virtual event EventHandler<TiltChangedEventArgs> TiltChanged;
 
-        public event EventHandler<TiltStateChangedEventArgs> TiltStateChanged;
+        public virtual event EventHandler<TiltStateChangedEventArgs> TiltStateChanged;
 
         public event EventHandler<StreamingStateChangedEventArgs> StreamingStateChanged;
 

@@ -79,6 +79,11 @@ namespace Brimeto.Ssi.Interfaces.Vision.CaptureParameter
     {
     }
 
+    /// <summary>A setting that applies to every kind of capture.</summary>
+    public interface IGeneralCaptureParameter : ICaptureParameter
+    {
+    }
+
     public interface ICaptureParameterBrightness : IImageCaptureParameter, IVideoCaptureParameter
     {
         int Brightness { get; set; }

@@ -14,6 +14,7 @@ namespace Brimeto.Ssi.Interfaces.Vision.Property
 
     public interface ICameraImagePropertyCameraId : IImagingProperty
     {
+        int ID { get; }
     }
 
     public interface ICameraImagePropertyOrientation : IImagingProperty

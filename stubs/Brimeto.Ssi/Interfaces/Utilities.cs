@@ -130,3 +130,11 @@ namespace Brimeto.Ssi.Interfaces.Utilities.Scanning
     {
     }
 }
+
+namespace Brimeto.Ssi.DriverCommon.Services
+{
+    // The vision bridge's JPEG format adapter imports this namespace but uses none of its types.
+    internal static class NamespaceMarker
+    {
+    }
+}

@@ -49,13 +49,13 @@ namespace Brimeto.Ssi.Interfaces.Vision.Camera
 
         IImagingProperty GetProperty(ImagingPropertyType type);
 
-        TImagingProperty GetProperty<TImagingProperty>(ImagingPropertyType<TImagingProperty> type) where TImagingProperty : IImagingProperty;
+        TImagingProperty GetProperty<TImagingProperty>(ImagingPropertyType<TImagingProperty> type) where TImagingProperty : class, IImagingProperty;
 
         bool HasFeature(CameraFeatureType type);
 
         ICameraFeature GetFeature(CameraFeatureType type);
 
-        TCameraFeature GetFeature<TCameraFeature>(CameraFeatureType<TCameraFeature> type) where TCameraFeature : ICameraFeature;
+        TCameraFeature GetFeature<TCameraFeature>(CameraFeatureType<TCameraFeature> type) where TCameraFeature : class, ICameraFeature;
 
         bool IsSupported(CaptureParameterType captureParameterType);
 

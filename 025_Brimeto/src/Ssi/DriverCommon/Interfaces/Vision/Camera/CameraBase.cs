@@ -45,7 +45,7 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Vision.Camera
             return property;
         }
 
-        public TImagingProperty GetProperty<TImagingProperty>(ImagingPropertyType<TImagingProperty> type) where TImagingProperty : IImagingProperty
+        public TImagingProperty GetProperty<TImagingProperty>(ImagingPropertyType<TImagingProperty> type) where TImagingProperty : class, IImagingProperty
         {
             return (TImagingProperty)GetProperty((ImagingPropertyType)type);
         }
@@ -63,7 +63,7 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Vision.Camera
             return feature;
         }
 
-        public TCameraFeature GetFeature<TCameraFeature>(CameraFeatureType<TCameraFeature> type) where TCameraFeature : ICameraFeature
+        public TCameraFeature GetFeature<TCameraFeature>(CameraFeatureType<TCameraFeature> type) where TCameraFeature : class, ICameraFeature
         {
             return (TCameraFeature)GetFeature((CameraFeatureType)type);
         }

@@ -45,7 +45,7 @@ namespace Tests
             Directory.Delete(folder, true);
         }
 
-        // "Tests" adds the road-file double above; everything else is as the app composes it.
+        // As SplashScreenActivity.InitPlateau composes the services.
         private static void Start()
         {
             PlatBase.Reset();
@@ -55,9 +55,6 @@ namespace Tests
         [Fact]
         public void InitPlateau_ComposesTheServicesOfAppServices()
         {
-            // ICommunicateService waits on 008's DeviceControl (IDeviceControl), which does not
-            // compile yet; IImportExportService and IRoadService compose here through the road-file
-            // double only (008's RoadFileHoster does not compile yet).
             Assert.All(new object[]
             {
                 PlatBase.GetService<IJobService>(), PlatBase.GetService<ISystemSettingService>(),
@@ -71,6 +68,7 @@ namespace Tests
                 PlatBase.GetService<IAgreementService>(), PlatBase.GetService<IUtilService>(),
                 PlatBase.GetService<IRoadService>(), PlatBase.GetService<ITargetService>(),
                 PlatBase.GetService<IOpticalAlgorithmService>(), PlatBase.GetService<IDataEnvironmentService>(),
+                PlatBase.GetService<ICommunicateService>(),
             }, Assert.NotNull);
 
             var calculation = PlatBase.GetService<ICalculationService>();

@@ -63,7 +63,8 @@ namespace Brimeto.Ssi.Connection
         RestartConnection,
         Wifi_Switch_Complete,
         KeepPowerOn,
-        ShutDown
+        ShutDown,
+        None
     }
 
     public enum ConnectionParameterType

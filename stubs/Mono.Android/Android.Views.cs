@@ -543,6 +543,7 @@ namespace Android.Views
         IMenuItem SetTitle(string title);
         IMenuItem SetIcon(int resId);
         void SetShowAsAction(ShowAsAction action);
+        View ActionView { get; }
     }
 
     [Flags] public enum ShowAsAction { Never = 0, Always = 2 }
@@ -572,6 +573,7 @@ namespace Android.Views
         public IMenuItem SetTitle(string title) { TitleFormatted = title; return this; }
         public IMenuItem SetIcon(int resId) => this;
         public void SetShowAsAction(ShowAsAction action) { }
+        public View ActionView { get; set; }
     }
 
     public class MenuInflater : Java.Lang.Object

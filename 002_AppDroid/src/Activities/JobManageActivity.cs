@@ -1,11 +1,11 @@
 using Android.App;
+using Android.Content;
 using Android.Content.PM;
 using Android.OS;
 using Android.Support.V4.App;
 using Android.Support.V4.Widget;
 using Android.Views;
 using Android.Widget;
-using App.Droid.Activities.Base;
 using App.Droid.Adapters;
 using App.Droid.CustomViews;
 using App.Droid.Methods;

@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Support.V4.Widget;
 using Android.Views;
 using Android.Widget;
-using App.Droid.Activities.Base;
 using App.Droid.Adapters;
 using App.Droid.Methods;
 using Brimeto.Ems.Cross;
@@ -21,7 +20,7 @@ namespace App.Droid.Activities
     /// screen by itself.
     /// </summary>
     [Activity(Label = "LanguageActivity", Icon = "@drawable/ic_action_atom", ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = ConfigChanges.Locale | ConfigChanges.KeyboardHidden | ConfigChanges.Orientation | ConfigChanges.ScreenSize | ConfigChanges.LayoutDirection)]
-    public class LanguageActivity : Base.LanguageBaseActivity
+    public class LanguageActivity : LanguageBaseActivity
     {
 
         ListView languageList;

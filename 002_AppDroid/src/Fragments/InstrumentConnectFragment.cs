@@ -16,13 +16,11 @@ namespace App.Droid.Fragments
     using CustomViews;
     using Methods;
     using Newtonsoft.Json;
-    using PortableModel.Survey;
-    using Brimeto.Ems.Bsi.Gnss.ReceivedData;
-    using Brimeto.Ems.Bsi.Gnss.Sensors;
     using Brimeto.Ems.Bsi.Sensors;
     using Brimeto.Ems.Cross;
     using Brimeto.Ems.Definition;
     using Brimeto.Ssi;
+    using Brimeto.Ssi.Connection;
     using Brimeto.Ssi.Interfaces.TotalStation.Targets;
     using Utils;
     using static Brimeto.Ems.Cross.Log;

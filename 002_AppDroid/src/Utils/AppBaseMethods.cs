@@ -12,8 +12,6 @@ using App.Services;
 using App.Droid.Adapters;
 using System.Collections.Generic;
 using App.Droid.Activities;
-using static App.Services.Utils.BaseTypeConverter;
-using static App.Services.Utils.RoadBaseTypeConverter;
 
 namespace App.Droid.Utils
 {

@@ -72,5 +72,13 @@ namespace App.Droid.Utils
         {
             return DateTime.UtcNow.AddYears(1);
         }
+
+        /// <summary>
+        /// The user manual of this build on the update server (see Upgrade): Domain/app/NAME.pdf, asked for by version code.
+        /// </summary>
+        public static Android.Net.Uri GetUserManualUri(string domain, int versionCode)
+        {
+            return Android.Net.Uri.Parse(domain + "/app/" + AppName.SurveyMobile + ".pdf?versionCode=" + versionCode);
+        }
     }
 }

@@ -212,6 +212,9 @@ namespace App.Droid.Utils
 
         Static = 5,
         StopAndGo = 6,
+        // The names the GNSS survey menu opens the static and stop-and-go screens under.
+        StaticSingle = Static,
+        FastStatic = StopAndGo,
     }
 
     /// <summary>

@@ -20,6 +20,8 @@ using Brimeto.Ems.Definition;
 using Brimeto.Ssi;
 using System.IO;
 using Android.OS;
+using BatteryStatus = Android.OS.BatteryStatus;
+using DisconnectMode = Brimeto.Ssi.Connection.DisconnectMode;
 
 namespace App.Droid.Activities
 {

@@ -12,5 +12,9 @@ namespace Brimeto.Ems.Definition
         Ok,
         Low,
         Critical,
+        // The handheld's states as the app grades its battery level.
+        Charging,
+        Normal,
+        Warning,
     };
 }

@@ -218,7 +218,10 @@ namespace Brimeto.Ems.Definition
         inusable,
         ready,
         transceiving,
-        useable
+        useable,
+        // The connected states the app's instrument switch checks.
+        Online,
+        OnlineAbnormalState
     }
 
     [Code(Developers.Jack)]
@@ -330,7 +333,9 @@ namespace Brimeto.Ems.Definition
     {
         None,
         Battery,
-        ExternalPower
+        ExternalPower,
+        // Mains (AC) power, as the app reports a charging handheld.
+        Ac
     }
 
     [Code(Developers.Peter)]

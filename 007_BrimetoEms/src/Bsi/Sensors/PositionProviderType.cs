@@ -48,5 +48,8 @@ namespace Brimeto.Ems.Bsi.Sensors
         SSi = TpsdkGnss,
         Xamarin = TpsdkGnss,
         Instrument = TpsdkGnss,
+        // GNSS with RTK corrections from an internet NTRIP caster, the source a control-point
+        // survey asks for.
+        RtkInternetNtrip = 4,
     }
 }

@@ -20,7 +20,7 @@ namespace App.Droid.Activities
     /// screen by itself.
     /// </summary>
     [Activity(Label = "LanguageActivity", Icon = "@drawable/ic_action_atom", ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = ConfigChanges.Locale | ConfigChanges.KeyboardHidden | ConfigChanges.Orientation | ConfigChanges.ScreenSize | ConfigChanges.LayoutDirection)]
-    public class LanguageActivity : Base.LanguageBaseActivity
+    public class LanguageActivity : LanguageBaseActivity
     {
 
         ListView languageList;

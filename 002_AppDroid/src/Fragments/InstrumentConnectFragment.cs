@@ -20,6 +20,7 @@ namespace App.Droid.Fragments
     using Brimeto.Ems.Cross;
     using Brimeto.Ems.Definition;
     using Brimeto.Ssi;
+    using Brimeto.Ssi.Connection;
     using Brimeto.Ssi.Interfaces.TotalStation.Targets;
     using Utils;
     using static Brimeto.Ems.Cross.Log;

@@ -77,7 +77,7 @@ namespace Android.Views
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) => Background = d;
         public Android.Content.Res.Resources Resources => Context?.Resources ?? Android.Content.Res.Resources.Instance;
         public ISurfaceHolder Holder { get; } = new SurfaceHolder();
-        public IViewTreeObserver ViewTreeObserver { get; } = new ViewTreeObserver();
+        public ViewTreeObserver ViewTreeObserver { get; } = new ViewTreeObserver();
         public int ScrollX { get; set; }
         public int ScrollY { get; set; }
 
@@ -404,7 +404,7 @@ namespace Android.Views
     public enum SurfaceOrientation { Rotation0 = 0 }
 
     public interface IViewTreeObserver : IJavaObject { }
-    public class ViewTreeObserver : Java.Lang.Object, IViewTreeObserver
+    public partial class ViewTreeObserver : Java.Lang.Object, IViewTreeObserver
     {
         public event EventHandler GlobalLayout;
     }

@@ -377,10 +377,10 @@ namespace Android.Widget
     {
         internal readonly List<object> items;
         public ArrayAdapter(Context context, int textViewResourceId) : this(context, textViewResourceId, new List<object>()) { }
-        public ArrayAdapter(Context context, int textViewResourceId, System.Collections.IList objects) { Context = context; Resource = textViewResourceId; items = objects.Cast<object>().ToList(); }
+        public ArrayAdapter(Context context, int textViewResourceId, System.Collections.IList objects) { Context = context; ItemLayoutResource = textViewResourceId; items = objects.Cast<object>().ToList(); }
         public ArrayAdapter(Context context, int resource, int textViewResourceId, System.Collections.IList objects) : this(context, resource, objects) { }
         public Context Context { get; }
-        public int Resource { get; }
+        public int ItemLayoutResource { get; }
         public int DropDownViewResource { get; private set; }
         public override int Count => items.Count;
         public override Java.Lang.Object GetItem(int position) => Java.Lang.Object.FromValue(items[position]);

@@ -11,7 +11,19 @@ namespace Brimeto.Ems.Units
         Meter = 0,
         ft_int = 1,
         us_ft = 2,
-        meters = Meter
+        meters = Meter,
+        METER = Meter,
+        Foot = ft_int,
+        Feet = ft_int,
+        FootInt = ft_int,
+        InternationalFoot = ft_int,
+        USFoot = us_ft,
+        FeetUS = us_ft,
+        FootUSSurvey = us_ft,
+        USSurveyFoot = us_ft,
+        SURVEYFOOT = us_ft,
+        MilliMeter = 3,
+        SURVEYFOOTDECIMAL = 4
     }
 
     /// <summary>
@@ -26,24 +38,51 @@ namespace Brimeto.Ems.Units
         Radian = 3,
         DD = Decimal,
         DegreeMinuteSecond = DMS,
-        DegreesMinutesSeconds = DMS
+        DegreesMinutesSeconds = DMS,
+        DEGREE = Decimal,
+        DEGREES = Decimal,
+        MINUTES = DMS,
+        GONS = Gon,
+        GRAD = Gon,
+        SDMS = 4,
+        ZHUFEN = 5
     }
 
     [Code(Developers.Peter)]
     public enum AreaType
     {
-        SquareMeter = 0
+        SquareMeter = 0,
+        SQUAREMETER = SquareMeter,
+        SquareMeters = SquareMeter,
+        Meter = SquareMeter,
+        SquareFoot = 1,
+        SquareFeet = SquareFoot,
+        SQUAREFOOT = SquareFoot,
+        SquareYard = 2,
+        SquareYards = SquareYard,
+        Hectare = 3,
+        US_Hectares = Hectare,
+        US_Acers = 4,
+        Mu = 5
     }
 
     [Code(Developers.Peter)]
     public enum PressureType
     {
-        Millibar = 0
+        Millibar = 0,
+        HPA = Millibar,
+        MillimeterMercury = 1,
+        MMHG = MillimeterMercury,
+        InchMercury = 2,
+        InHg = InchMercury,
+        Pascal = 3,
+        BAR = 4
     }
 
     [Code(Developers.Peter)]
     public enum TemperatureType
     {
-        Celsius = 0
+        Celsius = 0,
+        Fahrenheit = 1
     }
 }

@@ -5,6 +5,14 @@ namespace App.Services.Roads {
     public enum AlignmentHorizontalDefineMethod {
         None,
         PI,
-        Element
+        Element,
+        Intersection = PI,
+        IntersectionPoint = PI,
+        AlignmentHorizontalElement = Element,
+        Nothing = None,
+        Null = None,
+        Manual_Alignment = 3,
+        ARC_ARC_SPI_SPI_LINE_LINE,
+        LINE_LINE_ARC_ARC_SPI_SPI
     }
 }

@@ -11,6 +11,19 @@ namespace App.Services.Utils {
         Calculated  = 16,
         Imported    = 32,
         DXF         = 64,
-        All         = 255
+        All         = 255,
+        ALL = All,
+        AllFeature = All,
+        AllItems = All,
+        StakeOut = Stakeouted,
+        Stakeout = Stakeouted,
+        Staked = Stakeouted,
+        MeasuredStakeout = Stakeouted,
+        Dxf = DXF,
+        Import = Imported,
+        Input = KeyIn,
+        Manual = KeyIn,
+        Survey = Measured,
+        Control = 128
     }
 }

@@ -18,6 +18,8 @@ namespace App.Services.Utils {
         R12,
         TSC3,
         Slate,
-        Series_600_m
+        Series_600_m,
+        Classic,
+        Gcs900
     }
 }

@@ -66,6 +66,8 @@ namespace App.Services.Utils {
         ReducedLevelObservation,
         FromABaselineWithErrorDistribution,
         ProjectPointToLine,
-        ProjectPointToLineDefinedByAzimuth
+        ProjectPointToLineDefinedByAzimuth,
+        FromGPSWithRTK,
+        FromGPSWithNoCorrection
     }
 }

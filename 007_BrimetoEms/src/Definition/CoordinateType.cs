@@ -29,6 +29,15 @@ namespace Brimeto.Ems.Definition
         Ecef = XYZ,
         LatLongECEF = XYZ,
         NE = NEE,
-        WGS84 = LLH
+        WGS84 = LLH,
+        Geodetic = LLH,
+        Global = LLH,
+        GLOBAL = LLH,
+        LatLongEllipsoid = LLH,
+        Plane = NEE,
+        GRID = NEE,
+        LOCAL = NEE,
+        NorthEast = NEE,
+        NorthEastElevation = NEE
     }
 }

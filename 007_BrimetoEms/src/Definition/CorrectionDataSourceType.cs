@@ -30,5 +30,16 @@ namespace Brimeto.Ems.Definition
         Bluetooth = BluetoothRover,
         Controller = BluetoothBase,
         Direct = RadioBase,
+        NtripInternet = NTRIP,
+        RTX = RTXViaSatellite,
+        Radio = RadioRover,
+        RadioTransmit = RadioBase,
+        BluetoothRadio = BluetoothRover,
+        External_RTKOverBluetooth = BluetoothRover,
+        External_RTKOverRadio = RadioRover,
+        External_RTKOverNetwork = NTRIP,
+        AtomPcs = RTXTest + 1,
+        HxGnOem,
+        TeriaSat
     };
 }

@@ -20,7 +20,15 @@ namespace Brimeto.Ems.Definition
         // Other names the callers use.
         Face1 = F1,
         Face2 = F2,
-        Unknown = None
+        Unknown = None,
+        FaceLeft = F1,
+        FaceRight = F2,
+        FaceNone = None,
+        FaceFL = F1,
+        FaceFR = F2,
+        Normal = F1,
+        Inverted = F2,
+        F1F2 = 3
     }
 
 }

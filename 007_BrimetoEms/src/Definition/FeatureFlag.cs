@@ -30,5 +30,9 @@ namespace Brimeto.Ems.Definition
         Stakeout = Stakeouted,
         Point = Imported,
         SPS = Measured,
+        ALL = All,
+        ANY = All,
+        Controlled = ControlPoint,
+        Normal = Unknown
     }
 }

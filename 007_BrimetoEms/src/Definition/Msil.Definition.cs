@@ -267,7 +267,23 @@ namespace Brimeto.Ems.Definition
         // Other names the callers use.
         DataLink_InternalRadio = InternalRadio,
         DataLink_ExternalRadio = ExternalRadio,
-        DataLink_Cellular = InternalModem
+        DataLink_Cellular = InternalModem,
+        Radio = InternalRadio,
+        Modem = InternalModem,
+        Network = InternalInternet,
+        Net = InternalInternet,
+        NTRIP = InternalInternet,
+        NetworkRTK = InternalInternet,
+        Internal = SBASSatellite + 1,
+        External,
+        Serial,
+        SerialPort = Serial,
+        USB,
+        SSL,
+        BT_Broadcast,
+        BT_Control,
+        C,
+        NotSelected
     }
 
     public enum MeasurementMode

@@ -18,5 +18,9 @@ namespace Brimeto.Ems.Lsi
         OrientatedNEE = 9,
         Itrf08XYZ = 10,
         Itrf08LLH = 11,
+        LAT_LON_ELEVATION = LocalLLE,
+        NORTH_EAST_ELEVATION = OrientatedNEE,
+        Local = 12,
+        XYZ = 13
     }
 }

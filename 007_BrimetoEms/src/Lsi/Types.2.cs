@@ -39,7 +39,28 @@ namespace Brimeto.Ems.Lsi
         Denmark = 0x0F,
         HungarianEOV = 0x10,
         StereographicDouble = 0x11,
-        GridProjection = 0x12
+        GridProjection = 0x12,
+        Grid = GridProjection,
+        World_Mercator = Mercator,
+        Transverse_Mercator = TransverseMercator,
+        Lambert = Lambert1Parallel,
+        Hotine_Oblique_Mercator_2_Points = ObliqueMercatorTwoPoints,
+        Hotine_Oblique_Mercator_Point_Azimuth = ObliqueMercatorAngleRSO,
+        Two_SPs_exc_Col_Origin = Lambert2Parallel,
+        Two_SPs_inc_Col_Origin = 0x13,
+        Two_SPs_by_Scale,
+        SP_Scale,
+        SP_Scale_at_Eastings_Northings,
+        SP_Parallel_at_Eastings_Northings,
+        SP_Satellite_Tracking,
+        At_Eastings_Northings,
+        Real_Origin_at_Eastings_Northings,
+        Lat_and_Scale_at_Eastings_Northings,
+        Azimuthal_Equidistant_3,
+        Standard_Cylindrical,
+        Modified_Transverse_Mercator,
+        LocalTransverseMercator,
+        LocalTangentPlane
     }
 
     /// <summary>

@@ -57,7 +57,7 @@ namespace App.Services.Utils
         /// </summary>
         /// <param name="bytes"></param>
         /// <returns></returns>
-        public static string ShowSize(long bytes)
+        public static string ShowSize(this long bytes)
         {
             // Each tier needs strictly more than one unit, so exactly 1024 bytes falls through to
             // "1024B" and exactly 1 MB shows as "1024.000KB".
@@ -81,6 +81,11 @@ namespace App.Services.Utils
             {
                 return ByteToByteString(bytes);
             }
+        }
+
+        public static string ShowSize(this int bytes)
+        {
+            return ShowSize((long)bytes);
         }
     }
 }

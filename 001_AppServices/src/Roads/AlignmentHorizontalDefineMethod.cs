@@ -13,6 +13,12 @@ namespace App.Services.Roads {
         Null = None,
         Manual_Alignment = 3,
         ARC_ARC_SPI_SPI_LINE_LINE,
-        LINE_LINE_ARC_ARC_SPI_SPI
+        LINE_LINE_ARC_ARC_SPI_SPI,
+        Fixed,
+        GridCoordinates,
+        LocalCoordinates,
+        Manual_Path,
+        Parameters,
+        Weight
     }
 }

@@ -32,3 +32,11 @@ namespace Brimeto.Ssi.Components
     {
     }
 }
+
+namespace Brimeto.Ssi.Components.Core.Formats
+{
+    // The GNSS controller imports this namespace but uses none of its types.
+    internal static class NamespaceMarker
+    {
+    }
+}

@@ -344,7 +344,9 @@ namespace Brimeto.Ems.Definition
         ExternalPower,
         // Mains (AC) power, as the app reports a charging handheld.
         Ac,
-        External = ExternalPower
+        External = ExternalPower,
+        // The handheld's own battery, as the GNSS controller reports it.
+        Internal = Battery
     }
 
     [Code(Developers.Peter)]
@@ -584,7 +586,9 @@ namespace Brimeto.Ems.Definition
         Gyroscope = 4,
         Gnss = 1001,
         // The name the platform's phone-GPS provider starts its sensor under.
-        GnssPosition = Gnss
+        GnssPosition = Gnss,
+        // The GNSS receiver built into the handheld, that 008's GNSS controller drives.
+        BuiltInGNSS
     }
 
     [Code(Developers.Peter)]
@@ -619,7 +623,12 @@ namespace Brimeto.Ems.Definition
         GNSS_STATIC_SURVEY,
         GNSS_STOP_AND_GO_SURVEY,
         StaticFile,
-        StopAndGoFile
+        StopAndGoFile,
+        // Logging session kinds the GNSS controller maps to the receiver's session types.
+        Static,
+        StaticRapid,
+        StaticEpoch,
+        Kinematic
     }
 
     public enum TectonicPlate

@@ -22,5 +22,10 @@ namespace Brimeto.Ems.Definition
         /// get or set the size of the file
         /// </summary>
         public uint Size { get; set; }
+
+        /// <summary>
+        /// get or set the bytes of the file the receiver holds
+        /// </summary>
+        public long BytesAvailable { get; set; }
     }
 }

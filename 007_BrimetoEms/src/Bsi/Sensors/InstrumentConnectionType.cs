@@ -16,5 +16,8 @@ namespace Brimeto.Ems.Bsi.Sensors
         SerialPort,
         SerialPortOnBoard,
         Default,
+        // The names 008's GNSS controller connects by.
+        BluetoothConnection = Bluetooth,
+        OnboardConnection = SerialPortOnBoard,
     }
 }

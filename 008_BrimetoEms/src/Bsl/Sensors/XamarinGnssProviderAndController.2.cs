@@ -4,7 +4,6 @@ namespace Brimeto.Ems.Bsl.Sensors
     using System.Collections.Generic;
     using System.Linq;
     using System.Threading.Tasks;
-    using Tpsdk = Brimeto.Ems.Bsl.Sensors.Tpsdk;
     using Brimeto.Ems.Bsi.Device;
     using Brimeto.Ems.Bsi.Sensors;
     using Brimeto.Ems.Cross;

@@ -21,6 +21,7 @@ using ReceiverFile = Brimeto.Ssi.Interfaces.Gnss.ReceiverFiles.ReceiverFile;
 using Brimeto.Ems.Definition;
 using Log = Brimeto.Ems.Cross.Log;
 using Brimeto.Ssi.Interfaces.Gnss.SensorProperties;
+using LinkParameterType = Brimeto.Ssi.Interfaces.Gnss.Rtk.LinkParameterType;
 
 namespace Brimeto.Ems.Bsl.Sensors
 {
@@ -63,9 +64,9 @@ namespace Brimeto.Ems.Bsl.Sensors
                     {
                         return filelist.Select(s => new ReceiverFileInfo
                         {
-                            Time = s.Date,
+                            Created = s.Date,
                             FileName = s.FileName,
-                            SizeInBytes = s.FileSizeInBytes,
+                            Size = (uint)s.FileSizeInBytes,
                             BytesAvailable = s.FileAvailableInBytes,
                         }).ToList();
                     }

@@ -72,7 +72,7 @@ namespace Brimeto.Ems.Bsl.Sensors
             }
             catch (Exception e)
             {
-                Logger(this).Error(e.ToString());
+                Log.Logger(this).Error(e.ToString());
             }
 
             gnssRadio = new GNSSRadio();
@@ -138,7 +138,7 @@ namespace Brimeto.Ems.Bsl.Sensors
             }
             catch (Exception e)
             {
-                Logger(this).Error($"GetInternalRadioSupportedItems {e.Message}");
+                Log.Logger(this).Error($"GetInternalRadioSupportedItems {e.Message}");
                 return null;
             }
         }
@@ -312,7 +312,7 @@ namespace Brimeto.Ems.Bsl.Sensors
             }
             catch (Exception e)
             {
-                Logger(this).Error(@"GetSatelliteTrack failed " + e.Message);
+                Log.Logger(this).Error(@"GetSatelliteTrack failed " + e.Message);
                 return Task.FromResult<IReadOnlyList<SatelliteTrack>>(trackList);
             }
         }
@@ -387,7 +387,7 @@ namespace Brimeto.Ems.Bsl.Sensors
                         }
                         catch (Exception e)
                         {
-                            Logger(this).Warn(e.ToString());
+                            Log.Logger(this).Warn(e.ToString());
                         }
                     }
 
@@ -398,7 +398,7 @@ namespace Brimeto.Ems.Bsl.Sensors
             }
             catch (Exception e)
             {
-                Logger(this).Warn(e.ToString());
+                Log.Logger(this).Warn(e.ToString());
                 return new List<Subscription>();
             }
         }
@@ -521,7 +521,7 @@ namespace Brimeto.Ems.Bsl.Sensors
             }
             catch (Exception e)
             {
-                Logger(this).Error(@"set internal raido parameters failed " + e.Message);
+                Log.Logger(this).Error(@"set internal raido parameters failed " + e.Message);
                 return Task.FromResult<ReturnCode>(ReturnCode.SetConditionsFailed);
             }
         }

@@ -546,7 +546,7 @@ namespace Brimeto.Ems.Bsl.Sensors
         /// </summary>
         /// <param name="setting"></param>
         /// <returns></returns>
-        public Task<ReturnCode> SetDefault(DefaultResetSettings setting)
+        public Task<ReturnCode> SetDefault(RestoreDefaultsSettings setting)
         {
             try
             {

@@ -32,6 +32,7 @@ using Brimeto.Ssi.Interfaces.Gnss.Satellites;
 using Brimeto.Ssi.GNSS.Receiver;
 
 using Brimeto.Ems.Bsl.Sensors.Tpsdk;
+using BatteryState = Brimeto.Ssi.Interfaces.Power.BatteryState;
 
 
 

@@ -12,6 +12,9 @@ namespace Brimeto.Ems.Bsl.Sensors
     using Ssi.Interfaces.Gnss.Positioning;
     using Ssi.Interfaces.Gnss.Rtk;
     using Units;
+    using LinkParameterType = Ssi.Interfaces.Gnss.Rtk.LinkParameterType;
+    using CorrectionDataSourceType = Ssi.Interfaces.Gnss.Rtk.CorrectionDataSourceType;
+    using TectonicPlate = Ssi.Interfaces.Gnss.Positioning.TectonicPlate;
     
     /// <summary>
     /// This class exposes the functionality for an iCorSensor controller for Xamarin Android platform.

@@ -40,3 +40,12 @@ namespace Brimeto.Ssi.Components.Core.Formats
     {
     }
 }
+
+namespace Brimeto.Ssi.Interfaces.Gnss.Rtk
+{
+    /// <summary>An internet link the controller opens itself (an NTRIP caster login over TCP).</summary>
+    public interface ILinkParameterControllerInternetSettings : ILinkParameter
+    {
+        Brimeto.Ssi.Connection.ITCPCommunicator Communicator { get; set; }
+    }
+}

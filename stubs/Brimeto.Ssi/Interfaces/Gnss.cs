@@ -63,7 +63,7 @@ namespace Brimeto.Ssi.Interfaces.Gnss
     /// <summary>Free memory of the receiver.</summary>
     public interface IAvailableMemory : DataLog.ILogInfo
     {
-        long Bytes { get; }
+        ulong Bytes { get; }
     }
 
     /// <summary>A way the receiver gets its corrections.</summary>
@@ -323,7 +323,7 @@ namespace Brimeto.Ssi.Interfaces.Gnss.DataLog
 
         DateTime Created { get; }
 
-        long Size { get; }
+        uint Size { get; }
     }
 
     public interface ILogFileInfo : ILogInfo
@@ -338,22 +338,24 @@ namespace Brimeto.Ssi.Interfaces.Gnss.DataLog
 
     public interface ILogTime : ILogInfo
     {
-        TimeSpan Time { get; }
+        /// <summary>Seconds logged.</summary>
+        uint Time { get; }
     }
 
     public interface ILogTimeToGo : ILogInfo
     {
-        TimeSpan Time { get; }
+        /// <summary>Seconds still to log.</summary>
+        int Time { get; }
     }
 
     /// <summary>Time still needed with 4, 5 and 6 satellites in a fast static occupation.</summary>
     public interface ILogTimeFastStatic : ILogInfo
     {
-        TimeSpan Time4SV { get; }
+        uint Time4SV { get; }
 
-        TimeSpan Time5SV { get; }
+        uint Time5SV { get; }
 
-        TimeSpan Time6SV { get; }
+        uint Time6SV { get; }
     }
 
     public interface ILogAchievedBaselineLength : ILogInfo

@@ -304,11 +304,11 @@ namespace Brimeto.Ems.Bsl.Sensors
             // Copies every field into the application's own type, so subscribers never depend on
             // the receiver interface types.
             var datumRTCMParameters = new Definition.DatumRtcmParameters();
-            datumRTCMParameters.ComputationIndicator = e.DatumRTCMParameters.ComputationIndicator;
+            datumRTCMParameters.ComputationIndicator = (Definition.RtcmDatumCalculationType)e.DatumRTCMParameters.ComputationIndicator;
             datumRTCMParameters.DX = e.DatumRTCMParameters.DX;
             datumRTCMParameters.DY = e.DatumRTCMParameters.DY;
             datumRTCMParameters.DZ = e.DatumRTCMParameters.DZ;
-            datumRTCMParameters.HeightIndicator = e.DatumRTCMParameters.HeightIndicator;
+            datumRTCMParameters.HeightIndicator = (Definition.RtcmHeightIndicationType)e.DatumRTCMParameters.HeightIndicator;
             datumRTCMParameters.Horz7PQualityIndicator = e.DatumRTCMParameters.Horz7PQualityIndicator;
             datumRTCMParameters.InvolvedTransformationMessages = e.DatumRTCMParameters.InvolvedTransformationMessages;
             datumRTCMParameters.MessageNumber = e.DatumRTCMParameters.MessageNumber;
@@ -441,7 +441,7 @@ namespace Brimeto.Ems.Bsl.Sensors
         private void SsiRtxQuickStart_RtxInitializationStateChanged(object sender, RtxInitializationStateChangedEventArgs e)
         {
             // Forwards the receiver's state as it is, with no mapping.
-            OnRtxInitializationStateChanged?.Invoke(e.State);
+            OnRtxInitializationStateChanged?.Invoke((Definition.RtxInitializationState)e.State);
         }
 
         /// <summary>

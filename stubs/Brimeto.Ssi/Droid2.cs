@@ -32,3 +32,20 @@ namespace Brimeto.Ssi.Components
     {
     }
 }
+
+namespace Brimeto.Ssi.Components.Core.Formats
+{
+    // The GNSS controller imports this namespace but uses none of its types.
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Brimeto.Ssi.Interfaces.Gnss.Rtk
+{
+    /// <summary>An internet link the controller opens itself (an NTRIP caster login over TCP).</summary>
+    public interface ILinkParameterControllerInternetSettings : ILinkParameter
+    {
+        Brimeto.Ssi.Connection.ITCPCommunicator Communicator { get; set; }
+    }
+}

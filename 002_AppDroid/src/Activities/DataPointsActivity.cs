@@ -22,7 +22,6 @@ using App.Services.Poco;
 using App.Droid.Adapters;
 using App.Services.Utils;
 using App.Droid.CustomViews;
-using LineStyle = Brimeto.Ssi.Space.Geometry.LineStyle;
 using Brimeto.Ssi.Components.Controller;
 
 namespace App.Droid.Activities

@@ -19,7 +19,6 @@ using App.Droid.Utils;
 using App.Droid.Adapters;
 using Newtonsoft.Json;
 using App.Services.Poco;
-using Dbase = Brimeto.Ssi.Dbase;
 
 namespace App.Droid.Activities
 {

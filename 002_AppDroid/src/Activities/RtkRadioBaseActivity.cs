@@ -7,7 +7,6 @@ using Android.Content.PM;
 using Android.Content.Res;
 using App.Droid.Methods;
 using App.Droid.Utils;
-using static App.Services.Core.Const;
 
 namespace App.Droid.Activities
 {

@@ -25,7 +25,7 @@ namespace App.Droid.Activities
     /// Traverse result activity
     /// </summary>
     [Activity(Label = "TraverseResultActivity", Icon = "@drawable/ic_action_atom",
-        ScreenOrientation = ScreenOrientation.PortraitPrimary,
+        ScreenOrientation = ScreenOrientation.Portrait,
         ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.KeyboardHidden | ConfigChanges.Orientation)]
     public class TraverseResultActivity : AtomBaseActivity
     {

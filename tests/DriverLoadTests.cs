@@ -1,11 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading.Tasks;
 using Android.App;
 using Brimeto.Ssi;
 using Brimeto.Ssi.Connection;
 using Brimeto.Ssi.DriverManagement;
+using Brimeto.Ssi.Interfaces.Power;
+using Brimeto.Ssi.Interfaces.SensorProperties;
+using Brimeto.Ssi.Interfaces.Tilt;
 using Xunit;
 
 namespace Tests
@@ -40,6 +46,59 @@ namespace Tests
                 Assert.Equal(ConnectionState.NotConnected, sensor.ConnectionState);
             }
             Assert.Empty(sensor.ListSupportedInterfaceTypes());
+        }
+
+        // The X-Series total station driver, loaded through the driver manager as the app loads
+        // drivers. Its sensor speaks to the instrument's web service over USB or Wi-Fi: here a
+        // loopback server plays the instrument with its status and hardware resources only.
+        // Nothing answers the first connect, which fails and leaves the sensor closed; the second
+        // finds the instrument and offers the features it reports (a battery, no levelling).
+        [Fact]
+        public void XSeriesSensorConnectsToTheInstrumentsWebService()
+        {
+            var drivers = new List<IDriver>();
+            var driverManager = new DriverManager(LicensingMode.None, IsvDetails.Developer, Application.Context);
+            driverManager.NewDriver += (sender, args) => drivers.Add(args.Driver);
+            driverManager.RegisterDriverAssembly(typeof(Brimeto.Ssi.Driver.CSharpDrivers.XSeries.XSeriesDriver).Assembly);
+            var sensor = Assert.Single(drivers).CreateSensor();
+
+            var port = new TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            var parameter = (IConnectionParameterIPSettings)sensor.CreateConnectionParameter(ConnectionParameterType.UsbIPSettings);
+            parameter.Host = "127.0.0.1";
+            parameter.Port = ((IPEndPoint)port.LocalEndpoint).Port;
+            port.Stop();
+            var settings = new ConnectionSettings(ConnectionType.UsbTcpConnection, new IConnectionParameter[] { parameter });
+            Assert.Throws<ConnectionException>(() => sensor.Connect(settings));
+
+            using var instrument = new HttpListener();
+            instrument.Prefixes.Add("http://127.0.0.1:" + parameter.Port + "/api/v1/");
+            instrument.Start();
+            Task.Run(() =>
+            {
+                while (instrument.IsListening)
+                {
+                    var context = instrument.GetContext();
+                    string body = context.Request.Url.AbsolutePath switch
+                    {
+                        "/api/v1/status" => "{\"batteryLevel\":80,\"currentTaskID\":-1}",
+                        "/api/v1/hardware" => "{\"packageVersion\":\"v2.1\",\"instrumentName\":\"X7\",\"instrumentSerialNumber\":\"7001\"}",
+                        _ => null
+                    };
+                    context.Response.StatusCode = body == null ? 404 : 200;
+                    context.Response.OutputStream.Write(Encoding.UTF8.GetBytes(body ?? ""));
+                    context.Response.Close();
+                }
+            });
+
+            sensor.Connect(settings);
+            var properties = sensor.GetInterface<ISsiSensorProperties>();
+            Assert.Equal("7001", properties.GetProperty<ISensorSerialNumberProperty>(SensorPropertyType.SerialNumber).Value);
+            Assert.Equal("2.1", properties.GetProperty<ISensorFirmwareProperty>(SensorPropertyType.Firmware).Value);
+            Assert.NotNull(sensor.GetInterface<ISsiPower>());
+            Assert.Null(sensor.GetInterface<ISsiTilt>());
+            sensor.Disconnect();
+            Assert.Throws<NotConnectedException>(() => sensor.GetInterface<ISsiPower>());
         }
     }
 }

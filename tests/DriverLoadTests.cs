@@ -70,6 +70,7 @@ namespace Tests
             port.Stop();
             var settings = new ConnectionSettings(ConnectionType.UsbTcpConnection, new IConnectionParameter[] { parameter });
             Assert.Throws<ConnectionException>(() => sensor.Connect(settings));
+            Assert.Equal(ConnectionState.Close, ((Brimeto.Ssi.DriverCommon.SensorBase)sensor).ConnectionState);
 
             using var instrument = new HttpListener();
             instrument.Prefixes.Add("http://127.0.0.1:" + parameter.Port + "/api/v1/");

@@ -184,7 +184,7 @@ namespace App.Droid.Activities
                                 BasePopupMethods.ToastShow(this, Resource.String.Msg_DownloadReceiverFileSucceeded, ToastLength.Short);
                                 // The file path is rebuilt with the same index that was pressed,
                                 // so the list must not have changed while the download ran.
-                                AtomMiscMethods.FourceFileVisble(this, Path.Combine(PlateauService.receiverService.DownloadDirectory, files[e.Position].FileName));
+                                AtomMiscMethods.FourceFileVisble(this, new[] { Path.Combine(PlateauService.receiverService.DownloadDirectory, files[e.Position].FileName) });
                             }
                             else
                             {

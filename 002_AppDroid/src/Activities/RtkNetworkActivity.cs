@@ -128,41 +128,41 @@ namespace App.Droid.Activities
 
         protected override void FindViews()
         {
-            linkType = FindViewById<Spinner>(viewList, this, Resource.Id.linkType);
+            linkType = BaseViewMethods.FindViewById<Spinner>(viewList, this, Resource.Id.linkType);
             linkTypeAdapter = new ArrayAdapter<string>(this, Resource.Layout.rows_spinner, LinkTypeItems);
             linkTypeAdapter.SetDropDownViewResource(Resource.Layout.spinner_dropdown);
             linkType.Adapter = linkTypeAdapter;
 
-            protocolType = FindViewById<Spinner>(viewList, this, Resource.Id.protocolType);
+            protocolType = BaseViewMethods.FindViewById<Spinner>(viewList, this, Resource.Id.protocolType);
             protocolTypeAdapter = new ArrayAdapter<RtkNetworkProtocolType>(this, Resource.Layout.rows_spinner, ProtocolTypeItems);
             protocolTypeAdapter.SetDropDownViewResource(Resource.Layout.spinner_dropdown);
             protocolType.Adapter = protocolTypeAdapter;
 
-            internalInternetLayout = FindViewById<TableLayout>(viewList, this, Resource.Id.internalInternetLayout);
-            apn = FindViewById<EditText>(viewList, this, Resource.Id.apn);
-            pin = FindViewById<EditText>(viewList, this, Resource.Id.pin);
+            internalInternetLayout = BaseViewMethods.FindViewById<TableLayout>(viewList, this, Resource.Id.internalInternetLayout);
+            apn = BaseViewMethods.FindViewById<EditText>(viewList, this, Resource.Id.apn);
+            pin = BaseViewMethods.FindViewById<EditText>(viewList, this, Resource.Id.pin);
             pin.Hint = this.Resources.GetString(Resource.String.ophional);
-            gprsUser = FindViewById<EditText>(viewList, this, Resource.Id.gprsUser);
+            gprsUser = BaseViewMethods.FindViewById<EditText>(viewList, this, Resource.Id.gprsUser);
             gprsUser.Hint = this.Resources.GetString(Resource.String.ophional);
-            gprsPassword = FindViewById<EditText>(viewList, this, Resource.Id.gprsPassword);
+            gprsPassword = BaseViewMethods.FindViewById<EditText>(viewList, this, Resource.Id.gprsPassword);
             gprsPassword.Hint = this.Resources.GetString(Resource.String.ophional);
 
-            ipPortUserPasswordLayout = FindViewById<TableLayout>(viewList, this, Resource.Id.ipPortUserPasswordLayout);
-            ip = FindViewById<EditText>(viewList, this, Resource.Id.ip);
-            port = FindViewById<RangeEditText>(viewList, this, Resource.Id.editTextPort);
+            ipPortUserPasswordLayout = BaseViewMethods.FindViewById<TableLayout>(viewList, this, Resource.Id.ipPortUserPasswordLayout);
+            ip = BaseViewMethods.FindViewById<EditText>(viewList, this, Resource.Id.ip);
+            port = BaseViewMethods.FindViewById<RangeEditText>(viewList, this, Resource.Id.editTextPort);
             port.InputType = InputTypes.ClassNumber;
-            user = FindViewById<EditText>(viewList, this, Resource.Id.user);
+            user = BaseViewMethods.FindViewById<EditText>(viewList, this, Resource.Id.user);
             user.Hint = this.Resources.GetString(Resource.String.ophional);
-            password = FindViewById<EditText>(viewList, this, Resource.Id.password);
+            password = BaseViewMethods.FindViewById<EditText>(viewList, this, Resource.Id.password);
             password.Hint = this.Resources.GetString(Resource.String.ophional);
 
-            mountPointLayout = FindViewById<TableLayout>(viewList, this, Resource.Id.mountPointLayout);
-            mountPoint = FindViewById<Spinner>(viewList, this, Resource.Id.mountPoint);
+            mountPointLayout = BaseViewMethods.FindViewById<TableLayout>(viewList, this, Resource.Id.mountPointLayout);
+            mountPoint = BaseViewMethods.FindViewById<Spinner>(viewList, this, Resource.Id.mountPoint);
             mountPointAdapter = new ArrayAdapter<string>(this, Resource.Layout.rows_spinner, MountPointItems);
             mountPointAdapter.SetDropDownViewResource(Resource.Layout.spinner_dropdown);
             mountPoint.Adapter = mountPointAdapter;
 
-            broadcastFormat = FindViewById<Spinner>(viewList, this, Resource.Id.broadcastFormat);
+            broadcastFormat = BaseViewMethods.FindViewById<Spinner>(viewList, this, Resource.Id.broadcastFormat);
             broadcastFormatAdapter = new ArrayAdapter<string>(this, Resource.Layout.rows_spinner, BroadcastFormatItems);
             broadcastFormatAdapter.SetDropDownViewResource(Resource.Layout.spinner_dropdown);
             broadcastFormat.Adapter = broadcastFormatAdapter;
@@ -178,8 +178,8 @@ namespace App.Droid.Activities
                 }
             }
 
-            refresh = FindViewById<ImageButton>(viewList, this, Resource.Id.btRefreshNetwork);
-            ok = FindViewById<Button>(viewList, this, Resource.Id.singleBaseOk);
+            refresh = BaseViewMethods.FindViewById<ImageButton>(viewList, this, Resource.Id.btRefreshNetwork);
+            ok = BaseViewMethods.FindViewById<Button>(viewList, this, Resource.Id.singleBaseOk);
         }
 
         protected override void InitFields()
@@ -224,7 +224,7 @@ namespace App.Droid.Activities
                                 theTypes.Contains(Brimeto.Ssi.Interfaces.Gnss.Rtk.CorrectionDataSourceType.RtxNtrip.ToString()))
                             {
                                 LinkTypeItems.CollectionViewAdd(linkTypeAdapter,
-                                    AtomTypeParseMethods.GetLinkTypeString(Resources, (LinkParameterType)Enum.Parse(typeof(LinkParameterType), item)));
+                                    AtomTypeParseMethods.GetLinkTypeString(Resources, (Brimeto.Ems.Definition.LinkParameterType)Enum.Parse(typeof(Brimeto.Ems.Definition.LinkParameterType), item)));
                             }
                         }
                         else if (param.baseRover == BaseRover.Base)
@@ -232,7 +232,7 @@ namespace App.Droid.Activities
                             if (PlateauService.receiverService.GetSupportedCorrectionDataSourceType(item).Contains(Brimeto.Ssi.Interfaces.Gnss.Rtk.CorrectionDataSourceType.DirectIPBase.ToString()))
                             {
                                 LinkTypeItems.CollectionViewAdd(linkTypeAdapter,
-                                    AtomTypeParseMethods.GetLinkTypeString(Resources, (LinkParameterType)Enum.Parse(typeof(LinkParameterType), item)));
+                                    AtomTypeParseMethods.GetLinkTypeString(Resources, (Brimeto.Ems.Definition.LinkParameterType)Enum.Parse(typeof(Brimeto.Ems.Definition.LinkParameterType), item)));
                             }
                         }
                     }

@@ -134,7 +134,7 @@ namespace App.Droid.Activities
             base.OnResume();
             if (this.ActionBar != null)
             {
-                SetTitle(ActionBar, Resources.GetString(Resource.String.txt_rtk_radio_title), PlateauService.jobService.ActiveJob);
+                AtomActionBarMethods.SetTitle(ActionBar, Resources.GetString(Resource.String.txt_rtk_radio_title), PlateauService.jobService.ActiveJob);
             }
         }
 
@@ -381,7 +381,7 @@ namespace App.Droid.Activities
                     {
                         if (gnssCapability.SupportedLinkTypes.Contains(nameof(LinkParameterType.IntRadio)))
                         {
-                            AlertConfirm(this, Resource.String.alert_disconnect_first_to_search, Resource.String.btn_ok, () =>
+                            BasePopupMethods.AlertConfirm(this, Resource.String.alert_disconnect_first_to_search, Resource.String.btn_ok, () =>
                             {
                                 // Both continuations run on the UI synchronization context because
                                 // they touch the progress dialog and the spinner adapters. Every

@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Brimeto.Ems.Cross;
 using Brimeto.Ssi.Interfaces.Gnss.Rtk;
+using Brimeto.Ssi.Interfaces.Gnss.Positioning;
 
 namespace App.Droid.Activities
 {

@@ -334,7 +334,7 @@ namespace App.Droid.Activities
                     SetLogState(PlateauService.receiverService.LoggingState.IsLogging, obj.SurveyType);
 
                     logFile.Text = obj.FileName;
-                    memoryAvailable.DecimalText = UtilsUnitMethods.ShowSize(obj.Bytes);
+                    memoryAvailable.DecimalText = UtilsUnitMethods.ShowSize((long)obj.Bytes);
 
                     // The report is written back only when the receiver says logging is active and
                     // the file name differs from the stored one, so repeated updates for the same

@@ -450,7 +450,7 @@ namespace App.Droid.Activities
                     SetLogState(PlateauService.receiverService.LoggingState.IsLogging, obj.SurveyType);
 
                     logFile.Text = obj.FileName;
-                    memoryAvailable.DecimalText = UtilsUnitMethods.ShowSize(obj.Bytes);
+                    memoryAvailable.DecimalText = UtilsUnitMethods.ShowSize((long)obj.Bytes);
 
                     // The log file name is written to the saved report only when it changes while
                     // the log state is "Active", which avoids a save on every update.
@@ -626,7 +626,7 @@ namespace App.Droid.Activities
         {
             try
             {
-                this.SelectPath(PlateauService.receiverService.DownloadDirectory, x => path.Text = x);
+                AtomViewMethods.SelectPath(this, PlateauService.receiverService.DownloadDirectory, x => path.Text = x);
             }
             catch (Exception ex)
             {

@@ -496,7 +496,7 @@ namespace App.Droid.Fragments
                         ReceiverRecord record = new ReceiverRecord
                         {
                             Name = SelectedDeviceItem == null ? instrumentProperty.SerialNumber : SelectedDeviceItem.Name,
-                            ReceiverType = instrumentProperty.Model.GetInstrumentModel(),
+                            ReceiverType = AtomMiscMethods.GetInstrumentModel(instrumentProperty.Model),
                             ReceiverSerialNumber = instrumentProperty.SerialNumber,
                             ReceiverFirmwareVersion = instrumentProperty.FirmwareVersion,
                             TimeStamp = DateTime.UtcNow

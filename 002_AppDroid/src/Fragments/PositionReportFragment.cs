@@ -804,11 +804,11 @@ namespace App.Droid.Fragments
                                         return true;
                                     },
                                     null,
-                                    negativeAction: (obj, es) =>
+                                    actionCancel: (obj, es) =>
                                     {
                                         OnClose?.Invoke();
                                     },
-                                    negativeText: Resource.String.Button_SkipAndExit
+                                    cancelId: Resource.String.Button_SkipAndExit
                                 );
 
                                 return;

@@ -301,7 +301,7 @@ namespace App.Droid.Fragments
             progressStart = new ProgressDialogView(
             context: context,
             messageId: Resource.String.start_fetch_dialog_title,
-            isOuterTouch: true);
+            cancelOutside: true);
 
             progressStop = new ProgressDialogView(
            context: context,
@@ -1266,7 +1266,7 @@ namespace App.Droid.Fragments
             }
 
             int index = 0;
-            if (baseIndex.RangeText.Trim().IntTryParse(out index))
+            if (ValueParseMethods.IntTryParse(baseIndex.RangeText.Trim(), out index))
             {
                 if (configPoco.CorrectionDataSourceType == CorrectionDataSourceType.External_RTKOverRadio)
                 {

@@ -192,9 +192,9 @@ namespace App.Droid.Utils
                 //test
                 PlateauService.receiverService.TestBroadcastRtcm(3);
             }, 
-            cancelEmpty:true,
-            backEmpty: "1",
-            keepEmpty: "3");
+            cancelable:true,
+            okStr: "1",
+            cancelStr: "3");
         }
 
         /// <summary>

@@ -516,12 +516,20 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Positioning
 
     public enum ReferenceFrame
     {
-        None
+        None,
+        ITRF2014
+    }
+
+    /// <summary>The epoch an RTX position is given at.</summary>
+    public enum ReferenceFrameEpoch
+    {
+        Now
     }
 
     public enum TectonicPlate
     {
-        None
+        None,
+        NoPlateModel
     }
 
     public enum RTXPositionType

@@ -5,6 +5,14 @@ namespace App.Services.Roads {
     public enum AlignmentHorizontalElementType {
         Line,
         Arc,
-        Transition
+        Transition,
+        // Other names the app screens use for the same kinds.
+        Straight = Line,
+        AlignmentHorzElementLine = Line,
+        Circular = Arc,
+        AlignmentHorzElementArc = Arc,
+        Clothoid = Transition,
+        Spiral = Transition,
+        AlignmentHorzElementSpiral = Transition
     }
 }

@@ -5,6 +5,12 @@ namespace App.Services.Roads {
     public enum AlignmentHorizontalIntersectionPointType {
         StartPoint,
         IntersectionPoint,
-        EndPoint
+        EndPoint,
+        // The app's names: PI is an intersection point; None and NPI (a point that is no PI) are kinds
+        // of their own.
+        PI = IntersectionPoint,
+        PIPoint = IntersectionPoint,
+        None = EndPoint + 1,
+        NPI
     }
 }

@@ -6,6 +6,17 @@ namespace App.Services.Roads {
     public enum AlignmentVerticalElementType {
         StartPoint,
         IntersectionPoint,
-        EndPoint
+        EndPoint,
+        // The app's element names: the first element is the grade, the last the top (PVI), and a
+        // parabola between them is an intersection point with a curve radius. A circular vertical curve
+        // is a kind of its own.
+        Grade = StartPoint,
+        GradeElem = StartPoint,
+        Parabolic = IntersectionPoint,
+        ParabolicCurve = IntersectionPoint,
+        SymParabolaElem = IntersectionPoint,
+        TopElem = EndPoint,
+        PVI = EndPoint,
+        Circular
     }
 }

@@ -5,6 +5,17 @@ namespace App.Services.Utils {
     public enum ArcType {
         TwoPointsAndCenterPoints,
         TwoPointsAndRadius,
-        ThreePoints
+        ThreePoints,
+        // The app's names for the same inputs: the arc spinner's clockwise, counter-clockwise and
+        // radius entries, and the map's arc kinds.
+        ByCenterPoint = TwoPointsAndCenterPoints,
+        ByRadius = TwoPointsAndRadius,
+        ByChord = ThreePoints,
+        CW = TwoPointsAndCenterPoints,
+        CCW = ThreePoints,
+        R = TwoPointsAndRadius,
+        Calculated_Arc = TwoPointsAndCenterPoints,
+        Arc = TwoPointsAndRadius,
+        Circle = ThreePoints
     }
 }

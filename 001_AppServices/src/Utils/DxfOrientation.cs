@@ -4,6 +4,8 @@ namespace App.Services.Utils {
     /// </summary>
     public enum DxfOrientation {
         Original,
-        Adjusted
+        Adjusted,
+        Adjust = Adjusted,
+        DxfAdjust = Adjusted
     }
 }

@@ -4,6 +4,11 @@ namespace App.Services.Utils {
     /// </summary>
     public enum FaceOrderSurvey {
         F1Only,
-        F1F2
+        F1F2,
+        // The app's names: both faces (face 1 then face 2) or a single face.
+        FACEFRONT = F1F2,
+        Face1ThenF2 = F1F2,
+        FaceOrderFace1Face2 = F1F2,
+        SINGLEFACE = F1Only
     }
 }

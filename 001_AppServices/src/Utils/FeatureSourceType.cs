@@ -24,6 +24,31 @@ namespace App.Services.Utils {
         Input = KeyIn,
         Manual = KeyIn,
         Survey = Measured,
-        Control = 128
+        Control = 128,
+        // The app's names. A job's four data sets are named after PointObservation, MeasuredEntity,
+        // PdFeature and ImageFeature and take the measured, staked, keyed-in and calculated points.
+        PointObservation = Measured,
+        MeasuredEntity = Stakeouted,
+        PdFeature = KeyIn,
+        ImageFeature = Calculated,
+        GpsSurvey = Measured,
+        SurveyGNSS = Measured,
+        SurveyTotalStation = Measured,
+        ManualTS = Measured,
+        MeasuredAutomatic = Measured,
+        MeasuredAnywhere = Measured | Stakeouted,
+        GpsStakeout = Stakeouted,
+        GuidedGpsSurvey = Stakeouted,
+        FSCOGO_MASK_STAKE_OUT = Stakeouted,
+        Creator = KeyIn,
+        Conventional = KeyIn,
+        Design = KeyIn,
+        MeasuredManual = KeyIn,
+        Osm = KeyIn,
+        Computed = Calculated,
+        Point = Calculated,
+        Transformed = Imported,
+        Raw = Imported,
+        AuxiliaryPoints = None
     }
 }

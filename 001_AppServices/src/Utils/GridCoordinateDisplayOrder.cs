@@ -4,6 +4,9 @@ namespace App.Services.Utils {
     /// </summary>
     public enum GridCoordinateDisplayOrder {
         NEE,
-        ENE
+        ENE,
+        NE = NEE,
+        NorthEast = NEE,
+        EN = ENE
     }
 }

@@ -16,6 +16,19 @@ namespace App.Services.Utils {
         Failed_BadFile,
         Failed_ParseError,
         Failed_AlreadyExist,
-        Failed_CreateFailed
+        Failed_CreateFailed,
+        ParseFailed = Failed_ParseError,
+        // Outcomes of the parts of an RXL file other than roads.
+        GeoidAddedMissingUsernameOrPassword = Failed_CreateFailed + 1,
+        GnssPairAddedMissingRtkRefStationId,
+        GnssPairAddedMissingLpropsAddonId,
+        GnssPairCreated,
+        GnssPairCreatedAlreadyExist,
+        HeightTypeAlreadyExist,
+        HeightTypeCreated,
+        LineNamingProfileAlreadyExist,
+        LineNamingProfileCreated,
+        OpticalCreatedAlreadyExist,
+        OpticalCreated
     };
 }

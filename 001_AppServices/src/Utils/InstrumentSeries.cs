@@ -44,6 +44,7 @@ namespace App.Services.Utils {
         X900,
         X900Plus,
         X900Trio,
-        X900TrioPro
+        X900TrioPro,
+        XCN
     }
 }

@@ -4,6 +4,13 @@ namespace App.Services.Utils {
     /// </summary>
     public enum ObervationOrder {
         First123Then123,
-        First123Then321
+        First123Then321,
+        // The app's names for the same two orders.
+        Forward = First123Then123,
+        FromLowToHigh = First123Then123,
+        DISTANCEANDPROJECTION = First123Then123,
+        Backward = First123Then321,
+        FromHighToLow = First123Then321,
+        PROJECTIONANDDISTANCE = First123Then321
     }
 }

@@ -4,6 +4,10 @@ namespace App.Services.Utils {
     /// </summary>
     public enum OpticalStakeoutPerspective {
         FromStation,
-        FromPrism
+        FromPrism,
+        Station = FromStation,
+        STATION = FromStation,
+        StationPerspective = FromStation,
+        BIRDSEYE = FromPrism
     }
 }

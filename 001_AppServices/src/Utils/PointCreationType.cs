@@ -92,6 +92,9 @@ namespace App.Services.Utils {
         SurveyOccupiedPointKeyin,
         TotalStationPoint,
         TpsRtkPoint,
-        TurnedAngle
+        TurnedAngle,
+        Computed = TraverseAdjusted,
+        Traverse = TurnedAngle + 1,
+        Osm
     }
 }

@@ -9,6 +9,11 @@ namespace App.Services.Utils {
         CenterLine,
         LeftEdge,
         RightEdge,
-        CustomizeOffset
+        CustomizeOffset,
+        // How a pile's position is given.
+        GridCoordinates,
+        LocalCoordinates,
+        YZ,
+        XZ
     }
 }

@@ -4,6 +4,8 @@ namespace App.Services.Utils {
     /// </summary>
     public enum RtkNetworkProtocolType {
         Ntrip,
-        DirectIP
+        DirectIP,
+        NTRIP = Ntrip,
+        TCP = DirectIP
     }
 }

@@ -15,6 +15,17 @@ namespace App.Services.Utils {
         DGPS        = 256,
         HDRTK       = 512,
         RTXFast     = 1024,
-        All         = 65535
+        All         = 65535,
+        // The point filter's names. The fixes it lists that no solution text maps to are bits of
+        // their own, inside All.
+        AllSolutions = All,
+        Autonomous = Auto,
+        RTK = RtkFixed,
+        PPPGNSS = RTX,
+        NavFix = InternalGPS,
+        ITRAFix = 2048,
+        Manual = 4096,
+        CartesianFix = 8192,
+        ComputedPoint = 16384
     }
 }

@@ -4,6 +4,13 @@ namespace App.Services.Utils {
         /// Gives the axes used for guidance: grid north/east or forward/left of the user.
         /// </summary>
         NorthwardEastward,
-        ForwardLeftward
+        ForwardLeftward,
+        // The app's names for the two guides.
+        North = NorthwardEastward,
+        WS_Coor = NorthwardEastward,
+        DirectionIncrement = NorthwardEastward,
+        PerPoint = ForwardLeftward,
+        Dir_Offset = ForwardLeftward,
+        LeftRightAndForwardBackward = ForwardLeftward
     }
 }

@@ -5,6 +5,8 @@ namespace App.Services.Utils {
     public enum StationSetupType {
         KnownPoint,
         KnownAzimuth,
-        Resection
+        Resection,
+        KnownStationSetup = KnownPoint,
+        KnownPointBacksightAzimuth = KnownAzimuth
     }
 }

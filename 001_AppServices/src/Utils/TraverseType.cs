@@ -14,6 +14,17 @@ namespace App.Services.Utils {
         /// <summary>
         /// 闭合
         /// </summary>
-        ClosedTraverse
+        ClosedTraverse,
+        // The app's names. The new-traverse screen reads its kinds as CW (the default), CCW and
+        // DIRECTION.
+        Open = OpenTraverse,
+        CW = OpenTraverse,
+        Connecting = ConnectingTraverse,
+        ClosedLine = ConnectingTraverse,
+        CCW = ConnectingTraverse,
+        Closed = ClosedTraverse,
+        CLOSED = ClosedTraverse,
+        ClosedLoop = ClosedTraverse,
+        DIRECTION = ClosedTraverse
     }
 }

@@ -10,6 +10,11 @@ namespace App.Services.Utils {
         /// <summary>
         /// 右转角(右拐角)
         /// </summary>
-        RightAngle
+        RightAngle,
+        // The app's names: the left angle is the interior one.
+        Left = LeftAngle,
+        LEFT = LeftAngle,
+        Interior = LeftAngle,
+        RIGHT = RightAngle
     }
 }

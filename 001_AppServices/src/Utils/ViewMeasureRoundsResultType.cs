@@ -4,6 +4,9 @@ namespace App.Services.Utils {
     /// </summary>
     public enum ViewMeasureRoundsResultType {
         MeasureRounds,
-        Traverse
+        Traverse,
+        RoundsResult = MeasureRounds,
+        Totalstation = MeasureRounds,
+        MeasureTraverse = Traverse
     }
 }

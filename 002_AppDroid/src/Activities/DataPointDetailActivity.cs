@@ -1254,7 +1254,7 @@ namespace App.Droid.Activities
             {
                 double[] xyz = PlateauService.coordSysService.Transform(crs,
                     new[] { latitude.AngleText.DoubleParse(), longitude.AngleText.DoubleParse(), height.DistanceText.DoubleParse() },
-                    CoordinateTypes.WGS84_BLH, CoordinateTypes.WGS84_DEG_NEE);
+                    CoordinateTypes.ReferenceGlobalLLH, CoordinateTypes.WGS84_DEG_NEE);
                 // Plain ToString() uses the current culture, unlike the InvariantCulture used in
                 // ShowPointInfo, so the decimal separator may differ by locale.
                 north.DistanceText = xyz[0].ToString();
@@ -1273,7 +1273,7 @@ namespace App.Droid.Activities
             {
                 double[] nee = PlateauService.coordSysService.Transform(crs,
                     new[] { north.DistanceText.DoubleParse(), east.DistanceText.DoubleParse(), elevation.DistanceText.DoubleParse() },
-                    CoordinateTypes.WGS84_DEG_NEE, CoordinateTypes.WGS84_BLH);
+                    CoordinateTypes.WGS84_DEG_NEE, CoordinateTypes.ReferenceGlobalLLH);
                 // Despite its name, nee holds latitude, longitude and height here (WGS84_BLH
                 // output).
                 latitude.AngleText = nee[0].ToString();

@@ -1142,7 +1142,7 @@ namespace App.Droid.Activities
             {
                 var resultLonLatH = PlateauService.coordSysService.Transform(
                 PlateauService.coordSysService.DefaultCrs, new[] { point.North, point.East, point.Elevation },
-                    Brimeto.Ems.Lsi.CoordinateTypes.cstGrid, Brimeto.Ems.Lsi.CoordinateTypes.cstPositionPlane);
+                    Brimeto.Ems.Lsi.CoordinateTypes.cstGrid, Brimeto.Ems.Lsi.CoordinateTypes.ReferenceGlobalLLH);
                 // The results are written back into the same PointPoco that the fragment
                 // delivered, so the stored start, end, center or arc position carries them.
                 point.Latitude = resultLonLatH[0];

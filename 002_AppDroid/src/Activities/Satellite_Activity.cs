@@ -287,17 +287,17 @@ namespace App.Droid.Activities
                         galileoText.SetTextColor(new Color(galileoTextSatColor));
                         BaseViewMethods.SetViewGroupEditable(galileoCheckedRow, true);
                     }
-                    else if (satelliteType.Equals(SatelliteType.Qzss.ToString(), StringComparison.InvariantCultureIgnoreCase))
+                    else if (satelliteType.Equals(SatelliteType.QZSS.ToString(), StringComparison.InvariantCultureIgnoreCase))
                     {
                         qzssText.SetTextColor(new Color(qzssTextSatColor));
                         BaseViewMethods.SetViewGroupEditable(qzssCheckedRow, true);
                     }
-                    else if (satelliteType.Equals(SatelliteType.Irnss.ToString(), StringComparison.InvariantCultureIgnoreCase))
+                    else if (satelliteType.Equals(SatelliteType.IRNSS.ToString(), StringComparison.InvariantCultureIgnoreCase))
                     {
                         irnssText.SetTextColor(new Color(irnssTextSatColor));
                         BaseViewMethods.SetViewGroupEditable(irnssCheckedRow, true);
                     }
-                    else if (satelliteType.Equals(SatelliteType.Sbas.ToString(), StringComparison.InvariantCultureIgnoreCase))
+                    else if (satelliteType.Equals(SatelliteType.SBAS.ToString(), StringComparison.InvariantCultureIgnoreCase))
                     {
                         sbasText.SetTextColor(new Color(sbasTextSatColor));
                         BaseViewMethods.SetViewGroupEditable(sbasCheckedRow, true);
@@ -664,15 +664,15 @@ namespace App.Droid.Activities
                 {
                     galileoList.Add(item);
                 }
-                else if (item.Name.Substring(0, 1) == AtomConst.SatelliteAbbr[SatelliteType.Qzss.ToString()])
+                else if (item.Name.Substring(0, 1) == AtomConst.SatelliteAbbr[SatelliteType.QZSS.ToString()])
                 {
                     qzssList.Add(item);
                 }
-                else if (item.Name.Substring(0, 1) == AtomConst.SatelliteAbbr[SatelliteType.Irnss.ToString()])
+                else if (item.Name.Substring(0, 1) == AtomConst.SatelliteAbbr[SatelliteType.IRNSS.ToString()])
                 {
                     irnssList.Add(item);
                 }
-                else if (item.Name.Substring(0, 1) == AtomConst.SatelliteAbbr[SatelliteType.Sbas.ToString()])
+                else if (item.Name.Substring(0, 1) == AtomConst.SatelliteAbbr[SatelliteType.SBAS.ToString()])
                 {
                     sbasList.Add(item);
                 }

@@ -107,7 +107,7 @@ namespace App.Droid.Adapters
                     return Resource.Drawable.Satellite_Beidou;
                 case Brimeto.Ssi.Interfaces.Gnss.Satellites.SatelliteType.Galileo:
                     return Resource.Drawable.Satellite_Galileo;
-                case Brimeto.Ssi.Interfaces.Gnss.Satellites.SatelliteType.NAVIC:
+                case Brimeto.Ssi.Interfaces.Gnss.Satellites.SatelliteType.IRNSS:
                     return Resource.Drawable.Satellite_Navic;
                 case Brimeto.Ssi.Interfaces.Gnss.Satellites.SatelliteType.SBAS:
                     return Resource.Drawable.Satellite_SBAS;

@@ -613,7 +613,7 @@ namespace App.Droid.Fragments
                 ITarget target = (ITarget)PlateauService.totalStationService.CreateTarget(type);
 
                 // 直視型、反射鏡付き反射型、アダプタ型
-                if (type is TargetType.DirectReflex or TargetType.Reflector or TargetType.ReflectorLess)
+                if (type is TargetType.DirectReflex or TargetType.Reflector or TargetType.DirectReflexTarget)
                 {
                     ((IDirectReflexTarget)target).UseLaserPointer = opticalTarget.IsLayserOn;
                 }

@@ -327,7 +327,7 @@ namespace App.Droid.Fragments
                     reading.Latitude,
                     reading.Longitude,
                     Defaults.IsDefaultValue( reading.Height ) ? 0 : reading.Height,
-                    CoordinateTypes.Geodetic,
+                    CoordinateTypes.ReferenceGlobalLLH,
                     ref oldEpoch,
                     out output[0], out output[1], out output[2] );
 
@@ -981,7 +981,7 @@ namespace App.Droid.Fragments
         private PointPoco GetPointPocoByCoordinate( Brimeto.Ems.Base.Coordinate coordinate )
         {
             double[] xy = PlateauService.coordSysService.Transform( crs, new double[] { coordinate.Latitude, coordinate.Longitude, 0 },
-                CoordinateTypes.Geodetic, CoordinateTypes.LocalGrid );
+                CoordinateTypes.ReferenceGlobalLLH, CoordinateTypes.LocalGrid );
             return new PointPoco()
             {
                 North = xy[ 0 ],
@@ -1240,7 +1240,7 @@ namespace App.Droid.Fragments
                         crs,
                         new double[] { alignmentHorizontalLinePoco.Points[ i ].North, alignmentHorizontalLinePoco.Points[ i ].East, alignmentHorizontalLinePoco.Points[ i ].Elevation },
                         CoordinateTypes.LocalGrid,
-                        CoordinateTypes.Geodetic );
+                        CoordinateTypes.ReferenceGlobalLLH );
 
                         alignmentHorizontalLinePoco.Points[ i ].Latitude = xyh[ 0 ];
                         alignmentHorizontalLinePoco.Points[ i ].Longitude = xyh[ 1 ];

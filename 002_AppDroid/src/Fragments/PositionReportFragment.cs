@@ -610,8 +610,8 @@ namespace App.Droid.Fragments
                             // two heights go into the transform on different bases as coded.
                             double rovHeight = point.Height - PlateauService.antennaService.GetAntennaHeightOffset(PlateauService.antennaService.GetAntenna(PlateauService.instrumentService.CurrentInstrumentSerie));
                             double refHeight = reference.Height + reference.AntennaHeight;
-                            crs.Transform(CoordinateTypes.cdtGrid, point.Latitude, point.Longitude, rovHeight, CoordinateTypes.cdtXYZ, out double rovX, out double rovY, out double rovZ);
-                            crs.Transform(CoordinateTypes.cdtGrid, reference.Latitude, reference.Longtitude, refHeight, CoordinateTypes.cdtXYZ, out double reftX, out double refY, out double refZ);
+                            crs.Transform(CoordinateTypes.ReferenceGlobalLLH, point.Latitude, point.Longitude, rovHeight, CoordinateTypes.cdtXYZ, out double rovX, out double rovY, out double rovZ);
+                            crs.Transform(CoordinateTypes.ReferenceGlobalLLH, reference.Latitude, reference.Longtitude, refHeight, CoordinateTypes.cdtXYZ, out double reftX, out double refY, out double refZ);
                             // Deltas are rover minus reference in the CRS XYZ frame, e.g. rover X
                             // 1000.5 and reference X 1000.0 give ECEFDeltaX 0.5.
                             point.ECEFDeltaX = rovX - reftX;

@@ -549,11 +549,11 @@ namespace App.Droid.Fragments
                 // before measuring, not the job's CRS held in crs.
                 var basePoint = PlateauService.coordSysService.Transform(PlateauService.coordSysService.DefaultCrs,
                                                                                     new[] { station.Latitude, station.Longtitude, station.Height },
-                                                                                    CoordinateTypes.btBLH,
+                                                                                    CoordinateTypes.ReferenceGlobalLLH,
                                                                                     CoordinateTypes.ctGrid);
                 var roverPoint = PlateauService.coordSysService.Transform(PlateauService.coordSysService.DefaultCrs,
                                                                                     new[] { currPosition.Latitude, currPosition.Longitude, currPosition.Height },
-                                                                                    CoordinateTypes.btBLH,
+                                                                                    CoordinateTypes.ReferenceGlobalLLH,
                                                                                     CoordinateTypes.ctGrid);
 
                 double deltaEast = 0.0, deltaNorth = 0.0, deltaUp = 0.0, horizDistance = 0.0, slopeDistance = 0.0;

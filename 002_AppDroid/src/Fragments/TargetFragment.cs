@@ -172,14 +172,14 @@ namespace App.Droid.Fragments
                     SelectedTargetTypeItem = AtomTypeParseMethods.GetShowName(AtomConst.TargetList, Resources, targetOld.TargetType.ToString());
                     // These laser-capable types expose UseLaserPointer. GreenHighPower instead
                     // stores a mode, where any value other than Off counts as the laser being on.
-                    if (targetOld.TargetType == TargetType.DR ||
-                        targetOld.TargetType == TargetType.RedLaserTarget ||
-                        targetOld.TargetType == TargetType.Greenlaser)
+                    if (targetOld.TargetType == TargetType.DirectReflex ||
+                        targetOld.TargetType == TargetType.DirectReflexAdvanced ||
+                        targetOld.TargetType == TargetType.DirectReflexHighPowerLaser)
                     {
                         var drLaserTarget = (IDirectReflexTarget)targetOld;
                         laser.Checked = drLaserTarget.UseLaserPointer;
                     }
-                    else if (targetOld.TargetType == TargetType.GreenHighPower)
+                    else if (targetOld.TargetType == TargetType.GreenHighPowerLaser)
                     {
                         var greenLaserTarget = (IGreenHighPowerLaserTarget)targetOld;
                         laser.Checked = greenLaserTarget.LaserMode != GreenHighPowerLaserMode.Off;
@@ -284,8 +284,8 @@ namespace App.Droid.Fragments
                     TargetType targetTypeType = (TargetType)Enum.Parse(typeof(TargetType), targetTypeString);
                     // Prism types (OtherPrism, Mini, Round) show the prism constant and the prism
                     // height. Every other type shows the laser row and the DR height.
-                    if (targetTypeType == TargetType.OtherPrism ||
-                        targetTypeType == TargetType.Mini || targetTypeType == TargetType.Round)
+                    if (targetTypeType == TargetType.PrismId ||
+                        targetTypeType == TargetType.MiniReflector || targetTypeType == TargetType.Prism)
                     {
                         prismConstant.Hint = Resources.GetString(Resource.String.atom_prismConstant);
                         ((View)prismConstant.Parent).Visibility = ViewStates.Visible;
@@ -337,9 +337,9 @@ namespace App.Droid.Fragments
                 string selectedTarget = AtomTypeParseMethods.GetRealName(AtomConst.TargetList, Resources, SelectedTargetTypeItem);
                 TargetType selectedTargetType = (TargetType)Enum.Parse(typeof(TargetType), selectedTarget);
                 ITarget target = (ITarget)PlateauService.totalStationService.CreateTarget(selectedTargetType);
-                if (selectedTargetType == TargetType.DR ||
-                    selectedTargetType == TargetType.RedLaserTarget ||
-                    selectedTargetType == TargetType.Greenlaser)
+                if (selectedTargetType == TargetType.DirectReflex ||
+                    selectedTargetType == TargetType.DirectReflexAdvanced ||
+                    selectedTargetType == TargetType.DirectReflexHighPowerLaser)
                 {
                     ((IDirectReflexTarget)target).UseLaserPointer = laser.Checked;
                     if (targetHeightDR.DistanceText.IsNullWhiteSpaceOrNaN())
@@ -348,7 +348,7 @@ namespace App.Droid.Fragments
                         return;
                     }
                 }
-                else if (selectedTargetType == TargetType.GreenHighPower)
+                else if (selectedTargetType == TargetType.GreenHighPowerLaser)
                 {
                     ((IGreenHighPowerLaserTarget)target).LaserMode = laser.Checked ?
                                         GreenHighPowerLaserMode.CW : GreenHighPowerLaserMode.Off;
@@ -370,8 +370,8 @@ namespace App.Droid.Fragments
                 // and SaveTarget stores it as 0.
                 if (prismConstant.Text.IsNullWhiteSpaceOrNaN())
                 {
-                    if (selectedTargetType == TargetType.OtherPrism ||
-                        selectedTargetType == TargetType.Mini || selectedTargetType == TargetType.Round)
+                    if (selectedTargetType == TargetType.PrismId ||
+                        selectedTargetType == TargetType.MiniReflector || selectedTargetType == TargetType.Prism)
                     {
                         context.AlertOK(Resource.String.atom_Please_Write_Value);
                         return;
@@ -459,9 +459,9 @@ namespace App.Droid.Fragments
                                         0 : prismConstant.Text.DoubleParse();
             // GreenHighPower is not in this group. It is saved with IsDR false and the prism
             // height, even though OK validated the DR height for it.
-            if (selectedTargetType == TargetType.DR ||
-                selectedTargetType == TargetType.RedLaserTarget ||
-                selectedTargetType == TargetType.Greenlaser)
+            if (selectedTargetType == TargetType.DirectReflex ||
+                selectedTargetType == TargetType.DirectReflexAdvanced ||
+                selectedTargetType == TargetType.DirectReflexHighPowerLaser)
             {
                 targetSaved.IsDR = true;
                 targetSaved.PrismConstant = 0;

@@ -27,7 +27,7 @@ namespace App.Droid.Methods
             position.Elevation = position.Elevation - singlePointOffset.elevationOffset;
             // The transform result is read as latitude, longitude and height in that order,
             // matching the North, East, Elevation order of the input array.
-            double[] llh = Utils.PlateauService.coordSysService.Transform(crs, new double[] { position.North, position.East, position.Elevation }, CoordinateTypes.Grid, CoordinateTypes.Geodetic);
+            double[] llh = Utils.PlateauService.coordSysService.Transform(crs, new double[] { position.North, position.East, position.Elevation }, CoordinateTypes.Grid, CoordinateTypes.ReferenceGlobalLLH);
 
             position.Latitude = llh[0];
             position.Longitude = llh[1];

@@ -42,6 +42,7 @@ namespace App.Droid.Utils
         Point2Point,
         Point2Line,
         OffsetSurvey,
+        DistanceAzimuth = Point2Point
     }
 
     public enum CalcPointType
@@ -54,7 +55,8 @@ namespace App.Droid.Utils
     public enum CrsListOpenFrom
     {
         Manage = 0,
-        Export = 1
+        Export = 1,
+        ManageCoorSys = Manage
     }
 
     public enum DataOrder
@@ -109,13 +111,17 @@ namespace App.Droid.Utils
         StraightLine,
         Arc,
         Transition,
+        Line = StraightLine,
+        Straight = StraightLine
     }
 
     public enum MRResultOprationType
     {
         AddRound = 0,
         RoundsCompleted,
-        Cancle
+        Cancle,
+        Delete,
+        Edit
     }
 
     public enum MapOperationType
@@ -127,7 +133,8 @@ namespace App.Droid.Utils
         PreviewDxf,
         SelectGeometry,
         SelectDxf,
-        SelectGeometryForDxfAdjust
+        SelectGeometryForDxfAdjust,
+        Normal = ViewAll
     }
 
     public enum NewOpenType
@@ -240,13 +247,15 @@ namespace App.Droid.Utils
     public enum TraverseResultOprationType
     {
         Completed = 0,
-        Cancle
+        Cancle,
+        save = Completed
     }
 
     public enum ViewAlignmentsType
     {
         ViewOnly = 0,
-        ViewAndSelect
+        ViewAndSelect,
+        RoadCenterLine
     }
 
     public enum ViewArcsType
@@ -284,13 +293,15 @@ namespace App.Droid.Utils
         ViewAndSelect,
         ViewAndSelectDxf,
         ViewFromStakeout,
-        ViewFromCOGO
+        ViewFromCOGO,
+        Default = ViewOnlyActiveJob
     }
 
     public enum ViewRoadsType
     {
         ViewOnly = 0,
-        ViewAndSelect
+        ViewAndSelect,
+        View = ViewOnly
     }
 
     public enum ViewRoverConfigurationsType

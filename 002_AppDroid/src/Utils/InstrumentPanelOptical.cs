@@ -268,7 +268,7 @@ namespace App.Droid.Utils
                     // These three types are cast to IDirectReflexTarget. A new reflex type added
                     // here must also implement that interface, or the cast throws and is only
                     // logged.
-                    if (target.TargetType == TargetType.Reflector || target.TargetType == TargetType.Reflectorless || target.TargetType == TargetType.MiniReflector)
+                    if (target.TargetType == TargetType.Reflector || target.TargetType == TargetType.DirectReflex || target.TargetType == TargetType.MiniReflector)
                     {
                         if (((IDirectReflexTarget)target).UseLaserPointer)
                         {
@@ -318,7 +318,7 @@ namespace App.Droid.Utils
             try
             {
                 ITarget target = PlateauService.totalStationService.GetTarget();
-                if (target.TargetType == TargetType.Reflector || target.TargetType == TargetType.Reflectorless || target.TargetType == TargetType.MiniReflector)
+                if (target.TargetType == TargetType.Reflector || target.TargetType == TargetType.DirectReflex || target.TargetType == TargetType.MiniReflector)
                 {
                     IDirectReflexTarget reflecTarget = (IDirectReflexTarget)target;
                     // The decision uses the icon state set by SetLaser, not UseLaserPointer. The

@@ -9,6 +9,12 @@ namespace Brimeto.Ems.Calculation
         VerticalConstOnly = 2,
         VerticalInclineOnly = 3,
         HorizontalAndVerticalInclined = 4,
-        HorizontalAndVerticalConst = 5
+        HorizontalAndVerticalConst = 5,
+        // The app's names: Full fits both parts with the calibrator, Full_Auto adds a constant vertical fit.
+        Horizontal = HorizontalOnly,
+        Vertical = VerticalConstOnly,
+        VerticalInclined = VerticalInclineOnly,
+        Full = HorizontalAndVerticalInclined,
+        Full_Auto = HorizontalAndVerticalConst
     }
 }

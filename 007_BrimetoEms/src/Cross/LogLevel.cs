@@ -23,6 +23,10 @@ namespace Brimeto.Ems.Cross
         Fatal,
         
         [Description("N")]
-        None
+        None,
+        /// <summary>
+        /// Critical is the app's name for Fatal.
+        /// </summary>
+        Critical = Fatal
     }
 }

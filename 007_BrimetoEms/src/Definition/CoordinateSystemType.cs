@@ -9,6 +9,8 @@ namespace Brimeto.Ems.Definition
         ScaleOnly,
         NoDatumNoProjection,
         NoGrid,
-        BroadcastRtcm              ///< CS are broadcasted by RTCM message.
+        BroadcastRtcm,              ///< CS are broadcasted by RTCM message.
+        Xyz = NoGrid,               ///< No coordinate system at all: coordinates stay WGS84.
+        LatLong = BroadcastRtcm + 1 ///< The job's own coordinate system.
     }
 }

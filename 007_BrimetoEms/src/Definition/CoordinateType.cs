@@ -38,6 +38,11 @@ namespace Brimeto.Ems.Definition
         GRID = NEE,
         LOCAL = NEE,
         NorthEast = NEE,
-        NorthEastElevation = NEE
+        NorthEastElevation = NEE,
+        // The names of the map (its plane points keep X and Y) and the rounds screen.
+        LocalGridCoordinateSystem = NEE,
+        LocalPlanerCoordinateSystem = XYZ,
+        FirstCoordinateType = LLH,
+        Measured = NEE
     }
 }

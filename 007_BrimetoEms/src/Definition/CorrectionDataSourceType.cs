@@ -40,6 +40,15 @@ namespace Brimeto.Ems.Definition
         External_RTKOverNetwork = NTRIP,
         AtomPcs = RTXTest + 1,
         HxGnOem,
-        TeriaSat
+        TeriaSat,
+        // The app's names for network (NTRIP, TCP), radio, Bluetooth, PPP and satellite sources.
+        RtcmNtrip = NTRIP,
+        Gps = NTRIP,
+        Glonass = NTRIPWithVRSPosition,
+        Tcp = DirectIP,
+        IntRadio = RadioRover,
+        RoverCorrectionIn = BluetoothRover,
+        GnssInstrumentPpp = PPPService,
+        StarfireItu = RTXViaSatellite
     };
 }

@@ -17,5 +17,10 @@ namespace Brimeto.Ems.Definition
         Label,
 
         All = 255,
+        // The app's names for the vector kind, the default 0 (data sets of features).
+        NotSet = Vector,
+        FeatureData = Vector,
+        StandardPoint = Vector,
+        LsiDataSetInstance = Vector
     }
 }

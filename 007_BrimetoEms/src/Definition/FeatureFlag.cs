@@ -33,6 +33,18 @@ namespace Brimeto.Ems.Definition
         ALL = All,
         ANY = All,
         Controlled = ControlPoint,
-        Normal = Unknown
+        Normal = Unknown,
+        Observation = Measured,
+        ANCHOR = ControlPoint,
+        ChangeRecord = AnglesOnly,
+        SkipNone = All,
+        // New flags. The geometry kinds share the two highest bits, as a short holds no more.
+        MAIN = 2048,
+        VARIANCE = 4096,
+        DistOnly = 8192,
+        Line = 16384,
+        Polyline = Line,
+        Polygon = Line,
+        Arc = short.MinValue
     }
 }

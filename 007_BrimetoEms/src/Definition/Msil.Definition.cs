@@ -89,7 +89,14 @@ namespace Brimeto.Ems.Definition
         Starting,
         NotRunning,
         Ending,
-        LinkDown // used for checking network activity up or down
+        LinkDown, // used for checking network activity up or down
+        // The app's names. Base is a base survey running, which the rover screen tells apart from its own.
+        Started = Running,
+        Rover = Running,
+        Stopped = NotRunning,
+        Idle = NotRunning,
+        NotStarted = None,
+        Base = LinkDown + 1
     }
 
     /// <summary>
@@ -221,7 +228,20 @@ namespace Brimeto.Ems.Definition
         useable,
         // The connected states the app's instrument switch checks.
         Online,
-        OnlineAbnormalState
+        OnlineAbnormalState,
+        // The app's names: the optical sensor reports Ready and ReConnected when usable, the GNSS
+        // receiver P2PReady and Idle, and NotConnected when it goes.
+        Available = P2PReady,
+        Configured = Ready,
+        DirectConnection = Ready,
+        StreamingMeasurementsMode = ReConnected,
+        INSTRUMENT_READY = P2PReady,
+        INSTRUMENT_RECORDING = Idle,
+        INSTRUMENT_DISCONNECTED = NotConnected,
+        DisConnected = NotConnected,
+        Disconnect = NotConnected,
+        INSTRUMENT_UNKNOWN = SensorUnavailable,
+        NoInstrument = NotStarted
     }
 
     [Code(Developers.Jack)]
@@ -247,7 +267,9 @@ namespace Brimeto.Ems.Definition
         Anticlockwise = Left,
         Clockwise = Right,
         Way1 = Left,
-        Way2 = Right
+        Way2 = Right,
+        FORWARD = Right,
+        REVERSE = Left
     }
 
     [Code(Developers.Jack)]
@@ -283,7 +305,9 @@ namespace Brimeto.Ems.Definition
         BT_Broadcast,
         BT_Control,
         C,
-        NotSelected
+        NotSelected,
+        IntRadio = InternalRadio,
+        ExtRadio = ExternalRadio
     }
 
     public enum MeasurementMode
@@ -296,7 +320,22 @@ namespace Brimeto.Ems.Definition
     {	// field value, enumeration cardinal
         Angles = 0,
         AnglesAndDistance = 1,
-        Angle = Angles
+        Angle = Angles,
+        // The app's names. Approximated distances, horizontal-only and image sightings are kinds of
+        // their own.
+        MeasurementAngle = Angles,
+        AngularMeasurement = Angles,
+        ANGLE_N_DISTANCES = AnglesAndDistance,
+        Angleanddistance = AnglesAndDistance,
+        Distance = AnglesAndDistance,
+        DistanceMeasurement = AnglesAndDistance,
+        Recorded = AnglesAndDistance,
+        SingleShot = AnglesAndDistance,
+        Slope = AnglesAndDistance,
+        SlopeReduced = AnglesAndDistance,
+        ANGLE_AND_APPROXIMATED_DISTANCES,
+        Horiz,
+        eImage
     }
 
     [Code(Developers.Joshua)]
@@ -421,7 +460,10 @@ namespace Brimeto.Ems.Definition
         RGTAAF07,
         MAGNASIRGAS,
         EST97,
-        ITRF2014
+        ITRF2014,
+        Unknown,
+        Unk,
+        ITRF2014Ext
     }
 
     /// <summary>
@@ -644,7 +686,9 @@ namespace Brimeto.Ems.Definition
         Static,
         StaticRapid,
         StaticEpoch,
-        Kinematic
+        Kinematic,
+        StaticRawData = GNSS_STATIC_SURVEY,
+        StopAndGo = GNSS_STOP_AND_GO_SURVEY
     }
 
     public enum TectonicPlate
@@ -718,6 +762,8 @@ namespace Brimeto.Ems.Definition
         Clothoid = 1,
         // Other names the callers use.
         Cubic = CubicParabola,
-        Cubic_Parabola = CubicParabola
+        Cubic_Parabola = CubicParabola,
+        SPIRAL = Clothoid,
+        PARABOLA = CubicParabola
     }
 }

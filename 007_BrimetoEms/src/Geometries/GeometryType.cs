@@ -24,6 +24,8 @@ namespace Brimeto.Ems.Geometries
         TIN = 16,
         Circle = 17,
         Arc = 18,
-        Transition = 19
+        Transition = 19,
+        Line = LineString,
+        Polyline = LineString
     }
 }

@@ -21,6 +21,20 @@ namespace Brimeto.Ems.Lsi
         LAT_LON_ELEVATION = LocalLLE,
         NORTH_EAST_ELEVATION = OrientatedNEE,
         Local = 12,
-        XYZ = 13
+        XYZ = 13,
+        // The app's names for the kinds the coordinate engine transforms. The engine has no ground
+        // plane, so ground north/east reads as grid. The names of latitude/longitude kinds hold
+        // "LL", which Crs reads from their text.
+        Cartesian = ReferenceGlobalXYZ,
+        cdtXYZ = ReferenceGlobalXYZ,
+        CrdSysCoordinateType_LL_Rad = LocalLLH,
+        Grid = OrientatedNEE,
+        LocalGrid = OrientatedNEE,
+        CoordTypeGridNEE = OrientatedNEE,
+        CoordTypeGroundNEE = OrientatedNEE,
+        CrdSysCoordinateType_NEE = OrientatedNEE,
+        WGS84_DEG_NEE = OrientatedNEE,
+        ctGrid = OrientatedNEE,
+        cstGrid = OrientatedNEE
     }
 }

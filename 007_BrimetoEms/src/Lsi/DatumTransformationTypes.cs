@@ -15,5 +15,11 @@ namespace Brimeto.Ems.Lsi
         GridDatum = 4,
         RecordWgs84TypeUnusedHere = 5,
         RtcmDatum = 6,
+        // Other names the callers use.
+        NONE = None,
+        MOLODENSKY = Molodensky,
+        SevenParameters = SevenParameter,
+        GridOnly = GridDatum,
+        NTV2 = GridDatum
     }
 }

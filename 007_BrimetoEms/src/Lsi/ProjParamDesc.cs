@@ -45,7 +45,11 @@ namespace Brimeto.Ems.Lsi
             Double,
             Bool,
             String,
-            GridFile
+            GridFile,
+            // The app's names; an Enum parameter picks one of its string Options.
+            Boolean = Bool,
+            Enum = String,
+            ProjectionGrid = GridFile
         }
 
         public override string ToString()

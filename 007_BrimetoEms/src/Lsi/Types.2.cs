@@ -104,7 +104,11 @@ namespace Brimeto.Ems.Lsi
         /// <summary>
         /// Time.
         /// </summary>
-        Time
+        Time,
+        /// <summary>
+        /// Distance is the app's name for Length.
+        /// </summary>
+        Distance = Length
     }
 
     /// <summary>

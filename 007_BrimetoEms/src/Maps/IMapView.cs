@@ -22,7 +22,11 @@ namespace Brimeto.Ems.Maps
         /// <summary>
         /// Simple is 1.
         /// </summary>
-        Simple
+        Simple,
+        /// <summary>
+        /// Plain is the app's name for Simple.
+        /// </summary>
+        Plain = Simple
     }
 
     /// <summary>

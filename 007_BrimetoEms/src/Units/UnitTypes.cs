@@ -23,7 +23,8 @@ namespace Brimeto.Ems.Units
         USSurveyFoot = us_ft,
         SURVEYFOOT = us_ft,
         MilliMeter = 3,
-        SURVEYFOOTDECIMAL = 4
+        SURVEYFOOTDECIMAL = 4,
+        Us_Foot = us_ft
     }
 
     /// <summary>

@@ -759,7 +759,15 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Rtk
         RTXViaIP,
         RTX,
         PPPViaInternet,
-        DirectIP
+        DirectIP,
+        // The app's names: the NTRIP formats, the base's direct IP, the radios and Starfire.
+        CmrNtrip = NTRIP,
+        RtcmNtrip = NTRIP,
+        RtxNtrip = NTRIP,
+        DirectIPBase = DirectIP,
+        Radio = RoverViaRadio,
+        IntRadio = RoverViaRadio,
+        StarfireItu = RTXViaSatellite
     }
 
     public enum SurveyState
@@ -819,6 +827,7 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Rtk
 
     public enum RTXDataStream
     {
+        France
     }
 
     public interface ICorrectionDataSourceRtxViaIpSettings : ICorrectionDataSource
@@ -1017,7 +1026,14 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Satellites
         BeiDou,
         Beidou,
         QZSS,
-        Omnistar
+        Omnistar,
+        // Compared by name in capitals, or used as abbreviation keys.
+        BEIDOU,
+        GALILEO,
+        OMNISTAR,
+        UNKNOWN,
+        IRNSS,
+        Orbcomm
     }
 
     public interface ISatellite
@@ -1087,7 +1103,15 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Satellites
         L2C,
         L5,
         SBAS,
-        IRNSS
+        IRNSS,
+        // The app's names for the rover's tracking switches.
+        RovingGps = TRACK_GPS,
+        RovingGlonass = TRACK_GLONASS,
+        RovingGalileo = TRACK_GALILEO,
+        RovingBeidou = TRACK_BEIDOU,
+        RovingQzss = TRACK_QZSS,
+        RovingSbas = TRACK_SBAS,
+        RovingIrnss = TRACK_IRNSS
     }
 
     public interface ISatelliteMaskParameter

@@ -13,7 +13,12 @@ namespace Brimeto.Ems.Bsi.Communication
         Even,
         Mark,
         Space,
-        Default
+        Default,
+        NONE = None,
+        ODD = Odd,
+        EVEN = Even,
+        MARK = Mark,
+        SPACE = Space
     }
     /// <summary>
     /// Kind of data-received notification on a serial link. The order fixes the byte values.
@@ -46,6 +51,10 @@ namespace Brimeto.Ems.Bsi.Communication
         One,
         Two,
         OnePointDive,
-        Default
+        Default,
+        ONE = One,
+        S1 = One,
+        TWO = Two,
+        ONE_POINT_FIVE = OnePointDive
     }
 }

@@ -19,5 +19,12 @@ namespace Brimeto.Ems.Bsi.Sensors
         // The names 008's GNSS controller connects by.
         BluetoothConnection = Bluetooth,
         OnboardConnection = SerialPortOnBoard,
+        // The app's names; a handheld connects internally (on board).
+        CommunicationTypeBluetooth = Bluetooth,
+        CommunicationTypeWifi = WiFi,
+        Wifi = WiFi,
+        USB = SerialPort,
+        Internal = SerialPortOnBoard,
+        TsmController = Default + 1
     }
 }

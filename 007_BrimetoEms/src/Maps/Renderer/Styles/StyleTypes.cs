@@ -48,7 +48,8 @@ namespace Brimeto.Ems.Maps.Renderer.Styles
     public enum PointType
     {
         Square,
-        Circle
+        Circle,
+        Plus
     }
 
     /// <summary>

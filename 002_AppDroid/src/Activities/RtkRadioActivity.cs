@@ -379,7 +379,7 @@ namespace App.Droid.Activities
                     if (PlateauService.instrumentService.CurrentInstrumentSerie == App.Services.Utils.InstrumentSeries.XCN &&
                         gnssCapability.SupportedRadioChannels.Count == 0)
                     {
-                        if (gnssCapability.SupportedLinkTypes.Contains(nameof(LinkParameterType.IntRadio)))
+                        if (gnssCapability.SupportedLinkTypes.Contains(nameof(LinkParameterType.InternalRadio)))
                         {
                             AlertConfirm(this, Resource.String.alert_disconnect_first_to_search, Resource.String.btn_ok, () =>
                             {
@@ -387,7 +387,7 @@ namespace App.Droid.Activities
                                 // they touch the progress dialog and the spinner adapters. Every
                                 // path dismisses the progress dialog, including a failed
                                 // disconnect and a faulted or cancelled task.
-                                PlateauService.receiverService.DisconnectCorrectionSourceAsync(LinkParameterType.IntRadio).ContinueWith(t =>
+                                PlateauService.receiverService.DisconnectCorrectionSourceAsync(LinkParameterType.InternalRadio).ContinueWith(t =>
                                 {
                                     if (t.IsCompleted && t.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
                                     {
@@ -513,12 +513,12 @@ namespace App.Droid.Activities
             {
                 SelectedLinkTypeItem = GetLinkTypeString(Resources, poco.LinkParameterType);
 
-                if (poco.LinkParameterType == LinkParameterType.IntRadio)
+                if (poco.LinkParameterType == LinkParameterType.InternalRadio)
                 {
                     SelectedRadioFrequencyItem = poco.RtkRadio.InternalRadio.RadioChannel;
                     SelectedInternalRadioBroadcastFormatItem = poco.RtkRadio.InternalRadio.BroadcastFormat;
                 }
-                else if (poco.LinkParameterType == LinkParameterType.ExtRadio)
+                else if (poco.LinkParameterType == LinkParameterType.ExternalRadio)
                 {
                     SelectedExternalRadioBroadcastFormatItem = poco.RtkRadio.ExternalRadio.BroadcastFormat;
                     // Saved enum values are turned back into the same strings the lists hold. A

@@ -305,9 +305,7 @@ namespace Brimeto.Ems.Definition
         BT_Broadcast,
         BT_Control,
         C,
-        NotSelected,
-        IntRadio = InternalRadio,
-        ExtRadio = ExternalRadio
+        NotSelected
     }
 
     public enum MeasurementMode

@@ -22,7 +22,7 @@ namespace App.Services.Interface
 
         #region DataSet
 
-        IDataSetMetadata CreateDataSet(string name, int srid, DataSetType type);
+        IDataSetMetadata CreateDataSet(string name, int srid, DataSetType type = DataSetType.Vector);
 
         /// <summary>
         /// Returns false when the data set could not be deleted; compare DeleteDataSetWithFeatures,

@@ -11,6 +11,7 @@ using App.Droid.Utils;
 using App.Services.Roads;
 using App.Services.Utils;
 using Brimeto.Ems.Cross;
+using Brimeto.Ems.Definition;
 using Newtonsoft.Json;
 
 namespace App.Droid.Activities

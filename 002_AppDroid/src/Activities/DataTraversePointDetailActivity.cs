@@ -19,6 +19,7 @@ using App.Droid.Methods;
 
 using Newtonsoft.Json;
 using Brimeto.Ems.Cross;
+using Log = Brimeto.Ems.Cross.Log;
 
 using Android.Graphics;
 using System.Text;

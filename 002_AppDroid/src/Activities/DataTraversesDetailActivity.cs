@@ -27,6 +27,7 @@ using App.Droid.Methods;
 
 using Newtonsoft.Json;
 using Brimeto.Ems.Cross;
+using Log = Brimeto.Ems.Cross.Log;
 using System.Linq;
 
 namespace App.Droid.Activities

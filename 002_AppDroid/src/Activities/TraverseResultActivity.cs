@@ -13,6 +13,7 @@ namespace App.Droid.Activities
     using App.Services.Poco;
     using App.Services.Services;
     using Brimeto.Ems.Cross;
+    using Brimeto.Ems.Definition;
     using App.Droid.Methods;
     using Brimeto.Ems.Lsi;
     using App.Services.Utils;

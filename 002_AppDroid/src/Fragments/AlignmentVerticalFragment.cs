@@ -3,6 +3,7 @@ using Android.Widget;
 using App.Droid.Adapters;
 using App.Droid.CustomViews;
 using App.Droid.Methods;
+using App.Services.Utils;
 using App.Services.Roads;
 using System;
 using System.Collections.Generic;

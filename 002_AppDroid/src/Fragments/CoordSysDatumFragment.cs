@@ -1089,8 +1089,8 @@ namespace App.Droid.Fragments
                 }
                 if (string.IsNullOrWhiteSpace(SelectedDatumTypeItem))
                 {
-                    double a = DoubleParse(semiMajor.DistanceText);
-                    double inverseFlat = DoubleParse(flattening.Text.Replace(decimalSeparator, '.'));
+                    double a = ValueParseMethods.DoubleParse(semiMajor.DistanceText);
+                    double inverseFlat = ValueParseMethods.DoubleParse(flattening.Text.Replace(decimalSeparator, '.'));
                     Ellipsoid userEllipsoid;
                     // With no ellipsoid chosen, the typed semi-major axis and inverse flattening
                     // define an unnamed ellipsoid. Otherwise, the supported ellipsoid is used as
@@ -1125,8 +1125,8 @@ namespace App.Droid.Fragments
                             return false;
                         }
                         var datumParam = new Param7();
-                        PlateauService.calculateService.Reverse7Paras(new Param7(DoubleParse(transX.DistanceText), DoubleParse(transY.DistanceText), DoubleParse(transZ.DistanceText),
-                            DoubleParse(scale.RangeText), new Degree(DoubleParse(rotationX.AngleText)), new Degree(DoubleParse(rotationY.AngleText)), new Degree(DoubleParse(rotationZ.AngleText))), out datumParam);
+                        PlateauService.calculateService.Reverse7Paras(new Param7(ValueParseMethods.DoubleParse(transX.DistanceText), ValueParseMethods.DoubleParse(transY.DistanceText), ValueParseMethods.DoubleParse(transZ.DistanceText),
+                            ValueParseMethods.DoubleParse(scale.RangeText), new Degree(ValueParseMethods.DoubleParse(rotationX.AngleText)), new Degree(ValueParseMethods.DoubleParse(rotationY.AngleText)), new Degree(ValueParseMethods.DoubleParse(rotationZ.AngleText))), out datumParam);
                         datum = new Datum(string.Empty, userEllipsoid, DatumTransformationDirections.To, datumParam.DX, datumParam.DY, datumParam.DZ, datumParam.EX, datumParam.EY, datumParam.EZ, datumParam.DK);
                     }
                     else if (selectedMethodItem == Resources.GetString(Resource.String.seven_par))
@@ -1139,7 +1139,7 @@ namespace App.Droid.Fragments
                         }
                         // Translation-only input, stored after Reverse3Paras with direction To.
                         var datumParam = new Param3();
-                        PlateauService.calculateService.Reverse3Paras(new Param3(DoubleParse(transX.DistanceText), DoubleParse(transY.DistanceText), DoubleParse(transZ.DistanceText)), out datumParam);
+                        PlateauService.calculateService.Reverse3Paras(new Param3(ValueParseMethods.DoubleParse(transX.DistanceText), ValueParseMethods.DoubleParse(transY.DistanceText), ValueParseMethods.DoubleParse(transZ.DistanceText)), out datumParam);
                         datum = new Datum(string.Empty, userEllipsoid, DatumTransformationDirections.To, datumParam.DX, datumParam.DY, datumParam.DZ);
                     }
                     else if (selectedMethodItem == Resources.GetString(Resource.String.datum_grid))

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using App.Droid.Methods;
+using App.Services.Utils;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Lsi;
 using Java.Lang;

@@ -19,6 +19,7 @@ using Brimeto.Ems.Bsi.Sensors;
 using Brimeto.Ems.Cross;
 using Brimeto.Ems.Definition;
 using static Brimeto.Ems.Cross.Log;
+using Result = Android.App.Result;
 
 namespace App.Droid.Fragments
 {

@@ -45,7 +45,7 @@ namespace App.Droid.Fragments
 
         protected override View Inflat(ViewGroup container)
         {
-            return inflater.Inflate(Apps.ATOM20.Droid.Resource.Layout.roadDefineCheckLayout, container, false);
+            return inflater.Inflate(Resource.Layout.roadDefineCheckLayout, container, false);
         }
 
         protected override void FindViews()

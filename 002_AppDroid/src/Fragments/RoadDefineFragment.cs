@@ -91,7 +91,7 @@ namespace App.Droid.Fragments
 
         protected override View Inflat(ViewGroup container)
         {
-            return inflater.Inflate(Apps.ATOM20.Droid.Resource.Layout.roadDefineLayout, container, false);
+            return inflater.Inflate(Resource.Layout.roadDefineLayout, container, false);
         }
 
         protected override void FindViews()

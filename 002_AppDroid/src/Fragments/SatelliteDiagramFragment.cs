@@ -47,7 +47,7 @@ namespace App.Droid.Fragments
 
         protected override View Inflat(ViewGroup container)
         {
-            return inflater.Inflate(Apps.ATOM20.Droid.Resource.Layout.satelliteDiagramLayout, container, false);
+            return inflater.Inflate(Resource.Layout.satelliteDiagramLayout, container, false);
         }
 
         protected override void FindViews()

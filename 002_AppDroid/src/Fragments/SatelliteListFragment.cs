@@ -46,7 +46,7 @@ namespace App.Droid.Fragments
 
         protected override View Inflat(ViewGroup container)
         {
-            return inflater.Inflate(Apps.ATOM20.Droid.Resource.Layout.satelliteListLayout, container, false);
+            return inflater.Inflate(Resource.Layout.satelliteListLayout, container, false);
         }
 
         protected override void FindViews()

@@ -11,12 +11,12 @@ namespace App.Droid.Methods
     /// Action bar of the app's screens: the title with the active job, the subtitle and the
     /// instrument panel.
     /// </summary>
-    public class AtomActionBarMethods
+    public static class AtomActionBarMethods
     {
         /// <summary>
         /// The screen title, followed by the active job's name when a job is open ("Survey(A1)").
         /// </summary>
-        public static void SetTitle(ActionBar actionBar, string title, NamePoco activeJob)
+        public static void SetTitle(this ActionBar actionBar, string title, NamePoco activeJob)
         {
             BaseMethods.SetTitle(actionBar, title, activeJob?.Name);
         }

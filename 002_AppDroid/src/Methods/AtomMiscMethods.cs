@@ -67,6 +67,11 @@ namespace App.Droid.Methods
             }
         }
 
+        public static void FourceFileVisble(this Context context, string fileAbsPath)
+        {
+            FourceFileVisble(context, new[] { fileAbsPath });
+        }
+
         /// <summary>
         /// 按顺序依次下载Geo文件
         /// </summary>

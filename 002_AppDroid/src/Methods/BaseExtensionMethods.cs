@@ -3,6 +3,7 @@ using Android.App;
 using Android.Content;
 using Android.Views;
 using Android.Widget;
+using App.Services.Utils;
 
 namespace App.Droid.Methods
 {
@@ -33,5 +34,11 @@ namespace App.Droid.Methods
         public static void AlertOK(this Context context, int messageId, Func<bool> callback) => BasePopupMethods.AlertOK(context, messageId, callback);
 
         public static void AlertOK(this Context context, string message, Func<bool> callback) => BasePopupMethods.AlertOK(context, message, callback);
+
+        public static bool SetSpinnerSelection(this Spinner spinner, int pos) => BaseViewMethods.SetSpinnerSelection(spinner, pos);
+
+        public static int IntParse(this string value) => ValueParseMethods.IntParse(value);
+
+        public static bool IntTryParse(this string value, out int output) => ValueParseMethods.IntTryParse(value, out output);
     }
 }

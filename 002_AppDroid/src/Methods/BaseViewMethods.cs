@@ -50,7 +50,7 @@ namespace App.Droid.Methods
             }
         }
 
-        public static bool SetSpinnerSelection(this Spinner spinner, int pos)
+        public static bool SetSpinnerSelection(Spinner spinner, int pos)
         {
             //Spinner default value is int.MaxValue, need to judge int.MaxValue
             if (pos != int.MaxValue)
@@ -363,6 +363,19 @@ namespace App.Droid.Methods
         public static void SetEditTextCursorStart(EditText editText)
         {
             SetEditTextCursor(editText, 0);
+        }
+
+        /// <summary>
+        /// The parent of a view as a view (its layout), to show or hide it with the view.
+        /// </summary>
+        public static View AsView(this IViewParent parent)
+        {
+            return parent as View;
+        }
+
+        public static void SetVisibility(this IViewParent parent, ViewStates visibility)
+        {
+            parent.AsView().Visibility = visibility;
         }
     }
 }

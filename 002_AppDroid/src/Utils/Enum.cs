@@ -85,6 +85,17 @@ namespace App.Droid.Utils
         auto_cad_dxf = 4
     }
 
+    /// <summary>
+    /// External radio port saved with the RTK radio settings; Unknown (0) shows no port.
+    /// </summary>
+    public enum ExtRadioPort
+    {
+        Unknown = 0,
+        Sdl,
+        Uhf,
+        Uhf_Cellular
+    }
+
     public enum FileInfoType
     {
         File = 0,

@@ -80,4 +80,16 @@ namespace Brimeto.Ems.Cross
             return Log.Logger<T>(obj);
         }
     }
+
+    /// <summary>
+    /// Logger.Log(this): the logger tagged with the caller's type name.
+    /// </summary>
+    [Code(Developers.Peter)]
+    public static class Logger
+    {
+        public static ILogger Log(object obj)
+        {
+            return Cross.Log.Logger(obj);
+        }
+    }
 }

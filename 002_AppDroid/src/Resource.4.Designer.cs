@@ -1446,6 +1446,12 @@ namespace App.Droid
             // aapt resource value: 0x7f0300c5
             public const int residual_rms = 2130903237;
             
+            // aapt resource value: 0x7f030247
+            public const int roadDefineCheckLayout = 2130903623;
+            
+            // aapt resource value: 0x7f030248
+            public const int roadDefineLayout = 2130903624;
+            
             // aapt resource value: 0x7f0300c6
             public const int road_define_check_fragment = 2130903238;
             
@@ -1487,6 +1493,12 @@ namespace App.Droid
             
             // aapt resource value: 0x7f0300ce
             public const int satellite = 2130903246;
+            
+            // aapt resource value: 0x7f030249
+            public const int satelliteDiagramLayout = 2130903625;
+            
+            // aapt resource value: 0x7f03024a
+            public const int satelliteListLayout = 2130903626;
             
             // aapt resource value: 0x7f030224
             public const int satellitePlotLayout = 2130903588;

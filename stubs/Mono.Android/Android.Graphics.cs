@@ -207,7 +207,8 @@ namespace Android.Graphics
             var folder = Android.App.AndroidHost.ResourceFolder;
             return name == null || folder == null ? null : DecodeFile(System.IO.Path.Combine(folder, "drawable", name + ".png"), opts);
         }
-        public static Bitmap DecodeStream(System.IO.Stream s) { var ms = new System.IO.MemoryStream(); s.CopyTo(ms); var b = ms.ToArray(); return DecodeByteArray(b, 0, b.Length, null); }
+        public static Bitmap DecodeStream(System.IO.Stream s) => DecodeStream(s, null, null);
+        public static Bitmap DecodeStream(System.IO.Stream s, Rect outPadding, Options opts) { var ms = new System.IO.MemoryStream(); s.CopyTo(ms); var b = ms.ToArray(); return DecodeByteArray(b, 0, b.Length, opts); }
         public static Bitmap DecodeByteArray(byte[] data, int offset, int length, Options opts)
         {
             if (length < 24 || data[offset + 1] != (byte)'P' || data[offset + 2] != (byte)'N' || data[offset + 3] != (byte)'G') return null;

@@ -780,5 +780,10 @@ namespace App.Services.Utils
         public int Temperature { get; set; } = 2;
 
         public int Pressure { get; set; } = 2;
+
+        /// <summary>
+        /// Decimals kept by a plain decimal field (DecimalEditText); no setting changes it.
+        /// </summary>
+        public int Range { get; set; } = 4;
     }
 }

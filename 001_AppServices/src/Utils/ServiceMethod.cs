@@ -926,7 +926,7 @@ namespace App.Services.Utils
         /// </summary>
         /// <param name="geometryFeature"></param>
         /// <returns></returns>
-        public static GeometryPointPoco PointToGeometryPointPoco(IGeoFeature geometryFeature, ICrs crs = null, ICrs crsDefault = null)
+        public static GeometryPointPoco PointToGeometryPointPoco(this IGeoFeature geometryFeature, ICrs crs = null, ICrs crsDefault = null)
         {
             try
             {
@@ -955,7 +955,7 @@ namespace App.Services.Utils
         /// </summary>
         /// <param name="geometryFeature"></param>
         /// <returns></returns>
-        public static GeometryLinePoco LineToGeometryLinePoco(IGeoFeature geometryFeature, ICrs crs = null, ICrs crsDefault = null)
+        public static GeometryLinePoco LineToGeometryLinePoco(this IGeoFeature geometryFeature, ICrs crs = null, ICrs crsDefault = null)
         {
             var line = geometryFeature.Geometry as Brimeto.Ems.Geometries.LineString;
             if (line == null)
@@ -980,7 +980,7 @@ namespace App.Services.Utils
         /// </summary>
         /// <param name="geometryFeature"></param>
         /// <returns></returns>
-        public static GeometryPolygonPoco PolygonToGeometryPolygonPoco(IGeoFeature geometryFeature, ICrs crs = null, ICrs crsDefault = null)
+        public static GeometryPolygonPoco PolygonToGeometryPolygonPoco(this IGeoFeature geometryFeature, ICrs crs = null, ICrs crsDefault = null)
         {
             var polygon = geometryFeature.Geometry as Polygon;
             if (polygon == null)
@@ -1008,7 +1008,7 @@ namespace App.Services.Utils
         /// </summary>
         /// <param name="geometryFeature"></param>
         /// <returns></returns>
-        public static GeometryCirclePoco CircleToGeometryCirclePoco(IGeoFeature geometryFeature, ICrs crs = null, ICrs crsDefault = null)
+        public static GeometryCirclePoco CircleToGeometryCirclePoco(this IGeoFeature geometryFeature, ICrs crs = null, ICrs crsDefault = null)
         {
             try
             {
@@ -1038,7 +1038,7 @@ namespace App.Services.Utils
         /// </summary>
         /// <param name="geometryFeature"></param>
         /// <returns></returns>
-        public static GeometryArcPoco ArcToGeometryArcPoco(IGeoFeature geometryFeature, ICrs crs = null, ICrs crsDefault = null)
+        public static GeometryArcPoco ArcToGeometryArcPoco(this IGeoFeature geometryFeature, ICrs crs = null, ICrs crsDefault = null)
         {
             try
             {

@@ -1,6 +1,7 @@
 using Android.App;
 using Android.Content.PM;
 using App.Droid.Methods;
+using App.Droid.Utils;
 using Brimeto.Ems.Bsi.Sensors;
 using Brimeto.Ems.Cross;
 using static App.Droid.Utils.InstrumentPanelBase;

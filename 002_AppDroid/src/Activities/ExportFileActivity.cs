@@ -83,7 +83,7 @@ namespace App.Droid.Activities
         protected override void InitFields()
         {
             progress = new ProgressDialogView(this, Resource.String.reading_data, true, false, null, false, false,
-                ProgressDialog.ProgressHorizontal, 1, false);
+                (int)ProgressDialogStyle.Horizontal, 1, false);
         }
 
         protected override void InitConfig()
@@ -170,7 +170,7 @@ namespace App.Droid.Activities
                 // context, so it can touch the dialog, toasts and file list. t.Result throws if
                 // the task faulted, and that exception is not caught by the surrounding try.
                 PlateauService.importExportService.ExportForTender2020Async(path, job.Name, dataEnvironment, job.DataSetList.ToArray(),
-                    GetJobSridExport(job), PlateauService.coordSysService.DefaultCrs, cancelTokenSrcExport.Token).ContinueWith(t =>
+                    GetJobSridExport(job), PlateauService.coordSysService.DefaultCrs, cancelTokenSrcExport.Token, Brimeto.Ems.Units.DistanceType.Meter).ContinueWith(t =>
                     {
                         progress.Dismiss();
 

@@ -81,7 +81,7 @@ namespace App.Droid.Activities
         protected override void InitFields()
         {
             progress = new ProgressDialogView(this, Resource.String.reading_data, true, false, null, false, false,
-                ProgressDialog.ProgressHorizontal, 1, false);
+                (int)ProgressDialogStyle.Horizontal, 1, false);
         }
 
         protected override void InitConfig()

@@ -146,7 +146,7 @@ namespace App.Droid.Activities
                 AppIntent nav = new AppIntent(this, typeof(MainActivity));
                 // ClearTop with Finish restarts MainActivity, so screens that are already open are
                 // rebuilt with the new locale.
-                nav.SetFlags(ActivityFlags.ClearTop);
+                nav.SetFlags(Android.Content.ActivityFlags.ClearTop);
                 this.StartActivity(nav);
                 this.Finish();
             }

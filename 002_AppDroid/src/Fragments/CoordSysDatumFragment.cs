@@ -1126,7 +1126,7 @@ namespace App.Droid.Fragments
                         }
                         var datumParam = new Param7();
                         PlateauService.calculateService.Reverse7Paras(new Param7(ValueParseMethods.DoubleParse(transX.DistanceText), ValueParseMethods.DoubleParse(transY.DistanceText), ValueParseMethods.DoubleParse(transZ.DistanceText),
-                            ValueParseMethods.DoubleParse(scale.RangeText), new Degree(ValueParseMethods.DoubleParse(rotationX.AngleText)), new Degree(ValueParseMethods.DoubleParse(rotationY.AngleText)), new Degree(ValueParseMethods.DoubleParse(rotationZ.AngleText))), out datumParam);
+                            ValueParseMethods.DoubleParse(scale.RangeText), (Radian)new Degree(ValueParseMethods.DoubleParse(rotationX.AngleText)), (Radian)new Degree(ValueParseMethods.DoubleParse(rotationY.AngleText)), (Radian)new Degree(ValueParseMethods.DoubleParse(rotationZ.AngleText))), out datumParam);
                         datum = new Datum(string.Empty, userEllipsoid, DatumTransformationDirections.To, datumParam.DX, datumParam.DY, datumParam.DZ, datumParam.EX, datumParam.EY, datumParam.EZ, datumParam.DK);
                     }
                     else if (selectedMethodItem == Resources.GetString(Resource.String.seven_par))

@@ -294,7 +294,7 @@ namespace App.Droid.Fragments {
 
         horizontalAdjust = new HorizontalAdjustment(originNorthing.DistanceText.DoubleParse(), originEasting.DistanceText.DoubleParse(),
                                                     northingTransform.DistanceText.DoubleParse(), eastingTransform.DistanceText.DoubleParse(),
-                                                    new Degree(rotation.AngleText.DoubleParse()), scale.RangeText.DoubleParse());
+                                                    (Radian)new Degree(rotation.AngleText.DoubleParse()), scale.RangeText.DoubleParse());
         return true;
       }
       catch (Exception e) {

@@ -442,7 +442,7 @@ namespace App.Droid.Fragments
                     // Skip 0 and take 100000000 to load all of the job's points for the
                     // nearest-point search.
                     PlateauService.dataService.ListPointsOfJobAsync(JobPoco, AtomMiscMethods.IsDataOrderDesending(), PlateauService.coordSysService.DefaultCrs,
-                        FeatureFlag.All, source, 0, 100000000, SolutionType.All).ContinueWith(x =>
+                        Brimeto.Ems.Definition.FeatureFlag.All, source, 0, 100000000, SolutionType.All).ContinueWith(x =>
                 {
                     // The continuation runs on the UI thread through the captured synchronization
                     // context, so the dialog and the host callbacks can touch views. It only

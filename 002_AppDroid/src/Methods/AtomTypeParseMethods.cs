@@ -723,7 +723,7 @@ namespace App.Droid.Methods
         /// dgps keys shows as Differential. Keep the more specific keys ahead of any key they
         /// contain.
         /// </summary>
-        public static string GetSolutionType(Resources rscs, string solutionType, ReferenceStation referenceStation)
+        public static string GetSolutionType(Resources rscs, string solutionType, ReferenceStation referenceStation = null)
         {
             // A null solution gives the Modem_Empty text instead of throwing on ToLowerInvariant.
             if (null == solutionType)
@@ -774,7 +774,7 @@ namespace App.Droid.Methods
         /// <summary>
         /// Same approach for point source types: all five listed sources, minus the given one.
         /// </summary>
-        public static App.Services.Utils.FeatureSourceType GetAllSourceTypeExcept(App.Services.Utils.FeatureSourceType type)
+        public static App.Services.Utils.FeatureSourceType GetAllSourceTypeExcept(App.Services.Utils.FeatureSourceType type = default)
         {
             return App.Services.Utils.FeatureSourceType.Design
                 .Add(App.Services.Utils.FeatureSourceType.Measured)
@@ -1372,5 +1372,22 @@ namespace App.Droid.Methods
                 return rscs.GetString(Resource.String.Pile_GridHeight);
             return rscs.GetString(Resource.String.Pile_GridCoordinates);
         }
+
+        // The forms called on the other argument: name.GetEllipsoidShowName(Resources), type.GetLengthString(Resources).
+        public static string GetEllipsoidShowName(this string name, Resources rscs) => GetEllipsoidShowName(rscs, name);
+
+        public static string GetEllipsoidRealName(this string name, Resources rscs) => GetEllipsoidRealName(rscs, name);
+
+        public static string GetProjectionShowName(this string name, Dictionary<ProjectionTypes, int> list, Resources rscs) => GetProjectionShowName(list, rscs, name);
+
+        public static string GetProjectionRealName(this string name, Dictionary<ProjectionTypes, int> list, Resources rscs) => GetProjectionRealName(list, rscs, name);
+
+        public static string GetLengthString(this DistanceType type, Resources rscs) => GetLengthString(rscs, type);
+
+        public static string GetAngleString(this AngleType type, Resources rscs) => GetAngleString(rscs, type);
+
+        public static DistanceType GetLengthType(this string type, Resources rscs) => GetLengthType(rscs, type);
+
+        public static AngleType GetAngleType(this string type, Resources rscs) => GetAngleType(rscs, type);
     }
 }

@@ -29,6 +29,15 @@ namespace App.Droid.Methods
                 adapter?.NotifyDataSetChanged();
         }
 
+        public static void CollectionViewInsert<T>(this List<T> items, BaseAdapter adapter, T item, int index)
+        {
+            items.Insert(index, item);
+            if (adapter is ArrayAdapter<T> arrayAdapter)
+                arrayAdapter.Insert(item, index);
+            else
+                adapter?.NotifyDataSetChanged();
+        }
+
         public static void CollectionViewRemove<T>(this List<T> items, BaseAdapter adapter, T item)
         {
             items.Remove(item);

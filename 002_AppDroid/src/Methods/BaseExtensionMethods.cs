@@ -3,6 +3,7 @@ using Android.App;
 using Android.Content;
 using Android.Views;
 using Android.Widget;
+using App.Droid.CustomViews;
 using App.Services.Utils;
 
 namespace App.Droid.Methods
@@ -40,5 +41,16 @@ namespace App.Droid.Methods
         public static int IntParse(this string value) => ValueParseMethods.IntParse(value);
 
         public static bool IntTryParse(this string value, out int output) => ValueParseMethods.IntTryParse(value, out output);
+
+        // The forms called on the other argument: spinner.SetSpinner(context).
+        public static void SetSpinner(this Spinner spinner, Context context) => BaseViewMethods.SetSpinner(context, spinner);
+
+        public static void SetTableRow(this TableRow row, Context context) => BaseViewMethods.SetTableRow(context, row);
+
+        public static void SetTextViewMarginLeft(this TextView textview, Context context) => BaseViewMethods.SetTextViewMarginLeft(context, textview);
+
+        public static void SetRangeEditText(this RangeEditText rangeEditText, Activity activity, double min, double max) => BaseViewMethods.SetRangeEditText(activity, rangeEditText, min, max);
+
+        public static void SetAngleEditText(this AngleEditText angleEditText, Activity activity, double min, double max) => BaseViewMethods.SetAngleEditText(activity, angleEditText, min, max);
     }
 }

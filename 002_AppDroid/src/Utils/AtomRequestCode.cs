@@ -259,7 +259,7 @@ namespace App.Droid.Utils
         /// <summary>
         /// 定义点修改到定义点复查
         /// </summary>
-        public static readonly int review_define_points_modify = 0;
+        public const int review_define_points_modify = 0;
 
         /// <summary>
         /// 背景图管理到选择Dxf文件

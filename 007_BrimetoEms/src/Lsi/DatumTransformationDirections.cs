@@ -11,5 +11,6 @@ namespace Brimeto.Ems.Lsi
         /// </summary>
         ToWgs84 = 0,
         FromWgs84 = 1,
+        To = ToWgs84,
     }
 }

@@ -96,13 +96,7 @@ namespace Brimeto.Ems.Maps
         {
             zoomLevel = mapView.ZoomLevel;
             center = mapView.Center;
-            EnvelopeLL extents = null;
-            foreach (var layer in mapView.Map.Layers)
-            {
-                var box = layer.IsVisible ? layer.BoundingBox : null;
-                if (box != null && !box.IsEmpty)
-                    extents = extents == null ? box.Clone() : extents.Combine(box);
-            }
+            var extents = GetMaxEnvelope(mapView);
             if (extents == null)
                 return false;
             var projection = mapView.Map.Projection;
@@ -112,6 +106,21 @@ namespace Brimeto.Ems.Maps
             zoomLevel = (float)Math.Max(mapView.MinZoomLevel, Math.Min(mapView.MaxZoomLevel, projection.ToZoomLevel(factor)));
             center = extents.Center;
             return true;
+        }
+
+        /// <summary>
+        /// The extents of all visible layers of the view's map; null when no layer has an extent.
+        /// </summary>
+        public static EnvelopeLL GetMaxEnvelope(IMapView mapView)
+        {
+            EnvelopeLL extents = null;
+            foreach (var layer in mapView.Map.Layers)
+            {
+                var box = layer.IsVisible ? layer.BoundingBox : null;
+                if (box != null && !box.IsEmpty)
+                    extents = extents == null ? box.Clone() : extents.Combine(box);
+            }
+            return extents;
         }
 
         private static void ZoomInAround(IMapView mapView, float x, float y, out float zoom, out Coordinate center)

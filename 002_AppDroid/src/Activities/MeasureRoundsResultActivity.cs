@@ -137,7 +137,7 @@ namespace App.Droid.Activities
                     // mode.
                     SelectedRoundItem = RoundItems[0];
 
-                    crs = AtomMiscMethods.GetCrs(jobPoco, out isGridCoor);
+                    crs = AtomMiscMethods.GetCrs(jobPoco, ref isGridCoor);
                 }
             }
             catch (System.Exception ex)

@@ -522,7 +522,7 @@ namespace App.Droid.Activities
                 {
                     // This also updates isGridCoor and passes the navigation view to the CRS
                     // setup.
-                    crs = AtomMiscMethods.GetCrs(jobPoco, out isGridCoor, true, stakeoutNavigation);
+                    crs = AtomMiscMethods.GetCrs(jobPoco, ref isGridCoor, true, stakeoutNavigation);
                     UpdateStakeoutView();
                 }
                 else
@@ -849,7 +849,7 @@ namespace App.Droid.Activities
             crossSectionOffset.Enabled = enable;
             AtomViewMethods.SwitchViewPaddingAndBackground(station, enable);
             AtomViewMethods.SwitchViewPaddingAndBackground(offset, enable);
-            AtomViewMethods.SwitchViewPaddingAndBackground(stakeoutType, enable, background_disable: Resource.Drawable.simpleedit_bg_disable);
+            AtomViewMethods.SwitchViewPaddingAndBackground(stakeoutType, enable, rsc1: Resource.Drawable.simpleedit_bg_disable);
             AtomViewMethods.SwitchViewPaddingAndBackground(crossSectionOffset, enable);
         }
 

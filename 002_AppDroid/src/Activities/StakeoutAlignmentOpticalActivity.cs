@@ -881,6 +881,83 @@ namespace App.Droid.Activities
         }
 
         /// <summary>
+        /// Shows the guidance for a measured point, as the point and line optical screens do: where
+        /// it lies on the road or alignment (station and offset), how far that is from the target
+        /// station, and left/right, forward/back and down/up to the target seen from the station.
+        /// </summary>
+        private void StartStakeout(PointPoco position)
+        {
+            SetStakeoutTargetVisible(false);
+            SetStakeoutOperVissible(false);
+            SetStakeoutDirectionVisible(true);
+            SetStakeoutEnable(false);
+
+            observedPoint = position;
+            // The design elevation is taken from the field, so a height typed by the crew counts.
+            targetPoint.Elevation = ValueParseMethods.DoubleParse(designElevation.DistanceText);
+            stakeoutNavigation.CurrentPoint = observedPoint;
+            stakeoutNavigation.TargetPoint = targetPoint;
+            stakeoutNavigation.StationPoint = stationSetup.station;
+            stakeoutNavigation.SetNavigation();
+
+            double currentStation, currentOffset;
+            if (param.isRoad)
+            {
+                double[] stationOffset;
+                PlateauService.roadService.GetStationAndOffsetByPoint(roadPoco, new double[] { observedPoint.North, observedPoint.East }, out stationOffset);
+                currentStation = stationOffset[0];
+                currentOffset = stationOffset[1];
+            }
+            else
+            {
+                PlateauService.stakeoutService.GetAlignmentRealtimeStationAndOffset(alignmentPoco, observedPoint,
+                    PlateauService.roadService.CalcAlignmentStationCentralPillar, out currentStation, out currentOffset);
+            }
+            toAlignmentStation.Station = currentStation;
+            toAlignmentOffsetText.SetText(currentOffset < 0 ? Resource.String.body_offset_to_left : Resource.String.body_offset_to_right);
+            toAlignmentOffset.DistanceText = Math.Abs(currentOffset).ToString(CultureInfo.InvariantCulture);
+            var toTarget = currentStation - station.Station;
+            toTargetOffsetText.SetText(toTarget < 0 ? Resource.String.body_offset_to_start : Resource.String.body_offset_to_end);
+            toTargetOffset.DistanceText = Math.Abs(toTarget).ToString(CultureInfo.InvariantCulture);
+
+            // Left/right is taken across the sight line from the station to the measured point,
+            // forward/back along it.
+            var sightLine = new LinePoco { StartPosition = stationSetup.station, EndPosition = observedPoint };
+            var beyond = PlateauService.cogoService.CalcLineCustomizedOffset(new double[] { observedPoint.East, observedPoint.North },
+                (Brimeto.Ems.Units.Degree)PlateauService.cogoService.CalcAzimuthByTwoPoints(sightLine.StartPosition, sightLine.EndPosition), 100);
+            var acrossLine = new LinePoco { StartPosition = observedPoint, EndPosition = new PointPoco { East = beyond[0], North = beyond[1] } };
+
+            var lrOffset = PlateauService.stakeoutService.GetShortestDistanceToLine(sightLine, targetPoint);
+            leftRightText.SetText(lrOffset > 0 ? Resource.String.body_stake_to_left : Resource.String.body_stake_to_right);
+            leftRight.DistanceText = Math.Abs(lrOffset).ToString(CultureInfo.InvariantCulture);
+            stakeoutNavigation.LeftRight = Math.Abs(lrOffset);
+
+            var fbOffset = PlateauService.stakeoutService.GetShortestDistanceToLine(acrossLine, targetPoint);
+            forwardBackwardText.SetText(fbOffset > 0 ? Resource.String.body_offset_to_back : Resource.String.body_offset_to_front);
+            forwardBackward.DistanceText = Math.Abs(fbOffset).ToString(CultureInfo.InvariantCulture);
+            stakeoutNavigation.ForwardBackward = Math.Abs(fbOffset);
+
+            var udOffset = observedPoint.Elevation - targetPoint.Elevation;
+            downUpText.SetText(udOffset > 0 ? Resource.String.body_offset_to_up : Resource.String.body_offset_to_down);
+            downUp.DistanceText = Math.Abs(udOffset).ToString(CultureInfo.InvariantCulture);
+
+            var ha = PlateauService.opticalAlgorithService.CalcForesightHAByBacksight(PlateauService.cogoService.CalcAzimuthByTwoPoints(stationSetup.station, targetPoint),
+                stationSetup.BacksightAzimuth, stationSetup.Backsight.BacksightPointMeasured.HA);
+            haExpected.AngleText = ha.ToString(CultureInfo.InvariantCulture);
+            haOffset.AngleText = (ha - observedPoint.HA).ToString(CultureInfo.InvariantCulture);
+
+            // Within tolerance (horizontal distance only) the guidance turns green.
+            if (Math.Abs(PlateauService.cogoService.CalcHorizontalDistanceByTwoPoints(targetPoint, observedPoint)) < ValueParseMethods.DoubleParse(tolerance.DistanceText))
+            {
+                SetStakeoutDirectionColor(Color.Rgb(102, 153, 0));
+            }
+            else
+            {
+                SetStakeoutDirectionColor(Color.Black);
+            }
+        }
+
+        /// <summary>
         /// Toggles between the two faces. Any value other than FaceLeft becomes FaceLeft.
         /// </summary>
         private void ChangeFace()

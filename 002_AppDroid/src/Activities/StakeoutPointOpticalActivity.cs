@@ -176,52 +176,52 @@ namespace App.Droid.Activities
 
         protected override void FindViews()
         {
-            stakeoutNavigation = this.FindViewById<StakeoutNavigationOptical>(viewList, Resource.Id.StakeoutNavigation);
+            stakeoutNavigation = viewList.FindViewById<StakeoutNavigationOptical>(this, Resource.Id.StakeoutNavigation);
 
-            pointLayout = this.FindViewById<TableLayout>(viewList, Resource.Id.Layout_Point);
+            pointLayout = viewList.FindViewById<TableLayout>(this, Resource.Id.Layout_Point);
 
-            pointNameRow = this.FindViewById<TableRow>(viewList, Resource.Id.Row_PointName);
-            pointName = this.FindViewById<TextView>(viewList, Resource.Id.PointName);
+            pointNameRow = viewList.FindViewById<TableRow>(this, Resource.Id.Row_PointName);
+            pointName = viewList.FindViewById<TextView>(this, Resource.Id.PointName);
 
-            pointCodeRow = this.FindViewById<TableRow>(viewList, Resource.Id.Row_PointCode);
-            pointCode = this.FindViewById<TextView>(viewList, Resource.Id.PointCode);
+            pointCodeRow = viewList.FindViewById<TableRow>(this, Resource.Id.Row_PointCode);
+            pointCode = viewList.FindViewById<TextView>(this, Resource.Id.PointCode);
 
-            northRow = this.FindViewById<TableRow>(viewList, Resource.Id.Row_PointNorth);
-            north = this.FindViewById<DistanceTextView>(viewList, Resource.Id.PointNorth);
+            northRow = viewList.FindViewById<TableRow>(this, Resource.Id.Row_PointNorth);
+            north = viewList.FindViewById<DistanceTextView>(this, Resource.Id.PointNorth);
 
-            eastRow = this.FindViewById<TableRow>(viewList, Resource.Id.Row_PointEast);
-            east = this.FindViewById<DistanceTextView>(viewList, Resource.Id.PointEast);
+            eastRow = viewList.FindViewById<TableRow>(this, Resource.Id.Row_PointEast);
+            east = viewList.FindViewById<DistanceTextView>(this, Resource.Id.PointEast);
 
-            elevationRow = this.FindViewById<TableRow>(viewList, Resource.Id.Row_PointElevation);
-            elevation = this.FindViewById<DistanceEditText>(viewList, Resource.Id.PointElevation);
+            elevationRow = viewList.FindViewById<TableRow>(this, Resource.Id.Row_PointElevation);
+            elevation = viewList.FindViewById<DistanceEditText>(this, Resource.Id.PointElevation);
 
-            toleranceRow = this.FindViewById<TableRow>(viewList, Resource.Id.Row_StakeoutTolerence);
-            tolerance = this.FindViewById<DistanceEditText>(viewList, Resource.Id.StakeoutTolerence);
+            toleranceRow = viewList.FindViewById<TableRow>(this, Resource.Id.Row_StakeoutTolerence);
+            tolerance = viewList.FindViewById<DistanceEditText>(this, Resource.Id.StakeoutTolerence);
             // This default tolerance is replaced by the job's last tolerance when one was saved.
             tolerance.DistanceText = "0.03";
             ((ViewGroup)north.Parent.Parent).SwapNorthEast(north.Parent, east.Parent);
 
-            haExpectedRow = this.FindViewById<TableRow>(viewList, Resource.Id.Row_HAExpected);
-            haExpected = this.FindViewById<AngleTextView>(viewList, Resource.Id.HAExpected);
+            haExpectedRow = viewList.FindViewById<TableRow>(this, Resource.Id.Row_HAExpected);
+            haExpected = viewList.FindViewById<AngleTextView>(this, Resource.Id.HAExpected);
 
-            haOffsetRow = this.FindViewById<TableRow>(viewList, Resource.Id.Row_HAOffset);
-            haOffset = this.FindViewById<AngleTextView>(viewList, Resource.Id.HAOffset);
+            haOffsetRow = viewList.FindViewById<TableRow>(this, Resource.Id.Row_HAOffset);
+            haOffset = viewList.FindViewById<AngleTextView>(this, Resource.Id.HAOffset);
 
-            leftRightRow = this.FindViewById<TableRow>(viewList, Resource.Id.Row_LeftRight);
-            leftRightText = this.FindViewById<TextView>(viewList, Resource.Id.LeftRightText);
-            leftRight = this.FindViewById<DistanceTextView>(viewList, Resource.Id.LeftRight);
+            leftRightRow = viewList.FindViewById<TableRow>(this, Resource.Id.Row_LeftRight);
+            leftRightText = viewList.FindViewById<TextView>(this, Resource.Id.LeftRightText);
+            leftRight = viewList.FindViewById<DistanceTextView>(this, Resource.Id.LeftRight);
 
-            forwardBackwardRow = this.FindViewById<TableRow>(viewList, Resource.Id.Row_ForwardBackward);
-            forwardBackwardText = this.FindViewById<TextView>(viewList, Resource.Id.ForwardBackwardText);
-            forwardBackward = this.FindViewById<DistanceTextView>(viewList, Resource.Id.ForwardBackward);
+            forwardBackwardRow = viewList.FindViewById<TableRow>(this, Resource.Id.Row_ForwardBackward);
+            forwardBackwardText = viewList.FindViewById<TextView>(this, Resource.Id.ForwardBackwardText);
+            forwardBackward = viewList.FindViewById<DistanceTextView>(this, Resource.Id.ForwardBackward);
 
-            downUpRow = this.FindViewById<TableRow>(viewList, Resource.Id.Row_DownUp);
-            downUpText = this.FindViewById<TextView>(viewList, Resource.Id.DownUpText);
-            downUp = this.FindViewById<DistanceTextView>(viewList, Resource.Id.DownUp);
+            downUpRow = viewList.FindViewById<TableRow>(this, Resource.Id.Row_DownUp);
+            downUpText = viewList.FindViewById<TextView>(this, Resource.Id.DownUpText);
+            downUp = viewList.FindViewById<DistanceTextView>(this, Resource.Id.DownUp);
 
-            start = this.FindViewById<Button>(viewList, Resource.Id.ButtonStart);
-            end = this.FindViewById<Button>(viewList, Resource.Id.ButtonEnd);
-            endAndSave = this.FindViewById<Button>(viewList, Resource.Id.ButtonEndAndSave);
+            start = viewList.FindViewById<Button>(this, Resource.Id.ButtonStart);
+            end = viewList.FindViewById<Button>(this, Resource.Id.ButtonEnd);
+            endAndSave = viewList.FindViewById<Button>(this, Resource.Id.ButtonEndAndSave);
 
             haExpectedRow.Visibility = ViewStates.Gone;
             haOffsetRow.Visibility = ViewStates.Gone;
@@ -309,7 +309,7 @@ namespace App.Droid.Activities
 
         private void InitGetElementFragmentStakeoutPoint()
         {
-            stakeoutPointContainer = this.FindViewById<FrameLayout>(viewList, Resource.Id.StakeoutPoint);
+            stakeoutPointContainer = viewList.FindViewById<FrameLayout>(this, Resource.Id.StakeoutPoint);
             if (stakeoutPointContainer != null)
             {
                 stakeoutPointFragment = new GetElementFragment();
@@ -501,7 +501,7 @@ namespace App.Droid.Activities
             // A second point 100 units beyond the observed point, along the station-to-observed
             // azimuth. The left/right reference line runs station to observed, and the
             // forward/back line runs from the observed point along that same direction.
-            var pointLeftRight = PlateauService.cogoService.CalcLineCustomizedOffset(new double[] { observedPoint.East, observedPoint.North }, azimuthLeftRight, 100);
+            var pointLeftRight = PlateauService.cogoService.CalcLineCustomizedOffset(new double[] { observedPoint.East, observedPoint.North }, (Degree)azimuthLeftRight, 100);
             var positionLeftRightsecond = new PointPoco()
             {
                 East = pointLeftRight[0],
@@ -688,7 +688,7 @@ namespace App.Droid.Activities
                         linearLayoutSavePt.DisposeView();
                     }
 
-                }, null, 0, null, true, back: true, nullable: true, cancelable: true);
+                }, null, 0, null, true);
             }
             catch (Exception ex)
             {
@@ -798,7 +798,7 @@ namespace App.Droid.Activities
             // This looks up the chosen point's position in the whole filtered job list and reloads
             // a page starting there. If the id is not found, the progress dialog stays showing.
             PlateauService.dataService.ListPointsOfJobAsync(jobPoco,
-                 this.IsDataOrderDesending(),
+                 AtomMiscMethods.IsDataOrderDesending(),
                  PlateauService.coordSysService.DefaultCrs,
                  FeatureFlag.All,
                  filterSource,
@@ -898,7 +898,7 @@ namespace App.Droid.Activities
             // can point past the end and LoadPoint does nothing for it.
             pointList.Clear();
             PlateauService.dataService.ListPointsOfJobAsync(jobPoco,
-                this.IsDataOrderDesending(),
+                AtomMiscMethods.IsDataOrderDesending(),
                 PlateauService.coordSysService.DefaultCrs,
                 FeatureFlag.All,
                 filterSource,

@@ -1452,7 +1452,7 @@ namespace App.Droid.Activities
                         StationName = stationSetup.station.Name,
                         StationCode = stationSetup.station.Code,
                         TheodoliteHeight = stationSetup.InstrumentHeight,
-                        Pressure = stationSetup.StationCorrections.Pressure.PascalToMillimeterMercury(),
+                        Pressure = UnitMethods.PascalToMillimeterMercury(stationSetup.StationCorrections.Pressure),
                         Temperature = stationSetup.StationCorrections.Temperature,
                         PPM = stationSetup.StationCorrections.PPM,
                         ApplyEarthCurvatureCorrection = stationSetup.StationCorrections.UseCurvature,

@@ -215,7 +215,7 @@ namespace App.Droid.Activities
                 {
                     // The traverse is matched by name. ElementAt(0) throws if no traverse with
                     // that name exists, and the catch below only logs it.
-                    traverseList = PlateauService.jobService.ListTraverses(jobPoco, isDesending: AtomMiscMethods.IsDataOrderDesending()).ToList();
+                    traverseList = PlateauService.jobService.ListTraverses(jobPoco, reverse: AtomMiscMethods.IsDataOrderDesending()).ToList();
                     traversePoco = traverseList.Where(x => x.Name == param.poco.Name).ElementAt(0);
                     // A traverse with no stations yet takes its turn-angle type from the current
                     // settings. One with stations keeps its own.
@@ -242,7 +242,7 @@ namespace App.Droid.Activities
                     // those fields still hold their defaults.
                     InitializeTraverse();
 
-                    crs = AtomMiscMethods.GetCrs(jobPoco, out isGridCoor);
+                    crs = AtomMiscMethods.GetCrs(jobPoco, ref isGridCoor);
                     pointName.SetEditTextCursorEnd();
                 }
                 else
@@ -386,7 +386,7 @@ namespace App.Droid.Activities
             // name.
             var stationRecord = SaveStationRecord();
             traversePoint.StationRecordName = stationRecord.GetStationRecordName();
-            traversePoint.TargetRecordName = PlateauService.instrumentService.InstrumentProperties.SerialNumber.GetTargetRecordName(target.PrismConstant, target.TargetHight);
+            traversePoint.TargetRecordName = ServiceMethod.GetTargetRecordName(PlateauService.instrumentService.InstrumentProperties.SerialNumber, target.PrismConstant, target.TargetHight);
 
             var param = new MeasureRoundsResultParam();
             param.MeasureRoundsDatas = measureRoundsDatas.Select(x => new MeasureRoundsData
@@ -443,7 +443,7 @@ namespace App.Droid.Activities
                     AzimuthType = "Grid",
                     Face1HorizontalCircle = backsightMeasured.HA,
                     StationSetupType = StationSetupType.KnownStationSetup,
-                    TargetRecordName = PlateauService.instrumentService.InstrumentProperties.SerialNumber.GetTargetRecordName(target.PrismConstant, target.TargetHight),
+                    TargetRecordName = ServiceMethod.GetTargetRecordName(PlateauService.instrumentService.InstrumentProperties.SerialNumber, target.PrismConstant, target.TargetHight),
                     HorizontalCircle = backsightMeasured.HA,
                     VerticalCircle = backsightMeasured.VA,
                     SlopDistance = backsightMeasured.SD,

@@ -406,7 +406,7 @@ namespace App.Droid.CustomViews
                     // its length and reads "3" feet instead of "1" metre.
                     if (DistanceType != DistanceType.Meter)
                     {
-                        side *= 3 / UnitMethods.Feet;
+                        side *= (float)(3 / UnitMethods.Feet);
                     }
                     canvas.DrawLine(side, radius, side, -radius, paintRuler);
                     canvas.DrawLine(side - App.Droid.Methods.BaseLayoutMethods.GetLineLengthByDisplayLevel(level, 20), 0, side, 0, paintRuler);

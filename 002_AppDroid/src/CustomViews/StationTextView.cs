@@ -213,6 +213,15 @@ namespace App.Droid.CustomViews
                 }
             }
         }
+
+        /// <summary>
+        /// The station in meters, shown through DistanceText; NaN shows the empty format.
+        /// </summary>
+        public double Station
+        {
+            get { return ValueParseMethods.DoubleParse(DistanceText); }
+            set { DistanceText = value.ToString(CultureInfo.InvariantCulture); }
+        }
         #endregion
     }
 }

@@ -70,7 +70,7 @@ namespace App.Droid.Methods
         /// <param name="actionAfterMeasure">需要传PointPoco,角度测量不携带边长信息</param>
         public static void MeasureWithFace(this Context context, PointPoco position, MeasurementType measurementType, Action actionMeasure,
             Action<PointPoco> actionAfterMeasure, FaceOrderSurvey faceOrder, FaceType faceType, Action actionChangeFace, ref PointPoco f1Point,
-            double prismconst, double targetHeight, OpticalStation opticalStation, bool isBacksight)
+            double prismconst, double targetHeight, OpticalStation opticalStation, bool isBacksight = false)
         {
             // Tracks whether the instrument really sat on the expected face; when it did not, the
             // face is treated as FaceNone so the flow falls into the prompt branch below.

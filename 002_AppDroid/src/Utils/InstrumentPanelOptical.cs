@@ -214,7 +214,7 @@ namespace App.Droid.Utils
             if (PlateauService.instrumentService.InstrumentStatus == Brimeto.Ems.Definition.InstrumentStatus.StreamingMeasurementsMode ||
                PlateauService.instrumentService.InstrumentStatus == Brimeto.Ems.Definition.InstrumentStatus.DirectConnection)
             {
-                var target = PlateauService.totalStationService.GetTarget();
+                var target = (ITarget)PlateauService.totalStationService.GetTarget();
                 SetLaser(target);
             }
             else
@@ -317,7 +317,7 @@ namespace App.Droid.Utils
         {
             try
             {
-                ITarget target = PlateauService.totalStationService.GetTarget();
+                ITarget target = (ITarget)PlateauService.totalStationService.GetTarget();
                 if (target.TargetType == TargetType.Reflector || target.TargetType == TargetType.Reflectorless || target.TargetType == TargetType.MiniReflector)
                 {
                     IDirectReflexTarget reflecTarget = (IDirectReflexTarget)target;
@@ -328,7 +328,7 @@ namespace App.Droid.Utils
                     {
                         // Turning the pointer off means switching to a new Prism target rather
                         // than clearing UseLaserPointer on the reflector.
-                        target = PlateauService.totalStationService.CreateTarget(TargetType.Prism);
+                        target = (ITarget)PlateauService.totalStationService.CreateTarget(TargetType.Prism);
                         SetLaserHandler(target);
                     }
                     else
@@ -399,7 +399,7 @@ namespace App.Droid.Utils
                 }
                 else
                 {
-                    target = PlateauService.totalStationService.CreateTarget(TargetType.Reflector);
+                    target = (ITarget)PlateauService.totalStationService.CreateTarget(TargetType.Reflector);
                     // see：  SPD2-18233   default set to :useLaserPointer when TargetType = Reflector
                     ((IDirectReflexTarget)target).UseLaserPointer = true;
                     SetLaserHandler(target);

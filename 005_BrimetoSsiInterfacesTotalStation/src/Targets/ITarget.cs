@@ -8,6 +8,7 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Targets
     /// </summary>
     public interface ITarget
     {
+        TargetType TargetType { get; }
     }
 
     public interface ISsiTargets : ISsiInterface

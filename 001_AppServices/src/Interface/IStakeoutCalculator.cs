@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using App.Services.Poco;
+
 namespace App.Services.Interface
 {
     /// <summary>
@@ -32,5 +35,34 @@ namespace App.Services.Interface
         double GridXOffset { get; }
         double GridYOffset { get; }
         bool Reached { get; }
+        /// <summary>
+        /// Horizontal distance within which the target counts as reached.
+        /// </summary>
+        double Tolerance { get; }
+        /// <summary>
+        /// Target minus current position (north, east, up) and the horizontal distance between them.
+        /// </summary>
+        DiffCoordinateInfo DiffDisplayCoordinateInfo { get; }
+        /// <summary>
+        /// Forward and leftward distance to the target, seen along the direction walked.
+        /// </summary>
+        StakeoutDistanceInfo DistanceInfo { get; }
+        /// <summary>
+        /// Station, offset and design point of the target on a route; null when the target is a
+        /// bare point.
+        /// </summary>
+        StakeoutTargetInfo TargetInfo { get; }
+        /// <summary>
+        /// The current position with its station and offset on the route (NaN without a route).
+        /// </summary>
+        AlignmentCoordInfo CurrentAlignmentStationInfo { get; }
+        /// <summary>
+        /// The current position's offset from the road centre line; null without a road.
+        /// </summary>
+        CenterLineOffsetInfo CenterLineOffsetInfo { get; }
+        /// <summary>
+        /// The cross-section polyline at the current station; null without a road.
+        /// </summary>
+        List<PointPoco> CrossSectinInfo { get; }
     }
 }

@@ -52,5 +52,10 @@ namespace App.Services.Interface
         /// </summary>
         void GetAlignmentRealtimeStationAndOffset(AlignmentHorizontal alignmentPoco, PointPoco point,
           Func<AlignmentHorizontal, double, double[]> calcAlignmentStationCentralPillar, out double station, out double offset);
+
+        /// <summary>
+        /// The offset from the route of a point seen by the camera near a route target.
+        /// </summary>
+        double GetCameraOffset(PointPoco cameraPoint, AlignmentCoordInfo alignmentPoint, StakeoutTargetInfo target);
     }
 }

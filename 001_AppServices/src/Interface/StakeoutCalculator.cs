@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using Brimeto.Ems.Cross.Mathematic;
 
@@ -178,6 +179,30 @@ namespace App.Services.Interface
         /// Gets whether the distance is within the target tolerence
         /// </summary>
         public bool Reached { get; private set; }
+
+        public double Tolerance => HTolerance;
+
+        public DiffCoordinateInfo DiffDisplayCoordinateInfo =>
+            new DiffCoordinateInfo { North = GridYOffset, East = GridXOffset, Up = VertOffset, Accuracy = HoriDist };
+
+        public StakeoutDistanceInfo DistanceInfo => new StakeoutDistanceInfo { ForwardBackward = ToFront, LeftRight = ToLeft };
+
+        /// <summary>
+        /// A bare destination point has no station or offset.
+        /// </summary>
+        public StakeoutTargetInfo TargetInfo => null;
+
+        /// <summary>
+        /// The current position; its station and offset are NaN, as no route is known here.
+        /// </summary>
+        public AlignmentCoordInfo CurrentAlignmentStationInfo => new AlignmentCoordInfo
+        {
+            Station = double.NaN, Offset = double.NaN, North = CurrPosition[1], East = CurrPosition[0], Elevation = CurrPosition[2]
+        };
+
+        public CenterLineOffsetInfo CenterLineOffsetInfo => null;
+
+        public List<App.Services.Poco.PointPoco> CrossSectinInfo => null;
 
         /// <summary>
         /// Formating to string

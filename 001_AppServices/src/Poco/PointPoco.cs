@@ -107,6 +107,16 @@ namespace App.Services.Poco
 
 		public double DownUpOffset { get; set; }
 
+		/// <summary>
+		/// Design values of a route stakeout target: station, offset from the centre line and
+		/// elevation.
+		/// </summary>
+		public double Station { get; set; }
+
+		public double DesignOffset { get; set; }
+
+		public double DesignElevation { get; set; }
+
 		public double InstrumentHeight { get; set; }
 
 		public double TargetHeight { get; set; }

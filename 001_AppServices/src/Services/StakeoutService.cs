@@ -727,6 +727,25 @@ namespace App.Services.Services
             }
         }
 
+        /// <summary>
+        /// The camera point's offset from the route: its distance from the centre-line point,
+        /// taken along the line from that point to the target and signed like the target's
+        /// offset. With the target on the centre line the side is unknown and the target's offset
+        /// (0) stays.
+        /// </summary>
+        public double GetCameraOffset(PointPoco cameraPoint, AlignmentCoordInfo alignmentPoint, StakeoutTargetInfo target)
+        {
+            double dn = target.TargetPoint.North - alignmentPoint.North;
+            double de = target.TargetPoint.East - alignmentPoint.East;
+            double length = Math.Sqrt(dn * dn + de * de);
+            if (length < double.Epsilon)
+            {
+                return target.Offset;
+            }
+            double along = ((cameraPoint.North - alignmentPoint.North) * dn + (cameraPoint.East - alignmentPoint.East) * de) / length;
+            return Math.Sign(target.Offset) * along;
+        }
+
         class StakeouterEx
         {
             public IStakeoutCalculator Outer { get; set; }

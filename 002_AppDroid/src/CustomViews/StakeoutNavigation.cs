@@ -332,6 +332,17 @@ namespace App.Droid.CustomViews
             }
         }
 
+        /// <summary>
+        /// The current position's offset from the road centre line with the matching alignment
+        /// point, handed on by road stakeout.
+        /// </summary>
+        public System.Collections.Generic.KeyValuePair<App.Services.Interface.CenterLineOffsetInfo, App.Services.Interface.AlignmentCoordInfo> RoadAlignmentProjInfo { get; set; }
+
+        /// <summary>
+        /// The cross-section polyline at the current station; null when none is shown.
+        /// </summary>
+        public System.Collections.Generic.List<PointPoco> CrossSectionList { get; set; }
+
         #endregion
 
         /// <summary>

@@ -48,6 +48,18 @@ namespace App.Droid.Methods
         }
 
         /// <summary>
+        /// Select box whose listed items all run itemAction (unless actionList gives each its own),
+        /// and one more item, lastItem, runs lastAction.
+        /// </summary>
+        public static void AlertSelect(this Context context, List<string> itemStrList, List<Action> actionList, string title, Action itemAction, string lastItem, Action lastAction)
+        {
+            var items = new List<string>(itemStrList) { lastItem };
+            var actions = actionList != null ? new List<Action>(actionList) : itemStrList.ConvertAll(x => itemAction);
+            actions.Add(lastAction);
+            AlertSelect(context, items, actions, title);
+        }
+
+        /// <summary>
         /// 显示选择框
         /// </summary>
         /// <param name="context"></param>

@@ -7,6 +7,14 @@ namespace App.Droid.Methods
     /// </summary>
     public static class BaseTextMethods
     {
+        /// <summary>
+        /// The string resource with this id, in the app's language.
+        /// </summary>
+        public static string ToLocalString(this int resId)
+        {
+            return Android.App.Application.Context.GetString(resId);
+        }
+
         public static string CombineNameMac(this string name, string mac)
         {
             // The name and address are joined by a newline, so the name itself must not contain

@@ -211,7 +211,7 @@ namespace App.Droid.Methods
         }
 
         #region two face tolerance exceed judgement
-        public static void MeasureRoundsF2TolerenceExceed(Context context, MeasureRoundsSettings measureRoundsSettings,
+        public static void MeasureRoundsF2TolerenceExceed(this Context context, MeasureRoundsSettings measureRoundsSettings,
             PointPoco pointF1, PointPoco pointF2, List<Tuple<PointPoco, PointPoco>> pointList,
             Action actionOk, Action actionCancel = null)
         {

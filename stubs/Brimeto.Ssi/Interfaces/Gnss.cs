@@ -931,9 +931,63 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Rtk
         public IList<double> AltOffsets { get; set; }
     }
 
+    /// <summary>A source that delivers its corrections in one of several data formats.</summary>
+    public interface ICorrectionDataSourceFormatSettings : ICorrectionDataSource
+    {
+        IEnumerable<CorrectionDataFormat> SupportedFormats { get; }
+
+        /// <summary>Null leaves the choice to the receiver.</summary>
+        CorrectionDataFormat? Format { get; set; }
+    }
+
+    /// <summary>Corrections from an NTRIP caster: its address, the login and the mount point.</summary>
+    public interface ICorrectionDataSourceNtripSettings : ICorrectionDataSourceFormatSettings
+    {
+        string Server { get; set; }
+
+        int Port { get; set; }
+
+        string User { get; set; }
+
+        string Password { get; set; }
+
+        /// <summary>Empty makes the survey start load the caster's source table instead.</summary>
+        string MountPoint { get; set; }
+
+        /// <summary>The caster's source table, one row of fields per mount point (name first), as last loaded.</summary>
+        string[][] MountPointTable { get; }
+    }
+
+    /// <summary>Corrections the receiver sends as a base from the given station.</summary>
+    public interface ICorrectionDataSourceBaseSettings : ICorrectionDataSourceFormatSettings
+    {
+        Coordinates Coordinates { get; set; }
+
+        int StationIndex { get; set; }
+
+        string StationName { get; set; }
+
+        string StationCode { get; set; }
+    }
+
+    /// <summary>RTX corrections and the reference system the positions are given in.</summary>
+    public interface ICorrectionDataSourceRtxSettings : ICorrectionDataSource
+    {
+        string ReferenceFrame { get; set; }
+
+        string ReferenceFrameEpoch { get; set; }
+
+        string TectonicPlate { get; set; }
+
+        /// <summary>Null leaves the choice to the receiver.</summary>
+        RTXDataStream? Stream { get; set; }
+    }
+
     /// <summary>Corrections from a base reached over Bluetooth.</summary>
     public interface ICorrectionDataSourceBluetoothRoverSettings : ICorrectionDataSource
     {
+        string DeviceAddress { get; set; }
+
         IAsyncResult BeginLoadBluetoothDevices(AsyncCallback callback, object state);
         BluetoothDeviceListContainer EndLoadBluetoothDevices(IAsyncResult asyncResult);
     }
@@ -955,6 +1009,12 @@ namespace Brimeto.Ssi.Interfaces.Gnss.Rtk
         ILinkParameter CreateLinkParameter(LinkParameterType linkParameterType);
 
         ICorrectionDataSource CreateCorrectionDataSource(CorrectionDataSourceType correctionDataSourceType);
+
+        /// <summary>The formats the receiver takes in as a rover from the source; empty when it does not offer the source.</summary>
+        IEnumerable<CorrectionDataFormat> GetSupportedRoverRtkCorrectionFormats(CorrectionDataSourceType correctionDataSourceType);
+
+        /// <summary>The formats the receiver sends as a base through the source; empty when the source is no base source.</summary>
+        IEnumerable<CorrectionDataFormat> GetSupportedBaseRtkCorrectionFormats(CorrectionDataSourceType correctionDataSourceType);
 
         IAsyncResult BeginStartSurvey(SurveySettings settings, AsyncCallback callback, object state);
         void EndStartSurvey(IAsyncResult asyncResult);
@@ -1000,6 +1060,10 @@ namespace Brimeto.Ssi.Interfaces.Gnss.RtxQuickStart
 
         IAsyncResult BeginInitRtxReferencePosition(Coordinates coordinates, AsyncCallback callback, object state);
         void EndInitRtxReferencePosition(IAsyncResult asyncResult);
+
+        void CompleteInitialization();
+
+        void CancelInitRtxReferencePosition();
     }
 }
 
@@ -1245,6 +1309,14 @@ namespace Brimeto.Ssi.Interfaces.Gnss.ReceiverFiles
         IEnumerable<ReceiverFile> PendingFiles { get; }
 
         IEnumerable<ReceiverFile> ListReceiverFiles(IEnumerable<ReceiverFile> pendingFiles);
+
+        /// <summary>Copies the file to the controller; progress comes through FileImportProgress.</summary>
+        void ImportReceiverFile(ReceiverFile file, string destinationPath);
+
+        /// <summary>Stops every copy under way.</summary>
+        void CancelImports();
+
+        void DeleteReceiverFile(ReceiverFile file);
     }
 }
 

@@ -61,6 +61,27 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Gnss.Rtk
 
         public abstract IRtkFeature CreateRtkFeature(RtkFeatureType rtkFeatureType);
 
+        public IEnumerable<CorrectionDataFormat> GetSupportedRoverRtkCorrectionFormats(CorrectionDataSourceType correctionDataSourceType)
+        {
+            return GetSupportedFormats(correctionDataSourceType, false);
+        }
+
+        public IEnumerable<CorrectionDataFormat> GetSupportedBaseRtkCorrectionFormats(CorrectionDataSourceType correctionDataSourceType)
+        {
+            return GetSupportedFormats(correctionDataSourceType, true);
+        }
+
+        /// <summary>The formats of the source, when one of the receiver's links offers it and it is (or is not) a base source.</summary>
+        private IEnumerable<CorrectionDataFormat> GetSupportedFormats(CorrectionDataSourceType correctionDataSourceType, bool asBase)
+        {
+            if (!ListSupportedLinkParameterTypes().SelectMany(ListSupportedCorrectionDataSourceTypes).Contains(correctionDataSourceType))
+                return Enumerable.Empty<CorrectionDataFormat>();
+            var source = CreateCorrectionDataSource(correctionDataSourceType) as ICorrectionDataSourceFormatSettings;
+            if (source == null || source is ICorrectionDataSourceBaseSettings != asBase)
+                return Enumerable.Empty<CorrectionDataFormat>();
+            return source.SupportedFormats;
+        }
+
         public abstract void StartSurvey(SurveySettings settings);
 
         public abstract void CancelStartSurvey();
@@ -243,7 +264,7 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Gnss.Rtk
     }
 
     /// <summary>A source of corrections and the data formats it can deliver.</summary>
-    public abstract class CorrectionDataSourceSettings : ICorrectionDataSource
+    public abstract class CorrectionDataSourceSettings : ICorrectionDataSourceFormatSettings
     {
         protected CorrectionDataSourceSettings(CorrectionDataSourceType type, IEnumerable<CorrectionDataFormat> supportedFormats)
         {
@@ -254,10 +275,12 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Gnss.Rtk
         public CorrectionDataSourceType Type { get; private set; }
 
         public IEnumerable<CorrectionDataFormat> SupportedFormats { get; private set; }
+
+        public CorrectionDataFormat? Format { get; set; }
     }
 
     /// <summary>Corrections from an NTRIP caster's mount point.</summary>
-    public class CorrectionDataSourceNTRIPSettings : CorrectionDataSourceSettings
+    public class CorrectionDataSourceNTRIPSettings : CorrectionDataSourceSettings, ICorrectionDataSourceNtripSettings
     {
         public CorrectionDataSourceNTRIPSettings(IEnumerable<CorrectionDataFormat> supportedFormats)
             : this(CorrectionDataSourceType.NTRIP, supportedFormats)
@@ -268,6 +291,14 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Gnss.Rtk
             : base(type, supportedFormats)
         {
         }
+
+        public string Server { get; set; }
+
+        public int Port { get; set; }
+
+        public string User { get; set; }
+
+        public string Password { get; set; }
 
         public string MountPoint { get; set; }
 
@@ -318,7 +349,7 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Gnss.Rtk
     }
 
     /// <summary>Sends corrections over radio as a base at the given position.</summary>
-    public class CorrectionDataSourceRadioBaseSettings : CorrectionDataSourceSettings
+    public class CorrectionDataSourceRadioBaseSettings : CorrectionDataSourceSettings, ICorrectionDataSourceBaseSettings
     {
         public CorrectionDataSourceRadioBaseSettings(IEnumerable<CorrectionDataFormat> supportedFormats)
             : base(CorrectionDataSourceType.BaseViaRadio, supportedFormats)
@@ -326,6 +357,12 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Gnss.Rtk
         }
 
         public Coordinates Coordinates { get; set; }
+
+        public int StationIndex { get; set; }
+
+        public string StationName { get; set; }
+
+        public string StationCode { get; set; }
     }
 
     public class CorrectionDataSourcePPPServiceSettings : CorrectionDataSourceSettings
@@ -336,18 +373,35 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Gnss.Rtk
         }
     }
 
-    public class CorrectionDataSourceRtxViaSatelliteSettings : CorrectionDataSourceSettings
+    /// <summary>RTX corrections; they come in the receiver's own format.</summary>
+    public abstract class CorrectionDataSourceRtxSettings : CorrectionDataSourceSettings, ICorrectionDataSourceRtxSettings
+    {
+        protected CorrectionDataSourceRtxSettings(CorrectionDataSourceType type)
+            : base(type, Enumerable.Empty<CorrectionDataFormat>())
+        {
+        }
+
+        public string ReferenceFrame { get; set; }
+
+        public string ReferenceFrameEpoch { get; set; }
+
+        public string TectonicPlate { get; set; }
+
+        public RTXDataStream? Stream { get; set; }
+    }
+
+    public class CorrectionDataSourceRtxViaSatelliteSettings : CorrectionDataSourceRtxSettings
     {
         public CorrectionDataSourceRtxViaSatelliteSettings()
-            : base(CorrectionDataSourceType.RTXViaSatellite, Enumerable.Empty<CorrectionDataFormat>())
+            : base(CorrectionDataSourceType.RTXViaSatellite)
         {
         }
     }
 
-    public class CorrectionDataSourceRtxViaIpSettings : CorrectionDataSourceSettings, ICorrectionDataSourceRtxViaIpSettings
+    public class CorrectionDataSourceRtxViaIpSettings : CorrectionDataSourceRtxSettings, ICorrectionDataSourceRtxViaIpSettings
     {
         public CorrectionDataSourceRtxViaIpSettings()
-            : base(CorrectionDataSourceType.RTXViaIP, Enumerable.Empty<CorrectionDataFormat>())
+            : base(CorrectionDataSourceType.RTXViaIP)
         {
         }
 

@@ -91,7 +91,7 @@ namespace Brimeto.Ssi.Driver.MockGnss
 			}
 
 			// The angles here are in radians, while initpos supplies degrees.
-			_InitialPosition = new Coordinates(lat, lon, 91);
+			_InitialPosition = new Coordinates(lon, lat, 91);
 			TrackGlonass = true;
 			TrackGPS = true;
 			TrackGalileo = true;
@@ -466,8 +466,8 @@ namespace Brimeto.Ssi.Driver.MockGnss
 			}
 
             return new Coordinates(
-                _InitialPosition.Latitude + sign * RandomValueGenerator(Rnd, 0, 0.00034),
-                        _InitialPosition.Longitude + sign * RandomValueGenerator(Rnd, 0, 0.00034),
+                _InitialPosition.Longitude + sign * RandomValueGenerator(Rnd, 0, 0.00034),
+                        _InitialPosition.Latitude + sign * RandomValueGenerator(Rnd, 0, 0.00034),
                         _InitialPosition.Height + sign * RandomValueGenerator(Rnd, 0.00, 1.00));
 		}
 

@@ -46,7 +46,6 @@ namespace App.Services.Utils {
         MeasuredManual = KeyIn,
         Osm = KeyIn,
         Computed = Calculated,
-        Point = Calculated,
         Transformed = Imported,
         Raw = Imported,
         AuxiliaryPoints = None

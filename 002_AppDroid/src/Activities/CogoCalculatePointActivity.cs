@@ -559,7 +559,7 @@ namespace App.Droid.Activities
             pocoA.North = pocoGeometry.North;
             pocoA.East = pocoGeometry.East;
             pocoA.Elevation = pocoGeometry.Elevation;
-            pocoA.SourceType = FeatureSourceType.Point;
+            pocoA.SourceType = FeatureSourceType.Calculated;
             pocoA.DataSetId = PlateauService.dataService.GetDatasetIdBySourceType(pocoA.SourceType, jobPoco.DataSetList);
 
             // Values are written with InvariantCulture, so the text always uses a '.' decimal
@@ -580,7 +580,7 @@ namespace App.Droid.Activities
             pocoB.North = pocoGeometry.North;
             pocoB.East = pocoGeometry.East;
             pocoB.Elevation = pocoGeometry.Elevation;
-            pocoB.SourceType = FeatureSourceType.Point;
+            pocoB.SourceType = FeatureSourceType.Calculated;
             pocoB.DataSetId = PlateauService.dataService.GetDatasetIdBySourceType(pocoB.SourceType, jobPoco.DataSetList);
 
             targetPointBNorth.DistanceText = pocoB.North.ToString(CultureInfo.InvariantCulture);

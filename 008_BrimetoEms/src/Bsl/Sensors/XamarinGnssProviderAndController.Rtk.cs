@@ -204,7 +204,8 @@ namespace Brimeto.Ems.Bsl.Sensors
         }
 
         /// <summary>
-        /// Deletes the receiver's files one by one and stops at the first that fails, with its code.
+        /// Deletes the receiver's files one by one and stops at the first that fails, with its code;
+        /// a list the receiver cannot give fails as DeleteFile does.
         /// </summary>
         public Task<ReturnCode> DeleteAllFiles()
             => Task.Run(() =>
@@ -213,15 +214,22 @@ namespace Brimeto.Ems.Bsl.Sensors
                 {
                     return ReturnCode.RXSENSOR_CMD_FAILED;
                 }
-                foreach (var file in receiverFilesHoster.ListReceiverFiles(receiverFilesHoster.PendingFiles).ToList())
+                try
                 {
-                    var rc = receiverFilesHoster.DeleteFile(file.FileName);
-                    if (!rc.IsSuccess())
+                    foreach (var file in receiverFilesHoster.ListReceiverFiles(receiverFilesHoster.PendingFiles).ToList())
                     {
-                        return rc;
+                        var rc = receiverFilesHoster.DeleteFile(file.FileName);
+                        if (!rc.IsSuccess())
+                        {
+                            return rc;
+                        }
                     }
+                    return ReturnCode.Success;
                 }
-                return ReturnCode.Success;
+                catch (Exception)
+                {
+                    return ReturnCode.RXSENSOR_CMD_FAILED;
+                }
             });
     }
 }

@@ -40,8 +40,6 @@ namespace App.Droid.Methods
 
         public static int IntParse(this string value) => ValueParseMethods.IntParse(value);
 
-        public static bool IntTryParse(this string value, out int output) => ValueParseMethods.IntTryParse(value, out output);
-
         // The forms called on the other argument: spinner.SetSpinner(context).
         public static void SetSpinner(this Spinner spinner, Context context) => BaseViewMethods.SetSpinner(context, spinner);
 

@@ -447,10 +447,14 @@ namespace App.Droid.Methods
             };
             view.StartAnimation(animation);
         }
-        public static void SwitchViewPaddingAndBackground(this View view, bool opt, int rsc0, int rsc1, int left = 0, int bottom = 0, int right = 10, int top = 0)
+        /// <summary>
+        /// Background of an enabled or disabled stakeout input; by default the edit box of the GNSS
+        /// stakeout screens, and their text colour when disabled.
+        /// </summary>
+        public static void SwitchViewPaddingAndBackground(this View view, bool opt, int background_enable = Resource.Drawable.editbox_background_normal, int background_disable = Resource.Color.customTextColor, int left = 0, int bottom = 0, int right = 10, int top = 0)
         {
             view.SetPadding(left, bottom, right, top);
-            view.SetBackgroundResource(opt ? rsc0 : rsc1);
+            view.SetBackgroundResource(opt ? background_enable : background_disable);
         }
         #endregion
 

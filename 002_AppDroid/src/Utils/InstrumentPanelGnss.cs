@@ -556,7 +556,7 @@ namespace App.Droid.Utils
             {
                 // The value is converted from meters to international feet before formatting. For
                 // example, 1.8 m shows as about 5.91.
-                display = activity.Resources.GetString(Resource.String.antenna) + "(" + ValueParseMethods.DoubleParse(height).MeterToFeet()
+                display = activity.Resources.GetString(Resource.String.antenna) + "(" + UnitMethods.MeterToFeet(ValueParseMethods.DoubleParse(height))
                                                                                                                              .ToString("F2", CultureInfo.InvariantCulture)
                                                                                                                              .Replace('.', decimalSeparator) + activity.Resources.GetString(Resource.String._footInt) + ")";
             }
@@ -564,7 +564,7 @@ namespace App.Droid.Utils
             {
                 // The value is converted from meters to US survey feet, which differs from
                 // international feet only in later decimals.
-                display = activity.Resources.GetString(Resource.String.antenna) + "(" + ValueParseMethods.DoubleParse(height).MeterToFeetUS()
+                display = activity.Resources.GetString(Resource.String.antenna) + "(" + UnitMethods.MeterToFeetUS(ValueParseMethods.DoubleParse(height))
                                                                                                                              .ToString("F2", CultureInfo.InvariantCulture)
                                                                                                                              .Replace('.', decimalSeparator) + activity.Resources.GetString(Resource.String._footUSSurvey) + ")";
             }

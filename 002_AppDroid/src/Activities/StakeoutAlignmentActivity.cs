@@ -849,7 +849,7 @@ namespace App.Droid.Activities
             crossSectionOffset.Enabled = enable;
             AtomViewMethods.SwitchViewPaddingAndBackground(station, enable);
             AtomViewMethods.SwitchViewPaddingAndBackground(offset, enable);
-            AtomViewMethods.SwitchViewPaddingAndBackground(stakeoutType, enable, rsc1: Resource.Drawable.simpleedit_bg_disable);
+            AtomViewMethods.SwitchViewPaddingAndBackground(stakeoutType, enable, background_disable: Resource.Drawable.simpleedit_bg_disable);
             AtomViewMethods.SwitchViewPaddingAndBackground(crossSectionOffset, enable);
         }
 

@@ -447,7 +447,7 @@ namespace App.Droid.Methods
             };
             view.StartAnimation(animation);
         }
-        public static void SwitchViewPaddingAndBackground(this View view, bool opt, int rsc0 = Resource.Mipmap.edittext_normal, int rsc1 = Resource.Mipmap.atominput_holo_light, int left = 0, int bottom = 0, int right = 10, int top = 0)
+        public static void SwitchViewPaddingAndBackground(this View view, bool opt, int rsc0, int rsc1, int left = 0, int bottom = 0, int right = 10, int top = 0)
         {
             view.SetPadding(left, bottom, right, top);
             view.SetBackgroundResource(opt ? rsc0 : rsc1);

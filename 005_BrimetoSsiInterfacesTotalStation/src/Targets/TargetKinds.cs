@@ -63,6 +63,7 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Targets
         Service
     }
 
+    /// <summary>A reflectorless target whose laser pointer can be switched on.</summary>
     public interface IDirectReflexTarget : ITarget
     {
         bool UseLaserPointer { get; set; }

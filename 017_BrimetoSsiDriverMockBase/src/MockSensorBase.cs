@@ -183,6 +183,10 @@ namespace Brimeto.Ssi.Driver.MockBase
         /// </exception>
         public override IConnectionParameter CreateConnectionParameter(ConnectionParameterType connectionParameterType)
         {
+            // Standing in for an instrument driver, the mock takes the application's Bluetooth or
+            // serial link as that driver would; it talks to its simulator, not over the link.
+            if (connectionParameterType == ConnectionParameterType.ExternalBluetoothSettings || connectionParameterType == ConnectionParameterType.ExternalSerialSettings)
+                return new ConnectionParameterExternalSettings(connectionParameterType);
             // Always throws, matching the empty list from ListSupportedConnectionParameterTypes.
             throw new ArgumentException("Unsupported connection parameter type.", "Connection parameter type");
         }

@@ -117,6 +117,19 @@ namespace Brimeto.Ssi.Connection
         ICommunicator Communicator { get; set; }
     }
 
+    /// <summary>The application's link of the given kind (e.g. ExternalBluetoothSettings), as a sensor creates it.</summary>
+    public class ConnectionParameterExternalSettings : IConnectionParameterExternalSettings
+    {
+        public ConnectionParameterExternalSettings(ConnectionParameterType type)
+        {
+            Type = type;
+        }
+
+        public ConnectionParameterType Type { get; private set; }
+
+        public ICommunicator Communicator { get; set; }
+    }
+
     /// <summary>The Android context a driver of an Android service connects with.</summary>
     public interface IConnectionParameterAndroidServiceSettings : IConnectionParameter
     {

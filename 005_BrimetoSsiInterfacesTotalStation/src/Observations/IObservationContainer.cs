@@ -41,7 +41,11 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Observations
         MeasureAngles,
         MeasureAngleAndDistance,
         AngleAndDistance,
-        AngleAndDistanceOnTarget
+        AngleAndDistanceOnTarget,
+        // The names of the survey platform's measurement types, which 008's optical controller
+        // converts by name.
+        Angles = MeasureAngles,
+        AnglesAndDistance = AngleAndDistance
     }
 
     public enum MeasurementState

@@ -208,7 +208,6 @@ namespace Brimeto.Ems.Definition
         Initializing,
         NotConnected,
         NotLoaded,
-        NotStarted,
         Off,
         P2PReady,
         Powered,
@@ -221,7 +220,10 @@ namespace Brimeto.Ems.Definition
         useable,
         // The connected states the app's instrument switch checks.
         Online,
-        OnlineAbnormalState
+        OnlineAbnormalState,
+        // The optical controller's state before its driver starts, which its manager reads as
+        // ResourceNotInstalled.
+        NotStarted = ResourceNotInstalled
     }
 
     [Code(Developers.Jack)]

@@ -122,5 +122,23 @@ namespace Tests
             Assert.Equal(400000 + reach * Math.Sin(az), stored.East, 6);
             Assert.Equal(100 + slope * Math.Cos(zenith) + 1.5 - 1.8, stored.Elevation, 6);
         }
+
+        // InstrumentConnectFragment's disconnect, then a measurement: the survey screen gets no
+        // point (it alerts "measure failed") and the instrument's device is let go.
+        [Fact]
+        public void MeasuringAfterTheTotalStationIsDisconnected_GivesNoPoint()
+        {
+            var instrument = StartTotalStation();
+            Assert.True(instrument.Connect(PositionInstrumentType.TotalStation, device, InstrumentConnectionType.Bluetooth).Result);
+            var survey = PlatBase.GetService<ITotalStationService>();
+            Assert.True(survey.IsReady);
+
+            Assert.True(instrument.Disconnect("None").Result);
+            Assert.Equal(InstrumentStatus.Disconnected, instrument.InstrumentStatus);
+            Assert.Null(instrument.UsedDevice);
+            Assert.Null(survey.MeasureAsync(new OpticalMeasureParam { MeasurementType = MeasurementType.AnglesAndDistance }).Result);
+            // A second disconnect finds nothing connected.
+            Assert.False(instrument.Disconnect("None").Result);
+        }
     }
 }

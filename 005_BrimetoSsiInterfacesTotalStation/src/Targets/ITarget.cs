@@ -57,6 +57,7 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Targets
         Reflector,
         HighPowerLaser,
         Prism360,
-        PrismSize
+        PrismSize,
+        ReflectorLess
     }
 }

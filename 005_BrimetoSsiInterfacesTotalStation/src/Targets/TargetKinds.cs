@@ -63,10 +63,17 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Targets
         Service
     }
 
-    public interface IDirectReflexTarget : ITarget { }
+    /// <summary>A reflectorless target, measured with or without the visible laser pointer on.</summary>
+    public interface IDirectReflexTarget : ITarget
+    {
+        bool UseLaserPointer { get; set; }
+    }
     public interface IDirectReflexAdvancedTarget : IDirectReflexTarget { }
     public interface IDirectReflexHighPowerLaserTarget : IDirectReflexTarget { }
-    public interface IGreenHighPowerLaserTarget : ITarget { }
+    public interface IGreenHighPowerLaserTarget : ITarget
+    {
+        GreenHighPowerLaserMode LaserMode { get; set; }
+    }
     public interface ILaserPointerAdvancedTarget : ITarget { }
     public interface IPrismTarget : ITarget { }
     /// <summary>A prism whose working mode is chosen and whose search state is reported.</summary>

@@ -23,7 +23,9 @@ namespace Tests
 
         public OpticalSurveyTests()
         {
-            Environment.SetEnvironmentVariable("SSI_DRIVER_STANDINS", "Brimeto.Ssi.Driver.CarpoBased.Driver.M3.Android=Brimeto.Ssi.Driver.MockTotalStation");
+            // As README sets it (and MockDriverTests, which may run meanwhile).
+            Environment.SetEnvironmentVariable("SSI_DRIVER_STANDINS", "Brimeto.Ssi.Driver.CarpoBased.Driver.RSeries.Android=Brimeto.Ssi.Driver.MockGnss;"
+                + "Brimeto.Ssi.Driver.CarpoBased.Driver.SP80.Android=Brimeto.Ssi.Driver.MockGnss;Brimeto.Ssi.Driver.CarpoBased.Driver.M3.Android=Brimeto.Ssi.Driver.MockTotalStation");
             Directory.CreateDirectory(Path.Combine(folder, "Documents"));
             Environment.SetEnvironmentVariable("HOME", folder);
             PlatBase.Reset();
@@ -37,7 +39,7 @@ namespace Tests
             Directory.Delete(folder, true);
         }
 
-        // MainActivity.SetDriver for a Nikon total station, then InstrumentConnectFragment's connect.
+        // The series a Nikon total station belongs to, and its driver as MainActivity.SetDriver starts it.
         private static IInstrumentService StartTotalStation()
         {
             var instrument = PlatBase.GetService<IInstrumentService>();

@@ -11,6 +11,9 @@ namespace App.Services.Utils {
         DirectionIncrement = NorthwardEastward,
         PerPoint = ForwardLeftward,
         Dir_Offset = ForwardLeftward,
-        LeftRightAndForwardBackward = ForwardLeftward
+        LeftRightAndForwardBackward = ForwardLeftward,
+        // The settings screen's two choices: guide along grid axes (line) or toward each point.
+        line = NorthwardEastward,
+        points = ForwardLeftward
     }
 }

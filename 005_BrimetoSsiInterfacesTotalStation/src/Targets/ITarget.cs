@@ -59,6 +59,7 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Targets
         HighPowerLaser,
         Prism360,
         PrismSize,
-        MiniReflector
+        MiniReflector,
+        ReflectorLess
     }
 }

@@ -215,7 +215,6 @@ namespace Brimeto.Ems.Definition
         Initializing,
         NotConnected,
         NotLoaded,
-        NotStarted,
         Off,
         P2PReady,
         Powered,
@@ -241,7 +240,10 @@ namespace Brimeto.Ems.Definition
         DisConnected = NotConnected,
         Disconnect = NotConnected,
         INSTRUMENT_UNKNOWN = SensorUnavailable,
-        NoInstrument = NotStarted
+        NoInstrument = NotStarted,
+        // The optical controller's state before its driver starts, which its manager reads as
+        // ResourceNotInstalled.
+        NotStarted = ResourceNotInstalled
     }
 
     [Code(Developers.Jack)]

@@ -1192,24 +1192,15 @@ namespace Brimeto.Ems.Lsl
          }
          var siteEntity = c.ToSiteEntity();
 
-         var formatter = new BinaryFormatter();
-         using (var stream = new MemoryStream())
-         {
-            formatter.Serialize(stream, siteEntity);
-            return stream.ToArray().Reverse().ToArray();
-         }
+         // BinaryFormatter is gone from .NET; the site is written as JSON text.
+         return System.Text.Encoding.UTF8.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(siteEntity)).Reverse().ToArray();
       }
 
       public ICrs GetCrsFromBytes(byte[] bytes)
       {
          Requires.NotNull(bytes, nameof(bytes));
 
-         var formatter = new BinaryFormatter();
-         SiteEntity siteEntity;
-         using (var stream = new MemoryStream(bytes.Reverse().ToArray()))
-         {
-            siteEntity = formatter.Deserialize(stream) as SiteEntity;
-         }
+         SiteEntity siteEntity = Newtonsoft.Json.JsonConvert.DeserializeObject<SiteEntity>(System.Text.Encoding.UTF8.GetString(bytes.Reverse().ToArray()));
          if (siteEntity == null)
          {
             return null;

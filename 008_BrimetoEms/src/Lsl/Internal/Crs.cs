@@ -65,7 +65,8 @@ namespace Brimeto.Ems.Lsl.Internal
         public string Name
         {
             get { return ics.RecordName(); }
-            set { ics.SetRecordName(value); ics.SetZoneName(value); }
+            // ics is rebuilt from the site on each read, so the renamed copy is stored back.
+            set { var c = ics; c.SetRecordName(value); c.SetZoneName(value); ics = c; }
         }
         #endregion
 
@@ -99,7 +100,8 @@ namespace Brimeto.Ems.Lsl.Internal
                 }
                 else
                 {
-                    ret = CoreXManager.GetCrsByName(site.GroupName, site.ZoneName);
+                    // A renamed zone is no predefined one: like a customized site, its record holds it all.
+                    ret = CoreXManager.GetCrsByName(site.GroupName, site.ZoneName) ?? CoreXManager.GetCrsByName(null, null);
                 }
 
                 // The copy runs after the lookup, so values stored on the site override those of
@@ -1537,7 +1539,10 @@ namespace Brimeto.Ems.Lsl.Internal
 
         internal bool SetSystemName(String customizedSystem)
         {
-            return ics.SetSystemName(customizedSystem);
+            var c = ics;
+            bool set = c.SetSystemName(customizedSystem);
+            ics = c;
+            return set;
         }
 
         /// <summary>

@@ -38,10 +38,19 @@ namespace Tests
             Directory.Delete(folder, true);
         }
 
+        // MainActivity.Initialize then asks for the last job, which makes the entry opening updates.
         protected static void Restart()
         {
             PlatBase.Reset();
             PlatBase.StartWithAssemblies(new[] { "App.Services" });
+            S<IJobService>().GetJobLastOpened();
+        }
+
+        // A restart as MainActivity.LoadJobLastOpened follows it: the last job is opened again.
+        protected static JobPoco RestartWithLastJob()
+        {
+            Restart();
+            return S<IJobService>().Open(S<IJobService>().GetJobLastOpened());
         }
 
         protected static T S<T>()

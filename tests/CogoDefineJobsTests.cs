@@ -5,6 +5,7 @@ using App.Services.Interface;
 using App.Services.Poco;
 using App.Services.Roads;
 using App.Services.Utils;
+using Brimeto.Ems;
 using Brimeto.Ems.Definition;
 using Xunit;
 
@@ -80,6 +81,28 @@ namespace Tests
             Assert.Equal(80, grid.Elevation, 3);
         }
 
+        // Job 16's fault: a second point keyed in under a name the data set holds is refused.
+        [Fact]
+        public void PointKeyedInUnderANameTheJobHas_IsRefused()
+        {
+            var job = NewJob("Twice", "UTM", "33 North", FeatureSourceType.Manual);
+            var crs = S<ICoordSysService>().GetCoordSys("UTM", "33 North");
+            PointPoco Point() => new PointPoco { Name = "K1", North = 5790000, East = 450000, Elevation = 1, CoordinateType = CoordinateType.Grid,
+                DataSetId = S<IDataService>().GetDatasetIdBySourceType(FeatureSourceType.Manual, job.DataSetList) };
+            Assert.True(S<IDataService>().SavePoint(Point(), crs, S<ICoordSysService>().DefaultCrs, true, 0d, true).Status.IsSuccess());
+            Assert.Equal(ReturnCode.NameAlreadyExists, S<IDataService>().SavePoint(Point(), crs, S<ICoordSysService>().DefaultCrs, true, 0d, true).Status);
+            Assert.Equal(1, S<IDataService>().GetPointsNumberOfJob(job, false, S<ICoordSysService>().DefaultCrs));
+        }
+
+        // Job 17's fault: a radius shorter than half the chord gives no arc (the screen alerts).
+        [Fact]
+        public void ArcByRadius_ShorterThanHalfTheChord_GivesNoArc()
+        {
+            var start = new GeometryPointPoco { North = 0, East = 0 };
+            var end = new GeometryPointPoco { North = 0, East = 100 };
+            Assert.Null(S<IAtomCogoService>().CalcGeometryArcPoco(ArcType.TwoPointsAndRadius, LineDirection.Right, ArcCenterLiesAtChord.Right, start, end, null, null, 49.9));
+        }
+
         // Job 17: DefineLineActivity, a line between two job points, then an arc through them of
         // radius 100 turning right, its centre right of the chord (the short arc).
         [Fact]
@@ -150,6 +173,14 @@ namespace Tests
             Near(new[] { 1150, 550, double.NaN, 90 }, end);
         }
 
+        // Job 18's fault: an alignment with no elements is not calculated (the screen alerts).
+        [Fact]
+        public void AlignmentWithoutElements_IsNotCalculated()
+        {
+            var alignment = new AlignmentHorizontal { Name = "Empty", horizontalDefineMethod = AlignmentHorizontalDefineMethod.Element, alignmentHorizontalElements = new List<AlignmentHorizontalElement>() };
+            Assert.False(S<IRoadService>().CalculateHorizontalAlignmentElements(alignment));
+        }
+
         // Job 19: RoadActivity, a road by intersection points (a right angle at the PI with a
         // curve of radius 50) and a crest of radius 1000 between grades of +2% and -2%;
         // RoadDefineCheckFragment shows the centre line at a station.
@@ -202,6 +233,8 @@ namespace Tests
             double r = 50 / Math.Sqrt(2);
             Near(new[] { 1050 + r, 550 - r, double.NaN, 45 }, middle);
             Assert.Equal(101.8, S<IRoadService>().CalcRoadStationCentralPillar(road, 100)[2], 6);
+            // RoadDefineCheckFragment's fault: a station past the end gives no position.
+            Assert.Null(S<IRoadService>().CalcRoadStationCentralPillar(road, length + 1));
         }
     }
 }

@@ -83,6 +83,33 @@ namespace Tests
             AssertPoints(read);
         }
 
+        // Job 7's faults: a line with a column too few, a north that is no number and a blank
+        // line are each counted as errors under their line (header not counted), and skipped.
+        [Fact]
+        public void PointImport_MalformedLinesAreCountedAndSkipped()
+        {
+            var job = NewJob("Bad", "UTM", "33 North");
+            string path = Path.Combine(folder, "bad.csv");
+            File.WriteAllLines(path, new[] { "Name,Code,North,East,Elevation", "P1,TREE,450000.5,12.5", "P2,POLE,north,450020.75,13", "", "P3,,5790010,450020.75,13" });
+            int srid = job.CoordSys.GetId(S<ICoordSysService>());
+            var layer = S<IDataService>().CreateDataSet("Bad:Imported_1", srid, DataSetType.Vector);
+            var importer = new CustomTextPointImporter(ItemParserFactory.Instance.GnssImportParserNameCodeNee.ToList(), ",", true);
+            var result = S<IImportExportService>().ImportFromAsync(path, layer, srid, false, false, importer, CancellationToken.None, DistanceType.Meter, AngleType.DD).Result;
+
+            Assert.Equal((1, 3), (result.CorrectCount, result.ErrorCount));
+            Assert.Equal(new[] { 0, 1, 2 }, importer.ErrorsInfo.Select(e => e.Line));
+            Assert.Equal("P3", S<IDataService>().ListPointsOfDataLayer(layer.Id, false, S<ICoordSysService>().DefaultCrs).Single().Name);
+        }
+
+        // Job 9's fault: a file that is no JobXML gives no system, and the screen stops there.
+        [Fact]
+        public void JobXmlImport_OfAFileThatIsNoJobXml_GivesNoSystem()
+        {
+            string path = Path.Combine(folder, "notes.jxl");
+            File.WriteAllText(path, "<Notes><Note>not a job</Note></Notes>");
+            Assert.Null(S<IImportExportService>().ImportJobXMLCrsAsync(path).Result);
+        }
+
         // Job 9 (with the JobXML export of job 12, ExportJxlActivity): a job written to JobXML is
         // read back by ImportJxlActivity as a new job with its own system and data sets.
         [Fact]
@@ -143,6 +170,19 @@ namespace Tests
             Assert.Equal(expected[0], nee[0], 4);
             Assert.Equal(expected[1], nee[1], 4);
             Assert.Equal(expected[2] + 3, nee[2], 4);
+        }
+
+        // Job 10's fault: exporting a system over a file that exists is refused, the file kept.
+        [Fact]
+        public void CoordinateSystemExport_OverAnExistingFile_IsRefusedAndKeepsTheFile()
+        {
+            var coordSys = S<ICoordSysService>();
+            var utm = coordSys.GetCoordSys("UTM", "33 North");
+            coordSys.CreateCoordSys("Site D", utm.Datum, utm.Geoid, utm.ShiftGrid, utm.Projection, HorizontalAdjustment.None, VerticalAdjustment.None);
+            string path = Path.Combine(folder, "Site D.scs");
+            File.WriteAllText(path, "kept");
+            Assert.False(S<IImportExportService>().ExportCrs(path, coordSys.GetBytesFromCrs(coordSys.GetCoordSys(coordSys.CustomizedSystem, "Site D"))).IsSuccess());
+            Assert.Equal("kept", File.ReadAllText(path));
         }
 
         // Job 11: the point export's back end (ExportToAsync with the text exporter of the

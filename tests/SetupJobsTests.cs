@@ -138,6 +138,16 @@ namespace Tests
             Assert.DoesNotContain("Site A", coordSys.GetZoneNamesOfSystem(coordSys.CustomizedSystem));
         }
 
+        // Job 4's fault: editing a system that is not stored creates none.
+        [Fact]
+        public void CustomCoordinateSystem_UpdateOfAMissingName_CreatesNone()
+        {
+            var coordSys = S<ICoordSysService>();
+            var utm = coordSys.GetCoordSys("UTM", "33 North");
+            Assert.Null(coordSys.UpdateCoordSys("Nowhere", utm.Datum, utm.Geoid, utm.ShiftGrid, utm.Projection, HorizontalAdjustment.None, VerticalAdjustment.None));
+            Assert.DoesNotContain("Nowhere", coordSys.GetZoneNamesOfSystem(coordSys.CustomizedSystem));
+        }
+
         // The screens pass CoordinateTypes.Local and XYZ for these, which the engine does not know.
         private const CoordinateTypes Llh = CoordinateTypes.ReferenceGlobalLLH, Nee = CoordinateTypes.OrientatedNEE;
 

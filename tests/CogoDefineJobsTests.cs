@@ -94,15 +94,6 @@ namespace Tests
             Assert.Equal(1, S<IDataService>().GetPointsNumberOfJob(job, false, S<ICoordSysService>().DefaultCrs));
         }
 
-        // Job 17's fault: a radius shorter than half the chord gives no arc (the screen alerts).
-        [Fact]
-        public void ArcByRadius_ShorterThanHalfTheChord_GivesNoArc()
-        {
-            var start = new GeometryPointPoco { North = 0, East = 0 };
-            var end = new GeometryPointPoco { North = 0, East = 100 };
-            Assert.Null(S<IAtomCogoService>().CalcGeometryArcPoco(ArcType.TwoPointsAndRadius, LineDirection.Right, ArcCenterLiesAtChord.Right, start, end, null, null, 49.9));
-        }
-
         // Job 17: DefineLineActivity, a line between two job points, then an arc through them of
         // radius 100 turning right, its centre right of the chord (the short arc).
         [Fact]
@@ -140,6 +131,15 @@ namespace Tests
             var storedArc = S<IDataService>().ListArcsOfJob(job, false, S<ICoordSysService>().DefaultCrs, FeatureFlag.All, FeatureSourceType.All, 0, 20).Single();
             Assert.Equal(("A1", 100.0), (storedArc.Name, Math.Round(storedArc.Radius, 6)));
             Assert.Equal(arc.Length, S<IAtomCogoService>().CalcArcLength(storedArc), 6);
+        }
+
+        // Job 17's fault: a radius shorter than half the chord gives no arc (the screen alerts).
+        [Fact]
+        public void ArcByRadius_ShorterThanHalfTheChord_GivesNoArc()
+        {
+            var start = new GeometryPointPoco { North = 0, East = 0 };
+            var end = new GeometryPointPoco { North = 0, East = 100 };
+            Assert.Null(S<IAtomCogoService>().CalcGeometryArcPoco(ArcType.TwoPointsAndRadius, LineDirection.Right, ArcCenterLiesAtChord.Right, start, end, null, null, 49.9));
         }
 
         // Job 18: AlignmentHorizontalActivity by elements (100 m due north, then a quarter circle

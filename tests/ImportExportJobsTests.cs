@@ -101,15 +101,6 @@ namespace Tests
             Assert.Equal("P3", S<IDataService>().ListPointsOfDataLayer(layer.Id, false, S<ICoordSysService>().DefaultCrs).Single().Name);
         }
 
-        // Job 9's fault: a file that is no JobXML gives no system, and the screen stops there.
-        [Fact]
-        public void JobXmlImport_OfAFileThatIsNoJobXml_GivesNoSystem()
-        {
-            string path = Path.Combine(folder, "notes.jxl");
-            File.WriteAllText(path, "<Notes><Note>not a job</Note></Notes>");
-            Assert.Null(S<IImportExportService>().ImportJobXMLCrsAsync(path).Result);
-        }
-
         // Job 9 (with the JobXML export of job 12, ExportJxlActivity): a job written to JobXML is
         // read back by ImportJxlActivity as a new job with its own system and data sets.
         [Fact]
@@ -141,6 +132,15 @@ namespace Tests
             copy = S<IJobService>().Open(new NamePoco { Name = "Copy" });
             Assert.Equal("Copy_Crs", copy.CoordSys.ZoneName);
             AssertPoints(S<IDataService>().ListPointsOfJob(copy, false, S<ICoordSysService>().DefaultCrs, FeatureFlag.All, FeatureSourceType.All, 0, 100));
+        }
+
+        // Job 9's fault: a file that is no JobXML gives no system, and the screen stops there.
+        [Fact]
+        public void JobXmlImport_OfAFileThatIsNoJobXml_GivesNoSystem()
+        {
+            string path = Path.Combine(folder, "notes.jxl");
+            File.WriteAllText(path, "<Notes><Note>not a job</Note></Notes>");
+            Assert.Null(S<IImportExportService>().ImportJobXMLCrsAsync(path).Result);
         }
 
         // Job 10: ExportCoordinateSystemActivity writes a customised system to a file,

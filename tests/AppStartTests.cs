@@ -11,7 +11,7 @@ public class AppStartTests
     /// The start as a user sees it, through the start example: splash, agreement (accepted), then MainActivity in trial
     /// mode with its six grid items, and a trial licence file written under the data root.
     /// </summary>
-    [Fact(Skip = "SplashScreenActivity and MainActivity do not compile yet: MainActivity reaches every tile screen, and through their navigation nearly all of 002, which is not in its build yet")]
+    [Fact]
     public void StartShowsAgreementThenMainGridInTrialMode()
     {
         var home = Environment.GetEnvironmentVariable("HOME");

@@ -49,9 +49,10 @@ namespace Start
         {
             dataRoot = Path.GetFullPath(dataRoot);
             Directory.CreateDirectory(dataRoot);
-            // The app's private files folder (Environment.SpecialFolder.Personal, where plateau.db lives) is the data root,
-            // and so is every storage path the stand-in hands out.
+            // The app's private files folder (Environment.SpecialFolder.Personal, where plateau.db lives: $HOME/Documents
+            // on this machine) is under the data root, and so is every storage path the stand-in hands out.
             System.Environment.SetEnvironmentVariable("HOME", dataRoot);
+            Directory.CreateDirectory(Path.Combine(dataRoot, "Documents"));
             AndroidHost.Reset();
             AndroidHost.Root = dataRoot;
             var app = Assembly.Load("App.Droid");

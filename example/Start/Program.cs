@@ -101,8 +101,10 @@ namespace Start
                     dialog.ClickButton(which);
                     break;
                 case "back":
-                    // Android hands Back to OnKeyUp; unless the screen takes it there, the screen goes back.
-                    if (!a.OnKeyUp(Keycode.Back, new KeyEvent(KeyEventActions.Up, Keycode.Back))) a.OnBackPressed();
+                    // Android hands Back to the open dialog (a cancelable one closes), else to OnKeyUp; unless the
+                    // screen takes it there, the screen goes back.
+                    if (AndroidHost.Dialogs.LastOrDefault(d => d.IsShowing) is Dialog open) open.OnBackPressed();
+                    else if (!a.OnKeyUp(Keycode.Back, new KeyEvent(KeyEventActions.Up, Keycode.Back))) a.OnBackPressed();
                     break;
                 default: throw new InvalidOperationException("commands: tap, type, pick, button, back");
             }
@@ -119,16 +121,7 @@ namespace Start
             if (a.ActionBar.IsShowing && a.ActionBar.Title != null) s.Append(": ").Append(a.ActionBar.Title);
             if (a.ActionBar.IsShowing && a.ActionBar.Subtitle != null) s.Append(" - ").Append(a.ActionBar.Subtitle);
             s.AppendLine();
-            foreach (var v in Views(Content(a)).Where(v => v.IsShown))
-            {
-                if (v is TextView t) s.Append("  ").Append(IdName(v.Id)).Append(v is CompoundButton c ? (c.Checked ? " [x]" : " [ ]") : "").Append(": ").AppendLine(t.Text);
-                if (v is AdapterView list && Adapter(list) is IAdapter adapter)
-                {
-                    s.Append("  ").Append(IdName(v.Id)).AppendLine(":");
-                    for (int row = 0; row < adapter.Count; row++)
-                        s.Append("    ").Append(row).Append(": ").AppendLine(string.Join(" | ", Views(adapter.GetView(row, null, list)).OfType<TextView>().Select(x => x.Text)));
-                }
-            }
+            AppendViews(s, Content(a));
             if (AndroidHost.Dialogs.LastOrDefault(d => d.IsShowing) is Dialog dialog)
             {
                 s.Append("  [dialog] ").AppendLine(dialog.Title);
@@ -138,10 +131,26 @@ namespace Start
                     foreach (var b in Enum.GetValues<DialogButtonType>().Where(b => alert.ButtonText(b) != null))
                         s.Append("  (").Append(b.ToString().ToLowerInvariant()).Append(") ").AppendLine(alert.ButtonText(b));
                 }
+                // A dialog made of the app's own layout (SetView/SetContentView): its views, tapped by id like a screen's.
+                AppendViews(s, dialog.ContentView);
             }
             foreach (var toast in AndroidHost.Toasts) s.Append("  [toast] ").AppendLine(toast);
             AndroidHost.Toasts.Clear();
             return s.ToString();
+        }
+
+        static void AppendViews(StringBuilder s, View root)
+        {
+            foreach (var v in Views(root).Where(v => v.IsShown))
+            {
+                if (v is TextView t) s.Append("  ").Append(IdName(v.Id)).Append(v is CompoundButton c ? (c.Checked ? " [x]" : " [ ]") : "").Append(": ").AppendLine(t.Text);
+                if (v is AdapterView list && Adapter(list) is IAdapter adapter)
+                {
+                    s.Append("  ").Append(IdName(v.Id)).AppendLine(":");
+                    for (int row = 0; row < adapter.Count; row++)
+                        s.Append("    ").Append(row).Append(": ").AppendLine(string.Join(" | ", Views(adapter.GetView(row, null, list)).OfType<TextView>().Select(x => x.Text)));
+                }
+            }
         }
 
         static View Content(Activity a) => (View)typeof(Activity).GetField("content", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(a);
@@ -159,11 +168,13 @@ namespace Start
 
         static string IdName(int id) => AndroidHost.ResourceClass.GetNestedType("Id")?.GetFields().FirstOrDefault(f => f.IsLiteral && (int)f.GetRawConstantValue() == id)?.Name ?? id.ToString();
 
-        /// <summary>A view of the screen by its id name (a view the app has made, none is created).</summary>
+        /// <summary>A view of the open dialog or the screen by its id name (a view the app has made, none is created).</summary>
         static View View(Activity a, string name)
         {
             var field = AndroidHost.ResourceClass.GetNestedType("Id")?.GetField(name) ?? throw new InvalidOperationException("no id " + name);
-            return Views(Content(a)).FirstOrDefault(v => v.Id == (int)field.GetRawConstantValue() && v.IsShown) ?? throw new InvalidOperationException(name + " is not on the screen");
+            var dialog = AndroidHost.Dialogs.LastOrDefault(d => d.IsShowing);
+            return Views(dialog?.ContentView).Concat(Views(Content(a))).FirstOrDefault(v => v.Id == (int)field.GetRawConstantValue() && v.IsShown)
+                ?? throw new InvalidOperationException(name + " is not on the screen");
         }
 
         sealed class LoopContext : SynchronizationContext

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using Brimeto.Ssi.Interfaces.Vision.CaptureParameter;
+
 namespace Brimeto.Ssi.Interfaces.Vision.Camera
 {
     /// <summary>
@@ -6,6 +9,12 @@ namespace Brimeto.Ssi.Interfaces.Vision.Camera
     public interface ICameraFeature
     {
         CameraFeatureType FeatureType { get; }
+
+        bool IsSupported(CaptureParameterType captureParameterType);
+
+        ICaptureParameter CreateCaptureParameter(CaptureParameterType type);
+
+        IEnumerable<CaptureParameterType> ListSupportedCaptureParameterTypes();
     }
 
     public interface ICameraFeatureImage : ICameraFeature

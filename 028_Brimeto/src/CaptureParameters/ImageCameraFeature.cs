@@ -69,7 +69,7 @@ internal class ImageCameraFeature : CameraFeature, ICameraFeatureImage
             // Only image captures are wrapped; any other capture type gives null, so callers of
             // both CaptureImage overloads must handle a null result. The adapter receives a clone
             // rather than the driver's own capture object.
-            return captureProxy.getCaptureType() == CaptureTypeProxy.Image
+            return captureProxy.getCaptureType() == CaptureTypeProxy.CT_Image
                 ? (ICapture)new ImageCaptureAdapter(captureProxy.clone()) : null;
         }
 

@@ -64,7 +64,7 @@ namespace CaptureParameters
         {
             switch (imageFormatProxy.getFormatType())
             {
-                case ImageFormatTypeProxy.Jpeg:
+                case ImageFormatTypeProxy.IFT_Jpeg:
                     return new JpegImageFormatAdapter(imageFormatProxy);
             }
 

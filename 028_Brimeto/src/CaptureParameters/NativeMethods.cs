@@ -811,5 +811,116 @@ internal class NativeMethods {
 
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="no")]
   public static extern IntPtr no(IntPtr jarg1);
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraImagePropertyCameraIdProxy_SWIGUpcast")]
+  public static extern IntPtr ICameraImagePropertyCameraIdProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagingPropertyProxy_getCameraImagePropertyCameraId")]
+  public static extern IntPtr IImagingPropertyProxy_getCameraImagePropertyCameraId(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraImagePropertyCameraIdProxy_getID")]
+  public static extern int ICameraImagePropertyCameraIdProxy_getID(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraImagePropertyOrientationProxy_SWIGUpcast")]
+  public static extern IntPtr ICameraImagePropertyOrientationProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagingPropertyProxy_getCameraImagePropertyOrientation")]
+  public static extern IntPtr IImagingPropertyProxy_getCameraImagePropertyOrientation(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraImagePropertyOrientationProxy_getOrientation")]
+  public static extern string ICameraImagePropertyOrientationProxy_getOrientation(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyFlipProxy_SWIGUpcast")]
+  public static extern IntPtr IImagePropertyFlipProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagingPropertyProxy_getImagePropertyFlip")]
+  public static extern IntPtr IImagingPropertyProxy_getImagePropertyFlip(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyFlipProxy_getFlipType")]
+  public static extern int IImagePropertyFlipProxy_getFlipType(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyDigitalZoomStepProxy_SWIGUpcast")]
+  public static extern IntPtr IImagePropertyDigitalZoomStepProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagingPropertyProxy_getImagePropertyDigitalZoomStep")]
+  public static extern IntPtr IImagingPropertyProxy_getImagePropertyDigitalZoomStep(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyDigitalZoomStepProxy_getZoomStep")]
+  public static extern int IImagePropertyDigitalZoomStepProxy_getZoomStep(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyOpticalZoomStepProxy_SWIGUpcast")]
+  public static extern IntPtr IImagePropertyOpticalZoomStepProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagingPropertyProxy_getImagePropertyOpticalZoomStep")]
+  public static extern IntPtr IImagingPropertyProxy_getImagePropertyOpticalZoomStep(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyOpticalZoomStepProxy_getZoomStep")]
+  public static extern int IImagePropertyOpticalZoomStepProxy_getZoomStep(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyWhiteBalanceProxy_SWIGUpcast")]
+  public static extern IntPtr IImagePropertyWhiteBalanceProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagingPropertyProxy_getImagePropertyWhiteBalance")]
+  public static extern IntPtr IImagingPropertyProxy_getImagePropertyWhiteBalance(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyCameraSpecsProxy_SWIGUpcast")]
+  public static extern IntPtr IImagePropertyCameraSpecsProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagingPropertyProxy_getImagePropertyCameraSpecs")]
+  public static extern IntPtr IImagingPropertyProxy_getImagePropertyCameraSpecs(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyCameraSpecsProxy_getContractProperty")]
+  public static extern IntPtr IImagePropertyCameraSpecsProxy_getContractProperty(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyIntrinsicProxy_SWIGUpcast")]
+  public static extern IntPtr IImagePropertyIntrinsicProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagingPropertyProxy_getImagePropertyIntrinsic")]
+  public static extern IntPtr IImagingPropertyProxy_getImagePropertyIntrinsic(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyIntrinsicProxy_getContractProperty")]
+  public static extern IntPtr IImagePropertyIntrinsicProxy_getContractProperty(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyIntrinsicImageProxy_SWIGUpcast")]
+  public static extern IntPtr IImagePropertyIntrinsicImageProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagingPropertyProxy_getImagePropertyIntrinsicImage")]
+  public static extern IntPtr IImagingPropertyProxy_getImagePropertyIntrinsicImage(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyIntrinsicImageProxy_getContractProperty")]
+  public static extern IntPtr IImagePropertyIntrinsicImageProxy_getContractProperty(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyIntrinsicDistortionProxy_SWIGUpcast")]
+  public static extern IntPtr IImagePropertyIntrinsicDistortionProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagingPropertyProxy_getImagePropertyIntrinsicDistortion")]
+  public static extern IntPtr IImagingPropertyProxy_getImagePropertyIntrinsicDistortion(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyIntrinsicDistortionProxy_getContractProperty")]
+  public static extern IntPtr IImagePropertyIntrinsicDistortionProxy_getContractProperty(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyExtrinsicCameraRelativeToTelescopeProxy_SWIGUpcast")]
+  public static extern IntPtr IImagePropertyExtrinsicCameraRelativeToTelescopeProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagingPropertyProxy_getImagePropertyExtrinsicCameraRelativeToTelescope")]
+  public static extern IntPtr IImagingPropertyProxy_getImagePropertyExtrinsicCameraRelativeToTelescope(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyExtrinsicCameraRelativeToTelescopeProxy_getContractProperty")]
+  public static extern IntPtr IImagePropertyExtrinsicCameraRelativeToTelescopeProxy_getContractProperty(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyExtrinsicTelescopeRelativeToInstrumentProxy_SWIGUpcast")]
+  public static extern IntPtr IImagePropertyExtrinsicTelescopeRelativeToInstrumentProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagingPropertyProxy_getImagePropertyExtrinsicTelescopeRelativeToInstrument")]
+  public static extern IntPtr IImagingPropertyProxy_getImagePropertyExtrinsicTelescopeRelativeToInstrument(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImagePropertyExtrinsicTelescopeRelativeToInstrumentProxy_getContractProperty")]
+  public static extern IntPtr IImagePropertyExtrinsicTelescopeRelativeToInstrumentProxy_getContractProperty(HandleRef jarg1);
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IImageFormatProxy_getIImageFormatJpeg")]
+  public static extern IntPtr IImageFormatProxy_getIImageFormatJpeg(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="IFrameDecoderProxy_DecodeFrame")]
+  public static extern int IFrameDecoderProxy_DecodeFrame(HandleRef jarg1, byte[] jarg2, int jarg3, byte[] jarg4, int jarg5);
+  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="ICameraFeatureVideoProxy_setCommunicator")]
+  public static extern void ICameraFeatureVideoProxy_setCommunicator(HandleRef jarg1, HandleRef jarg2);
 }
 }

@@ -46,6 +46,11 @@ namespace Brimeto.Ssi.DriverCommon
             return pairs.Exists(p => EqualityComparer<TKey>.Default.Equals(p.Key, key));
         }
 
+        public bool HasKeyForValue(TValue value)
+        {
+            return pairs.Exists(p => EqualityComparer<TValue>.Default.Equals(p.Value, value));
+        }
+
         /// <summary>The value of the first pair with the key; a key not in the table throws.</summary>
         public TValue MapKeyToValue(TKey key)
         {

@@ -1,5 +1,5 @@
 // Stand-in for the instrument maker's common driver-proxy library: the native communicator interface
-// (namespace Brimeto.Ssi.DriverProxy.Common.Wrapper, a SWIG director whose native side calls back into
+// (namespace Brimeto.Ssi.DriverProxy.Wrapper, a SWIG director whose native side calls back into
 // managed code) and the bridge that offers an application's communicator to a native driver through it
 // (namespace Brimeto.Ssi.DriverProxy.Common.Bridge.Connection). The native library is not available:
 // its calls are declarations. Written from the callers in this repository (the vision bridge's UDP link).
@@ -7,8 +7,9 @@ using System;
 using System.Runtime.InteropServices;
 using Brimeto.Ssi.Connection;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
+using Brimeto.Ssi.DriverProxy.Wrapper;
 
-namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
+namespace Brimeto.Ssi.DriverProxy.Wrapper
 {
     /// <summary>
     /// A link the native driver uses: it calls connect, cancelConnect, disconnect and pushMessage,

@@ -1,10 +1,12 @@
 // Stand-in for the instrument maker's common driver-proxy bridge (namespace
 // Brimeto.Ssi.DriverProxy.Common.Bridge): the plumbing by which the proxy drivers hand native
 // listener callbacks on to the .NET events of their feature interfaces. Written from the callers
-// in 026, 027 and 028.
+// in 026, 027 and 028; and the SDK's diagnostic utility (namespace Brimeto.Ssi.DiagnosticUtility),
+// which reports the exceptions those events' handlers threw.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Brimeto.Ssi.DiagnosticUtility;
 using Brimeto.Ssi.DriverCommon;
 
 namespace Brimeto.Ssi.DriverProxy.Common.Bridge
@@ -29,19 +31,6 @@ namespace Brimeto.Ssi.DriverProxy.Common.Bridge
         IEventInvokeQueue<T> EventInvokeQueue { get; set; }
 
         EventHandler<T> EventHandler { get; set; }
-    }
-
-    /// <summary>Reports the exceptions that event handlers of the proxy drivers threw.</summary>
-    public sealed class EventHandlerExceptionNotifier
-    {
-        public static readonly EventHandlerExceptionNotifier Instance = new EventHandlerExceptionNotifier();
-
-        public event EventHandler<Exception> ExceptionOccured;
-
-        public void OnExceptionOccured(object sender, Exception exception)
-        {
-            ExceptionOccured?.Invoke(sender, exception);
-        }
     }
 
     /// <summary>
@@ -116,55 +105,51 @@ namespace Brimeto.Ssi.DriverProxy.Common.Bridge
         private sealed class InvokeQueue : IEventInvokeQueue<TEventArgs>
         {
             private readonly ListenerBridgeContainer<TEventArgs, TListener> container;
-            private readonly Queue<TEventArgs> pending = new Queue<TEventArgs>();
-            private bool running;
+            private readonly ProcessingQueue<TEventArgs> pending = new ProcessingQueue<TEventArgs>();
 
             public InvokeQueue(ListenerBridgeContainer<TEventArgs, TListener> container, SensorBase sensor)
             {
                 this.container = container;
                 Sensor = sensor;
+                pending.DoWork += (sender, args) => Raise(args.Work);
             }
 
             public SensorBase Sensor { get; private set; }
 
             public void Enqueue(TEventArgs eventArgs)
             {
-                lock (pending)
-                {
-                    pending.Enqueue(eventArgs);
-                    if (running)
-                        return;
-                    running = true;
-                }
-                Task.Run(Drain);
+                pending.QueueForWork(eventArgs);
             }
 
-            private void Drain()
+            private void Raise(TEventArgs eventArgs)
             {
-                while (true)
+                EventHandler<TEventArgs> handler = container.handlers;
+                try
                 {
-                    TEventArgs eventArgs;
-                    lock (pending)
-                    {
-                        if (pending.Count == 0)
-                        {
-                            running = false;
-                            return;
-                        }
-                        eventArgs = pending.Dequeue();
-                    }
-                    EventHandler<TEventArgs> handler = container.handlers;
-                    try
-                    {
-                        handler?.Invoke(Sensor, eventArgs);
-                    }
-                    catch (Exception e)
-                    {
-                        Sensor?.ErrorLog("EventHandler<" + typeof(TEventArgs).FullName + ">", e, "Triggering Event handler with " + typeof(TEventArgs).FullName);
-                        EventHandlerExceptionNotifier.Instance.OnExceptionOccured(this, e);
-                    }
+                    handler?.Invoke(Sensor, eventArgs);
+                }
+                catch (Exception e)
+                {
+                    Sensor?.ErrorLog("EventHandler<" + typeof(TEventArgs).FullName + ">", e, "Triggering Event handler with " + typeof(TEventArgs).FullName);
+                    EventHandlerExceptionNotifier.Instance.OnExceptionOccured(this, e);
                 }
             }
+        }
+    }
+}
+
+namespace Brimeto.Ssi.DiagnosticUtility
+{
+    /// <summary>Reports the exceptions that event handlers of the proxy drivers threw.</summary>
+    public sealed class EventHandlerExceptionNotifier
+    {
+        public static readonly EventHandlerExceptionNotifier Instance = new EventHandlerExceptionNotifier();
+
+        public event EventHandler<Exception> ExceptionOccured;
+
+        public void OnExceptionOccured(object sender, Exception exception)
+        {
+            ExceptionOccured?.Invoke(sender, exception);
         }
     }
 }

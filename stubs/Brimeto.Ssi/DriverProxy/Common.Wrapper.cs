@@ -214,11 +214,28 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
         CST_SetTelescopeInDirectForwardPosition
     }
 
+    /// <summary>
+    /// A listener the native driver calls with each new streaming state; a managed subclass made
+    /// with the parameterless constructor receives the calls in onStreamingStateChanged.
+    /// </summary>
     public class IStreamingStateChangedListenerProxy : CommonProxy
     {
+        internal delegate void StateCallback(int state);
+
+        // Kept as a field so the native side's function pointer stays valid.
+        private readonly StateCallback stateCallback;
+
         public IStreamingStateChangedListenerProxy(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
 
+        protected IStreamingStateChangedListenerProxy() : base(CommonInterop.new_IStreamingStateChangedListenerProxy(), true)
+        {
+            stateCallback = state => onStreamingStateChanged((StreamingStateProxy)state);
+            CommonInterop.IStreamingStateChangedListenerProxy_director_connect(Ptr(this), stateCallback);
+        }
+
         public static HandleRef getCPtr(IStreamingStateChangedListenerProxy obj) { return Ptr(obj); }
+
+        public virtual void onStreamingStateChanged(StreamingStateProxy state) { }
     }
 
     public class IFrameProxy : CommonProxy
@@ -371,6 +388,16 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
 
     public enum StreamingStateProxy
     {
+        SS_Unknown,
+        SS_Idle,
+        SS_Ready,
+        SS_NoLink,
+        SS_Starting,
+        SS_Started,
+        SS_Running,
+        SS_Streaming,
+        SS_Stopping,
+        SS_Stopped
     }
 
     internal static class CommonInterop
@@ -379,6 +406,12 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
 
         [DllImport(Library)]
         public static extern void delete_CommonProxy(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern IntPtr new_IStreamingStateChangedListenerProxy();
+
+        [DllImport(Library)]
+        public static extern void IStreamingStateChangedListenerProxy_director_connect(HandleRef jarg1, IStreamingStateChangedListenerProxy.StateCallback onStreamingStateChanged);
 
         [DllImport(Library)]
         public static extern IntPtr IFrameProxy_clone(HandleRef jarg1);

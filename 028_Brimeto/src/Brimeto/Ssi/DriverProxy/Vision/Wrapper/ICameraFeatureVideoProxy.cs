@@ -72,6 +72,12 @@ public class ICameraFeatureVideoProxy : ICameraFeatureProxy {
     global::CaptureParameters.NativeMethods.ICameraFeatureVideoProxy_removeVideoStreamingUpdateListener(swigCPtr, IVideoStreamingUpdateListenerProxy.getCPtr(listener));
     if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
   }
+
+  /// <summary>The link the driver streams the video over.</summary>
+  public virtual void setCommunicator(Brimeto.Ssi.DriverProxy.Wrapper.ICommunicatorProxy communicator) {
+    global::CaptureParameters.NativeMethods.ICameraFeatureVideoProxy_setCommunicator(swigCPtr, Brimeto.Ssi.DriverProxy.Wrapper.ICommunicatorProxy.getCPtr(communicator));
+    if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
+  }
 }
 
 }

@@ -179,6 +179,10 @@ public class ICaptureParameterProxy : IDisposable {
     return ret;
   }
 
+
+  public ICaptureParameterImageResolutionProxy getCaptureParameterImageResolution() {
+    return getCaptureParameterImageResolution(this);
+  }
 }
 
 }

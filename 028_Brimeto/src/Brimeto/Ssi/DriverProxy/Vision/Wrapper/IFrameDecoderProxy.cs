@@ -79,6 +79,15 @@ public class IFrameDecoderProxy : global::System.IDisposable {
     if (NativeMethods.NativeExceptionHelper.Pending) throw NativeMethods.NativeExceptionHelper.Retrieve();
   }
 
+  /// <summary>
+  /// Decodes one encoded frame into the output buffer; returns the number of bytes written.
+  /// </summary>
+  public virtual int DecodeFrame(byte[] input, byte[] output) {
+    int ret = NativeMethods.IFrameDecoderProxy_DecodeFrame(swigCPtr, input, input.Length, output, output.Length);
+    if (NativeMethods.NativeExceptionHelper.Pending) throw NativeMethods.NativeExceptionHelper.Retrieve();
+    return ret;
+  }
+
 }
 
 }

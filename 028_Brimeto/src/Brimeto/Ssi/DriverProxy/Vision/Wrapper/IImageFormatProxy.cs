@@ -45,6 +45,13 @@ public class IImageFormatProxy : IDisposable {
     if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
     return ret;
   }
+
+  public static IImageFormatJpegProxy getIImageFormatJpeg(IImageFormatProxy iObj) {
+    IntPtr cPtr = global::CaptureParameters.NativeMethods.IImageFormatProxy_getIImageFormatJpeg(getCPtr(iObj));
+    IImageFormatJpegProxy ret = (cPtr == IntPtr.Zero) ? null : new IImageFormatJpegProxy(cPtr, false);
+    if (global::CaptureParameters.NativeMethods.NativeExceptionHelper.Pending) throw global::CaptureParameters.NativeMethods.NativeExceptionHelper.Retrieve();
+    return ret;
+  }
 }
 
 }

@@ -1,14 +1,14 @@
 namespace Brimeto.Ssi.Interfaces.TotalStation.ServiceInfo
 {
-    public interface ILaserNeedsServiceInfo
+    public interface ILaserNeedsServiceInfo : Brimeto.Ssi.Interfaces.ServiceInfo.IServiceInfo
     {
     }
 
-    public interface ILaserLowPowerRuntimeInfo
+    public interface ILaserLowPowerRuntimeInfo : Brimeto.Ssi.Interfaces.ServiceInfo.IServiceInfo
     {
     }
 
-    public interface ILaserHighPowerRuntimeInfo
+    public interface ILaserHighPowerRuntimeInfo : Brimeto.Ssi.Interfaces.ServiceInfo.IServiceInfo
     {
     }
 }

@@ -17,7 +17,7 @@ using Brimeto.Ssi.Interfaces.StatusLight;
 using Brimeto.Ssi.Interfaces.Tilt;
 using Brimeto.Ssi.Interfaces.Vision;
 using Brimeto.Ssi.Interfaces.Calibration;
-using Brimeto.Ssi.Interfaces.Corrections;
+using Brimeto.Ssi.Interfaces.TotalStation.Corrections;
 using Brimeto.Ssi.Interfaces.TotalStation;
 using Brimeto.Ssi.Interfaces.TotalStation.Observations;
 using Brimeto.Ssi.Interfaces.TotalStation.Search;

@@ -142,6 +142,85 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
         public static HandleRef getCPtr(ICalibrationStepProxy obj) { return Ptr(obj); }
 
         public virtual CalibrationStepTypeProxy getType() { return (CalibrationStepTypeProxy)CommonInterop.ICalibrationStepProxy_getType(Ptr(this)); }
+
+        /// <summary>Whether the user (0) or the instrument (1) carries out the step.</summary>
+        public virtual int getStepKind() { return CommonInterop.ICalibrationStepProxy_getStepKind(Ptr(this)); }
+
+        public virtual int getState() { return CommonInterop.ICalibrationStepProxy_getState(Ptr(this)); }
+
+        public virtual ICalibrationResultVector getResults() { return new ICalibrationResultVector(CommonInterop.ICalibrationStepProxy_getResults(Ptr(this)), true); }
+    }
+
+    public class ICalibrationResultProxy : CommonProxy
+    {
+        public ICalibrationResultProxy(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
+
+        public static HandleRef getCPtr(ICalibrationResultProxy obj) { return Ptr(obj); }
+
+        public virtual CalibrationResultTypeProxy getCalibrationResultType() { return (CalibrationResultTypeProxy)CommonInterop.ICalibrationResultProxy_getCalibrationResultType(Ptr(this)); }
+    }
+
+    public class ICalibrationResultVector : CommonVector<ICalibrationResultProxy>
+    {
+        public ICalibrationResultVector(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
+
+        protected override uint Size() { return CommonInterop.ICalibrationResultVector_size(Ptr(this)); }
+
+        protected override ICalibrationResultProxy Item(int index) { return new ICalibrationResultProxy(CommonInterop.ICalibrationResultVector_getitem(Ptr(this), index), false); }
+    }
+
+    public enum CalibrationResultTypeProxy
+    {
+        CALIBRATION_RESULT_TYPE_COLLIMATION_ERROR,
+        CALIBRATION_RESULT_TYPE_TRUNNION_AXIS_ERROR,
+        CALIBRATION_RESULT_TYPE_GHPL_COLLIMATION_ERROR
+    }
+
+    /// <summary>The native sensor's calibration interface: the calibrations it offers.</summary>
+    public class ISsiCalibrationProxy : ISsiInterfaceProxy
+    {
+        public ISsiCalibrationProxy(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
+
+        public static ISsiCalibrationProxy getSsiCalibration(ISsiInterfaceProxy iObj)
+        {
+            IntPtr cPtr = CommonInterop.ISsiCalibrationProxy_getSsiCalibration(Ptr(iObj));
+            return (cPtr == IntPtr.Zero) ? null : new ISsiCalibrationProxy(cPtr, false);
+        }
+
+        public virtual ICalibrationContainerVector getCalibrations() { return new ICalibrationContainerVector(CommonInterop.ISsiCalibrationProxy_getCalibrations(Ptr(this)), true); }
+    }
+
+    public class ICalibrationContainerVector : CommonVector<ICalibrationContainerProxy>
+    {
+        public ICalibrationContainerVector(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
+
+        protected override uint Size() { return CommonInterop.ICalibrationContainerVector_size(Ptr(this)); }
+
+        protected override ICalibrationContainerProxy Item(int index) { return new ICalibrationContainerProxy(CommonInterop.ICalibrationContainerVector_getitem(Ptr(this), index), false); }
+    }
+
+    /// <summary>
+    /// A listener the native calibration calls with each step that changes; a managed subclass made
+    /// with the parameterless constructor receives the calls in onCalibrationStepChanged.
+    /// </summary>
+    public class ICalibrationStepChangedListenerProxy : CommonProxy
+    {
+        internal delegate void StepCallback(IntPtr step);
+
+        // Kept as a field so the native side's function pointer stays valid.
+        private readonly StepCallback stepCallback;
+
+        public ICalibrationStepChangedListenerProxy(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
+
+        protected ICalibrationStepChangedListenerProxy() : base(CommonInterop.new_ICalibrationStepChangedListenerProxy(), true)
+        {
+            stepCallback = step => onCalibrationStepChanged(new ICalibrationStepProxy(step, false));
+            CommonInterop.ICalibrationStepChangedListenerProxy_director_connect(Ptr(this), stepCallback);
+        }
+
+        public static HandleRef getCPtr(ICalibrationStepChangedListenerProxy obj) { return Ptr(obj); }
+
+        public virtual void onCalibrationStepChanged(ICalibrationStepProxy step) { }
     }
 
     public class ICalibrationParameterProxy : CommonProxy
@@ -149,6 +228,10 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
         public ICalibrationParameterProxy(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn) { }
 
         public static HandleRef getCPtr(ICalibrationParameterProxy obj) { return Ptr(obj); }
+
+        public virtual bool getIgnore() { return CommonInterop.ICalibrationParameterProxy_getIgnore(Ptr(this)); }
+
+        public virtual void setIgnore(bool ignore) { CommonInterop.ICalibrationParameterProxy_setIgnore(Ptr(this), ignore); }
     }
 
     public class ICalibrationStepVector : CommonVector<ICalibrationStepProxy>
@@ -207,6 +290,7 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
 
     public enum CalibrationParameterTypeProxy
     {
+        CPT_IgnoreWarning
     }
 
     public enum CalibrationStepTypeProxy
@@ -523,5 +607,47 @@ namespace Brimeto.Ssi.DriverProxy.Common.Wrapper
 
         [DllImport(Library)]
         public static extern double TimeEstimateProxy_getPredictedDuration(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern int ICalibrationStepProxy_getStepKind(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern int ICalibrationStepProxy_getState(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern IntPtr ICalibrationStepProxy_getResults(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern int ICalibrationResultProxy_getCalibrationResultType(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern uint ICalibrationResultVector_size(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern IntPtr ICalibrationResultVector_getitem(HandleRef jarg1, int jarg2);
+
+        [DllImport(Library)]
+        public static extern IntPtr ISsiCalibrationProxy_getSsiCalibration(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern IntPtr ISsiCalibrationProxy_getCalibrations(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern uint ICalibrationContainerVector_size(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern IntPtr ICalibrationContainerVector_getitem(HandleRef jarg1, int jarg2);
+
+        [DllImport(Library)]
+        public static extern IntPtr new_ICalibrationStepChangedListenerProxy();
+
+        [DllImport(Library)]
+        public static extern void ICalibrationStepChangedListenerProxy_director_connect(HandleRef jarg1, ICalibrationStepChangedListenerProxy.StepCallback onCalibrationStepChanged);
+
+        [DllImport(Library)]
+        public static extern bool ICalibrationParameterProxy_getIgnore(HandleRef jarg1);
+
+        [DllImport(Library)]
+        public static extern void ICalibrationParameterProxy_setIgnore(HandleRef jarg1, bool jarg2);
     }
 }

@@ -1,6 +1,8 @@
 // Stand-in for the instrument maker's SDK, namespaces Brimeto.Ssi.Interfaces.Subscriptions and
 // .ServiceInfo: the named kinds of subscriptions and service information an instrument reports.
 // Written from the callers in this repository.
+using System.Collections.Generic;
+
 namespace Brimeto.Ssi.Interfaces.Subscriptions
 {
     /// <summary>A subscription held on an instrument.</summary>
@@ -47,5 +49,17 @@ namespace Brimeto.Ssi.Interfaces.ServiceInfo
         public ServiceInfoType(string name) : base(name)
         {
         }
+    }
+
+    /// <summary>One piece of the instrument's service information.</summary>
+    public interface IServiceInfo
+    {
+        ServiceInfoType ServiceInfoType { get; }
+    }
+
+    /// <summary>The instrument's service information: service due, runtimes, laser state.</summary>
+    public interface ISsiServiceInfo : ISsiInterface
+    {
+        IEnumerable<IServiceInfo> ListServiceInfos();
     }
 }

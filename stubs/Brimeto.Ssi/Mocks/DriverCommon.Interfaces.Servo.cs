@@ -81,4 +81,43 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Servo
 
         public double MaximumHorizontalAngle { get; private set; }
     }
+
+    /// <summary>A vertical angle to turn to, kept within the instrument's vertical range.</summary>
+    public class TurnToParameterVerticalAngle : ITurnToParameterVerticalAngle
+    {
+        private double verticalAngle;
+
+        public TurnToParameterVerticalAngle(double minimumVerticalAngle, double maximumVerticalAngle, double minimumHorizontalAngle, double maximumHorizontalAngle)
+        {
+            MinimumVerticalAngle = minimumVerticalAngle;
+            MaximumVerticalAngle = maximumVerticalAngle;
+            MinimumHorizontalAngle = minimumHorizontalAngle;
+            MaximumHorizontalAngle = maximumHorizontalAngle;
+            verticalAngle = minimumVerticalAngle;
+        }
+
+        public TurnToParameterType Type
+        {
+            get { return TurnToParameterType.TurnToVerticalAngle; }
+        }
+
+        public virtual double VerticalAngle
+        {
+            get { return verticalAngle; }
+            set
+            {
+                if (value < MinimumVerticalAngle || value > MaximumVerticalAngle)
+                    throw new ArgumentOutOfRangeException(nameof(value), "The vertical angle is outside the instrument's range.");
+                verticalAngle = value;
+            }
+        }
+
+        public double MinimumVerticalAngle { get; private set; }
+
+        public double MaximumVerticalAngle { get; private set; }
+
+        public double MinimumHorizontalAngle { get; private set; }
+
+        public double MaximumHorizontalAngle { get; private set; }
+    }
 }

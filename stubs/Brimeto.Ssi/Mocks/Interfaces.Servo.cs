@@ -15,4 +15,10 @@ namespace Brimeto.Ssi.Interfaces.Servo
 
         double MaximumHorizontalAngle { get; }
     }
+
+    public interface ITurnToParameterVerticalAngle : ITurnToParameter
+    {
+        /// <summary>The vertical angle to turn to, in radians.</summary>
+        double VerticalAngle { get; set; }
+    }
 }

@@ -1,3 +1,4 @@
+using Brimeto.Ssi;
 using Brimeto.Ssi.Interfaces.Calibration;
 
 namespace Brimeto.Ssi.Interfaces.TotalStation.Calibration
@@ -7,6 +8,18 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.Calibration
     /// </summary>
     public abstract class TrunnionAxisErrorCalibration : CalibrationContainer
     {
+        protected TrunnionAxisErrorCalibration()
+        {
+        }
+
+        /// <summary>A calibration run on the given sensor.</summary>
+        protected TrunnionAxisErrorCalibration(ISensor sensor)
+        {
+            Sensor = sensor;
+        }
+
+        protected ISensor Sensor { get; private set; }
+
         public override CalibrationType Type { get { return CalibrationTypeTotalStation.TrunnionAxisError; } }
     }
 

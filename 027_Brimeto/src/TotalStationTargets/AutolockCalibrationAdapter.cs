@@ -17,6 +17,13 @@ namespace TotalStationTargets {
         private readonly CalibrationStepMapper stepMapper;
         private readonly ListenerBridgeContainer<CalibrationStepChangedEventArgs, CalibrationStepChangedListener> stepChangedListeners;
 
+        public AutolockCalibrationAdapter(ProxySensor proxySensor, IAutolockCalibrationProxy proxyObject)
+        {
+            proxy = proxyObject;
+            stepMapper = new CalibrationStepMapper(proxySensor);
+            stepChangedListeners = new ListenerBridgeContainer<CalibrationStepChangedEventArgs, CalibrationStepChangedListener>(proxySensor);
+        }
+
         public override event EventHandler<CalibrationStepChangedEventArgs> CalibrationStepChanged {
             add {
                 stepChangedListeners.Add(value);

@@ -24,6 +24,13 @@ namespace TotalStationTargets
 		/// </summary>
 		private ICalibrationStepVector _calibrationSteps;
 
+		public CollimationCalibration(ProxySensor proxySensor, ICollimationAndTrunnionAxisErrorCalibrationProxy proxyObject)
+		{
+			_wrapper = proxyObject;
+			_stepMapper = new CalibrationStepMapper(proxySensor);
+			_calibrationStepChangedListener = new ListenerBridgeContainer<CalibrationStepChangedEventArgs, CalibrationStepChangedListener>(proxySensor);
+		}
+
 		public sealed override IEnumerable<ICalibrationStep> Steps
 		{
 			get

@@ -27,6 +27,13 @@ namespace TotalStationTargets
     /// </summary>
     private ICalibrationStepVector _calibrationSteps;
 
+    public CollimationErrorCalibrationBridge(ProxySensor proxySensor, ICollimationErrorCalibrationProxy proxyObject)
+    {
+        _wrappedCollimationErrorCalibration = proxyObject;
+        _parameterMap = new CalibrationStepMapper(proxySensor);
+        _stepEventBridge = new ListenerBridgeContainer<CalibrationStepChangedEventArgs, CalibrationStepChangedListener>(proxySensor);
+    }
+
     /// <summary>
     /// Finishes an asynchronous run started elsewhere; AsyncHelper.EndMethod handles the result
     /// object.

@@ -23,6 +23,13 @@ namespace TotalStationTargets
     private List<ICalibrationStep> _steps;
     private ICalibrationStepVector _calibrationSteps;
 
+    public CompensatorCalibrationBridge(ProxySensor proxySensor, ITiltCompensatorCalibrationProxy proxyObject)
+    {
+        _wrappedCompensatorCalibration = proxyObject;
+        _parameterMap = new CalibrationStepMapper(proxySensor);
+        _stepEventBridge = new ListenerBridgeContainer<CalibrationStepChangedEventArgs, CalibrationStepChangedListener>(proxySensor);
+    }
+
     public override IEnumerable<CalibrationParameterType> ListSupportedParameterTypes()
     {
       return Enumerable.Empty<CalibrationParameterType>();

@@ -23,6 +23,13 @@ namespace TotalStationTargets
     private readonly CalibrationStepMapper _cHandler;
     private ListenerBridgeContainer<CalibrationStepChangedEventArgs, CalibrationStepChangedListener> stepBridge;
 
+    public GreenHighPowerLaserCalibrationBridge(ProxySensor proxySensor, IGreenHighPowerLaserCalibrationProxy proxyObject)
+    {
+        mGreenHighPowerLaserCalibration = proxyObject;
+        _cHandler = new CalibrationStepMapper(proxySensor);
+        stepBridge = new ListenerBridgeContainer<CalibrationStepChangedEventArgs, CalibrationStepChangedListener>(proxySensor);
+    }
+
     public override event System.EventHandler<CalibrationStepChangedEventArgs> CalibrationStepChanged
     {
       add

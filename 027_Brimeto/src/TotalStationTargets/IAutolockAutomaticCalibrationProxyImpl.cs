@@ -48,6 +48,13 @@ namespace TotalStationTargets
 
         private readonly global::Brimeto.Ssi.DriverProxy.Common.Bridge.ListenerBridgeContainer<global::Brimeto.Ssi.Interfaces.Calibration.CalibrationStepChangedEventArgs, global::Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration.CalibrationStepChangedListener> stepChangedListeners;
 
+        public AutolockCalibrationAdapter2(global::Brimeto.Ssi.DriverProxy.Common.Bridge.ProxySensor proxySensor, DriverBaseProxy proxyObject)
+        {
+            proxy = proxyObject;
+            stepMapper = new CalibrationStepMapper(proxySensor);
+            stepChangedListeners = new global::Brimeto.Ssi.DriverProxy.Common.Bridge.ListenerBridgeContainer<global::Brimeto.Ssi.Interfaces.Calibration.CalibrationStepChangedEventArgs, global::Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration.CalibrationStepChangedListener>(proxySensor);
+        }
+
         public sealed override System.Collections.Generic.IEnumerable<global::Brimeto.Ssi.Interfaces.Calibration.ICalibrationStep> Steps
         {
             get

@@ -185,7 +185,7 @@ namespace TotalStationTargets
                 this.supportedTypes = new List<SearchParameterType>();
                 foreach (var type in types)
                 {
-                    this.supportedTypes.Add(Brimeto.Ssi.DriverCommon.MappingTable<ay.a, Brimeto.Ssi.Interfaces.TotalStation.Search.SearchParameterType, Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.SearchParameterTypeProxy>.Map.MapValueToKey(type));
+                    this.supportedTypes.Add(Brimeto.Ssi.DriverCommon.MappingTable<SearchParameterTypeMap, Brimeto.Ssi.Interfaces.TotalStation.Search.SearchParameterType, Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.SearchParameterTypeProxy>.Map.MapValueToKey(type));
                 }
 
                 return this.supportedTypes;
@@ -205,7 +205,7 @@ namespace TotalStationTargets
 
             // The native parameter is created before the type switch, so an unsupported type is
             // only rejected after the proxy call.
-            var proxy = this.searchProxy.createParameter(Brimeto.Ssi.DriverCommon.MappingTable<ay.a, Brimeto.Ssi.Interfaces.TotalStation.Search.SearchParameterType, Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.SearchParameterTypeProxy>.Map.MapKeyToValue(parameterType));
+            var proxy = this.searchProxy.createParameter(Brimeto.Ssi.DriverCommon.MappingTable<SearchParameterTypeMap, Brimeto.Ssi.Interfaces.TotalStation.Search.SearchParameterType, Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.SearchParameterTypeProxy>.Map.MapKeyToValue(parameterType));
 
             switch (parameterType)
             {

@@ -2004,5 +2004,83 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="new_TurningStateChangedEventProxy")]
   public static extern IntPtr new_TurningStateChangedEventProxy(int jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IGreenHighPowerLaserTargetProxy_getLaserMode")]
+  public static extern int CSharp_IGreenHighPowerLaserTargetProxy_getLaserMode(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IGreenHighPowerLaserTargetProxy_setLaserMode")]
+  public static extern void CSharp_IGreenHighPowerLaserTargetProxy_setLaserMode(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IGreenHighPowerLaserTargetProxy_getDistance")]
+  public static extern double CSharp_IGreenHighPowerLaserTargetProxy_getDistance(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IGreenHighPowerLaserTargetProxy_setDistance")]
+  public static extern void CSharp_IGreenHighPowerLaserTargetProxy_setDistance(HandleRef jarg1, double jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IGreenHighPowerLaserTargetProxy_getState")]
+  public static extern int CSharp_IGreenHighPowerLaserTargetProxy_getState(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrismAdvancedTargetProxy_getWorkingMode")]
+  public static extern int CSharp_IPrismAdvancedTargetProxy_getWorkingMode(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrismAdvancedTargetProxy_setWorkingMode")]
+  public static extern void CSharp_IPrismAdvancedTargetProxy_setWorkingMode(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrismAdvancedTargetProxy_getState")]
+  public static extern int CSharp_IPrismAdvancedTargetProxy_getState(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrismAdvancedTargetProxy_listSupportedWorkingModes")]
+  public static extern IntPtr CSharp_IPrismAdvancedTargetProxy_listSupportedWorkingModes(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrismIdTargetProxy_getTargetId")]
+  public static extern int CSharp_IPrismIdTargetProxy_getTargetId(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrismIdTargetProxy_setTargetId")]
+  public static extern void CSharp_IPrismIdTargetProxy_setTargetId(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrismIdTargetProxy_listSupportedTargetIds")]
+  public static extern IntPtr CSharp_IPrismIdTargetProxy_listSupportedTargetIds(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrismWithSizeTargetProxy_getTargetSize")]
+  public static extern double CSharp_IPrismWithSizeTargetProxy_getTargetSize(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrismWithSizeTargetProxy_setTargetSize")]
+  public static extern void CSharp_IPrismWithSizeTargetProxy_setTargetSize(HandleRef jarg1, double jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrism360DegreeTargetProxy_getTargetLockMode")]
+  public static extern int CSharp_IPrism360DegreeTargetProxy_getTargetLockMode(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrism360DegreeTargetProxy_setTargetLockMode")]
+  public static extern void CSharp_IPrism360DegreeTargetProxy_setTargetLockMode(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IPrism360DegreeTargetProxy_listSupportedTargetLockModes")]
+  public static extern IntPtr CSharp_IPrism360DegreeTargetProxy_listSupportedTargetLockModes(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ITrunnionAxisErrorProxy_getAngle")]
+  public static extern double CSharp_ITrunnionAxisErrorProxy_getAngle(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IGreenHighPowerLaserCollimationErrorProxy_getHorizontalAngle")]
+  public static extern double CSharp_IGreenHighPowerLaserCollimationErrorProxy_getHorizontalAngle(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IGreenHighPowerLaserCollimationErrorProxy_getVerticalAngle")]
+  public static extern double CSharp_IGreenHighPowerLaserCollimationErrorProxy_getVerticalAngle(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICalibrationResultCollimationErrorProxy_getCalibrationResultCollimationError")]
+  public static extern IntPtr CSharp_ICalibrationResultCollimationErrorProxy_getCalibrationResultCollimationError(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICalibrationResultCollimationErrorProxy_getCollimationError")]
+  public static extern IntPtr CSharp_ICalibrationResultCollimationErrorProxy_getCollimationError(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICalibrationResultTrunnionAxisErrorProxy_getCalibrationResultTrunnionAxisError")]
+  public static extern IntPtr CSharp_ICalibrationResultTrunnionAxisErrorProxy_getCalibrationResultTrunnionAxisError(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICalibrationResultTrunnionAxisErrorProxy_getTrunnionAxisError")]
+  public static extern IntPtr CSharp_ICalibrationResultTrunnionAxisErrorProxy_getTrunnionAxisError(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICalibrationResultGHPLCollimationErrorProxy_getCalibrationResultGHPLCollimationError")]
+  public static extern IntPtr CSharp_ICalibrationResultGHPLCollimationErrorProxy_getCalibrationResultGHPLCollimationError(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICalibrationResultGHPLCollimationErrorProxy_getGHPLCollimationError")]
+  public static extern IntPtr CSharp_ICalibrationResultGHPLCollimationErrorProxy_getGHPLCollimationError(HandleRef jarg1);
 }
 }

@@ -7,6 +7,7 @@ using Brimeto.Ssi.DriverProxy.Common.Bridge;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
 using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
 using Brimeto.Ssi.Interfaces.StatusLight;
+using Connection = Brimeto.Ssi.Connection;
 
 namespace TotalStationTargets
 {

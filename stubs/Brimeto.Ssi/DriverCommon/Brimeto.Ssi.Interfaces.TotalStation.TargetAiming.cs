@@ -15,5 +15,7 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.TargetAiming
 
     public interface ITargetAimingParameterLostTargetFollowTime : ITargetAimingParameter
     {
+        /// <summary>How long the instrument follows a lost target.</summary>
+        double LostTargetFollowTime { get; set; }
     }
 }

@@ -31,6 +31,18 @@ public class IGreenHighPowerLaserCollimationErrorProxy : ICollimationErrorProxy 
       base.Dispose();
     }
   }
+
+  public virtual double getHorizontalAngle() {
+    double ret = global::TotalStationTargets.NativeBindings.CSharp_IGreenHighPowerLaserCollimationErrorProxy_getHorizontalAngle(swigCPtr);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
+  }
+
+  public virtual double getVerticalAngle() {
+    double ret = global::TotalStationTargets.NativeBindings.CSharp_IGreenHighPowerLaserCollimationErrorProxy_getVerticalAngle(swigCPtr);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
+  }
 }
 
 }

@@ -31,6 +31,34 @@ public class IGreenHighPowerLaserTargetProxy : ITargetProxy {
       base.Dispose();
     }
   }
+
+  public virtual GreenHighPowerLaserModeProxy getLaserMode() {
+    GreenHighPowerLaserModeProxy ret = (GreenHighPowerLaserModeProxy)global::TotalStationTargets.NativeBindings.CSharp_IGreenHighPowerLaserTargetProxy_getLaserMode(swigCPtr);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
+  }
+
+  public virtual void setLaserMode(GreenHighPowerLaserModeProxy value) {
+    global::TotalStationTargets.NativeBindings.CSharp_IGreenHighPowerLaserTargetProxy_setLaserMode(swigCPtr, (int)value);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+  }
+
+  public virtual double getDistance() {
+    double ret = global::TotalStationTargets.NativeBindings.CSharp_IGreenHighPowerLaserTargetProxy_getDistance(swigCPtr);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
+  }
+
+  public virtual void setDistance(double value) {
+    global::TotalStationTargets.NativeBindings.CSharp_IGreenHighPowerLaserTargetProxy_setDistance(swigCPtr, value);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+  }
+
+  public virtual GreenHighPowerLaserStateProxy getState() {
+    GreenHighPowerLaserStateProxy ret = (GreenHighPowerLaserStateProxy)global::TotalStationTargets.NativeBindings.CSharp_IGreenHighPowerLaserTargetProxy_getState(swigCPtr);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
+  }
 }
 
 }

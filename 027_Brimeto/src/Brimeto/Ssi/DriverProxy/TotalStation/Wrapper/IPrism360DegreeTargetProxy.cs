@@ -31,6 +31,23 @@ public class IPrism360DegreeTargetProxy : ITargetProxy {
       base.Dispose();
     }
   }
+
+  public virtual Prism360DegreeTargetLockModeProxy getTargetLockMode() {
+    Prism360DegreeTargetLockModeProxy ret = (Prism360DegreeTargetLockModeProxy)global::TotalStationTargets.NativeBindings.CSharp_IPrism360DegreeTargetProxy_getTargetLockMode(swigCPtr);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
+  }
+
+  public virtual void setTargetLockMode(Prism360DegreeTargetLockModeProxy value) {
+    global::TotalStationTargets.NativeBindings.CSharp_IPrism360DegreeTargetProxy_setTargetLockMode(swigCPtr, (int)value);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+  }
+
+  public virtual Prism360DegreeTargetLockModeVector listSupportedTargetLockModes() {
+    Prism360DegreeTargetLockModeVector ret = new Prism360DegreeTargetLockModeVector(global::TotalStationTargets.NativeBindings.CSharp_IPrism360DegreeTargetProxy_listSupportedTargetLockModes(swigCPtr), true);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
+  }
 }
 
 }

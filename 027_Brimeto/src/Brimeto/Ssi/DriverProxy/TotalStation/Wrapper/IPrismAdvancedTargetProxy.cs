@@ -31,6 +31,29 @@ public class IPrismAdvancedTargetProxy : ITargetProxy {
       base.Dispose();
     }
   }
+
+  public virtual WorkingModeProxy getWorkingMode() {
+    WorkingModeProxy ret = (WorkingModeProxy)global::TotalStationTargets.NativeBindings.CSharp_IPrismAdvancedTargetProxy_getWorkingMode(swigCPtr);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
+  }
+
+  public virtual void setWorkingMode(WorkingModeProxy value) {
+    global::TotalStationTargets.NativeBindings.CSharp_IPrismAdvancedTargetProxy_setWorkingMode(swigCPtr, (int)value);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+  }
+
+  public virtual TargetStateProxy getState() {
+    TargetStateProxy ret = (TargetStateProxy)global::TotalStationTargets.NativeBindings.CSharp_IPrismAdvancedTargetProxy_getState(swigCPtr);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
+  }
+
+  public virtual WorkingModeVector listSupportedWorkingModes() {
+    WorkingModeVector ret = new WorkingModeVector(global::TotalStationTargets.NativeBindings.CSharp_IPrismAdvancedTargetProxy_listSupportedWorkingModes(swigCPtr), true);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
+  }
 }
 
 }

@@ -31,6 +31,23 @@ public class IPrismIdTargetProxy : ITargetProxy {
       base.Dispose();
     }
   }
+
+  public virtual int getTargetId() {
+    int ret = global::TotalStationTargets.NativeBindings.CSharp_IPrismIdTargetProxy_getTargetId(swigCPtr);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
+  }
+
+  public virtual void setTargetId(int value) {
+    global::TotalStationTargets.NativeBindings.CSharp_IPrismIdTargetProxy_setTargetId(swigCPtr, value);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+  }
+
+  public virtual IntVectorTS listSupportedTargetIds() {
+    IntVectorTS ret = new IntVectorTS(global::TotalStationTargets.NativeBindings.CSharp_IPrismIdTargetProxy_listSupportedTargetIds(swigCPtr), true);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
+  }
 }
 
 }

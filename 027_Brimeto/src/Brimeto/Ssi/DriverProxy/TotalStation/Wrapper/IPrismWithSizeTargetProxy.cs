@@ -31,6 +31,17 @@ public class IPrismWithSizeTargetProxy : ITargetProxy {
       base.Dispose();
     }
   }
+
+  public virtual double getTargetSize() {
+    double ret = global::TotalStationTargets.NativeBindings.CSharp_IPrismWithSizeTargetProxy_getTargetSize(swigCPtr);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
+  }
+
+  public virtual void setTargetSize(double value) {
+    global::TotalStationTargets.NativeBindings.CSharp_IPrismWithSizeTargetProxy_setTargetSize(swigCPtr, value);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+  }
 }
 
 }

@@ -31,6 +31,12 @@ public class ITrunnionAxisErrorProxy : IInstrumentErrorProxy {
       base.Dispose();
     }
   }
+
+  public virtual double getAngle() {
+    double ret = global::TotalStationTargets.NativeBindings.CSharp_ITrunnionAxisErrorProxy_getAngle(swigCPtr);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
+  }
 }
 
 }

@@ -80,7 +80,7 @@ namespace TotalStationTargets
                 {
                     return;
                 }
-                queue.Enqueue(new Brimeto.Ssi.Interfaces.TotalStation.Observations.SearchObservationsEventArgs(ObservationContainerConverter.a(arg0.getObservation())));
+                queue.Enqueue(new Brimeto.Ssi.Interfaces.TotalStation.Observations.SearchObservationsEventArgs(ObservationContainerConverter.createObservationContainer(arg0.getObservation())));
             }
         }
 

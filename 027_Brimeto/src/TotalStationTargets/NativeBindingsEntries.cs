@@ -2082,5 +2082,209 @@ internal partial class NativeBindings {
 
   [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ICalibrationResultGHPLCollimationErrorProxy_getGHPLCollimationError")]
   public static extern IntPtr CSharp_ICalibrationResultGHPLCollimationErrorProxy_getGHPLCollimationError(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiIdleAnglesProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiIdleAnglesProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiIdleAnglesProxy_getSsiIdleAngles")]
+  public static extern IntPtr CSharp_ISsiIdleAnglesProxy_getSsiIdleAngles(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiIdleAnglesProxy_getIdleAngles")]
+  public static extern IntPtr CSharp_ISsiIdleAnglesProxy_getIdleAngles(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiIdleAnglesProxy_startStreamingIdleAngles")]
+  public static extern void CSharp_ISsiIdleAnglesProxy_startStreamingIdleAngles(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiIdleAnglesProxy_stopStreamingIdleAngles")]
+  public static extern void CSharp_ISsiIdleAnglesProxy_stopStreamingIdleAngles(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiFaceProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiFaceProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiFaceProxy_getSsiFace")]
+  public static extern IntPtr CSharp_ISsiFaceProxy_getSsiFace(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiFaceProxy_listSupportedInstrumentFaces")]
+  public static extern IntPtr CSharp_ISsiFaceProxy_listSupportedInstrumentFaces(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiFaceProxy_getFace")]
+  public static extern int CSharp_ISsiFaceProxy_getFace(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiFaceProxy_changeFace")]
+  public static extern void CSharp_ISsiFaceProxy_changeFace(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiJoystickProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiJoystickProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiJoystickProxy_getSsiJoystick")]
+  public static extern IntPtr CSharp_ISsiJoystickProxy_getSsiJoystick(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiJoystickProxy_getTurningState")]
+  public static extern int CSharp_ISsiJoystickProxy_getTurningState(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiJoystickProxy_listSupportedTurnTypes")]
+  public static extern IntPtr CSharp_ISsiJoystickProxy_listSupportedTurnTypes(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiJoystickProxy_createTurn")]
+  public static extern IntPtr CSharp_ISsiJoystickProxy_createTurn(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiJoystickProxy_startJoystick")]
+  public static extern void CSharp_ISsiJoystickProxy_startJoystick(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiJoystickProxy_stopJoystick")]
+  public static extern void CSharp_ISsiJoystickProxy_stopJoystick(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMeasurementProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiMeasurementProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMeasurementProxy_getSsiMeasurement")]
+  public static extern IntPtr CSharp_ISsiMeasurementProxy_getSsiMeasurement(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMeasurementProxy_getMeasurementState")]
+  public static extern int CSharp_ISsiMeasurementProxy_getMeasurementState(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMeasurementProxy_listSupportedMeasurementTypes")]
+  public static extern IntPtr CSharp_ISsiMeasurementProxy_listSupportedMeasurementTypes(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMeasurementProxy_isSupported")]
+  public static extern bool CSharp_ISsiMeasurementProxy_isSupported(HandleRef jarg1, int jarg2, int jarg3);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMeasurementProxy_createMeasurementParameter")]
+  public static extern IntPtr CSharp_ISsiMeasurementProxy_createMeasurementParameter(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMeasurementProxy_measure")]
+  public static extern IntPtr CSharp_ISsiMeasurementProxy_measure(HandleRef jarg1, int jarg2, IntPtr[] jarg3, int jarg4);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMeasurementProxy_cancelMeasure")]
+  public static extern void CSharp_ISsiMeasurementProxy_cancelMeasure(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMeasurePointsProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiMeasurePointsProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMeasurePointsProxy_getSsiMeasurePoints")]
+  public static extern IntPtr CSharp_ISsiMeasurePointsProxy_getSsiMeasurePoints(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMeasurePointsProxy_isSupported")]
+  public static extern bool CSharp_ISsiMeasurePointsProxy_isSupported(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMeasurePointsProxy_createMeasurementParameter")]
+  public static extern IntPtr CSharp_ISsiMeasurePointsProxy_createMeasurementParameter(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMeasurePointsProxy_measure")]
+  public static extern void CSharp_ISsiMeasurePointsProxy_measure(HandleRef jarg1, IntPtr[] jarg2, int jarg3);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiMeasurePointsProxy_cancelMeasure")]
+  public static extern void CSharp_ISsiMeasurePointsProxy_cancelMeasure(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiSearchProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiSearchProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiSearchProxy_getSsiSearch")]
+  public static extern IntPtr CSharp_ISsiSearchProxy_getSsiSearch(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiSearchProxy_addSearchStateChangedListener")]
+  public static extern void CSharp_ISsiSearchProxy_addSearchStateChangedListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiSearchProxy_removeSearchStateChangedListener")]
+  public static extern void CSharp_ISsiSearchProxy_removeSearchStateChangedListener(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiSearchProxy_listSupportedSearchParameterTypes")]
+  public static extern IntPtr CSharp_ISsiSearchProxy_listSupportedSearchParameterTypes(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiSearchProxy_createParameter")]
+  public static extern IntPtr CSharp_ISsiSearchProxy_createParameter(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiSearchProxy_isTargetSupported")]
+  public static extern bool CSharp_ISsiSearchProxy_isTargetSupported(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiSearchProxy_search")]
+  public static extern void CSharp_ISsiSearchProxy_search(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiSearchProxy_cancelSearch")]
+  public static extern void CSharp_ISsiSearchProxy_cancelSearch(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiServoProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiServoProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiServoProxy_getSsiServo")]
+  public static extern IntPtr CSharp_ISsiServoProxy_getSsiServo(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiServoProxy_isSupported")]
+  public static extern bool CSharp_ISsiServoProxy_isSupported(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiServoProxy_isFeatureSupported")]
+  public static extern bool CSharp_ISsiServoProxy_isFeatureSupported(HandleRef jarg1, int jarg2, int jarg3);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiServoProxy_createTurnToParameter")]
+  public static extern IntPtr CSharp_ISsiServoProxy_createTurnToParameter(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiServoProxy_createTurnToFeature")]
+  public static extern IntPtr CSharp_ISsiServoProxy_createTurnToFeature(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiServoProxy_turnTo")]
+  public static extern void CSharp_ISsiServoProxy_turnTo(HandleRef jarg1, HandleRef jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiServoProxy_cancelTurnTo")]
+  public static extern void CSharp_ISsiServoProxy_cancelTurnTo(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiReticleProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiReticleProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiReticleProxy_getSsiReticle")]
+  public static extern IntPtr CSharp_ISsiReticleProxy_getSsiReticle(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiReticleProxy_getReticleBrightness")]
+  public static extern int CSharp_ISsiReticleProxy_getReticleBrightness(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiReticleProxy_setReticleBrightness")]
+  public static extern void CSharp_ISsiReticleProxy_setReticleBrightness(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiLaserPlummetProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiLaserPlummetProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiLaserPlummetProxy_getSsiLaserPlummet")]
+  public static extern IntPtr CSharp_ISsiLaserPlummetProxy_getSsiLaserPlummet(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiLaserPlummetProxy_getBrightness")]
+  public static extern int CSharp_ISsiLaserPlummetProxy_getBrightness(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiLaserPlummetProxy_setBrightness")]
+  public static extern void CSharp_ISsiLaserPlummetProxy_setBrightness(HandleRef jarg1, int jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiHorizontalAngleAdjustmentProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiHorizontalAngleAdjustmentProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiHorizontalAngleAdjustmentProxy_getSsiHorizontalAngleAdjustment")]
+  public static extern IntPtr CSharp_ISsiHorizontalAngleAdjustmentProxy_getSsiHorizontalAngleAdjustment(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiHorizontalAngleAdjustmentProxy_getHorizontalAngleOffset")]
+  public static extern double CSharp_ISsiHorizontalAngleAdjustmentProxy_getHorizontalAngleOffset(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiHorizontalAngleAdjustmentProxy_setHorizontalAngleOffset")]
+  public static extern void CSharp_ISsiHorizontalAngleAdjustmentProxy_setHorizontalAngleOffset(HandleRef jarg1, double jarg2);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiDisplayProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiDisplayProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiDisplayProxy_getSsiDisplay")]
+  public static extern IntPtr CSharp_ISsiDisplayProxy_getSsiDisplay(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiCommunicationQualityProxy_SWIGUpcast")]
+  public static extern IntPtr CSharp_ISsiCommunicationQualityProxy_SWIGUpcast(IntPtr jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiCommunicationQualityProxy_getSsiCommunicationQuality")]
+  public static extern IntPtr CSharp_ISsiCommunicationQualityProxy_getSsiCommunicationQuality(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_ISsiServoProxy_turnToAngles")]
+  public static extern void CSharp_ISsiServoProxy_turnToAngles(HandleRef jarg1, double jarg2, double jarg3);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDistanceObservationProxy_getSlopeDistance")]
+  public static extern double CSharp_IDistanceObservationProxy_getSlopeDistance(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDistanceAccuracyObservationProxy_getSlopeDistanceAccuracy")]
+  public static extern double CSharp_IDistanceAccuracyObservationProxy_getSlopeDistanceAccuracy(HandleRef jarg1);
+
+  [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="CSharp_IDistancePrecisionObservationProxy_getSlopeDistancePrecision")]
+  public static extern double CSharp_IDistancePrecisionObservationProxy_getSlopeDistancePrecision(HandleRef jarg1);
 }
 }

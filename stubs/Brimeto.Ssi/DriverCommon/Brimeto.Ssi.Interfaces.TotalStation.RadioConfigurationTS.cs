@@ -4,6 +4,8 @@ namespace Brimeto.Ssi.Interfaces.TotalStation.RadioConfigurationTS
 {
     public enum RadioMode
     {
+        Single,
+        Base
     }
 
     /// <summary>The radio channel and network of a robotic total station.</summary>

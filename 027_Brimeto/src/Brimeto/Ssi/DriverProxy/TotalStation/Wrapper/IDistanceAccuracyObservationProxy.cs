@@ -31,6 +31,12 @@ public class IDistanceAccuracyObservationProxy : ITSObservationProxy {
       base.Dispose();
     }
   }
+
+  public virtual double getSlopeDistanceAccuracy() {
+    double ret = global::TotalStationTargets.NativeBindings.CSharp_IDistanceAccuracyObservationProxy_getSlopeDistanceAccuracy(swigCPtr);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
+  }
 }
 
 }

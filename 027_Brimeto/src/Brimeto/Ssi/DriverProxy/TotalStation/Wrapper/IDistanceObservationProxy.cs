@@ -31,6 +31,12 @@ public class IDistanceObservationProxy : ITSObservationProxy {
       base.Dispose();
     }
   }
+
+  public virtual double getSlopeDistance() {
+    double ret = global::TotalStationTargets.NativeBindings.CSharp_IDistanceObservationProxy_getSlopeDistance(swigCPtr);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
+  }
 }
 
 }

@@ -31,6 +31,12 @@ public class IDistancePrecisionObservationProxy : ITSObservationProxy {
       base.Dispose();
     }
   }
+
+  public virtual double getSlopeDistancePrecision() {
+    double ret = global::TotalStationTargets.NativeBindings.CSharp_IDistancePrecisionObservationProxy_getSlopeDistancePrecision(swigCPtr);
+    if (global::TotalStationTargets.NativeBindings.PendingException.IsPending) throw global::TotalStationTargets.NativeBindings.PendingException.TakePendingException();
+    return ret;
+  }
 }
 
 }

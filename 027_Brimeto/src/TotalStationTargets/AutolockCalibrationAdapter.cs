@@ -2,14 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Brimeto.Ssi.DriverCommon;
-using Brimeto.Ssi.DriverCommon.Reply;
-using Brimeto.Ssi.DriverCommon.Request;
-using Brimeto.Ssi.DriverCommon.Telegram;
 using Brimeto.Ssi.DriverProxy.Common.Bridge;
 using Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration;
 using Brimeto.Ssi.DriverProxy.Common.Wrapper;
-using Brimeto.Ssi.DriverProxy.TotalStation.Bridge;
-using Brimeto.Ssi.DriverProxy.TotalStation.Bridge.Features;
 using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
 using Brimeto.Ssi.Interfaces.Calibration;
 using Brimeto.Ssi.Interfaces.TotalStation.Calibration;
@@ -21,6 +16,13 @@ namespace TotalStationTargets {
         private ICalibrationStepVector stepVector;
         private readonly CalibrationStepMapper stepMapper;
         private readonly ListenerBridgeContainer<CalibrationStepChangedEventArgs, CalibrationStepChangedListener> stepChangedListeners;
+
+        public AutolockCalibrationAdapter(ProxySensor proxySensor, IAutolockCalibrationProxy proxyObject)
+        {
+            proxy = proxyObject;
+            stepMapper = new CalibrationStepMapper(proxySensor);
+            stepChangedListeners = new ListenerBridgeContainer<CalibrationStepChangedEventArgs, CalibrationStepChangedListener>(proxySensor);
+        }
 
         public override event EventHandler<CalibrationStepChangedEventArgs> CalibrationStepChanged {
             add {

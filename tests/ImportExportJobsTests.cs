@@ -181,7 +181,8 @@ namespace Tests
             coordSys.CreateCoordSys("Site D", utm.Datum, utm.Geoid, utm.ShiftGrid, utm.Projection, HorizontalAdjustment.None, VerticalAdjustment.None);
             string path = Path.Combine(folder, "Site D.scs");
             File.WriteAllText(path, "kept");
-            Assert.False(S<IImportExportService>().ExportCrs(path, coordSys.GetBytesFromCrs(coordSys.GetCoordSys(coordSys.CustomizedSystem, "Site D"))).IsSuccess());
+            // ExportCoordinateSystemActivity shows its "file exists" message for this code only.
+            Assert.Equal(ReturnCode.FileExists, S<IImportExportService>().ExportCrs(path, coordSys.GetBytesFromCrs(coordSys.GetCoordSys(coordSys.CustomizedSystem, "Site D"))));
             Assert.Equal("kept", File.ReadAllText(path));
         }
 

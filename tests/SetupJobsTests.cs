@@ -148,7 +148,7 @@ namespace Tests
             Assert.DoesNotContain("Nowhere", coordSys.GetZoneNamesOfSystem(coordSys.CustomizedSystem));
         }
 
-        // The screens pass CoordinateTypes.Local and XYZ for these, which the engine does not know.
+        // The kinds the site calibration screens pass for WGS 84 positions and grid values.
         private const CoordinateTypes Llh = CoordinateTypes.ReferenceGlobalLLH, Nee = CoordinateTypes.OrientatedNEE;
 
         // Job 5: point pairs of the job (measured WGS 84 positions, keyed-in local grid values),

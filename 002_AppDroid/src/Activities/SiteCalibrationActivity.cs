@@ -677,7 +677,7 @@ namespace App.Droid.Activities
                 var xyzPt = PlateauService.coordSysService.Transform(
                     PlateauService.coordSysService.DefaultCrs,
                     new[] {pt.Latitude, pt.Longitude, pt.Height},
-                    CoordinateTypes.Grid,
+                    CoordinateTypes.ReferenceGlobalLLH,
                     CoordinateTypes.Cartesian);
                 xyz[0] = xyzPt[0];
                 xyz[1] = xyzPt[1];

@@ -521,7 +521,7 @@ namespace App.Droid.Activities
             var nee = PlateauService.coordSysService.Transform(crs, new double[]
             {
                 point.Latitude,point.Longitude,point.Height
-            }, CoordinateTypes.Local, CoordinateTypes.XYZ);
+            }, CoordinateTypes.ReferenceGlobalLLH, CoordinateTypes.OrientatedNEE);
 
             point.North = nee[0];
             point.East = nee[1];
@@ -549,32 +549,32 @@ namespace App.Droid.Activities
                     // these branches ends up at 0, 0, 0 in the output.
                     if (item.Item1.CoordinateType == CoordinateType.Plane)
                     {
-                        var destArray = PlateauService.coordSysService.Transform(crs, new double[] { item.Item1.North, item.Item1.East, item.Item1.Elevation }, CoordinateTypes.XYZ, CoordinateTypes.Local);
-                        sourceBaseNEE = PlateauService.coordSysService.Transform(coor, new double[] { destArray[0], destArray[1], destArray[2] }, CoordinateTypes.Local, CoordinateTypes.XYZ);
+                        var destArray = PlateauService.coordSysService.Transform(crs, new double[] { item.Item1.North, item.Item1.East, item.Item1.Elevation }, CoordinateTypes.OrientatedNEE, CoordinateTypes.ReferenceGlobalLLH);
+                        sourceBaseNEE = PlateauService.coordSysService.Transform(coor, new double[] { destArray[0], destArray[1], destArray[2] }, CoordinateTypes.ReferenceGlobalLLH, CoordinateTypes.OrientatedNEE);
                     }
                     else if (item.Item1.CoordinateType == CoordinateType.Geodetic)
                     {
-                        sourceBaseNEE = PlateauService.coordSysService.Transform(coor, new double[] { item.Item1.Latitude, item.Item1.Longitude, item.Item1.Height }, CoordinateTypes.Local, CoordinateTypes.XYZ);
+                        sourceBaseNEE = PlateauService.coordSysService.Transform(coor, new double[] { item.Item1.Latitude, item.Item1.Longitude, item.Item1.Height }, CoordinateTypes.ReferenceGlobalLLH, CoordinateTypes.OrientatedNEE);
                     }
                     else if (item.Item1.CoordinateType == CoordinateType.Cartesian)
                     {
-                        var tempArray = PlateauService.coordSysService.Transform(PlateauService.coordSysService.DefaultCrs, new double[] { item.Item1.X, item.Item1.Y, item.Item1.Z }, CoordinateTypes.Cartesian, CoordinateTypes.Local);
-                        sourceBaseNEE = PlateauService.coordSysService.Transform(coor, new double[] { tempArray[0], tempArray[1], tempArray[2] }, CoordinateTypes.Local, CoordinateTypes.XYZ);
+                        var tempArray = PlateauService.coordSysService.Transform(PlateauService.coordSysService.DefaultCrs, new double[] { item.Item1.X, item.Item1.Y, item.Item1.Z }, CoordinateTypes.Cartesian, CoordinateTypes.ReferenceGlobalLLH);
+                        sourceBaseNEE = PlateauService.coordSysService.Transform(coor, new double[] { tempArray[0], tempArray[1], tempArray[2] }, CoordinateTypes.ReferenceGlobalLLH, CoordinateTypes.OrientatedNEE);
                     }
 
                     if (item.Item2.CoordinateType == CoordinateType.Plane)
                     {
-                        var destArray = PlateauService.coordSysService.Transform(crs, new double[] { item.Item2.North, item.Item2.East, item.Item2.Elevation }, CoordinateTypes.XYZ, CoordinateTypes.Local);
-                        targetBaseNEE = PlateauService.coordSysService.Transform(coor, new double[] { destArray[0], destArray[1], destArray[2] }, CoordinateTypes.Local, CoordinateTypes.XYZ);
+                        var destArray = PlateauService.coordSysService.Transform(crs, new double[] { item.Item2.North, item.Item2.East, item.Item2.Elevation }, CoordinateTypes.OrientatedNEE, CoordinateTypes.ReferenceGlobalLLH);
+                        targetBaseNEE = PlateauService.coordSysService.Transform(coor, new double[] { destArray[0], destArray[1], destArray[2] }, CoordinateTypes.ReferenceGlobalLLH, CoordinateTypes.OrientatedNEE);
                     }
                     else if (item.Item2.CoordinateType == CoordinateType.Geodetic)
                     {
-                        targetBaseNEE = PlateauService.coordSysService.Transform(coor, new double[] { item.Item2.Latitude, item.Item2.Longitude, item.Item2.Height }, CoordinateTypes.Local, CoordinateTypes.XYZ);
+                        targetBaseNEE = PlateauService.coordSysService.Transform(coor, new double[] { item.Item2.Latitude, item.Item2.Longitude, item.Item2.Height }, CoordinateTypes.ReferenceGlobalLLH, CoordinateTypes.OrientatedNEE);
                     }
                     else if (item.Item2.CoordinateType == CoordinateType.Cartesian)
                     {
-                        var tempArray = PlateauService.coordSysService.Transform(crs, new double[] { item.Item2.X, item.Item2.Y, item.Item2.Z }, CoordinateTypes.Cartesian, CoordinateTypes.Local);
-                        targetBaseNEE = PlateauService.coordSysService.Transform(coor, new double[] { tempArray[0], tempArray[1], tempArray[2] }, CoordinateTypes.Local, CoordinateTypes.XYZ);
+                        var tempArray = PlateauService.coordSysService.Transform(crs, new double[] { item.Item2.X, item.Item2.Y, item.Item2.Z }, CoordinateTypes.Cartesian, CoordinateTypes.ReferenceGlobalLLH);
+                        targetBaseNEE = PlateauService.coordSysService.Transform(coor, new double[] { tempArray[0], tempArray[1], tempArray[2] }, CoordinateTypes.ReferenceGlobalLLH, CoordinateTypes.OrientatedNEE);
                     }
                     neeList.Add(new Tuple<PointPoco, PointPoco>(
                        new PointPoco() { North = sourceBaseNEE[0], East = sourceBaseNEE[1], Elevation = sourceBaseNEE[2], CoordinateType = CoordinateType.Plane },

@@ -539,7 +539,7 @@ namespace Brimeto.Ems.Definition
         InvalidParameter = 411,
         InvalidFileName = 412,
         NameAlreadyExists = 413,
-        FileExists = 414,
+        FileExists = Error_Logic_Conflict,
         NotFoundFile = 415,
         DataIsEmpty = 416,
         ExportHasNoTargets = 417,

@@ -20,13 +20,12 @@ namespace Brimeto.Ems.Lsi
         Itrf08LLH = 11,
         LAT_LON_ELEVATION = LocalLLE,
         NORTH_EAST_ELEVATION = OrientatedNEE,
-        Local = 12,
-        XYZ = 13,
         // The app's names for the kinds the coordinate engine transforms. The engine has no ground
         // plane, so ground north/east reads as grid. The names of latitude/longitude kinds hold
         // "LL", which Crs reads from their text.
         Cartesian = ReferenceGlobalXYZ,
         cdtXYZ = ReferenceGlobalXYZ,
+        XYZ = ReferenceGlobalXYZ,
         CrdSysCoordinateType_LL_Rad = LocalLLH,
         Grid = OrientatedNEE,
         LocalGrid = OrientatedNEE,

@@ -236,5 +236,30 @@ namespace Tests
             // RoadDefineCheckFragment's fault: a station past the end gives no position.
             Assert.Null(S<IRoadService>().CalcRoadStationCentralPillar(road, length + 1));
         }
+
+        // Jobs 14 to 16 and the survey: the job's data sets as JobActivity makes them
+        // (AtomDataMethods.GetJobDataSets), under a name that holds an alias's text. A keyed-in
+        // (DefinePointActivity: Manual), computed (CogoCalculatePointActivity: Calculated) and
+        // measured (SurveyGNSS) point each land in the data set the list of their source reads.
+        [Fact]
+        public void PointsKeyedInComputedAndMeasured_AreListedUnderTheirSourceInAJobTheJobScreenMade()
+        {
+            App.Droid.Utils.PlateauService.dataService = S<IDataService>();
+            var coordSys = S<ICoordSysService>();
+            var job = new JobPoco { Name = "Design", UpdateTime = DateTime.UtcNow, CoordSys = new CoordSysPoco("UTM", "33 North", coordSys) };
+            job.DataSetList.AddRange(App.Droid.Methods.AtomDataMethods.GetJobDataSets(job.Name, job.CoordSys.GetId(coordSys)));
+            Assert.True(S<IJobService>().Create(job, false).Status.IsSuccess());
+            job = S<IJobService>().GetActiveJob();
+            var crs = coordSys.GetCoordSys("UTM", "33 North");
+            var sources = new[] { FeatureSourceType.Manual, FeatureSourceType.Calculated, FeatureSourceType.SurveyGNSS };
+            for (int i = 0; i < sources.Length; i++)
+            {
+                var point = new PointPoco { Name = "P" + i, North = 5790000 + i, East = 450000, Elevation = 10, CoordinateType = CoordinateType.Grid,
+                    SourceType = sources[i], DataSetId = S<IDataService>().GetDatasetIdBySourceType(sources[i], job.DataSetList) };
+                Assert.True(S<IDataService>().SavePoint(point, crs, coordSys.DefaultCrs, true, 0d, true).Status.IsSuccess());
+            }
+            for (int i = 0; i < sources.Length; i++)
+                Assert.Equal("P" + i, S<IDataService>().ListPointsOfJob(job, false, coordSys.DefaultCrs, FeatureFlag.All, sources[i], 0, 100).Single().Name);
+        }
     }
 }

@@ -71,7 +71,7 @@ namespace Tests
                     p.East.ToString(CultureInfo.InvariantCulture), p.Elevation.ToString(CultureInfo.InvariantCulture)))));
 
             int srid = job.CoordSys.GetId(S<ICoordSysService>());
-            var layer = S<IDataService>().CreateDataSet($"{job.Name}{ConfigTags.ConfigSeparator}{FeatureSourceType.Imported}_1", srid, DataSetType.Vector); // the screen asks for StandardPoint, not declared
+            var layer = S<IDataService>().CreateDataSet($"{job.Name}{ConfigTags.ConfigSeparator}{FeatureSourceType.Imported.Name()}_1", srid, DataSetType.Vector); // the screen asks for StandardPoint, not declared
             var importer = new CustomTextPointImporter(ItemParserFactory.Instance.GnssImportParserNameCodeNee.ToList(), ",", true);
             var result = S<IImportExportService>().ImportFromAsync(path, layer, srid, false, false, importer, CancellationToken.None,
                 DistanceType.Meter, AngleType.DD).Result;

@@ -59,7 +59,7 @@ namespace Tests
             // JobActivity: the job with its points data set, named after the job and its points' kind.
             var crs = coordSys.GetCoordSys("UTM", "33 North");
             var created = new JobPoco { Name = "J1", CoordSys = new CoordSysPoco("UTM", "33 North", coordSys) };
-            created.DataSetList.Add(data.CreateDataSet("J1" + ConfigTags.ConfigSeparator + FeatureSourceType.Measured, crs.Id, DataSetType.Vector).Id);
+            created.DataSetList.Add(data.CreateDataSet("J1" + ConfigTags.ConfigSeparator + FeatureSourceType.Measured.Name(), crs.Id, DataSetType.Vector).Id);
             Assert.Equal(ReturnCode.New_Configuration_Created, jobs.Create(created).Status);
             var job = jobs.Open(new NamePoco { Name = "J1" });
 

@@ -69,7 +69,7 @@ namespace Tests
             var job = new JobPoco { Name = name, UpdateTime = DateTime.UtcNow, CoordSys = new CoordSysPoco(system, zone, coordSys) };
             int srid = job.CoordSys.GetId(coordSys);
             foreach (var source in sources.DefaultIfEmpty(FeatureSourceType.Measured))
-                job.DataSetList.Add(S<IDataService>().CreateDataSet(name + ConfigTags.ConfigSeparator + source, srid, DataSetType.Vector).Id);
+                job.DataSetList.Add(S<IDataService>().CreateDataSet(name + ConfigTags.ConfigSeparator + source.Name(), srid, DataSetType.Vector).Id);
             Assert.True(S<IJobService>().Create(job).Status.IsSuccess());
             return S<IJobService>().GetActiveJob();
         }

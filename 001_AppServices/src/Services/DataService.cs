@@ -223,7 +223,7 @@ namespace App.Services.Services
         {
             // The config filter is built as pattern, separator, "DXF_", pattern. Changing
             // ConfigTags or the enum name changes which data sets match.
-            return dataManager.GetDataSets(null, DataSetType.Vector, ConfigTags.ConfigPattern + ConfigTags.ConfigSeparator +FeatureSourceType.DXF.ToString()+"_"+ ConfigTags.ConfigPattern).ToList();
+            return dataManager.GetDataSets(null, DataSetType.Vector, ConfigTags.ConfigPattern + ConfigTags.ConfigSeparator +FeatureSourceType.DXF.Name()+"_"+ ConfigTags.ConfigPattern).ToList();
         }
 
         public Task<List<IGeometry>> ListGeometriesOfDataSetAsync(int datasetId, bool reverse, FeatureFlag flag = FeatureFlag.Any, int startIndex = 0, int count = 20)
@@ -303,7 +303,7 @@ namespace App.Services.Services
             // This filter joins the pattern directly to the source type name with no separator,
             // unlike ListDxfSets. Only the first matching data set is used, and 0 is returned when
             // none match.
-            var datasets = dataManager.GetDataSets(datasetIds, DataSetType.Vector, ConfigTags.ConfigPattern + sourceType.ToString() + ConfigTags.ConfigPattern);
+            var datasets = dataManager.GetDataSets(datasetIds, DataSetType.Vector, ConfigTags.ConfigPattern + sourceType.Name() + ConfigTags.ConfigPattern);
             var dataset = datasets.FirstOrDefault();
             return dataset == null ? 0 : dataset.Id;
         }

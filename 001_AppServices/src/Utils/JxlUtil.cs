@@ -31,6 +31,25 @@ namespace App.Services.Utils
             // The short cast means flags beyond 16 bits are dropped.
             return (FeatureSourceType)((short)flags & ~(short)flag);
         }
+        /// <summary>
+        /// The member's own name, which data set names hold and the database keeps. ToString may
+        /// give any of the app's aliases of the same value, and not the same one in every build.
+        /// </summary>
+        public static string Name(this FeatureSourceType type)
+        {
+            switch (type)
+            {
+                case FeatureSourceType.None: return nameof(FeatureSourceType.None);
+                case FeatureSourceType.Measured: return nameof(FeatureSourceType.Measured);
+                case FeatureSourceType.Stakeouted: return nameof(FeatureSourceType.Stakeouted);
+                case FeatureSourceType.KeyIn: return nameof(FeatureSourceType.KeyIn);
+                case FeatureSourceType.Calculated: return nameof(FeatureSourceType.Calculated);
+                case FeatureSourceType.Imported: return nameof(FeatureSourceType.Imported);
+                case FeatureSourceType.DXF: return nameof(FeatureSourceType.DXF);
+                case FeatureSourceType.All: return nameof(FeatureSourceType.All);
+                default: return type.ToString();
+            }
+        }
     }
     /// <summary>
     /// 解算类型扩展可以组合，为了扩展EMS原对象

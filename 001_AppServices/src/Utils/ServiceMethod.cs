@@ -1482,27 +1482,27 @@ namespace App.Services.Utils
         /// </summary>
         public static FeatureSourceType GetFeatureSourceTypeByString(string str)
         {
-            if (str.Contains(FeatureSourceType.Measured.ToString()))
+            if (str.Contains(FeatureSourceType.Measured.Name()))
             {
                 return FeatureSourceType.Measured;
             }
-            if (str.Contains(FeatureSourceType.Stakeouted.ToString()))
+            if (str.Contains(FeatureSourceType.Stakeouted.Name()))
             {
                 return FeatureSourceType.Stakeouted;
             }
-            if (str.Contains(FeatureSourceType.Imported.ToString()))
+            if (str.Contains(FeatureSourceType.Imported.Name()))
             {
                 return FeatureSourceType.Imported;
             }
-            if (str.Contains(FeatureSourceType.KeyIn.ToString()))
+            if (str.Contains(FeatureSourceType.KeyIn.Name()))
             {
                 return FeatureSourceType.KeyIn;
             }
-            if (str.Contains(FeatureSourceType.Calculated.ToString()))
+            if (str.Contains(FeatureSourceType.Calculated.Name()))
             {
                 return FeatureSourceType.Calculated;
             }
-            if (str.Contains(FeatureSourceType.All.ToString()))
+            if (str.Contains(FeatureSourceType.All.Name()))
             {
                 return FeatureSourceType.All;
             }

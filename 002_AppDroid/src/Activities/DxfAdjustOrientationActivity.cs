@@ -400,7 +400,7 @@ namespace App.Droid.Activities
                 // name without its extension, "Adjust" and a random number. The random number
                 // keeps repeated adjustments of the same file from sharing a name. The file name
                 // must contain a '.'; otherwise LastIndexOf returns -1 and Substring throws.
-                adjustLayer = PlateauService.dataService.CreateDataSet($"{jobPoco.Name}{ConfigTags.ConfigSeparator}{FeatureSourceType.Dxf.ToString()}_{dxfAdjustOrientationParam.dxfConfiguration.name.Substring(0, dxfAdjustOrientationParam.dxfConfiguration.name.LastIndexOf("."))}Adjust{new Random().NextDouble()}", jobPoco.CoordSys.GetId(PlateauService.coordSysService), DataSetType.FeatureData);
+                adjustLayer = PlateauService.dataService.CreateDataSet($"{jobPoco.Name}{ConfigTags.ConfigSeparator}{FeatureSourceType.Dxf.Name()}_{dxfAdjustOrientationParam.dxfConfiguration.name.Substring(0, dxfAdjustOrientationParam.dxfConfiguration.name.LastIndexOf("."))}Adjust{new Random().NextDouble()}", jobPoco.CoordSys.GetId(PlateauService.coordSysService), DataSetType.FeatureData);
 
                 if (adjustLayer == null)
                 {

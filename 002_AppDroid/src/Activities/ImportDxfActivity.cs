@@ -227,7 +227,7 @@ namespace App.Droid.Activities
                     // chosen name; a null result means the set could not be created and is
                     // reported as a repeat.
                     importDataLayer = PlateauService.dataService.CreateDataSet(jobPoco.Name + ConfigTags.ConfigSeparator +
-                                                                FeatureSourceType.Imported.ToString() + "_" + name, jobPoco.CoordSys.GetId(PlateauService.coordSysService), default(DataSetType));
+                                                                FeatureSourceType.Imported.Name() + "_" + name, jobPoco.CoordSys.GetId(PlateauService.coordSysService), default(DataSetType));
                     if (importDataLayer == null)
                     {
                         BasePopupMethods.AlertOK(this, Resource.String.dataRepeat);

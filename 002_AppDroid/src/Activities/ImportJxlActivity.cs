@@ -163,7 +163,7 @@ namespace App.Droid.Activities
                 // The data layer name is the job name, the separator, the raw source type and the
                 // current tick count, so two imports with the same job name still get different
                 // layer names.
-                string dataLayerName = jobName.Text + ConfigTags.ConfigSeparator + FeatureSourceType.Raw.ToString() + "_" + DateTime.Now.Ticks.ToString(NumberFormatInfo.InvariantInfo);
+                string dataLayerName = jobName.Text + ConfigTags.ConfigSeparator + FeatureSourceType.Raw.Name() + "_" + DateTime.Now.Ticks.ToString(NumberFormatInfo.InvariantInfo);
 
                 progress.Show();
                 ICrs crs = await PlateauService.importExportService.ImportJobXMLCrsAsync(path);

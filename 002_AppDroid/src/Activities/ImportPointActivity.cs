@@ -448,7 +448,7 @@ namespace App.Droid.Activities
                 // to the default CRS id.
                 int jobCoordSysTransId = isGridCoord ? jobPoco.CoordSys.GetId(PlateauService.coordSysService) : PlateauService.coordSysService.DefaultCrs.Id;
                 //Create Data Layer
-                importDataLayer = PlateauService.dataService.CreateDataSet($"{jobPoco.Name}{ConfigTags.ConfigSeparator}{FeatureSourceType.Imported}{"_"}{DateTime.Now.Ticks.ToString(CultureInfo.InvariantCulture)}", jobCoordSysTransId, DataSetType.StandardPoint);
+                importDataLayer = PlateauService.dataService.CreateDataSet($"{jobPoco.Name}{ConfigTags.ConfigSeparator}{FeatureSourceType.Imported.Name()}{"_"}{DateTime.Now.Ticks.ToString(CultureInfo.InvariantCulture)}", jobCoordSysTransId, DataSetType.StandardPoint);
                 if (importDataLayer == null)
                 {
                     BasePopupMethods.AlertOK(this, Resource.String.import_failed);

@@ -118,10 +118,10 @@ namespace App.Droid.Methods
 
             // Names are the job name, the config separator and the feature source type, so one job
             // gets four distinct names.
-            string pointsDatasetName = jobName + ConfigTags.ConfigSeparator + FeatureSourceType.PointObservation;
-            string measuredEntitiesDatasetName = jobName + ConfigTags.ConfigSeparator + FeatureSourceType.MeasuredEntity;
-            string pdfDatasetName = jobName + ConfigTags.ConfigSeparator + FeatureSourceType.PdFeature;
-            string imageDatasetName = jobName + ConfigTags.ConfigSeparator + FeatureSourceType.ImageFeature;
+            string pointsDatasetName = jobName + ConfigTags.ConfigSeparator + FeatureSourceType.PointObservation.Name();
+            string measuredEntitiesDatasetName = jobName + ConfigTags.ConfigSeparator + FeatureSourceType.MeasuredEntity.Name();
+            string pdfDatasetName = jobName + ConfigTags.ConfigSeparator + FeatureSourceType.PdFeature.Name();
+            string imageDatasetName = jobName + ConfigTags.ConfigSeparator + FeatureSourceType.ImageFeature.Name();
 
 
             var dataset = PlateauService.dataService.CreateDataSet(pointsDatasetName, srid);

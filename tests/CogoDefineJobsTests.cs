@@ -261,5 +261,26 @@ namespace Tests
             for (int i = 0; i < sources.Length; i++)
                 Assert.Equal("P" + i, S<IDataService>().ListPointsOfJob(job, false, coordSys.DefaultCrs, FeatureFlag.All, sources[i], 0, 100).Single().Name);
         }
+
+        // Job 17's arcs: each label of DefineLineActivity's arc spinner parses (GetArcType) to
+        // the kind whose inputs the screen then shows and checks: center point, radius, arc point.
+        [Fact]
+        public void ArcSpinnerLabels_ParseToTheKindOfTheInputsTheyShow()
+        {
+            Android.App.AndroidHost.ResourceFolder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
+            Android.App.AndroidHost.ResourceClass = typeof(App.Droid.Resource);
+            try
+            {
+                var r = Android.Content.Res.Resources.System;
+                var labels = new[] { App.Droid.Resource.String.define_lines_arctype_straight_label, App.Droid.Resource.String.define_lines_arctype_center_label, App.Droid.Resource.String.define_lines_arctype_chord_label };
+                Assert.Equal(new[] { ArcType.TwoPointsAndCenterPoints, ArcType.TwoPointsAndRadius, ArcType.ThreePoints },
+                    labels.Select(id => App.Droid.Methods.AtomTypeParseMethods.GetArcType(r, r.GetString(id))));
+            }
+            finally
+            {
+                Android.App.AndroidHost.ResourceFolder = null;
+                Android.App.AndroidHost.ResourceClass = null;
+            }
+        }
     }
 }

@@ -142,5 +142,30 @@ namespace Tests
             // A second disconnect finds nothing connected.
             Assert.False(instrument.Disconnect("None").Result);
         }
+
+        // Job 38: the kinds of TraverseNewActivity's spinner (GetTraverseType). The one that asks
+        // for an end point is adjusted as connecting and closed on that end point (ClosedLoop);
+        // the closed traverse closes on its start point (ClosedLine).
+        [Fact]
+        public void TraverseSpinnerLabels_ParseToOpenConnectingAndClosed()
+        {
+            Android.App.AndroidHost.ResourceFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
+            Android.App.AndroidHost.ResourceClass = typeof(App.Droid.Resource);
+            try
+            {
+                var r = Android.Content.Res.Resources.System;
+                TraverseType Parse(int label) => App.Droid.Methods.AtomTypeParseMethods.GetTraverseType(r, r.GetString(label));
+                Assert.Equal(TraverseType.OpenTraverse, Parse(App.Droid.Resource.String.Measurement_Type_Traverse));
+                Assert.Equal(TraverseType.ConnectingTraverse, Parse(App.Droid.Resource.String.Measurement_Type_OpenTr));
+                Assert.Equal(TraverseType.ClosedLoop, Parse(App.Droid.Resource.String.Measurement_Type_OpenTr));
+                Assert.Equal(TraverseType.ClosedTraverse, Parse(App.Droid.Resource.String.Measurement_Type_ClosedTr));
+                Assert.Equal(TraverseType.ClosedLine, Parse(App.Droid.Resource.String.Measurement_Type_ClosedTr));
+            }
+            finally
+            {
+                Android.App.AndroidHost.ResourceFolder = null;
+                Android.App.AndroidHost.ResourceClass = null;
+            }
+        }
     }
 }

@@ -16,15 +16,16 @@ namespace App.Services.Utils {
         /// </summary>
         ClosedTraverse,
         // The app's names. The new-traverse screen reads its kinds as CW (the default), CCW and
-        // DIRECTION.
+        // DIRECTION. The traverse screen closes a ClosedLoop on the end point and a ClosedLine on
+        // the start point.
         Open = OpenTraverse,
         CW = OpenTraverse,
         Connecting = ConnectingTraverse,
-        ClosedLine = ConnectingTraverse,
+        ClosedLoop = ConnectingTraverse,
         CCW = ConnectingTraverse,
         Closed = ClosedTraverse,
         CLOSED = ClosedTraverse,
-        ClosedLoop = ClosedTraverse,
+        ClosedLine = ClosedTraverse,
         DIRECTION = ClosedTraverse
     }
 }

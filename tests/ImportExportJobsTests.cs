@@ -71,7 +71,7 @@ namespace Tests
                     p.East.ToString(CultureInfo.InvariantCulture), p.Elevation.ToString(CultureInfo.InvariantCulture)))));
 
             int srid = job.CoordSys.GetId(S<ICoordSysService>());
-            var layer = S<IDataService>().CreateDataSet($"{job.Name}{ConfigTags.ConfigSeparator}{FeatureSourceType.Imported}_1", srid, DataSetType.Vector); // the screen asks for StandardPoint, not declared
+            var layer = S<IDataService>().CreateDataSet($"{job.Name}{ConfigTags.ConfigSeparator}{FeatureSourceType.Imported.Name()}_1", srid, DataSetType.Vector); // the screen asks for StandardPoint, not declared
             var importer = new CustomTextPointImporter(ItemParserFactory.Instance.GnssImportParserNameCodeNee.ToList(), ",", true);
             var result = S<IImportExportService>().ImportFromAsync(path, layer, srid, false, false, importer, CancellationToken.None,
                 DistanceType.Meter, AngleType.DD).Result;
@@ -181,7 +181,8 @@ namespace Tests
             coordSys.CreateCoordSys("Site D", utm.Datum, utm.Geoid, utm.ShiftGrid, utm.Projection, HorizontalAdjustment.None, VerticalAdjustment.None);
             string path = Path.Combine(folder, "Site D.scs");
             File.WriteAllText(path, "kept");
-            Assert.False(S<IImportExportService>().ExportCrs(path, coordSys.GetBytesFromCrs(coordSys.GetCoordSys(coordSys.CustomizedSystem, "Site D"))).IsSuccess());
+            // ExportCoordinateSystemActivity shows its "file exists" message for this code only.
+            Assert.Equal(ReturnCode.FileExists, S<IImportExportService>().ExportCrs(path, coordSys.GetBytesFromCrs(coordSys.GetCoordSys(coordSys.CustomizedSystem, "Site D"))));
             Assert.Equal("kept", File.ReadAllText(path));
         }
 

@@ -69,7 +69,7 @@ namespace Tests
             var job = new JobPoco { Name = name, UpdateTime = DateTime.UtcNow, CoordSys = new CoordSysPoco(system, zone, coordSys) };
             int srid = job.CoordSys.GetId(coordSys);
             foreach (var source in sources.DefaultIfEmpty(FeatureSourceType.Measured))
-                job.DataSetList.Add(S<IDataService>().CreateDataSet(name + ConfigTags.ConfigSeparator + source, srid, DataSetType.Vector).Id);
+                job.DataSetList.Add(S<IDataService>().CreateDataSet(name + ConfigTags.ConfigSeparator + source.Name(), srid, DataSetType.Vector).Id);
             Assert.True(S<IJobService>().Create(job).Status.IsSuccess());
             return S<IJobService>().GetActiveJob();
         }
@@ -148,7 +148,7 @@ namespace Tests
             Assert.DoesNotContain("Nowhere", coordSys.GetZoneNamesOfSystem(coordSys.CustomizedSystem));
         }
 
-        // The screens pass CoordinateTypes.Local and XYZ for these, which the engine does not know.
+        // The kinds the site calibration screens pass for WGS 84 positions and grid values.
         private const CoordinateTypes Llh = CoordinateTypes.ReferenceGlobalLLH, Nee = CoordinateTypes.OrientatedNEE;
 
         // Job 5: point pairs of the job (measured WGS 84 positions, keyed-in local grid values),

@@ -185,6 +185,22 @@ namespace Tests
             Assert.Equal("kept", File.ReadAllText(path));
         }
 
+        // Job 8: ImportDxfActivity reads a job without a coordinate system (grid scale) in the
+        // default system, a customized one that its id must find again.
+        [Fact]
+        public void DxfImportedIntoTheDefaultSystem_HoldsItsPoints()
+        {
+            var job = NewJob("Dxf", "UTM", "33 North");
+            SavePoints(job);
+            var crs = S<ICoordSysService>().DefaultCrs;
+            string path = Path.Combine(folder, "points.dxf");
+            Assert.True(S<IImportExportService>().ExportToAsync(path, job.DataSetList.ToArray(), crs.Id, crs, new DxfExporter(ImportExportDxfVersion.R2000),
+                CancellationToken.None, DistanceType.Meter, FeatureFlag.All).Result.OpResult.IsSuccess());
+            var layer = S<IDataService>().CreateDataSet("Dxf:Imported_D1", crs.Id, default(DataSetType));
+            var result = S<IImportExportService>().ImportFromAsync(path, layer, crs.Id, false, false, new DxfImporter(), CancellationToken.None, DistanceType.Meter, default(AngleType)).Result;
+            Assert.Equal((true, 2), (result.OpResult.IsSuccess(), result.CorrectCount));
+        }
+
         // Job 11: the point export's back end (ExportToAsync with the text exporter of the
         // "name, code, N/E/Elev" template), in US survey feet.
         [Fact]

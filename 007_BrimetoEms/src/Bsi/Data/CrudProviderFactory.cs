@@ -114,7 +114,10 @@ namespace Brimeto.Ems.Bsi.Data
             crud.CreateTable<FeatureEntity>();
             crud.CreateTable<AreaEntity>();
             crud.CreateTable<CrsEntity>();
-            crud.CreateTable<SiteEntity>();
+            // Customized systems are told from the library's by their id (CrsManager.MinCustomizedId):
+            // a new site table numbers its rows from SiteEntity.StartID.
+            if (crud.CreateTable<SiteEntity>() == 1)
+                crud.ExecuteScalar<int>("insert into sqlite_sequence (name, seq) values (?, ?)", "Entity_Crs_Site", SiteEntity.StartID - 1);
             crud.CreateTable<DatumEntity>();
             crud.CreateTable<EllipsoidEntity>();
             crud.CreateTable<GeoidModelEntity>();

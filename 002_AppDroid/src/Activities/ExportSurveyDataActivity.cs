@@ -147,10 +147,10 @@ namespace App.Droid.Activities
                 // Only text exports choose a file type and a template; DXF alone has a version,
                 // and the angle unit only matters to text.
                 bool isText = param.exportPointType == ExportSurveyData.txt_csv;
-                fileType.Visibility = BaseViewMethods.GetVisblility(isText);
-                template.Visibility = BaseViewMethods.GetVisblility(isText);
-                unitAngle.Visibility = BaseViewMethods.GetVisblility(isText);
-                dxfVersion.Visibility = BaseViewMethods.GetVisblility(param.exportPointType == ExportSurveyData.auto_cad_dxf);
+                ((Android.Views.View)fileType.Parent).Visibility = BaseViewMethods.GetVisblility(isText);
+                ((Android.Views.View)template.Parent).Visibility = BaseViewMethods.GetVisblility(isText);
+                ((Android.Views.View)unitAngle.Parent).Visibility = BaseViewMethods.GetVisblility(isText);
+                ((Android.Views.View)dxfVersion.Parent).Visibility = BaseViewMethods.GetVisblility(param.exportPointType == ExportSurveyData.auto_cad_dxf);
 
                 SelectedFileTypeItem = FileTypeItems[0];
                 SelectedTemplateItem = TemplateItems[0];

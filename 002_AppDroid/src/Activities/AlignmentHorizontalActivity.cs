@@ -89,7 +89,8 @@ namespace App.Droid.Activities
         {
             var job = PlateauService.jobService.GetActiveJob();
             alignment = param.type == OperationType.New || param.poco == null || job == null
-                ? new AlignmentHorizontal { horizontalDefineMethod = param.method, Interval = 10 }
+                // The screen defines by intersection points or else by elements (its two fragments).
+                ? new AlignmentHorizontal { horizontalDefineMethod = param.method == AlignmentHorizontalDefineMethod.PI ? param.method : AlignmentHorizontalDefineMethod.Element, Interval = 10 }
                 : PlateauService.roadService.OpenAlignment(param.poco, job) ?? param.poco;
             if (alignment.alignmentHorizontalElements == null) alignment.alignmentHorizontalElements = new List<AlignmentHorizontalElement>();
             if (alignment.alignmentIntersectionPoints == null) alignment.alignmentIntersectionPoints = new List<AlignmentIntersectionPoint>();
@@ -148,6 +149,10 @@ namespace App.Droid.Activities
                     BasePopupMethods.AlertOK(this, param.type == OperationType.New ? Resource.String.create_alignment_failed : Resource.String.save_alignment_failed);
                     return;
                 }
+                // As the road definition does: the stations of the computed elements bound the alignment.
+                var elements = alignment.alignmentHorizontalElements;
+                alignment.StartStation = elements[0].startStation;
+                alignment.EndStation = elements[elements.Count - 1].endStation;
                 var result = param.type == OperationType.New ? PlateauService.roadService.CreateAlignment(alignment, job) : PlateauService.roadService.UpdateAlignment(alignment, job);
                 if (result == null || !result.Status.IsSuccess())
                 {

@@ -69,10 +69,12 @@ namespace Android.App
             Activity = fm.Activity; FragmentManager = fm; ParentFragment = fm.Parent; IsAdded = true; IsRemoving = false;
             OnAttach((Context)Activity);
             OnCreate(null);
+            BeforeCreateView();
             View = OnCreateView(new LayoutInflater(Activity), container, null);
             if (View != null) { container?.AddView(View); OnViewCreated(View, null); }
             OnActivityCreated(null);
         }
+        internal virtual void BeforeCreateView() { }
         internal void MoveTo(int state)
         {
             if (state >= 1 && !started) { started = true; OnStart(); }
@@ -199,11 +201,13 @@ namespace Android.App
         public virtual void Show(FragmentManager manager, string tag) => manager.BeginTransaction().Add(this, tag).Commit();
         public virtual int Show(FragmentTransaction transaction, string tag) => transaction.Add(this, tag).Commit();
         public virtual void Dismiss() { if (IsAdded) FragmentManager.BeginTransaction().Remove(this).Commit(); }
+        /// <summary>As Android, the dialog is made before the fragment's view (OnCreateView sees Dialog).</summary>
+        internal override void BeforeCreateView() { if (ShowsDialog) Dialog = OnCreateDialog(null); }
         public override void OnActivityCreated(Bundle savedInstanceState)
         {
             base.OnActivityCreated(savedInstanceState);
             if (!ShowsDialog) return;
-            Dialog = OnCreateDialog(savedInstanceState);
+            Dialog ??= OnCreateDialog(savedInstanceState);
             if (View != null) Dialog.SetContentView(View);
             Dialog.SetCancelable(Cancelable);
             Dialog.DismissEvent += (s, e) => OnDismiss(Dialog);

@@ -115,6 +115,10 @@ namespace Brimeto.Ems.Bsi.Data
             crud.CreateTable<AreaEntity>();
             crud.CreateTable<CrsEntity>();
             crud.CreateTable<SiteEntity>();
+            // Customized sites are numbered from SiteEntity.StartID, above the ids of the CSD's own systems, which
+            // CrsManager.GetCrsById tells them apart by.
+            if (crud.ExecuteScalar<int>("SELECT COUNT(*) FROM sqlite_sequence WHERE name = ?", "Entity_Crs_Site") == 0)
+                crud.ExecuteScalar<int>("INSERT INTO sqlite_sequence (name, seq) VALUES (?, ?)", "Entity_Crs_Site", SiteEntity.StartID - 1);
             crud.CreateTable<DatumEntity>();
             crud.CreateTable<EllipsoidEntity>();
             crud.CreateTable<GeoidModelEntity>();

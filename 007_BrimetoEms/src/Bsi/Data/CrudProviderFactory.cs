@@ -114,10 +114,11 @@ namespace Brimeto.Ems.Bsi.Data
             crud.CreateTable<FeatureEntity>();
             crud.CreateTable<AreaEntity>();
             crud.CreateTable<CrsEntity>();
-            // Customized systems are told from the library's by their id (CrsManager.MinCustomizedId):
-            // a new site table numbers its rows from SiteEntity.StartID.
-            if (crud.CreateTable<SiteEntity>() == 1)
-                crud.ExecuteScalar<int>("insert into sqlite_sequence (name, seq) values (?, ?)", "Entity_Crs_Site", SiteEntity.StartID - 1);
+            crud.CreateTable<SiteEntity>();
+            // Customized sites are numbered from SiteEntity.StartID, above the ids of the CSD's own systems, which
+            // CrsManager.GetCrsById tells them apart by.
+            if (crud.ExecuteScalar<int>("SELECT COUNT(*) FROM sqlite_sequence WHERE name = ?", "Entity_Crs_Site") == 0)
+                crud.ExecuteScalar<int>("INSERT INTO sqlite_sequence (name, seq) VALUES (?, ?)", "Entity_Crs_Site", SiteEntity.StartID - 1);
             crud.CreateTable<DatumEntity>();
             crud.CreateTable<EllipsoidEntity>();
             crud.CreateTable<GeoidModelEntity>();

@@ -64,7 +64,8 @@ namespace Tests
             var job = jobs.Open(new NamePoco { Name = "J1" });
 
             var instrument = StartTotalStation();
-            Assert.True(instrument.Connect(PositionInstrumentType.TotalStation, device, InstrumentConnectionType.Bluetooth).Result);
+            // InstrumentConnectFragment passes the stored type: TS, as the main screen's switch stores it.
+            Assert.True(instrument.Connect(PositionInstrumentType.TS, device, InstrumentConnectionType.Bluetooth).Result);
             Assert.Equal(device.Name, instrument.GetSelectedDevice().Name);
             var survey = PlatBase.GetService<ITotalStationService>();
 
@@ -131,7 +132,7 @@ namespace Tests
         public void MeasuringAfterTheTotalStationIsDisconnected_GivesNoPoint()
         {
             var instrument = StartTotalStation();
-            Assert.True(instrument.Connect(PositionInstrumentType.TotalStation, device, InstrumentConnectionType.Bluetooth).Result);
+            Assert.True(instrument.Connect(PositionInstrumentType.TS, device, InstrumentConnectionType.Bluetooth).Result);
             var survey = PlatBase.GetService<ITotalStationService>();
             Assert.True(survey.IsReady);
 

@@ -247,6 +247,8 @@ namespace Android.Views
     {
         internal readonly List<View> Children = new List<View>();
         readonly Dictionary<int, View> byId = new Dictionary<int, View>();
+        /// <summary>The types of the views of an inflated layout file, by id.</summary>
+        internal readonly Dictionary<int, Type> LayoutTypes = new Dictionary<int, Type>();
         public ViewGroup(Context context) : base(context) { }
         public ViewGroup(Context context, IAttributeSet attrs) : base(context) { }
         public ViewGroup(Context context, IAttributeSet attrs, int defStyleAttr) : base(context) { }
@@ -278,7 +280,9 @@ namespace Android.Views
             if (id == NoId || id == 0) return null;
             // A view the code added itself keeps its type; one made here is remade as the asked type in its place.
             if (existing != null && !(byId.TryGetValue(id, out var mine) && mine == existing)) return null;
-            var made = Make<T>(Context);
+            Type layoutType = null;
+            for (var g = this; g != null && layoutType == null; g = g.Parent) g.LayoutTypes.TryGetValue(id, out layoutType);
+            var made = layoutType != null && typeof(T).IsAssignableFrom(layoutType) ? (T)Make(layoutType, Context) : Make<T>(Context);
             made.Id = id;
             if (existing != null)
             {
@@ -351,16 +355,24 @@ namespace Android.Views
             Type type = null;
             var name = Android.Content.Res.Resources.Instance.NameOf(resource, "Layout");
             var file = name == null || Android.App.AndroidHost.ResourceFolder == null ? null : System.IO.Path.Combine(Android.App.AndroidHost.ResourceFolder, "layout", name + ".xml");
+            System.Xml.Linq.XElement root = null;
             if (file != null && System.IO.File.Exists(file))
             {
-                var tag = System.Xml.Linq.XDocument.Load(file).Root.Name.LocalName;
-                type = tag.Contains('.') ? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(tag, false, true)).FirstOrDefault(t => t != null)
-                    : typeof(View).Assembly.GetType("Android.Widget." + tag) ?? typeof(View).Assembly.GetType("Android.Views." + tag);
+                root = System.Xml.Linq.XDocument.Load(file).Root;
+                type = TypeOf(root.Name.LocalName);
             }
             var v = type != null && typeof(View).IsAssignableFrom(type) ? ViewGroup.Make(type, context) : new Android.Widget.LinearLayout(context);
             if (v is Android.Widget.LinearLayout l) l.LayoutResource = resource;
+            // The layout's views with an id are made as the type their element names when looked up.
+            if (v is ViewGroup g && root != null)
+                foreach (var e in root.Descendants())
+                    if ((string)e.Attribute(System.Xml.Linq.XName.Get("id", "http://schemas.android.com/apk/res/android")) is string id && TypeOf(e.Name.LocalName) is Type t)
+                        g.LayoutTypes[Android.Content.Res.Resources.Instance.GetIdentifier(id.Substring(id.IndexOf('/') + 1), "Id", null)] = t;
             return v;
         }
+
+        static Type TypeOf(string tag) => tag.Contains('.') ? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(tag, false, true)).FirstOrDefault(t => t != null)
+            : typeof(View).Assembly.GetType("Android.Widget." + tag) ?? typeof(View).Assembly.GetType("Android.Views." + tag);
     }
 
     public class Window : Java.Lang.Object

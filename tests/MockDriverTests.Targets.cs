@@ -15,7 +15,7 @@ namespace Tests
             using (var sensor = ConnectMockSensor(TotalStationDriver, "BrimetoMockTS"))
             {
                 var targets = sensor.GetInterface<ISsiTargets>();
-                var target = targets.CreateTarget(TargetType.DirectReflection);
+                var target = targets.CreateTarget(TargetType.DirectReflex);
                 ((IDirectReflexTarget)target).UseLaserPointer = true;
                 targets.SetTarget(target);
 

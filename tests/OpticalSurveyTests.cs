@@ -7,6 +7,7 @@ using Brimeto.Ems;
 using Brimeto.Ems.Bsi.Sensors;
 using Brimeto.Ems.Bsi.Data;
 using Brimeto.Ems.Definition;
+using Brimeto.Ssi.Interfaces.TotalStation.Targets;
 using Xunit;
 
 namespace Tests
@@ -68,6 +69,12 @@ namespace Tests
             Assert.True(instrument.Connect(PositionInstrumentType.TS, device, InstrumentConnectionType.Bluetooth).Result);
             Assert.Equal(device.Name, instrument.GetSelectedDevice().Name);
             var survey = PlatBase.GetService<ITotalStationService>();
+            // Then InstrumentConnectFragment.SetTarget: the stored target type, by its name, is set on the instrument.
+            var targets = PlatBase.GetService<ITargetService>();
+            var kind = (TargetType)Enum.Parse(typeof(TargetType), targets.GetTarget().TargetType);
+            var prism = Assert.IsAssignableFrom<ITarget>(survey.CreateTarget(kind));
+            survey.SetTarget(prism);
+            Assert.Same(prism, survey.GetTarget());
 
             // StationSetupActivity: the station on a known point, backsight azimuth 30 degrees read
             // as 10 degrees, 20 C and 1013.25 hPa with the instrument's ppm parameters.
@@ -84,7 +91,6 @@ namespace Tests
             setup.StationCorrections.Pressure = 101325;
             Assert.Equal(ReturnCode.Configuration_Update_Sucessful, jobs.UpdateStationSetup(setup, job).Status);
             // The target screen: a prism 1.8 m high.
-            var targets = PlatBase.GetService<ITargetService>();
             var target = targets.GetTarget();
             target.TargetHight = 1.8;
             target.PrismConstant = 0;

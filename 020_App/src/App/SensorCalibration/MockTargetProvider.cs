@@ -51,9 +51,9 @@ namespace App.SensorCalibration
         {
             // Listed in increasing target complexity, as the summary requires; keep that order
             // when adding types.
-            yield return TargetType.DirectReflection;
-            yield return TargetType.Reflector;
-            yield return TargetType.AdvancedPrisms;
+            yield return TargetType.DirectReflex;
+            yield return TargetType.Prism;
+            yield return TargetType.PrismAdvanced;
         }
 
         /// <summary>
@@ -116,11 +116,11 @@ namespace App.SensorCalibration
 
             switch (targetType)
             {
-                case TargetType.DirectReflection:
+                case TargetType.DirectReflex:
                     return new DefaultDirectReflexTarget();
-                case TargetType.Reflector:
+                case TargetType.Prism:
                     return new DefaultPrismTarget();
-                case TargetType.AdvancedPrisms:
+                case TargetType.PrismAdvanced:
                     // Created in Single mode, so the timer reset only applies after the mode is
                     // changed to Multi.
                     return new DefaultPrismAdvancedTarget(

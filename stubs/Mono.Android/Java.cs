@@ -22,8 +22,9 @@ namespace Java.Lang
         public static implicit operator Object(bool v) => new Boolean(v);
         public static implicit operator Object(double v) => new Double(v);
         public static implicit operator Object(long v) => new Long(v);
-        public static explicit operator int(Object o) => o is Integer i ? i.Value : o is Long l ? (int)l.Value : throw new InvalidCastException();
-        public static explicit operator long(Object o) => o is Long l ? l.Value : o is Integer i ? i.Value : throw new InvalidCastException();
+        // As Xamarin's operators (Convert.ToInt32 and its kin), a null object converts to 0.
+        public static explicit operator int(Object o) => o is Integer i ? i.Value : o is Long l ? (int)l.Value : o == null ? 0 : throw new InvalidCastException();
+        public static explicit operator long(Object o) => o is Long l ? l.Value : o is Integer i ? i.Value : o == null ? 0 : throw new InvalidCastException();
         public static explicit operator bool(Object o) => o is Boolean b ? b.Value : throw new InvalidCastException();
         public static explicit operator double(Object o) => o is Double d ? d.Value : throw new InvalidCastException();
         public static explicit operator string(Object o) => o?.ToString();

@@ -337,8 +337,8 @@ namespace Android.Views
         public Context Context => context;
         public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
         /// <summary>
-        /// Makes the layout's root view: of the type its file names (layout/NAME.xml in the resource folder, when
-        /// present), else a LinearLayout. Its child views appear as they are looked up by id.
+        /// Makes the layout's views as its file names them (layout/NAME.xml in the resource folder, when present: each
+        /// element's type, id and text, children inside), else a LinearLayout. Other views appear as they are looked up by id.
         /// </summary>
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
@@ -348,17 +348,26 @@ namespace Android.Views
         }
         View RootOf(int resource)
         {
-            Type type = null;
             var name = Android.Content.Res.Resources.Instance.NameOf(resource, "Layout");
             var file = name == null || Android.App.AndroidHost.ResourceFolder == null ? null : System.IO.Path.Combine(Android.App.AndroidHost.ResourceFolder, "layout", name + ".xml");
-            if (file != null && System.IO.File.Exists(file))
-            {
-                var tag = System.Xml.Linq.XDocument.Load(file).Root.Name.LocalName;
-                type = tag.Contains('.') ? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(tag, false, true)).FirstOrDefault(t => t != null)
-                    : typeof(View).Assembly.GetType("Android.Widget." + tag) ?? typeof(View).Assembly.GetType("Android.Views." + tag);
-            }
-            var v = type != null && typeof(View).IsAssignableFrom(type) ? ViewGroup.Make(type, context) : new Android.Widget.LinearLayout(context);
+            var v = (file != null && System.IO.File.Exists(file) ? FromXml(System.Xml.Linq.XDocument.Load(file).Root) : null) ?? new Android.Widget.LinearLayout(context);
             if (v is Android.Widget.LinearLayout l) l.LayoutResource = resource;
+            return v;
+        }
+        View FromXml(System.Xml.Linq.XElement e)
+        {
+            var tag = e.Name.LocalName;
+            var type = tag.Contains('.') ? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(tag, false, true)).FirstOrDefault(t => t != null)
+                : typeof(View).Assembly.GetType("Android.Widget." + tag) ?? typeof(View).Assembly.GetType("Android.Views." + tag);
+            if (type == null || !typeof(View).IsAssignableFrom(type)) return null;
+            var v = ViewGroup.Make(type, context);
+            System.Xml.Linq.XNamespace android = "http://schemas.android.com/apk/res/android";
+            var res = Android.Content.Res.Resources.Instance;
+            var id = (string)e.Attribute(android + "id");
+            if (id != null) v.Id = res.GetIdentifier(id.Substring(id.IndexOf('/') + 1), "id", null);
+            var text = (string)e.Attribute(android + "text");
+            if (text != null && v is Android.Widget.TextView t) t.Text = text.StartsWith("@string/") ? res.GetString(res.GetIdentifier(text.Substring(8), "string", null)) : text;
+            if (v is ViewGroup g) foreach (var c in e.Elements()) if (FromXml(c) is View child) g.AddView(child);
             return v;
         }
     }

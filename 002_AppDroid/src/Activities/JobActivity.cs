@@ -1110,7 +1110,7 @@ namespace App.Droid.Activities
                             {
                                 // Defaut: north azimuth 
                                 var tempJobNamePoco = PlateauService.jobService.GetJobLastOpened();
-                                if (tempJobNamePoco == null)
+                                if (tempJobNamePoco.IsNullNamePoco())
                                 {
                                     SelectedAzimuthTypeItem = this.Resources.GetString(Resource.String.atom_title_north_azimuth);
                                 }

@@ -93,6 +93,23 @@ namespace Tests
             Assert.False(stored.VersionNo >= 13);
         }
 
+        // Job 3: JobActivity opened on a job loads its settings only when GetJobInfo reports success;
+        // JobManageActivity then closes and deletes it.
+        [Fact]
+        public void Job_CreatedThenReopened_LoadsItsSettings_ClosesAndDeletes()
+        {
+            NewJob("J3", "UTM", "32 North");
+            var opened = RestartWithLastJob();
+            var info = S<IJobService>().GetJobInfo(opened);
+            Assert.True(info.Status.IsSuccess());
+            Assert.Equal(("J3", "32 North"), (info.Name, info.CoordSys.ZoneName));
+
+            Assert.True(S<IJobService>().CloseActiveJob());
+            Assert.Null(S<IJobService>().GetActiveJob());
+            Assert.True(S<IJobService>().Delete(info));
+            Assert.Empty(S<IJobService>().List());
+        }
+
         // Job 4: CoordSysActivity with its datum fragment (typed seven parameters are stored
         // reversed) and projection fragment (defaults of the type), then edit and delete from
         // ManageCoordSysActivity.

@@ -196,6 +196,7 @@ namespace App.Services.Services
                     if (retVal != null)
                     {
                         retVal.UpdateTime = temp.Item2;
+                        retVal.Status = ReturnCode.Ok;
                     }
                     return retVal;
                 }

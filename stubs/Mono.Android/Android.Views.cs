@@ -288,7 +288,13 @@ namespace Android.Views
                 parent.RemoveView(existing);
                 parent.AddView(made, index);
             }
-            else AddView(made);
+            else
+            {
+                // It sits in a row of its own, as a layout's views do, so hiding its parent hides that row only.
+                var row = new Android.Widget.TableRow(Context);
+                row.AddView(made);
+                AddView(row);
+            }
             byId[id] = made;
             return made;
         }

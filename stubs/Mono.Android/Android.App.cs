@@ -55,7 +55,7 @@ namespace Android.App
 
     /// <summary>
     /// An activity as the host runs it: AndroidHost creates it and calls OnCreate, OnStart, OnResume ... in Android's order.
-    /// FindViewById gives, per id, one view of the asked type (created on first lookup); no layout is inflated.
+    /// FindViewById gives, per id, the view its layout file made, else one view of the asked type (created on first lookup).
     /// </summary>
     public class Activity : ContextThemeWrapper
     {
@@ -133,10 +133,10 @@ namespace Android.App
         public virtual void OnDetachedFromWindow() { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
 
-        public virtual void SetContentView(int layoutResID) { ContentLayout = layoutResID; }
+        public virtual void SetContentView(int layoutResID) { ContentLayout = layoutResID; if (LayoutInflater.FromFile(layoutResID) is View v) SetContentView(v); }
         public virtual void SetContentView(View view) { content.RemoveAllViews(); content.AddView(view); }
         public virtual void SetContentView(View view, ViewGroup.LayoutParams p) => SetContentView(view);
-        /// <summary>The layout id given to SetContentView (not inflated).</summary>
+        /// <summary>The layout id given to SetContentView (inflated when its file is in the resource folder).</summary>
         public int ContentLayout { get; private set; }
 
         public T FindViewById<T>(int id) where T : View => content.FindViewById<T>(id);

@@ -354,11 +354,16 @@ namespace Android.Views
         }
         View RootOf(int resource)
         {
-            var name = Android.Content.Res.Resources.Instance.NameOf(resource, "Layout");
-            var file = name == null || Android.App.AndroidHost.ResourceFolder == null ? null : System.IO.Path.Combine(Android.App.AndroidHost.ResourceFolder, "layout", name + ".xml");
-            var v = (file != null && System.IO.File.Exists(file) ? FromXml(System.Xml.Linq.XDocument.Load(file).Root) : null) ?? new Android.Widget.LinearLayout(context);
+            var v = FromFile(resource) ?? new Android.Widget.LinearLayout(context);
             if (v is Android.Widget.LinearLayout l) l.LayoutResource = resource;
             return v;
+        }
+        /// <summary>The views of layout/NAME.xml, or null when the resource folder holds no such file.</summary>
+        internal View FromFile(int resource)
+        {
+            var name = Android.Content.Res.Resources.Instance.NameOf(resource, "Layout");
+            var file = name == null || Android.App.AndroidHost.ResourceFolder == null ? null : System.IO.Path.Combine(Android.App.AndroidHost.ResourceFolder, "layout", name + ".xml");
+            return file != null && System.IO.File.Exists(file) ? FromXml(System.Xml.Linq.XDocument.Load(file).Root) : null;
         }
         View FromXml(System.Xml.Linq.XElement e)
         {

@@ -723,17 +723,17 @@ namespace App.Droid.Fragments
             }));
         }
 
-        public List<string> DatumTypeItems { get; set; }
+        public List<string> DatumTypeItems { get; set; } = new List<string>() { string.Empty };
 
-        public List<string> GlobalDatumEpsgIdItems { get; set; }
+        public List<string> GlobalDatumEpsgIdItems { get; set; } = new List<string>();
 
-        public List<string> EllipsoidTypeItems { get; set; }
+        public List<string> EllipsoidTypeItems { get; set; } = new List<string>() { string.Empty };
 
-        public List<string> MethodItems { get; set; }
+        public List<string> MethodItems { get; set; } = new List<string>();
 
-        public List<string> ShiftGridTypeItems { get; set; }
+        public List<string> ShiftGridTypeItems { get; set; } = new List<string>();
 
-        public List<string> GeoidTypeItems { get; set; }
+        public List<string> GeoidTypeItems { get; set; } = new List<string>();
 
         /// <summary>
         /// Selecting a datum by name also rebuilds the EPSG id list. The empty (user-defined) datum

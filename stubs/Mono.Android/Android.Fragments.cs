@@ -320,7 +320,7 @@ namespace Android.Support.V4.View
         internal event Action Changed;
     }
 
-    /// <summary>A pager: its current page's item is instantiated; changing the page raises PageSelected.</summary>
+    /// <summary>A pager: its current page's item and those within the offscreen limit are instantiated; changing the page raises PageSelected.</summary>
     public class ViewPager : ViewGroup
     {
         public ViewPager(Context context) : base(context) { }
@@ -329,16 +329,25 @@ namespace Android.Support.V4.View
         public PagerAdapter Adapter
         {
             get => adapter;
-            set { adapter = value; CurrentItem = 0; if (value != null && value.Count > 0) value.InstantiateItem(this, 0); }
+            set { adapter = value; CurrentItem = 0; if (value != null && value.Count > 0) Populate(); }
         }
         public int CurrentItem { get; private set; }
-        public int OffscreenPageLimit { get; set; } = 1;
+        int offscreenPageLimit = 1;
+        public int OffscreenPageLimit { get => offscreenPageLimit; set { offscreenPageLimit = Math.Max(1, value); if (adapter != null && adapter.Count > 0) Populate(); } }
+        /// <summary>As Android's pager: the current page's item, then those within the offscreen limit on either side.</summary>
+        void Populate()
+        {
+            adapter.InstantiateItem(this, CurrentItem);
+            for (int d = 1; d <= offscreenPageLimit; d++)
+                foreach (var i in new[] { CurrentItem - d, CurrentItem + d })
+                    if (i >= 0 && i < adapter.Count) adapter.InstantiateItem(this, i);
+        }
         public void SetCurrentItem(int item, bool smoothScroll)
         {
             if (adapter == null || item < 0 || item >= adapter.Count) return;
             bool changed = item != CurrentItem;
             CurrentItem = item;
-            adapter.InstantiateItem(this, item);
+            Populate();
             if (changed) PageSelected?.Invoke(this, new PageSelectedEventArgs(item));
         }
         public event EventHandler<PageSelectedEventArgs> PageSelected;

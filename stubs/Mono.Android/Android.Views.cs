@@ -247,8 +247,6 @@ namespace Android.Views
     {
         internal readonly List<View> Children = new List<View>();
         readonly Dictionary<int, View> byId = new Dictionary<int, View>();
-        /// <summary>The types of the views of an inflated layout file, by id.</summary>
-        internal readonly Dictionary<int, Type> LayoutTypes = new Dictionary<int, Type>();
         public ViewGroup(Context context) : base(context) { }
         public ViewGroup(Context context, IAttributeSet attrs) : base(context) { }
         public ViewGroup(Context context, IAttributeSet attrs, int defStyleAttr) : base(context) { }
@@ -280,9 +278,7 @@ namespace Android.Views
             if (id == NoId || id == 0) return null;
             // A view the code added itself keeps its type; one made here is remade as the asked type in its place.
             if (existing != null && !(byId.TryGetValue(id, out var mine) && mine == existing)) return null;
-            Type layoutType = null;
-            for (var g = this; g != null && layoutType == null; g = g.Parent) g.LayoutTypes.TryGetValue(id, out layoutType);
-            var made = layoutType != null && typeof(T).IsAssignableFrom(layoutType) ? (T)Make(layoutType, Context) : Make<T>(Context);
+            var made = Make<T>(Context);
             made.Id = id;
             if (existing != null)
             {
@@ -347,8 +343,8 @@ namespace Android.Views
         public Context Context => context;
         public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
         /// <summary>
-        /// Makes the layout's root view: of the type its file names (layout/NAME.xml in the resource folder, when
-        /// present), else a LinearLayout. Its child views appear as they are looked up by id.
+        /// Makes the layout's views as its file names them (layout/NAME.xml in the resource folder, when present: each
+        /// element's type, id and text, children inside), else a LinearLayout. Other views appear as they are looked up by id.
         /// </summary>
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
@@ -358,22 +354,29 @@ namespace Android.Views
         }
         View RootOf(int resource)
         {
-            Type type = null;
+            var v = FromFile(resource) ?? new Android.Widget.LinearLayout(context);
+            if (v is Android.Widget.LinearLayout l) l.LayoutResource = resource;
+            return v;
+        }
+        /// <summary>The views of layout/NAME.xml, or null when the resource folder holds no such file.</summary>
+        internal View FromFile(int resource)
+        {
             var name = Android.Content.Res.Resources.Instance.NameOf(resource, "Layout");
             var file = name == null || Android.App.AndroidHost.ResourceFolder == null ? null : System.IO.Path.Combine(Android.App.AndroidHost.ResourceFolder, "layout", name + ".xml");
-            System.Xml.Linq.XElement root = null;
-            if (file != null && System.IO.File.Exists(file))
-            {
-                root = System.Xml.Linq.XDocument.Load(file).Root;
-                type = TypeOf(root.Name.LocalName);
-            }
-            var v = type != null && typeof(View).IsAssignableFrom(type) ? ViewGroup.Make(type, context) : new Android.Widget.LinearLayout(context);
-            if (v is Android.Widget.LinearLayout l) l.LayoutResource = resource;
-            // The layout's views with an id are made as the type their element names when looked up.
-            if (v is ViewGroup g && root != null)
-                foreach (var e in root.Descendants())
-                    if ((string)e.Attribute(System.Xml.Linq.XName.Get("id", "http://schemas.android.com/apk/res/android")) is string id && TypeOf(e.Name.LocalName) is Type t)
-                        g.LayoutTypes[Android.Content.Res.Resources.Instance.GetIdentifier(id.Substring(id.IndexOf('/') + 1), "Id", null)] = t;
+            return file != null && System.IO.File.Exists(file) ? FromXml(System.Xml.Linq.XDocument.Load(file).Root) : null;
+        }
+        View FromXml(System.Xml.Linq.XElement e)
+        {
+            var type = TypeOf(e.Name.LocalName);
+            if (type == null || !typeof(View).IsAssignableFrom(type)) return null;
+            var v = ViewGroup.Make(type, context);
+            System.Xml.Linq.XNamespace android = "http://schemas.android.com/apk/res/android";
+            var res = Android.Content.Res.Resources.Instance;
+            var id = (string)e.Attribute(android + "id");
+            if (id != null) v.Id = res.GetIdentifier(id.Substring(id.IndexOf('/') + 1), "id", null);
+            var text = (string)e.Attribute(android + "text");
+            if (text != null && v is Android.Widget.TextView t) t.Text = text.StartsWith("@string/") ? res.GetString(res.GetIdentifier(text.Substring(8), "string", null)) : text;
+            if (v is ViewGroup g) foreach (var c in e.Elements()) if (FromXml(c) is View child) g.AddView(child);
             return v;
         }
 

@@ -262,25 +262,45 @@ namespace Tests
                 Assert.Equal("P" + i, S<IDataService>().ListPointsOfJob(job, false, coordSys.DefaultCrs, FeatureFlag.All, sources[i], 0, 100).Single().Name);
         }
 
-        // Job 17's arcs: each label of DefineLineActivity's arc spinner parses (GetArcType) to
-        // the kind whose inputs the screen then shows and checks: center point, radius, arc point.
-        [Fact]
-        public void ArcSpinnerLabels_ParseToTheKindOfTheInputsTheyShow()
+        // The labels of a screen's spinner read through the app's resources, as its parser gets them.
+        private static T[] ParseLabels<T>(Func<Android.Content.Res.Resources, string, T> parse, params int[] labels)
         {
             Android.App.AndroidHost.ResourceFolder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
             Android.App.AndroidHost.ResourceClass = typeof(App.Droid.Resource);
             try
             {
                 var r = Android.Content.Res.Resources.System;
-                var labels = new[] { App.Droid.Resource.String.define_lines_arctype_straight_label, App.Droid.Resource.String.define_lines_arctype_center_label, App.Droid.Resource.String.define_lines_arctype_chord_label };
-                Assert.Equal(new[] { ArcType.TwoPointsAndCenterPoints, ArcType.TwoPointsAndRadius, ArcType.ThreePoints },
-                    labels.Select(id => App.Droid.Methods.AtomTypeParseMethods.GetArcType(r, r.GetString(id))));
+                return labels.Select(id => parse(r, r.GetString(id))).ToArray();
             }
             finally
             {
                 Android.App.AndroidHost.ResourceFolder = null;
                 Android.App.AndroidHost.ResourceClass = null;
             }
+        }
+
+        // Job 17's arcs: each label of DefineLineActivity's arc spinner parses (GetArcType) to
+        // the kind whose inputs the screen then shows and checks: center point, radius, arc point.
+        [Fact]
+        public void ArcSpinnerLabels_ParseToTheKindOfTheInputsTheyShow()
+        {
+            Assert.Equal(new[] { ArcType.TwoPointsAndCenterPoints, ArcType.TwoPointsAndRadius, ArcType.ThreePoints },
+                ParseLabels(App.Droid.Methods.AtomTypeParseMethods.GetArcType, App.Droid.Resource.String.define_lines_arctype_straight_label,
+                    App.Droid.Resource.String.define_lines_arctype_center_label, App.Droid.Resource.String.define_lines_arctype_chord_label));
+        }
+
+        // Job 19: the labels of the alignment screens' type spinners parse to the kinds
+        // AlignmentHorizontalIntersectionFragment and AlignmentVerticalFragment check and RoadService
+        // computes (a start point first, a top or end point last).
+        [Fact]
+        public void AlignmentElementSpinnerLabels_ParseToStartIntersectionAndEnd()
+        {
+            Assert.Equal(new[] { AlignmentHorizontalIntersectionPointType.StartPoint, AlignmentHorizontalIntersectionPointType.PIPoint, AlignmentHorizontalIntersectionPointType.EndPoint },
+                ParseLabels(App.Droid.Methods.AtomTypeParseMethods.GetAlignmentHorizontalIntersectionPointType, App.Droid.Resource.String.Alignment_Horizontal_StartPoint,
+                    App.Droid.Resource.String.Alignment_Horizontal_PIPoint, App.Droid.Resource.String.Alignment_Horizontal_EndPoint));
+            Assert.Equal(new[] { AlignmentVerticalElementType.GradeElem, AlignmentVerticalElementType.SymParabolaElem, AlignmentVerticalElementType.TopElem },
+                ParseLabels(App.Droid.Methods.AtomTypeParseMethods.GetAlignmentVerticalElementType, App.Droid.Resource.String.vertical_type_drade,
+                    App.Droid.Resource.String.vertical_type_parabola_symetric, App.Droid.Resource.String.vertical_type_top));
         }
     }
 }

@@ -6,11 +6,11 @@ namespace App.Services.Roads {
         StartPoint,
         IntersectionPoint,
         EndPoint,
-        // The app's names: PI is an intersection point; None and NPI (a point that is no PI) are kinds
-        // of their own.
+        // The app's names: PI is an intersection point. The point screen's type parser gives its
+        // start point as None and its end point as NPI (a point that is no PI).
         PI = IntersectionPoint,
         PIPoint = IntersectionPoint,
-        None = EndPoint + 1,
-        NPI
+        None = StartPoint,
+        NPI = EndPoint
     }
 }

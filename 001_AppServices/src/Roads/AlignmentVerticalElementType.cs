@@ -8,8 +8,8 @@ namespace App.Services.Roads {
         IntersectionPoint,
         EndPoint,
         // The app's element names: the first element is the grade, the last the top (PVI), and a
-        // parabola between them is an intersection point with a curve radius. A circular vertical curve
-        // is a kind of its own.
+        // parabola between them is an intersection point with a curve radius. The element screen's
+        // type parser gives its third kind, the top, as Circular.
         Grade = StartPoint,
         GradeElem = StartPoint,
         Parabolic = IntersectionPoint,
@@ -17,6 +17,6 @@ namespace App.Services.Roads {
         SymParabolaElem = IntersectionPoint,
         TopElem = EndPoint,
         PVI = EndPoint,
-        Circular
+        Circular = EndPoint
     }
 }

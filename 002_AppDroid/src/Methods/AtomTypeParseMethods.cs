@@ -1243,20 +1243,19 @@ namespace App.Droid.Methods
         }
 
         /// <summary>
-        /// Zone_Horizontal is the text for Grade. The same resource also stands for
-        /// AlignmentHorizontalIntersectionPointType.None, so each text is only meaningful within
-        /// its own method pair. Null and unknown texts give Grade.
+        /// The texts are the labels of AlignmentVerticalFragment's type spinner: grade, symmetric
+        /// parabola and top (given as Circular). Null and unknown texts give Grade.
         /// </summary>
         public static App.Services.Roads.AlignmentVerticalElementType GetAlignmentVerticalElementType(this Resources rscs, string type)
         {
             if (null == type)
                 return App.Services.Roads.AlignmentVerticalElementType.Grade;
 
-            if (type == rscs.GetString(Resource.String.Zone_Horizontal))
+            if (type == rscs.GetString(Resource.String.vertical_type_drade))
                 return App.Services.Roads.AlignmentVerticalElementType.Grade;
-            else if (type == rscs.GetString(Resource.String.Zone_CurveCircle))
+            else if (type == rscs.GetString(Resource.String.vertical_type_top))
                 return App.Services.Roads.AlignmentVerticalElementType.Circular;
-            else if (type == rscs.GetString(Resource.String.Zone_Parabola))
+            else if (type == rscs.GetString(Resource.String.vertical_type_parabola_symetric))
                 return App.Services.Roads.AlignmentVerticalElementType.Parabolic;
 
             return App.Services.Roads.AlignmentVerticalElementType.Grade;
@@ -1268,29 +1267,29 @@ namespace App.Droid.Methods
         public static string GetAlignmentVerticalElementTypeString(Resources rscs, App.Services.Roads.AlignmentVerticalElementType type)
         {
             if (App.Services.Roads.AlignmentVerticalElementType.Grade == type)
-                return rscs.GetString(Resource.String.Zone_Horizontal);
+                return rscs.GetString(Resource.String.vertical_type_drade);
             else if (App.Services.Roads.AlignmentVerticalElementType.Circular == type)
-                return rscs.GetString(Resource.String.Zone_CurveCircle);
+                return rscs.GetString(Resource.String.vertical_type_top);
             else if (App.Services.Roads.AlignmentVerticalElementType.Parabolic == type)
-                return rscs.GetString(Resource.String.Zone_Parabola);
-            return rscs.GetString(Resource.String.Zone_Horizontal);
+                return rscs.GetString(Resource.String.vertical_type_parabola_symetric);
+            return rscs.GetString(Resource.String.vertical_type_drade);
         }
 
         /// <summary>
-        /// Null and unknown texts both give None. The resource texts reused here (Zone_Horizontal,
-        /// Zone_Parabola) must stay paired with the same enum values in the String method below, or
-        /// a round trip will change the value.
+        /// Null and unknown texts both give None. The texts are the labels of
+        /// AlignmentHorizontalIntersectionFragment's type spinner, paired with the same enum values
+        /// in the String method below, or a round trip would change the value.
         /// </summary>
         public static App.Services.Roads.AlignmentHorizontalIntersectionPointType GetAlignmentHorizontalIntersectionPointType(this Resources rscs, string type)
         {
             if (null == type)
                 return App.Services.Roads.AlignmentHorizontalIntersectionPointType.None;
 
-            if (type == rscs.GetString(Resource.String.Zone_Horizontal))
+            if (type == rscs.GetString(Resource.String.Alignment_Horizontal_StartPoint))
                 return App.Services.Roads.AlignmentHorizontalIntersectionPointType.None;
-            else if (type == rscs.GetString(Resource.String.Zone_Products))
+            else if (type == rscs.GetString(Resource.String.Alignment_Horizontal_PIPoint))
                 return App.Services.Roads.AlignmentHorizontalIntersectionPointType.PI;
-            else if (type == rscs.GetString(Resource.String.Zone_Parabola))
+            else if (type == rscs.GetString(Resource.String.Alignment_Horizontal_EndPoint))
                 return App.Services.Roads.AlignmentHorizontalIntersectionPointType.NPI;
             return App.Services.Roads.AlignmentHorizontalIntersectionPointType.None;
         }
@@ -1301,12 +1300,12 @@ namespace App.Droid.Methods
         public static string GetAlignmentHorizontalIntersectionPointTypeString(this Resources rscs, App.Services.Roads.AlignmentHorizontalIntersectionPointType type)
         {
             if (App.Services.Roads.AlignmentHorizontalIntersectionPointType.None == type)
-                return rscs.GetString(Resource.String.Zone_Horizontal);
+                return rscs.GetString(Resource.String.Alignment_Horizontal_StartPoint);
             else if (App.Services.Roads.AlignmentHorizontalIntersectionPointType.PI == type)
-                return rscs.GetString(Resource.String.Zone_Products);
+                return rscs.GetString(Resource.String.Alignment_Horizontal_PIPoint);
             else if (App.Services.Roads.AlignmentHorizontalIntersectionPointType.NPI == type)
-                return rscs.GetString(Resource.String.Zone_Parabola);
-            return rscs.GetString(Resource.String.Zone_Horizontal);
+                return rscs.GetString(Resource.String.Alignment_Horizontal_EndPoint);
+            return rscs.GetString(Resource.String.Alignment_Horizontal_StartPoint);
         }
 
         /// <summary>

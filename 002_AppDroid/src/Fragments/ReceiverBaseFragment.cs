@@ -649,9 +649,9 @@ namespace App.Droid.Fragments
                 {
                     // Grid and XYZ are derived from the saved latitude, longitude and height, so
                     // they always match the stored geographic site.
-                    crs.Transform(CoordinateTypes.LAT_LON_ELEVATION, configPoco.baseConfig.Latitude, configPoco.baseConfig.Longitude,
+                    crs.Transform(CoordinateTypes.ReferenceGlobalLLH, configPoco.baseConfig.Latitude, configPoco.baseConfig.Longitude,
                        configPoco.baseConfig.Height, CoordinateTypes.NORTH_EAST_ELEVATION, out northTemp, out eastTemp, out elevationTemp);
-                    crs.Transform(CoordinateTypes.LAT_LON_ELEVATION, configPoco.baseConfig.Latitude, configPoco.baseConfig.Longitude,
+                    crs.Transform(CoordinateTypes.ReferenceGlobalLLH, configPoco.baseConfig.Latitude, configPoco.baseConfig.Longitude,
                         configPoco.baseConfig.Height, CoordinateTypes.XYZ, out xTemp, out yTemp, out zTemp);
                 }
 
@@ -1659,7 +1659,7 @@ namespace App.Droid.Fragments
                     // after the height adjustment. Running it first would put the ECEF point at
                     // the antenna instead of the mark.
                     double[] xyz = PlateauService.coordSysService.Transform(PlateauService.coordSysService.DefaultCrs, new double[] { pointLoad.Latitude, pointLoad.Longitude, pointLoad.Height },
-                    CoordinateTypes.LAT_LON_ELEVATION, CoordinateTypes.XYZ);
+                    CoordinateTypes.ReferenceGlobalLLH, CoordinateTypes.XYZ);
                     pointLoad.X = xyz[0];
                     pointLoad.Y = xyz[1];
                     pointLoad.Z = xyz[2];
@@ -1689,7 +1689,7 @@ namespace App.Droid.Fragments
                         if (isGridCoor)
                         {
                             double[] grid = PlateauService.coordSysService.Transform(crs, new double[] { pointLoad.Latitude, pointLoad.Longitude, pointLoad.Height },
-                            CoordinateTypes.LAT_LON_ELEVATION, CoordinateTypes.NORTH_EAST_ELEVATION);
+                            CoordinateTypes.ReferenceGlobalLLH, CoordinateTypes.NORTH_EAST_ELEVATION);
                             pointLoad.North = grid[0];
                             pointLoad.East = grid[1];
                             pointLoad.Elevation = grid[2];

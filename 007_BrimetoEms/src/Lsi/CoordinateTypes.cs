@@ -18,7 +18,6 @@ namespace Brimeto.Ems.Lsi
         OrientatedNEE = 9,
         Itrf08XYZ = 10,
         Itrf08LLH = 11,
-        LAT_LON_ELEVATION = LocalLLE,
         NORTH_EAST_ELEVATION = OrientatedNEE,
         // The app's names for the kinds the coordinate engine transforms. The engine has no ground
         // plane, so ground north/east reads as grid. The names of latitude/longitude kinds hold

@@ -227,5 +227,18 @@ namespace Tests
             Assert.Equal((DistanceType.us_ft, 3, 0.02), (stored.Unit.Length, stored.DecimalCount.Distance, stored.Precision.HPrecision));
             Assert.Equal(LanguageList.French, S<IUtilService>().GetLanguage().Language);
         }
+
+        // Job 5's duplicate check: SiteCalibrationActivity refuses a pair whose measured position
+        // is a stored pair's, comparing latitude/longitude positions as earth-centred XYZ.
+        [Fact]
+        public void SiteCalibration_AMeasuredPositionTwice_IsSeenAsTheSamePoint()
+        {
+            App.Droid.Utils.PlateauService.coordSysService = S<ICoordSysService>();
+            var screen = new App.Droid.Activities.SiteCalibrationActivity();
+            var close = screen.GetType().GetMethod("IsPointClose", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            PointPoco At(double lat) => new PointPoco { Latitude = lat, Longitude = 16.75, Height = 120, CoordinateType = CoordinateType.LLH };
+            Assert.True((bool)close.Invoke(screen, new object[] { At(52.25), At(52.25) }));
+            Assert.False((bool)close.Invoke(screen, new object[] { At(52.25), At(52.2501) }));
+        }
     }
 }

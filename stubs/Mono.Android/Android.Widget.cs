@@ -589,7 +589,7 @@ namespace Android.Widget
         public int Width { get; set; }
         public int Height { get; set; }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable d) { }
-        public void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) => IsShowing = true;
+        public void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) { IsShowing = true; if (!Android.App.AndroidHost.Popups.Contains(this)) Android.App.AndroidHost.Popups.Add(this); }
         public void Dismiss() { if (!IsShowing) return; IsShowing = false; DismissEvent?.Invoke(this, EventArgs.Empty); }
         public void Update() { }
         public bool Touchable { get; set; } = true;

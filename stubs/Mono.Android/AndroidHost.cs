@@ -259,6 +259,8 @@ namespace Android.App
         public static List<Dialog> Dialogs { get; } = new List<Dialog>();
         public static Dialog LastDialog => Dialogs.LastOrDefault(d => d.IsShowing) ?? Dialogs.LastOrDefault();
         public static List<string> Toasts { get; } = new List<string>();
+        /// <summary>Popup windows shown, oldest first (their content views are where a user taps).</summary>
+        public static List<Android.Widget.PopupWindow> Popups { get; } = new List<Android.Widget.PopupWindow>();
 
         // ---- broadcasts ----
 
@@ -277,7 +279,7 @@ namespace Android.App
         public static void Reset()
         {
             lock (gate) { queue.Clear(); receivers.Clear(); }
-            stack.Clear(); Dialogs.Clear(); Toasts.Clear(); UnresolvedIntents.Clear();
+            stack.Clear(); Dialogs.Clear(); Popups.Clear(); Toasts.Clear(); UnresolvedIntents.Clear();
             application = null; Now = 0; loopThread = -1; firstActivity = null;
         }
     }

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using Android.App;
 using Android.Content.PM;
 using Android.Widget;
-using App.Droid.CustomViews;
 using App.Droid.Methods;
 using App.Droid.Utils;
 using App.Services.Poco;
@@ -25,31 +24,21 @@ namespace App.Droid.Activities
     /// IImportExportService.ExportStringAsync.
     /// </summary>
     [Activity(Label = "ExportStaticReportActivity", Icon = "@drawable/ic_action_atom", ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = UIHelperCreator.connguration)]
-    public class ExportStaticReportActivity : AtomBaseActivity
+    public class ExportStaticReportActivity : ImportExportFileBaseActivity
     {
-        private const string Ext = "*.jsg";
-
         private EditText fileName;
         private Spinner unitDistance;
-        private Button startExport;
-        private ImageView exportExpand;
-        private ImportExportFileListView fileList;
         private ArrayAdapter<string> unitDistanceAdapter;
-        private ProgressDialogView progress;
 
         public List<string> DistanceItems { get; set; } = new List<string>();
+
+        protected override ImportExport FileListType => ImportExport.Export;
+        protected override string Ext => "*.jsg";
+        protected override int TitleId => Resource.String.exportJsg;
 
         protected override void SetContentView()
         {
             SetContentView(Resource.Layout.export_static_report_activity);
-        }
-
-        protected override void OnResume()
-        {
-            base.OnResume();
-            if (ActionBar != null)
-                AtomActionBarMethods.SetTitle(ActionBar, Resources.GetString(Resource.String.exportJsg), PlateauService.jobService.ActiveJob);
-            fileList.ListFiles(Ext);
         }
 
         protected override void FindViews()
@@ -59,14 +48,12 @@ namespace App.Droid.Activities
             unitDistanceAdapter = new ArrayAdapter<string>(this, Resource.Layout.SpinnerAdapter, DistanceItems);
             unitDistanceAdapter.SetDropDownViewResource(Resource.Layout.SpinnerDropdownAdapter);
             unitDistance.Adapter = unitDistanceAdapter;
-            startExport = BaseViewMethods.FindViewById<Button>(viewList, this, Resource.Id.export_static_report_start_export);
-            exportExpand = BaseViewMethods.FindViewById<ImageView>(viewList, this, Resource.Id.export_static_report_export_expand);
-            fileList = BaseViewMethods.FindViewById<ImportExportFileListView>(viewList, this, Resource.Id.export_static_report_file_list);
+            FindFileViews(Resource.Id.export_static_report_start_export, Resource.Id.export_static_report_export_expand, Resource.Id.export_static_report_file_list);
         }
 
         protected override void InitFields()
         {
-            progress = new ProgressDialogView(this, Resource.String.ProgressWait);
+            base.InitFields();
             DistanceItems.CollectionViewClear(unitDistanceAdapter);
             DistanceItems.CollectionViewAdd(unitDistanceAdapter, Resources.GetString(Resource.String.unit_meter));
             DistanceItems.CollectionViewAdd(unitDistanceAdapter, Resources.GetString(Resource.String.unit_feet));
@@ -75,10 +62,9 @@ namespace App.Droid.Activities
 
         protected override void InitConfig()
         {
+            base.InitConfig();
             try
             {
-                fileList.ImportExportType = ImportExport.Export;
-                fileList.ListFiles(Ext);
                 var systemSettingPoco = PlateauService.systemSettingService.Open();
                 unitDistance.SetSpinnerSelection(DistanceItems.GetConstIndex(systemSettingPoco?.Unit == null ? DistanceItems[0] : AtomTypeParseMethods.GetLengthString(Resources, systemSettingPoco.Unit.Length)));
             }
@@ -88,25 +74,13 @@ namespace App.Droid.Activities
             }
         }
 
-        protected override void InitViews()
-        {
-            startExport.Click += startExport_Click;
-            exportExpand.Click += ExportExpand_Click;
-        }
-
-        protected override void DestroyEvents()
-        {
-            if (startExport != null) startExport.Click -= startExport_Click;
-            if (exportExpand != null) exportExpand.Click -= ExportExpand_Click;
-        }
-
         protected override void DestroyObjects()
         {
+            base.DestroyObjects();
             unitDistanceAdapter.DisposeAdapter();
-            if (progress != null) progress.Dismiss();
         }
 
-        private void startExport_Click(object sender, EventArgs e)
+        protected override void Start_Click(object sender, EventArgs e)
         {
             try
             {
@@ -161,15 +135,6 @@ namespace App.Droid.Activities
             report.AppendLine("measureMethod=" + poco.measureMethodOriginal);
             report.AppendLine("occupationTime=" + poco.occupationTime.ToString(CultureInfo.InvariantCulture));
             report.AppendLine("logFile=" + poco.logFile);
-        }
-
-        private void ExportExpand_Click(object sender, EventArgs e)
-        {
-            AtomViewMethods.GetImportExportFileSystemInfo(this, (ImageView)sender, (t) =>
-            {
-                fileList.SetPath(t);
-                fileList.ListFiles(Ext);
-            }, ImportExport.Export);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace App.Droid.Activities
     /// AutoCAD DXF, as ExportSurveyDataParam.exportPointType says.
     /// </summary>
     [Activity(Label = "ExportSurveyDataActivity", Icon = "@drawable/ic_action_atom", ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = UIHelperCreator.connguration)]
-    public class ExportSurveyDataActivity : AppBaseActivity
+    public class ExportSurveyDataActivity : ExportPointBaseActivity
     {
         private ExportSurveyDataParam param;
         private JobPoco jobPoco;
@@ -146,7 +146,7 @@ namespace App.Droid.Activities
 
                 // Only text exports choose a file type and a template; DXF alone has a version,
                 // and the angle unit only matters to text.
-                bool isText = param.exportPointType == ExportSurveyData.txt_csv;
+                bool isText = !IsHideFileTypeAndTemplate(param.exportPointType);
                 ((Android.Views.View)fileType.Parent).Visibility = BaseViewMethods.GetVisblility(isText);
                 ((Android.Views.View)template.Parent).Visibility = BaseViewMethods.GetVisblility(isText);
                 ((Android.Views.View)unitAngle.Parent).Visibility = BaseViewMethods.GetVisblility(isText);

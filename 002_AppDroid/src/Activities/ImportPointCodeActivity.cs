@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Android.App;
 using Android.Content.PM;
 using Android.Widget;
-using App.Droid.CustomViews;
 using App.Droid.Methods;
 using App.Droid.Utils;
 using App.Services.Poco;
@@ -17,71 +16,31 @@ namespace App.Droid.Activities
     /// joined by commas) and adds the new ones to the active job's point codes.
     /// </summary>
     [Activity(Label = "ImportPointCodeActivity", Icon = "@drawable/ic_action_atom", ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = UIHelperCreator.connguration)]
-    public class ImportPointCodeActivity : AtomBaseActivity
+    public class ImportPointCodeActivity : ImportExportFileBaseActivity
     {
-        private Button startImport;
-        private ImageView importExpand;
-        private ImportExportFileListView fileList;
         private JobPoco jobPoco;
-        private ProgressDialogView progress;
+
+        protected override ImportExport FileListType => ImportExport.Import;
+        protected override string Ext => FileExt.txt;
+        protected override int TitleId => Resource.String.import_point_code;
 
         protected override void SetContentView()
         {
             SetContentView(Resource.Layout.import_point_code_activity);
         }
 
-        protected override void OnResume()
-        {
-            base.OnResume();
-            if (ActionBar != null)
-                AtomActionBarMethods.SetTitle(ActionBar, Resources.GetString(Resource.String.import_point_code), PlateauService.jobService.ActiveJob);
-            fileList.ListFiles(FileExt.txt);
-        }
-
         protected override void FindViews()
         {
-            startImport = BaseViewMethods.FindViewById<Button>(viewList, this, Resource.Id.import_point_code_start_import);
-            importExpand = BaseViewMethods.FindViewById<ImageView>(viewList, this, Resource.Id.import_point_code_import_expand);
-            fileList = BaseViewMethods.FindViewById<ImportExportFileListView>(viewList, this, Resource.Id.import_point_code_file_list);
-        }
-
-        protected override void InitFields()
-        {
-            progress = new ProgressDialogView(this, Resource.String.ProgressWait);
+            FindFileViews(Resource.Id.import_point_code_start_import, Resource.Id.import_point_code_import_expand, Resource.Id.import_point_code_file_list);
         }
 
         protected override void InitConfig()
         {
-            try
-            {
-                fileList.ImportExportType = ImportExport.Import;
-                fileList.ListFiles(FileExt.txt);
-                jobPoco = PlateauService.jobService.GetActiveJob();
-            }
-            catch (Exception ex)
-            {
-                this.Logger().Error(ex.ToString());
-            }
+            base.InitConfig();
+            jobPoco = PlateauService.jobService.GetActiveJob();
         }
 
-        protected override void InitViews()
-        {
-            startImport.Click += startImport_Click;
-            importExpand.Click += ImportExpand_Click;
-        }
-
-        protected override void DestroyEvents()
-        {
-            if (startImport != null) startImport.Click -= startImport_Click;
-            if (importExpand != null) importExpand.Click -= ImportExpand_Click;
-        }
-
-        protected override void DestroyObjects()
-        {
-            if (progress != null) progress.Dismiss();
-        }
-
-        private void startImport_Click(object sender, EventArgs e)
+        protected override void Start_Click(object sender, EventArgs e)
         {
             try
             {
@@ -120,15 +79,6 @@ namespace App.Droid.Activities
                 this.Logger().Error(ex.ToString());
                 BasePopupMethods.AlertOK(this, Resource.String.import_point_code_failed);
             }
-        }
-
-        private void ImportExpand_Click(object sender, EventArgs e)
-        {
-            AtomViewMethods.GetImportExportFileSystemInfo(this, (ImageView)sender, (t) =>
-            {
-                fileList.SetPath(t);
-                fileList.ListFiles(FileExt.txt);
-            }, ImportExport.Import);
         }
     }
 }

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Android.App;
 using Android.Content.PM;
 using Android.Widget;
-using App.Droid.CustomViews;
 using App.Droid.Methods;
 using App.Droid.Utils;
 using App.Services.Utils;
@@ -18,71 +17,26 @@ namespace App.Droid.Activities
     /// defined.
     /// </summary>
     [Activity(Label = "ImportRxlActivity", Icon = "@drawable/ic_action_atom", ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = UIHelperCreator.connguration)]
-    public class ImportRxlActivity : AtomBaseActivity
+    public class ImportRxlActivity : ImportExportFileBaseActivity
     {
         private EditText roadName;
-        private Button startImport;
-        private ImageView importExpand;
-        private ImportExportFileListView fileList;
-        private ProgressDialogView progress;
+
+        protected override ImportExport FileListType => ImportExport.Import;
+        protected override string Ext => FileExt.rxl;
+        protected override int TitleId => Resource.String.import_rxl;
 
         protected override void SetContentView()
         {
             SetContentView(Resource.Layout.import_rxl_activity);
         }
 
-        protected override void OnResume()
-        {
-            base.OnResume();
-            if (ActionBar != null)
-                AtomActionBarMethods.SetTitle(ActionBar, Resources.GetString(Resource.String.import_rxl), PlateauService.jobService.ActiveJob);
-            fileList.ListFiles(FileExt.rxl);
-        }
-
         protected override void FindViews()
         {
             roadName = BaseViewMethods.FindViewById<EditText>(viewList, this, Resource.Id.import_rxl_name_value);
-            startImport = BaseViewMethods.FindViewById<Button>(viewList, this, Resource.Id.import_rxl_start_import);
-            importExpand = BaseViewMethods.FindViewById<ImageView>(viewList, this, Resource.Id.import_rxl_import_expand);
-            fileList = BaseViewMethods.FindViewById<ImportExportFileListView>(viewList, this, Resource.Id.import_rxl_file_list);
+            FindFileViews(Resource.Id.import_rxl_start_import, Resource.Id.import_rxl_import_expand, Resource.Id.import_rxl_file_list);
         }
 
-        protected override void InitFields()
-        {
-            progress = new ProgressDialogView(this, Resource.String.ProgressWait);
-        }
-
-        protected override void InitConfig()
-        {
-            try
-            {
-                fileList.ImportExportType = ImportExport.Import;
-                fileList.ListFiles(FileExt.rxl);
-            }
-            catch (Exception ex)
-            {
-                this.Logger().Error(ex.ToString());
-            }
-        }
-
-        protected override void InitViews()
-        {
-            startImport.Click += startImport_Click;
-            importExpand.Click += ImportExpand_Click;
-        }
-
-        protected override void DestroyEvents()
-        {
-            if (startImport != null) startImport.Click -= startImport_Click;
-            if (importExpand != null) importExpand.Click -= ImportExpand_Click;
-        }
-
-        protected override void DestroyObjects()
-        {
-            if (progress != null) progress.Dismiss();
-        }
-
-        private void startImport_Click(object sender, EventArgs e)
+        protected override void Start_Click(object sender, EventArgs e)
         {
             try
             {
@@ -134,15 +88,6 @@ namespace App.Droid.Activities
                 case ImportRXLStatus.Failed_ParseError: return Resource.String.import_rxl_failed_parse_error;
                 default: return Resource.String.import_rxl_failed;
             }
-        }
-
-        private void ImportExpand_Click(object sender, EventArgs e)
-        {
-            AtomViewMethods.GetImportExportFileSystemInfo(this, (ImageView)sender, (t) =>
-            {
-                fileList.SetPath(t);
-                fileList.ListFiles(FileExt.rxl);
-            }, ImportExport.Import);
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Android.App;
+using Android.Content;
 using Android.Content.PM;
 using Android.OS;
 using Android.Widget;
@@ -160,6 +161,13 @@ namespace App.Droid.Activities
                     return;
                 }
                 BasePopupMethods.ToastShow(this, param.type == OperationType.New ? Resource.String.create_alignment_success : Resource.String.save_alignment_success);
+                // As the define screens do: a caller that named itself gets the alignment back (the stakeouts load it).
+                if (param.typeActivity != null)
+                {
+                    var back = new Intent(this, param.typeActivity);
+                    back.PutExtra(ConstValue.NavBackKey, JsonConvert.SerializeObject(alignment));
+                    SetResult(Result.Ok, back);
+                }
                 Close();
             }
             catch (Exception ex)

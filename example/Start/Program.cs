@@ -1,6 +1,7 @@
 // Starts the app of 002_AppDroid as Android does, on the Android stand-in, and lets a person use its screens
 // from a terminal: dotnet run --project example/Start -- --data <folder>
-// Commands, one a line: tap <id>, type <id> <text>, pick <id> <row>, button <positive|negative|neutral|text>, back.
+// Commands, one a line: tap <id>, type <id> <text>, pick <id> <row>, button <positive|negative|neutral|text>, back;
+// <id> is a Resource.Id name, <id>#n the n-th view with that id.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -134,6 +135,11 @@ namespace Start
                 // A dialog made of the app's own layout (SetView/SetContentView): its views, tapped by id like a screen's.
                 AppendViews(s, dialog.ContentView);
             }
+            foreach (var popup in AndroidHost.Popups.Where(p => p.IsShowing))
+            {
+                s.AppendLine("  [popup]");
+                AppendViews(s, popup.ContentView);
+            }
             foreach (var toast in AndroidHost.Toasts) s.Append("  [toast] ").AppendLine(toast);
             AndroidHost.Toasts.Clear();
             return s.ToString();
@@ -168,12 +174,18 @@ namespace Start
 
         static string IdName(int id) => AndroidHost.ResourceClass.GetNestedType("Id")?.GetFields().FirstOrDefault(f => f.IsLiteral && (int)f.GetRawConstantValue() == id)?.Name ?? id.ToString();
 
-        /// <summary>A view of the open dialog or the screen by its id name (a view the app has made, none is created).</summary>
+        /// <summary>
+        /// A view by its id name, NAME#n for the n-th of several with that id: in the open popups (newest first), then the
+        /// open dialog, then the screen (a view the app has made, none is created).
+        /// </summary>
         static View View(Activity a, string name)
         {
-            var field = AndroidHost.ResourceClass.GetNestedType("Id")?.GetField(name) ?? throw new InvalidOperationException("no id " + name);
+            var parts = name.Split('#');
+            var field = AndroidHost.ResourceClass.GetNestedType("Id")?.GetField(parts[0]) ?? throw new InvalidOperationException("no id " + parts[0]);
             var dialog = AndroidHost.Dialogs.LastOrDefault(d => d.IsShowing);
-            return Views(dialog?.ContentView).Concat(Views(Content(a))).FirstOrDefault(v => v.Id == (int)field.GetRawConstantValue() && v.IsShown)
+            var shown = AndroidHost.Popups.Where(p => p.IsShowing).Reverse().SelectMany(p => Views(p.ContentView))
+                .Concat(Views(dialog?.ContentView)).Concat(Views(Content(a)));
+            return shown.Where(v => v.Id == (int)field.GetRawConstantValue() && v.IsShown).Skip(parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0).FirstOrDefault()
                 ?? throw new InvalidOperationException(name + " is not on the screen");
         }
 

@@ -17,14 +17,15 @@ namespace Brimeto.Ems.Definition
         /// No face.
         /// </summary>
         None,
-        // Other names the callers use.
+        // Other names the callers use. The two-face measurement (002 MeasureWithFace) takes the
+        // first face as FaceNone (none measured yet) and the second as FaceFL.
         Face1 = F1,
         Face2 = F2,
         Unknown = None,
         FaceLeft = F1,
         FaceRight = F2,
-        FaceNone = None,
-        FaceFL = F1,
+        FaceNone = F1,
+        FaceFL = F2,
         FaceFR = F2,
         Normal = F1,
         Inverted = F2,

@@ -25,6 +25,8 @@ namespace Brimeto.Ems.Bsi.Sensors
         Wifi = WiFi,
         USB = SerialPort,
         Internal = SerialPortOnBoard,
-        TsmController = Default + 1
+        // The device manager's scan for the controller's instrument, which the scan screen
+        // searches over Bluetooth.
+        TsmController = Bluetooth
     }
 }

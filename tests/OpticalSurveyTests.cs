@@ -16,7 +16,7 @@ namespace Tests
     // the mock total station answers for here), a Bluetooth connection to the instrument, then
     // SurveyOpticalActivity's measure and store.
     [Collection("PlatBase")]
-    public class OpticalSurveyTests : IDisposable
+    public partial class OpticalSurveyTests : IDisposable
     {
         private readonly string home = Environment.GetEnvironmentVariable("HOME");
         private readonly string folder = Path.Combine(Path.GetTempPath(), "optical-" + Guid.NewGuid().ToString("N"));

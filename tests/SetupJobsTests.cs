@@ -136,6 +136,8 @@ namespace Tests
             coordSys = S<ICoordSysService>();
             Assert.Contains("Site A", coordSys.GetZoneNamesOfSystem(coordSys.CustomizedSystem));
             var stored = coordSys.GetCoordSys(coordSys.CustomizedSystem, "Site A");
+            // JobActivity on a job in this system: found by its id, it transforms.
+            Assert.True(coordSys.CheckCrsCanTransform(stored.Id));
             Assert.Equal(DatumTransformationTypes.SevenParameter, stored.Datum.Type);
             // What the datum fragment shows again: the stored set, reversed when it is stored "to WGS 84".
             var d = stored.Datum;

@@ -115,6 +115,9 @@ namespace Brimeto.Ems.Bsi.Data
             crud.CreateTable<AreaEntity>();
             crud.CreateTable<CrsEntity>();
             crud.CreateTable<SiteEntity>();
+            // Customized sites are numbered from SiteEntity.StartID: CrsManager tells them from the predefined systems by it.
+            crud.ExecuteScalar<int>("Insert into sqlite_sequence (name, seq) Select ?, ? Where not exists (Select 1 from sqlite_sequence where name = ?)",
+                "Entity_Crs_Site", SiteEntity.StartID - 1, "Entity_Crs_Site");
             crud.CreateTable<DatumEntity>();
             crud.CreateTable<EllipsoidEntity>();
             crud.CreateTable<GeoidModelEntity>();

@@ -163,7 +163,7 @@ namespace App.Droid.Fragments
 
         protected override void InitFields()
         {
-            progress = new ProgressDialogView( context, Resource.Style.LoadingDialog, true, false, null, false, false );
+            progress = new ProgressDialogView( context, Resource.String.loading, true, false, null, false, false );
 
             // Data sets in the job are coloured by their position: the first four each get their
             // own style, and any later ones share the last style (see LoadGeometryVerctorLayer).

@@ -23,7 +23,10 @@ namespace Brimeto.Ems.Maps
 
         public event ProtectedEventHandler MapChanged;
 
-        public IProjection Projection { get; set; }
+        /// <summary>
+        /// Web Mercator, the projection of the tile layers, unless another is set.
+        /// </summary>
+        public IProjection Projection { get; set; } = new WebMercator();
 
         /// <summary>
         /// ARGB colour behind all layers.

@@ -17,10 +17,11 @@ namespace Brimeto.Ems.Maps
         private const int AnimationMilliseconds = 300;
 
         /// <summary>
-        /// The part of the map the view shows at its center, zoom level and size.
+        /// The part of the map the view shows at its center, zoom level and size; null while the view has no map or center yet.
         /// </summary>
         public static ViewPort CreateView(IMapView mapView)
         {
+            if (mapView.Map?.Projection == null || mapView.Center == null) return null;
             var projection = mapView.Map.Projection;
             double cx, cy;
             projection.ToView(mapView.Center.Longitude, mapView.Center.Latitude, out cx, out cy);

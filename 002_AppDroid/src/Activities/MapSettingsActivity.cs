@@ -204,7 +204,8 @@ namespace App.Droid.Activities
             }
         }
 
-        public List<string> MapSourceItems { get; set; }
+        // The tile services the map control knows by name (MapControl.GetKnownTileSource).
+        public List<string> MapSourceItems { get; set; } = new List<string>() { "DigitalGlobe Imagery", "Brimeto Mapview" };
 
         string selectedMapSourceItem;
         public string SelectedMapSourceItem

@@ -32,24 +32,26 @@ namespace App.Services.Services
         public List<PointPoco> ListPointsOfJob(JobPoco jobPoco, bool reverse, ICrs crsDefault = null, FeatureFlag flag = FeatureFlag.Any, FeatureSourceType sourceType = FeatureSourceType.All,
             int startIndex = 0, int count = 20, SolutionType solutionType = SolutionType.All)
         {
-            return ListPoints(GetDatasetsIdByFeatureSourceType(sourceType, jobPoco.DataSetList), reverse, crsDefault, flag, startIndex, count, solutionType);
+            // The points come with the job's grid coordinates, which the stakeout and data screens show from this list.
+            var crs = string.IsNullOrEmpty(jobPoco.CoordSys?.SystemName) ? null : crsManager.GetCrsByName(jobPoco.CoordSys.SystemName, jobPoco.CoordSys.ZoneName);
+            return ListPoints(GetDatasetsIdByFeatureSourceType(sourceType, jobPoco.DataSetList), reverse, crs, crsDefault, flag, startIndex, count, solutionType);
         }
 
         public List<PointPoco> ListPointsOfDataLayer(int layerId, bool reverse, ICrs crsDefault = null, FeatureFlag flag = FeatureFlag.Any,
             int startIndex = 0, int count = 20, SolutionType solutionType = SolutionType.All)
         {
-            return ListPoints(new[] { layerId }, reverse, crsDefault, flag, startIndex, count, solutionType);
+            return ListPoints(new[] { layerId }, reverse, null, crsDefault, flag, startIndex, count, solutionType);
         }
 
         /// <summary>
         /// Points of the data sets whose solution is one of solutionType, paged after that filter.
         /// </summary>
-        private List<PointPoco> ListPoints(int[] datasetIds, bool reverse, ICrs crsDefault, FeatureFlag flag, int startIndex, int count, SolutionType solutionType)
+        private List<PointPoco> ListPoints(int[] datasetIds, bool reverse, ICrs crs, ICrs crsDefault, FeatureFlag flag, int startIndex, int count, SolutionType solutionType)
         {
             var points = ListFeatures(datasetIds, GeometryType.Point, reverse, flag)
                 .Select(feature =>
                 {
-                    var poco = ServiceMethod.PointToPointPoco(feature, null, crsDefault);
+                    var poco = ServiceMethod.PointToPointPoco(feature, crs, crsDefault);
                     if (poco != null)
                         poco.SourceType = GetSourceTypeByDatasetId(poco.DataSetId);
                     return poco;

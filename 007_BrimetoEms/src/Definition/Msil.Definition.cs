@@ -216,7 +216,6 @@ namespace Brimeto.Ems.Definition
         NotConnected,
         NotLoaded,
         Off,
-        P2PReady,
         Powered,
         ReConnected,
         ResourceNotInstalled,
@@ -230,6 +229,8 @@ namespace Brimeto.Ems.Definition
         OnlineAbnormalState,
         // The app's names: the optical sensor reports Ready and ReConnected when usable, the GNSS
         // receiver P2PReady and Idle, and NotConnected when it goes.
+        // The GNSS receiver's connected state is the Ready its manager (GnssInstrumentManager) waits for.
+        P2PReady = Ready,
         Available = P2PReady,
         Configured = Ready,
         DirectConnection = Ready,

@@ -263,6 +263,16 @@ namespace Tests
         }
 
         // The labels of a screen's spinner read through the app's resources, as its parser gets them.
+        // Jobs 6 and 11: the length labels of the settings and export screens parse (GetLengthType) to the
+        // units the conversions know: international feet, US survey feet, metres.
+        [Fact]
+        public void LengthUnitLabels_ParseToTheUnitTheyName()
+        {
+            Assert.Equal(new[] { Brimeto.Ems.Units.DistanceType.ft_int, Brimeto.Ems.Units.DistanceType.us_ft, Brimeto.Ems.Units.DistanceType.Meter },
+                ParseLabels(App.Droid.Methods.AtomTypeParseMethods.GetLengthType, App.Droid.Resource.String.Length_Foot,
+                    App.Droid.Resource.String.Length_FootDecimal, App.Droid.Resource.String.Length_Meter));
+        }
+
         private static T[] ParseLabels<T>(Func<Android.Content.Res.Resources, string, T> parse, params int[] labels)
         {
             Android.App.AndroidHost.ResourceFolder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");

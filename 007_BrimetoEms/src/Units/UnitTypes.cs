@@ -21,9 +21,10 @@ namespace Brimeto.Ems.Units
         FeetUS = us_ft,
         FootUSSurvey = us_ft,
         USSurveyFoot = us_ft,
-        SURVEYFOOT = us_ft,
+        // The settings' length labels: Length_Foot (international feet) and Length_FootDecimal (US survey feet).
+        SURVEYFOOT = ft_int,
         MilliMeter = 3,
-        SURVEYFOOTDECIMAL = 4,
+        SURVEYFOOTDECIMAL = us_ft,
         Us_Foot = us_ft
     }
 

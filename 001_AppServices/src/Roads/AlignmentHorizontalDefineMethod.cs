@@ -18,7 +18,8 @@ namespace App.Services.Roads {
         GridCoordinates,
         LocalCoordinates,
         Manual_Path,
-        Parameters,
-        Weight
+        // The road screen's name for an alignment defined by its elements.
+        Parameters = Element,
+        Weight = Manual_Path + 2
     }
 }

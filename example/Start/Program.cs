@@ -1,7 +1,7 @@
 // Starts the app of 002_AppDroid as Android does, on the Android stand-in, and lets a person use its screens
 // from a terminal: dotnet run --project example/Start -- --data <folder>
-// Commands, one a line: tap <id>, type <id> <text>, pick <id> <row>, button <positive|negative|neutral|text>, back;
-// <id> is a Resource.Id name, <id>#n the n-th view with that id.
+// Commands, one a line: tap <id>, hold <id> [row], type <id> <text>, pick <id> <row>, button <positive|negative|neutral|text>,
+// back; <id> is a Resource.Id (or Resource.String) name, <id>#n the n-th view with that id; the action bar's items count too.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -86,7 +86,20 @@ namespace Start
             var a = AndroidHost.Current ?? throw new InvalidOperationException("no screen is shown");
             switch (words[0])
             {
-                case "tap": View(a, words[1]).PerformClick(); break;
+                case "tap":
+                    // An action bar item: its action view takes the tap, else the screen's OnOptionsItemSelected.
+                    var item = Items(a).FirstOrDefault(m => m.ItemId == Id(words[1]));
+                    if (item == null) View(a, words[1]).PerformClick();
+                    else if (item.ActionView != null) item.ActionView.PerformClick();
+                    else a.OnOptionsItemSelected(item);
+                    break;
+                case "hold":
+                    // A long press: on a list's row (hold <list id> <row>), else on the view.
+                    var held = View(a, words[1]);
+                    int n = words.Length > 2 ? int.Parse(words[2]) : -1;
+                    if (held is AdapterView rows && n >= 0) rows.PerformItemLongClick(Adapter(rows).GetView(n, null, rows), n, Adapter(rows).GetItemId(n));
+                    else held.PerformLongClick();
+                    break;
                 case "type": ((TextView)View(a, words[1])).Text = words.Length > 2 ? words[2] : ""; break;
                 case "pick":
                     var list = (AdapterView)View(a, words[1]);
@@ -107,7 +120,7 @@ namespace Start
                     if (AndroidHost.Dialogs.LastOrDefault(d => d.IsShowing) is Dialog open) open.OnBackPressed();
                     else if (!a.OnKeyUp(Keycode.Back, new KeyEvent(KeyEventActions.Up, Keycode.Back))) a.OnBackPressed();
                     break;
-                default: throw new InvalidOperationException("commands: tap, type, pick, button, back");
+                default: throw new InvalidOperationException("commands: tap, hold, type, pick, button, back");
             }
             Settle();
         }
@@ -122,6 +135,12 @@ namespace Start
             if (a.ActionBar.IsShowing && a.ActionBar.Title != null) s.Append(": ").Append(a.ActionBar.Title);
             if (a.ActionBar.IsShowing && a.ActionBar.Subtitle != null) s.Append(" - ").Append(a.ActionBar.Subtitle);
             s.AppendLine();
+            // The action bar: its menu items (with the texts and ids their action views show), then its custom view's views.
+            foreach (var item in Items(a))
+                s.Append("  [bar] ").Append(IdName(item.ItemId)).Append(item.TitleFormatted == null ? "" : " " + item.TitleFormatted).Append(": ")
+                    .AppendLine(string.Join(" | ", Views(item.ActionView).Where(v => v.IsShown && v.Id != Android.Views.View.NoId).Select(Text)));
+            foreach (var v in Views(a.ActionBar.IsShowing ? a.ActionBar.CustomView : null).Where(v => v.IsShown && v.Id != Android.Views.View.NoId))
+                s.Append("  [bar] ").AppendLine(Text(v));
             AppendViews(s, Content(a));
             if (AndroidHost.Dialogs.LastOrDefault(d => d.IsShowing) is Dialog dialog)
             {
@@ -172,20 +191,40 @@ namespace Start
 
         static IAdapter Adapter(AdapterView v) => v is AbsListView l ? l.Adapter : v is AbsSpinner s ? s.Adapter : null;
 
-        static string IdName(int id) => AndroidHost.ResourceClass.GetNestedType("Id")?.GetFields().FirstOrDefault(f => f.IsLiteral && (int)f.GetRawConstantValue() == id)?.Name ?? id.ToString();
+        static string IdName(int id) => new[] { "Id", "String" }.Select(c => AndroidHost.ResourceClass.GetNestedType(c)?.GetFields()
+            .FirstOrDefault(f => f.IsLiteral && (int)f.GetRawConstantValue() == id)?.Name).FirstOrDefault(n => n != null) ?? id.ToString();
+
+        static string Text(View v) => IdName(v.Id) + (v is TextView t ? ": " + t.Text : "");
+
+        /// <summary>The id a name stands for: a Resource.Id name, else a Resource.String one (some views take a string's id).</summary>
+        static int Id(string name)
+        {
+            name = name.Split('#')[0];
+            var field = AndroidHost.ResourceClass.GetNestedType("Id")?.GetField(name) ?? AndroidHost.ResourceClass.GetNestedType("String")?.GetField(name);
+            return (int)(field ?? throw new InvalidOperationException("no id " + name)).GetRawConstantValue();
+        }
+
+        /// <summary>The action bar's visible menu items (the menu the host made with the screen's OnCreateOptionsMenu).</summary>
+        static IEnumerable<IMenuItem> Items(Activity a)
+        {
+            var menu = a.ActionBar.IsShowing ? a.OptionsMenu : null;
+            for (int i = 0; menu != null && i < menu.Size(); i++)
+                if (menu.GetItem(i).IsVisible) yield return menu.GetItem(i);
+        }
 
         /// <summary>
         /// A view by its id name, NAME#n for the n-th of several with that id: in the open popups (newest first), then the
-        /// open dialog, then the screen (a view the app has made, none is created).
+        /// open dialog, then the screen, then the action bar (a view the app has made, none is created).
         /// </summary>
         static View View(Activity a, string name)
         {
             var parts = name.Split('#');
-            var field = AndroidHost.ResourceClass.GetNestedType("Id")?.GetField(parts[0]) ?? throw new InvalidOperationException("no id " + parts[0]);
+            int id = Id(name);
             var dialog = AndroidHost.Dialogs.LastOrDefault(d => d.IsShowing);
             var shown = AndroidHost.Popups.Where(p => p.IsShowing).Reverse().SelectMany(p => Views(p.ContentView))
-                .Concat(Views(dialog?.ContentView)).Concat(Views(Content(a)));
-            return shown.Where(v => v.Id == (int)field.GetRawConstantValue() && v.IsShown).Skip(parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0).FirstOrDefault()
+                .Concat(Views(dialog?.ContentView)).Concat(Views(Content(a)))
+                .Concat(Items(a).SelectMany(m => Views(m.ActionView))).Concat(Views(a.ActionBar.IsShowing ? a.ActionBar.CustomView : null));
+            return shown.Where(v => v.Id == id && v.IsShown).Skip(parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0).FirstOrDefault()
                 ?? throw new InvalidOperationException(name + " is not on the screen");
         }
 

@@ -69,7 +69,7 @@ namespace Android.App
         public IWindowManager WindowManager => new WindowManager();
         public ActionBar ActionBar { get; } = new ActionBar();
         public LayoutInflater LayoutInflater => new LayoutInflater(this);
-        public MenuInflater MenuInflater => new MenuInflater();
+        public MenuInflater MenuInflater => new MenuInflater(this);
         internal readonly List<FragmentManager> Managers = new List<FragmentManager>();
         internal readonly Dictionary<int, Fragment> ResultFragments = new Dictionary<int, Fragment>();
         FragmentManager fragmentManager;
@@ -95,7 +95,7 @@ namespace Android.App
         internal void CallCreate(Bundle b) => OnCreate(b);
         internal void CallStart() { IsStarted = true; OnStart(); Fragments(m => m.MoveAll(1)); }
         internal void CallRestart() => OnRestart();
-        internal void CallResume() { IsResumed = true; OnResume(); Fragments(m => m.MoveAll(2)); OnPostResume(); }
+        internal void CallResume() { IsResumed = true; OnResume(); Fragments(m => m.MoveAll(2)); OnPostResume(); if (!menuMade && !IsFinishing) CreateOptionsMenu(); }
         internal void CallPause() { IsResumed = false; Fragments(m => m.MoveAll(1)); OnPause(); }
         internal void CallStop() { IsStarted = false; Fragments(m => m.MoveAll(0)); OnStop(); }
         internal void CallDestroy() { IsDestroyed = true; IsFinishing = true; Fragments(m => m.DestroyAll()); OnDestroy(); }
@@ -122,6 +122,7 @@ namespace Android.App
         protected virtual void OnTitleChanged(Java.Lang.ICharSequence title, Android.Graphics.Color color) { }
         public virtual void OnBackPressed() => Finish();
         public virtual bool OnCreateOptionsMenu(IMenu menu) => true;
+        public virtual bool OnPrepareOptionsMenu(IMenu menu) => true;
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
         public virtual bool OnKeyDown([GeneratedEnum] Keycode keyCode, KeyEvent e) { if (keyCode == Keycode.Back) { OnBackPressed(); return true; } return false; }
         public virtual bool OnKeyUp([GeneratedEnum] Keycode keyCode, KeyEvent e) => false;
@@ -164,7 +165,19 @@ namespace Android.App
             AndroidHost.Enqueue(null, () => OnRequestPermissionsResult(requestCode, permissions, permissions.Select(p => Permission.Granted).ToArray()), 0);
         public bool ShouldShowRequestPermissionRationale(string permission) => false;
 
-        public void InvalidateOptionsMenu() { }
+        /// <summary>
+        /// The action bar's menu as the host shows it: made once the activity is first resumed (OnCreateOptionsMenu,
+        /// then OnPrepareOptionsMenu), remade after InvalidateOptionsMenu; null while either returns false.
+        /// </summary>
+        public IMenu OptionsMenu { get; private set; }
+        bool menuMade;
+        void CreateOptionsMenu()
+        {
+            menuMade = true;
+            var menu = new Menu();
+            OptionsMenu = OnCreateOptionsMenu(menu) && OnPrepareOptionsMenu(menu) ? menu : null;
+        }
+        public void InvalidateOptionsMenu() { if (menuMade) AndroidHost.Enqueue(null, () => { if (!IsDestroyed) CreateOptionsMenu(); }, 0); }
         public new Android.Content.Res.Resources Resources => base.Resources;
     }
 

@@ -375,9 +375,16 @@ namespace Android.Views
             var id = (string)e.Attribute(android + "id");
             if (id != null) v.Id = res.GetIdentifier(id.Substring(id.IndexOf('/') + 1), "id", null);
             var text = (string)e.Attribute(android + "text");
-            if (text != null && v is Android.Widget.TextView t) t.Text = text.StartsWith("@string/") ? res.GetString(res.GetIdentifier(text.Substring(8), "string", null)) : text;
+            if (text != null && v is Android.Widget.TextView t) t.Text = TextOf(text);
             if (v is ViewGroup g) foreach (var c in e.Elements()) if (FromXml(c) is View child) g.AddView(child);
             return v;
+        }
+
+        /// <summary>A text attribute's value: the string it names (@string/NAME), else the text itself.</summary>
+        internal static string TextOf(string text)
+        {
+            var res = Android.Content.Res.Resources.Instance;
+            return text == null || !text.StartsWith("@string/") ? text : res.GetString(res.GetIdentifier(text.Substring(8), "string", null));
         }
 
         static Type TypeOf(string tag) => tag.Contains('.') ? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(tag, false, true)).FirstOrDefault(t => t != null)
@@ -575,7 +582,7 @@ namespace Android.Views
         readonly List<IMenuItem> items = new List<IMenuItem>();
         public IMenuItem Add(int groupId, int itemId, int order, string title) { var i = new MenuItem(itemId, title); items.Add(i); return i; }
         public IMenuItem Add(string title) => Add(0, 0, 0, title);
-        public IMenuItem FindItem(int id) => items.FirstOrDefault(i => i.ItemId == id) ?? Add(0, id, 0, null);
+        public IMenuItem FindItem(int id) => items.FirstOrDefault(i => i.ItemId == id);
         public IMenuItem GetItem(int index) => items[index];
         public int Size() => items.Count;
         public void Clear() => items.Clear();
@@ -597,9 +604,29 @@ namespace Android.Views
         public View ActionView { get; set; }
     }
 
+    /// <summary>
+    /// Fills a menu from menu/NAME.xml in the resource folder: an item for each item element (its id, title and the
+    /// views of its actionLayout as its ActionView); a menu whose file is absent gets no items.
+    /// </summary>
     public class MenuInflater : Java.Lang.Object
     {
-        public void Inflate(int menuRes, IMenu menu) { }
+        readonly Context context;
+        public MenuInflater(Context context) { this.context = context; }
+        public void Inflate(int menuRes, IMenu menu)
+        {
+            var res = Android.Content.Res.Resources.Instance;
+            var name = res.NameOf(menuRes, "Menu");
+            var file = name == null || Android.App.AndroidHost.ResourceFolder == null ? null : System.IO.Path.Combine(Android.App.AndroidHost.ResourceFolder, "menu", name + ".xml");
+            if (file == null || !System.IO.File.Exists(file)) return;
+            System.Xml.Linq.XNamespace android = "http://schemas.android.com/apk/res/android";
+            int Ref(string value, string kind) => value == null ? 0 : res.GetIdentifier(value.Substring(value.IndexOf('/') + 1), kind, null);
+            foreach (var e in System.Xml.Linq.XDocument.Load(file).Root.Elements("item"))
+            {
+                var item = (MenuItem)menu.Add(0, Ref((string)e.Attribute(android + "id"), "id"), 0, LayoutInflater.TextOf((string)e.Attribute(android + "title")));
+                int layout = Ref((string)e.Attribute(android + "actionLayout"), "layout");
+                if (layout != 0) item.ActionView = new LayoutInflater(context).Inflate(layout, null);
+            }
+        }
     }
 }
 

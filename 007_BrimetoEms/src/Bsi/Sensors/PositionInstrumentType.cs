@@ -40,8 +40,9 @@ namespace Brimeto.Ems.Bsi.Sensors
         // Instrument kinds the app layer selects; SSi and XamarinOptical are the names the
         // platform exports the external GNSS and optical instruments under. The main screen's
         // switch stores GS, TS or TS_COMBINED: the GNSS receiver the start stores (Sp20, Sp85) is
-        // GS, and the screens' names for the total station are TS. Aliases are only compared,
-        // never read as text.
+        // GS, and the screens' names for the total station are TS. The instrument service connects
+        // a Bluetooth receiver (TstInstrument) by its address and the handheld's own receiver
+        // (ProInstrument) over the internal link. Aliases are only compared, never read as text.
         Brimeto = 11,
         BrimetoTotalStation = TS,
         Camera = 13,
@@ -59,7 +60,7 @@ namespace Brimeto.Ems.Bsi.Sensors
         OpticalInstrument = TS,
         PositionMaster = 26,
         PrismStonex = 27,
-        ProInstrument = 28,
+        ProInstrument = Handheld,
         SSi = ExternalProGnss,
         Slate = 30,
         Sp20 = GS,
@@ -75,7 +76,7 @@ namespace Brimeto.Ems.Bsi.Sensors
         TotalStationRemote = TS,
         Total_Station = 42,
         Ts = TS,
-        TstInstrument = TS,
+        TstInstrument = GS,
         Unknown = 45,
         XamarinOptical = ExternalOptical,
     }

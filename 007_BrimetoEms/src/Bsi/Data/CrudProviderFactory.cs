@@ -110,6 +110,18 @@ namespace Brimeto.Ems.Bsi.Data
         {
             crud.CreateTable<ConfigEntity>();
             crud.CreateTable<AntennaEntity>();
+            // The antenna types the app looks up by number: AntennaService's defaults (379, 557 for
+            // SP), the mock receiver's internal antenna (90) and the external models of the app's
+            // AntennaModelConst. Their calibrated offsets are not known here, so each is measured
+            // to the bottom of its mount with zero offsets (h, v and one spare per method).
+            if (crud.ExecuteScalar<int>("SELECT COUNT(*) FROM Entity_Antenna") == 0)
+                crud.Create(new Dictionary<int, string>
+                {
+                    { 379, "Internal antenna" }, { 557, "Internal antenna SP" }, { 90, "Internal antenna" },
+                    { 387, "ASH 111661" }, { 592, "SPGA Rover" }, { 512, "Zephyr 3 Rover" }, { 570, "Zephyr 3 Base" },
+                    { 470, "GA830" }, { 209, "GNSS Choke Ring" }, { 586, "GNSS Choke Ring v2" },
+                    { 614, "GNSS Choke Ring v2 w/SCIS Dome" }, { 627, "RNGA3R" },
+                }.Select(x => new AntennaEntity { Type = x.Key, Name = x.Value, MeasureMethods = new[] { "Bottom of antenna mount" }, Offsets = new double[3], ReadOnly = true }));
             crud.CreateTable<DataSetEntity>();
             crud.CreateTable<FeatureEntity>();
             crud.CreateTable<AreaEntity>();

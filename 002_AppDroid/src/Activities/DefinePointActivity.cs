@@ -394,7 +394,7 @@ namespace App.Droid.Activities
                     //Set poco properties.
                     defineParam.point.Code = pointCode.Text;
                     defineParam.point.Flags = ctrlPoint.Checked ? FeatureFlag.Controlled : FeatureFlag.Normal;
-                    defineParam.point.CoordinateType = AtomTypeParseMethods.GetCoordinateTypeByString(Resources, SelectedCoorTypeItem);
+                    defineParam.point.CoordinateType = AtomTypeParseMethods.GetCoordinateTypeByString(Resources, SelectedCoorTypeItem, Resource.String.atom_latitudelongigutde, Resource.String.atom_xyz);
                     SetPointCoordinate(defineParam.point);
 
                     //Calculate ll & xyz
@@ -537,7 +537,7 @@ namespace App.Droid.Activities
                 // The dataset is chosen by source type from the active job's datasets, so
                 // activeJob must already be loaded.
                 point.DataSetId = PlateauService.dataService.GetDatasetIdBySourceType(point.SourceType, activeJob.DataSetList);
-                point.CoordinateType = AtomTypeParseMethods.GetCoordinateTypeByString(Resources, SelectedCoorTypeItem);
+                point.CoordinateType = AtomTypeParseMethods.GetCoordinateTypeByString(Resources, SelectedCoorTypeItem, Resource.String.atom_latitudelongigutde, Resource.String.atom_xyz);
                 // Creation, start and end times all use the same UTC instant.
                 point.UpdateTime = System.DateTime.UtcNow;
                 point.TimeStampStart = point.UpdateTime;

@@ -1113,7 +1113,7 @@ namespace App.Droid.Activities
                     // the type stored with the point. Changing the spinner afterwards does not
                     // update it.
                     pointLeft.CoordinateType =
-                        AtomTypeParseMethods.GetCoordinateTypeByString(Resources, SelectedPointTypeItemLeft);
+                        AtomTypeParseMethods.GetCoordinateTypeByString(Resources, SelectedPointTypeItemLeft, Resource.String.WGS84DegMinSec, Resource.String.ECef);
                 }
                 else
                 {
@@ -1132,7 +1132,7 @@ namespace App.Droid.Activities
 
                     pointRight = pointLoad;
                     pointRight.CoordinateType =
-                        AtomTypeParseMethods.GetCoordinateTypeByString(Resources, SelectedPointTypeItemRight);
+                        AtomTypeParseMethods.GetCoordinateTypeByString(Resources, SelectedPointTypeItemRight, Resource.String.WGS84DegMinSec, Resource.String.ECef);
                 }
             }
             catch (Exception exception)

@@ -1308,7 +1308,7 @@ namespace App.Droid.Fragments
             // elevation and XYZ are recomputed from them in LoadBaseSite when the config is loaded
             // again.
             configPoco.baseConfig.BaseSiteName = baseSite.Text.Trim();
-            configPoco.baseConfig.BaseSiteType = AtomTypeParseMethods.GetCoordinateTypeByString(Resources, SelectedCoorTypeItem);
+            configPoco.baseConfig.BaseSiteType = AtomTypeParseMethods.GetCoordinateTypeByString(Resources, SelectedCoorTypeItem, Resource.String.coordinateType_BLH, Resource.String.coordinateType_XYZ);
             // The site coordinates come from currPoint, which only LoadPoint updates. They do not
             // come from the text fields, so editing the text views without a LoadPoint does not
             // change what is stored.

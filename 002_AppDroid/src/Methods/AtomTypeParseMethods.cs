@@ -525,6 +525,20 @@ namespace App.Droid.Methods
         }
 
         /// <summary>
+        /// The same for a screen whose spinner shows its own labels, given the string ids of its
+        /// latitude/longitude and XYZ labels; any other label (its north/east one) gives GRID.
+        /// </summary>
+        public static CoordinateType GetCoordinateTypeByString(Resources rscs, String type, int llhLabel, int xyzLabel)
+        {
+            if (rscs.GetString(llhLabel) == type)
+                return CoordinateType.LLH;
+            else if (rscs.GetString(xyzLabel) == type)
+                return CoordinateType.XYZ;
+            else
+                return CoordinateType.GRID;
+        }
+
+        /// <summary>
         /// Unknown CoordinateType values show as Grid, the same as the parse default, so they
         /// round-trip to GRID.
         /// </summary>

@@ -8,6 +8,10 @@ using Brimeto.Ems.Bsi.Sensors;
 using Brimeto.Ems.Bsi.Data;
 using Brimeto.Ems.Definition;
 using Brimeto.Ssi.Interfaces.TotalStation.Targets;
+using Android.App;
+using App.Droid.Methods;
+using App.Droid.Utils;
+using Start;
 using Xunit;
 
 namespace Tests
@@ -40,15 +44,81 @@ namespace Tests
             Directory.Delete(folder, true);
         }
 
+        // A task's result, the main loop running meanwhile: with the app started, its awaits come back there.
+        private static T Done<T>(System.Threading.Tasks.Task<T> task)
+        {
+            AndroidHost.RunUntil(() => task.IsCompleted, 30000);
+            return task.Result;
+        }
+
         // The series a Nikon total station belongs to, and its driver as MainActivity.SetDriver starts it.
-        private static IInstrumentService StartTotalStation()
+        private static IInstrumentService StartTotalStation(InstrumentSeries stored = InstrumentSeries.None)
         {
             var instrument = PlatBase.GetService<IInstrumentService>();
-            // MainActivity reads the stored series (None at first) before the switch stores another.
-            Assert.Equal(InstrumentSeries.None, instrument.GetInstrumentSerie());
+            // MainActivity reads the stored series (None before the app has started) before the switch stores another.
+            Assert.Equal(stored, instrument.GetInstrumentSerie());
             Assert.True(instrument.SetInstrumentSerie(InstrumentSeries.TotalStationNikon));
-            Assert.True(instrument.SetInstrumentSeriesDriver(instrument.CurrentInstrumentSerie, "Survey", "1").Result);
+            Assert.True(Done(instrument.SetInstrumentSeriesDriver(instrument.CurrentInstrumentSerie, "Survey", "1")));
             return instrument;
+        }
+
+        // InstrumentConnectFragment passes the stored type: TS, as the main screen's switch stores
+        // it; then its SetTarget: the stored target type, by its name, is set on the instrument.
+        private ITotalStationService ConnectTotalStation(InstrumentSeries stored = InstrumentSeries.None)
+        {
+            var instrument = StartTotalStation(stored);
+            Assert.True(Done(instrument.Connect(PositionInstrumentType.TS, device, InstrumentConnectionType.Bluetooth)));
+            Assert.Equal(device.Name, instrument.GetSelectedDevice().Name);
+            var survey = PlatBase.GetService<ITotalStationService>();
+            var kind = (TargetType)Enum.Parse(typeof(TargetType), PlatBase.GetService<ITargetService>().GetTarget().TargetType);
+            var prism = Assert.IsAssignableFrom<ITarget>(survey.CreateTarget(kind));
+            survey.SetTarget(prism);
+            Assert.Same(prism, survey.GetTarget());
+            return survey;
+        }
+
+        // StationSetupActivity: the station on a known point, backsight azimuth 30 degrees read
+        // as 10 degrees, 20 C and 1013.25 hPa with the instrument's ppm parameters; then the
+        // target screen: a prism 1.8 m high.
+        private static OpticalTarget SetUpStation(IJobService jobs, JobPoco job, ITotalStationService survey, ITargetService targets)
+        {
+            var setup = jobs.GetStationSetup(job);
+            setup.InstrumentHeight = 1.5;
+            setup.CombineScaleFactor = 0.9996;
+            setup.BacksightAzimuth = 30;
+            setup.station = new PointPoco { Name = "ST1", North = 5500000, East = 400000, Elevation = 100 };
+            setup.Backsight.BacksightPointMeasured = new PointPoco { HA = 10 };
+            survey.GetPpmCorrectionParameter(out double carrierWaveLength, out double refractiveIndex);
+            setup.StationCorrections.CarrierWaveLength = carrierWaveLength;
+            setup.StationCorrections.ReflectiveIndex = refractiveIndex;
+            setup.StationCorrections.Temperature = 20;
+            setup.StationCorrections.Pressure = 101325;
+            setup.IsDefault = false;
+            Assert.Equal(ReturnCode.Configuration_Update_Sucessful, jobs.UpdateStationSetup(setup, job).Status);
+            var target = targets.GetTarget();
+            target.TargetHight = 1.8;
+            target.PrismConstant = 0;
+            Assert.True(targets.SetTarget(target));
+            return target;
+        }
+
+        // The mock sights north of level within 2.5 degrees, 7.5 to 12.5 m off. The stored point
+        // lies along the backsight-oriented direction, at the ppm-corrected distance on the
+        // grid, raised by the instrument height less the target height.
+        private const double Ppm = 1 + (270.1 - 80.123 * 1013.25 / 293.16) * 1e-6;
+
+        private static void AssertStoredFrom(PointPoco stored, double ha, double va, double sd)
+        {
+            Assert.InRange(ha, -2.6, 2.6);
+            Assert.InRange(va, 87.4, 92.6);
+            Assert.InRange(sd, 7.5, 12.5);
+            double rad = Math.PI / 180, zenith = va * rad, az = (30 + ha - 10) * rad;
+            double slope = sd * Ppm;
+            double reach = slope * Math.Sin(zenith) * 0.9996;
+            Assert.Equal("P1", stored.Name);
+            Assert.Equal(5500000 + reach * Math.Cos(az), stored.North, 6);
+            Assert.Equal(400000 + reach * Math.Sin(az), stored.East, 6);
+            Assert.Equal(100 + slope * Math.Cos(zenith) + 1.5 - 1.8, stored.Elevation, 6);
         }
 
         [Fact]
@@ -64,37 +134,9 @@ namespace Tests
             Assert.Equal(ReturnCode.New_Configuration_Created, jobs.Create(created).Status);
             var job = jobs.Open(new NamePoco { Name = "J1" });
 
-            var instrument = StartTotalStation();
-            // InstrumentConnectFragment passes the stored type: TS, as the main screen's switch stores it.
-            Assert.True(instrument.Connect(PositionInstrumentType.TS, device, InstrumentConnectionType.Bluetooth).Result);
-            Assert.Equal(device.Name, instrument.GetSelectedDevice().Name);
-            var survey = PlatBase.GetService<ITotalStationService>();
-            // Then InstrumentConnectFragment.SetTarget: the stored target type, by its name, is set on the instrument.
+            var survey = ConnectTotalStation();
             var targets = PlatBase.GetService<ITargetService>();
-            var kind = (TargetType)Enum.Parse(typeof(TargetType), targets.GetTarget().TargetType);
-            var prism = Assert.IsAssignableFrom<ITarget>(survey.CreateTarget(kind));
-            survey.SetTarget(prism);
-            Assert.Same(prism, survey.GetTarget());
-
-            // StationSetupActivity: the station on a known point, backsight azimuth 30 degrees read
-            // as 10 degrees, 20 C and 1013.25 hPa with the instrument's ppm parameters.
-            var setup = jobs.GetStationSetup(job);
-            setup.InstrumentHeight = 1.5;
-            setup.CombineScaleFactor = 0.9996;
-            setup.BacksightAzimuth = 30;
-            setup.station = new PointPoco { Name = "ST1", North = 5500000, East = 400000, Elevation = 100 };
-            setup.Backsight.BacksightPointMeasured = new PointPoco { HA = 10 };
-            survey.GetPpmCorrectionParameter(out double carrierWaveLength, out double refractiveIndex);
-            setup.StationCorrections.CarrierWaveLength = carrierWaveLength;
-            setup.StationCorrections.ReflectiveIndex = refractiveIndex;
-            setup.StationCorrections.Temperature = 20;
-            setup.StationCorrections.Pressure = 101325;
-            Assert.Equal(ReturnCode.Configuration_Update_Sucessful, jobs.UpdateStationSetup(setup, job).Status);
-            // The target screen: a prism 1.8 m high.
-            var target = targets.GetTarget();
-            target.TargetHight = 1.8;
-            target.PrismConstant = 0;
-            Assert.True(targets.SetTarget(target));
+            var target = SetUpStation(jobs, job, survey, targets);
 
             // SurveyOpticalActivity: measure, reduce the sighting from the station (GetForesight),
             // then SavePoint.
@@ -116,20 +158,53 @@ namespace Tests
             point.TargetHeight = target.TargetHight;
             Assert.True(data.SavePoint(point, crs, coordSys.DefaultCrs, true).Status.IsSuccess());
 
-            // The mock sights north of level within 2.5 degrees, 7.5 to 12.5 m off. The stored point
-            // lies along the backsight-oriented direction, at the ppm-corrected distance on the
-            // grid, raised by the instrument height less the target height.
-            Assert.InRange(observed.HA, -2.6, 2.6);
-            Assert.InRange(observed.VA, 87.4, 92.6);
-            Assert.InRange(observed.SD, 7.5, 12.5);
-            double rad = Math.PI / 180, zenith = observed.VA * rad, az = (30 + observed.HA - 10) * rad;
-            double slope = observed.SD * (1 + (270.1 - 80.123 * 1013.25 / 293.16) * 1e-6);
-            double reach = slope * Math.Sin(zenith) * 0.9996;
-            var stored = Assert.Single(data.ListPointsOfDataLayer(point.DataSetId, false, crs));
-            Assert.Equal("P1", stored.Name);
-            Assert.Equal(5500000 + reach * Math.Cos(az), stored.North, 6);
-            Assert.Equal(400000 + reach * Math.Sin(az), stored.East, 6);
-            Assert.Equal(100 + slope * Math.Cos(zenith) + 1.5 - 1.8, stored.Elevation, 6);
+            AssertStoredFrom(Assert.Single(data.ListPointsOfDataLayer(point.DataSetId, false, crs)), observed.HA, observed.VA, observed.SD);
+        }
+
+        // Issue 11 through the started app: behind a passed TPSDK check (the app's own refuses here
+        // and stays), the driver as MainActivity.SetDriver sets it, the M3 the Bluetooth stand-in
+        // lists connected, a job as JobActivity creates it; then SurveyOpticalActivity's measure
+        // button, pressed as a user does, stores the point (the default face order stores at once).
+        [Fact]
+        public void TopoPoint_MeasuredOnSurveyOpticalActivity_IsStoredInTheJob()
+        {
+            Environment.SetEnvironmentVariable("ANDROID_STANDIN_BLUETOOTH", device.Name + "=" + device.MacAddress);
+            var context = System.Threading.SynchronizationContext.Current;
+            try
+            {
+                PlatBase.Reset();
+                StartProgram.Launch(folder);
+                StartProgram.Run("tap agreement_check_layout");
+                StartProgram.Run("tap agreement_continue");
+                StartProgram.Run("back");
+                var main = AndroidHost.Current;
+                // The started app has stored the series of its first instrument.
+                var survey = ConnectTotalStation(InstrumentSeries.Series_600_m);
+                var jobs = PlatBase.GetService<IJobService>();
+                var coordSys = PlatBase.GetService<ICoordSysService>();
+                var job = new JobPoco { Name = "J1", CoordSys = new CoordSysPoco("UTM", "33 North", coordSys) };
+                job.DataSetList.AddRange(job.Name.GetJobDataSets(job.CoordSys.GetId(coordSys)));
+                Assert.True(jobs.Create(job, false).Status.IsSuccess());
+                SetUpStation(jobs, jobs.GetActiveJob(), survey, PlatBase.GetService<ITargetService>());
+
+                AtomNavMethods.StartSurveyOpticalActivity(job, main, new SurveyOpticalParam { surveyType = SurveyOpticalType.TopoPoint });
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.SurveyOpticalActivity, 5000), StartProgram.Describe());
+                StartProgram.Run("type surveyPointName P1");
+                StartProgram.Run("tap surveyMeasure");
+
+                var data = PlatBase.GetService<IDataService>();
+                int points = data.GetDatasetIdBySourceType(FeatureSourceType.Measured, job.DataSetList);
+                var crs = coordSys.GetCoordSys("UTM", "33 North");
+                Assert.True(AndroidHost.RunUntil(() => data.ListPointsOfDataLayer(points, false, crs).Count > 0, 5000), StartProgram.Describe());
+                var stored = Assert.Single(data.ListPointsOfDataLayer(points, false, crs));
+                AssertStoredFrom(stored, stored.HA, stored.VA, stored.SD / Ppm);
+            }
+            finally
+            {
+                AndroidHost.Reset();
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+                Environment.SetEnvironmentVariable("ANDROID_STANDIN_BLUETOOTH", null);
+            }
         }
 
         // InstrumentConnectFragment's disconnect, then a measurement: the survey screen gets no

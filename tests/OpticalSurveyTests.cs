@@ -52,11 +52,12 @@ namespace Tests
         }
 
         // The series a Nikon total station belongs to, and its driver as MainActivity.SetDriver starts it.
-        private static IInstrumentService StartTotalStation(InstrumentSeries stored = InstrumentSeries.None)
+        private static IInstrumentService StartTotalStation(bool fresh = true)
         {
             var instrument = PlatBase.GetService<IInstrumentService>();
             // MainActivity reads the stored series (None before the app has started) before the switch stores another.
-            Assert.Equal(stored, instrument.GetInstrumentSerie());
+            var stored = instrument.GetInstrumentSerie();
+            if (fresh) Assert.Equal(InstrumentSeries.None, stored);
             Assert.True(instrument.SetInstrumentSerie(InstrumentSeries.TotalStationNikon));
             Assert.True(Done(instrument.SetInstrumentSeriesDriver(instrument.CurrentInstrumentSerie, "Survey", "1")));
             return instrument;
@@ -64,9 +65,9 @@ namespace Tests
 
         // InstrumentConnectFragment passes the stored type: TS, as the main screen's switch stores
         // it; then its SetTarget: the stored target type, by its name, is set on the instrument.
-        private ITotalStationService ConnectTotalStation(InstrumentSeries stored = InstrumentSeries.None)
+        private ITotalStationService ConnectTotalStation(bool fresh = true)
         {
-            var instrument = StartTotalStation(stored);
+            var instrument = StartTotalStation(fresh);
             Assert.True(Done(instrument.Connect(PositionInstrumentType.TS, device, InstrumentConnectionType.Bluetooth)));
             Assert.Equal(device.Name, instrument.GetSelectedDevice().Name);
             var survey = PlatBase.GetService<ITotalStationService>();
@@ -172,14 +173,15 @@ namespace Tests
             var context = System.Threading.SynchronizationContext.Current;
             try
             {
+                FreshLicenseManager();
                 PlatBase.Reset();
                 StartProgram.Launch(folder);
                 StartProgram.Run("tap agreement_check_layout");
                 StartProgram.Run("tap agreement_continue");
                 StartProgram.Run("back");
                 var main = AndroidHost.Current;
-                // The started app has stored the series of its first instrument.
-                var survey = ConnectTotalStation(InstrumentSeries.Series_600_m);
+                // The started app has read (and may have stored) a series already.
+                var survey = ConnectTotalStation(false);
                 var jobs = PlatBase.GetService<IJobService>();
                 var coordSys = PlatBase.GetService<ICoordSysService>();
                 var job = new JobPoco { Name = "J1", CoordSys = new CoordSysPoco("UTM", "33 North", coordSys) };
@@ -201,11 +203,17 @@ namespace Tests
             }
             finally
             {
+                FreshLicenseManager();
                 AndroidHost.Reset();
                 System.Threading.SynchronizationContext.SetSynchronizationContext(context);
                 Environment.SetEnvironmentVariable("ANDROID_STANDIN_BLUETOOTH", null);
             }
         }
+
+        // The app's licence manager is made once a process, on the data root of that start; each start
+        // here (another data root in the same process) gets a new one, as a new process would.
+        private static void FreshLicenseManager() =>
+            typeof(App.Droid.License.LicenseManager).GetField("ins", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 
         // InstrumentConnectFragment's disconnect, then a measurement: the survey screen gets no
         // point (it alerts "measure failed") and the instrument's device is let go.

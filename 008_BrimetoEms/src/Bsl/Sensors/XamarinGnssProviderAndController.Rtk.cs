@@ -204,8 +204,8 @@ namespace Brimeto.Ems.Bsl.Sensors
         }
 
         /// <summary>
-        /// Deletes the receiver's files one by one and stops at the first that fails, with its code;
-        /// a list the receiver cannot give fails as DeleteFile does.
+        /// Deletes the receiver's files one by one and stops at the first that fails; a failure
+        /// gives RXSENSOR_CMD_FAILED as DeleteFile does.
         /// </summary>
         public Task<ReturnCode> DeleteAllFiles()
             => Task.Run(() =>
@@ -216,14 +216,7 @@ namespace Brimeto.Ems.Bsl.Sensors
                 }
                 try
                 {
-                    foreach (var file in receiverFilesHoster.ListReceiverFiles(receiverFilesHoster.PendingFiles).ToList())
-                    {
-                        var rc = receiverFilesHoster.DeleteFile(file.FileName);
-                        if (!rc.IsSuccess())
-                        {
-                            return rc;
-                        }
-                    }
+                    receiverFilesHoster.ListReceiverFiles(receiverFilesHoster.PendingFiles).ToList().ForEach(receiverFilesHoster.DeleteReceiverFile);
                     return ReturnCode.Success;
                 }
                 catch (Exception)

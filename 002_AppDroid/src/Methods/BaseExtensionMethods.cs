@@ -28,14 +28,6 @@ namespace App.Droid.Methods
 
         public static void AlertOK(this Context context, int messageId) => BasePopupMethods.AlertOK(context, messageId);
 
-        public static void AlertOK(this Context context, string message) => BasePopupMethods.AlertOK(context, message);
-
-        public static void AlertOK(this Context context, string[] messages) => BasePopupMethods.AlertOK(context, messages);
-
-        public static void AlertOK(this Context context, int messageId, Func<bool> callback) => BasePopupMethods.AlertOK(context, messageId, callback);
-
-        public static void AlertOK(this Context context, string message, Func<bool> callback) => BasePopupMethods.AlertOK(context, message, callback);
-
         public static bool SetSpinnerSelection(this Spinner spinner, int pos) => BaseViewMethods.SetSpinnerSelection(spinner, pos);
 
         public static int IntParse(this string value) => ValueParseMethods.IntParse(value);

@@ -9,8 +9,8 @@ namespace App.Droid.Utils
     /// </summary>
     public static class UnitMethodsDroid
     {
-        private const double MetersPerFoot = 0.3048;
-        private const double MetersPerUSFoot = 1200.0 / 3937.0;
+        private const double MetersPerFoot = UnitMethods.MetersPerInternationalFoot;
+        private const double MetersPerUSFoot = UnitMethods.MetersPerUSSurveyFoot;
         private const double SquareMetersPerSquareFoot = MetersPerFoot * MetersPerFoot;
         private const double SquareMetersPerSquareYard = 9 * SquareMetersPerSquareFoot;
         private const double SquareMetersPerMu = 10000.0 / 15.0;

@@ -82,7 +82,7 @@ namespace App.Droid.Methods
         /// <summary>
         /// Set Standard TextView Style
         /// </summary>
-        public static void SetTextViewMarginLeft(this Context context, TextView textview)
+        public static void SetTextViewMarginLeft(Context context, TextView textview)
         {
             SetTextViewTextAppearance(textview, Resource.Style.StandardTextView, context);
             TableRow.LayoutParams param = new TableRow.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
@@ -92,7 +92,7 @@ namespace App.Droid.Methods
             textview.LayoutParameters = param;
         }
 
-        public static void SetSpinner(this Context context, Spinner spinner)
+        public static void SetSpinner(Context context, Spinner spinner)
         {
             TableRow.LayoutParams param = new TableRow.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
             param.Gravity = GravityFlags.CenterVertical;
@@ -104,7 +104,7 @@ namespace App.Droid.Methods
         /// </summary>
         /// <param name="context">context</param>
         /// <param name="row">row</param>
-        public static void SetTableRow(this Context context, TableRow row)
+        public static void SetTableRow(Context context, TableRow row)
         {
             TableRow.LayoutParams layoutParams = new TableRow.LayoutParams(
                 ViewGroup.LayoutParams.MatchParent,
@@ -131,7 +131,7 @@ namespace App.Droid.Methods
 
         #region edittext
 
-        public static void SetRangeEditText(this Activity activity, RangeEditText rangeEditText, double min, double max)
+        public static void SetRangeEditText(Activity activity, RangeEditText rangeEditText, double min, double max)
         {
             rangeEditText.SetBackgroundResource(Resource.Drawable.cell_rect_input);
             rangeEditText.Min = min;
@@ -159,7 +159,7 @@ namespace App.Droid.Methods
             };
         }
 
-        public static void SetAngleEditText(this Activity activity, AngleEditText angleEditText, double min, double max)
+        public static void SetAngleEditText(Activity activity, AngleEditText angleEditText, double min, double max)
         {
             angleEditText.SetBackgroundResource(Resource.Drawable.cell_rect_input);
             angleEditText.Min = min;

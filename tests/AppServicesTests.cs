@@ -23,22 +23,22 @@ namespace Tests
     }
 
     [Collection("PlatBase")]
-    public class AppServicesTests : IDisposable
+    public abstract class PlatBaseTestBase : IDisposable
     {
         private readonly string home = Environment.GetEnvironmentVariable("HOME");
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "appservices-" + Guid.NewGuid().ToString("N"));
+        protected readonly string folder = Path.Combine(Path.GetTempPath(), "platbase-" + Guid.NewGuid().ToString("N"));
 
         // Start-up as SplashScreenActivity.InitPlateau does it, with the data folder in a temporary
         // folder: SpecialFolder.Personal is HOME/Documents here, and empty (the working folder)
         // when that folder is missing.
-        public AppServicesTests()
+        protected PlatBaseTestBase()
         {
             Directory.CreateDirectory(Path.Combine(folder, "Documents"));
             Environment.SetEnvironmentVariable("HOME", folder);
             Start();
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             PlatBase.Reset();
             Environment.SetEnvironmentVariable("HOME", home);
@@ -46,11 +46,15 @@ namespace Tests
         }
 
         // As SplashScreenActivity.InitPlateau composes the services.
-        private static void Start()
+        protected static void Start()
         {
             PlatBase.Reset();
             PlatBase.StartWithAssemblies(new[] { "App.Services" });
         }
+    }
+
+    public class AppServicesTests : PlatBaseTestBase
+    {
 
         [Fact]
         public void InitPlateau_ComposesTheServicesOfAppServices()

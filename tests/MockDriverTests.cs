@@ -21,11 +21,13 @@ namespace Tests
         const string GnssDriver = "Brimeto.Ssi.Driver.CarpoBased.Driver.RSeries.Android";
         const string TotalStationDriver = "Brimeto.Ssi.Driver.CarpoBased.Driver.M3.Android";
 
-        // The setting that has this machine's mocks answer for the drivers 008 loads by name.
+        // The setting that has this machine's mocks answer for the drivers 008 loads by name (as README sets it).
+        internal const string DriverStandIns = GnssDriver + "=Brimeto.Ssi.Driver.MockGnss;"
+            + "Brimeto.Ssi.Driver.CarpoBased.Driver.SP80.Android=Brimeto.Ssi.Driver.MockGnss;" + TotalStationDriver + "=Brimeto.Ssi.Driver.MockTotalStation";
+
         static MockDriverTests()
         {
-            Environment.SetEnvironmentVariable("SSI_DRIVER_STANDINS", GnssDriver + "=Brimeto.Ssi.Driver.MockGnss;"
-                + "Brimeto.Ssi.Driver.CarpoBased.Driver.SP80.Android=Brimeto.Ssi.Driver.MockGnss;" + TotalStationDriver + "=Brimeto.Ssi.Driver.MockTotalStation");
+            Environment.SetEnvironmentVariable("SSI_DRIVER_STANDINS", DriverStandIns);
         }
 
         // Loads a driver as 008's StartDriver does: the SDK's driver manager registers the assembly

@@ -19,29 +19,14 @@ namespace Tests
     // The optical survey as the app runs it: the total-station series' driver (the M3 driver, which
     // the mock total station answers for here), a Bluetooth connection to the instrument, then
     // SurveyOpticalActivity's measure and store.
-    [Collection("PlatBase")]
-    public partial class OpticalSurveyTests : IDisposable
+    public partial class OpticalSurveyTests : PlatBaseTestBase
     {
-        private readonly string home = Environment.GetEnvironmentVariable("HOME");
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "optical-" + Guid.NewGuid().ToString("N"));
         private readonly DevicePoco device = new DevicePoco { Name = "M3 55", MacAddress = "AA:BB:CC:DD:EE:02", connectionType = InstrumentConnectionType.Bluetooth };
 
-        public OpticalSurveyTests()
+        static OpticalSurveyTests()
         {
             // As README sets it (and MockDriverTests, which may run meanwhile).
-            Environment.SetEnvironmentVariable("SSI_DRIVER_STANDINS", "Brimeto.Ssi.Driver.CarpoBased.Driver.RSeries.Android=Brimeto.Ssi.Driver.MockGnss;"
-                + "Brimeto.Ssi.Driver.CarpoBased.Driver.SP80.Android=Brimeto.Ssi.Driver.MockGnss;Brimeto.Ssi.Driver.CarpoBased.Driver.M3.Android=Brimeto.Ssi.Driver.MockTotalStation");
-            Directory.CreateDirectory(Path.Combine(folder, "Documents"));
-            Environment.SetEnvironmentVariable("HOME", folder);
-            PlatBase.Reset();
-            PlatBase.StartWithAssemblies(new[] { "App.Services" });
-        }
-
-        public void Dispose()
-        {
-            PlatBase.Reset();
-            Environment.SetEnvironmentVariable("HOME", home);
-            Directory.Delete(folder, true);
+            Environment.SetEnvironmentVariable("SSI_DRIVER_STANDINS", MockDriverTests.DriverStandIns);
         }
 
         // A task's result, the main loop running meanwhile: with the app started, its awaits come back there.

@@ -18,31 +18,17 @@ namespace Tests
     /// The services as SplashScreenActivity.InitPlateau composes them, over a plateau.db in a
     /// temporary HOME of each test.
     /// </summary>
-    [Collection("PlatBase")]
-    public abstract class JobsTestBase : IDisposable
+    public abstract class JobsTestBase : PlatBaseTestBase
     {
-        private readonly string home = Environment.GetEnvironmentVariable("HOME");
-        protected readonly string folder = Path.Combine(Path.GetTempPath(), "jobs-" + Guid.NewGuid().ToString("N"));
-
         protected JobsTestBase()
         {
-            Directory.CreateDirectory(Path.Combine(folder, "Documents"));
-            Environment.SetEnvironmentVariable("HOME", folder);
-            Restart();
-        }
-
-        public void Dispose()
-        {
-            PlatBase.Reset();
-            Environment.SetEnvironmentVariable("HOME", home);
-            Directory.Delete(folder, true);
+            S<IJobService>().GetJobLastOpened();
         }
 
         // MainActivity.Initialize then asks for the last job, which makes the entry opening updates.
         protected static void Restart()
         {
-            PlatBase.Reset();
-            PlatBase.StartWithAssemblies(new[] { "App.Services" });
+            Start();
             S<IJobService>().GetJobLastOpened();
         }
 

@@ -15,9 +15,7 @@ namespace Android.Views
 
         internal ViewPropertyAnimator(View view) { this.view = view; }
 
-        public long Duration { get; private set; }
-
-        public ViewPropertyAnimator SetDuration(long duration) { Duration = duration; return this; }
+        public ViewPropertyAnimator SetDuration(long duration) => this;
 
         /// <summary>The left edge the view ends at, in its parent's coordinates.</summary>
         public ViewPropertyAnimator X(float value) { x = value; return this; }

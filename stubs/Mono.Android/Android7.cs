@@ -1,6 +1,5 @@
 // Stand-in for Mono.Android (additions for the whole of 002): the layout listeners of ViewTreeObserver. Nothing is
-// laid out on this host, so a listener is kept until removed and never called.
-using System.Collections.Generic;
+// laid out on this host, so a listener is never called.
 using Android.Runtime;
 
 namespace Android.Views
@@ -12,9 +11,6 @@ namespace Android.Views
             void OnGlobalLayout();
         }
 
-        readonly List<IOnGlobalLayoutListener> globalLayoutListeners = new List<IOnGlobalLayoutListener>();
-
-        public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => globalLayoutListeners.Add(listener);
-        public void RemoveOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => globalLayoutListeners.Remove(listener);
+        public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener listener) { }
     }
 }

@@ -248,7 +248,6 @@ namespace Android.Content.PM
         Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Sensor = 4, SensorPortrait = 7, Locked = 14
     }
 
-    public enum LaunchMode { Multiple = 0, SingleTop = 1 }
 
     [Flags]
     public enum PackageInfoFlags { Activities = 1, MetaData = 128 }

@@ -179,7 +179,6 @@ namespace Android.Graphics
         public void Recycle() => IsRecycled = true;
         /// <summary>No encoder is present: nothing is written and false is returned, as Android does when compression fails.</summary>
         public Bitmap Copy(Config config, bool mutable) => new Bitmap(Width, Height, config);
-        public enum CompressFormat { Jpeg = 0, Png = 1 }
         public sealed class Config : Java.Lang.Object
         {
             Config(string n) { name = n; } readonly string name;

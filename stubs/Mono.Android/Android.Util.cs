@@ -19,7 +19,6 @@ namespace Android.Util
         public float Ydpi { get; set; } = 420f;
     }
 
-    public enum DisplayMetricsDensity { Low = 120, Medium = 160, High = 240, Default = 160 }
 
     /// <summary>Android's log, written to standard error as "level/tag: message".</summary>
     public static class Log

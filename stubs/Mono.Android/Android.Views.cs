@@ -237,7 +237,6 @@ namespace Android.Views
         public bool Result => Action == DragAction.Ended;
     }
 
-    public enum MeasureSpecMode { Unspecified = 0, Exactly = 1073741824 }
 
     public interface IViewParent : IJavaObject { }
 

@@ -138,17 +138,8 @@ namespace Android.Widget
         public IListAdapter Adapter { get; set; }
         public void SetAdapter<T>(T adapter) where T : IListAdapter => Adapter = adapter;
         public int Threshold { get; set; }
-        public int ListSelection { get; set; } = AdapterView.InvalidPosition;
-        /// <summary>The user picks the suggestion at ListSelection: its text is entered and ItemClick runs.</summary>
-        public void PerformCompletion()
-        {
-            if (Adapter == null || ListSelection < 0 || ListSelection >= Adapter.Count) return;
-            Text = Adapter.GetItem(ListSelection)?.ToString();
-            ItemClick?.Invoke(this, new AdapterView.ItemClickEventArgs(null, null, ListSelection, Adapter.GetItemId(ListSelection)));
-        }
         public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
-        public bool IsPopupShowing { get; private set; }
-        public void ShowDropDown() => IsPopupShowing = true;
+        public void ShowDropDown() { }
     }
 
     public class Button : TextView
@@ -377,10 +368,9 @@ namespace Android.Widget
     {
         internal readonly List<object> items;
         public ArrayAdapter(Context context, int textViewResourceId) : this(context, textViewResourceId, new List<object>()) { }
-        public ArrayAdapter(Context context, int textViewResourceId, System.Collections.IList objects) { Context = context; ItemLayoutResource = textViewResourceId; items = objects.Cast<object>().ToList(); }
+        public ArrayAdapter(Context context, int textViewResourceId, System.Collections.IList objects) { Context = context; items = objects.Cast<object>().ToList(); }
         public ArrayAdapter(Context context, int resource, int textViewResourceId, System.Collections.IList objects) : this(context, resource, objects) { }
         public Context Context { get; }
-        public int ItemLayoutResource { get; }
         public int DropDownViewResource { get; private set; }
         public override int Count => items.Count;
         public override Java.Lang.Object GetItem(int position) => Java.Lang.Object.FromValue(items[position]);

@@ -1,7 +1,4 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
 
 namespace Brimeto.Ems.Cross.Util
 {
@@ -14,18 +11,6 @@ namespace Brimeto.Ems.Cross.Util
         public static DateTime FromUnixTime(long milliseconds)
         {
             return DateTimeOffset.FromUnixTimeMilliseconds(milliseconds).UtcDateTime;
-        }
-    }
-
-    /// <summary>
-    /// A platform collection (such as a satellite list) walked as typed items.
-    /// </summary>
-    [Code(Developers.JonayS)]
-    public static class EnumerableExts
-    {
-        public static IEnumerable<T> ToEnumerable<T>(this IEnumerable items)
-        {
-            return items.Cast<T>();
         }
     }
 }

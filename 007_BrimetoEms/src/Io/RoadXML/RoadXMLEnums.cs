@@ -121,7 +121,6 @@ namespace Brimeto.Ems.Io.RoadXML
 		VerticalPoint = 3,
 		// Other names the callers use.
 		Arc = VerticalArc,
-		AsymmetricParabola = VerticalAsymmetricParabola,
 		Parabola = VerticalParabola
 	}
 

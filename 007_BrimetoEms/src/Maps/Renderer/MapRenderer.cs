@@ -23,10 +23,7 @@ namespace Brimeto.Ems.Maps.Renderer
         {
             Requires.NotNull(rendererFactory, "rendererFactory");
             this.renderer = rendererFactory();
-            this.ImageFactory = imageFactory;
         }
-
-        public INativeImageFactory ImageFactory { get; private set; }
 
         /// <summary>
         /// Renders one frame; false when the view is unknown or drawing did not complete.

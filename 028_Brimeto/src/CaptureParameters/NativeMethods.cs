@@ -608,9 +608,6 @@ internal class NativeMethods {
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_IImageFormatProxy")]
   public static extern void delete_IImageFormatProxy(HandleRef jarg1);
 
-  [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_IImagePropertyWhiteBalanceProxy")]
-  public static extern void delete_IImagePropertyWhiteBalanceProxy(HandleRef jarg1);
-
   [DllImport("Brimeto.Ssi.CSWrapped.Vision", EntryPoint="delete_IImagingPropertyProxy")]
   public static extern void delete_IImagingPropertyProxy(HandleRef jarg1);
 

@@ -343,7 +343,7 @@ namespace Android.Views
         public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
         /// <summary>
         /// Makes the layout's views as its file names them (layout/NAME.xml in the resource folder, when present: each
-        /// element's type, id and text, children inside), else a LinearLayout. Other views appear as they are looked up by id.
+        /// element's type, id, text and visibility, children inside with the layout parameters of their parent's kind), else a LinearLayout. Other views appear as they are looked up by id.
         /// </summary>
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
@@ -375,9 +375,26 @@ namespace Android.Views
             if (id != null) v.Id = res.GetIdentifier(id.Substring(id.IndexOf('/') + 1), "id", null);
             var text = (string)e.Attribute(android + "text");
             if (text != null && v is Android.Widget.TextView t) t.Text = TextOf(text);
-            if (v is ViewGroup g) foreach (var c in e.Elements()) if (FromXml(c) is View child) g.AddView(child);
+            var visibility = (string)e.Attribute(android + "visibility");
+            if (visibility != null) v.Visibility = visibility == "gone" ? ViewStates.Gone : visibility == "invisible" ? ViewStates.Invisible : ViewStates.Visible;
+            if (v is ViewGroup g)
+                foreach (var c in e.Elements())
+                    if (FromXml(c) is View child) g.AddView(child, ParamsIn(g, Size((string)c.Attribute(android + "layout_width")), Size((string)c.Attribute(android + "layout_height"))));
             return v;
         }
+
+        static int Size(string value) => value == "match_parent" || value == "fill_parent" ? ViewGroup.LayoutParams.MatchParent : ViewGroup.LayoutParams.WrapContent;
+
+        /// <summary>The layout parameters a child gets from its parent's kind, as Android's generateLayoutParams gives them.</summary>
+        static ViewGroup.LayoutParams ParamsIn(ViewGroup parent, int width, int height) => parent switch
+        {
+            Android.Widget.TableRow => new Android.Widget.TableRow.LayoutParams(width, height),
+            Android.Widget.TableLayout => new Android.Widget.TableLayout.LayoutParams(width, height),
+            Android.Widget.LinearLayout => new Android.Widget.LinearLayout.LayoutParams(width, height),
+            Android.Widget.RelativeLayout => new Android.Widget.RelativeLayout.LayoutParams(width, height),
+            Android.Widget.FrameLayout => new Android.Widget.FrameLayout.LayoutParams(width, height),
+            _ => new ViewGroup.MarginLayoutParams(width, height),
+        };
 
         /// <summary>A text attribute's value: the string it names (@string/NAME), else the text itself.</summary>
         internal static string TextOf(string text)

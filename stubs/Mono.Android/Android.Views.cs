@@ -366,11 +366,20 @@ namespace Android.Views
         }
         View FromXml(System.Xml.Linq.XElement e)
         {
+            System.Xml.Linq.XNamespace android = "http://schemas.android.com/apk/res/android";
+            var res = Android.Content.Res.Resources.Instance;
+            if (e.Name.LocalName == "include")
+            {
+                // <include layout="@layout/NAME"/>: that layout's views, under the include's id when it gives one.
+                var layout = (string)e.Attribute("layout");
+                var included = FromFile(res.GetIdentifier(layout.Substring(layout.IndexOf('/') + 1), "layout", null));
+                var includeId = (string)e.Attribute(android + "id");
+                if (included != null && includeId != null) included.Id = res.GetIdentifier(includeId.Substring(includeId.IndexOf('/') + 1), "id", null);
+                return included;
+            }
             var type = TypeOf(e.Name.LocalName);
             if (type == null || !typeof(View).IsAssignableFrom(type)) return null;
             var v = ViewGroup.Make(type, context);
-            System.Xml.Linq.XNamespace android = "http://schemas.android.com/apk/res/android";
-            var res = Android.Content.Res.Resources.Instance;
             var id = (string)e.Attribute(android + "id");
             if (id != null) v.Id = res.GetIdentifier(id.Substring(id.IndexOf('/') + 1), "id", null);
             var text = (string)e.Attribute(android + "text");

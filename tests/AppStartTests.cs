@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using Android.App;
 using Android.Widget;
+using App.Services.Interface;
+using App.Services.Utils;
+using Brimeto.Ems;
 using Start;
 using Xunit;
 
@@ -32,6 +35,42 @@ public class AppStartTests
         }
         finally
         {
+            AndroidHost.Reset();
+            Environment.SetEnvironmentVariable("HOME", home);
+        }
+    }
+
+    /// <summary>
+    /// On a new data folder the main screen asks for the instrument series (those the driver set-up knows), stores the
+    /// choice and goes on to the TPSDK licence check, which refuses here; a restart asks no more and goes to the check.
+    /// </summary>
+    [Fact]
+    public void MainScreenAsksForTheSeriesOnce_ThenRunsTheLicenceCheck()
+    {
+        var home = Environment.GetEnvironmentVariable("HOME");
+        var root = Path.Combine(Path.GetTempPath(), "appstart-" + Guid.NewGuid().ToString("N"));
+        try
+        {
+            Tests.OpticalSurveyTests.FreshLicenseManager();
+            PlatBase.Reset();
+            StartProgram.Launch(root);
+            StartProgram.Run("tap agreement_check_layout");
+            StartProgram.Run("tap agreement_continue");
+            Assert.Contains("5: R10", StartProgram.Describe());
+            StartProgram.Run("pick listView 5");
+            Assert.Equal(InstrumentSeries.R10, PlatBase.GetService<IInstrumentService>().GetInstrumentSerie());
+            Assert.Contains("tvMessage: License activation failed.", StartProgram.Describe());
+
+            AndroidHost.Reset();
+            PlatBase.Reset();
+            StartProgram.Launch(root);
+            Assert.Equal("MainActivity", AndroidHost.Current.GetType().Name);
+            Assert.DoesNotContain("R10", StartProgram.Describe());
+            Assert.Contains("tvMessage: License activation failed.", StartProgram.Describe());
+        }
+        finally
+        {
+            Tests.OpticalSurveyTests.FreshLicenseManager();
             AndroidHost.Reset();
             Environment.SetEnvironmentVariable("HOME", home);
         }

@@ -40,10 +40,11 @@ namespace Tests
         private static IInstrumentService StartTotalStation(bool fresh = true)
         {
             var instrument = PlatBase.GetService<IInstrumentService>();
-            // MainActivity reads the stored series (None before the app has started) before the switch stores another.
+            // None before the app has started, then the series as MainActivity's popup stores it; the started app's
+            // popup has stored it already.
             var stored = instrument.GetInstrumentSerie();
-            if (fresh) Assert.Equal(InstrumentSeries.None, stored);
-            Assert.True(instrument.SetInstrumentSerie(InstrumentSeries.TotalStationNikon));
+            if (fresh) Assert.True(stored == InstrumentSeries.None && instrument.SetInstrumentSerie(InstrumentSeries.TotalStationNikon));
+            else Assert.Equal(InstrumentSeries.TotalStationNikon, stored);
             Assert.True(Done(instrument.SetInstrumentSeriesDriver(instrument.CurrentInstrumentSerie, "Survey", "1")));
             return instrument;
         }
@@ -163,9 +164,9 @@ namespace Tests
                 StartProgram.Launch(folder);
                 StartProgram.Run("tap agreement_check_layout");
                 StartProgram.Run("tap agreement_continue");
+                StartProgram.Run("pick listView 7");
                 StartProgram.Run("back");
                 var main = AndroidHost.Current;
-                // The started app has read (and may have stored) a series already.
                 var survey = ConnectTotalStation(false);
                 var jobs = PlatBase.GetService<IJobService>();
                 var coordSys = PlatBase.GetService<ICoordSysService>();
@@ -197,7 +198,7 @@ namespace Tests
 
         // The app's licence manager is made once a process, on the data root of that start; each start
         // here (another data root in the same process) gets a new one, as a new process would.
-        private static void FreshLicenseManager() =>
+        internal static void FreshLicenseManager() =>
             typeof(App.Droid.License.LicenseManager).GetField("ins", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 
         // InstrumentConnectFragment's disconnect, then a measurement: the survey screen gets no

@@ -93,9 +93,9 @@ namespace App.Droid.Activities
                 // spatial reference reflect the job when the instrument connects.
                 LoadJobLastOpened();
 
-                // With no instrument series chosen yet, the user is asked first; the licence and
-                // driver set-up is deferred until a series is known.
-                if (GetInstrumentSerie() == InstrumentSeries.None)
+                // With no instrument series that has a driver chosen yet, the user is asked first; the
+                // licence and driver set-up is deferred until a series is known.
+                if (Array.IndexOf(DriverSeries, GetInstrumentSerie()) < 0)
                 {
                     UserSelectInstrumentSeries();
                 }

@@ -123,8 +123,21 @@ namespace App.Droid.Activities
             }
         }
 
+        /// <summary>The series SetInstrumentSeriesDriver starts a driver for, the ones the user picks from.</summary>
+        protected static readonly InstrumentSeries[] DriverSeries = { InstrumentSeries.SP, InstrumentSeries.R4s, InstrumentSeries.R8s, InstrumentSeries.SPS,
+            InstrumentSeries.R2, InstrumentSeries.R10, InstrumentSeries.R12, InstrumentSeries.TotalStationNikon, InstrumentSeries.TotalStationBrimetoByNikon };
+
+        /// <summary>
+        /// Asks for the series; the choice is stored and the licence and driver set-up goes on with it.
+        /// </summary>
         protected void UserSelectInstrumentSeries()
         {
+            var series = new List<InstrumentSeries>(DriverSeries);
+            this.AlertSelect(series.ConvertAll(s => s.ToString()), series.ConvertAll<Action>(s => () =>
+            {
+                PlateauService.instrumentService.SetInstrumentSerie(s);
+                InitTpsdkLicense();
+            }));
         }
 
         /// <summary>

@@ -55,7 +55,7 @@ namespace Android.App
 
     /// <summary>
     /// An activity as the host runs it: AndroidHost creates it and calls OnCreate, OnStart, OnResume ... in Android's order.
-    /// FindViewById gives, per id, the view its layout file made, else one view of the asked type (created on first lookup).
+    /// FindViewById gives the view with that id of its content (the layout file it set), or null.
     /// </summary>
     public class Activity : ContextThemeWrapper
     {
@@ -134,11 +134,9 @@ namespace Android.App
         public virtual void OnDetachedFromWindow() { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
 
-        public virtual void SetContentView(int layoutResID) { ContentLayout = layoutResID; if (LayoutInflater.FromFile(layoutResID) is View v) SetContentView(v); }
+        public virtual void SetContentView(int layoutResID) => SetContentView(LayoutInflater.Inflate(layoutResID, null));
         public virtual void SetContentView(View view) { content.RemoveAllViews(); content.AddView(view); }
         public virtual void SetContentView(View view, ViewGroup.LayoutParams p) => SetContentView(view);
-        /// <summary>The layout id given to SetContentView (inflated when its file is in the resource folder).</summary>
-        public int ContentLayout { get; private set; }
 
         public T FindViewById<T>(int id) where T : View => content.FindViewById<T>(id);
         public View FindViewById(int id) => content.FindViewById(id);
@@ -233,7 +231,7 @@ namespace Android.App
         public void SetTitle(string title) => Title = title;
         public void SetTitle(int resId) => Title = Context.GetString(resId);
         public void SetContentView(View view) { ContentView = view; content.RemoveAllViews(); content.AddView(view); }
-        public void SetContentView(int layoutResID) { }
+        public void SetContentView(int layoutResID) => SetContentView(new LayoutInflater(Context).Inflate(layoutResID, null));
         public void SetCancelable(bool b) { Cancelable = b; }
         public void SetCanceledOnTouchOutside(bool b) { }
         public bool Cancelable { get; private set; } = true;

@@ -240,12 +240,10 @@ namespace Android.Views
 
     public interface IViewParent : IJavaObject { }
 
-    /// <summary>A view holding children. FindViewById returns a descendant with that id, or makes one of the asked
-    /// type and keeps it (the layout is not inflated), so the same instance answers every later lookup.</summary>
+    /// <summary>A view holding children.</summary>
     public class ViewGroup : View, IViewParent
     {
         internal readonly List<View> Children = new List<View>();
-        readonly Dictionary<int, View> byId = new Dictionary<int, View>();
         public ViewGroup(Context context) : base(context) { }
         public ViewGroup(Context context, IAttributeSet attrs) : base(context) { }
         public ViewGroup(Context context, IAttributeSet attrs, int defStyleAttr) : base(context) { }
@@ -270,35 +268,12 @@ namespace Android.Views
         public virtual void RemoveViews(int start, int count) { foreach (var c in Children.Skip(start).Take(count).ToList()) RemoveView(c); }
         public virtual void RemoveAllViews() { foreach (var c in Children.ToList()) RemoveView(c); }
 
+        /// <summary>The descendant with that id, or null; as Xamarin's JavaCast, a view of another type than asked throws.</summary>
         public override T FindViewById<T>(int id)
         {
-            var existing = Descendants().FirstOrDefault(v => v.Id == id);
-            if (existing is T found) return found;
-            if (id == NoId || id == 0) return null;
-            // A view the code added itself keeps its type; one made here is remade as the asked type in its place.
-            if (existing != null && !(byId.TryGetValue(id, out var mine) && mine == existing)) return null;
-            var made = Make<T>(Context);
-            made.Id = id;
-            if (existing != null)
-            {
-                made.Visibility = existing.Visibility; made.Enabled = existing.Enabled;
-                var parent = existing.Parent;
-                int index = parent.IndexOfChild(existing);
-                parent.RemoveView(existing);
-                parent.AddView(made, index);
-            }
-            else
-            {
-                // It sits in a row of its own, as a layout's views do, so hiding its parent hides that row only.
-                var row = new Android.Widget.TableRow(Context);
-                row.AddView(made);
-                AddView(row);
-            }
-            byId[id] = made;
-            return made;
+            var found = Descendants().FirstOrDefault(v => v.Id == id);
+            return found == null ? null : found as T ?? throw new InvalidCastException("Unable to convert instance of type '" + found.GetType() + "' to type '" + typeof(T) + "'.");
         }
-
-        internal static T Make<T>(Context context) where T : View => (T)Make(typeof(T) == typeof(View) ? typeof(FrameLayoutView) : typeof(T), context);
 
         internal static View Make(Type type, Context context)
         {
@@ -308,8 +283,6 @@ namespace Android.Views
             if (ctor != null) return (View)ctor.Invoke(new object[] { context, null });
             return (View)Activator.CreateInstance(type, true);
         }
-
-        sealed class FrameLayoutView : Android.Widget.FrameLayout { public FrameLayoutView(Context c) : base(c) { } }
 
         public new class LayoutParams : Java.Lang.Object
         {
@@ -333,7 +306,7 @@ namespace Android.Views
         }
     }
 
-    /// <summary>Inflating makes an empty container whose views appear as they are looked up by id.</summary>
+    /// <summary>Inflates the app's layout files.</summary>
     public class LayoutInflater : Java.Lang.Object
     {
         readonly Context context;
@@ -342,27 +315,22 @@ namespace Android.Views
         public Context Context => context;
         public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
         /// <summary>
-        /// Makes the layout's views as its file names them (layout/NAME.xml in the resource folder, when present: each
-        /// element's type, id, text and visibility, children inside with the layout parameters of their parent's kind), else a LinearLayout. Other views appear as they are looked up by id.
+        /// Makes the layout's views as its file names them (layout/NAME.xml in the resource folder: each element's type,
+        /// id, text and visibility, children inside with the layout parameters of their parent's kind).
         /// </summary>
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
-            var v = RootOf(resource);
+            var v = FromFile(resource);
             if (attachToRoot && root != null) { root.AddView(v); return root; }
             return v;
         }
-        View RootOf(int resource)
-        {
-            var v = FromFile(resource) ?? new Android.Widget.LinearLayout(context);
-            if (v is Android.Widget.LinearLayout l) l.LayoutResource = resource;
-            return v;
-        }
-        /// <summary>The views of layout/NAME.xml, or null when the resource folder holds no such file.</summary>
+        /// <summary>The views of layout/NAME.xml; a layout with no file is not found, as on Android.</summary>
         internal View FromFile(int resource)
         {
             var name = Android.Content.Res.Resources.Instance.NameOf(resource, "Layout");
             var file = name == null || Android.App.AndroidHost.ResourceFolder == null ? null : System.IO.Path.Combine(Android.App.AndroidHost.ResourceFolder, "layout", name + ".xml");
-            return file != null && System.IO.File.Exists(file) ? FromXml(System.Xml.Linq.XDocument.Load(file).Root) : null;
+            return file != null && System.IO.File.Exists(file) ? FromXml(System.Xml.Linq.XDocument.Load(file).Root)
+                : throw new Android.Content.Res.NotFoundException("layout resource '" + name + "' (#0x" + resource.ToString("x") + ") is not in " + Android.App.AndroidHost.ResourceFolder);
         }
         View FromXml(System.Xml.Linq.XElement e)
         {

@@ -226,8 +226,6 @@ namespace Android.Widget
         public LinearLayout(Context context, IAttributeSet attrs) : base(context) { }
         public LinearLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context) { }
         protected LinearLayout(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
-        /// <summary>The layout this view was "inflated" from (not read).</summary>
-        public int LayoutResource { get; internal set; }
         public Orientation Orientation { get; set; }
         public GravityFlags Gravity { get; set; }
         public new class LayoutParams : MarginLayoutParams

@@ -342,14 +342,14 @@ namespace Android.Views
                 var layout = (string)e.Attribute("layout");
                 var included = FromFile(res.GetIdentifier(layout.Substring(layout.IndexOf('/') + 1), "layout", null));
                 var includeId = (string)e.Attribute(android + "id");
-                if (included != null && includeId != null) included.Id = res.GetIdentifier(includeId.Substring(includeId.IndexOf('/') + 1), "id", null);
+                if (included != null && includeId != null) included.Id = IdOf(includeId);
                 return included;
             }
             var type = TypeOf(e.Name.LocalName);
             if (type == null || !typeof(View).IsAssignableFrom(type)) return null;
             var v = ViewGroup.Make(type, context);
             var id = (string)e.Attribute(android + "id");
-            if (id != null) v.Id = res.GetIdentifier(id.Substring(id.IndexOf('/') + 1), "id", null);
+            if (id != null) v.Id = IdOf(id);
             var text = (string)e.Attribute(android + "text");
             if (text != null && v is Android.Widget.TextView t) t.Text = TextOf(text);
             var visibility = (string)e.Attribute(android + "visibility");
@@ -358,6 +358,13 @@ namespace Android.Views
                 foreach (var c in e.Elements())
                     if (FromXml(c) is View child) g.AddView(child, ParamsIn(g, Size((string)c.Attribute(android + "layout_width")), Size((string)c.Attribute(android + "layout_height"))));
             return v;
+        }
+
+        /// <summary>A view id's value (@+id/NAME, @id/NAME, or another resource as aapt takes it: @drawable/NAME, @string/NAME).</summary>
+        static int IdOf(string reference)
+        {
+            int slash = reference.IndexOf('/');
+            return Android.Content.Res.Resources.Instance.GetIdentifier(reference.Substring(slash + 1), reference.Substring(0, slash).TrimStart('@', '+'), null);
         }
 
         static int Size(string value) => value == "match_parent" || value == "fill_parent" ? ViewGroup.LayoutParams.MatchParent : ViewGroup.LayoutParams.WrapContent;

@@ -177,8 +177,8 @@ namespace App.Droid.Fragments
         }
 
         /// <summary>
-        /// Both branches map the first action to fragment 1 and the second to fragment 2, while the
-        /// order of the labels differs between them.
+        /// Both branches map the first action to fragment 1 and the second to fragment 2, under the
+        /// same order of labels.
         /// </summary>
         private void ShowDataTypeSelectedDialog(Boolean isViewMode = false)
         {
@@ -201,8 +201,8 @@ namespace App.Droid.Fragments
             BasePopupMethods.AlertSelect(context,
                 new List<string>
                 {
-                            Resources.GetString(Resource.String.intersectionPointsDefine),
-                            Resources.GetString(Resource.String.horizontalElementsDefine)
+                            Resources.GetString(Resource.String.horizontalElementsDefine),
+                            Resources.GetString(Resource.String.intersectionPointsDefine)
                 },
                 new List<Action>
                 {

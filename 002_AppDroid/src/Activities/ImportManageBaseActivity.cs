@@ -26,7 +26,7 @@ namespace App.Droid.Activities
             categories.Add(new TextImage() { textId = Resource.String.stringImportDXF, imageId = Resource.Drawable.common_next_icon });
             categories.Add(new TextImage() { textId = Resource.String.stringImportRXLData, imageId = Resource.Drawable.common_next_icon });
             categories.Add(new TextImage() { textId = Resource.String.stringImportJXLData, imageId = Resource.Drawable.common_next_icon });
-            categories.Add(new TextImage() { textId = Resource.String.exportCrs, imageId = Resource.Drawable.common_next_icon });
+            categories.Add(new TextImage() { textId = Resource.String.importCoordinateSystem, imageId = Resource.Drawable.common_next_icon });
             categories.Add(new TextImage() { textId = Resource.String.stringImportPointCode, imageId = Resource.Drawable.common_next_icon });
 
             return categories;
@@ -44,11 +44,11 @@ namespace App.Droid.Activities
         }
 
         /// <summary>
-        /// The coordinate system entry is the exportCrs string, shared with the export screen.
+        /// The coordinate system entry is the importCoordinateSystem string.
         /// </summary>
         protected bool IsScs(int textId)
         {
-            if (textId == Resource.String.exportCrs)
+            if (textId == Resource.String.importCoordinateSystem)
                 return true;
 
             return false;

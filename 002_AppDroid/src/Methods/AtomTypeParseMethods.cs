@@ -1166,35 +1166,35 @@ namespace App.Droid.Methods
         }
 
         /// <summary>
-        /// Null and unknown texts both give FORWARD. Zone_Back maps to REVERSE.
+        /// Null and unknown texts both give FORWARD (clockwise). The counterclockwise label maps to REVERSE.
         /// </summary>
         public static Brimeto.Ems.Definition.LineDirection GetLineDirection(Resources rscs, string type)
         {
             if (type == null)
                 return LineDirection.FORWARD;
 
-            if (type == rscs.GetString(Resource.String.Zone_Forward))
+            if (type == rscs.GetString(Resource.String.define_lines_direction_clockwise_label))
                 return LineDirection.FORWARD;
-            else if (type == rscs.GetString(Resource.String.Zone_Back))
+            else if (type == rscs.GetString(Resource.String.define_lines_direction_anticlockwise_label))
                 return LineDirection.REVERSE;
             return LineDirection.FORWARD;
         }
 
         /// <summary>
-        /// Unknown values show as Zone_Forward.
+        /// Unknown values show as clockwise.
         /// </summary>
         public static string GetLineDirectionString(Resources rscs, Brimeto.Ems.Definition.LineDirection type)
         {
             if (type == LineDirection.FORWARD)
-                return rscs.GetString(Resource.String.Zone_Forward);
+                return rscs.GetString(Resource.String.define_lines_direction_clockwise_label);
             else if (type == LineDirection.REVERSE)
-                return rscs.GetString(Resource.String.Zone_Back);
-            return rscs.GetString(Resource.String.Zone_Forward);
+                return rscs.GetString(Resource.String.define_lines_direction_anticlockwise_label);
+            return rscs.GetString(Resource.String.define_lines_direction_clockwise_label);
         }
 
         /// <summary>
-        /// ArcCenter_Right parses to Left and ArcCenter_Left to Right.
-        /// GetArcCenterLiesAtChordString uses the same crossed pairing, so a value survives a
+        /// The right-of-chord label parses to Right and the left-of-chord label to Left.
+        /// GetArcCenterLiesAtChordString uses the same pairing, so a value survives a
         /// show-then-parse round trip. Change both methods together.
         /// </summary>
         public static ArcCenterLiesAtChord GetArcCenterLiesAtChord(Resources rscs, string type)
@@ -1202,23 +1202,23 @@ namespace App.Droid.Methods
             if (type == null)
                 return ArcCenterLiesAtChord.Left;
 
-            if (type == rscs.GetString(Resource.String.ArcCenter_Right))
+            if (type == rscs.GetString(Resource.String.define_lines_centeratchord_left_label))
                 return ArcCenterLiesAtChord.Left;
-            else if (type == rscs.GetString(Resource.String.ArcCenter_Left))
+            else if (type == rscs.GetString(Resource.String.define_lines_centeratchord_right_label))
                 return ArcCenterLiesAtChord.Right;
             return ArcCenterLiesAtChord.Left;
         }
 
         /// <summary>
-        /// Shows Left as ArcCenter_Right and Right as ArcCenter_Left, mirroring
+        /// Shows Left as the left-of-chord label and Right as the right-of-chord label, mirroring
         /// GetArcCenterLiesAtChord.
         /// </summary>
         public static string GetArcCenterLiesAtChordString(Resources rscs, ArcCenterLiesAtChord type)
         {
             if (type == ArcCenterLiesAtChord.Left)
-                return rscs.GetString(Resource.String.ArcCenter_Right);
+                return rscs.GetString(Resource.String.define_lines_centeratchord_left_label);
             else if (type == ArcCenterLiesAtChord.Right)
-                return rscs.GetString(Resource.String.ArcCenter_Left);
+                return rscs.GetString(Resource.String.define_lines_centeratchord_right_label);
             return rscs.GetString(Resource.String.DataOrder_Ascending);
         }
 

@@ -881,37 +881,38 @@ namespace App.Droid.Methods
         }
 
         /// <summary>
-        /// MeasZone_Both maps to SINGLE_FACE here, while in GetFaceOrderSurveyType the same text
-        /// maps to FACEFRONT. Each text is only meaningful within its own pair of methods, and the
-        /// show and parse methods of a pair must be changed together.
+        /// The labels of MeasureRoundsSettingsActivity's face order spinner: face 1 only is
+        /// Face1ThenF2 (its sightings are tagged F1), face to face only Face1F2 (the order that
+        /// reads the observation order) and face to face Face2ThenF1 (both faces on each target).
+        /// The show and parse methods must be changed together.
         /// </summary>
         public static FaceOrderMeasureRounds GetFaceOrderMeasureRoundsType(Resources rscs, string type)
         {
             if (type == null)
-                return FaceOrderMeasureRounds.AUTO_AREA_RADIATION;
+                return FaceOrderMeasureRounds.Face1ThenF2;
 
-            // Null and unknown texts both give AUTO_AREA_RADIATION.
-            if (type == rscs.GetString(Resource.String.MeasZone_Direct))
-                return FaceOrderMeasureRounds.AUTO_AREA_RADIATION;
-            else if (type == rscs.GetString(Resource.String.MeasZone_Radial))
-                return FaceOrderMeasureRounds.MICRO_AREA_RADIATION;
-            else if (type == rscs.GetString(Resource.String.MeasZone_Both))
-                return FaceOrderMeasureRounds.SINGLE_FACE;
-            return FaceOrderMeasureRounds.AUTO_AREA_RADIATION;
+            // Null and unknown texts both give Face1ThenF2.
+            if (type == rscs.GetString(Resource.String.text_faceonly))
+                return FaceOrderMeasureRounds.Face1ThenF2;
+            else if (type == rscs.GetString(Resource.String.text_facetofaceonly))
+                return FaceOrderMeasureRounds.Face1F2;
+            else if (type == rscs.GetString(Resource.String.text_facetoface))
+                return FaceOrderMeasureRounds.Face2ThenF1;
+            return FaceOrderMeasureRounds.Face1ThenF2;
         }
 
         /// <summary>
-        /// Unknown values show as MeasZone_Direct, which parses back as AUTO_AREA_RADIATION.
+        /// Unknown values show as text_faceonly, which parses back as Face1ThenF2.
         /// </summary>
         public static string GetFaceOrderMeasureRoundsString(Resources rscs, FaceOrderMeasureRounds type)
         {
-            if (type == FaceOrderMeasureRounds.AUTO_AREA_RADIATION)
-                return rscs.GetString(Resource.String.MeasZone_Direct);
-            else if (type == FaceOrderMeasureRounds.MICRO_AREA_RADIATION)
-                return rscs.GetString(Resource.String.MeasZone_Radial);
-            else if (type == FaceOrderMeasureRounds.SINGLE_FACE)
-                return rscs.GetString(Resource.String.MeasZone_Both);
-            return rscs.GetString(Resource.String.MeasZone_Direct);
+            if (type == FaceOrderMeasureRounds.Face1ThenF2)
+                return rscs.GetString(Resource.String.text_faceonly);
+            else if (type == FaceOrderMeasureRounds.Face1F2)
+                return rscs.GetString(Resource.String.text_facetofaceonly);
+            else if (type == FaceOrderMeasureRounds.Face2ThenF1)
+                return rscs.GetString(Resource.String.text_facetoface);
+            return rscs.GetString(Resource.String.text_faceonly);
         }
 
         /// <summary>
@@ -976,23 +977,23 @@ namespace App.Droid.Methods
             if (type == null)
                 return ObervationOrder.DISTANCEANDPROJECTION;
 
-            if (type == rscs.GetString(Resource.String.MeasZone_Prod))
+            if (type == rscs.GetString(Resource.String.text_one_pointing_two_face))
                 return ObervationOrder.DISTANCEANDPROJECTION;
-            else if (type == rscs.GetString(Resource.String.MeasZone_ProdLong))
+            else if (type == rscs.GetString(Resource.String.text_two_individuals_with_one_face))
                 return ObervationOrder.PROJECTIONANDDISTANCE;
             return ObervationOrder.DISTANCEANDPROJECTION;
         }
 
         /// <summary>
-        /// Unknown values show as MeasZone_Prod, which parses back as DISTANCEANDPROJECTION.
+        /// Unknown values show as text_one_pointing_two_face, which parses back as DISTANCEANDPROJECTION.
         /// </summary>
         public static string GetObervationOrderString(Resources rscs, ObervationOrder type)
         {
             if (type == ObervationOrder.DISTANCEANDPROJECTION)
-                return rscs.GetString(Resource.String.MeasZone_Prod);
+                return rscs.GetString(Resource.String.text_one_pointing_two_face);
             else if (type == ObervationOrder.PROJECTIONANDDISTANCE)
-                return rscs.GetString(Resource.String.MeasZone_ProdLong);
-            return rscs.GetString(Resource.String.MeasZone_Prod);
+                return rscs.GetString(Resource.String.text_two_individuals_with_one_face);
+            return rscs.GetString(Resource.String.text_one_pointing_two_face);
         }
 
         /// <summary>

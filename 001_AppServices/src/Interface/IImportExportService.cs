@@ -46,7 +46,7 @@ namespace App.Services.Interface
         /// </summary>
         Task<ImportExportResult> ExportForTender2020Async(string path, string jobName, DataEnvironment env, int[] datasetids, int targetSrid,
             ICrs crsDefault, CancellationToken ct, DistanceType distanceType,
-            FeatureFlag flag = FeatureFlag.None, SolutionType solutionType = SolutionType.All);
+            FeatureFlag flag = FeatureFlag.All, SolutionType solutionType = SolutionType.All);
 
         /// <summary>
         /// Default pattern "*.*" lists every file in the folder.

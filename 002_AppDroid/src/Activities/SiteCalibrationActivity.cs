@@ -1144,8 +1144,7 @@ namespace App.Droid.Activities
         private void Preview(object sender, EventArgs e)
         {
             var calcPointPairParam = new CalcPointPairParam();
-            // Preview receives the sub-type, not the calc type.
-            calcPointPairParam.calcType = SelectedCalcSubTypeItem;
+            calcPointPairParam.calcType = Resources.GetString(Resource.String.plane_trans_inclined_plane);
             calcPointPairParam.typeActivity = GetType();
             var intent = new Intent(this, typeof(SiteCalibrationPointPairActivity));
             // SingleTop with ClearTop reuses an existing preview page instead of stacking a new

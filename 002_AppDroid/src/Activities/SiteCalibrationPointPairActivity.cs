@@ -403,29 +403,30 @@ namespace App.Droid.Activities
         /// <summary>
         /// Maps the localized calcType label to a ControlRange by comparing it with resource
         /// strings, so it depends on the caller passing exactly those strings in the same locale.
-        /// Any unmatched label falls back to Full. The "full horizontal vertical" label maps to
-        /// Full_Auto, which uses a constant vertical fit. The "incline" variant maps to Full.
+        /// Any unmatched label falls back to Full. These are the labels SiteCalibrationResultActivity
+        /// reads: plane transformation + elevation fit maps to Full_Auto, which uses a constant
+        /// vertical fit; plane transformation + inclined plane maps to Full.
         /// </summary>
         private ControlRange GetContralRange()
         {
             var result = ControlRange.Full;
-            if (calcPointPairParam.calcType == Resources.GetString(Resource.String.txt_horizontal))
+            if (calcPointPairParam.calcType == Resources.GetString(Resource.String.plane_trans))
             {
                 result = ControlRange.Horizontal;
             }
-            else if (calcPointPairParam.calcType == Resources.GetString(Resource.String.txt_vertical_constant))
+            else if (calcPointPairParam.calcType == Resources.GetString(Resource.String.elevation_fit))
             {
                 result = ControlRange.Vertical;
             }
-            else if (calcPointPairParam.calcType == Resources.GetString(Resource.String.txt_vertical_incline))
+            else if (calcPointPairParam.calcType == Resources.GetString(Resource.String.inclined_plane))
             {
                 result = ControlRange.VerticalInclined;
             }
-            else if (calcPointPairParam.calcType == Resources.GetString(Resource.String.txt_full_horizontal_vertical))
+            else if (calcPointPairParam.calcType == Resources.GetString(Resource.String.plane_trans_elevation_fit))
             {
                 result = ControlRange.Full_Auto;
             }
-            else if (calcPointPairParam.calcType == Resources.GetString(Resource.String.txt_full_horizontal_vertical_incline))
+            else if (calcPointPairParam.calcType == Resources.GetString(Resource.String.plane_trans_inclined_plane))
             {
                 result = ControlRange.Full;
             }

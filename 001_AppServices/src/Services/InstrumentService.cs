@@ -222,17 +222,18 @@ namespace App.Services.Services
             {
                 // Losing the instrument clears UsedDevice before notifying, so listeners already
                 // see no device in use.
-                case InstrumentStatus.inusable:
+                case InstrumentStatus.Disconnected:
+                case InstrumentStatus.NotConnected:
                     UsedDevice = null;
                     this.OnInstrumentStatusChanged?.Invoke(obj);
                     break;
-                case InstrumentStatus.useable:
-                case InstrumentStatus.transceiving:
-                case InstrumentStatus.ready:
+                case InstrumentStatus.Connected:
+                case InstrumentStatus.ReConnected:
+                case InstrumentStatus.Ready:
                     // Only a GNSS instrument reaching ready starts a static check, and only when
-                    // its capabilities list a "Check" survey log session type; useable and
-                    // transceiving are just forwarded.
-                    if (obj == InstrumentStatus.ready && currentInstrumentSerie != InstrumentSeries.TotalStationNikon
+                    // its capabilities list a "Check" survey log session type; Connected and
+                    // ReConnected are just forwarded.
+                    if (obj == InstrumentStatus.Ready && currentInstrumentSerie != InstrumentSeries.TotalStationNikon
                     && currentInstrumentSerie != InstrumentSeries.TotalStationBrimetoByNikon)
                     {
                         if (gnssInstrumentManager.GnssInstrumentCapabilities.SupportSurveyLogSessionType.Contains("Check"))

@@ -273,7 +273,7 @@ namespace Tests
                     App.Droid.Resource.String.Length_FootDecimal, App.Droid.Resource.String.Length_Meter));
         }
 
-        private static T[] ParseLabels<T>(Func<Android.Content.Res.Resources, string, T> parse, params int[] labels)
+        internal static T[] ParseLabels<T>(Func<Android.Content.Res.Resources, string, T> parse, params int[] labels)
         {
             Android.App.AndroidHost.ResourceFolder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
             Android.App.AndroidHost.ResourceClass = typeof(App.Droid.Resource);

@@ -197,7 +197,7 @@ namespace Tests
 
         // The app's licence manager is made once a process, on the data root of that start; each start
         // here (another data root in the same process) gets a new one, as a new process would.
-        private static void FreshLicenseManager() =>
+        internal static void FreshLicenseManager() =>
             typeof(App.Droid.License.LicenseManager).GetField("ins", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 
         // InstrumentConnectFragment's disconnect, then a measurement: the survey screen gets no

@@ -6,8 +6,17 @@ using App.Droid.Methods;
 using App.Services.Interface;
 using App.Services.Poco;
 using App.Services.Utils;
+using Brimeto.Ems;
 using Brimeto.Ems.Definition;
+using Brimeto.Ems.Lsi;
 using Brimeto.Ems.Units;
+using Android.App;
+using Android.Content;
+using App.Droid.Activities;
+using App.Droid.CustomViews;
+using App.Droid.Utils;
+using Newtonsoft.Json;
+using Start;
 using Xunit;
 using R = App.Droid.Resource.String;
 
@@ -67,6 +76,56 @@ namespace Tests
                 job.CoordSys.GetId(S<ICoordSysService>()), S<ICoordSysService>().DefaultCrs, CancellationToken.None, DistanceType.Meter).Result;
             Assert.Equal(3, result.CorrectCount);
             Assert.Equal(new[] { "P1", "P2", "P3" }, File.ReadAllLines(path).Where(l => l.StartsWith("P") && l.Contains("\t")).Select(l => l.Split('\t')[0]).Where(n => n.Length == 2));
+        }
+        // Site calibration (JobManageActivity > SiteCalibrationActivity > preview > calculate): four
+        // pairs whose grid points lie 10 m north, 5 m west and 2 m above their WGS 84 points reach
+        // the result screen with the plane translation and the vertical constant shown.
+        [Fact]
+        public void SiteCalibration_FourShiftedPairs_ShowTheirAdjustmentOnTheResultScreen()
+        {
+            try
+            {
+                OpticalSurveyTests.FreshLicenseManager();
+                PlatBase.Reset();
+                StartProgram.Launch(folder);
+                StartProgram.Run("tap agreement_check_layout");
+                StartProgram.Run("tap agreement_continue");
+                StartProgram.Run("back");
+                var main = AndroidHost.Current;
+                var (jobs, coordSys) = (PlatBase.GetService<IJobService>(), PlatBase.GetService<ICoordSysService>());
+                var job = new JobPoco { Name = "Cal", CoordSys = new CoordSysPoco("UTM", "31 North", coordSys) };
+                job.DataSetList.AddRange(job.Name.GetJobDataSets(job.CoordSys.GetId(coordSys)));
+                Assert.True(jobs.Create(job, false).Status.IsSuccess());
+                job = jobs.GetActiveJob();
+                var crs = coordSys.GetCoordSys("UTM", "31 North");
+                foreach (var (lat, lon) in new[] { (45.1, 3.0), (45.1, 3.01), (45.11, 3.0), (45.11, 3.01) })
+                {
+                    var nee = coordSys.Transform(crs, new[] { lat, lon, 100 }, CoordinateTypes.ReferenceGlobalLLH, CoordinateTypes.OrientatedNEE);
+                    job.PointPairList.Add(Tuple.Create(new PointPoco { Name = "W" + lat + lon, Latitude = lat, Longitude = lon, Height = 100, CoordinateType = CoordinateType.Geodetic },
+                        new PointPoco { Name = "G" + lat + lon, North = nee[0] + 10, East = nee[1] - 5, Elevation = nee[2] + 2, CoordinateType = CoordinateType.Grid }));
+                }
+                Assert.True(jobs.Save(job).Status.IsSuccess());
+
+                var intent = new Intent(main, typeof(SiteCalibrationActivity));
+                intent.PutExtra(ConstValue.NavToKey, JsonConvert.SerializeObject(new SiteCalibrationParam { typeActivity = typeof(JobManageActivity), type = OperationType.New }));
+                main.StartActivity(intent);
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is SiteCalibrationActivity, 5000), StartProgram.Describe());
+                AndroidHost.Current.ActionBar.CustomView.FindViewById(App.Droid.Resource.Drawable.ic_menu_preview).PerformClick();
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is SiteCalibrationPointPairActivity, 5000), StartProgram.Describe());
+                StartProgram.Run("tap btnCalc");
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is SiteCalibrationResultActivity, 5000), StartProgram.Describe());
+
+                var result = AndroidHost.Current;
+                double Shown(int id) => double.Parse(result.FindViewById<DistanceTextView>(id).DistanceText, System.Globalization.CultureInfo.InvariantCulture);
+                Assert.Equal(10, Shown(App.Droid.Resource.Id.distanceTextView_calibration_result_north_transform), 3);
+                Assert.Equal(-5, Shown(App.Droid.Resource.Id.distanceTextView_calibration_result_east_transform), 3);
+                Assert.Equal(2, Shown(App.Droid.Resource.Id.distanceTextView_calibration_result_plane_fit_constant), 3);
+            }
+            finally
+            {
+                OpticalSurveyTests.FreshLicenseManager();
+                AndroidHost.Reset();
+            }
         }
     }
 }

@@ -8,6 +8,7 @@ using App.Services.Poco;
 using App.Services.Utils;
 using Brimeto.Ems;
 using Brimeto.Ems.Definition;
+using Brimeto.Ems.Bsi.Sensors;
 using Brimeto.Ems.Lsi;
 using Brimeto.Ems.Units;
 using Android.App;
@@ -88,9 +89,8 @@ namespace Tests
                 OpticalSurveyTests.FreshLicenseManager();
                 PlatBase.Reset();
                 StartProgram.Launch(folder);
-                StartProgram.Run("tap agreement_check_layout");
-                StartProgram.Run("tap agreement_continue");
-                StartProgram.Run("back");
+                foreach (var command in new[] { "tap agreement_check_layout", "tap agreement_continue", "back" })
+                    StartProgram.Run(command);
                 var main = AndroidHost.Current;
                 var (jobs, coordSys) = (PlatBase.GetService<IJobService>(), PlatBase.GetService<ICoordSysService>());
                 var job = new JobPoco { Name = "Cal", CoordSys = new CoordSysPoco("UTM", "31 North", coordSys) };
@@ -126,6 +126,26 @@ namespace Tests
                 OpticalSurveyTests.FreshLicenseManager();
                 AndroidHost.Reset();
             }
+        }
+        // Total station > connect (InstrumentConnectFragment): the service tells the screen the
+        // connected state it enables Disconnect on, and after a disconnect one it does not.
+        [Fact]
+        public void TotalStationConnectedThenDisconnected_TellsTheConnectScreenEachState()
+        {
+            Environment.SetEnvironmentVariable("SSI_DRIVER_STANDINS", MockDriverTests.DriverStandIns);
+            var instrument = S<IInstrumentService>();
+            var seen = new System.Collections.Generic.List<InstrumentStatus>();
+            instrument.OnInstrumentStatusChanged += seen.Add;
+            bool Connected(InstrumentStatus s) => s == InstrumentStatus.Connected || s == InstrumentStatus.Configured;
+            instrument.GetInstrumentSerie(); // as MainActivity reads it before the switch stores another
+            Assert.True(instrument.SetInstrumentSerie(InstrumentSeries.TotalStationNikon));
+            Assert.True(instrument.SetInstrumentSeriesDriver(instrument.CurrentInstrumentSerie, "Survey", "1").Result);
+            var device = new DevicePoco { Name = "M3 55", MacAddress = "AA:BB:CC:DD:EE:02", connectionType = InstrumentConnectionType.Bluetooth };
+            Assert.True(instrument.Connect(PositionInstrumentType.TS, device, InstrumentConnectionType.Bluetooth).Result);
+            Assert.Contains(seen, Connected);
+
+            Assert.True(instrument.Disconnect("None").Result);
+            Assert.False(Connected(seen.Last()));
         }
     }
 }

@@ -1,7 +1,8 @@
 // Starts the app of 002_AppDroid as Android does, on the Android stand-in, and lets a person use its screens
 // from a terminal: dotnet run --project example/Start -- --data <folder>
-// Commands, one a line: tap <id>, hold <id> [row], type <id> <text>, pick <id> <row>, button <positive|negative|neutral|text>,
-// back; <id> is a Resource.Id (or Resource.String) name, <id>#n the n-th view with that id; the action bar's items count too.
+// Commands, one a line: tap <id>, hold <id> [row], type <id> <text>, pick <id> <row>, drag <id> [row] <id> [row],
+// button <positive|negative|neutral|text>, back, home; <id> is a Resource.Id (or Resource.String, Resource.Drawable) name or
+// a number, <id>#n the n-th view with that id; the action bar's items count too.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -88,8 +89,9 @@ namespace Start
             {
                 case "tap":
                     // An action bar item: its action view takes the tap, else the screen's OnOptionsItemSelected.
-                    var item = Items(a).FirstOrDefault(m => m.ItemId == Id(words[1]));
-                    if (item == null) View(a, words[1]).PerformClick();
+                    var item = Items(a).FirstOrDefault(m => m.ItemId == IdOf(words[1]));
+                    // As a finger's touch, the tap goes on to the nearest parent that handles clicks (a button takes it itself).
+                    if (item == null) for (var v = View(a, command.Trim().Substring(4).Trim()); v != null && v.Enabled && !v.PerformClick() && !(v is Button); v = v.Parent) { }
                     else if (item.ActionView != null) item.ActionView.PerformClick();
                     else a.OnOptionsItemSelected(item);
                     break;
@@ -120,7 +122,16 @@ namespace Start
                     if (AndroidHost.Dialogs.LastOrDefault(d => d.IsShowing) is Dialog open) open.OnBackPressed();
                     else if (!a.OnKeyUp(Keycode.Back, new KeyEvent(KeyEventActions.Up, Keycode.Back))) a.OnBackPressed();
                     break;
-                default: throw new InvalidOperationException("commands: tap, hold, type, pick, button, back");
+                case "home": a.OnOptionsItemSelected(new MenuItem(Android.Resource.Id.Home, null)); break;
+                case "drag":
+                    // A finger pressed on the first view (its touch goes to the nearest parent that handles it) drags it onto the second.
+                    var ends = command.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1).ToList();
+                    var from = Row(a, ends, 0);
+                    var onto = Row(a, ends, ends.Count > 2 && int.TryParse(ends[1], out _) ? 2 : 1);
+                    for (var v = Under(from); v != null && !v.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down)); v = v.Parent) { }
+                    Under(onto).Drop();
+                    break;
+                default: throw new InvalidOperationException("commands: tap, hold, type, pick, drag, button, back, home");
             }
             Settle();
         }
@@ -191,17 +202,31 @@ namespace Start
 
         static IAdapter Adapter(AdapterView v) => v is AbsListView l ? l.Adapter : v is AbsSpinner s ? s.Adapter : null;
 
-        static string IdName(int id) => new[] { "Id", "String" }.Select(c => AndroidHost.ResourceClass.GetNestedType(c)?.GetFields()
+        static string IdName(int id) => new[] { "Id", "String", "Drawable" }.Select(c => AndroidHost.ResourceClass.GetNestedType(c)?.GetFields()
             .FirstOrDefault(f => f.IsLiteral && (int)f.GetRawConstantValue() == id)?.Name).FirstOrDefault(n => n != null) ?? id.ToString();
 
         static string Text(View v) => IdName(v.Id) + (v is TextView t ? ": " + t.Text : "");
 
-        /// <summary>The id a name stands for: a Resource.Id name, else a Resource.String one (some views take a string's id).</summary>
-        static int Id(string name)
+        /// <summary>
+        /// The id a name stands for: a Resource.Id name, else a Resource.String or Resource.Drawable one (some views take a
+        /// string's or an icon's id), else the number itself (an id the code sets); null for none.
+        /// </summary>
+        static int? IdOf(string name)
         {
             name = name.Split('#')[0];
-            var field = AndroidHost.ResourceClass.GetNestedType("Id")?.GetField(name) ?? AndroidHost.ResourceClass.GetNestedType("String")?.GetField(name);
-            return (int)(field ?? throw new InvalidOperationException("no id " + name)).GetRawConstantValue();
+            var field = new[] { "Id", "String", "Drawable" }.Select(c => AndroidHost.ResourceClass.GetNestedType(c)?.GetField(name)).FirstOrDefault(f => f != null);
+            return field != null ? (int)field.GetRawConstantValue() : int.TryParse(name, out int id) ? id : null;
+        }
+
+        /// <summary>The innermost view under a finger put on the view (its first child's, down to a view with none).</summary>
+        static View Under(View v) => v is ViewGroup g && !(v is AdapterView) && g.ChildCount > 0 ? Under(g.GetChildAt(0)) : v;
+
+        /// <summary>The view named at words[i], or its row (a list's row view, else the n-th child) when a number follows.</summary>
+        static View Row(Activity a, List<string> words, int i)
+        {
+            var v = View(a, words[i]);
+            if (i + 1 >= words.Count || !int.TryParse(words[i + 1], out int n)) return v;
+            return v is AdapterView list ? Adapter(list).GetView(n, null, list) : ((ViewGroup)v).GetChildAt(n);
         }
 
         /// <summary>The action bar's visible menu items (the menu the host made with the screen's OnCreateOptionsMenu).</summary>
@@ -214,17 +239,18 @@ namespace Start
 
         /// <summary>
         /// A view by its id name, NAME#n for the n-th of several with that id: in the open popups (newest first), then the
-        /// open dialog, then the screen, then the action bar (a view the app has made, none is created).
+        /// open dialog, then the screen, then the action bar (a view the app has made, none is created). A name that is no id
+        /// is a text shown (e.g. a tab's title, which has no id).
         /// </summary>
         static View View(Activity a, string name)
         {
             var parts = name.Split('#');
-            int id = Id(name);
+            int? id = IdOf(name);
             var dialog = AndroidHost.Dialogs.LastOrDefault(d => d.IsShowing);
             var shown = AndroidHost.Popups.Where(p => p.IsShowing).Reverse().SelectMany(p => Views(p.ContentView))
                 .Concat(Views(dialog?.ContentView)).Concat(Views(Content(a)))
                 .Concat(Items(a).SelectMany(m => Views(m.ActionView))).Concat(Views(a.ActionBar.IsShowing ? a.ActionBar.CustomView : null));
-            return shown.Where(v => v.Id == id && v.IsShown).Skip(parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0).FirstOrDefault()
+            return shown.Where(v => (id == null ? v is TextView t && t.Text == parts[0] : v.Id == id) && v.IsShown).Skip(parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0).FirstOrDefault()
                 ?? throw new InvalidOperationException(name + " is not on the screen");
         }
 

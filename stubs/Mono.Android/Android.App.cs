@@ -140,8 +140,9 @@ namespace Android.App
         /// <summary>The layout id given to SetContentView (inflated when its file is in the resource folder).</summary>
         public int ContentLayout { get; private set; }
 
-        public T FindViewById<T>(int id) where T : View => content.FindViewById<T>(id);
-        public View FindViewById(int id) => content.FindViewById(id);
+        /// <summary>As Android's window: the action bar's custom view is searched too (where it holds the id), then the content.</summary>
+        public T FindViewById<T>(int id) where T : View => ActionBar.CustomView is View bar && bar.Descendants().Any(v => v.Id == id) ? bar.FindViewById<T>(id) : content.FindViewById<T>(id);
+        public View FindViewById(int id) => FindViewById<View>(id);
 
         public void Finish()
         {

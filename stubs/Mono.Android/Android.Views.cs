@@ -167,17 +167,23 @@ namespace Android.Views
         /// <summary>Inflates a layout (see LayoutInflater) and attaches it to <paramref name="root"/> when given.</summary>
         public static View Inflate(Context context, int resource, ViewGroup root) => new LayoutInflater(context).Inflate(resource, root);
 
-        /// <summary>A drag starts: the Drag handlers of every view in the window see Started; the host ends it with <see cref="Drop"/>.</summary>
+        /// <summary>A drag starts: the Drag handlers of every view in the window see Started; the host ends it with <see cref="Drop()"/>.</summary>
         public bool StartDragAndDrop(ClipData data, DragShadowBuilder shadow, Java.Lang.Object localState, int flags)
         {
+            dragging = (data, localState);
             foreach (var v in RootView.Descendants()) v.Drag?.Invoke(v, new DragEventArgs(true, new DragEvent(DragAction.Started, data, localState)));
             return true;
         }
         public bool StartDrag(ClipData data, DragShadowBuilder shadow, Java.Lang.Object localState, int flags) => StartDragAndDrop(data, shadow, localState, flags);
-        /// <summary>The dragged item is dropped on this view: it sees Drop, then every view sees Ended.</summary>
+        static (ClipData data, Java.Lang.Object state) dragging;
+        /// <summary>The drag in progress is dropped here, on the nearest view (this or a parent) that handles drags.</summary>
+        public void Drop() => Drop(dragging.data, dragging.state);
+        /// <summary>The dragged item is dropped on this view: the nearest view up from it with a Drag handler sees Entered and Drop, then every view sees Ended.</summary>
         public void Drop(ClipData data, Java.Lang.Object localState)
         {
-            Drag?.Invoke(this, new DragEventArgs(true, new DragEvent(DragAction.Drop, data, localState)));
+            var target = this;
+            while (target.Drag == null && target.Parent != null) target = target.Parent;
+            foreach (var action in new[] { DragAction.Entered, DragAction.Drop }) target.Drag?.Invoke(target, new DragEventArgs(true, new DragEvent(action, data, localState)));
             foreach (var v in RootView.Descendants()) v.Drag?.Invoke(v, new DragEventArgs(true, new DragEvent(DragAction.Ended, data, localState)));
         }
         public event EventHandler<DragEventArgs> Drag;

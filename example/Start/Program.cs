@@ -102,7 +102,7 @@ namespace Start
                     if (held is AdapterView rows && n >= 0) rows.PerformItemLongClick(Adapter(rows).GetView(n, null, rows), n, Adapter(rows).GetItemId(n));
                     else held.PerformLongClick();
                     break;
-                case "type": ((TextView)View(a, words[1])).Text = words.Length > 2 ? words[2] : ""; break;
+                case "type": ((TextView)View(a, words[1], typeof(TextView))).Text = words.Length > 2 ? words[2] : ""; break;
                 case "pick":
                     var list = (AdapterView)View(a, words[1]);
                     int row = int.Parse(words[2]);
@@ -240,9 +240,9 @@ namespace Start
         /// <summary>
         /// A view by its id name, NAME#n for the n-th of several with that id: in the open popups (newest first), then the
         /// open dialog, then the screen, then the action bar (a view the app has made, none is created). A name that is no id
-        /// is a text shown (e.g. a tab's title, which has no id).
+        /// is a text shown (e.g. a tab's title, which has no id); <paramref name="kind"/>, when given, is the kind of view meant.
         /// </summary>
-        static View View(Activity a, string name)
+        static View View(Activity a, string name, Type kind = null)
         {
             var parts = name.Split('#');
             int? id = IdOf(name);
@@ -250,7 +250,7 @@ namespace Start
             var shown = AndroidHost.Popups.Where(p => p.IsShowing).Reverse().SelectMany(p => Views(p.ContentView))
                 .Concat(Views(dialog?.ContentView)).Concat(Views(Content(a)))
                 .Concat(Items(a).SelectMany(m => Views(m.ActionView))).Concat(Views(a.ActionBar.IsShowing ? a.ActionBar.CustomView : null));
-            return shown.Where(v => (id == null ? v is TextView t && t.Text == parts[0] : v.Id == id) && v.IsShown).Skip(parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0).FirstOrDefault()
+            return shown.Where(v => (id == null ? v is TextView t && t.Text == parts[0] : v.Id == id) && v.IsShown && kind?.IsInstanceOfType(v) != false).Skip(parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0).FirstOrDefault()
                 ?? throw new InvalidOperationException(name + " is not on the screen");
         }
 

@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Linq;
+using Android.App;
+using Brimeto.Ems;
+using Start;
+using Xunit;
+
+/// <summary>The start command's ways of reaching what a finger reaches on a phone.</summary>
+public class StartCommandTests
+{
+    static void Use(Action<string> steps, string positions = null)
+    {
+        var home = Environment.GetEnvironmentVariable("HOME");
+        var root = Path.Combine(Path.GetTempPath(), "startcmd-" + Guid.NewGuid().ToString("N"));
+        try
+        {
+            if (positions != null)
+            {
+                Directory.CreateDirectory(root);
+                File.WriteAllText(Path.Combine(root, "positions.txt"), positions);
+                Environment.SetEnvironmentVariable("ANDROID_STANDIN_POSITIONS", Path.Combine(root, "positions.txt"));
+            }
+            Tests.OpticalSurveyTests.FreshLicenseManager();
+            PlatBase.Reset();
+            StartProgram.Launch(root);
+            foreach (var c in new[] { "tap agreement_check_layout", "tap agreement_continue", "pick listView 5", "back" }) StartProgram.Run(c);
+            steps(root);
+        }
+        finally
+        {
+            Tests.OpticalSurveyTests.FreshLicenseManager();
+            Environment.SetEnvironmentVariable("ANDROID_STANDIN_POSITIONS", null);
+            AndroidHost.Reset();
+            Environment.SetEnvironmentVariable("HOME", home);
+        }
+    }
+
+    /// <summary>The action bar's home button of the main screen opens the licence screen in trial mode.</summary>
+    [Fact]
+    public void HomeOpensTheLicenceScreenInTrialMode() => Use(_ =>
+    {
+        StartProgram.Run("home");
+        Assert.Equal("LicenseActivity", AndroidHost.Current.GetType().Name);
+    });
+
+    /// <summary>A tab's title (a view without an id) is tapped by its text; the pager builds the base tab's page with its start button.</summary>
+    [Fact]
+    public void ChoosingTheReceiverBaseTabBuildsItsPage() => Use(_ =>
+    {
+        StartProgram.Run("tap menu_receiver");
+        Assert.Equal("ReceiverActivity", AndroidHost.Current.GetType().Name);
+        Assert.DoesNotContain("  start: ", StartProgram.Describe());
+        StartProgram.Run("tap Base");
+        Assert.Contains("  start: ", StartProgram.Describe());
+    });
+
+    /// <summary>
+    /// A point surveyed with the phone's GPS, opened in data management: the detail's edit action (an id of Resource.Drawable)
+    /// is printed by its name and tapped by it, and turns the screen to edit mode.
+    /// </summary>
+    [Fact]
+    public void PointDetailEditActionIsTappedByItsDrawableName() => Use(_ =>
+    {
+        foreach (var c in new[] { "pick gridView 0", "tap new_job", "type jobName j1", "pick coordSys 4", "pick zone 0", "tap ok", "tap btnOK", "back",
+            "pick gridView 2", "tap cvw_survey_manage_survey_point", "pick antenna_id 9", "type input_h 0m", "type input_v 0m", "type input_ai 1.8m",
+            "tap button3", "type survey_point_name_value P1", "tap survey_measure", "back", "back", "pick gridView 1", "tap manageDataRelLt",
+            "pick listView 0", "pick list_view_point_list 0" })
+            StartProgram.Run(c);
+        Assert.Equal("DataPointDetailActivity", AndroidHost.Current.GetType().Name);
+        Assert.Contains("[bar] ic_actionbar_edit", StartProgram.Describe());
+        Assert.DoesNotContain("  update: ", StartProgram.Describe());
+        StartProgram.Run("tap ic_actionbar_edit");
+        Assert.Contains("  update: ", StartProgram.Describe());
+    }, string.Join("\n", new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 }.Select(i => $"52.1,3.2000{i},10.7,3.0,2026-12-14T06:00:0{i}Z")));
+}

@@ -57,10 +57,11 @@ public class StartCommandTests
 
     /// <summary>
     /// A point surveyed with the phone's GPS, opened in data management: the detail's edit action (an id of Resource.Drawable)
-    /// is printed by its name and tapped by it, and turns the screen to edit mode.
+    /// is printed by its name and tapped by it; a tap on the name or code (no handler of its own) goes to its row, whose
+    /// dialog edits it, and the update stores both.
     /// </summary>
     [Fact]
-    public void PointDetailEditActionIsTappedByItsDrawableName() => Use(_ =>
+    public void PointNameAndCodeAreEditedThroughTheDetailsEditAction() => Use(_ =>
     {
         foreach (var c in new[] { "pick gridView 0", "tap new_job", "type jobName j1", "pick coordSys 4", "pick zone 0", "tap ok", "tap btnOK", "back",
             "pick gridView 2", "tap cvw_survey_manage_survey_point", "pick antenna_id 9", "type input_h 0m", "type input_v 0m", "type input_ai 1.8m",
@@ -70,7 +71,19 @@ public class StartCommandTests
         Assert.Equal("DataPointDetailActivity", AndroidHost.Current.GetType().Name);
         Assert.Contains("[bar] ic_actionbar_edit", StartProgram.Describe());
         Assert.DoesNotContain("  update: ", StartProgram.Describe());
-        StartProgram.Run("tap ic_actionbar_edit");
-        Assert.Contains("  update: ", StartProgram.Describe());
+        foreach (var c in new[] { "tap ic_actionbar_edit", "tap pointName", "type P1 Q1", "tap btnOK", "tap pointCode", "type -1 C7", "tap btnOK", "tap update", "back" })
+            StartProgram.Run(c);
+        var row = StartProgram.Describe().Split('\n').Single(l => l.StartsWith("    0: "));
+        Assert.Contains(" Q1 |", row);
+        Assert.Contains(" C7 |", row);
     }, string.Join("\n", new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 }.Select(i => $"52.1,3.2000{i},10.7,3.0,2026-12-14T06:00:0{i}Z")));
+
+    /// <summary>A view whose id the code sets as a number (the coordinate system's projection parameters) is typed into by that number.</summary>
+    [Fact]
+    public void ProjectionParameterIsTypedByItsNumber() => Use(_ =>
+    {
+        foreach (var c in new[] { "pick gridView 1", "tap manageCoordSysRelLt", "tap newCoordSys", "type 12 0.9996" }) StartProgram.Run(c);
+        Assert.Equal("CoordSysActivity", AndroidHost.Current.GetType().Name);
+        Assert.Contains("  11: Scale factor at natural origin\n  12: 0.9996\n", StartProgram.Describe());
+    });
 }

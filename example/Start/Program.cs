@@ -2,7 +2,7 @@
 // from a terminal: dotnet run --project example/Start -- --data <folder>
 // Commands, one a line: tap <id>, hold <id> [row], type <id> <text>, pick <id> <row>, drag <id> [row] <id> [row],
 // button <positive|negative|neutral|text>, back, home; <id> is a Resource.Id (or Resource.String, Resource.Drawable) name or
-// a number, <id>#n the n-th view with that id; the action bar's items count too.
+// a number, else a text shown, <id>#n the n-th view with that id; the action bar's items count too.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -86,4 +86,18 @@ public class StartCommandTests
         Assert.Equal("CoordSysActivity", AndroidHost.Current.GetType().Name);
         Assert.Contains("  11: Scale factor at natural origin\n  12: 0.9996\n", StartProgram.Describe());
     });
+
+    /// <summary>The job's quick codes are reordered by dragging one onto another's place (the touch goes to the code's button, the drop to its cell).</summary>
+    [Fact]
+    public void QuickCodesAreReorderedByDrag() => Use(_ =>
+    {
+        foreach (var c in new[] { "pick gridView 0", "tap new_job", "type jobName j1", "pick coordSys 4", "pick zone 0", "tap ok", "tap btnOK", "back",
+            "pick gridView 1", "tap manageDataRelLt", "pick listView 5" })
+            StartProgram.Run(c);
+        foreach (var code in new[] { "AA", "BB", "CC" }) { StartProgram.Run("type newPointCodeEditText " + code); StartProgram.Run("tap addCodeButton"); }
+        foreach (var row in new[] { 0, 1, 2 }) StartProgram.Run("pick pointCodeList " + row);
+        Assert.Contains("  -1: AA\n  -1: BB\n  -1: CC\n", StartProgram.Describe());
+        StartProgram.Run("drag quickCodesview 0 quickCodesview 2");
+        Assert.Contains("  -1: BB\n  -1: CC\n  -1: AA\n", StartProgram.Describe());
+    });
 }

@@ -64,13 +64,7 @@ namespace Android.Locations
         /// <summary>Only GPS is ever enabled, and only when a positions file is set.</summary>
         public bool IsProviderEnabled(string provider) => provider == GpsProvider && !string.IsNullOrEmpty(PositionsFile);
 
-        /// <summary>When the phone's GPS began to play the file (its first request), on the host's clock.</summary>
-        static long? started;
-
-        /// <summary>
-        /// Plays the file's fixes to the listener on the host's loop, spaced as their times are: the phone's GPS runs on from its
-        /// first request, so a listener gets the fixes that fall in its registration (a later one does not start the file over).
-        /// </summary>
+        /// <summary>Plays the file's fixes to the listener on the host's loop, spaced as their times are.</summary>
         public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener)
         {
             if (!IsProviderEnabled(provider)) return;
@@ -89,10 +83,8 @@ namespace Android.Locations
             }).ToList();
             var handler = new Handler();
             lock (playing) playing[listener] = handler;
-            if (started == null || started > Android.App.AndroidHost.Now) started = Android.App.AndroidHost.Now;
-            long elapsed = Android.App.AndroidHost.Now - started.Value;
-            foreach (var fix in fixes.Where(f => f.Time - fixes[0].Time >= elapsed))
-                handler.PostDelayed(() => listener.OnLocationChanged(fix), fix.Time - fixes[0].Time - elapsed);
+            foreach (var fix in fixes)
+                handler.PostDelayed(() => listener.OnLocationChanged(fix), fix.Time - fixes[0].Time);
         }
 
         public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener, Looper looper) =>

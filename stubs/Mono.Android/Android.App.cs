@@ -138,8 +138,9 @@ namespace Android.App
         public virtual void SetContentView(View view) { content.RemoveAllViews(); content.AddView(view); }
         public virtual void SetContentView(View view, ViewGroup.LayoutParams p) => SetContentView(view);
 
-        public T FindViewById<T>(int id) where T : View => content.FindViewById<T>(id);
-        public View FindViewById(int id) => content.FindViewById(id);
+        /// <summary>As Android's window: the action bar's custom view is searched too (where it holds the id), then the content.</summary>
+        public T FindViewById<T>(int id) where T : View => ActionBar.CustomView is View bar && bar.Descendants().Any(v => v.Id == id) ? bar.FindViewById<T>(id) : content.FindViewById<T>(id);
+        public View FindViewById(int id) => FindViewById<View>(id);
 
         public void Finish()
         {

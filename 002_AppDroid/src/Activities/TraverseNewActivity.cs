@@ -350,7 +350,8 @@ namespace App.Droid.Activities
                 traverse.StationCorrections.Temperature = Services.Utils.ValueParseMethods.DoubleParse(temperature.TemperatureText);
                 traverse.StationCorrections.Pressure = Services.Utils.ValueParseMethods.DoubleParse(pressure.PressureText);
                 traverse.StationCorrections.UseRefraction = refractionCheck.Checked;
-                traverse.StationCorrections.Refraction = Services.Utils.ValueParseMethods.DoubleParse(refractionValue.Text);
+                if (refractionCheck.Checked)
+                    traverse.StationCorrections.Refraction = Services.Utils.ValueParseMethods.DoubleParse(refractionValue.Text);
                 traverse.StationCorrections.UseCurvature = curvatureCheck.Checked;
                 // Reflective index and carrier wavelength come from the total station service when
                 // the screen loads, not from the user, and are stored with the traverse together

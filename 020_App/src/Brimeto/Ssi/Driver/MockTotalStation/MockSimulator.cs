@@ -113,7 +113,17 @@ namespace Brimeto.Ssi.Driver.MockTotalStation
             }
         }
 
-  
+        /// <summary>
+        /// The randomized idle angles as an instrument reads them: the horizontal circle from 0 to 2π, so
+        /// a sight 0.4 deg left of the circle's zero reads 359.6 deg.
+        /// </summary>
+        private SphericalAngles GetCircleReading()
+        {
+            var angles = GetRandomizedIdleAngles();
+            var horizontal = angles.HorizontalAngle % (2 * Math.PI);
+            return new SphericalAngles(horizontal < 0 ? horizontal + 2 * Math.PI : horizontal, angles.VerticalAngle);
+        }
+
         public IObservationContainer Measure(MeasurementSettings settings)
         {
             // The tracking state is read before StopTracking clears it, so it can be restored once
@@ -128,7 +138,7 @@ namespace Brimeto.Ssi.Driver.MockTotalStation
             // tracking events fire in between.
             SuspendInstrumentTimer();
 
-            var angObs = new AngleObservation(GetRandomizedIdleAngles());
+            var angObs = new AngleObservation(GetCircleReading());
             var obsCollection = new System.Collections.Generic.List<IObservation>{angObs};
             // Any measurement type other than MeasureAngles adds a distance, and the angle
             // observation always comes first.
@@ -335,7 +345,7 @@ namespace Brimeto.Ssi.Driver.MockTotalStation
 
         protected override void OnInstrumentTimerTicks()
         {
-            var angleObservation = new AngleObservation(GetRandomizedIdleAngles());
+            var angleObservation = new AngleObservation(GetCircleReading());
 
             // The angles are randomized once per tick and shared by the idle and tracking events,
             // so both report the same reading.

@@ -6,14 +6,15 @@ namespace App.Services.Utils {
         F1Only,
         F1AllF2All,
         F1F2All,
-        Face1 = F1Only,
+        // The traverse's names for the orders the rounds settings store: face 1 only, and each target on face 2 then face 1.
+        Face1 = F1AllF2All,
         SINGLE_FACE = F1Only,
         Face1ThenF2 = F1AllF2All,
         Face1F2 = F1F2All,
         Face1Face2 = F1F2All,
         Face2ThenF1,
-        Face2Face1,
-        AUTO_AREA_RADIATION,
+        Face2Face1 = Face2ThenF1,
+        AUTO_AREA_RADIATION = Face2ThenF1 + 2,
         MICRO_AREA_RADIATION
     }
 }

@@ -719,7 +719,7 @@ namespace App.Droid.Activities
                 radius = ValueParseMethods.DoubleParse(offset.DistanceText);
                 // Offset sign follows the field label, left positive and right negative. For
                 // example, 2.5 places the point 2.5 to the left of the alignment at this station.
-                NEE = PlateauService.roadService.CalcAlignmentOffsetPillar(curPoint, radius);
+                NEE = PlateauService.roadService.CalcAlignmentOffsetPillar(curPoint, -radius);
                 curPoint.North = NEE[0];
                 curPoint.East = NEE[1];
             }
@@ -928,17 +928,17 @@ namespace App.Droid.Activities
             var acrossLine = new LinePoco { StartPosition = observedPoint, EndPosition = new PointPoco { East = beyond[0], North = beyond[1] } };
 
             var lrOffset = PlateauService.stakeoutService.GetShortestDistanceToLine(sightLine, targetPoint);
-            leftRightText.SetText(lrOffset > 0 ? Resource.String.body_stake_to_left : Resource.String.body_stake_to_right);
+            leftRightText.SetText(lrOffset > 0 ? Resource.String.body_stake_to_right : Resource.String.body_stake_to_left);
             leftRight.DistanceText = Math.Abs(lrOffset).ToString(CultureInfo.InvariantCulture);
             stakeoutNavigation.LeftRight = Math.Abs(lrOffset);
 
             var fbOffset = PlateauService.stakeoutService.GetShortestDistanceToLine(acrossLine, targetPoint);
-            forwardBackwardText.SetText(fbOffset > 0 ? Resource.String.body_offset_to_back : Resource.String.body_offset_to_front);
+            forwardBackwardText.SetText(fbOffset > 0 ? Resource.String.body_offset_to_front : Resource.String.body_offset_to_back);
             forwardBackward.DistanceText = Math.Abs(fbOffset).ToString(CultureInfo.InvariantCulture);
             stakeoutNavigation.ForwardBackward = Math.Abs(fbOffset);
 
             var udOffset = observedPoint.Elevation - targetPoint.Elevation;
-            downUpText.SetText(udOffset > 0 ? Resource.String.body_offset_to_up : Resource.String.body_offset_to_down);
+            downUpText.SetText(udOffset > 0 ? Resource.String.body_offset_to_down : Resource.String.body_offset_to_up);
             downUp.DistanceText = Math.Abs(udOffset).ToString(CultureInfo.InvariantCulture);
 
             var ha = PlateauService.opticalAlgorithService.CalcForesightHAByBacksight(PlateauService.cogoService.CalcAzimuthByTwoPoints(stationSetup.station, targetPoint),

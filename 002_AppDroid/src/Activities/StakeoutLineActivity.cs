@@ -651,14 +651,14 @@ namespace App.Droid.Activities
               
                             double offset = PlateauService.stakeoutService.GetShortestDistanceToLine(linePoco, stakeoutNavigation.CurrentPoint);
                             // For a straight line, a negative shortest distance is shown as a
-                            // right offset and zero or positive as a left offset.
+                            // left offset and zero or positive as a right offset.
                             if (offset < 0)
                             {
-                                toLineOffsetText.SetText(Resource.String.text_right_offset);
+                                toLineOffsetText.SetText(Resource.String.text_left_offset);
                             }
                             else
                             {
-                                toLineOffsetText.SetText(Resource.String.text_left_offset);
+                                toLineOffsetText.SetText(Resource.String.text_right_offset);
                             }
                             toLineOffset.DistanceText = Math.Abs(offset).ToString(CultureInfo.InvariantCulture);
                         }
@@ -734,16 +734,16 @@ namespace App.Droid.Activities
                         toTargetOffset.DistanceText = Math.Abs(target).ToString(CultureInfo.InvariantCulture);
 
                         // The navigation view's signs are read as follows: zero or positive means
-                        // left or forward, negative means right or backward. The value is shown
+                        // right or forward, negative means left or backward. The value is shown
                         // without its sign.
                         if (stakeoutNavigation.LeftRightDistance >= 0)
                         {
-                            leftRightText.Text = this.Resources.GetString(Resource.String.text_left_to_target);
+                            leftRightText.Text = this.Resources.GetString(Resource.String.text_right_to_target);
                             leftRight.DistanceText = stakeoutNavigation.LeftRightDistance.ToString(CultureInfo.InvariantCulture);
                         }
                         else
                         {
-                            leftRightText.Text = this.Resources.GetString(Resource.String.text_right_to_target);
+                            leftRightText.Text = this.Resources.GetString(Resource.String.text_left_to_target);
                             leftRight.DistanceText = (-stakeoutNavigation.LeftRightDistance).ToString(CultureInfo.InvariantCulture);
                         }
                         if(stakeoutNavigation.ForwardBackwardDistance >= 0)

@@ -954,15 +954,15 @@ namespace App.Droid.Activities
 
             //横距
             var lrOffset = PlateauService.stakeoutService.GetShortestDistanceToLine(tmpline, targetPoint);
-            // A positive distance from the sight line is shown as "to left", a negative one as "to
-            // right".
+            // A positive distance from the sight line is shown as "to right", a negative one as "to
+            // left".
             if (lrOffset > 0)
             {
-                leftRightText.SetText(Resource.String.body_stake_to_left);
+                leftRightText.SetText(Resource.String.body_stake_to_right);
             }
             else
             {
-                leftRightText.SetText(Resource.String.body_stake_to_right);
+                leftRightText.SetText(Resource.String.body_stake_to_left);
             }
             leftRight.DistanceText = Math.Abs(lrOffset).ToString(CultureInfo.InvariantCulture);
             stakeoutNavigation.LeftRight = Math.Abs(lrOffset);
@@ -971,11 +971,11 @@ namespace App.Droid.Activities
             var fbOffset = PlateauService.stakeoutService.GetShortestDistanceToLine(tmpline1, targetPoint);
             if (fbOffset > 0)
             {
-                forwardBackwardText.SetText(Resource.String.body_offset_to_back);
+                forwardBackwardText.SetText(Resource.String.body_offset_to_front);
             }
             else
             {
-                forwardBackwardText.SetText(Resource.String.body_offset_to_front);
+                forwardBackwardText.SetText(Resource.String.body_offset_to_back);
             }
             forwardBackward.DistanceText = Math.Abs(fbOffset).ToString(CultureInfo.InvariantCulture);
             stakeoutNavigation.ForwardBackward = Math.Abs(fbOffset);
@@ -985,11 +985,11 @@ namespace App.Droid.Activities
             var udOffset = observedPoint.Elevation - targetPoint.Elevation;
             if (udOffset > 0)
             {
-                downUpText.SetText(Resource.String.body_offset_to_up);
+                downUpText.SetText(Resource.String.body_offset_to_down);
             }
             else
             {
-                downUpText.SetText(Resource.String.body_offset_to_down);
+                downUpText.SetText(Resource.String.body_offset_to_up);
             }
             downUp.DistanceText = Math.Abs(udOffset).ToString(CultureInfo.InvariantCulture);
 

@@ -25,7 +25,7 @@ namespace Tests
                 // 12.5 m away; repeated readings differ only by their noise.
                 double degree = Math.PI / 180;
                 var angles = onTarget.GetObservation<IAngleObservation>().Angles;
-                Assert.InRange(angles.HorizontalAngle, -2.6 * degree, 2.6 * degree);
+                Assert.InRange(Math.IEEERemainder(angles.HorizontalAngle, 2 * Math.PI), -2.6 * degree, 2.6 * degree);
                 Assert.InRange(angles.VerticalAngle, 87.4 * degree, 92.6 * degree);
                 var again = plain.GetObservation<IAngleObservation>().Angles;
                 Assert.Equal(angles.HorizontalAngle, again.HorizontalAngle, 0.001 * degree);

@@ -96,7 +96,7 @@ namespace Tests
 
         private static void AssertStoredFrom(PointPoco stored, double ha, double va, double sd)
         {
-            Assert.InRange(ha, -2.6, 2.6);
+            Assert.InRange(Math.IEEERemainder(ha, 360), -2.6, 2.6);
             Assert.InRange(va, 87.4, 92.6);
             Assert.InRange(sd, 7.5, 12.5);
             double rad = Math.PI / 180, zenith = va * rad, az = (30 + ha - 10) * rad;

@@ -102,11 +102,11 @@ namespace App.Droid.Activities
                 opticalPointType = value;
                 if (opticalPointType == OpticalPointType.Backsight)
                 {
-                    pointType.Text = Resources.GetString(Resource.String.observation_forsight);
+                    pointType.Text = Resources.GetString(Resource.String.observation_backsight);
                 }
                 else if (opticalPointType == OpticalPointType.Foresight)
                 {
-                    pointType.Text = Resources.GetString(Resource.String.observation_backsight);
+                    pointType.Text = Resources.GetString(Resource.String.observation_forsight);
                 }
             }
         }

@@ -3,6 +3,10 @@ using System.Collections.Generic;
 using App.Services.Interface;
 using App.Services.Poco;
 using App.Services.Utils;
+using Android.App;
+using Start;
+using App.Droid.Methods;
+using App.Droid.Utils;
 using Brimeto.Ems;
 using Brimeto.Ems.Definition;
 using Xunit;
@@ -46,6 +50,86 @@ namespace Tests
         {
             var settings = PlatBase.GetService<IAtomSurveyService>().GetTraverseSettings().MeasRoundsSettings;
             Assert.Equal(FaceOrderMeasureRounds.Face1, settings.FaceOrder);
+        }
+
+        // A traverse through the app's screens, behind a passed TPSDK check as TopoPoint_MeasuredOnSurveyOpticalActivity
+        // starts: Traverse > define new from the station ST1 with backsight BS1 (refraction off, as the station stores it),
+        // then the traverse screen names and measures the backsight and the foresight T1 on face 1 (the default order),
+        // its rounds result is accepted, and the traverse's points and result list the station.
+        [Fact]
+        public void Traverse_DefinedAndMeasuredOnItsScreens_IsStoredWithItsStation()
+        {
+            Environment.SetEnvironmentVariable("ANDROID_STANDIN_BLUETOOTH", device.Name + "=" + device.MacAddress);
+            var context = System.Threading.SynchronizationContext.Current;
+            try
+            {
+                FreshLicenseManager();
+                PlatBase.Reset();
+                StartProgram.Launch(folder);
+                StartProgram.Run("tap agreement_check_layout");
+                StartProgram.Run("tap agreement_continue");
+                StartProgram.Run("pick listView 7");
+                StartProgram.Run("back");
+                var main = AndroidHost.Current;
+                var survey = ConnectTotalStation(false);
+                var jobs = PlatBase.GetService<IJobService>();
+                var coordSys = PlatBase.GetService<ICoordSysService>();
+                var data = PlatBase.GetService<IDataService>();
+                var job = new JobPoco { Name = "J1", CoordSys = new CoordSysPoco("UTM", "33 North", coordSys) };
+                job.DataSetList.AddRange(job.Name.GetJobDataSets(job.CoordSys.GetId(coordSys)));
+                Assert.True(jobs.Create(job, false).Status.IsSuccess());
+                SetUpStation(jobs, jobs.GetActiveJob(), survey, PlatBase.GetService<ITargetService>());
+                var crs = coordSys.GetCoordSys("UTM", "33 North");
+                foreach (var known in new[] { new PointPoco { Name = "ST1", North = 5500000, East = 400000, Elevation = 100 },
+                    new PointPoco { Name = "BS1", North = 5500100, East = 400000, Elevation = 100 } })
+                {
+                    known.SourceType = FeatureSourceType.Measured;
+                    known.DataSetId = data.GetDatasetIdBySourceType(known.SourceType, job.DataSetList);
+                    known.CoordinateType = CoordinateType.Grid;
+                    Assert.True(data.SavePoint(known, crs, coordSys.DefaultCrs, true).Status.IsSuccess());
+                }
+
+                var define = new Android.Content.Intent(main, typeof(App.Droid.Activities.TraverseNewActivity));
+                define.PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new TraverseNewParam { fromDefine = false }));
+                main.StartActivity(define);
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraverseNewActivity, 5000), StartProgram.Describe());
+                StartProgram.Run("type Traverse_New_Name TR1");
+                StartProgram.Run("tap DownList#1");
+                StartProgram.Run("tap SelectFromList");
+                StartProgram.Run("pick list_view_point_list 0");
+                StartProgram.Run("tap DownList#2");
+                StartProgram.Run("tap SelectFromList");
+                StartProgram.Run("pick list_view_point_list 1");
+                StartProgram.Run("tap Traverse_New_Ok");
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraverseActivity, 5000), StartProgram.Describe());
+                string PointType() => AndroidHost.Current.FindViewById<Android.Widget.TextView>(App.Droid.Resource.Id.inputPointType).Text;
+                StartProgram.Run("type inputInstrumentHeight 1.5m");
+                Assert.Equal("Backsight", PointType());
+                StartProgram.Run("tap measure");
+                Assert.True(AndroidHost.RunUntil(() => PointType() == "Foresight", 5000), StartProgram.Describe());
+                StartProgram.Run("type inputPointName T1");
+                StartProgram.Run("tap measure");
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.MeasureRoundsResultActivity, 5000), StartProgram.Describe());
+                var result = StartProgram.Describe();
+                Assert.Contains("BS1 |  | Backsight", result);
+                Assert.Contains("T1 |  | Foresight", result);
+                StartProgram.Run("tap btn_ok");
+                StartProgram.Run("tap btnOK");
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraversePointsActivity, 5000), StartProgram.Describe());
+                StartProgram.Run("tap btn_end");
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraverseResultActivity, 5000), StartProgram.Describe());
+                var stored = Assert.Single(jobs.ListTraverses(jobs.GetActiveJob(), false));
+                Assert.Equal("TR1", stored.Name);
+                var station = Assert.Single(stored.Points);
+                Assert.Equal(("ST1", "BS1", "T1"), (station.Station.Name, station.Backsight.Name, station.Foresight.Name));
+            }
+            finally
+            {
+                FreshLicenseManager();
+                AndroidHost.Reset();
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+                Environment.SetEnvironmentVariable("ANDROID_STANDIN_BLUETOOTH", null);
+            }
         }
     }
 }

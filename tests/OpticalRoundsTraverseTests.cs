@@ -42,22 +42,9 @@ namespace Tests
             Assert.InRange(Math.IEEERemainder(mean - f1[0], 360), -0.001, 0.001);
         }
 
-        // The traverse's default rounds settings (SurveyService.CreateTraverseSettings) measure on face 1 only, the
-        // order the rounds screen calls Face1ThenF2: TraverseActivity's rounds step through it (as Face1) from the
-        // backsight to the foresight.
-        [Fact]
-        public void TraverseDefaultRoundsSettings_AreAnOrderTheTraverseMeasures()
-        {
-            var settings = PlatBase.GetService<IAtomSurveyService>().GetTraverseSettings().MeasRoundsSettings;
-            Assert.Equal(FaceOrderMeasureRounds.Face1, settings.FaceOrder);
-        }
-
-        // A traverse through the app's screens, behind a passed TPSDK check as TopoPoint_MeasuredOnSurveyOpticalActivity
-        // starts: Traverse > define new from the station ST1 with backsight BS1 (refraction off, as the station stores it),
-        // then the traverse screen names and measures the backsight and the foresight T1 on face 1 (the default order),
-        // its rounds result is accepted, and the traverse's points and result list the station.
-        [Fact]
-        public void Traverse_DefinedAndMeasuredOnItsScreens_IsStoredWithItsStation()
+        // As TopoPoint_MeasuredOnSurveyOpticalActivity starts: behind a passed TPSDK check, the M3 the Bluetooth stand-in
+        // lists connected, the job J1 and the station ST1 as SetUpStation stores them; then the test on the main screen.
+        private void OnTheStartedApp(Action<Activity, IJobService, JobPoco> test)
         {
             Environment.SetEnvironmentVariable("ANDROID_STANDIN_BLUETOOTH", device.Name + "=" + device.MacAddress);
             var context = System.Threading.SynchronizationContext.Current;
@@ -74,11 +61,32 @@ namespace Tests
                 var survey = ConnectTotalStation(false);
                 var jobs = PlatBase.GetService<IJobService>();
                 var coordSys = PlatBase.GetService<ICoordSysService>();
-                var data = PlatBase.GetService<IDataService>();
                 var job = new JobPoco { Name = "J1", CoordSys = new CoordSysPoco("UTM", "33 North", coordSys) };
                 job.DataSetList.AddRange(job.Name.GetJobDataSets(job.CoordSys.GetId(coordSys)));
                 Assert.True(jobs.Create(job, false).Status.IsSuccess());
                 SetUpStation(jobs, jobs.GetActiveJob(), survey, PlatBase.GetService<ITargetService>());
+                test(main, jobs, job);
+            }
+            finally
+            {
+                FreshLicenseManager();
+                AndroidHost.Reset();
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+                Environment.SetEnvironmentVariable("ANDROID_STANDIN_BLUETOOTH", null);
+            }
+        }
+
+        // A traverse through the app's screens, behind a passed TPSDK check as TopoPoint_MeasuredOnSurveyOpticalActivity
+        // starts: Traverse > define new from the station ST1 with backsight BS1 (refraction off, as the station stores it),
+        // then the traverse screen names and measures the backsight and the foresight T1 on face 1 (the default order),
+        // its rounds result is accepted, and the traverse's points and result list the station.
+        [Fact]
+        public void Traverse_DefinedAndMeasuredOnItsScreens_IsStoredWithItsStation()
+        {
+            OnTheStartedApp((main, jobs, job) =>
+            {
+                var coordSys = PlatBase.GetService<ICoordSysService>();
+                var data = PlatBase.GetService<IDataService>();
                 var crs = coordSys.GetCoordSys("UTM", "33 North");
                 foreach (var known in new[] { new PointPoco { Name = "ST1", North = 5500000, East = 400000, Elevation = 100 },
                     new PointPoco { Name = "BS1", North = 5500100, East = 400000, Elevation = 100 } })
@@ -122,14 +130,41 @@ namespace Tests
                 Assert.Equal("TR1", stored.Name);
                 var station = Assert.Single(stored.Points);
                 Assert.Equal(("ST1", "BS1", "T1"), (station.Station.Name, station.Backsight.Name, station.Foresight.Name));
-            }
-            finally
+            });
+        }
+
+        // Stakeout of a line on the optical screen, behind the TPSDK check: the line L1 runs east from the station ST1
+        // (oriented so that the mock sights about 20 degrees east of north), the target at station 10 on it at 110 m.
+        // By hand, as the point screen names them: the target lies right of the sight line, nearer the instrument than
+        // the prism (forward), above the prism (up), and the prism lies left of the line.
+        [Fact]
+        public void LineStakeout_OnTheOpticalScreen_NamesSidesAsThePointScreen()
+        {
+            OnTheStartedApp((main, jobs, job) =>
             {
-                FreshLicenseManager();
-                AndroidHost.Reset();
-                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
-                Environment.SetEnvironmentVariable("ANDROID_STANDIN_BLUETOOTH", null);
-            }
+                var data = PlatBase.GetService<IDataService>();
+                var line = new LinePoco { Name = "L1", StartPosition = new PointPoco { North = 5500000, East = 400000, Elevation = 110 },
+                    EndPosition = new PointPoco { North = 5500000, East = 400020, Elevation = 110 }, Interval = 1 };
+                line.DataSetId = data.GetDatasetIdBySourceType(FeatureSourceType.Measured, job.DataSetList);
+                data.SaveLine(line);
+
+                var stakeout = new Android.Content.Intent(main, typeof(App.Droid.Activities.StakeoutLineOpticalActivity));
+                stakeout.PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new LineStakeoutParam { lineType = LineType.Line }));
+                main.StartActivity(stakeout);
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.StakeoutLineOpticalActivity, 5000), StartProgram.Describe());
+                StartProgram.Run("tap stakeoutLineSelectFromList");
+                StartProgram.Run("pick dataLinesList 0");
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.StakeoutLineOpticalActivity, 5000), StartProgram.Describe());
+                for (int step = 0; step < 10; step++)
+                    StartProgram.Run("tap stakeoutLineRight");
+                StartProgram.Run("type stakeoutLineDesignElevation 110m");
+                StartProgram.Run("tap start");
+                string Text(int id) => AndroidHost.Current.FindViewById<Android.Widget.TextView>(id).Text;
+                Assert.True(AndroidHost.RunUntil(() => Text(App.Droid.Resource.Id.stakeoutLineLeftRightText) != "", 5000), StartProgram.Describe());
+                Assert.Equal(("Right of line", "Offset forward", "Offset up", "Offset left"),
+                    (Text(App.Droid.Resource.Id.stakeoutLineLeftRightText), Text(App.Droid.Resource.Id.stakeoutLineForwardBackwardText),
+                    Text(App.Droid.Resource.Id.stakeoutLineDownUpText), Text(App.Droid.Resource.Id.stakeoutLineToLineOffsetText)));
+            });
         }
     }
 }

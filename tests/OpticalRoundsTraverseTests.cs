@@ -42,6 +42,44 @@ namespace Tests
             Assert.InRange(Math.IEEERemainder(mean - f1[0], 360), -0.001, 0.001);
         }
 
+        // Measure rounds on SurveyOpticalActivity behind the TPSDK check: two rounds of P1 on face 1 then face 2 (the
+        // rounds settings as the service stores them, the instrument turned between faces), to the result screen.
+        [Fact]
+        public void TwoRoundsOnSurveyOpticalActivity_ReachTheResult()
+        {
+            OnTheStartedApp((main, jobs, job) =>
+            {
+                var rounds = PlatBase.GetService<IAtomSurveyService>();
+                var settings = rounds.GetMeasureRoundsSettings();
+                settings.FaceOrder = FaceOrderMeasureRounds.Face1F2;
+                settings.ObervationOrder = ObervationOrder.FromLowToHigh;
+                settings.NumberOfRounds = 2;
+                Assert.True(rounds.SetMeasureRoundsSettings(settings));
+                var survey = PlatBase.GetService<ITotalStationService>();
+                AtomNavMethods.StartSurveyOpticalActivity(job, main, new SurveyOpticalParam { surveyType = SurveyOpticalType.MeasureRounds });
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.SurveyOpticalActivity, 5000), StartProgram.Describe());
+                StartProgram.Run("type surveyPointName P1");
+                StartProgram.Run("tap surveyMeasure");
+                Assert.True(AndroidHost.RunUntil(() => StartProgram.Describe().Contains("surveyEndFace"), 5000), StartProgram.Describe());
+                StartProgram.Run("tap surveyEndFace");
+                Assert.Equal(ReturnCode.Success, Done(survey.ChangeFaceAsync()));
+                StartProgram.Run("tap surveyMeasure");
+                Assert.True(AndroidHost.RunUntil(() => StartProgram.Describe().Contains("surveyRound: 2"), 5000), StartProgram.Describe());
+                Assert.Equal(ReturnCode.Success, Done(survey.ChangeFaceAsync()));
+                StartProgram.Run("tap surveyMeasure");
+                Assert.True(AndroidHost.RunUntil(() => StartProgram.Describe().Contains("surveyFace: Right"), 5000), StartProgram.Describe());
+                Assert.Equal(ReturnCode.Success, Done(survey.ChangeFaceAsync()));
+                StartProgram.Run("tap surveyMeasure");
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.MeasureRoundsResultActivity, 5000), StartProgram.Describe());
+                // The average row: P1's mean HA near the mock's sight (within 2.5 degrees of the circle's zero), not 180
+                // degrees off, and its spreads (HA, VA) within the mock's noise.
+                var average = System.Text.RegularExpressions.Regex.Match(StartProgram.Describe(), @"0: P1 \|  \| Foresight( \| [^|]*){3} \| ([0-9.]+)° \| [0-9.]+° \| [0-9.]+m \| ([0-9.E-]+)° \| ([0-9.E-]+)°");
+                Assert.True(average.Success, StartProgram.Describe());
+                Assert.InRange(Math.IEEERemainder(double.Parse(average.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture), 360), -2.6, 2.6);
+                Assert.InRange(double.Parse(average.Groups[3].Value, System.Globalization.CultureInfo.InvariantCulture), 0, 0.001);
+            });
+        }
+
         // As TopoPoint_MeasuredOnSurveyOpticalActivity starts: behind a passed TPSDK check, the M3 the Bluetooth stand-in
         // lists connected, the job J1 and the station ST1 as SetUpStation stores them; then the test on the main screen.
         private void OnTheStartedApp(Action<Activity, IJobService, JobPoco> test)

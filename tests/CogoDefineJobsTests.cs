@@ -237,6 +237,49 @@ namespace Tests
             Assert.Null(S<IRoadService>().CalcRoadStationCentralPillar(road, length + 1));
         }
 
+        // Jobs 12 and 19: a road defined by elements (a straight, then a curve of radius 50 turning right), exported to
+        // RXL (ExportRxlActivity) and imported under another name (ImportRxlActivity), turns the same way.
+        [Fact]
+        public void RoadExportedToRxl_ImportsTurningTheSameWay()
+        {
+            double length = 100 + 25 * Math.PI;
+            var road = new RoadPoco
+            {
+                Name = "R1", StartStation = 0, EndStation = length, Interval = 10,
+                alignmentHorizontal = new AlignmentHorizontal
+                {
+                    StartStation = 0, EndStation = length, Interval = 10, horizontalDefineMethod = AlignmentHorizontalDefineMethod.Element,
+                    alignmentIntersectionPoints = new List<AlignmentIntersectionPoint>(),
+                    alignmentHorizontalElements = new List<AlignmentHorizontalElement>
+                    {
+                        new AlignmentHorizontalElement { type = AlignmentHorizontalElementType.Line, startPoint = new PointPoco { North = 1000, East = 500 }, azimuth = 0, startStation = 0, endStation = 100, length = 100 },
+                        new AlignmentHorizontalElement { type = AlignmentHorizontalElementType.Arc, startRadius = 50, endRadius = 50, direction = LineDirection.Right, startStation = 100, endStation = length, length = 25 * Math.PI },
+                    },
+                },
+                alignmentVerticals = new List<AlignmentVertical>
+                {
+                    new AlignmentVertical { type = AlignmentVerticalElementType.StartPoint, station = 0, elevation = 100 },
+                    new AlignmentVertical { type = AlignmentVerticalElementType.EndPoint, station = length, elevation = 100 },
+                },
+                alignmentCrossSectionLefts = new List<AlignmentCrossSection>(),
+                alignmentCrossSectionRights = new List<AlignmentCrossSection>(),
+            };
+            var roads = S<IRoadService>();
+            Assert.True(roads.CalculateRoadElements(road));
+            Assert.True(roads.CreateRoad(road).Status.IsSuccess());
+            var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "road-" + Guid.NewGuid().ToString("N") + ".rxl");
+            try
+            {
+                Assert.Equal(ReturnCode.Ok, roads.ExportRxlRoadAsync(file, roads.OpenRoad(new NamePoco { Name = "R1" })).Result);
+                Assert.Equal(ImportRXLStatus.Ok, roads.ImportRxlRoadAsync(file, "R2").Result);
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+            Near(new[] { 1150, 550, double.NaN, 90 }, roads.CalcRoadStationCentralPillar(roads.OpenRoad(new NamePoco { Name = "R2" }), length));
+        }
+
         // Jobs 14 to 16 and the survey: the job's data sets as JobActivity makes them
         // (AtomDataMethods.GetJobDataSets), under a name that holds an alias's text. A keyed-in
         // (DefinePointActivity: Manual), computed (CogoCalculatePointActivity: Calculated) and

@@ -401,8 +401,7 @@ namespace App.Services.Services
                     ae.Angle = Math.Abs(ae.StartAzimuth - ae.EndAzimuth);
                     ae.Radius = ahe.startRadius;
                     // A direction value of -1 maps to Right and every other value maps to Left.
-                    // Import maps Right to Way2, so Way2 is expected to equal -1 for a round trip
-                    // to give back the same direction.
+                    // Import maps Right to Way2 (-1), so a round trip gives back the same direction.
                     ae.Direction = (int)ahe.direction == -1 ? DirectionType.Right : DirectionType.Left;
                     ha.Elements.Add(ae);
                 }

@@ -269,8 +269,9 @@ namespace Brimeto.Ems.Definition
         Normal = Line,
         Anticlockwise = Left,
         Clockwise = Right,
-        Way1 = Left,
-        Way2 = Right,
+        // The road's two ways: RoadService writes -1 as Right and reads Right back as Way2.
+        Way1 = Right,
+        Way2 = Left,
         FORWARD = Right,
         REVERSE = Left
     }

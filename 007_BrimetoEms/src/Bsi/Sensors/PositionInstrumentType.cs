@@ -69,7 +69,7 @@ namespace Brimeto.Ems.Bsi.Sensors
         Station = TS,
         TS = 35,
         TSC3 = 36,
-        TSCE = 37,
+        TSCE = TS,
         TS_COMBINED = 38,
         TotalStatation = TS,
         TotalStation = TS,

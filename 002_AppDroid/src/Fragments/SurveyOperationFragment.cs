@@ -66,8 +66,8 @@ namespace App.Droid.Fragments
         public string PointCode { get => pointCode?.Text; set { if (pointCode != null) pointCode.Text = value; } }
         public string Photo { get => photo?.Text; set { if (photo != null) photo.Text = value; } }
         public int Epoches { get => ValueParseMethods.IntTryParse(epoches?.Text, out int n) && n > 0 ? n : 1; set { if (epoches != null) epoches.Text = value.ToString(System.Globalization.CultureInfo.InvariantCulture); } }
-        public double TimeInterval { get => ValueParseMethods.DoubleParse(timeInterval?.Text); set { if (timeInterval != null) timeInterval.Text = value.ToString(System.Globalization.CultureInfo.InvariantCulture); } }
-        public double DistanceInterval { get => ValueParseMethods.DoubleParse(distanceInterval?.Text); set { if (distanceInterval != null) distanceInterval.Text = value.ToString(System.Globalization.CultureInfo.InvariantCulture); } }
+        public double TimeInterval { get => ValueParseMethods.DoubleTryParse(timeInterval?.Text ?? string.Empty, out double t) ? t : 0; set { if (timeInterval != null) timeInterval.Text = value.ToString(System.Globalization.CultureInfo.InvariantCulture); } }
+        public double DistanceInterval { get => ValueParseMethods.DoubleTryParse(distanceInterval?.Text ?? string.Empty, out double d) ? d : 0; set { if (distanceInterval != null) distanceInterval.Text = value.ToString(System.Globalization.CultureInfo.InvariantCulture); } }
         public bool IsContinuousTime { get => continuousTime != null && continuousTime.Checked; set { if (continuousTime != null) continuousTime.Checked = value; } }
 
         protected override View Inflat(ViewGroup container)

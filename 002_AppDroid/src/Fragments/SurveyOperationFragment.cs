@@ -271,6 +271,7 @@ namespace App.Droid.Fragments
                 position.North += ValueParseMethods.DoubleParse(offsetNorth.DistanceText);
                 position.East += ValueParseMethods.DoubleParse(offsetEast.DistanceText);
                 position.Elevation += ValueParseMethods.DoubleParse(offsetUp.DistanceText);
+                position.CoordinateType = CoordinateType.Grid;
             }
             AntennaPoco antenna = PlateauService.antennaService.GetAntenna(PlateauService.instrumentService.CurrentInstrumentSerie);
             position.AntennaHeight = antenna.antenna.AntennaHeight;

@@ -1216,6 +1216,7 @@ namespace App.Droid.Fragments
             {
                 LinePoco alignmentHorizontalLinePoco = new LinePoco();
                 alignmentHorizontalLinePoco.DataSetId = dataSetRoadLayer.Id;
+                alignmentHorizontalLinePoco.Azimuth = new Degree( double.NaN );
                 List<PointPoco> pointPocos, HorizontalKeyPointPocos;
 
                 // With no road name, the alignment elements passed in the parameters are drawn.

@@ -71,13 +71,13 @@ namespace Brimeto.Ems.Maps.DataSource
 
         void dataManager_FeatureInvalidated(int datasetId, int id)
         {
-            if (datasetId == this.dataSet.Id)
+            if (this.dataSet != null && datasetId == this.dataSet.Id)
             {
                 this.DataInvalidated.Publish(new[] { id });
             }
         }
         private void DataManager_FeaturesInvalidated(int datasetId, List<int> ids) {
-            if (datasetId == this.dataSet.Id)
+            if (this.dataSet != null && datasetId == this.dataSet.Id)
             {
                 this.DataInvalidated.Publish(ids.ToArray());
             }

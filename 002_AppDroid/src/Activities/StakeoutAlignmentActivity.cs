@@ -136,6 +136,7 @@ namespace App.Droid.Activities
         {
             instrumentType = PlateauService.utilService.GetInstrumentType();
             antennaPoco = PlateauService.antennaService.GetAntenna(PlateauService.instrumentService.CurrentInstrumentSerie); ;
+            PlateauService.positionService.SetHeightCorrection(PlateauService.antennaService.GetAntennaHeightOffset(antennaPoco));
 
             isTrotterWorkflow = AtomValidateMethods.IsTrotterWorkflow(instrumentType, antennaPoco);
             // The camera is used only in the trotter workflow, and only when the user setting
@@ -609,7 +610,6 @@ namespace App.Droid.Activities
                     else
                     {
                         SetStakeoutTargetVisible(false);
-                        SetStakeoutOperVissible(true);
                     }
 
                     //Direction
@@ -644,8 +644,20 @@ namespace App.Droid.Activities
                     forwardBackward.DistanceText = e.DistanceInfo.ForwardBackward.ToString(CultureInfo.InvariantCulture);
                     leftRight.DistanceText = e.DistanceInfo.LeftRight.ToString(CultureInfo.InvariantCulture);
 
-                    toAlignmentStation.Station = e.CurrentAlignmentStationInfo.Station;
-                    toAlignmentOffset.DistanceText = e.CurrentAlignmentStationInfo.Offset.ToString(CultureInfo.InvariantCulture);
+                    double currentStation, currentOffset;
+                    if (param.isRoad)
+                    {
+                        PlateauService.roadService.GetStationAndOffsetByPoint(roadPoco, new double[] { e.CurrentAlignmentStationInfo.North, e.CurrentAlignmentStationInfo.East }, out double[] stationOffset);
+                        currentStation = stationOffset[0];
+                        currentOffset = stationOffset[1];
+                    }
+                    else
+                    {
+                        PlateauService.stakeoutService.GetAlignmentRealtimeStationAndOffset(alignmentPoco, new PointPoco { North = e.CurrentAlignmentStationInfo.North, East = e.CurrentAlignmentStationInfo.East },
+                            PlateauService.roadService.CalcAlignmentStationCentralPillar, out currentStation, out currentOffset);
+                    }
+                    toAlignmentStation.Station = currentStation;
+                    toAlignmentOffset.DistanceText = currentOffset.ToString(CultureInfo.InvariantCulture);
                     if (e.TargetInfo != null)
                     {
                         toTargetOffsetRow.Visibility = ViewStates.Visible;

@@ -50,7 +50,7 @@ namespace App.Droid.Fragments
         protected override void InitFields()
         {
             param = JsonConvert.DeserializeObject<CrossSectionSurveyParam>(Arguments.GetString(ConstValue.NavToKey));
-            roadName = PlateauService.roadService.ListRoad(false).FirstOrDefault(r => r.Id == param.roadId)?.Name ?? string.Empty;
+            roadName = PlateauService.roadService.ListRoad(AtomMiscMethods.IsDataOrderDesending()).ElementAtOrDefault(param.roadId)?.Name ?? string.Empty;
         }
 
         protected override void InitConfig()
@@ -101,8 +101,9 @@ namespace App.Droid.Fragments
                 var position = JsonConvert.DeserializeObject<PointPoco>(JsonConvert.SerializeObject(lastPosition));
                 position.Name = pointName.Text;
                 position.Code = pointCode.Text;
-                position.SourceType = FeatureSourceType.Measured;
+                position.SourceType = FeatureSourceType.StakeOut;
                 position.Flags = FeatureFlag.Measured | FeatureFlag.Section;
+                position.SuiteName = CrossSectionName;
                 position.DataSetId = PlateauService.dataService.GetDatasetIdBySourceType(position.SourceType, jobPoco.DataSetList);
                 position.PointCreationType = PlateauService.instrumentService.IsReady ? PointCreationType.FromGPSWithRTK : PointCreationType.FromGPSWithNoCorrection;
                 AntennaPoco antenna = PlateauService.antennaService.GetAntenna(PlateauService.instrumentService.CurrentInstrumentSerie);
@@ -119,8 +120,11 @@ namespace App.Droid.Fragments
                     return;
                 }
 
-                var crossSection = existing == null ? new CrossSectionPoco { Name = CrossSectionName, RoadName = roadName, Station = param.station }
+                var pillar = PlateauService.roadService.CalcRoadStationCentralPillar(PlateauService.roadService.OpenRoad(new NamePoco { Name = roadName }), param.station);
+                var crossSection = existing == null ? new CrossSectionPoco { Name = CrossSectionName, RoadName = roadName, Station = param.station,
+                    StationPoint = pillar == null ? null : new PointPoco { North = pillar[0], East = pillar[1], Elevation = pillar[2] } }
                                                     : PlateauService.roadService.OpenCrossSection(existing);
+                saved.Name = position.Name;
                 (rightSide.Checked ? crossSection.RightPoints : crossSection.LeftPoints).Add(saved);
                 var result = existing == null ? PlateauService.roadService.CreateCrossSection(crossSection) : PlateauService.roadService.UpdateCrossSection(crossSection);
                 if (result == null || !result.Status.IsSuccess())

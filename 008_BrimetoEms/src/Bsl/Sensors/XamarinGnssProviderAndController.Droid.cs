@@ -415,7 +415,7 @@ namespace Brimeto.Ems.Bsl.Sensors
                 communicatorProviderBluetooth.CommunicatorReady = (object sender, CommunicatorArgs e) =>
                 {
                     // setup the connection parameters
-                    IConnectionParameterExternalSettings bluetoothParameters = (IConnectionParameterExternalSettings)sensor.CreateConnectionParameter(ConnectionParameterType.Bluetooth);
+                    IConnectionParameterExternalSettings bluetoothParameters = (IConnectionParameterExternalSettings)sensor.CreateConnectionParameter(ConnectionParameterType.ExternalBluetoothSettings);
                     bluetoothParameters.Communicator = e.Communicator;
                     parameters.Add(bluetoothParameters);
                     // once we have our parameters we can try to connect
@@ -429,7 +429,7 @@ namespace Brimeto.Ems.Bsl.Sensors
                 communicatorProviderSerialPortOnboard.CommunicatorReady = (object sender, CommunicatorArgs e) =>
                 {
                     // setup the connection parameters
-                    IConnectionParameterExternalSettings serialPortParameters = (IConnectionParameterExternalSettings)sensor.CreateConnectionParameter(ConnectionParameterType.SerialPort);
+                    IConnectionParameterExternalSettings serialPortParameters = (IConnectionParameterExternalSettings)sensor.CreateConnectionParameter(ConnectionParameterType.ExternalSerialSettings);
                     serialPortParameters.Communicator = e.Communicator;
                     parameters.Add(serialPortParameters);
                     // once we have our parameters we can try to connect

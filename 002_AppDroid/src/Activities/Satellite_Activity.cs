@@ -47,7 +47,7 @@ namespace App.Droid.Activities
         List<SatelliteDetails> satellites;
         List<String> satelliteTypeList;
         private object lockObj;
-        private bool update;
+        private bool update = true;
         public List<SatelliteTableData> SatelliteDatas { get; set; }
         private ProgressDialogView progress;
 
@@ -424,7 +424,7 @@ namespace App.Droid.Activities
 
                 // Satellites whose system is switched off, or whose type maps to no mask parameter
                 // type, are left out of the plot and the lists.
-                if (!String.IsNullOrWhiteSpace(satelliteMaskParameterType) && SatelliteTracked[satelliteMaskParameterType])
+                if (!String.IsNullOrWhiteSpace(satelliteMaskParameterType) && SatelliteTracked.GetValueOrDefault(satelliteMaskParameterType))
                 {
                     satellites.Add(satellite);
                 }

@@ -466,7 +466,7 @@ namespace App.Droid.Methods
             // The match is a case-insensitive substring test that returns the first enum name
             // containing type, so a short input can match several names, and an unmatched input
             // returns null; a null type throws.
-            return Enum.GetNames(typeof(SatelliteMaskParameterType))
+            return Enum.GetValues(typeof(SatelliteMaskParameterType)).Cast<SatelliteMaskParameterType>().Select(x => x.ToString())
                        .FirstOrDefault(x => x.ToUpperInvariant().Contains(type.ToUpperInvariant()));
         }
 

@@ -89,7 +89,7 @@ namespace Brimeto.Ssi.Driver.AndroidInternal.Gps.Driver.Android
     private void RequestLocationUpdates()
     {
       ExecuteOnHandlerThread(() => {
-                               if (!IsUpdatingPositions)
+                               if (IsUpdatingPositions)
                                  locationManager.RequestLocationUpdates(GpsProviderName, 0, 0, this);
                              });
     }

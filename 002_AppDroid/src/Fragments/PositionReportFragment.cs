@@ -646,8 +646,8 @@ namespace App.Droid.Fragments
                             StakeoutNavigation.CurrentPoint.Elevation = point.Elevation;
 
                             // Navigation is only driven from position changes when no compass is
-                            // available.
-                            if (!StakeoutNavigation.IsCompassAvailable)
+                            // available, towards a target once one is picked.
+                            if (!StakeoutNavigation.IsCompassAvailable && StakeoutNavigation.TargetPoint != null)
                             {
                                 StakeoutNavigation.SetNavigation();
                             }

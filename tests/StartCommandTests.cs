@@ -78,6 +78,21 @@ public class StartCommandTests
         Assert.Contains(" C7 |", row);
     }, string.Join("\n", new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 }.Select(i => $"52.1,3.2000{i},10.7,3.0,2026-12-14T06:00:0{i}Z")));
 
+    /// <summary>Two points surveyed one after the other with the phone's GPS, which moves east, take two different fixes.</summary>
+    [Fact]
+    public void TwoPointsSurveyedInOneSessionTakeTwoFixes() => Use(_ =>
+    {
+        foreach (var c in new[] { "pick gridView 0", "tap new_job", "type jobName j1", "pick coordSys 4", "pick zone 0", "tap ok", "tap btnOK", "back",
+            "pick gridView 2", "tap cvw_survey_manage_survey_point", "pick antenna_id 9", "type input_h 0m", "type input_v 0m", "type input_ai 1.8m",
+            "tap button3", "type survey_point_name_value P1", "tap survey_measure", "type survey_point_name_value P2", "tap survey_measure",
+            "back", "back", "pick gridView 1", "tap manageDataRelLt", "pick listView 0" })
+            StartProgram.Run(c);
+        // The list's rows: name, time, ..., east, north, elevation.
+        var rows = StartProgram.Describe().Split('\n').Where(l => l.Contains(" | P1 | ") || l.Contains(" | P2 | ")).Select(l => l.Split(" | ")).ToList();
+        Assert.Equal(2, rows.Count);
+        Assert.NotEqual(rows[0][7], rows[1][7]);
+    }, string.Join("\n", Enumerable.Range(0, 60).Select(i => $"52.1,{3.2 + i * 0.0001:0.0000},10.7,3.0,2026-12-14T06:{i / 60:00}:{i % 60:00}Z")));
+
     /// <summary>A view whose id the code sets as a number (the coordinate system's projection parameters) is typed into by that number.</summary>
     [Fact]
     public void ProjectionParameterIsTypedByItsNumber() => Use(_ =>

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Timers;
+using Android.OS;
 using Android.Views;
 using Android.Widget;
 using App.Droid.CustomViews;
@@ -49,8 +49,9 @@ namespace App.Droid.Fragments
         private DistanceEditText offsetEast;
         private DistanceEditText offsetUp;
         private Button measure;
-        private Timer timer;
+        private object timer;
         private readonly List<PointPoco> epochReadings = new List<PointPoco>();
+        private PointPoco lastReading;
         private Action measureDone;
         private bool quickCodeShown;
 
@@ -204,8 +205,9 @@ namespace App.Droid.Fragments
 
         private void TakeEpoch()
         {
+            // An epoch is a fix not taken before: the report shows the point saved last (frozen) until the next fix.
             var reading = OnGetLastPoint?.Invoke();
-            if (reading != null) epochReadings.Add(reading);
+            if (reading != null && reading != lastReading) epochReadings.Add(lastReading = reading);
             if (epochReadings.Count < Epoches) return;
             StopTimer();
             measure.Enabled = true;
@@ -323,18 +325,24 @@ namespace App.Droid.Fragments
             quickCodeShown = false;
         }
 
+        /// <summary>Runs tick every so many seconds on the main loop (the loop that delivers the positions) until StopTimer.</summary>
         private void StartTimer(double seconds, Action tick)
         {
             StopTimer();
-            timer = new Timer(Math.Max(0.1, seconds) * 1000) { AutoReset = true };
-            timer.Elapsed += (s, e) => Activity?.RunOnUiThread(() => { if (!isDisposed) tick(); });
-            timer.Start();
+            var token = timer = new object();
+            var handler = new Handler(Looper.MainLooper);
+            long ms = (long)(Math.Max(0.1, seconds) * 1000);
+            void Run()
+            {
+                if (timer != token || isDisposed) return;
+                handler.PostDelayed(Run, ms);
+                tick();
+            }
+            handler.PostDelayed(Run, ms);
         }
 
         private void StopTimer()
         {
-            timer?.Stop();
-            timer?.Dispose();
             timer = null;
         }
     }

@@ -152,7 +152,8 @@ namespace Tests
         }
 
         // Cross-section survey from the road stake-out, then Export > cross sections with the
-        // offset/elevation template (issue 23.4): the point's row is written under its section.
+        // offset/elevation and the coordinates templates (issue 23.4): the point's row is written under
+        // its section in the job's metres, the offset being its distance from the section's station point.
         [Fact]
         public void CrossSectionSurvey_IsExportedWithOffsetAndElevation()
         {
@@ -161,10 +162,12 @@ namespace Tests
             foreach (var c in new[] { "tap stakeout_end_btn", "tap btnOK", "tap iv_cross_section_survey", "type survey_cross_section_point_name C1", "tap survey_cross_section_measure" })
                 StartProgram.Run(c);
             AndroidHost.Start<App.Droid.Activities.ExportCrossSectionActivity>(new Android.Content.Intent());
-            foreach (var c in new[] { "pick ExportCrossSectionTemplate 1", "type ExportCrossSectionFileName cs1", "tap ExportCrossSectionStart" })
+            foreach (var c in new[] { "pick ExportCrossSectionTemplate 1", "type ExportCrossSectionFileName cs1", "tap ExportCrossSectionStart",
+                "pick ExportCrossSectionTemplate 0", "type ExportCrossSectionFileName cs0", "tap ExportCrossSectionStart" })
                 StartProgram.Run(c);
-            var file = Directory.GetFiles(root, "cs1.*", SearchOption.AllDirectories).Single();
-            Assert.Contains("R1_0.000,C1,", File.ReadAllText(file));
+            string Written(string name) => File.ReadAllText(Directory.GetFiles(root, name + ".*", SearchOption.AllDirectories).Single());
+            Assert.Contains("R1_0.000,C1,,-79.4609,10.7000", Written("cs1"));
+            Assert.Contains("R1_0.000,C1,,5772179.4593,513699.4873,10.7000", Written("cs0"));
         }
     }
 }

@@ -169,5 +169,18 @@ namespace Tests
             Assert.Contains("R1_0.000,C1,,-79.4609,10.7000", Written("cs1"));
             Assert.Contains("R1_0.000,C1,,5772179.4593,513699.4873,10.7000", Written("cs0"));
         }
+
+        // Road stake-out, End and save (issue 23.2): the store options dialog (layout_savepoint)
+        // opens and the staked point is stored under the name given, at the position reached.
+        [Fact]
+        public void RoadStakeout_EndAndSave_StoresTheStakedPoint()
+        {
+            StartInJob();
+            StakeoutRoad();
+            foreach (var c in new[] { "tap stakeout_endandsave_btn", "tap btnOK", "type et_ptal_name S1", "tap btnOK",
+                "back", "back", "pick gridView 1", "tap manageDataRelLt", "pick listView 0" })
+                StartProgram.Run(c);
+            Assert.Matches(@"\| S1 \|.*\| 513699\.4873m \| 5772179\.4593m \| 10\.7000m", StartProgram.Describe());
+        }
     }
 }

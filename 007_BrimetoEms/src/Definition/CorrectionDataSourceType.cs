@@ -49,6 +49,8 @@ namespace Brimeto.Ems.Definition
         IntRadio = RadioRover,
         RoverCorrectionIn = BluetoothRover,
         GnssInstrumentPpp = PPPService,
-        StarfireItu = RTXViaSatellite
+        StarfireItu = RTXViaSatellite,
+        // The SDK's names for the sources the receiver lists.
+        GSM_Internal = GSMInternal, GSM_External = GSM, RoverViaRadio = RadioRover, BaseViaRadio = RadioBase, VirtualReferenceStation = NTRIPWithVRSPosition, PPPViaInternet = PPPService
     };
 }

@@ -185,7 +185,7 @@ namespace Brimeto.Ems.Bsl.Sensors
                 // same source, it appears more than once.
                 foreach (var v in cap.supportedLinkTypes)
                 {
-                    cap.supportedCorrectionDataSource.AddRange(GetSupportedCorrectionDataSourceType(v));
+                    cap.supportedCorrectionDataSource.AddRange(GetSupportedCorrectionDataSourceType(v).Select(x => ((Brimeto.Ems.Definition.CorrectionDataSourceType)Enum.Parse(typeof(Brimeto.Ems.Definition.CorrectionDataSourceType), x)).ToString()));
                 }
             }
             catch (Exception)

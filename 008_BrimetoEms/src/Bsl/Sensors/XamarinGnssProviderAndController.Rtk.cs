@@ -42,10 +42,13 @@ namespace Brimeto.Ems.Bsl.Sensors
             try
             {
                 var ssiRtkSurvey = sensor.GetInterface<ISsiRtkSurvey>();
-                if (!Enum.TryParse(linkParamTypeStr, out LinkParameterType linkType) || !Enum.TryParse(corrDataSourceTypeStr, out CorrectionDataSourceType dataSourceType))
+                // The app's names: its link types are numbered as the SDK's, its sources are the SDK's under the SDK's names.
+                if (!Enum.TryParse(linkParamTypeStr, out Ems.Definition.LinkParameterType appLinkType) || !Enum.TryParse(corrDataSourceTypeStr, out Ems.Definition.CorrectionDataSourceType appSourceType) ||
+                    !Enum.TryParse(Enum.GetNames(typeof(CorrectionDataSourceType)).FirstOrDefault(n => Enum.TryParse(n, out Ems.Definition.CorrectionDataSourceType x) && x == appSourceType), out CorrectionDataSourceType dataSourceType))
                 {
                     return ReturnCode.InvalidParameter;
                 }
+                var linkType = (LinkParameterType)appLinkType;
                 var linkParam = GetLinkParameter(ssiRtkSurvey, linkType, apn, pin, user, pwd, radioChannelId, portExRadio, rate, bits, parity, stopbits);
                 var corrParam = GetCorrectionDataSource(ssiRtkSurvey, dataSourceType, ip, port, userName, password, correctionFormatStr, mountPoint,
                     bluetoothAddr, baseStationIndex, basePointLat, basePointLon, basePointH, basePointName, basePointCode);

@@ -1488,8 +1488,9 @@ namespace App.Droid.Fragments
             }
         }
 
-        public override void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data)
+        public override void OnActivityResult(int requestCode, int result, Intent data)
         {
+            var resultCode = (Result)result;
             base.OnActivityResult(requestCode, resultCode, data);
             try
             {

@@ -21,6 +21,8 @@ public class AppStartTests
         var root = Path.Combine(Path.GetTempPath(), "appstart-" + Guid.NewGuid().ToString("N"));
         try
         {
+            Tests.OpticalSurveyTests.FreshLicenseManager();
+            PlatBase.Reset();
             Assert.Equal("AgreementActivity", StartProgram.Launch(root).GetType().Name);
             StartProgram.Run("tap agreement_check_layout");
             StartProgram.Run("tap agreement_continue");

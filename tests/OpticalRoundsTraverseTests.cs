@@ -80,7 +80,7 @@ namespace Tests
             });
         }
 
-        // As TopoPoint_MeasuredOnSurveyOpticalActivity starts: behind a passed TPSDK check, the M3 the Bluetooth stand-in
+        // The started app: behind a passed TPSDK check, the M3 the Bluetooth stand-in
         // lists connected, the job J1 and the station ST1 as SetUpStation stores them; then the test on the main screen.
         private void OnTheStartedApp(Action<Activity, IJobService, JobPoco> test)
         {

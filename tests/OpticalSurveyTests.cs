@@ -153,48 +153,20 @@ namespace Tests
         // lists connected, a job as JobActivity creates it; then SurveyOpticalActivity's measure
         // button, pressed as a user does, stores the point (the default face order stores at once).
         [Fact]
-        public void TopoPoint_MeasuredOnSurveyOpticalActivity_IsStoredInTheJob()
+        public void TopoPoint_MeasuredOnSurveyOpticalActivity_IsStoredInTheJob() => OnTheStartedApp((main, jobs, job) =>
         {
-            Environment.SetEnvironmentVariable("ANDROID_STANDIN_BLUETOOTH", device.Name + "=" + device.MacAddress);
-            var context = System.Threading.SynchronizationContext.Current;
-            try
-            {
-                FreshLicenseManager();
-                PlatBase.Reset();
-                StartProgram.Launch(folder);
-                StartProgram.Run("tap agreement_check_layout");
-                StartProgram.Run("tap agreement_continue");
-                StartProgram.Run("pick listView 7");
-                StartProgram.Run("back");
-                var main = AndroidHost.Current;
-                var survey = ConnectTotalStation(false);
-                var jobs = PlatBase.GetService<IJobService>();
-                var coordSys = PlatBase.GetService<ICoordSysService>();
-                var job = new JobPoco { Name = "J1", CoordSys = new CoordSysPoco("UTM", "33 North", coordSys) };
-                job.DataSetList.AddRange(job.Name.GetJobDataSets(job.CoordSys.GetId(coordSys)));
-                Assert.True(jobs.Create(job, false).Status.IsSuccess());
-                SetUpStation(jobs, jobs.GetActiveJob(), survey, PlatBase.GetService<ITargetService>());
+            AtomNavMethods.StartSurveyOpticalActivity(job, main, new SurveyOpticalParam { surveyType = SurveyOpticalType.TopoPoint });
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.SurveyOpticalActivity, 5000), StartProgram.Describe());
+            StartProgram.Run("type surveyPointName P1");
+            StartProgram.Run("tap surveyMeasure");
 
-                AtomNavMethods.StartSurveyOpticalActivity(job, main, new SurveyOpticalParam { surveyType = SurveyOpticalType.TopoPoint });
-                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.SurveyOpticalActivity, 5000), StartProgram.Describe());
-                StartProgram.Run("type surveyPointName P1");
-                StartProgram.Run("tap surveyMeasure");
-
-                var data = PlatBase.GetService<IDataService>();
-                int points = data.GetDatasetIdBySourceType(FeatureSourceType.Measured, job.DataSetList);
-                var crs = coordSys.GetCoordSys("UTM", "33 North");
-                Assert.True(AndroidHost.RunUntil(() => data.ListPointsOfDataLayer(points, false, crs).Count > 0, 5000), StartProgram.Describe());
-                var stored = Assert.Single(data.ListPointsOfDataLayer(points, false, crs));
-                AssertStoredFrom(stored, stored.HA, stored.VA, stored.SD / Ppm);
-            }
-            finally
-            {
-                FreshLicenseManager();
-                AndroidHost.Reset();
-                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
-                Environment.SetEnvironmentVariable("ANDROID_STANDIN_BLUETOOTH", null);
-            }
-        }
+            var data = PlatBase.GetService<IDataService>();
+            int points = data.GetDatasetIdBySourceType(FeatureSourceType.Measured, job.DataSetList);
+            var crs = PlatBase.GetService<ICoordSysService>().GetCoordSys("UTM", "33 North");
+            Assert.True(AndroidHost.RunUntil(() => data.ListPointsOfDataLayer(points, false, crs).Count > 0, 5000), StartProgram.Describe());
+            var stored = Assert.Single(data.ListPointsOfDataLayer(points, false, crs));
+            AssertStoredFrom(stored, stored.HA, stored.VA, stored.SD / Ppm);
+        });
 
         // The app's licence manager is made once a process, on the data root of that start; each start
         // here (another data root in the same process) gets a new one, as a new process would.

@@ -348,7 +348,7 @@ namespace Android.Views
                 var layout = (string)e.Attribute("layout");
                 var included = FromFile(res.GetIdentifier(layout.Substring(layout.IndexOf('/') + 1), "layout", null));
                 var includeId = (string)e.Attribute(android + "id");
-                if (included != null && includeId != null) included.Id = IdOf(includeId);
+                if (includeId != null) included.Id = IdOf(includeId);
                 return included;
             }
             var type = TypeOf(e.Name.LocalName);

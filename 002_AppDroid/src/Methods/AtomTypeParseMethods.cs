@@ -916,57 +916,61 @@ namespace App.Droid.Methods
         }
 
         /// <summary>
-        /// Null and unknown texts both give FACEFRONT.
+        /// The labels of OpticalSurveySettingsActivity's face order spinner: face 1 and face 2 is
+        /// FACEFRONT (both faces, averaged), face 1 only SINGLEFACE. Null and unknown texts both
+        /// give FACEFRONT.
         /// </summary>
         public static FaceOrderSurvey GetFaceOrderSurveyType(Resources rscs, string type)
         {
             if (type == null)
                 return FaceOrderSurvey.FACEFRONT;
 
-            if (type == rscs.GetString(Resource.String.MeasZone_Both))
+            if (type == rscs.GetString(Resource.String.text_facetoface))
                 return FaceOrderSurvey.FACEFRONT;
-            else if (type == rscs.GetString(Resource.String.MeasZone_Single))
+            else if (type == rscs.GetString(Resource.String.text_faceonly))
                 return FaceOrderSurvey.SINGLEFACE;
             return FaceOrderSurvey.FACEFRONT;
         }
 
         /// <summary>
-        /// Unknown values show as MeasZone_Both, which parses back as FACEFRONT.
+        /// Unknown values show as text_facetoface, which parses back as FACEFRONT.
         /// </summary>
         public static string GetFaceOrderSurveyString(Resources rscs, FaceOrderSurvey type)
         {
             if (type == FaceOrderSurvey.FACEFRONT)
-                return rscs.GetString(Resource.String.MeasZone_Both);
+                return rscs.GetString(Resource.String.text_facetoface);
             else if (type == FaceOrderSurvey.SINGLEFACE)
-                return rscs.GetString(Resource.String.MeasZone_Single);
-            return rscs.GetString(Resource.String.MeasZone_Both);
+                return rscs.GetString(Resource.String.text_faceonly);
+            return rscs.GetString(Resource.String.text_facetoface);
         }
 
         /// <summary>
-        /// Null and unknown texts both give BIRDSEYE.
+        /// The labels of the stakeout perspective spinner: the operator's view is STATION (from the
+        /// instrument), the target's BIRDSEYE (from the prism). Null and unknown texts both give
+        /// BIRDSEYE.
         /// </summary>
         public static OpticalStakeoutPerspective GetStakeoutPerspectiveType(Resources rscs, string type)
         {
             if (type == null)
                 return OpticalStakeoutPerspective.BIRDSEYE;
 
-            if (type == rscs.GetString(Resource.String.MeasZone_BirdEye))
+            if (type == rscs.GetString(Resource.String.text_target))
                 return OpticalStakeoutPerspective.BIRDSEYE;
-            else if (type == rscs.GetString(Resource.String.MeasZone_Station))
+            else if (type == rscs.GetString(Resource.String.text_operator))
                 return OpticalStakeoutPerspective.STATION;
             return OpticalStakeoutPerspective.BIRDSEYE;
         }
 
         /// <summary>
-        /// Unknown values show as the bird's-eye text.
+        /// Unknown values show as the target's text.
         /// </summary>
         public static string GetStakeoutPerspectiveString(Resources rscs, OpticalStakeoutPerspective type)
         {
             if (type == OpticalStakeoutPerspective.BIRDSEYE)
-                return rscs.GetString(Resource.String.MeasZone_BirdEye);
+                return rscs.GetString(Resource.String.text_target);
             else if (type == OpticalStakeoutPerspective.STATION)
-                return rscs.GetString(Resource.String.MeasZone_Station);
-            return rscs.GetString(Resource.String.MeasZone_BirdEye);
+                return rscs.GetString(Resource.String.text_operator);
+            return rscs.GetString(Resource.String.text_target);
         }
 
         /// <summary>

@@ -63,9 +63,9 @@ namespace Tests
         });
 
         // A topo point on SurveyOpticalActivity with the face order "Face 1 and face 2" picked on its settings screen: the
-        // face-1 shot asks for the other face and stores nothing; turned to face 2 (ChangeFaceAsync) and confirmed, the
-        // point is stored from the mean of both shots as by hand. Then "Face 1 only": the next point is stored at once from
-        // its single shot.
+        // face-1 shot asks to turn to the other face and measure, and stores nothing; turned to face 2 (ChangeFaceAsync)
+        // and confirmed, the point is stored from the mean of both shots as by hand. Then "Face 1 only": the next point is
+        // stored at once from its single shot.
         [Fact]
         public void TopoPoint_OnBothFacesIsStoredFromTheirMean_OnFace1OnlyFromItsShot() => OnTheStartedApp((main, jobs, job) =>
         {
@@ -89,8 +89,9 @@ namespace Tests
                 Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.SurveyOpticalActivity, 5000), StartProgram.Describe());
                 StartProgram.Run("type surveyPointName P1");
                 StartProgram.Run("tap surveyMeasure");
-                Assert.True(AndroidHost.RunUntil(() => StartProgram.Describe().Contains("tvMessage: " + main.GetString(App.Droid.Resource.String.FaceAdditionalObservations)), 5000),
-                    StartProgram.Describe());
+                Assert.True(AndroidHost.RunUntil(() => StartProgram.Describe().Contains("tvMessage: Additional face observations"), 5000), StartProgram.Describe());
+                Assert.Contains("tvTitle: Turn the instrument to the other face.", StartProgram.Describe());
+                Assert.Contains("btnOK: Measure", StartProgram.Describe());
                 Assert.Single(taken);
                 Assert.Empty(Stored());
                 Assert.Equal(ReturnCode.Success, Done(survey.ChangeFaceAsync()));

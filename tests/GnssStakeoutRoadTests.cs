@@ -33,7 +33,7 @@ namespace Tests
 
         // Starts the app on a new data folder and makes job j1 in UTM 31 North, where the fixes are
         // at E 513699.4873 N 5772179.4593, elevation 10.7 (8.9 under a 1.8 m antenna).
-        private void StartInJob(params string[] commands)
+        internal void StartInJob(params string[] commands)
         {
             Directory.CreateDirectory(root);
             var fixes = Path.Combine(root, "fixes.txt");
@@ -49,7 +49,7 @@ namespace Tests
                 StartProgram.Run(c);
         }
 
-        private static readonly string[] Antenna = { "pick antenna_id 9", "type input_h 0m", "type input_v 0m", "type input_ai 1.8m", "tap button3" };
+        internal static readonly string[] Antenna = { "pick antenna_id 9", "type input_h 0m", "type input_v 0m", "type input_ai 1.8m", "tap button3" };
 
         // GNSS offset point (issue 23.3): N +2, E +1, up +0.5 from the antenna point is stored there,
         // not at the antenna point that its latitude/longitude give.
@@ -72,7 +72,7 @@ namespace Tests
         }
     
         // Road R1 of the job: a straight north from N 5772100 E 513700, 200 m long, at elevation 9.
-        private static void MakeRoad()
+        internal static void MakeRoad()
         {
             var road = new RoadPoco
             {
@@ -100,7 +100,7 @@ namespace Tests
         }
 
         // The road stake-out of the applications screen on road R1, started at station 0.
-        private static void StakeoutRoad(params string[] before)
+        internal static void StakeoutRoad(params string[] before)
         {
             MakeRoad();
             foreach (var c in before.Concat(new[] { "pick gridView 3", "tap application_road_stakeout", "tap ib_select", "pick RoadTable 0", "tap stakeout_start_btn" }))

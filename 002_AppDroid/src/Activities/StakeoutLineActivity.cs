@@ -668,18 +668,17 @@ namespace App.Droid.Activities
                             toCurrentStation.DistanceText = currentStation.ToString(CultureInfo.InvariantCulture);
                       
                             double offset = PlateauService.stakeoutService.GetShortestDistanceToArc(arcPoco, stakeoutNavigation.CurrentPoint);
-                            // On an arc, what a given sign means depends on the turning direction.
-                            // A negative offset is outer on a clockwise arc and inner on an
-                            // anticlockwise one.
+                            // The offset is the distance from the centre less the radius: a
+                            // negative offset is inner on either arc.
                             if(arcPoco.Direction == LineDirection.Clockwise)
                             {
                                 if (offset < 0)
                                 {
-                                    toLineOffsetText.SetText(Resource.String.text_outer_offset);
+                                    toLineOffsetText.SetText(Resource.String.text_inner_offset);
                                 }
                                 else
                                 {
-                                    toLineOffsetText.SetText(Resource.String.text_inner_offset);
+                                    toLineOffsetText.SetText(Resource.String.text_outer_offset);
                                 }
                             }
                             else

@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Android.App;
+using App.Services.Interface;
+using App.Services.Poco;
+using App.Services.Roads;
+using App.Services.Utils;
+using Brimeto.Ems;
+using Brimeto.Ems.Definition;
+using Start;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// GNSS stakeout screens from the start command (issue 24): the sides, offsets and station
+    /// they name for a known geometry, as the point screen names them. The job and fixes are
+    /// GnssStakeoutRoadTests' (UTM 31 North, E 513699.4873 N 5772179.4593, 8.9 under the 1.8 m
+    /// antenna; standing still, the heading is north). The target by hand: N 5772200 E 513697 El 0,
+    /// 2.4873 left, 20.5407 forward, 8.9 down.
+    /// </summary>
+    public class GnssStakeoutSidesTests : IDisposable
+    {
+        private readonly GnssStakeoutRoadTests app = new GnssStakeoutRoadTests();
+
+        public void Dispose() => app.Dispose();
+
+        private static readonly PointPoco South = new PointPoco { North = 5772100, East = 513695, Elevation = 0 };
+
+        private static JobPoco Job => PlatBase.GetService<IJobService>().GetActiveJob();
+
+        private static void Run(params string[] commands)
+        {
+            foreach (var c in commands)
+                StartProgram.Run(c);
+        }
+
+        // A station typed in the station field's dialog.
+        private static void TypeStation(string field, string station) => Run("tap " + field, "type -1 " + station, "tap btnOK");
+
+        // The screen, once the fixes have come in after Start, shows each of the texts.
+        private static void StakedShows(string start, params string[] texts)
+        {
+            Run("tap " + start);
+            AndroidHost.RunUntil(() => false, 3000);
+            var shown = StartProgram.Describe();
+            Assert.All(texts, t => Assert.Contains(t, shown));
+        }
+
+        // Line L1, due north along E 513695: at station 100, offset 2 (right, the side the
+        // current offset is positive on), the target is the point screen's.
+        [Fact]
+        public void LineStakeout_NamesSidesAsThePointScreen()
+        {
+            app.StartInJob();
+            var data = PlatBase.GetService<IDataService>();
+            var line = new LinePoco { Name = "L1", StartPosition = South, EndPosition = new PointPoco { North = 5772300, East = 513695 }, Interval = 10 };
+            line.DataSetId = data.GetDatasetIdBySourceType(FeatureSourceType.Measured, Job.DataSetList);
+            data.SaveLine(line);
+            Run(new[] { "pick gridView 2", "tap cvw_survey_manage_stakeout_line", "pick listView 0" }.Concat(GnssStakeoutRoadTests.Antenna)
+                .Concat(new[] { "tap stakeoutLineOperSelectList", "pick dataLinesList 0", "type stakeoutOffset 2m" }).ToArray());
+            TypeStation("stakeoutLineStation", "100");
+            StakedShows("stakeoutLineStart", "stakeoutCurrentStation: 0+079.4593m", "stakeoutToLineOffsetText: Right offset", "stakeoutToLineOffset: 4.4873m",
+                "stakeoutTargetOffsetText: Station back offset", "stakeoutTargetOffset: 20.5407m", "stakeoutToUpText: Down", "stakeoutToUp: 8.9000m",
+                "stakeoutLeftRightText: Left to target", "stakeoutLeftRight: 2.4873m", "stakeoutForwardBackwardText: Forward to target", "stakeoutForwardBackward: 20.5407m");
+        }
+
+        // The same target as a job point on the point screen.
+        [Fact]
+        public void PointStakeout_NamesTheSidesByHand()
+        {
+            app.StartInJob();
+            var coordSys = PlatBase.GetService<ICoordSysService>();
+            var data = PlatBase.GetService<IDataService>();
+            var target = new PointPoco { Name = "T1", North = 5772200, East = 513697, Elevation = 0, CoordinateType = CoordinateType.Grid,
+                DataSetId = data.GetDatasetIdBySourceType(FeatureSourceType.Manual, Job.DataSetList) };
+            Assert.True(data.SavePoint(target, coordSys.GetCoordSys("UTM", "31 North"), coordSys.DefaultCrs, true, 0d, true).Status.IsSuccess());
+            Run(new[] { "pick gridView 2", "tap cvw_survey_manage_stakeout_point" }.Concat(GnssStakeoutRoadTests.Antenna)
+                .Concat(new[] { "tap DownList", "tap SelectFromList", "pick list_view_point_list 0" }).ToArray());
+            StakedShows("stakeoutStart", "name_toUp: Cut", "point_toUp: 8.9000m", "name_leftRight: Go left", "point_leftRight: 2.4873m",
+                "name_forwardBackWard: Go forward", "point_forwardBackWard: 20.5407m");
+        }
+
+        // Arc A1, clockwise (centre right of the chord), radius 10 about a centre 4 m east of the
+        // fix: the fix lies 6 m inside the radius, which is the inner side on any arc.
+        [Fact]
+        public void ClockwiseArcStakeout_NamesInsideTheRadiusInner()
+        {
+            app.StartInJob();
+            var coordSys = PlatBase.GetService<ICoordSysService>();
+            var data = PlatBase.GetService<IDataService>();
+            var cogo = PlatBase.GetService<IAtomCogoService>();
+            var start = new GeometryPointPoco { North = 5772179.4593 - 8, East = 513703.4873 - 6 };
+            var end = new GeometryPointPoco { North = 5772179.4593 + 8, East = 513703.4873 - 6 };
+            var geometry = cogo.CalcGeometryArcPoco(ArcType.TwoPointsAndRadius, LineDirection.Clockwise, ArcCenterLiesAtChord.Right, start, end, null, null, 10);
+            var arc = new ArcPoco
+            {
+                Name = "A1", DataSetId = data.GetDatasetIdBySourceType(FeatureSourceType.Measured, Job.DataSetList), StartAngle = geometry.StartAngle,
+                EndAngle = geometry.EndAngle, Center = geometry.Center, Radius = 10, StartPoint = new PointPoco { North = start.North, East = start.East },
+                EndPoint = new PointPoco { North = end.North, East = end.East }, ArcType = ArcType.TwoPointsAndRadius, Direction = LineDirection.Clockwise,
+                ArcCenterLiesAtChord = ArcCenterLiesAtChord.Right, Interval = 1, StartStation = 0,
+            };
+            arc.Length = cogo.CalcArcLength(arc);
+            Assert.True(data.SaveArc(arc, coordSys.GetCoordSys("UTM", "31 North"), coordSys.DefaultCrs, true, true).Status.IsSuccess());
+            Run(new[] { "pick gridView 2", "tap cvw_survey_manage_stakeout_line", "pick listView 1" }.Concat(GnssStakeoutRoadTests.Antenna)
+                .Concat(new[] { "tap stakeoutLineOperSelectList", "pick dataArcList 0" }).ToArray());
+            StakedShows("stakeoutLineStart", "stakeoutToLineOffsetText: Inner offset", "stakeoutToLineOffset: 6.0000m");
+        }
+    }
+}

@@ -44,7 +44,7 @@ namespace Tests
         private static void StakedShows(string start, params string[] texts)
         {
             Run("tap " + start);
-            AndroidHost.RunUntil(() => false, 3000);
+            AndroidHost.Advance(200000);
             var shown = StartProgram.Describe();
             Assert.All(texts, t => Assert.Contains(t, shown));
         }
@@ -107,6 +107,36 @@ namespace Tests
             Run(new[] { "pick gridView 2", "tap cvw_survey_manage_stakeout_line", "pick listView 1" }.Concat(GnssStakeoutRoadTests.Antenna)
                 .Concat(new[] { "tap stakeoutLineOperSelectList", "pick dataArcList 0" }).ToArray());
             StakedShows("stakeoutLineStart", "stakeoutToLineOffsetText: Inner offset", "stakeoutToLineOffset: 6.0000m");
+        }
+
+        // Alignment A1 along L1's line, walked north to the fix after Start: at station 100,
+        // offset 2, each row's name is the side its positive value stands for.
+        [Fact]
+        public void AlignmentStakeout_NamesTheSideOfEachValue()
+        {
+            app.StartInJob();
+            // 11 m south until Start, then a walk north to the fix, which stays.
+            File.WriteAllLines(Environment.GetEnvironmentVariable("ANDROID_STANDIN_POSITIONS"), Enumerable.Range(0, 400).Select(s =>
+                $"{52.0999 + Math.Clamp(s - 119, 0, 10) * 0.00001:0.00000},3.2,10.7,3.0,2026-12-14T06:{s / 60:00}:{s % 60:00}Z"));
+            var alignment = new AlignmentHorizontal
+            {
+                Name = "A1", Interval = 10, StartStation = 0, EndStation = 200, horizontalDefineMethod = AlignmentHorizontalDefineMethod.Element,
+                alignmentIntersectionPoints = new List<AlignmentIntersectionPoint>(),
+                alignmentHorizontalElements = new List<AlignmentHorizontalElement>
+                {
+                    new AlignmentHorizontalElement { type = AlignmentHorizontalElementType.Line, startPoint = South, azimuth = 0, startStation = 0, endStation = 200, length = 200 },
+                },
+            };
+            var roads = PlatBase.GetService<IRoadService>();
+            Assert.True(roads.CalculateHorizontalAlignmentElements(alignment));
+            Assert.True(roads.CreateAlignment(alignment, Job).Status.IsSuccess());
+            Run(new[] { "pick gridView 2", "tap cvw_survey_manage_stakeout_alignment" }.Concat(GnssStakeoutRoadTests.Antenna)
+                .Concat(new[] { "tap ib_select", "pick data_alignments_table 0", "type stakeout_offset_text 2m" }).ToArray());
+            TypeStation("stakeout_station_text", "100");
+            // Left and forward as the service's walk gives them (its turn angle in whole degrees: 7).
+            StakedShows("stakeout_start_btn", "stakeout_to_alignment_station_text: 0+079.4593m", "tv_to_alignment_offset: Right offset",
+                "stakeout_to_alignment_offset_text: 4.4873m", "tv_to_up: Fill", "stakeout_up_value: -8.9000m", "tv_left_right: Go left",
+                "stakeout_leftright_value: 2.5216m", "tv_forward_backward: Go forward", "stakeout_forwardbackward_value: 20.5365m");
         }
     }
 }

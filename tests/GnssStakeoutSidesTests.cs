@@ -138,5 +138,16 @@ namespace Tests
                 "stakeout_to_alignment_offset_text: 4.4873m", "tv_to_up: Fill", "stakeout_up_value: -8.9000m", "tv_left_right: Go left",
                 "stakeout_leftright_value: 2.5216m", "tv_forward_backward: Go forward", "stakeout_forwardbackward_value: 20.5365m");
         }
+            // Road R1 (GnssStakeoutRoadTests'), due north along E 513700: a station typed in the
+        // station's dialog is the one staked (the centre line at N 5772200, 20.5471 ahead).
+        [Fact]
+        public void RoadStakeout_StakesTheTypedStation()
+        {
+            app.StartInJob();
+            GnssStakeoutRoadTests.MakeRoad();
+            Run("pick gridView 3", "tap application_road_stakeout", "tap ib_select", "pick RoadTable 0");
+            TypeStation("stakeout_station_text", "100");
+            StakedShows("stakeout_start_btn", "stakeout_station_text: 0+100.0000m", "stakeout_forwardbackward_value: 20.5471m", "stakeout_leftright_value: 0.0000m");
+        }
     }
 }

@@ -149,5 +149,26 @@ namespace Tests
             TypeStation("stakeout_station_text", "100");
             StakedShows("stakeout_start_btn", "stakeout_station_text: 0+100.0000m", "stakeout_forwardbackward_value: 20.5471m", "stakeout_leftright_value: 0.0000m");
         }
+            // Transition T1, a clothoid turning left from S 513699.4873 north (radius 200 after 150 m):
+        // at the fix's station (79.25) it lies 2.78 m west (l³/6RL), so the fix is right of it, on its outer side.
+        [Fact]
+        public void LeftTurningTransitionStakeout_NamesTheRightSideOuter()
+        {
+            app.StartInJob();
+            var coordSys = PlatBase.GetService<ICoordSysService>();
+            var data = PlatBase.GetService<IDataService>();
+            var start = new PointPoco { North = 5772100, East = 513699.4873, CoordinateType = CoordinateType.Grid };
+            var transition = new TransitionPoco
+            {
+                Name = "T1", DataSetId = data.GetDatasetIdBySourceType(FeatureSourceType.Measured, Job.DataSetList), TransitionType = TransitionType.Clothoid,
+                Direction = LineDirection.Left, StartPointGeometry = start, StartPoint = start, Azimuth = 0, Length = 150,
+                StartRadius = Constants.infinity, EndRadius = 200, Interval = 10, StartStation = 0,
+            };
+            transition.EndPointGeometry = PlatBase.GetService<IAtomCogoService>().CalcTransitionCoordinateByStation(transition, transition.Length);
+            Assert.True(data.SaveTransition(transition, coordSys.GetCoordSys("UTM", "31 North"), coordSys.DefaultCrs, true).Status.IsSuccess());
+            Run(new[] { "pick gridView 2", "tap cvw_survey_manage_stakeout_line", "pick listView 2" }.Concat(GnssStakeoutRoadTests.Antenna)
+                .Concat(new[] { "tap stakeoutLineOperSelectList", "pick TransitionTable 0" }).ToArray());
+            StakedShows("stakeoutLineStart", "stakeoutCurrentStation: 0+079.2526m", "stakeoutToLineOffsetText: Gradual outer offset", "stakeoutToLineOffset: 2.7788m");
+        }
     }
 }

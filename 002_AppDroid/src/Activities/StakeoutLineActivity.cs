@@ -705,9 +705,9 @@ namespace App.Droid.Activities
                             PlateauService.stakeoutService.GetTransitionRealtimeStationAndOffset(transitionPoco, stakeoutNavigation.CurrentPoint, out station, out offset, out targetPoint, out tangentAzimuth);
                             currentStation = station;
                             toCurrentStation.DistanceText = currentStation.ToString(CultureInfo.InvariantCulture);
-                            // On a transition curve, a negative offset is labelled outer and zero
-                            // or positive is labelled inner.
-                            if (offset < 0)
+                            // The offset is positive to the right, the inner side of a transition
+                            // turning right (+1) and the outer side of one turning left (-1).
+                            if (offset * (int)transitionPoco.Direction < 0)
                             {
                                 toLineOffsetText.SetText(Resource.String.text_gradual_outer_offset);
                             }

@@ -668,18 +668,17 @@ namespace App.Droid.Activities
                             toCurrentStation.DistanceText = currentStation.ToString(CultureInfo.InvariantCulture);
                       
                             double offset = PlateauService.stakeoutService.GetShortestDistanceToArc(arcPoco, stakeoutNavigation.CurrentPoint);
-                            // On an arc, what a given sign means depends on the turning direction.
-                            // A negative offset is outer on a clockwise arc and inner on an
-                            // anticlockwise one.
+                            // The offset is the distance from the centre less the radius: a
+                            // negative offset is inner on either arc.
                             if(arcPoco.Direction == LineDirection.Clockwise)
                             {
                                 if (offset < 0)
                                 {
-                                    toLineOffsetText.SetText(Resource.String.text_outer_offset);
+                                    toLineOffsetText.SetText(Resource.String.text_inner_offset);
                                 }
                                 else
                                 {
-                                    toLineOffsetText.SetText(Resource.String.text_inner_offset);
+                                    toLineOffsetText.SetText(Resource.String.text_outer_offset);
                                 }
                             }
                             else
@@ -706,9 +705,9 @@ namespace App.Droid.Activities
                             PlateauService.stakeoutService.GetTransitionRealtimeStationAndOffset(transitionPoco, stakeoutNavigation.CurrentPoint, out station, out offset, out targetPoint, out tangentAzimuth);
                             currentStation = station;
                             toCurrentStation.DistanceText = currentStation.ToString(CultureInfo.InvariantCulture);
-                            // On a transition curve, a negative offset is labelled outer and zero
-                            // or positive is labelled inner.
-                            if (offset < 0)
+                            // The offset is positive to the right, the inner side of a transition
+                            // turning right (+1) and the outer side of one turning left (-1).
+                            if (offset * (int)transitionPoco.Direction < 0)
                             {
                                 toLineOffsetText.SetText(Resource.String.text_gradual_outer_offset);
                             }

@@ -944,7 +944,7 @@ namespace App.Droid.Activities
             var ha = PlateauService.opticalAlgorithService.CalcForesightHAByBacksight(PlateauService.cogoService.CalcAzimuthByTwoPoints(stationSetup.station, targetPoint),
                 stationSetup.BacksightAzimuth, stationSetup.Backsight.BacksightPointMeasured.HA);
             haExpected.AngleText = ha.ToString(CultureInfo.InvariantCulture);
-            haOffset.AngleText = (ha - observedPoint.HA).ToString(CultureInfo.InvariantCulture);
+            haOffset.AngleText = BaseUnitMethods.TransAngle(ha - observedPoint.HA + 180, 360, 180).ToString(CultureInfo.InvariantCulture);
 
             // Within tolerance (horizontal distance only) the guidance turns green.
             if (Math.Abs(PlateauService.cogoService.CalcHorizontalDistanceByTwoPoints(targetPoint, observedPoint)) < ValueParseMethods.DoubleParse(tolerance.DistanceText))

@@ -996,7 +996,7 @@ namespace App.Droid.Activities
             //水平角显示
             var HADegree = PlateauService.opticalAlgorithService.CalcForesightHAByBacksight(PlateauService.cogoService.CalcAzimuthByTwoPoints(stationSetup.station, targetPoint), stationSetup.BacksightAzimuth, stationSetup.Backsight.BacksightPointMeasured.HA);
             haExpected.AngleText = HADegree.ToString(CultureInfo.InvariantCulture);
-            haOffset.AngleText = (HADegree - observedPoint.HA).ToString();
+            haOffset.AngleText = BaseUnitMethods.TransAngle(HADegree - observedPoint.HA + 180, 360, 180).ToString();
 
             //计算偏移是否在容忍值内
             if (Math.Abs(PlateauService.cogoService.CalcHorizontalDistanceByTwoPoints(targetPoint, observedPoint)) < tolerance.DistanceText.DoubleParse())

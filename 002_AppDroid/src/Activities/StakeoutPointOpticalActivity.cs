@@ -559,8 +559,8 @@ namespace App.Droid.Activities
             // azimuth, the backsight azimuth and the HA measured on the backsight.
             var ha = PlateauService.opticalAlgorithService.CalcForesightHAByBacksight(backsightAzimuth, stationSetup.BacksightAzimuth, stationSetup.Backsight.BacksightPointMeasured.HA);
             haExpected.AngleText = ha.ToString(CultureInfo.InvariantCulture);
-            // The offset is expected minus observed HA, with no wrap at the circle origin.
-            haOffset.AngleText = (ha - observedPoint.HA).ToString();
+            // The offset is expected minus observed HA, the short way round the circle (-180 to 180).
+            haOffset.AngleText = BaseUnitMethods.TransAngle(ha - observedPoint.HA + 180, 360, 180).ToString();
 
             // The tolerance test uses horizontal distance only, so a point within tolerance turns
             // green even when the up/down offset is large.

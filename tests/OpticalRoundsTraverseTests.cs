@@ -202,6 +202,7 @@ namespace Tests
                 Assert.Equal(("Right of line", "Offset forward", "Offset up", "Offset left"),
                     (Text(App.Droid.Resource.Id.stakeoutLineLeftRightText), Text(App.Droid.Resource.Id.stakeoutLineForwardBackwardText),
                     Text(App.Droid.Resource.Id.stakeoutLineDownUpText), Text(App.Droid.Resource.Id.stakeoutLineToLineOffsetText)));
+                Assert.InRange(Value(App.Droid.Resource.Id.stakeoutLineHAOffset), 67.4, 72.6); // due east, HA 70, less the sight's -2.5..2.5 the short way round
             });
         }
     }

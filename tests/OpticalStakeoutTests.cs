@@ -7,6 +7,7 @@ using Start;
 using App.Services.Interface;
 using Brimeto.Ems.Definition;
 using App.Services.Utils;
+using App.Droid.Utils;
 using Xunit;
 
 namespace Tests
@@ -49,10 +50,63 @@ namespace Tests
                 double slope = sight.SD * Ppm, zenith = sight.VA * rad, reach = slope * Math.Sin(zenith) * 0.9996;
                 Assert.Equal((turn > 0 ? "Right" : "Left", "Backward", "Down"), (Text(App.Droid.Resource.Id.LeftRightText),
                     Text(App.Droid.Resource.Id.ForwardBackwardText), Text(App.Droid.Resource.Id.DownUpText)));
-                Assert.Equal(turn, Value(App.Droid.Resource.Id.HAOffset), 3);
-                Assert.Equal(15 * Math.Sin(7 * rad), Value(App.Droid.Resource.Id.LeftRight), 3);
-                Assert.Equal(15 * Math.Cos(7 * rad) - reach, Value(App.Droid.Resource.Id.ForwardBackward), 2);
-                Assert.Equal(100 + slope * Math.Cos(zenith) + 1.5 - 1.8 - 99, Value(App.Droid.Resource.Id.DownUp), 2);
+                Assert.Equal(turn, Value(App.Droid.Resource.Id.HAOffset), 0.001);
+                Assert.Equal(15 * Math.Sin(7 * rad), Value(App.Droid.Resource.Id.LeftRight), 0.001);
+                Assert.Equal(15 * Math.Cos(7 * rad) - reach, Value(App.Droid.Resource.Id.ForwardBackward), 0.005);
+                Assert.Equal(100 + slope * Math.Cos(zenith) + 1.5 - 1.8 - 99, Value(App.Droid.Resource.Id.DownUp), 0.005);
+            });
+        }
+
+        // The alignment A1 runs along the sight, 4 m to one side of the station (right of it when the prism reads just
+        // below 360, left when just above 0); the target at station 15 is typed 2 m toward the sight, "Left +, right -".
+        // By hand, as the point screen names them: the target 2 m to that side of the sight, a turn of atan(2/15) that
+        // way, the prism 4 m off the alignment on the other side, back and toward the start by 15 less its reach, down.
+        [Fact]
+        public void AlignmentStakeout_OnTheOpticalScreen_NamesOffsetAndSidesAsThePointScreen()
+        {
+            OnTheStartedApp((main, jobs, job) =>
+            {
+                var sight = Done(PlatBase.GetService<ITotalStationService>().MeasureAsync(new OpticalMeasureParam { MeasurementType = MeasurementType.Slope }));
+                double rad = Math.PI / 180, side = sight.HA > 180 ? 1 : -1, az = (20 + sight.HA) % 360;
+                var alignment = new App.Services.Roads.AlignmentHorizontal
+                {
+                    Name = "A1", Interval = 5, StartStation = 0, EndStation = 100, horizontalDefineMethod = App.Services.Roads.AlignmentHorizontalDefineMethod.Element,
+                    alignmentIntersectionPoints = new System.Collections.Generic.List<App.Services.Roads.AlignmentIntersectionPoint>(),
+                    alignmentHorizontalElements = new System.Collections.Generic.List<App.Services.Roads.AlignmentHorizontalElement>
+                    {
+                        new App.Services.Roads.AlignmentHorizontalElement { type = App.Services.Roads.AlignmentHorizontalElementType.Line, azimuth = az, startStation = 0, endStation = 100, length = 100,
+                            startPoint = new PointPoco { North = 5500000 - 4 * side * Math.Sin(az * rad), East = 400000 + 4 * side * Math.Cos(az * rad) } },
+                    },
+                };
+                var roads = PlatBase.GetService<App.Services.Interface.IRoadService>();
+                Assert.True(roads.CalculateHorizontalAlignmentElements(alignment));
+                Assert.True(roads.CreateAlignment(alignment, jobs.GetActiveJob()).Status.IsSuccess());
+
+                var screen = typeof(App.Droid.Activities.StakeoutAlignmentOpticalActivity);
+                bool Shown() => AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() == screen, 5000);
+                main.StartActivity(new Android.Content.Intent(main, screen).PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new AlignmentStakeoutParam())));
+                Assert.True(Shown(), StartProgram.Describe());
+                foreach (var command in new[] { "tap Select_StakeoutAlignmentOptical", "pick data_alignments_table 0" })
+                    StartProgram.Run(command);
+                Assert.True(Shown(), StartProgram.Describe());
+                foreach (var command in new[] { "tap StationRight_StakeoutAlignmentOptical", "tap StationRight_StakeoutAlignmentOptical", "tap StationRight_StakeoutAlignmentOptical",
+                    "type Offset_StakeoutAlignmentOptical " + (2 * side).ToString(CultureInfo.InvariantCulture) + "m",
+                    "type DesignElevation_StakeoutAlignmentOptical 99m", "tap Start_StakeoutAlignmentOptical" })
+                    StartProgram.Run(command);
+                Assert.True(AndroidHost.RunUntil(() => Text(App.Droid.Resource.Id.LeftRight_Text_StakeoutAlignmentOptical) != "", 5000), StartProgram.Describe());
+
+                double slope = sight.SD * Ppm, zenith = sight.VA * rad, reach = slope * Math.Sin(zenith) * 0.9996;
+                Assert.Equal("Offset(Left +, right −)", Text(App.Droid.Resource.Id.Offset_Text_StakeoutAlignmentOptical));
+                Assert.Equal((side > 0 ? "Right of line" : "Left of line", "Offset back", "Offset down", side > 0 ? "Offset left" : "Offset right", "Offset to start"),
+                    (Text(App.Droid.Resource.Id.LeftRight_Text_StakeoutAlignmentOptical), Text(App.Droid.Resource.Id.ForwardBackward_Text_StakeoutAlignmentOptical),
+                    Text(App.Droid.Resource.Id.DownUp_Text_StakeoutAlignmentOptical), Text(App.Droid.Resource.Id.ToAlignmentOffset_Text_StakeoutAlignmentOptical),
+                    Text(App.Droid.Resource.Id.ToTargetOffset_Text_StakeoutAlignmentOptical)));
+                Assert.Equal(side * Math.Atan(2 / 15.0) / rad, Value(App.Droid.Resource.Id.HaOffset_StakeoutAlignmentOptical), 0.001);
+                Assert.Equal(2, Value(App.Droid.Resource.Id.LeftRight_StakeoutAlignmentOptical), 0.001);
+                Assert.Equal(4, Value(App.Droid.Resource.Id.ToAlignmentOffset_StakeoutAlignmentOptical), 0.001);
+                Assert.Equal(15 - reach, Value(App.Droid.Resource.Id.ForwardBackward_StakeoutAlignmentOptical), 0.005);
+                Assert.Equal(15 - reach, Value(App.Droid.Resource.Id.ToTargetOffset_StakeoutAlignmentOptical), 0.005);
+                Assert.Equal(100 + slope * Math.Cos(zenith) + 1.5 - 1.8 - 99, Value(App.Droid.Resource.Id.DownUp_StakeoutAlignmentOptical), 0.005);
             });
         }
     }

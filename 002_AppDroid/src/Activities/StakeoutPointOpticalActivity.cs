@@ -498,9 +498,9 @@ namespace App.Droid.Activities
             lineLeftRight.StartPosition = stationPoiint;
             lineLeftRight.EndPosition = observedPoint;
             var azimuthLeftRight = PlateauService.cogoService.CalcAzimuthByTwoPoints(lineLeftRight.StartPosition, lineLeftRight.EndPosition);
-            // A second point 100 units beyond the observed point, along the station-to-observed
+            // A second point 100 units right of the observed point, square to the station-to-observed
             // azimuth. The left/right reference line runs station to observed, and the
-            // forward/back line runs from the observed point along that same direction.
+            // forward/back line runs from the observed point square to that direction.
             var pointLeftRight = PlateauService.cogoService.CalcLineCustomizedOffset(new double[] { observedPoint.East, observedPoint.North }, (Degree)azimuthLeftRight, 100);
             var positionLeftRightsecond = new PointPoco()
             {
@@ -526,8 +526,8 @@ namespace App.Droid.Activities
             leftRight.DistanceText = Math.Abs(leftRightDistance).ToString(CultureInfo.InvariantCulture);
             stakeoutNavigation.LeftRight = Math.Abs(leftRightDistance);
 
-            // Forward/back uses the same sign rule on the line from the observed point out along
-            // the sighting direction.
+            // Forward/back uses the same sign rule on the line from the observed point square to
+            // the sighting direction: positive (Forward) when the target is nearer the station.
             double forwardBackwardDistance = PlateauService.stakeoutService.GetShortestDistanceToLine(lineForwardBackward, targetPoint);
             if (forwardBackwardDistance > 0)
             {

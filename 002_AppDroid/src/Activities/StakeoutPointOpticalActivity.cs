@@ -498,9 +498,9 @@ namespace App.Droid.Activities
             lineLeftRight.StartPosition = stationPoiint;
             lineLeftRight.EndPosition = observedPoint;
             var azimuthLeftRight = PlateauService.cogoService.CalcAzimuthByTwoPoints(lineLeftRight.StartPosition, lineLeftRight.EndPosition);
-            // A second point 100 units beyond the observed point, along the station-to-observed
+            // A second point 100 units right of the observed point, square to the station-to-observed
             // azimuth. The left/right reference line runs station to observed, and the
-            // forward/back line runs from the observed point along that same direction.
+            // forward/back line runs from the observed point square to that direction.
             var pointLeftRight = PlateauService.cogoService.CalcLineCustomizedOffset(new double[] { observedPoint.East, observedPoint.North }, (Degree)azimuthLeftRight, 100);
             var positionLeftRightsecond = new PointPoco()
             {
@@ -526,8 +526,8 @@ namespace App.Droid.Activities
             leftRight.DistanceText = Math.Abs(leftRightDistance).ToString(CultureInfo.InvariantCulture);
             stakeoutNavigation.LeftRight = Math.Abs(leftRightDistance);
 
-            // Forward/back uses the same sign rule on the line from the observed point out along
-            // the sighting direction.
+            // Forward/back uses the same sign rule on the line from the observed point square to
+            // the sighting direction: positive (Forward) when the target is nearer the station.
             double forwardBackwardDistance = PlateauService.stakeoutService.GetShortestDistanceToLine(lineForwardBackward, targetPoint);
             if (forwardBackwardDistance > 0)
             {
@@ -559,8 +559,8 @@ namespace App.Droid.Activities
             // azimuth, the backsight azimuth and the HA measured on the backsight.
             var ha = PlateauService.opticalAlgorithService.CalcForesightHAByBacksight(backsightAzimuth, stationSetup.BacksightAzimuth, stationSetup.Backsight.BacksightPointMeasured.HA);
             haExpected.AngleText = ha.ToString(CultureInfo.InvariantCulture);
-            // The offset is expected minus observed HA, with no wrap at the circle origin.
-            haOffset.AngleText = (ha - observedPoint.HA).ToString();
+            // The offset is expected minus observed HA, the short way round the circle (-180 to 180).
+            haOffset.AngleText = BaseUnitMethods.TransAngle(ha - observedPoint.HA + 180, 360, 180).ToString();
 
             // The tolerance test uses horizontal distance only, so a point within tolerance turns
             // green even when the up/down offset is large.

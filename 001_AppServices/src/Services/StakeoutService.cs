@@ -298,10 +298,10 @@ namespace App.Services.Services
                 return double.NaN;
             }
             // The distance is measured to the full circle, so it is only meaningful when the point
-            // lies within the arc's angular span. A positive result means the point is outside the
-            // radius.
+            // lies within the arc's angular span. A positive result means the point is right of the
+            // arc: outside the radius of an anticlockwise arc, inside that of a clockwise one.
             double distanceToCenter = Math.Sqrt(Math.Pow((point.North - arc.Center.North), 2) + Math.Pow((point.East - arc.Center.East), 2));
-            return distanceToCenter - arc.Radius;
+            return arc.Direction == LineDirection.Clockwise ? arc.Radius - distanceToCenter : distanceToCenter - arc.Radius;
         }
         /// <summary>
         /// 求得平面已知点与掘进机当前位置最接近的弧曲线上点的桩号

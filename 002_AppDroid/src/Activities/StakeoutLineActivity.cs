@@ -668,17 +668,18 @@ namespace App.Droid.Activities
                             toCurrentStation.DistanceText = currentStation.ToString(CultureInfo.InvariantCulture);
                       
                             double offset = PlateauService.stakeoutService.GetShortestDistanceToArc(arcPoco, stakeoutNavigation.CurrentPoint);
-                            // The offset is the distance from the centre less the radius: a
-                            // negative offset is inner on either arc.
+                            // On an arc, what a given sign means depends on the turning direction.
+                            // A negative offset is outer on a clockwise arc and inner on an
+                            // anticlockwise one.
                             if(arcPoco.Direction == LineDirection.Clockwise)
                             {
                                 if (offset < 0)
                                 {
-                                    toLineOffsetText.SetText(Resource.String.text_inner_offset);
+                                    toLineOffsetText.SetText(Resource.String.text_outer_offset);
                                 }
                                 else
                                 {
-                                    toLineOffsetText.SetText(Resource.String.text_outer_offset);
+                                    toLineOffsetText.SetText(Resource.String.text_inner_offset);
                                 }
                             }
                             else

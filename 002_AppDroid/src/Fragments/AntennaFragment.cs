@@ -249,8 +249,6 @@ namespace App.Droid.Fragments
                     if (isExternal && (!antennaPoco.antenna.HasModel || !AtomAntennaMethods.IsAntennaModelExist(antennaPoco.antenna.AntennaModel, AntennaModelItems)))
                     {
                         SelectedAntennaModelItem = Resources.GetString(Resource.String.antennatype_item_undefined);
-                        hOffset.DistanceText = antennaPoco.antenna.HOffset.ToString(CultureInfo.InvariantCulture);
-                        vOffset.DistanceText = antennaPoco.antenna.VOffset.ToString(CultureInfo.InvariantCulture);
                     }
                     else if (!string.IsNullOrWhiteSpace(antennaPoco.antenna.AntennaModel?.Name) && (antennaModelName == antennaPoco.antenna.AntennaModel?.Name || string.IsNullOrWhiteSpace(antennaModelName)))
                     {
@@ -270,9 +268,12 @@ namespace App.Droid.Fragments
                     BaseCollectionMethods.CollectionViewClear(AntennaTypeItems, antennaTypeAdapter);
                     BaseCollectionMethods.CollectionViewAddRange(AntennaTypeItems, antennaTypeAdapter, new List<string> { string.Empty });
                     SelectedAntennaTypeItem = string.Empty;
+                    SelectedAntennaModelItem = antennaPoco.antenna.HasModel ? antennaPoco.antenna.AntennaModel?.Name : Resources.GetString(Resource.String.antennatype_item_undefined);
                 }
 
                 // InvariantCulture gives a '.' decimal mark, whatever the device locale.
+                hOffset.DistanceText = antennaPoco.antenna.HOffset.ToString(CultureInfo.InvariantCulture);
+                vOffset.DistanceText = antennaPoco.antenna.VOffset.ToString(CultureInfo.InvariantCulture);
                 antennaHeight.DistanceText = antennaPoco.antenna.AntennaHeight.ToString(CultureInfo.InvariantCulture);
             }
             catch (Exception ex)

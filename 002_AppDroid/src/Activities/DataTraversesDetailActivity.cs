@@ -34,7 +34,7 @@ namespace App.Droid.Activities
 {
 	/// <summary>
 	/// Shows a traverse's name, its start point and backsight, its end point and foresight for
-	/// closed traverses only, and its computed legs. Tapping a leg opens the point detail page at
+	/// connecting traverses only, and its computed legs. Tapping a leg opens the point detail page at
 	/// that index.
 	/// </summary>
 	[Activity(Label = "DataTraversesDetailActivity", Icon="@drawable/ic_action_atom", ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize | ConfigChanges.KeyboardHidden | ConfigChanges.Locale | ConfigChanges.LayoutDirection)]
@@ -132,9 +132,9 @@ namespace App.Droid.Activities
 						{
 							endPointForesightName.Text = traverse.EndPointForesight.Name;
 						}
-						// Only closed traverses end on a known point with a foresight, so for
+						// Only connecting traverses end on a known point with a foresight, so for
 						// other types those rows are hidden rather than left blank.
-						if (traverse.TraverseType != TraverseType.Closed)
+						if (traverse.TraverseType != TraverseType.Connecting)
 						{
 							((View)endPointName.Parent).Visibility = ViewStates.Gone;
 							((View)endPointForesightName.Parent).Visibility = ViewStates.Gone;

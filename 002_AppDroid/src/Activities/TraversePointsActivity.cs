@@ -127,8 +127,8 @@ namespace App.Droid.Activities
                         endPointForesightName.Text = traversePoco.EndPointForesight.Name;
                     }
 
-                    // 闭合导线 不需要终点信息
-                    if (traversePoco.TraverseType != TraverseType.CLOSED)
+                    // 闭合导线 不需要终点信息: only the connecting traverse has one, as TraverseNewActivity asks it
+                    if (traversePoco.TraverseType != TraverseType.Connecting)
                     {
                         ((View)endPointName.Parent).Visibility = ViewStates.Gone;
                         ((View)endPointForesightName.Parent).Visibility = ViewStates.Gone;

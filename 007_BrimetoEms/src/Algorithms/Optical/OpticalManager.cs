@@ -263,8 +263,8 @@ namespace Brimeto.Ems.Algorithms.Optical
         /// <returns></returns>
         public static double CalcHAByF1F2(double haF1, double haF2)
         {
-            // Plain mean. Inputs near the 0/360 seam are not unwrapped first.
-            var ha = haF1 + haF2;
+            // The mean of face 2 taken on face 1's side of the 0/360 seam.
+            var ha = 2 * haF1 + Math.IEEERemainder(haF2 - haF1, 360.0);
             ha = MathTool.ModPositive((ha / 2),360.0);
             return ha;
         }
@@ -274,8 +274,8 @@ namespace Brimeto.Ems.Algorithms.Optical
         /// </summary>
         public static double CalcHAF1F2MultipleRounds(List<double> hasF1, List<double> hasF2)
         {
-            // Every reading from both lists gets equal weight. Both empty gives NaN.
-            var ha = MathTool.ModPositive((hasF1.Sum() + hasF2.Sum()) / (hasF1.Count() + hasF2.Count()), 360.0);
+            // Every reading from both lists gets equal weight, taken on the first reading's side of the 0/360 seam.
+            var ha = MathTool.ModPositive(hasF1.Concat(hasF2).Sum(x => hasF1[0] + Math.IEEERemainder(x - hasF1[0], 360.0)) / (hasF1.Count() + hasF2.Count()), 360.0);
             return ha;
         }
 
@@ -318,7 +318,7 @@ namespace Brimeto.Ems.Algorithms.Optical
         /// <returns>2C</returns>
         public static double Calc2C(double haF2, double haF1)
         {
-            return Math.Abs(haF2 - haF1);
+            return Math.Abs(Math.IEEERemainder(haF2 - haF1, 360.0));
         }
 
         /// <summary>
@@ -358,7 +358,7 @@ namespace Brimeto.Ems.Algorithms.Optical
         /// </summary>
         public static List<double> CalcAngleOffsetBetweenRounds(double ha, List<double> haAngles)
         {
-            return CalcOffsetInList(ha, haAngles);
+            return CalcOffsetInList(ha, haAngles).Select(x => Math.Abs(Math.IEEERemainder(x, 360.0))).ToList();
         }
 
         /// <summary>

@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using App.Services.Interface;
+using App.Services.Poco;
+using App.Services.Utils;
+using Android.App;
+using Start;
+using App.Droid.Utils;
+using Brimeto.Ems;
+using Brimeto.Ems.Definition;
+using Brimeto.Ssi;
+using Brimeto.Ssi.DriverCommon.Interfaces.Servo;
+using Xunit;
+
+namespace Tests
+{
+    // A closed traverse on the mock total station, and the rounds' angles either side of the circle's zero.
+    public partial class OpticalSurveyTests
+    {
+        // A backsight read near HA 0: face 1 at 359.9995, face 2 at 180.0003 (0.0003 on face 1's circle). By hand
+        // the 2C is 0.0008 and the mean 359.9999; over two rounds (face 1 at 359.9995 and 0.0001, face 2 at 0.0003
+        // and 359.9997 on face 1's circle) the mean is 359.9999, and rounds at 359.9999 and 0.0001 lie 0.0002 apart.
+        [Fact]
+        public void FaceReadingsEitherSideOfZero_GiveTheir2CAndMeanNearZero()
+        {
+            var algorithm = PlatBase.GetService<IOpticalAlgorithmService>();
+            Assert.Equal(0.0008, algorithm.Calc2C(algorithm.TransformHAF2ToHAF1(180.0003), 359.9995), 9);
+            Assert.Equal(359.9999, algorithm.CalcHAByF1F2(359.9995, 180.0003), 9);
+            Assert.Equal(359.9999, algorithm.CalcHAF1F2MultipleRounds(new List<double> { 359.9995, 0.0001 }, new List<double> { 180.0003, 179.9997 }), 9);
+            Assert.Equal(0.0002, Assert.Single(algorithm.CalcAngleOffsetBetweenRounds(359.9999, new List<double> { 0.0001 })), 9);
+        }
+
+        // A closed traverse through the app's screens, behind the TPSDK check: Traverse > define new (closed) from ST1
+        // with backsight BS1 due north, then round an equilateral triangle ST1 -> T1 (due east) -> T2 -> ST1 turning
+        // left, the instrument turned to each sight (backsight at HA 0, foresight 90 then 60 degrees clockwise of it,
+        // the sight at T2 back onto ST1 read 0.0025 degrees too wide), and at ST1 again the previous-station closing
+        // (backsight T2, foresight T1). By hand: the angle closure is the 0.0025 added, the legs are the mock's
+        // distance, so the adjusted T1 and T2 are the triangle's corners; they are saved, and Data > traverses lists
+        // the traverse and opens T1's leg.
+        [Fact]
+        public void ClosedTraverse_RoundATriangle_IsAdjustedSavedAndListed()
+        {
+            OnTheStartedApp((main, jobs, job) =>
+            {
+                var coordSys = PlatBase.GetService<ICoordSysService>();
+                var data = PlatBase.GetService<IDataService>();
+                var crs = coordSys.GetCoordSys("UTM", "33 North");
+                foreach (var (name, north) in new[] { ("ST1", 5500000.0), ("BS1", 5500100.0) })
+                {
+                    var known = new PointPoco { Name = name, North = north, East = 400000, Elevation = 100, SourceType = FeatureSourceType.Measured, CoordinateType = CoordinateType.Grid };
+                    known.DataSetId = data.GetDatasetIdBySourceType(known.SourceType, job.DataSetList);
+                    Assert.True(data.SavePoint(known, crs, coordSys.DefaultCrs, true).Status.IsSuccess());
+                }
+                var define = new Android.Content.Intent(main, typeof(App.Droid.Activities.TraverseNewActivity));
+                define.PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new TraverseNewParam { fromDefine = false }));
+                main.StartActivity(define);
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraverseNewActivity, 5000), StartProgram.Describe());
+                StartProgram.Run("pick Traverse_New_Type 2");
+                StartProgram.Run("type Traverse_New_Name TR1");
+                foreach (var (field, row) in new[] { (1, 0), (2, 1) })
+                {
+                    StartProgram.Run("tap DownList#" + field);
+                    StartProgram.Run("tap SelectFromList");
+                    StartProgram.Run("pick list_view_point_list " + row);
+                }
+                StartProgram.Run("tap Traverse_New_Ok");
+
+                var survey = PlatBase.GetService<ITotalStationService>();
+                void Sight(double ha, string name)
+                {
+                    var aim = new TurnToParameterAngle(0, Math.PI, 0, 2 * Math.PI) { Angles = new SphericalAngles(ha * Math.PI / 180, Math.PI / 2) };
+                    Assert.Equal(ReturnCode.Success, Done(survey.TurnToByParameterAsync(aim)));
+                    if (name != null) StartProgram.Run("type inputPointName " + name);
+                    StartProgram.Run("tap measure");
+                }
+                void Station(double foresight, string name, bool closing = false)
+                {
+                    Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraverseActivity, 5000), StartProgram.Describe());
+                    StartProgram.Run("type inputInstrumentHeight 1.5m");
+                    if (closing)
+                    {
+                        StartProgram.Run("tap lastStationRow");
+                        StartProgram.Run("tap btnOK");
+                    }
+                    Sight(0, null);
+                    Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current.FindViewById<Android.Widget.TextView>(App.Droid.Resource.Id.inputPointType).Text == "Foresight", 5000), StartProgram.Describe());
+                    Sight(foresight, name);
+                    Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.MeasureRoundsResultActivity, 5000), StartProgram.Describe());
+                    StartProgram.Run("tap btn_ok");
+                    StartProgram.Run("tap btnOK");
+                    Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraversePointsActivity, 5000), StartProgram.Describe());
+                }
+                bool EndPointShown(int id) => ((Android.Views.View)AndroidHost.Current.FindViewById<Android.Views.View>(id).Parent).Visibility == Android.Views.ViewStates.Visible;
+                Station(90, "T1");
+                // A closed traverse has no end point: the points screen hides its rows, as the define screen does.
+                Assert.False(EndPointShown(App.Droid.Resource.Id.txt_end_point));
+                StartProgram.Run("tap btn_measure");
+                Station(60, "T2");
+                StartProgram.Run("tap btn_measure");
+                Station(60.0025, "ST1");
+                StartProgram.Run("tap btn_measure");
+                Station(60, null, true);
+                StartProgram.Run("tap btn_end");
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraverseResultActivity, 5000), StartProgram.Describe());
+
+                // By hand: the angles at T1, T2 and ST1 (closing) sum to 180 plus the closure; the legs are one length.
+                var measured = Assert.Single(jobs.ListTraverses(jobs.GetActiveJob(), false)).Points;
+                Assert.Equal(new[] { "ST1", "T1", "T2", "ST1" }, measured.Select(x => x.Station.Name));
+                double closure = measured.Skip(1).Sum(x => x.Interior) - 180, leg = measured.Take(3).Average(x => x.Foresight.HD);
+                string Text(int id) => AndroidHost.Current.FindViewById<Android.Widget.TextView>(id).Text;
+                Assert.Equal(closure, double.Parse(Text(App.Droid.Resource.Id.AngleClosureErrorView).TrimEnd('°'), System.Globalization.CultureInfo.InvariantCulture), 9);
+                Assert.InRange(closure, 0.0015, 0.0035);
+                StartProgram.Run("tap OK");
+                StartProgram.Run("tap btnOK");
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.MainActivity, 5000), StartProgram.Describe());
+                var saved = data.ListPointsOfDataLayer(data.GetDatasetIdBySourceType(FeatureSourceType.Computed, job.DataSetList), false, crs);
+                Assert.Equal(new[] { "T1", "T2" }, saved.Select(x => x.Name));
+                Assert.Equal((5500000, 400000 + leg), (saved[0].North, saved[0].East), (a, b) => Math.Abs(a.Item1 - b.Item1) < 0.001 && Math.Abs(a.Item2 - b.Item2) < 0.001);
+                Assert.Equal((5500000 + leg * Math.Sqrt(3) / 2, 400000 + leg / 2), (saved[1].North, saved[1].East), (a, b) => Math.Abs(a.Item1 - b.Item1) < 0.001 && Math.Abs(a.Item2 - b.Item2) < 0.001);
+
+                // Data > traverses lists TR1, its detail (no end point rows) and T1's leg at the adjusted T1.
+                var list = new Android.Content.Intent(main, typeof(App.Droid.Activities.DataTraversesActivity));
+                list.PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new ViewTraversesParam { jobPoco = jobs.GetActiveJob(), viewTraversesType = ViewTraversesType.ViewOnly }));
+                main.StartActivity(list);
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.DataTraversesActivity, 5000), StartProgram.Describe());
+                Assert.Contains("TR1", StartProgram.Describe());
+                StartProgram.Run("pick traversesTable 0");
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.DataTraversesDetailActivity, 5000), StartProgram.Describe());
+                Assert.False(EndPointShown(App.Droid.Resource.Id.endPointName));
+                StartProgram.Run("pick traverseDetailTable 1");
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.DataTraversePointDetailActivity, 5000), StartProgram.Describe());
+                Assert.Equal("T1", Text(App.Droid.Resource.Id.pointNameStation));
+                System.IO.File.WriteAllText("/tmp/trav-describe.txt", StartProgram.Describe());
+            });
+        }
+    }
+}

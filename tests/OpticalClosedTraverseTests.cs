@@ -130,8 +130,8 @@ namespace Tests
                 Assert.False(EndPointShown(App.Droid.Resource.Id.endPointName));
                 StartProgram.Run("pick traverseDetailTable 1");
                 Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.DataTraversePointDetailActivity, 5000), StartProgram.Describe());
-                Assert.Equal("T1", Text(App.Droid.Resource.Id.pointNameStation));
-                System.IO.File.WriteAllText("/tmp/trav-describe.txt", StartProgram.Describe());
+                Assert.Equal(("T1", saved[0].North.ToString("F4", System.Globalization.CultureInfo.InvariantCulture) + "m"),
+                    (Text(App.Droid.Resource.Id.pointNameStation), Text(App.Droid.Resource.Id.northStation)));
             });
         }
     }

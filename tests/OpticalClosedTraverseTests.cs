@@ -31,6 +31,30 @@ namespace Tests
             Assert.Equal(0.0002, Assert.Single(algorithm.CalcAngleOffsetBetweenRounds(359.9999, new List<double> { 0.0001 })), 9);
         }
 
+        // A traverse station's rounds result (as TraverseActivity opens it) of two rounds on face 1: the backsight read
+        // at 359.9997 then 0.0003, the foresight at 60.0001 then 59.9999. By hand the averages are 0 and 60, each
+        // with a spread near 0 (not 180 and the seam's 360).
+        [Fact]
+        public void TraverseRoundsEitherSideOfZero_AverageOnTheSeam() => OnTheStartedApp((main, jobs, job) =>
+        {
+            PointPoco Sight(string name, double ha) => new PointPoco { Name = name, HA = ha, VA = 90, SD = 10, MeasurementType = MeasurementType.Recorded };
+            var result = new MeasureRoundsResultParam { ViewMeasureRoundsResultType = ViewMeasureRoundsResultType.MeasureTraverse, typeActivity = typeof(App.Droid.Activities.TraverseActivity),
+                TraversePoint = new TraversePoint { Station = new PointPoco { Name = "ST1", North = 5500000, East = 400000 }, Backsight = new PointPoco { Name = "BS1", North = 5500100, East = 400000 } },
+                MeasureRoundsDatas = new[] { (359.9997, 60.0001), (0.0003, 59.9999) }.Select(round => new MeasureRoundsData { BacksightIncluded = true,
+                    BacksightF1 = Sight("BS1", round.Item1), ForesightsF1 = new List<PointPoco> { Sight("T1", round.Item2) } }).ToList() };
+            var open = new Android.Content.Intent(main, typeof(App.Droid.Activities.MeasureRoundsResultActivity));
+            open.PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(result));
+            main.StartActivity(open);
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.MeasureRoundsResultActivity, 5000), StartProgram.Describe());
+            foreach (var (row, mean) in new[] { ("0: BS1", 0.0), ("1: T1", 60.0) })
+            {
+                var average = System.Text.RegularExpressions.Regex.Match(StartProgram.Describe(), row + @" [^\n]*? ([0-9.E-]+)° \| [0-9.E-]+° \| [0-9.]+m \| ([0-9.E-]+)° \| [0-9.E-]+°");
+                Assert.True(average.Success, StartProgram.Describe());
+                Assert.Equal(mean, Math.IEEERemainder(double.Parse(average.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), 360), 6);
+                Assert.InRange(double.Parse(average.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture), 0, 0.001);
+            }
+        });
+
         // A closed traverse through the app's screens, behind the TPSDK check: Traverse > define new (closed) from ST1
         // with backsight BS1 due north, then round an equilateral triangle ST1 -> T1 (due east) -> T2 -> ST1 turning
         // left, the instrument turned to each sight (backsight at HA 0, foresight 90 then 60 degrees clockwise of it,

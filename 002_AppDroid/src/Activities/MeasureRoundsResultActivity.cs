@@ -467,7 +467,9 @@ namespace App.Droid.Activities
             {
                 if (measureRoundsResultDatas[i].BacksightIncluded)
                 {
-                    measureRoundsResultPointList[0].Point.HA += measureRoundsResultDatas[i].Backsight.HA;
+                    // Each round's HA on the first round's side of the 0/360 seam (a backsight read near HA 0).
+                    var backsightHA = measureRoundsResultDatas[0].Backsight.HA + Math.IEEERemainder(measureRoundsResultDatas[i].Backsight.HA - measureRoundsResultDatas[0].Backsight.HA, 360.0);
+                    measureRoundsResultPointList[0].Point.HA += backsightHA;
                     measureRoundsResultPointList[0].Point.VA += measureRoundsResultDatas[i].Backsight.VA;
                     measureRoundsResultPointList[0].Point.SD += measureRoundsResultDatas[i].Backsight.SD;
 
@@ -478,7 +480,7 @@ namespace App.Droid.Activities
                         stdRawDataList.Add(new StdRawData());
                     }
 
-                    stdRawDataList[0].HAList.Add(measureRoundsResultDatas[i].Backsight.HA);
+                    stdRawDataList[0].HAList.Add(backsightHA);
                     stdRawDataList[0].VAList.Add(measureRoundsResultDatas[i].Backsight.VA);
                     stdRawDataList[0].SDList.Add(measureRoundsResultDatas[i].Backsight.SD);
                 }
@@ -488,7 +490,8 @@ namespace App.Droid.Activities
                     // Maps a foresight index into the shared list. For example, with the backsight
                     // included, foresight 0 goes to slot 1.
                     var nThPoint = measureRoundsResultDatas[i].BacksightIncluded ? j + 1 : j;
-                    measureRoundsResultPointList[nThPoint].Point.HA += measureRoundsResultDatas[i].Foresights[j].HA;
+                    var foresightHA = measureRoundsResultDatas[0].Foresights[j].HA + Math.IEEERemainder(measureRoundsResultDatas[i].Foresights[j].HA - measureRoundsResultDatas[0].Foresights[j].HA, 360.0);
+                    measureRoundsResultPointList[nThPoint].Point.HA += foresightHA;
                     measureRoundsResultPointList[nThPoint].Point.VA += measureRoundsResultDatas[i].Foresights[j].VA;
                     measureRoundsResultPointList[nThPoint].Point.SD += measureRoundsResultDatas[i].Foresights[j].SD;
 
@@ -497,7 +500,7 @@ namespace App.Droid.Activities
                         stdRawDataList.Add(new StdRawData());
                     }
 
-                    stdRawDataList[nThPoint].HAList.Add(measureRoundsResultDatas[i].Foresights[j].HA);
+                    stdRawDataList[nThPoint].HAList.Add(foresightHA);
                     stdRawDataList[nThPoint].VAList.Add(measureRoundsResultDatas[i].Foresights[j].VA);
                     stdRawDataList[nThPoint].SDList.Add(measureRoundsResultDatas[i].Foresights[j].SD);
                 }
@@ -523,9 +526,9 @@ namespace App.Droid.Activities
             int measureRoundsResultDatasCount = measureRoundsResultDatas.Count;
             for (int i = 0; i < measureRoundsResultPointList.Count; i++)
             {
-                // Plain arithmetic mean of angles. For example, two rounds with HA 10 and 20 give
-                // 15.
-                measureRoundsResultPointList[i].Point.HA /= measureRoundsResultDatasCount;
+                // Arithmetic mean of angles, back on the circle. For example, two rounds with HA 10 and 20 give
+                // 15, with HA 359.9997 and 0.0003 give 0.
+                measureRoundsResultPointList[i].Point.HA = MathTool.ModPositive(measureRoundsResultPointList[i].Point.HA / measureRoundsResultDatasCount, 360.0);
                 measureRoundsResultPointList[i].Point.VA /= measureRoundsResultDatasCount;
                 measureRoundsResultPointList[i].Point.SD /= measureRoundsResultDatasCount;
                 // if HD and VD not empty ,calc again may cause value change.

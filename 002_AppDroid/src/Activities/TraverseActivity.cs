@@ -814,7 +814,7 @@ namespace App.Droid.Activities
         /// <summary>
         /// State machine that moves to the next point type, face or round after a shot. The
         /// sequence depends on FaceOrder, ObervationOrder and BacksightIncluded. For example,
-        /// forward face-1/face-2 with the backsight included runs BS F1, FS F1, FS F2, BS F2, then
+        /// forward face-1/face-2 with the backsight included runs BS F1, FS F1, BS F2, FS F2, then
         /// the next round.
         /// </summary>
         private void MeasureRoundChangeIndexAndFace()

@@ -55,13 +55,13 @@ namespace Tests
             }
         });
 
-        // A closed traverse through the app's screens, behind the TPSDK check: Traverse > define new (closed) from ST1
-        // with backsight BS1 due north, then round an equilateral triangle ST1 -> T1 (due east) -> T2 -> ST1 turning
-        // left, the instrument turned to each sight (backsight at HA 0, foresight 90 then 60 degrees clockwise of it,
-        // the sight at T2 back onto ST1 read 0.0025 degrees too wide), and at ST1 again the previous-station closing
-        // (backsight T2, foresight T1). By hand: the angle closure is the 0.0025 added, the legs are the mock's
-        // distance, so the adjusted T1 and T2 are the triangle's corners; they are saved, and Data > traverses lists
-        // the traverse and opens T1's leg.
+        // A closed traverse through the app's screens, behind the TPSDK check: Traverse > define new (closed: it closes on
+        // its start point) from ST1 with backsight BS1 due north, then round an equilateral triangle ST1 -> T1 (due east)
+        // -> T2 -> ST1 turning left, the instrument turned to each sight (backsight at HA 0, foresight 90 then 60 degrees
+        // clockwise of it, the sight at T2 back onto ST1 read 0.0025 degrees too wide), and at ST1 again the
+        // previous-station closing (backsight T2, foresight T1). By hand: each foresight's azimuth is the leg's, the angle
+        // closure is the 0.0025 added, the legs are the mock's one distance, so the adjusted T1 and T2 are the triangle's
+        // corners; they are saved, and Data > traverses lists the traverse and opens T1's leg.
         [Fact]
         public void ClosedTraverse_RoundATriangle_IsAdjustedSavedAndListed()
         {
@@ -98,7 +98,7 @@ namespace Tests
                     if (name != null) StartProgram.Run("type inputPointName " + name);
                     StartProgram.Run("tap measure");
                 }
-                void Station(double foresight, string name, bool closing = false)
+                void Station(double foresight, string name, double azimuth, bool closing = false)
                 {
                     Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraverseActivity, 5000), StartProgram.Describe());
                     StartProgram.Run("type inputInstrumentHeight 1.5m");
@@ -109,22 +109,26 @@ namespace Tests
                     }
                     Sight(0, null);
                     Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current.FindViewById<Android.Widget.TextView>(App.Droid.Resource.Id.inputPointType).Text == "Foresight", 5000), StartProgram.Describe());
+                    var screen = AndroidHost.Current;
                     Sight(foresight, name);
                     Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.MeasureRoundsResultActivity, 5000), StartProgram.Describe());
+                    // The foresight's azimuth, shown from the station's own coordinates.
+                    var shown = double.Parse(screen.FindViewById<Android.Widget.TextView>(App.Droid.Resource.Id.inputAzimuth).Text.TrimEnd('°'), System.Globalization.CultureInfo.InvariantCulture);
+                    Assert.InRange(Math.IEEERemainder(shown - azimuth, 360), -0.01, 0.01);
                     StartProgram.Run("tap btn_ok");
                     StartProgram.Run("tap btnOK");
                     Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraversePointsActivity, 5000), StartProgram.Describe());
                 }
                 bool EndPointShown(int id) => ((Android.Views.View)AndroidHost.Current.FindViewById<Android.Views.View>(id).Parent).Visibility == Android.Views.ViewStates.Visible;
-                Station(90, "T1");
+                Station(90, "T1", 90);
                 // A closed traverse has no end point: the points screen hides its rows, as the define screen does.
                 Assert.False(EndPointShown(App.Droid.Resource.Id.txt_end_point));
                 StartProgram.Run("tap btn_measure");
-                Station(60, "T2");
+                Station(60, "T2", 330);
                 StartProgram.Run("tap btn_measure");
-                Station(60.0025, "ST1");
+                Station(60.0025, "ST1", 210);
                 StartProgram.Run("tap btn_measure");
-                Station(60, null, true);
+                Station(60, null, 90, true);
                 StartProgram.Run("tap btn_end");
                 Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraverseResultActivity, 5000), StartProgram.Describe());
 

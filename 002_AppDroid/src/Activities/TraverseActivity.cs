@@ -314,6 +314,7 @@ namespace App.Droid.Activities
 
                 // Azimuth from the station to the backsight point. It feeds the station record
                 // name and the record itself.
+                opticalStation.station = traversePoint.Station;
                 opticalStation.BacksightAzimuth = PlateauService.opticalAlgorithService.CalcAzimuthByTwoPoints(traversePoint.Station, traversePoint.Backsight);
                 opticalStation.CombineScaleFactor = CalcCombinedScaleFactor(traversePoint.Station);
             }
@@ -1145,6 +1146,7 @@ namespace App.Droid.Activities
             }
 
             opticalStation = new OpticalStation();
+            opticalStation.station = traversePoint.Station;
             opticalStation.StationCorrections = traversePoco.StationCorrections;
             opticalStation.BacksightAzimuth = PlateauService.opticalAlgorithService.CalcAzimuthByTwoPoints(traversePoint.Station, traversePoint.Backsight);
             opticalStation.CombineScaleFactor = CalcCombinedScaleFactor(traversePoint.Station);

@@ -31,27 +31,34 @@ namespace Tests
             Assert.Equal(0.0002, Assert.Single(algorithm.CalcAngleOffsetBetweenRounds(359.9999, new List<double> { 0.0001 })), 9);
         }
 
-        // A traverse station's rounds result (as TraverseActivity opens it) of two rounds on face 1: the backsight read
-        // at 359.9997 then 0.0003, the foresight at 60.0001 then 59.9999. By hand the averages are 0 and 60, each
-        // with a spread near 0 (not 180 and the seam's 360).
+        // A traverse station's rounds result (as TraverseActivity opens it) of two rounds on face 1, from ST1 with BS1
+        // due north: the backsight read at 359.9997 then 0.0003, the foresight at 60.0001 then 59.9999; and the same
+        // read with the circle 30 degrees on. By hand the averages are the backsight's and 60 degrees on, each with a
+        // spread near 0 (not 180 and the seam's 360), and T1 lies 10 m from ST1 at azimuth 60 (the foresight reduced
+        // from the backsight's mean, not the sum of its rounds).
         [Fact]
         public void TraverseRoundsEitherSideOfZero_AverageOnTheSeam() => OnTheStartedApp((main, jobs, job) =>
         {
-            PointPoco Sight(string name, double ha) => new PointPoco { Name = name, HA = ha, VA = 90, SD = 10, MeasurementType = MeasurementType.Recorded };
-            var result = new MeasureRoundsResultParam { ViewMeasureRoundsResultType = ViewMeasureRoundsResultType.MeasureTraverse, typeActivity = typeof(App.Droid.Activities.TraverseActivity),
-                TraversePoint = new TraversePoint { Station = new PointPoco { Name = "ST1", North = 5500000, East = 400000 }, Backsight = new PointPoco { Name = "BS1", North = 5500100, East = 400000 } },
-                MeasureRoundsDatas = new[] { (359.9997, 60.0001), (0.0003, 59.9999) }.Select(round => new MeasureRoundsData { BacksightIncluded = true,
-                    BacksightF1 = Sight("BS1", round.Item1), ForesightsF1 = new List<PointPoco> { Sight("T1", round.Item2) } }).ToList() };
-            var open = new Android.Content.Intent(main, typeof(App.Droid.Activities.MeasureRoundsResultActivity));
-            open.PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(result));
-            main.StartActivity(open);
-            Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.MeasureRoundsResultActivity, 5000), StartProgram.Describe());
-            foreach (var (row, mean) in new[] { ("0: BS1", 0.0), ("1: T1", 60.0) })
+            PointPoco Sight(string name, double ha) => new PointPoco { Name = name, HA = ha, VA = 90, SD = 10, CombineScaleFactor = 1, MeasurementType = MeasurementType.Recorded };
+            foreach (var circle in new[] { 0.0, 30.0 })
             {
-                var average = System.Text.RegularExpressions.Regex.Match(StartProgram.Describe(), row + @" [^\n]*? ([0-9.E-]+)° \| [0-9.E-]+° \| [0-9.]+m \| ([0-9.E-]+)° \| [0-9.E-]+°");
-                Assert.True(average.Success, StartProgram.Describe());
-                Assert.Equal(mean, Math.IEEERemainder(double.Parse(average.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), 360), 6);
-                Assert.InRange(double.Parse(average.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture), 0, 0.001);
+                var result = new MeasureRoundsResultParam { ViewMeasureRoundsResultType = ViewMeasureRoundsResultType.MeasureTraverse, typeActivity = typeof(App.Droid.Activities.TraverseActivity),
+                    TraversePoint = new TraversePoint { Station = new PointPoco { Name = "ST1", North = 5500000, East = 400000 }, Backsight = new PointPoco { Name = "BS1", North = 5500100, East = 400000 } },
+                    MeasureRoundsDatas = new[] { (359.9997, 60.0001), (0.0003, 59.9999) }.Select(round => new MeasureRoundsData { BacksightIncluded = true,
+                        BacksightF1 = Sight("BS1", (round.Item1 + circle) % 360), ForesightsF1 = new List<PointPoco> { Sight("T1", round.Item2 + circle) } }).ToList() };
+                var open = new Android.Content.Intent(main, typeof(App.Droid.Activities.MeasureRoundsResultActivity));
+                open.PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(result));
+                main.StartActivity(open);
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.MeasureRoundsResultActivity, 5000), StartProgram.Describe());
+                foreach (var (row, mean) in new[] { ("0: BS1", circle), ("1: T1", circle + 60) })
+                {
+                    var average = System.Text.RegularExpressions.Regex.Match(StartProgram.Describe(), row + @" [^\n]*? ([0-9.E-]+)° \| [0-9.E-]+° \| [0-9.]+m \| ([0-9.E-]+)° \| [0-9.E-]+°");
+                    Assert.True(average.Success, StartProgram.Describe());
+                    Assert.Equal(mean, Math.IEEERemainder(double.Parse(average.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), 360), 6);
+                    Assert.InRange(double.Parse(average.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture), 0, 0.001);
+                }
+                Assert.Contains("1: T1 |  | Foresight | " + (400000 + 10 * Math.Sin(Math.PI / 3)).ToString("F4", System.Globalization.CultureInfo.InvariantCulture) + "m | 5500005.0000m", StartProgram.Describe());
+                AndroidHost.Current.Finish();
             }
         });
 

@@ -516,9 +516,9 @@ namespace App.Droid.Activities
             }
             else
             {
-                // Slot 0 is still a sum at this point, because the division happens in the loop
-                // below. This value is therefore the total over all rounds, not the mean.
-                backsighteHA = measureRoundsResultPointList[0].Point.HA;
+                // Slot 0 is still a sum at this point (the division happens in the loop below), so
+                // it is divided here to give the mean over the rounds.
+                backsighteHA = measureRoundsResultPointList[0].Point.HA / measureRoundsResultDatas.Count;
             }
 
             // If every round is deleted this is 0 and the point list is empty, so the loop below

@@ -62,6 +62,25 @@ namespace Tests
             }
         });
 
+        // Traverse settings: the turn-angle spinner's "Direction" is stored as the right angle and "Clockwise from
+        // backsight or start point" (the clockwise angle from the backsight to the foresight) as the left one, and the
+        // screen shows the stored one again.
+        [Fact]
+        public void TraverseSettings_TurnAngleLabels_AreStoredAndShown() => OnTheStartedApp((main, jobs, job) =>
+        {
+            foreach (var (row, turn) in new[] { (1, TurnAngleType.RightAngle), (0, TurnAngleType.LeftAngle) })
+            {
+                var open = new Android.Content.Intent(main, typeof(App.Droid.Activities.TraverseSettingsActivity));
+                open.PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new TraverseSettingsParam { IsOn = false, typeActivity = typeof(App.Droid.Activities.TraverseActivity) }));
+                main.StartActivity(open);
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraverseSettingsActivity, 5000), StartProgram.Describe());
+                Assert.Equal(1 - row, AndroidHost.Current.FindViewById<Android.Widget.Spinner>(App.Droid.Resource.Id.traSettings_turnAngleTypes).SelectedItemPosition);
+                StartProgram.Run("pick traSettings_turnAngleTypes " + row);
+                StartProgram.Run("tap traSettings_ok");
+                Assert.Equal(turn, PlatBase.GetService<IAtomSurveyService>().GetTraverseSettings().TurnAngleType);
+            }
+        });
+
         // A closed traverse through the app's screens, behind the TPSDK check: Traverse > define new (closed: it closes on
         // its start point) from ST1 with backsight BS1 due north, then round an equilateral triangle ST1 -> T1 (due east)
         // -> T2 -> ST1 turning left, the instrument turned to each sight (backsight at HA 0, foresight 90 then 60 degrees

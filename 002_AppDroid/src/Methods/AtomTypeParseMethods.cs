@@ -1031,9 +1031,9 @@ namespace App.Droid.Methods
             if (type == null)
                 return TurnAngleType.RIGHT;
 
-            if (type == rscs.GetString(Resource.String.Zone_Right))
+            if (type == rscs.GetString(Resource.String.turnAngles_direction))
                 return TurnAngleType.RIGHT;
-            else if (type == rscs.GetString(Resource.String.Zone_Left))
+            else if (type == rscs.GetString(Resource.String.turnAngles_clockwiseFromBackOrStartPoint))
                 return TurnAngleType.LEFT;
             return TurnAngleType.RIGHT;
         }
@@ -1044,9 +1044,9 @@ namespace App.Droid.Methods
         public static string GetTurnAngleString(Resources rscs, TurnAngleType type)
         {
             if (type == TurnAngleType.RIGHT)
-                return rscs.GetString(Resource.String.Zone_Right);
+                return rscs.GetString(Resource.String.turnAngles_direction);
             else if (type == TurnAngleType.LEFT)
-                return rscs.GetString(Resource.String.Zone_Left);
+                return rscs.GetString(Resource.String.turnAngles_clockwiseFromBackOrStartPoint);
             return rscs.GetString(Resource.String.Zone_Right);
         }
 

@@ -81,6 +81,27 @@ namespace Tests
             }
         });
 
+        // A closed traverse stored in right angles (Traverse settings' "Direction"): the triangle ST1 -> T1 (due east)
+        // -> T2 -> ST1 turning left reads 270 at ST1 from BS1 (due north) and 300 at each corner, the legs 10 m. The
+        // result takes their complements (the left angles) and so carries the azimuths by the left rule: by hand T1
+        // lies 10 m due east of ST1 and T2 10 m from ST1 at azimuth 30 (the right rule sent T1 due west).
+        [Fact]
+        public void ClosedTraverseInRightAngles_IsAdjustedAsInLeftOnes() => OnTheStartedApp((main, jobs, job) =>
+        {
+            PointPoco At(string name, double north, double east) => new PointPoco { Name = name, North = 5500000 + north, East = 400000 + east, HD = 10 };
+            PointPoco st1 = At("ST1", 0, 0), bs1 = At("BS1", 100, 0), t1 = At("T1", 0, 10), t2 = At("T2", 5 * Math.Sqrt(3), 5);
+            var traverse = new TraversePoco { Name = "TR1", TraverseType = TraverseType.ClosedTraverse, TurnAngleType = TurnAngleType.RightAngle, StartPoint = st1, StartPointBacksight = bs1 };
+            traverse.Points.AddRange(new[] { (st1, bs1, t1, 270.0), (t1, st1, t2, 300.0), (t2, t1, st1, 300.0), (st1, t2, t1, 300.0) }
+                .Select(p => new TraversePoint { Station = p.Item1, Backsight = p.Item2, Foresight = p.Item3, Interior = p.Item4 }));
+            jobs.CreateTraverse(traverse, jobs.GetActiveJob());
+            var open = new Android.Content.Intent(main, typeof(App.Droid.Activities.TraverseResultActivity));
+            open.PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new TraverseParam { poco = traverse, typeActivity = typeof(App.Droid.Activities.TraversePointsActivity) }));
+            main.StartActivity(open);
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraverseResultActivity, 5000), StartProgram.Describe());
+            Assert.Contains("1: T1 |  | 400010.0000m | 5500000.0000m", StartProgram.Describe());
+            Assert.Contains("2: T2 |  | 400005.0000m | 5500008.6603m", StartProgram.Describe());
+        });
+
         // A closed traverse through the app's screens, behind the TPSDK check: Traverse > define new (closed: it closes on
         // its start point) from ST1 with backsight BS1 due north, then round an equilateral triangle ST1 -> T1 (due east)
         // -> T2 -> ST1 turning left, the instrument turned to each sight (backsight at HA 0, foresight 90 then 60 degrees

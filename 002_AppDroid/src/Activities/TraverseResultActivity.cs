@@ -440,7 +440,7 @@ namespace App.Droid.Activities
                 // last row instead.
                 interiors[0] = transformed ? 360 - traversePoco.Points[0].Interior : traversePoco.Points[0].Interior;
                 // After a transform, the complemented angles already express the other turn
-                // direction, so CalcAzimuth forces the non-left rule.
+                // direction, so CalcAzimuth takes the other rule.
                 List<double> azimuths = CalcAzimuth(interiors, transformed);
                 List<double> dists = CalcDistances(isClosed: true);
                 Tuple<List<double>, List<double>> deltaCoordinate = PlateauService.opticalAlgorithService.CalcTraverseDeltaCoordinate(dists, azimuths);
@@ -579,7 +579,7 @@ namespace App.Droid.Activities
             PointPoco backPoint = this.traversePoco.Points[0].Backsight;
             PointPoco standPoint = this.traversePoco.Points[0].Station;
             double az = PlateauService.opticalAlgorithService.CalcAzimuthByTwoPoints(backPoint, standPoint);
-            return PlateauService.opticalAlgorithService.CalcTraverseAzimuths((this.traversePoco.TurnAngleType == TurnAngleType.Left && !transformed), az, interiors);
+            return PlateauService.opticalAlgorithService.CalcTraverseAzimuths((this.traversePoco.TurnAngleType == TurnAngleType.Left) != transformed, az, interiors);
         }
 
         /// <summary>

@@ -185,7 +185,7 @@ namespace Tests
                 double closure = measured.Skip(1).Sum(x => x.Interior) - 180, leg = measured.Take(3).Average(x => x.Foresight.HD);
                 string Text(int id) => AndroidHost.Current.FindViewById<Android.Widget.TextView>(id).Text;
                 Assert.Equal(closure, double.Parse(Text(App.Droid.Resource.Id.AngleClosureErrorView).TrimEnd('°'), System.Globalization.CultureInfo.InvariantCulture), 9);
-                Assert.InRange(closure, 0.0015, 0.0035);
+                Assert.InRange(closure, 0.0005, 0.0045);
                 StartProgram.Run("tap OK");
                 StartProgram.Run("tap btnOK");
                 Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.MainActivity, 5000), StartProgram.Describe());

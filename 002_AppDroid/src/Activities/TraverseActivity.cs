@@ -314,6 +314,7 @@ namespace App.Droid.Activities
 
                 // Azimuth from the station to the backsight point. It feeds the station record
                 // name and the record itself.
+                opticalStation.station = traversePoint.Station;
                 opticalStation.BacksightAzimuth = PlateauService.opticalAlgorithService.CalcAzimuthByTwoPoints(traversePoint.Station, traversePoint.Backsight);
                 opticalStation.CombineScaleFactor = CalcCombinedScaleFactor(traversePoint.Station);
             }
@@ -814,7 +815,7 @@ namespace App.Droid.Activities
         /// <summary>
         /// State machine that moves to the next point type, face or round after a shot. The
         /// sequence depends on FaceOrder, ObervationOrder and BacksightIncluded. For example,
-        /// forward face-1/face-2 with the backsight included runs BS F1, FS F1, FS F2, BS F2, then
+        /// forward face-1/face-2 with the backsight included runs BS F1, FS F1, BS F2, FS F2, then
         /// the next round.
         /// </summary>
         private void MeasureRoundChangeIndexAndFace()
@@ -1145,6 +1146,7 @@ namespace App.Droid.Activities
             }
 
             opticalStation = new OpticalStation();
+            opticalStation.station = traversePoint.Station;
             opticalStation.StationCorrections = traversePoco.StationCorrections;
             opticalStation.BacksightAzimuth = PlateauService.opticalAlgorithService.CalcAzimuthByTwoPoints(traversePoint.Station, traversePoint.Backsight);
             opticalStation.CombineScaleFactor = CalcCombinedScaleFactor(traversePoint.Station);

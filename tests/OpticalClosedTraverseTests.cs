@@ -184,7 +184,7 @@ namespace Tests
                 Assert.Equal(new[] { "ST1", "T1", "T2", "ST1" }, measured.Select(x => x.Station.Name));
                 double closure = measured.Skip(1).Sum(x => x.Interior) - 180, leg = measured.Take(3).Average(x => x.Foresight.HD);
                 string Text(int id) => AndroidHost.Current.FindViewById<Android.Widget.TextView>(id).Text;
-                Assert.Equal(closure, double.Parse(Text(App.Droid.Resource.Id.AngleClosureErrorView).TrimEnd('°'), System.Globalization.CultureInfo.InvariantCulture), 9);
+                Assert.Equal(closure, double.Parse(Text(App.Droid.Resource.Id.AngleClosureErrorView).TrimEnd('°'), System.Globalization.CultureInfo.InvariantCulture), 1e-9);
                 Assert.InRange(closure, 0.0005, 0.0045);
                 StartProgram.Run("tap OK");
                 StartProgram.Run("tap btnOK");

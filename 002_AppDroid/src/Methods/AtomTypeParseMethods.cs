@@ -68,8 +68,8 @@ namespace App.Droid.Methods
         /// </summary>
         public static string GetAngleString(this Resources rscs, AngleType type)
         {
-            if (AngleType.SDMS == type)
-                return rscs.GetString(Resource.String.Angle_SDMS);
+            if (AngleType.DMS == type)
+                return rscs.GetString(Resource.String.DegreesMinutesSeconds);
             else if (AngleType.ZHUFEN == type)
                 return rscs.GetString(Resource.String.Angle_ZHUFEN);
             else if (AngleType.Decimal == type)
@@ -161,8 +161,8 @@ namespace App.Droid.Methods
             if (null == type)
                 return AngleType.SDMS;
 
-            if (type == rscs.GetString(Resource.String.Angle_SDMS))
-                return AngleType.SDMS;
+            if (type == rscs.GetString(Resource.String.DegreesMinutesSeconds))
+                return AngleType.DMS;
             else if (type == rscs.GetString(Resource.String.Angle_ZHUFEN))
                 return AngleType.ZHUFEN;
             else if (type == rscs.GetString(Resource.String.Angle_Decimal))

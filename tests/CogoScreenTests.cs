@@ -66,6 +66,24 @@ namespace Tests
                 + F(1000 + 50 * Math.Cos(Math.PI / 6), 4) + "m | 105.0000m", row);
         });
 
+        // Job 14, distance-distance: 40 m from A and 30 m from B (50 m apart) meet at (E 2040, N 1000) and (E 2011.2,
+        // N 1038.4). Both are shown and neither is ticked until the user picks one; the row of target point A picks A,
+        // which Save stores (the linked boxes left A ticked, so the tap on A's row picked B).
+        [Fact]
+        public void PointByTwoDistances_IsSavedAsTheTargetPicked() => StartCommandTests.Use(_ =>
+        {
+            var shown = Run(JobWithAAndB, new[]
+            {
+                "tap cogo_manage_3", "tap DownList", "tap SelectFromList", "pick list_view_point_list 0", "tap DownList#2", "tap SelectFromList",
+                "pick list_view_point_list 1", "type atom_cogoCalcPt_HD_Value 40m", "type atom_cogoCalcPt_VD_Value 30m", "tap buttonCogoCalcPointCalculate",
+            });
+            Assert.Contains("atom_cogoCalcPt_TargetPoint_Check [ ]", shown);
+            Assert.Contains("atom_cogoCalcPt_TargetPoint_B_Check [ ]", shown);
+            Assert.Contains("atom_cogoCalcPt_TargetPoint_B_East_Value: 2011.2000m\n  atom_cogoCalcPt_TargetPoint_B_North_Value: 1038.4000m", shown);
+            shown = Run(new[] { "tap atom_cogoCalcPt_TargetPoint_Text_Row", "tap buttonCogoCalcPointSave", "type textview_pointNameValue D", "tap btnOK", "tap DownList", "tap SelectFromList" });
+            Assert.Contains(" | Calculated | Not a control point | 2040.0000m | 1000.0000m | ", shown.Split('\n').Single(l => l.Contains(" | D | ")));
+        });
+
         // Settings: the angle spinner's "Degrees, minutes, seconds" is stored as DMS, the format the screens show, and the
         // settings screen opens on it again (it was compared against another label, so the pick stored SDMS, which no view
         // shows, and the azimuth read 0.9272952180, radians). 53.130102354 degrees are 53 degrees 7' 48.36847".

@@ -370,18 +370,17 @@ namespace App.Droid.Activities
         }
 
         /// <summary>
-        /// The two checkbox handlers keep A and B opposite to each other, so at most one result is
-        /// chosen for Save_Click. Android raises CheckedChange only when the state actually
-        /// changes, so this back-and-forth stops after one hop.
+        /// The two checkbox handlers clear the other box when one is ticked, so at most one result
+        /// is chosen for Save_Click; both may be clear.
         /// </summary>
         private void TargetPointCheck_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            targetPointBCheck.Checked = !e.IsChecked;
+            if (e.IsChecked) targetPointBCheck.Checked = false;
         }
 
         private void TargetPointBCheck_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            targetPointCheck.Checked = !e.IsChecked;
+            if (e.IsChecked) targetPointCheck.Checked = false;
         }
 
         /// <summary>
@@ -516,9 +515,7 @@ namespace App.Droid.Activities
                         CalcPointA(calcGeometry);
 
                         // With two solutions both tables are shown and both boxes are cleared, so
-                        // the user has to pick one. Because of the linked CheckedChange handlers,
-                        // each of these two assignments also flips the other box. The boxes end up
-                        // in whatever state this chain leaves them.
+                        // the user has to pick one.
                         if (calcGeometryB != null)
                         {
                             // Show both and let user choose

@@ -131,5 +131,51 @@ namespace Tests
             Assert.Equal(100 * (1 + PpmByHand(25, 950) * 1e-6),
                 PlatBase.GetService<IOpticalAlgorithmService>().CalcSDByPrismCurvatureAndRefraction(90, 100, 0, corrections), 9);
         });
+
+        // An instrument that also offers the green high-power laser (the mock offers none): the green laser's target.
+        public class GreenLaserTarget : IGreenHighPowerLaserTarget
+        {
+            public TargetType TargetType => TargetType.GreenHighPowerLaser;
+            public GreenHighPowerLaserMode LaserMode { get; set; }
+        }
+
+        public class GreenLaserInstrument : System.Reflection.DispatchProxy
+        {
+            internal ITotalStationService Instrument;
+
+            protected override object Invoke(System.Reflection.MethodInfo method, object[] args) => method.Name switch
+            {
+                nameof(ITotalStationService.ListSupportedTargetTypes) => Instrument.ListSupportedTargetTypes().Append(TargetType.GreenHighPowerLaser).ToList(),
+                nameof(ITotalStationService.CreateTarget) when (TargetType)args[0] == TargetType.GreenHighPowerLaser => new GreenLaserTarget(),
+                nameof(ITotalStationService.SetTargetAsync) when args[0] is GreenLaserTarget => System.Threading.Tasks.Task.FromResult(ReturnCode.Success),
+                _ => method.Invoke(Instrument, args),
+            };
+        }
+
+        // The green laser picked, as the screen shows it (the laser and the reflectorless height, no prism constant) with
+        // a height of 1.4 m typed: it is stored as a reflectorless target of that height, not at the hidden prism height.
+        [Fact]
+        public void GreenLaser_IsStoredAtItsReflectorlessHeight() => OnTheStartedApp((main, jobs, job) =>
+        {
+            var survey = PlatBase.GetService<ITotalStationService>();
+            var green = System.Reflection.DispatchProxy.Create<ITotalStationService, GreenLaserInstrument>();
+            ((GreenLaserInstrument)(object)green).Instrument = survey;
+            PlateauService.totalStationService = green;
+            try
+            {
+                OpenTarget(main);
+                StartProgram.Run("pick f_target_targettype 3");
+                Assert.DoesNotContain("f_target_prismConstant", StartProgram.Describe());
+                StartProgram.Run("type f_target_drContent 1.4m");
+                StartProgram.Run("tap f_target_next");
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current == main, 5000), StartProgram.Describe());
+                var stored = PlatBase.GetService<ITargetService>().GetTarget();
+                Assert.Equal(("GreenHighPowerLaser", true, 1.4, 0.0), (stored.TargetType, stored.IsDR, stored.TargetHight, stored.PrismConstant));
+            }
+            finally
+            {
+                PlateauService.totalStationService = survey;
+            }
+        });
     }
 }

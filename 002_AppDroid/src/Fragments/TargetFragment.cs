@@ -457,11 +457,11 @@ namespace App.Droid.Fragments
             // for DR types. A later reload can therefore still show the last typed value.
             targetSaved.PrismConstantDisplay = prismConstant.Text.IsNullWhiteSpaceOrNaN() ?
                                         0 : prismConstant.Text.DoubleParse();
-            // GreenHighPower is not in this group. It is saved with IsDR false and the prism
-            // height, even though OK validated the DR height for it.
+            // GreenHighPower is saved with the DR height OK validated for it.
             if (selectedTargetType == TargetType.DirectReflex ||
                 selectedTargetType == TargetType.DirectReflexAdvanced ||
-                selectedTargetType == TargetType.DirectReflexHighPowerLaser)
+                selectedTargetType == TargetType.DirectReflexHighPowerLaser ||
+                selectedTargetType == TargetType.GreenHighPowerLaser)
             {
                 targetSaved.IsDR = true;
                 targetSaved.PrismConstant = 0;

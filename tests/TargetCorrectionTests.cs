@@ -142,9 +142,12 @@ namespace Tests
         public class GreenLaserInstrument : System.Reflection.DispatchProxy
         {
             internal ITotalStationService Instrument;
+            GreenLaserTarget set;
 
             protected override object Invoke(System.Reflection.MethodInfo method, object[] args) => method.Name switch
             {
+                nameof(ITotalStationService.SetTarget) when args[0] is GreenLaserTarget target => set = target,
+                nameof(ITotalStationService.GetTarget) when set != null => set,
                 nameof(ITotalStationService.ListSupportedTargetTypes) => Instrument.ListSupportedTargetTypes().Append(TargetType.GreenHighPowerLaser).ToList(),
                 nameof(ITotalStationService.CreateTarget) when (TargetType)args[0] == TargetType.GreenHighPowerLaser => new GreenLaserTarget(),
                 nameof(ITotalStationService.SetTargetAsync) when args[0] is GreenLaserTarget => System.Threading.Tasks.Task.FromResult(ReturnCode.Success),
@@ -152,16 +155,29 @@ namespace Tests
             };
         }
 
-        // The green laser picked, as the screen shows it (the laser and the reflectorless height, no prism constant) with
-        // a height of 1.4 m typed: it is stored as a reflectorless target of that height, not at the hidden prism height.
-        [Fact]
-        public void GreenLaser_IsStoredAtItsReflectorlessHeight() => OnTheStartedApp((main, jobs, job) =>
+        // The screens run on that instrument meanwhile.
+        private static void OnTheGreenLaserInstrument(Action<ITotalStationService> test)
         {
             var survey = PlatBase.GetService<ITotalStationService>();
             var green = System.Reflection.DispatchProxy.Create<ITotalStationService, GreenLaserInstrument>();
             ((GreenLaserInstrument)(object)green).Instrument = survey;
             PlateauService.totalStationService = green;
             try
+            {
+                test(green);
+            }
+            finally
+            {
+                PlateauService.totalStationService = survey;
+            }
+        }
+
+        // The green laser picked, as the screen shows it (the laser and the reflectorless height, no prism constant) with
+        // a height of 1.4 m typed: it is stored as a reflectorless target of that height, not at the hidden prism height.
+        [Fact]
+        public void GreenLaser_IsStoredAtItsReflectorlessHeight() => OnTheStartedApp((main, jobs, job) =>
+        {
+            OnTheGreenLaserInstrument(green =>
             {
                 OpenTarget(main);
                 StartProgram.Run("pick f_target_targettype 3");
@@ -171,11 +187,20 @@ namespace Tests
                 Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current == main, 5000), StartProgram.Describe());
                 var stored = PlatBase.GetService<ITargetService>().GetTarget();
                 Assert.Equal(("GreenHighPowerLaser", true, 1.4, 0.0), (stored.TargetType, stored.IsDR, stored.TargetHight, stored.PrismConstant));
-            }
-            finally
+            });
+        });
+
+        // InstrumentConnectFragment sends a stored green laser whose laser is off as AlwaysOff: the target screen opens on
+        // the green laser with its laser unticked.
+        [Fact]
+        public void GreenLaser_SentWithItsLaserAlwaysOff_OpensUnticked() => OnTheStartedApp((main, jobs, job) =>
+        {
+            OnTheGreenLaserInstrument(green =>
             {
-                PlateauService.totalStationService = survey;
-            }
+                green.SetTarget(new GreenLaserTarget { LaserMode = GreenHighPowerLaserMode.AlwaysOff });
+                Assert.Equal("Green high-power laser (CR7)", OpenTarget(main).SelectedTargetTypeItem);
+                Assert.Contains("f_target_laser [ ]", StartProgram.Describe());
+            });
         });
     }
 }

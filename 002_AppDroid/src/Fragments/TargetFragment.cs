@@ -171,7 +171,7 @@ namespace App.Droid.Fragments
                 {
                     SelectedTargetTypeItem = AtomTypeParseMethods.GetShowName(AtomConst.TargetList, Resources, targetOld.TargetType.ToString());
                     // These laser-capable types expose UseLaserPointer. GreenHighPower instead
-                    // stores a mode, where any value other than Off counts as the laser being on.
+                    // stores a mode, where any value other than Off and AlwaysOff counts as the laser being on.
                     if (targetOld.TargetType == TargetType.DirectReflex ||
                         targetOld.TargetType == TargetType.DirectReflexAdvanced ||
                         targetOld.TargetType == TargetType.DirectReflexHighPowerLaser)
@@ -182,7 +182,7 @@ namespace App.Droid.Fragments
                     else if (targetOld.TargetType == TargetType.GreenHighPowerLaser)
                     {
                         var greenLaserTarget = (IGreenHighPowerLaserTarget)targetOld;
-                        laser.Checked = greenLaserTarget.LaserMode != GreenHighPowerLaserMode.Off;
+                        laser.Checked = greenLaserTarget.LaserMode != GreenHighPowerLaserMode.Off && greenLaserTarget.LaserMode != GreenHighPowerLaserMode.AlwaysOff;
                     }
                 }
                 else

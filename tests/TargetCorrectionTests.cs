@@ -202,5 +202,15 @@ namespace Tests
                 Assert.Contains("f_target_laser [ ]", StartProgram.Describe());
             });
         });
+
+        // The mock's advanced prism, which the list names by no label, cannot be set: the screen says the target failed.
+        [Fact]
+        public void TargetScreen_TellsATargetItCannotSet() => OnTheStartedApp((main, jobs, job) =>
+        {
+            OpenTarget(main);
+            StartProgram.Run("pick f_target_targettype 2");
+            StartProgram.Run("tap f_target_next");
+            Assert.Contains("tvMessage: Failed to set the target.", StartProgram.Describe());
+        });
     }
 }

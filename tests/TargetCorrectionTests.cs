@@ -95,7 +95,7 @@ namespace Tests
 
         // The traverse's correction screen (TraverseNewActivity, an OpticalCorrectionActivity) opens on the station's 20 C and
         // 1013.25 mbar, then 25 C and 950 mbar are typed: each time the ppm shown is the mock's CalcPpm formula by hand,
-        // to the unit; OK stores them with the traverse, and its distances are scaled by that ppm.
+        // cut to the unit; OK stores them with the traverse, and its distances are scaled by that ppm.
         [Fact]
         public void CorrectionScreen_ShowsThePpmByHand_AndTheTraverseTakesIt() => OnTheStartedApp((main, jobs, job) =>
         {
@@ -115,10 +115,10 @@ namespace Tests
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraverseNewActivity, 5000), StartProgram.Describe());
             double PpmByHand(double celsius, double millibar) => 270.1 - 80.123 * millibar / (273.16 + celsius);
             string Shown() => AndroidHost.Current.FindViewById<Android.Widget.TextView>(App.Droid.Resource.Id.optical_correction_textview_ppm).Text;
-            Assert.Equal(Math.Round(PpmByHand(20, 1013.25)).ToString(), Shown()); // -6.83: -7
+            Assert.Equal(((int)PpmByHand(20, 1013.25)).ToString(), Shown()); // -6.83: -6, cut toward zero
             StartProgram.Run("type optical_correction_edittext_temperature 25°C");
             StartProgram.Run("type optical_correction_edittext_pressure 950mbar");
-            Assert.Equal(Math.Round(PpmByHand(25, 950)).ToString(), Shown()); // 14.81: 15
+            Assert.Equal(((int)PpmByHand(25, 950)).ToString(), Shown()); // 14.81: 14
             StartProgram.Run("type Traverse_New_Name TR1");
             foreach (var (field, row) in new[] { (1, 0), (2, 1) })
                 foreach (var command in new[] { "tap DownList#" + field, "tap SelectFromList", "pick list_view_point_list " + row })

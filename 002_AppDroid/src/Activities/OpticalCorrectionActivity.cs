@@ -107,8 +107,9 @@ namespace App.Droid.Activities
             // ppm
             ppmValue = PlateauService.opticalAlgorithService.CalcPpm(UnitMethods.PascalToMillibar(GetStationSetup().StationCorrections.Pressure), GetStationSetup().StationCorrections.Temperature,
                 GetCarrierWaveLength(), GetReflectiveIndex());
-            // ppm is shown rounded to the unit. The exact value stays in ppmValue.
-            ppm.Text = ((int)Math.Round(ppmValue)).ToString(CultureInfo.InvariantCulture);
+            // ppm is shown cut toward zero, not rounded. For example, 12.9 shows as 12 and -3.7
+            // shows as -3. The exact value stays in ppmValue.
+            ppm.Text = ((int)ppmValue).ToString(CultureInfo.InvariantCulture);
 
             // refraction
             refractionCheck.Checked = GetStationSetup().StationCorrections.UseRefraction;
@@ -179,7 +180,7 @@ namespace App.Droid.Activities
             ppmValue = PlateauService.opticalAlgorithService.CalcPpm(UnitMethods.PascalToMillibar(pressure.PressureText.DoubleParse()),
                 temperature.TemperatureText.DoubleParse(),
                 GetCarrierWaveLength(), GetReflectiveIndex());
-            ppm.Text = ((int)Math.Round(ppmValue)).ToString(CultureInfo.InvariantCulture);
+            ppm.Text = ((int)ppmValue).ToString(CultureInfo.InvariantCulture);
         }
 
         void RefractionCheck_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)

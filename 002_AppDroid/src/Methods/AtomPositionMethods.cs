@@ -125,7 +125,7 @@ namespace App.Droid.Methods
             {
                 //求盘左盘右的平均值
                 PointPoco F2Point = AverageOpticalPoint(f1Point,
-                    GetFinalPoint(measurementType, isBacksight, position, prismconst, targetHeight, opticalStation), opticalStation);
+                    GetFinalPoint(measurementType, isBacksight, position, prismconst, targetHeight, opticalStation), opticalStation, isBacksight);
                 // The averaged result is tagged FaceFR so later steps can tell a two-face mean
                 // from a single reading, which is tagged FaceNone.
                 F2Point.FaceType = FaceType.FaceFR;
@@ -162,7 +162,7 @@ namespace App.Droid.Methods
         /// <summary>
         /// 光学两个盘位平均值
         /// </summary>
-        private static PointPoco AverageOpticalPoint(PointPoco pointF1, PointPoco pointF2, OpticalStation opticalStation)
+        private static PointPoco AverageOpticalPoint(PointPoco pointF1, PointPoco pointF2, OpticalStation opticalStation, bool isBacksight)
         {
             // Only angles and distance are averaged across faces; heights, scale factor and
             // timestamps are taken from the first face.
@@ -192,12 +192,12 @@ namespace App.Droid.Methods
             measuredPoint.CombineScaleFactor = pointF1.CombineScaleFactor;
 
             // Foresight azimuth is derived from the backsight azimuth and the measured backsight
-            // HA, so opticalStation.Backsight.BacksightPointMeasured must already be set.
-            double foresightAzimuth = Utils.PlateauService.opticalAlgorithService.CalcForesightAzimuthByBacksight(measuredPoint.HA, opticalStation.BacksightAzimuth,
+            // HA; a backsight (its point known) gets no coordinates, as GetBacksight.
+            double foresightAzimuth = isBacksight ? 0 : Utils.PlateauService.opticalAlgorithService.CalcForesightAzimuthByBacksight(measuredPoint.HA, opticalStation.BacksightAzimuth,
                  opticalStation.Backsight.BacksightPointMeasured.HA);
             // Horizontal distance is scaled by the station's combined scale factor, not the first
             // face's, before coordinates are computed.
-            var temp = Utils.PlateauService.opticalAlgorithService.CalcNee(opticalStation.station, hd * opticalStation.CombineScaleFactor, vd, foresightAzimuth);
+            var temp = isBacksight ? measuredPoint : Utils.PlateauService.opticalAlgorithService.CalcNee(opticalStation.station, hd * opticalStation.CombineScaleFactor, vd, foresightAzimuth);
             measuredPoint.North = temp.North;
             measuredPoint.East = temp.East;
             measuredPoint.Elevation = temp.Elevation;

@@ -39,6 +39,14 @@ namespace Tests
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.StationSetupActivity, 5000), StartProgram.Describe());
         }
 
+        // A known point picked from the list for the station (field 1) or the backsight (field 2).
+        private static void Pick(int field, int row)
+        {
+            StartProgram.Run("tap DownList#" + field);
+            StartProgram.Run("tap SelectFromList");
+            StartProgram.Run("pick list_view_point_list " + row);
+        }
+
         // The mock turned to a circle reading (degrees), level.
         private static void Aim(ITotalStationService survey, double ha)
         {
@@ -65,12 +73,8 @@ namespace Tests
             SaveKnown(job, new PointPoco { Name = "ST1", North = 5500000, East = 400000, Elevation = 100 },
                 new PointPoco { Name = "BS1", North = 5500010, East = 400010, Elevation = 100 });
             OpenStationSetup(main);
-            foreach (var (field, row) in new[] { (1, 0), (2, 1) })
-            {
-                StartProgram.Run("tap DownList#" + field);
-                StartProgram.Run("tap SelectFromList");
-                StartProgram.Run("pick list_view_point_list " + row);
-            }
+            Pick(1, 0);
+            Pick(2, 1);
             StartProgram.Run("type distanceEditTextStationSetupHeight 1.5m");
             var survey = PlatBase.GetService<ITotalStationService>();
             Aim(survey, 20);
@@ -83,6 +87,42 @@ namespace Tests
             Assert.Equal(1.5, setup.InstrumentHeight, 6);
             Assert.Equal(45, setup.BacksightAzimuth, 6);
             Assert.Equal(20, setup.Backsight.BacksightPointMeasured.HA, 3);
+        });
+
+        // A resection from three known points the mock sights at its fixed distance d (the idle one, from a first
+        // measurement): A, B and C at azimuths 0, 100 and 230 from R1 (5500000, 400000), read with the circle 25 degrees
+        // behind (335, 75, 205). By hand R1 lies at (5500000, 400000), its elevation 100 less the instrument height 1.5
+        // plus the target height 1.8 (the sights level), and the last backsight C at azimuth 230.
+        [Fact]
+        public void Resection_FromThreeKnownPointsOnItsScreens_GivesTheOccupiedPoint() => OnTheStartedApp((main, jobs, job) =>
+        {
+            var survey = PlatBase.GetService<ITotalStationService>();
+            double d = Done(survey.MeasureAsync(new OpticalMeasureParam { MeasurementType = MeasurementType.AnglesAndDistance })).SD;
+            var sights = new[] { ("A", 0.0), ("B", 100.0), ("C", 230.0) };
+            foreach (var (name, azimuth) in sights)
+                SaveKnown(job, new PointPoco { Name = name, North = 5500000 + d * Math.Cos(azimuth * Math.PI / 180), East = 400000 + d * Math.Sin(azimuth * Math.PI / 180), Elevation = 100 });
+            OpenStationSetup(main);
+            StartProgram.Run("pick spinnerStationSetup 2");
+            StartProgram.Run("type editTextStationSetupOccupiedPointName R1");
+            StartProgram.Run("type distanceEditTextStationSetupHeight 1.5m");
+            for (int i = 0; i < sights.Length; i++)
+            {
+                Pick(i == 0 ? 2 : 1, i); // a shot collapses the occupied point's rows (its list among them)
+                Aim(survey, (sights[i].Item2 + 335) % 360);
+                MeasureBothFaces(survey, i + 1);
+            }
+            StartProgram.Run("tap buttonStationSetupCalc");
+            Console.WriteLine(StartProgram.Describe());
+            StartProgram.Run("tap action_bar_button_accept");
+            Assert.True(AndroidHost.RunUntil(() => !(AndroidHost.Current is App.Droid.Activities.StationSetupActivity), 5000), StartProgram.Describe());
+            var setup = jobs.GetStationSetup(jobs.GetActiveJob());
+            Assert.Equal(StationSetupType.Resection, setup.StationSetupType);
+            Assert.Equal(3, setup.Backsights.Count);
+            Assert.Equal("R1", setup.station.Name);
+            Assert.Equal(5500000, setup.station.North, 0.002);
+            Assert.Equal(400000, setup.station.East, 0.002);
+            Assert.Equal(100.3, setup.station.Elevation, 0.002);
+            Assert.Equal(230, setup.BacksightAzimuth, 0.001);
         });
     }
 }

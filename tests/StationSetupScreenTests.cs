@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Android.App;
 using App.Droid.Utils;
 using App.Services.Interface;
@@ -30,11 +31,15 @@ namespace Tests
             }
         }
 
+        // The job's points (the measured and the total station ones share its one points data set).
+        private static System.Collections.Generic.List<PointPoco> StoredPoints(JobPoco job) => PlatBase.GetService<IDataService>().ListPointsOfDataLayer(
+            PlatBase.GetService<IDataService>().GetDatasetIdBySourceType(FeatureSourceType.SurveyTotalStation, job.DataSetList), false, PlatBase.GetService<ICoordSysService>().GetCoordSys("UTM", "33 North"));
+
         // SurveyManageActivity's new station setup.
-        private static void OpenStationSetup(Activity main)
+        private static void OpenStationSetup(Activity main, bool isNew = true)
         {
             var open = new Android.Content.Intent(main, typeof(App.Droid.Activities.StationSetupActivity));
-            open.PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new StationSetupParam { isNew = true }));
+            open.PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new StationSetupParam { isNew = isNew }));
             main.StartActivity(open);
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.StationSetupActivity, 5000), StartProgram.Describe());
         }
@@ -71,7 +76,7 @@ namespace Tests
         public void KnownPointSetup_OnItsScreens_StoresStationHeightAndOrientation() => OnTheStartedApp((main, jobs, job) =>
         {
             SaveKnown(job, new PointPoco { Name = "ST1", North = 5500000, East = 400000, Elevation = 100 },
-                new PointPoco { Name = "BS1", North = 5500010, East = 400010, Elevation = 100 });
+                new PointPoco { Name = "BS1", North = 5500010, East = 399990, Elevation = 100 });
             OpenStationSetup(main);
             Pick(1, 0);
             Pick(2, 1);
@@ -85,7 +90,7 @@ namespace Tests
             Assert.Equal(StationSetupType.KnownPoint, setup.StationSetupType);
             Assert.Equal(("ST1", "BS1"), (setup.station.Name, setup.Backsight.BacksightPoint.Name));
             Assert.Equal(1.5, setup.InstrumentHeight, 6);
-            Assert.Equal(45, setup.BacksightAzimuth, 6);
+            Assert.Equal(315, setup.BacksightAzimuth, 6);
             Assert.Equal(20, setup.Backsight.BacksightPointMeasured.HA, 3);
         });
 
@@ -123,6 +128,32 @@ namespace Tests
             Assert.Equal(400000, setup.station.East, 0.002);
             Assert.Equal(100.3, setup.station.Elevation, 0.002);
             Assert.Equal(230, setup.BacksightAzimuth, 0.001);
+            var stored = Assert.Single(StoredPoints(job), p => p.Name == "R1");
+            Assert.Equal((setup.station.North, setup.station.East), (stored.North, stored.East));
+        });
+
+        // SurveyManageActivity's station setup (not new) on a stored resection R1 from A and B, accepted unchanged and the
+        // restart confirmed: by hand the setup stays R1's and its point, stored when it was computed, is not stored again
+        // (no "Failed to save the point.").
+        [Fact]
+        public void StoredResection_ReopenedAndAccepted_KeepsItsStationWithoutSavingItsPointAgain() => OnTheStartedApp((main, jobs, job) =>
+        {
+            var known = new[] { new PointPoco { Name = "A", North = 5500010, East = 400000, Elevation = 100 }, new PointPoco { Name = "B", North = 5500000, East = 400010, Elevation = 100 } };
+            SaveKnown(job, known);
+            var setup = jobs.GetStationSetup(job);
+            setup.StationSetupType = StationSetupType.Resection;
+            setup.station = new PointPoco { Name = "R1", North = 5500000, East = 400000, Elevation = 100 };
+            setup.Backsights.AddRange(known.Select((k, i) => new Backsight { BacksightPoint = k, BacksightPointMeasured = new PointPoco { Name = k.Name, HA = 90 * i, VA = 90, SD = 10 }, BacksightHeight = 1.8 }));
+            setup.Backsight = setup.Backsights[1];
+            setup.BacksightAzimuth = 90;
+            Assert.Equal(ReturnCode.Configuration_Update_Sucessful, jobs.UpdateStationSetup(setup, job).Status);
+            OpenStationSetup(main, false);
+            StartProgram.Run("tap action_bar_button_accept");
+            StartProgram.Run("tap btnOK");
+            Assert.True(AndroidHost.RunUntil(() => !(AndroidHost.Current is App.Droid.Activities.StationSetupActivity), 5000), StartProgram.Describe());
+            Assert.DoesNotContain("Failed to save the point.", StartProgram.Describe());
+            Assert.Equal(("R1", 5500000.0, 400000.0), (jobs.GetStationSetup(job).station.Name, jobs.GetStationSetup(job).station.North, jobs.GetStationSetup(job).station.East));
+            Assert.DoesNotContain(StoredPoints(job), p => p.Name == "R1");
         });
     }
 }

@@ -1485,8 +1485,8 @@ namespace App.Droid.Activities
                     PlateauService.dataEnvironmentService.AddStationRecord(stationRecord, jobPoco);
                 }
 
-                // save resection station point
-                if (stationSetup.StationSetupType == StationSetupType.Resection)
+                // save resection station point (when computed here: a restored setup's is stored already)
+                if (stationSetup.StationSetupType == StationSetupType.Resection && pointResection != null)
                 {
                     // The resection point is saved only after UpdateStationSetup, so the link
                     // names are built from the setup that was just stored.

@@ -117,7 +117,6 @@ namespace Tests
                 MeasureBothFaces(survey, i + 1);
             }
             StartProgram.Run("tap buttonStationSetupCalc");
-            Console.WriteLine(StartProgram.Describe());
             StartProgram.Run("tap action_bar_button_accept");
             Assert.True(AndroidHost.RunUntil(() => !(AndroidHost.Current is App.Droid.Activities.StationSetupActivity), 5000), StartProgram.Describe());
             var setup = jobs.GetStationSetup(jobs.GetActiveJob());
@@ -132,21 +131,29 @@ namespace Tests
             Assert.Equal((setup.station.North, setup.station.East), (stored.North, stored.East));
         });
 
+        // A resection R1 (5500000, 400000, 100.3) from A 10 m north and B 10 m east (100 high), read at 0 and 90 degrees from
+        // 1.5 m to a 1.8 m target, as the screen stores it (the measured points at the known coordinates).
+        private static void StoreResection(IJobService jobs, JobPoco job)
+        {
+            var known = new[] { new PointPoco { Name = "A", North = 5500010, East = 400000, Elevation = 100 }, new PointPoco { Name = "B", North = 5500000, East = 400010, Elevation = 100 } };
+            SaveKnown(job, known);
+            var setup = jobs.GetStationSetup(job);
+            setup.StationSetupType = StationSetupType.Resection;
+            setup.station = new PointPoco { Name = "R1", North = 5500000, East = 400000, Elevation = 100.3 };
+            setup.Backsights.AddRange(known.Select((k, i) => new Backsight { BacksightPoint = k, BacksightPointMeasured = new PointPoco { Name = k.Name, North = k.North, East = k.East, Elevation = k.Elevation,
+                HA = 90 * i, VA = 90, SD = 10, HD = 10, InstrumentHeight = 1.5, TargetHeight = 1.8 }, BacksightHeight = 1.8 }));
+            setup.Backsight = setup.Backsights[1];
+            setup.BacksightAzimuth = 90;
+            Assert.Equal(ReturnCode.Configuration_Update_Sucessful, jobs.UpdateStationSetup(setup, job).Status);
+        }
+
         // SurveyManageActivity's station setup (not new) on a stored resection R1 from A and B, accepted unchanged and the
         // restart confirmed: by hand the setup stays R1's and its point, stored when it was computed, is not stored again
         // (no "Failed to save the point.").
         [Fact]
         public void StoredResection_ReopenedAndAccepted_KeepsItsStationWithoutSavingItsPointAgain() => OnTheStartedApp((main, jobs, job) =>
         {
-            var known = new[] { new PointPoco { Name = "A", North = 5500010, East = 400000, Elevation = 100 }, new PointPoco { Name = "B", North = 5500000, East = 400010, Elevation = 100 } };
-            SaveKnown(job, known);
-            var setup = jobs.GetStationSetup(job);
-            setup.StationSetupType = StationSetupType.Resection;
-            setup.station = new PointPoco { Name = "R1", North = 5500000, East = 400000, Elevation = 100 };
-            setup.Backsights.AddRange(known.Select((k, i) => new Backsight { BacksightPoint = k, BacksightPointMeasured = new PointPoco { Name = k.Name, HA = 90 * i, VA = 90, SD = 10 }, BacksightHeight = 1.8 }));
-            setup.Backsight = setup.Backsights[1];
-            setup.BacksightAzimuth = 90;
-            Assert.Equal(ReturnCode.Configuration_Update_Sucessful, jobs.UpdateStationSetup(setup, job).Status);
+            StoreResection(jobs, job);
             OpenStationSetup(main, false);
             StartProgram.Run("tap action_bar_button_accept");
             StartProgram.Run("tap btnOK");
@@ -154,6 +161,30 @@ namespace Tests
             Assert.DoesNotContain("Failed to save the point.", StartProgram.Describe());
             Assert.Equal(("R1", 5500000.0, 400000.0), (jobs.GetStationSetup(job).station.Name, jobs.GetStationSetup(job).station.North, jobs.GetStationSetup(job).station.East));
             Assert.DoesNotContain(StoredPoints(job), p => p.Name == "R1");
+        });
+
+        // Add setup point (SurveyManageActivity's station setup, not new) to the stored resection R1: C at azimuth 230 and the
+        // mock's distance d, read at 230, then Compute. By hand R1 stays at (5500000, 400000) with A, B and C as its backsights, and is stored as computed.
+        [Fact]
+        public void AddSetupPoint_ToAStoredResection_ComputesItFromThreeBacksights() => OnTheStartedApp((main, jobs, job) =>
+        {
+            StoreResection(jobs, job);
+            var survey = PlatBase.GetService<ITotalStationService>();
+            double d = Done(survey.MeasureAsync(new OpticalMeasureParam { MeasurementType = MeasurementType.AnglesAndDistance })).SD;
+            SaveKnown(job, new PointPoco { Name = "C", North = 5500000 + d * Math.Cos(230 * Math.PI / 180), East = 400000 + d * Math.Sin(230 * Math.PI / 180), Elevation = 100 });
+            OpenStationSetup(main, false);
+            Pick(2, 2);
+            Aim(survey, 230);
+            MeasureBothFaces(survey, 3);
+            StartProgram.Run("tap buttonStationSetupCalc");
+            StartProgram.Run("tap action_bar_button_accept");
+            StartProgram.Run("tap btnOK");
+            Assert.True(AndroidHost.RunUntil(() => !(AndroidHost.Current is App.Droid.Activities.StationSetupActivity), 5000), StartProgram.Describe());
+            var setup = jobs.GetStationSetup(job);
+            Assert.Equal(new[] { "A", "B", "C" }, setup.Backsights.Select(b => b.BacksightPoint.Name));
+            Assert.Equal(5500000, setup.station.North, 0.002);
+            Assert.Equal(400000, setup.station.East, 0.002);
+            Assert.Equal(setup.station.North, Assert.Single(StoredPoints(job), p => p.Name == "R1").North);
         });
     }
 }

@@ -35,7 +35,7 @@ namespace Tests
         private static System.Collections.Generic.List<PointPoco> StoredPoints(JobPoco job) => PlatBase.GetService<IDataService>().ListPointsOfDataLayer(
             PlatBase.GetService<IDataService>().GetDatasetIdBySourceType(FeatureSourceType.SurveyTotalStation, job.DataSetList), false, PlatBase.GetService<ICoordSysService>().GetCoordSys("UTM", "33 North"));
 
-        // SurveyManageActivity's new station setup.
+        // SurveyManageActivity's new station setup (not new: its add setup point).
         private static void OpenStationSetup(Activity main, bool isNew = true)
         {
             var open = new Android.Content.Intent(main, typeof(App.Droid.Activities.StationSetupActivity));
@@ -70,8 +70,8 @@ namespace Tests
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current.FindViewById<Android.Widget.ListView>(App.Droid.Resource.Id.lstViewStationSetupBacksights).Adapter.Count == count, 5000), StartProgram.Describe());
         }
 
-        // A station on the known point ST1 with a backsight to BS1 north-east of it (azimuth 45), read at 20 degrees.
-        // By hand the stored setup is on ST1, 1.5 m high, backsight BS1 at azimuth 45 read at 20 (orientation 25).
+        // A station on the known point ST1 with a backsight to BS1 north-west of it (azimuth 315), read at 20 degrees.
+        // By hand the stored setup is on ST1, 1.5 m high, backsight BS1 at azimuth 315 read at 20 (orientation 295).
         [Fact]
         public void KnownPointSetup_OnItsScreens_StoresStationHeightAndOrientation() => OnTheStartedApp((main, jobs, job) =>
         {
@@ -164,7 +164,8 @@ namespace Tests
         });
 
         // Add setup point (SurveyManageActivity's station setup, not new) to the stored resection R1: C at azimuth 230 and the
-        // mock's distance d, read at 230, then Compute. By hand R1 stays at (5500000, 400000) with A, B and C as its backsights, and is stored as computed.
+        // mock's distance d, read at 230, then Compute. By hand R1 stays at (5500000, 400000) with A, B and C as its
+        // backsights, and is stored as computed.
         [Fact]
         public void AddSetupPoint_ToAStoredResection_ComputesItFromThreeBacksights() => OnTheStartedApp((main, jobs, job) =>
         {

@@ -31,6 +31,18 @@ namespace Tests
             Assert.Equal(0.0002, Assert.Single(algorithm.CalcAngleOffsetBetweenRounds(359.9999, new List<double> { 0.0001 })), 9);
         }
 
+        // A shot 10 m at zenith 95 degrees, instrument 1.5 m and target 2 m high: by hand the mark lies 9.9619 m across and
+        // 1.3716 m below the instrument's axis, at zenith 97.84 degrees and 10.056 m slope (not an angle below 0 and a
+        // negative distance).
+        [Fact]
+        public void ShotBelowTheInstrument_KeepsAZenithAngleAbove90()
+        {
+            var algorithm = PlatBase.GetService<IOpticalAlgorithmService>();
+            double across = 10 * Math.Sin(95 * Math.PI / 180), below = -10 * Math.Cos(95 * Math.PI / 180) + 0.5;
+            Assert.Equal(90 + Math.Atan(below / across) * 180 / Math.PI, algorithm.CalcVaByInstrumentAndTargetHeight(95, 10, 1.5, 2), 9);
+            Assert.Equal(Math.Sqrt(across * across + below * below), algorithm.CalcSDByInstrumentAndTargetHeight(95, 10, 1.5, 2), 9);
+        }
+
         // A traverse station's rounds result (as TraverseActivity opens it) of two rounds on face 1, from ST1 with BS1
         // due north: the backsight read at 359.9997 then 0.0003, the foresight at 60.0001 then 59.9999; and the same
         // read with the circle 30 degrees on. By hand the averages are the backsight's and 60 degrees on, each with a

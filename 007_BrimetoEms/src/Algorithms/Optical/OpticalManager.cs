@@ -186,9 +186,8 @@ namespace Brimeto.Ems.Algorithms.Optical
         /// </summary>
         public static double CalcVaCorrectionByInstrumentAndTargetHeight(double va1, double sd2, double instrumentHeight, double targetHeight)
         {
-            // The denominator includes HI - HT. When it reaches zero the division gives ±∞ and
-            // Atan returns ±90°.
-            double va = Radian.ToDegree(Math.Atan(sd2 * Math.Sin(Degree.ToRadian(va1)) / (sd2 * Math.Cos(Degree.ToRadian(va1)) + instrumentHeight - targetHeight)));
+            // The vertical leg includes HI - HT; Atan2 keeps a target below the instrument above 90°.
+            double va = Radian.ToDegree(Math.Atan2(sd2 * Math.Sin(Degree.ToRadian(va1)), sd2 * Math.Cos(Degree.ToRadian(va1)) + instrumentHeight - targetHeight));
             return va;
         }
 

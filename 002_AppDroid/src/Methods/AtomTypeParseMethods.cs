@@ -161,11 +161,11 @@ namespace App.Droid.Methods
             if (null == type)
                 return AngleType.SDMS;
 
-            if (type == rscs.GetString(Resource.String.DegreesMinutesSeconds))
+            if (type == rscs.GetString(Resource.String.DegreesMinutesSeconds) || type == rscs.GetString(Resource.String.unit_dms))
                 return AngleType.DMS;
             else if (type == rscs.GetString(Resource.String.Angle_ZHUFEN))
                 return AngleType.ZHUFEN;
-            else if (type == rscs.GetString(Resource.String.Angle_Decimal))
+            else if (type == rscs.GetString(Resource.String.Angle_Decimal) || type == rscs.GetString(Resource.String.unit_deg))
                 return AngleType.Decimal;
             else if (type == rscs.GetString(Resource.String.Angle_Gon))
                 return AngleType.GRAD;

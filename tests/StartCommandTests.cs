@@ -9,7 +9,7 @@ using Xunit;
 /// <summary>The start command's ways of reaching what a finger reaches on a phone.</summary>
 public class StartCommandTests
 {
-    static void Use(Action<string> steps, string positions = null)
+    internal static void Use(Action<string> steps, string positions = null)
     {
         var home = Environment.GetEnvironmentVariable("HOME");
         var root = Path.Combine(Path.GetTempPath(), "startcmd-" + Guid.NewGuid().ToString("N"));

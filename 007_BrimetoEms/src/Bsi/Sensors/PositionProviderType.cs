@@ -49,7 +49,7 @@ namespace Brimeto.Ems.Bsi.Sensors
         Xamarin = TpsdkGnss,
         Instrument = TpsdkGnss,
         // GNSS with RTK corrections from an internet NTRIP caster, the source a control-point
-        // survey asks for.
-        RtkInternetNtrip = 4,
+        // survey asks for: the receiver's positions (no provider of its own reports them).
+        RtkInternetNtrip = TpsdkGnss,
     }
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using Android.App;
 using App.Services.Interface;
 using App.Services.Poco;
+using App.Services.Utils;
 using Brimeto.Ems;
 using Brimeto.Ems.Definition;
 using Start;
@@ -67,6 +68,20 @@ namespace Tests
             Assert.Equal(new[] { "C1", "C2", "C3" }, rows.Select(r => r[1]));
             var east = rows.Select(r => Metres(r[7])).ToList();
             Assert.All(east.Skip(1).Zip(east), e => Assert.InRange(e.First - e.Second, 5.47, 5.49));
+        }, Fixes(0.00002));
+
+        // Continuous by distance: the points kept as the distance is covered are stored with their
+        // fix's PDOP (0.75 from the phone's 3 m accuracy), as the first one is, not with 0.
+        [Fact]
+        public void ContinuousByDistance_StoresThePdopOfEachFix() => StartCommandTests.Use(_ =>
+        {
+            Run(Job.Concat(new[] { "pick gridView 2", "tap cvw_survey_manage_survey_continuous" }).Concat(GnssStakeoutRoadTests.Antenna).Concat(new[] {
+                "type survey_point_name_value C1", "type survey_continuous_distance 5", "tap survey_measure", "tap survey_point_code_value", "tap survey_point_code_value", "tap survey_measure" }));
+            var data = PlatBase.GetService<IDataService>();
+            var crs = PlatBase.GetService<ICoordSysService>().DefaultCrs;
+            var points = data.ListPointsOfJob(PlatBase.GetService<IJobService>().GetActiveJob(), false, crs, FeatureFlag.All, FeatureSourceType.All, 0, 100);
+            Assert.Equal(2, points.Count);
+            Assert.All(points, p => Assert.Equal(0.75, data.GetPoint(p.Id, crs, crs).PDOP, 6));
         }, Fixes(0.00002));
 
         // Control point: the survey menu offers it on the RTK-over-NTRIP source, the receiver's

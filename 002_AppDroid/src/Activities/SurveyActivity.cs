@@ -402,7 +402,7 @@ namespace App.Droid.Activities
                         // reading.
                         surveyOperationFragment.Elapsed += distance;
                         positionReportFragment.LastContinuousPoint = currPoint;
-                        surveyOperationFragment.GetPositionResult(currPoint, 0, 0, 0, false, false);                   
+                        surveyOperationFragment.GetPositionResult(currPoint);
                     }
                 }
                 catch (Exception exx)

@@ -111,12 +111,12 @@ namespace Tests
                 Assert.Equal(("K1", "Control point"), (row[1], row[6]));
                 // The mean of three of the fixes received (the mock's fixes lie kilometres apart, over
                 // which the mean of the latitudes and longitudes, stored, leaves the mean of the grid
-                // coordinates by a few millimetres).
+                // coordinates by up to decimetres; other epochs' means lie metres away).
                 List<PointPoco> taken;
                 lock (fixes) taken = fixes.ToList();
                 var means = from a in Enumerable.Range(0, taken.Count) from b in Enumerable.Range(a + 1, taken.Count - a - 1) from c in Enumerable.Range(b + 1, taken.Count - b - 1)
                             select new[] { taken[a], taken[b], taken[c] };
-                Assert.Contains(means, m => Math.Abs(m.Average(p => p.East) - Metres(row[7])) < 0.05 && Math.Abs(m.Average(p => p.North) - Metres(row[8])) < 0.05
+                Assert.Contains(means, m => Math.Abs(m.Average(p => p.East) - Metres(row[7])) < 1 && Math.Abs(m.Average(p => p.North) - Metres(row[8])) < 1
                     && Math.Abs(m.Average(p => p.Elevation) - Metres(row[9])) < 1e-3);
             }
             finally

@@ -395,14 +395,11 @@ namespace App.Services.Services
                     NEPoint np = RoadXYF.Calc_NE(ahe.endStation, ahe, 0, 90);
                     ae.EndCoordinate = new Coord2DType() { North = np.n, East = np.e };
                     ae.EndAzimuth = np.azimuth;
-                    // The arc angle is the absolute difference of the start and end azimuths, in
-                    // whatever angle unit Calc_NE returns. Azimuths that wrap across north are not
-                    // normalised.
-                    ae.Angle = Math.Abs(ae.StartAzimuth - ae.EndAzimuth);
+                    // The arc angle is the turn it makes, length over radius, in degrees.
+                    ae.Angle = ahe.length / ahe.startRadius * 180 / Math.PI;
                     ae.Radius = ahe.startRadius;
-                    // A direction value of -1 maps to Right and every other value maps to Left.
-                    // Import maps Right to Way2 (-1), so a round trip gives back the same direction.
-                    ae.Direction = (int)ahe.direction == -1 ? DirectionType.Right : DirectionType.Left;
+                    // -1 (counterclockwise) is Left and every other value Right (clockwise, +1).
+                    ae.Direction = (int)ahe.direction == -1 ? DirectionType.Left : DirectionType.Right;
                     ha.Elements.Add(ae);
                 }
                 else if (ahe.type == AlignmentHorizontalElementType.Transition)
@@ -420,7 +417,7 @@ namespace App.Services.Services
                     NEPoint np = RoadXYF.Calc_NE(ahe.endStation, ahe, 0, 90);
                     st.EndCoordinate = new Coord2DType() { North = np.n, East = np.e };
                     st.EndAzimuth = np.azimuth;
-                    st.Direction = (int)ahe.direction == -1 ? DirectionType.Right : DirectionType.Left;
+                    st.Direction = (int)ahe.direction == -1 ? DirectionType.Left : DirectionType.Right;
                     // An infinite radius is written as NaN. On import NaN becomes 0, which
                     // IsInfinity again treats as infinite.
                     st.StartRadius = this.IsInfinity(ahe.startRadius) ? double.NaN : ahe.startRadius;
@@ -806,9 +803,9 @@ namespace App.Services.Services
                     r = double.IsNaN(r) ? 0d : r;
                     element.startRadius = r;
                     element.endRadius = r;
-                    // Right maps to Way2 and everything else to Way1. This mirrors the export,
-                    // which maps -1 to Right.
-                    element.direction = ((ArcElement)he).Direction == DirectionType.Right ? LineDirection.Way2 : LineDirection.Way1;
+                    // Right maps to Right (clockwise, +1) and everything else to Left, as the
+                    // export writes them.
+                    element.direction = ((ArcElement)he).Direction == DirectionType.Right ? LineDirection.Right : LineDirection.Left;
                     element.length = ((ArcElement)he).Length;
                 }
                 else if (he.ElementType == HorizontalElementType.Spiral || he.ElementType == HorizontalElementType.SpiralCompound)
@@ -816,7 +813,7 @@ namespace App.Services.Services
                     element.type = AlignmentHorizontalElementType.Transition;
                     element.startRadius = double.IsNaN(((SpiralType)he).StartRadius) ? 0d : ((SpiralType)he).StartRadius;
                     element.endRadius = double.IsNaN(((SpiralType)he).EndRadius) ? 0d : ((SpiralType)he).EndRadius;
-                    element.direction = ((SpiralType)he).Direction == DirectionType.Right ? LineDirection.Way2 : LineDirection.Way1;
+                    element.direction = ((SpiralType)he).Direction == DirectionType.Right ? LineDirection.Right : LineDirection.Left;
                     element.length = ((SpiralType)he).Length;
                 }
 

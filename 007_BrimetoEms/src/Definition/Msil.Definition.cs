@@ -269,7 +269,7 @@ namespace Brimeto.Ems.Definition
         Normal = Line,
         Anticlockwise = Left,
         Clockwise = Right,
-        // The road's two ways: RoadService writes -1 as Right and reads Right back as Way2.
+        // The road's two ways, as RoadService writes and reads them.
         Way1 = Right,
         Way2 = Left,
         FORWARD = Right,

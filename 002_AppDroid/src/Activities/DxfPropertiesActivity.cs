@@ -90,7 +90,7 @@ namespace App.Droid.Activities
                 if (dxfPropertiesParam.type == OperationType.Edit)
                 {
                     this.actions = new List<CustomViewAction>() { new CustomViewAction(Resource.Id.action_accept, Accept) };
-                    this.actionViewList = BaseActionBarMethods.setActionBarCustomView(this, ActionBar, Resource.Drawable.actionbar_bg, actions);
+                    this.actionViewList = BaseActionBarMethods.setActionBarCustomView(this, ActionBar, Resource.Layout.action_bar_actions_accept, actions);
                 }
             }
 

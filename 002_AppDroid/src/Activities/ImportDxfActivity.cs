@@ -266,9 +266,9 @@ namespace App.Droid.Activities
                                                 jobPoco.DxfConfigurations.Add(dxfConfig);
                                                 PlateauService.jobService.Save(jobPoco);
 
-                                                // A nonzero CorrectCount shows a partial-failure
+                                                // A nonzero ErrorCount shows a partial-failure
                                                 // toast after the configuration is saved.
-                                                if (x.Result.CorrectCount > 0)
+                                                if (x.Result.ErrorCount > 0)
                                                     BasePopupMethods.ToastShow(this, Resource.String.platform_common_dxfPartFailed, ToastLength.Short);
 
                                                 if (importDxfParam.isNeedResult)

@@ -100,9 +100,9 @@ namespace App.Services.Roads
         /// <returns></returns>
         private static double Calc_OffsetDistance(NEPoint dst, NEPoint src)
         {
-            // Azimuths are rounded to 4 decimals so near-due-north or south lines use the east
-            // difference directly, avoiding division by a cosine near 0.
-            if (Math.Abs(Math.Round(src.azimuth, 4)) < double.Epsilon)
+            // Azimuths are rounded to 4 decimals (360 taken as 0) so near-due-north or south lines
+            // use the east difference directly, avoiding division by a cosine near 0.
+            if (Math.Abs(Math.Round(src.azimuth, 4) % 360) < double.Epsilon)
             {
                 return dst.e - src.e;
             }
@@ -124,7 +124,7 @@ namespace App.Services.Roads
         /// </summary>
         private static double GetNextStation(NEPoint dst, NEPoint src)
         {
-            double srcAzimuth = Math.Round(src.azimuth, 4);
+            double srcAzimuth = Math.Round(src.azimuth, 4) % 360;
 
             if (Math.Abs(srcAzimuth) < double.Epsilon)
             {
@@ -166,8 +166,7 @@ namespace App.Services.Roads
             {
                 return src.station + dst.n - src.n + (dst.e - src.e) * RoadUtil.mtan(src.azimuth);
             }
-            // Azimuth outside [0, 360) or exactly 360 falls through to NaN, which stops the
-            // iteration.
+            // A negative azimuth falls through to NaN, which stops the iteration.
             return Double.NaN;
         }
 

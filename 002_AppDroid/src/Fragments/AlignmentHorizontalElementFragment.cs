@@ -719,7 +719,7 @@ namespace App.Droid.Fragments
             // infinity is also what is stored.
             double startRadius1 = BaseValidateMethods.IsNullWhiteSpaceOrNaN(startRadius.DistanceText) ? Constants.infinity : ValueParseMethods.DoubleParse(startRadius.DistanceText);
             double endRadius1 = BaseValidateMethods.IsNullWhiteSpaceOrNaN(endRadius.DistanceText) ? Constants.infinity : ValueParseMethods.DoubleParse(endRadius.DistanceText);
-            LineDirection direction1 = AtomTypeParseMethods.GetLineDirection(context.Resources, SelectedDirectionItem);
+            LineDirection direction1 = SelectedElementType.Equals(GetString(Resource.String.atom_alignment_element_type_line)) ? LineDirection.Line : AtomTypeParseMethods.GetLineDirection(context.Resources, SelectedDirectionItem);
 
             if (editMode)
             {

@@ -1436,7 +1436,7 @@ namespace App.Droid.Activities
                 {
                     position.OffsetUp = -ValueParseMethods.DoubleParse(toUp.DistanceText);
                 }
-                position.SourceType = FeatureSourceType.Input;
+                position.SourceType = FeatureSourceType.StakeOut;
                 position.DataSetId = PlateauService.dataService.GetDatasetIdBySourceType(position.SourceType, jobPoco.DataSetList);
                 // The point is marked as measured-staked only when the instrument is ready.
                 position.PointCreationType = PlateauService.instrumentService.IsReady ? PointCreationType.MeasuredStakedPoint : PointCreationType.StakedPoint;

@@ -98,10 +98,10 @@ namespace App.Droid.Utils
                 {"PrismId", Resource.String.prism_id}
             };
 
-            // Keys come from SatelliteType.ToString(), so a lookup must use the member name text,
-            // not the numeric value, and renaming an enum member changes its key. Each value is a
-            // single-letter constellation prefix.
-            SatelliteAbbr = new Dictionary<string, string>
+            // Keys come from SatelliteType.ToString(), matched ignoring case (GPS, Gps and an
+            // upper-cased BEIDOU all find theirs), so a lookup must use the member name text, not
+            // the numeric value. Each value is a single-letter constellation prefix.
+            SatelliteAbbr = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
             {
                 {SatelliteType.GPS.ToString(),"G" },
                 {SatelliteType.GLONASS.ToString(),"R" },

@@ -109,14 +109,17 @@ namespace Tests
                 Assert.True(AndroidHost.RunUntil(() => StartProgram.Describe().Contains("survey_point_name_value: K2"), 20000), StartProgram.Describe());
                 var row = Assert.Single(Points());
                 Assert.Equal(("K1", "Control point"), (row[1], row[6]));
-                // The mean of three of the fixes received (the mock's fixes lie kilometres apart, over
-                // which the mean of the latitudes and longitudes, stored, leaves the mean of the grid
-                // coordinates by up to decimetres; other epochs' means lie metres away).
+                // The mean of three of the fixes received: their mean latitude and longitude, as the app
+                // stores them (the mock's fixes lie kilometres apart, over which the mean of their grid
+                // coordinates leaves that point by metres to tens of metres far from the central meridian).
                 List<PointPoco> taken;
                 lock (fixes) taken = fixes.ToList();
                 var means = from a in Enumerable.Range(0, taken.Count) from b in Enumerable.Range(a + 1, taken.Count - a - 1) from c in Enumerable.Range(b + 1, taken.Count - b - 1)
                             select new[] { taken[a], taken[b], taken[c] };
-                Assert.Contains(means, m => Math.Abs(m.Average(p => p.East) - Metres(row[7])) < 1 && Math.Abs(m.Average(p => p.North) - Metres(row[8])) < 1
+                var data = PlatBase.GetService<IDataService>();
+                var crs = PlatBase.GetService<ICoordSysService>().DefaultCrs;
+                var stored = data.GetPoint(data.ListPointsOfJob(PlatBase.GetService<IJobService>().GetActiveJob(), false, crs, FeatureFlag.All, FeatureSourceType.All, 0, 1)[0].Id, crs, crs);
+                Assert.Contains(means, m => Math.Abs(m.Average(p => p.Latitude) - stored.Latitude) < 1e-8 && Math.Abs(m.Average(p => p.Longitude) - stored.Longitude) < 1e-8
                     && Math.Abs(m.Average(p => p.Elevation) - Metres(row[9])) < 1e-3);
             }
             finally

@@ -237,12 +237,11 @@ namespace App.Droid.Activities
                         lastStationRow.Visibility = ViewStates.Visible;
                     }
 
-                    // Must run before GetCrs below, yet InitializeTraverse calls
-                    // CalcCombinedScaleFactor, which reads isGridCoor and crs. On this first pass
-                    // those fields still hold their defaults.
+                    // GetCrs runs first: InitializeTraverse calls CalcCombinedScaleFactor, which
+                    // reads isGridCoor and crs.
+                    crs = AtomMiscMethods.GetCrs(jobPoco, ref isGridCoor);
                     InitializeTraverse();
 
-                    crs = AtomMiscMethods.GetCrs(jobPoco, ref isGridCoor);
                     pointName.SetEditTextCursorEnd();
                 }
                 else

@@ -128,12 +128,8 @@ namespace App.Services.Interface
             ToFront = HoriDist * Math.Cos(angle);
 
             //Calculate the ToLeft
-            double tmpLeft = HoriDist * Math.Sin(angle);
-            // The sign of ToLeft follows whether tmpLeft and ToFront share a sign. When the target
-            // is behind (ToFront negative), the left and right sense is flipped.
-            ToLeft = (((tmpLeft >= 0 && ToFront >= 0) || (tmpLeft <= 0 && ToFront <= 0))
-                ? 1
-                : -1)*Math.Abs(tmpLeft);
+            // Positive is left of the direction walked, ahead of the user or behind.
+            ToLeft = HoriDist * Math.Sin(angle);
 
             //whether reached to the destination point
             Reached = HoriDist < HTolerance;

@@ -616,10 +616,10 @@ namespace App.Droid.CustomViews
                 PlateauService.cogoService.CalcDistanceAndAzimuth(lastPoint, currentPoint, out double distance, out double bearingAngle);
                 bearingAngle += RotateAngle;
                 // Within 1 unit of the target, or after a move under 0.2, the track bearing is too
-                // noisy, so the last good heading turns the compass.
+                // noisy, so the last good heading turns the compass and splits the distances.
                 if (dStakeout <= 1 || (dStakeout > 1 && d < 0.2))
                 {
-                    SetNavigation((float)lastAzimuthDegree, (float)bearingAngle);
+                    SetNavigation((float)lastAzimuthDegree, (float)lastAzimuthDegree);
                     return;
                 }
                 else

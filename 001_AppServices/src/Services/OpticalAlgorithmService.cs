@@ -231,7 +231,7 @@ namespace App.Services.Services
                 // The remainder of the closure error after the even split is spread one second at
                 // a time. For example, 7" over 3 angles rounds the remainder (1") to 1, so one
                 // angle gets an extra second.
-                int addition = (int)(Brimeto.Ems.Cross.Mathematic.MathTool.ModPositive(closureError, interiors.Count) + 0.5);
+                int addition = (int)(Math.Abs(closureError) % interiors.Count + 0.5);
                 List<TraverseAngleClosureErrSort> list = new List<TraverseAngleClosureErrSort>();
                 for (int i = 0; i < points.Count;i++ )
                 {
@@ -250,10 +250,8 @@ namespace App.Services.Services
                 // below and the remaining seconds are not applied.
                 for (int i = 0; i < addition; i++)
                 {
-                    // The sign of the leftover second follows the sign of the base correction.
-                    // When the base correction truncates to zero, the extra seconds are
-                    // subtracted.
-                    if(correctionSec > 0)
+                    // The leftover second, like the base correction, goes against the closure error.
+                    if(closureError < 0)
                     {
                         interiors[list[i].index] += 1.0 / 3600.0;
                     }

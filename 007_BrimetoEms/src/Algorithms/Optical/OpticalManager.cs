@@ -1742,9 +1742,7 @@ namespace Brimeto.Ems.Algorithms.Optical
                 var ir = 0.0;
                 if (left)
                 {
-                    // The azimuth is carried from start to end through all angles. The wrap is
-                    // applied before azimuthEnd is subtracted, so the result can be near ±360 when
-                    // azimuthEnd sits near the seam.
+                    // The azimuth is carried from start to end through all angles.
                     ir = MathTool.ModPositive(azimuthStart - (interiors.Count * 180.0) +
                         sumInteriors, 360.0) - azimuthEnd;
                 }
@@ -1754,7 +1752,8 @@ namespace Brimeto.Ems.Algorithms.Optical
                         sumInteriors, 360.0) - azimuthEnd;
                 }
 
-                return ir;
+                // Across the seam (carried 359.9975 against a known 0) the misclosure is the small angle, not near 360.
+                return Math.IEEERemainder(ir, 360.0);
             }
 
             public static List<double> CalcInteriorAfterCorrection(List<double> interiors,

@@ -334,7 +334,8 @@ namespace App.Droid.Activities
                 double foreAz = PlateauService.opticalAlgorithService.CalcAzimuthByTwoPoints(traversePoco.EndPoint, traversePoco.EndPointForesight);
                 double angleClosureError = PlateauService.opticalAlgorithService.CalcConnectingTraverseAngleClosureError(interiors, traversePoco.TurnAngleType == TurnAngleType.Left,
                     backAz, foreAz);
-                this.DoAngleClosureErrorCorrection(interiors, angleClosureError, false);
+                // Right angles turn the azimuth the other way, so they take the correction's other sign.
+                this.DoAngleClosureErrorCorrection(interiors, traversePoco.TurnAngleType == TurnAngleType.Left ? angleClosureError : -angleClosureError, false);
 
                 List<double> azimuths = CalcAzimuth(interiors);
                 List<double> dists = CalcDistances(isClosed: false);

@@ -19,9 +19,9 @@ namespace Tests
     {
         // The connecting traverse's result screen from its stored angles (at A, P1, P2, C) and legs: the angle closure
         // shown and the table's rows (name, east, north, angle).
-        private static (double closure, List<(string name, double east, double north, double angle)> rows) ConnectingResult(Activity main, IJobService jobs, TurnAngleType turn, double[] angles, double dNorth, double dEast)
+        private static (double closure, List<(string name, double east, double north, double angle)> rows) ConnectingResult(Activity main, IJobService jobs, TurnAngleType turn, double[] angles, double dNorth, double dEast, double scale = 1)
         {
-            PointPoco At(string name, double north, double east) => new PointPoco { Name = name, North = 5500000 + north, East = 400000 + east, HD = 100 };
+            PointPoco At(string name, double north, double east) => new PointPoco { Name = name, North = 5500000 + north, East = 400000 + east, HD = 100 / scale, CombineScaleFactor = scale };
             PointPoco a = At("A", 0, 0), b = At("B", -100, 0), p1 = At("P1", 0, 100), p2 = At("P2", 0, 200), c = At("C", 100, 200), d = At("D", 100 + dNorth, 200 + dEast);
             var traverse = new TraversePoco { Name = "TR1", TraverseType = TraverseType.Connecting, TurnAngleType = turn, StartPoint = a, StartPointBacksight = b, EndPoint = c, EndPointForesight = d };
             traverse.Points.AddRange(new[] { (a, b, p1), (p1, a, p2), (p2, p1, c), (c, p2, d) }.Select((p, i) => new TraversePoint { Station = p.Item1, Backsight = p.Item2, Foresight = p.Item3, Interior = angles[i] }));
@@ -68,6 +68,17 @@ namespace Tests
             var (closure, rows) = ConnectingResult(main, jobs, TurnAngleType.LeftAngle, new[] { 270, 179.9975, 90, 180 }, 50, 0);
             Assert.Equal(-0.0025, closure, 9);
             Assert.InRange(rows[1].north - 5500000, -0.002, 0.002);
+        });
+
+        // In a grid job the legs measured 100.040016 m (100 m on the grid at the foresights' combined scale factor 0.9996)
+        // and the angles without error: by hand the traverse closes on C (0.0000 m, not 0.0894 m from the ground lengths
+        // against the grid's ends) and P1 and P2 lie 100 and 200 m east of A.
+        [Fact]
+        public void ConnectingTraverseInAGridJob_ReducesItsLegsToTheGrid() => OnTheStartedApp((main, jobs, job) =>
+        {
+            var (_, rows) = ConnectingResult(main, jobs, TurnAngleType.LeftAngle, new double[] { 270, 180, 90, 270 }, 0, 50, 0.9996);
+            Assert.Contains("DistanceClosureErrorView: 0.0000m", StartProgram.Describe());
+            Assert.Equal(new[] { ("P1", 400100.0, 5500000.0), ("P2", 400200.0, 5500000.0) }, rows.Skip(1).Take(2).Select(r => (r.name, r.east, r.north)));
         });
 
         // Right angles (Traverse settings' "Direction": backsight to foresight anticlockwise) 90, 179.9975, 270, 90:

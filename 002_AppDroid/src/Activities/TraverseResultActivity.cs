@@ -338,7 +338,8 @@ namespace App.Droid.Activities
                 this.DoAngleClosureErrorCorrection(interiors, traversePoco.TurnAngleType == TurnAngleType.Left ? angleClosureError : -angleClosureError, false);
 
                 List<double> azimuths = CalcAzimuth(interiors);
-                List<double> dists = CalcDistances(isClosed: false);
+                // The legs are reduced by their foresights' combined scale factors to the grid the known ends lie on.
+                List<double> dists = CalcDistances(isClosed: false).Select((hd, i) => hd * traversePoco.Points[i].Foresight.CombineScaleFactor).ToList();
                 Tuple<List<double>, List<double>> deltaCoordinate = PlateauService.opticalAlgorithService.CalcTraverseDeltaCoordinate(dists, azimuths);
                 double distanceClosureError = PlateauService.opticalAlgorithService.CalcConnectingTravreseDistanceClosureError(deltaCoordinate.Item1, deltaCoordinate.Item2, traversePoco.Points[0].Station.North, traversePoco.Points[traversePoco.Points.Count - 1].Station.North, traversePoco.Points[0].Station.East, traversePoco.Points[traversePoco.Points.Count - 1].Station.East);
                 double distanceRelativeClosureError = PlateauService.opticalAlgorithService.CalcTraverseDistanceRelativeClosureError(dists, distanceClosureError);

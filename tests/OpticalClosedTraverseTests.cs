@@ -100,7 +100,7 @@ namespace Tests
         [Fact]
         public void ClosedTraverseInRightAngles_IsAdjustedAsInLeftOnes() => OnTheStartedApp((main, jobs, job) =>
         {
-            PointPoco At(string name, double north, double east) => new PointPoco { Name = name, North = 5500000 + north, East = 400000 + east, HD = 10 };
+            PointPoco At(string name, double north, double east) => new PointPoco { Name = name, North = 5500000 + north, East = 400000 + east, HD = 10, CombineScaleFactor = 1 };
             PointPoco st1 = At("ST1", 0, 0), bs1 = At("BS1", 100, 0), t1 = At("T1", 0, 10), t2 = At("T2", 5 * Math.Sqrt(3), 5);
             var traverse = new TraversePoco { Name = "TR1", TraverseType = TraverseType.ClosedTraverse, TurnAngleType = TurnAngleType.RightAngle, StartPoint = st1, StartPointBacksight = bs1 };
             traverse.Points.AddRange(new[] { (st1, bs1, t1, 270.0), (t1, st1, t2, 300.0), (t2, t1, st1, 300.0), (st1, t2, t1, 300.0) }
@@ -191,10 +191,10 @@ namespace Tests
                 StartProgram.Run("tap btn_end");
                 Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraverseResultActivity, 5000), StartProgram.Describe());
 
-                // By hand: the angles at T1, T2 and ST1 (closing) sum to 180 plus the closure; the legs are one length.
+                // By hand: the angles at T1, T2 and ST1 (closing) sum to 180 plus the closure; the legs are one length, reduced to the grid.
                 var measured = Assert.Single(jobs.ListTraverses(jobs.GetActiveJob(), false)).Points;
                 Assert.Equal(new[] { "ST1", "T1", "T2", "ST1" }, measured.Select(x => x.Station.Name));
-                double closure = measured.Skip(1).Sum(x => x.Interior) - 180, leg = measured.Take(3).Average(x => x.Foresight.HD);
+                double closure = measured.Skip(1).Sum(x => x.Interior) - 180, leg = measured.Take(3).Average(x => x.Foresight.HD * x.Foresight.CombineScaleFactor);
                 string Text(int id) => AndroidHost.Current.FindViewById<Android.Widget.TextView>(id).Text;
                 Assert.Equal(closure, double.Parse(Text(App.Droid.Resource.Id.AngleClosureErrorView).TrimEnd('°'), System.Globalization.CultureInfo.InvariantCulture), 1e-9);
                 Assert.InRange(closure, 0.0005, 0.0045);

@@ -338,8 +338,7 @@ namespace App.Droid.Activities
                 this.DoAngleClosureErrorCorrection(interiors, traversePoco.TurnAngleType == TurnAngleType.Left ? angleClosureError : -angleClosureError, false);
 
                 List<double> azimuths = CalcAzimuth(interiors);
-                // The legs are reduced by their foresights' combined scale factors to the grid the known ends lie on.
-                List<double> dists = CalcDistances(isClosed: false).Select((hd, i) => hd * traversePoco.Points[i].Foresight.CombineScaleFactor).ToList();
+                List<double> dists = CalcDistances(isClosed: false);
                 Tuple<List<double>, List<double>> deltaCoordinate = PlateauService.opticalAlgorithService.CalcTraverseDeltaCoordinate(dists, azimuths);
                 double distanceClosureError = PlateauService.opticalAlgorithService.CalcConnectingTravreseDistanceClosureError(deltaCoordinate.Item1, deltaCoordinate.Item2, traversePoco.Points[0].Station.North, traversePoco.Points[traversePoco.Points.Count - 1].Station.North, traversePoco.Points[0].Station.East, traversePoco.Points[traversePoco.Points.Count - 1].Station.East);
                 double distanceRelativeClosureError = PlateauService.opticalAlgorithService.CalcTraverseDistanceRelativeClosureError(dists, distanceClosureError);
@@ -593,10 +592,11 @@ namespace App.Droid.Activities
         {
             List<double> results = new List<double>();
             // Yields one horizontal distance per leg, Points.Count - 1 in all; isClosed does not
-            // change the count, and every station but the last needs a Foresight.
+            // change the count, and every station but the last needs a Foresight. Each leg is reduced
+            // by its foresight's combined scale factor to the grid the known points lie on.
             for (int i = 0; i < this.traversePoco.Points.Count - 1; i++)
             {
-                results.Add(this.traversePoco.Points[i].Foresight.HD);
+                results.Add(this.traversePoco.Points[i].Foresight.HD * this.traversePoco.Points[i].Foresight.CombineScaleFactor);
             }
 
             return results;

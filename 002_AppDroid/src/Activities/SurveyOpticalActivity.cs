@@ -654,9 +654,9 @@ namespace App.Droid.Activities
             if (SelectedOffsetSurveyTypeItem == Resources.GetString(Resource.String.string_point_offset_angle_north))
             {
                 // For the north variant the two sightings are expected to share a vertical angle,
-                // with a tolerance argument of 1. Outside that tolerance the user can still
+                // within 1 degree (AngleEqual takes radians). Outside that tolerance the user can still
                 // continue after a warning.
-                if (!MathTool.AngleEqual(position.VA, offsetRefPoint.VA, 1))
+                if (!MathTool.AngleEqual(UnitMethods.DegreeToRadian(position.VA), UnitMethods.DegreeToRadian(offsetRefPoint.VA), UnitMethods.DegreeToRadian(1)))
                 {
                     this.AlertConfirm(Resources.GetString(Resource.String.string_alert_title_warning), Resources.GetString(Resource.String.string_msg_pointoffset_vadifference).Replace(ConstValue.StringReplaceX, Math.Abs(position.VA - offsetRefPoint.VA).ToString("F" + Setting.systemSetting.DecimalCount.Angle)), () =>
                     {
@@ -668,10 +668,11 @@ namespace App.Droid.Activities
             }
             else if (SelectedOffsetSurveyTypeItem == Resources.GetString(Resource.String.string_point_offset_angle_east))
             {
-                // For the east variant the two sightings are expected to share a horizontal angle.
-                if (!MathTool.AngleEqual(position.HA, offsetRefPoint.HA, 1))
+                // For the east variant the two sightings are expected to share a horizontal angle
+                // (within 1 degree, across 0/360 too; the warning shows the angle between them).
+                if (!MathTool.AngleEqual(UnitMethods.DegreeToRadian(position.HA), UnitMethods.DegreeToRadian(offsetRefPoint.HA), UnitMethods.DegreeToRadian(1)))
                 {
-                    this.AlertConfirm(Resources.GetString(Resource.String.string_alert_title_warning), Resources.GetString(Resource.String.string_msg_pointoffset_hadifference).Replace(ConstValue.StringReplaceX, Math.Abs(position.HA - offsetRefPoint.HA).ToString("F" + Setting.systemSetting.DecimalCount.Angle)), () =>
+                    this.AlertConfirm(Resources.GetString(Resource.String.string_alert_title_warning), Resources.GetString(Resource.String.string_msg_pointoffset_hadifference).Replace(ConstValue.StringReplaceX, Math.Abs(Math.IEEERemainder(position.HA - offsetRefPoint.HA, 360)).ToString("F" + Setting.systemSetting.DecimalCount.Angle)), () =>
                     {
                         SurveySavePointOffsetHandler(position);
                         return true;

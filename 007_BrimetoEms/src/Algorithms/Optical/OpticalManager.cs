@@ -539,8 +539,8 @@ namespace Brimeto.Ems.Algorithms.Optical
                 Math.Cos(azRaidian);
             east = eastStation + horizontalDistance *
                 Math.Sin(azRaidian);
-            // tan(90° - zenith) is the slope, so the rise = hd × slope.
-            elevation = elevationStation + horizontalDistance *
+            // tan(90° - zenith) is the slope, so the rise = hd × slope, on the ground hd (not the grid one).
+            elevation = elevationStation + CalcHorizontalDistance(sdFirst, vaFirst) *
                 Math.Tan(Math.PI / 2 - Degree.ToRadian(vaSecond));
 
         }

@@ -1044,6 +1044,8 @@ namespace App.Droid.Activities
         {
             try
             {
+                // The station moves on (a new targetPoint) before OK; the residuals are against the one staked.
+                var staked = targetPoint;
                 string name = string.Empty;
                 if (param.isRoad)
                 {
@@ -1071,7 +1073,7 @@ namespace App.Droid.Activities
                         this.HideKeyboard(tableLayout.WindowToken);
                         position.Name = savePtName.Text.Trim();
                         position.Code = savePtCode.Text.Trim();
-                        DoSavePoint(position);
+                        DoSavePoint(position, staked);
                         return true;
                     }
                     catch (Exception e)
@@ -1096,7 +1098,7 @@ namespace App.Droid.Activities
         /// Fills in the survey metadata and saves the observed point to the active job. The trial
         /// point limit is checked first and returns silently when exceeded.
         /// </summary>
-        private void DoSavePoint(PointPoco position)
+        private void DoSavePoint(PointPoco position, PointPoco targetPoint)
         {
             try
             {

@@ -1169,6 +1169,8 @@ namespace App.Droid.Activities
         {
             try
             {
+                // The station moves on (a new targetPoint) before OK; the residuals are against the one staked.
+                var staked = targetPoint;
                 var currentPtName = string.Empty;
                 if (param.lineType == LineType.Line)
                 {
@@ -1198,7 +1200,7 @@ namespace App.Droid.Activities
                          position.Name = savePtName.Text.Trim();
                          position.Code = savePtCode.Text.Trim();
 
-                         DoSavePoint(position);
+                         DoSavePoint(position, staked);
                          return true;
                      }
                      catch (Exception e)
@@ -1227,7 +1229,7 @@ namespace App.Droid.Activities
         /// 1000.012 and design N 1000.000 give OffsetNorth 0.012) together with the station setup
         /// and target, then stores the point as a staked feature.
         /// </summary>
-        private void DoSavePoint(PointPoco position)
+        private void DoSavePoint(PointPoco position, PointPoco targetPoint)
         {
             try
             {

@@ -130,7 +130,7 @@ namespace App.Services.ImportExport
 
 		public void Dispose()
 		{
-			writer.Dispose();
+			writer?.Dispose();
 		}
 
 		/// <summary>
@@ -374,8 +374,6 @@ namespace App.Services.ImportExport
 			decimal temp = (System.Convert.ToDecimal(value,System.Globalization.CultureInfo.InvariantCulture) - d) * 60;
 			int m = (int) temp;
 			decimal s = (temp - m) * 60;
-			string mStr = d.ToString("D3", System.Globalization.CultureInfo.InvariantCulture);
-			string sStr = m.ToString("D2", System.Globalization.CultureInfo.InvariantCulture);
 			string t1 = "0:00.";
 			decimal t0 = decimal.One;
 			for (int i = 0; i < count - 4; i++)
@@ -385,10 +383,22 @@ namespace App.Services.ImportExport
 			}
 
 			t1 = "{" + t1 + "}";
-			// Seconds are rounded away from zero at count-4 decimals. If rounding gives 60, that
-			// value is written as it is.
-			string tmp1 = string.Format(System.Globalization.CultureInfo.InvariantCulture, t1,
-				System.Math.Round(s * t0, System.MidpointRounding.AwayFromZero) / t0);
+			// Seconds are rounded away from zero at count-4 decimals; 60 seconds carry into the
+			// minutes, and 60 minutes into the degrees.
+			decimal rs = System.Math.Round(s * t0, System.MidpointRounding.AwayFromZero) / t0;
+			if (System.Math.Abs(rs) >= 60)
+			{
+				m += System.Math.Sign(rs);
+				rs = 0;
+			}
+			if (System.Math.Abs(m) >= 60)
+			{
+				d += System.Math.Sign(m);
+				m = 0;
+			}
+			string mStr = d.ToString("D3", System.Globalization.CultureInfo.InvariantCulture);
+			string sStr = m.ToString("D2", System.Globalization.CultureInfo.InvariantCulture);
+			string tmp1 = string.Format(System.Globalization.CultureInfo.InvariantCulture, t1, rs);
 			int index = tmp1.IndexOf('.');
 			if (index >= 0)
 				tmp1 = (index > 0 ? tmp1.Substring(0, index) : string.Empty) + tmp1.Substring(index + 1);

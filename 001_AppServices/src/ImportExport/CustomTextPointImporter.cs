@@ -120,7 +120,7 @@ namespace App.Services.ImportExport
 
         public void Dispose()
         {
-            reader.Dispose();
+            reader?.Dispose();
             factory.Dispose();
         }
 

@@ -184,7 +184,7 @@ namespace App.Services.ImportExport
         /// <summary>
         /// For NorthEasting input X holds north and Y holds east, so they are swapped into DXF x =
         /// east and y = north. Latlong and ECEF input is projected only when a non-default CRS is
-        /// set; for the default id it falls through unconverted.
+        /// set; for the default id it is written unconverted, latitude as y and longitude as x.
         /// </summary>
         protected bool GetTransformedXYZFromCoordinate(DistanceType distanceType, Coordinate c, out double x, out double y, out double z)
         {
@@ -192,7 +192,7 @@ namespace App.Services.ImportExport
 
             x = double.NaN; y = double.NaN; z = double.NaN;
             //Khong can chuyen he qua day, chi can Coordinate type la duoc
-            if (c.CoordinateType == CoordinateType.NorthEasting)
+            if (c.CoordinateType == CoordinateType.NorthEasting || isWgs84)
             {
                 y = c.X;
                 x = c.Y;

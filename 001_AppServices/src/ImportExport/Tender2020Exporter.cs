@@ -82,7 +82,7 @@ namespace App.Services.ImportExport
 
 			var datetime = System.DateTime.Now;
 			writer.WriteLine(string.Format("Job Name :   {0}  Time Date {1} Time {2}", jobName,
-				datetime.ToString("MM/dd/yyyy"), datetime.ToString("HH:mm:ss")));
+				datetime.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture), datetime.ToString("HH:mm:ss", CultureInfo.InvariantCulture)));
 			WriteSection("EllipsoidRecord", crs.EllipsoidParameters(crs.Name));
 			WriteSection("ProjectionRecord", crs.ProjectionParameters(crs.Name, false));
 			WriteSection("LocalSite", crs.LocaleSiteParameters());
@@ -176,13 +176,13 @@ namespace App.Services.ImportExport
 			{
 				// ParseExact throws if the stamp is not exactly yyyyMMddHHmmss. Such a point
 				// aborts the export instead of leaving the cell empty.
-				start = System.DateTime.ParseExact(attributes["DateTime"], sourceFormat, CultureInfo.InvariantCulture).ToString(destFormat);
+				start = System.DateTime.ParseExact(attributes["DateTime"], sourceFormat, CultureInfo.InvariantCulture).ToString(destFormat, CultureInfo.InvariantCulture);
 			}
 
 			var stop = "";
 			if (attributes.ContainsKey("DateTimeEnd"))
 			{
-				stop = System.DateTime.ParseExact(attributes["DateTimeEnd"], sourceFormat, CultureInfo.InvariantCulture).ToString(destFormat);
+				stop = System.DateTime.ParseExact(attributes["DateTimeEnd"], sourceFormat, CultureInfo.InvariantCulture).ToString(destFormat, CultureInfo.InvariantCulture);
 			}
 
 			var antenna = "";

@@ -68,11 +68,15 @@ namespace App.Services.Poco
 		}
 
 		/// <summary>
-		/// The hash comes from the base object, not from Name and TypeCode.
+		/// The hash comes from Name and TypeCode, matching Equals.
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			unchecked
+			{
+				int hash = Name != null ? Name.GetHashCode() : 0;
+				return (hash * 397) ^ TypeCode;
+			}
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace App.Services.Poco
                 // Extension is expected to include its leading dot, as Path.GetExtension returns
                 // it, e.g. "a" + ".csv" gives "dir/a.csv". DirectoryName is null when built from a
                 // name alone.
-                return Path.Combine(DirectoryName, Name + Extension);
+                return Path.Combine(DirectoryName ?? string.Empty, Name + Extension);
             }
 
             set

@@ -180,7 +180,11 @@ namespace App.Services.Roads
             {
                 //首尾两点不做切线段计算
                 if (i == 0 || i == points.Count - 1)
+                {
+                    if (i > 0)
+                        points[i].distanceAzimuth = RoadUtil.CalcLineAzimuth(points[i - 1].point.North, points[i - 1].point.East, points[i].point.North, points[i].point.East);
                     continue;
+                }
 
                 double LS1 = points[i].LS1;
                 double LS2 = points[i].LS2;
@@ -212,7 +216,7 @@ namespace App.Services.Roads
 
                 // For zero deflection, sin(0) is 0 and T1 and T2 become infinite or NaN.
                 double T1 = (curveRadius + m) * RoadUtil.mtan(Math.Abs(Angle) / 2) + (n - m) / RoadUtil.msin(Math.Abs(Angle)) + m2;
-                double T2 = (curveRadius + n) * RoadUtil.mtan(Math.Abs(Angle) / 2) + (n - m) / RoadUtil.msin(Math.Abs(Angle)) + n2;
+                double T2 = (curveRadius + n) * RoadUtil.mtan(Math.Abs(Angle) / 2) + (m - n) / RoadUtil.msin(Math.Abs(Angle)) + n2;
                 // For a spiral of length LS, the circular arc shrinks by LS/2, so total length is
                 // R times the deflection in radians plus half the spiral lengths.
                 double L = curveRadius * Math.Abs(Angle) * Math.PI / 180 + (LS1 + LS2) / 2;

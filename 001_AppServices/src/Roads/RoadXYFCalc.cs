@@ -44,13 +44,13 @@ namespace App.Services.Roads
             double x2 = 0.3300094782;
             double R = element.startRadius;
             double R2 = element.endRadius;
-            if (Math.Abs(R) < double.Epsilon)
+            if (Math.Abs(R) < double.Epsilon || Double.IsNaN(R))
             {
                 // Replacing zero with a very large radius makes 1/R near 0 so straights share the
                 // same formula.
                 R = Constants.infinity;
             }
-            if (Math.Abs(R2) < double.Epsilon)
+            if (Math.Abs(R2) < double.Epsilon || Double.IsNaN(R2))
             {
                 R2 = Constants.infinity;
             }
@@ -295,8 +295,8 @@ namespace App.Services.Roads
             double station = beginStation;
             NEPoint first = new NEPoint();
             first.station = station;
-            first.n = elements[0].startPoint.North;
-            first.e = elements[0].startPoint.East;
+            first.n = elements[0].startPoint.North + offset * RoadUtil.mcos(offset_angle + elements[0].azimuth);
+            first.e = elements[0].startPoint.East + offset * RoadUtil.msin(offset_angle + elements[0].azimuth);
             first.azimuth = elements[0].azimuth;
             points.Add(first);
             station += interval;
@@ -330,13 +330,13 @@ namespace App.Services.Roads
             }
             foreach (AlignmentHorizontalElement t in elements)
             {
-                // An exact start-station match returns the element's start point without offset,
-                // unlike the interior branch.
+                // An exact start-station match returns the element's start point with the offset
+                // applied, like the interior branch.
                 if (station.IsDistanceEqual(t.startStation))
                 {
                     point.station = station;
-                    point.n = t.startPoint.North;
-                    point.e = t.startPoint.East;
+                    point.n = t.startPoint.North + offset * RoadUtil.mcos(offset_angle + t.azimuth);
+                    point.e = t.startPoint.East + offset * RoadUtil.msin(offset_angle + t.azimuth);
                     point.azimuth = t.azimuth;
                     break;
                 }

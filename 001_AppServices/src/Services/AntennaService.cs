@@ -84,7 +84,7 @@ namespace App.Services.Services
 
         public Task<AntennaPoco> FindAntennaInfoById(int id)
         {
-           // Runs the lookup on a worker task; it shares the unsynchronised antennaList cache with
+           // Runs the lookup on a worker task; it shares the lock-guarded antennaList cache with
            // the synchronous callers.
            return Task.Factory.StartNew<AntennaPoco>(() => {
               var antenna= FindAntennaById(id);
@@ -108,6 +108,8 @@ namespace App.Services.Services
         /// </summary>
         private IAntenna FindAntennaById(int id)
         {
+            lock (antennaList)
+            {
             var tmp = antennaList.Where(t => {
                 return t.Type == id;
 
@@ -131,6 +133,7 @@ namespace App.Services.Services
             else
             {
                 return tmp.ElementAt<IAntenna>(0);
+            }
             }
            
         }

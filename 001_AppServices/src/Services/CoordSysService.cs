@@ -227,8 +227,8 @@ namespace App.Services.Services
             }
 
             // Only predefined geofiles that the manager reports as absent are listed; an id of 0
-            // gives an empty list, and an id with no matching system is not guarded.
-            files.AddRange(crsManager.GetCrsById(crsId).PreDefinedGeofiles.Where(x => !crsManager.GeofileExists(x)));
+            // or an id with no matching system gives an empty list.
+            files.AddRange(crsManager.GetCrsById(crsId)?.PreDefinedGeofiles.Where(x => !crsManager.GeofileExists(x)) ?? Enumerable.Empty<string>());
             return files;
         }
 
@@ -247,7 +247,7 @@ namespace App.Services.Services
 
             // Same as the predefined-file check, but for geofiles referenced by the system's
             // customized definition.
-            files.AddRange(crsManager.GetCrsById(crsId).CustomizedGeofiles.Where(x => !crsManager.GeofileExists(x)));
+            files.AddRange(crsManager.GetCrsById(crsId)?.CustomizedGeofiles.Where(x => !crsManager.GeofileExists(x)) ?? Enumerable.Empty<string>());
             return files;
         }
 

@@ -838,15 +838,8 @@ namespace App.Services.Services
                 {
                     line.Points = new List<PointPoco>();
                 }
-                // The list is cleared even when the method then returns true at zero interval,
-                // which leaves the line with no points.
+                // The list is cleared before the start and end are added back.
                 line.Points.Clear();
-                // A zero interval counts as success with no vertices, so the geometry factory then
-                // receives nothing for this label.
-                if (Math.Abs(line.Interval) < Double.Epsilon)
-                {
-                    return true;
-                }
                 // Only East and North are used, so distance and azimuth are horizontal plan
                 // values, with East passed as the first coordinate.
                 var start = CogoManager.CreateXYZ(line.StartPosition.East, line.StartPosition.North);

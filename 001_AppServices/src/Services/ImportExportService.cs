@@ -984,7 +984,7 @@ namespace App.Services.Services
             // index. For example, instrument 0x10, atmosphere 0x11, station 0x12 gives
             // InstrumentID "00000010". A normal setup instead reuses the index cached on the
             // applied total station record, which may have been written for an earlier point.
-            node_attrs0.Add("InstrumentID", isResection ? (index - 2).ToString("x8", CultureInfo.InvariantCulture) : dataEnvironmentApplied.TotalStationRecord.Index.ToString("x8", CultureInfo.InvariantCulture));
+            node_attrs0.Add("InstrumentID", isResection ? (index - 2).ToString("x8", CultureInfo.InvariantCulture) : (dataEnvironmentApplied.TotalStationRecord?.Index.ToString("x8", CultureInfo.InvariantCulture) ?? string.Empty));
             // The atmosphere record is always written immediately before the station record, so
             // its ID is the current index minus one. Writing anything between the two calls would
             // make this reference point at the wrong node.
@@ -1214,7 +1214,7 @@ namespace App.Services.Services
                 node_attrs1.Add("Circle.EDMDistanceStandardError", string.Empty);
                 node_attrs1.Add("StationID", stationIndex.ToString("x8", CultureInfo.InvariantCulture));
                 node_attrs1.Add("BackBearingID", backbearingIndex.ToString("x8", CultureInfo.InvariantCulture));
-                node_attrs1.Add("TargetID", dataEnvironmentApplied.TargetRecord.Index.ToString("x8", CultureInfo.InvariantCulture));
+                node_attrs1.Add("TargetID", dataEnvironmentApplied.TargetRecord?.Index.ToString("x8", CultureInfo.InvariantCulture) ?? string.Empty);
                 jxl_attrs.Add(pointrecord4);
 
                 ++index;
@@ -1346,17 +1346,17 @@ namespace App.Services.Services
             pointRecordAttr.Add("Circle.HorizontalCircleStandardError", string.Empty);
             pointRecordAttr.Add("Circle.VerticalCircleStandardError", string.Empty);
             pointRecordAttr.Add("Circle.EDMDistanceStandardError", string.Empty);
-            // These references assume a station and target have already been applied earlier in
-            // the export. The point record does not write them itself.
-            pointRecordAttr.Add("StationID", dataEnvironmentApplied.StationRecord.Index.ToString("x8", CultureInfo.InvariantCulture));
-            pointRecordAttr.Add("BackBearingID", dataEnvironmentApplied.StationRecord.BackBearingIndex.ToString("x8", CultureInfo.InvariantCulture));
-            pointRecordAttr.Add("TargetID", dataEnvironmentApplied.TargetRecord.Index.ToString("x8", CultureInfo.InvariantCulture));
+            // These references use the station and target applied earlier in the export, and stay
+            // empty when none has been applied. The point record does not write them itself.
+            pointRecordAttr.Add("StationID", dataEnvironmentApplied.StationRecord?.Index.ToString("x8", CultureInfo.InvariantCulture) ?? string.Empty);
+            pointRecordAttr.Add("BackBearingID", dataEnvironmentApplied.StationRecord?.BackBearingIndex.ToString("x8", CultureInfo.InvariantCulture) ?? string.Empty);
+            pointRecordAttr.Add("TargetID", dataEnvironmentApplied.TargetRecord?.Index.ToString("x8", CultureInfo.InvariantCulture) ?? string.Empty);
 
             // The three angle-offset kinds share one layout: two raw observations that reference
             // the current target.
             if (creationType == PointCreationType.AngleOffset || creationType == PointCreationType.HorizontalAngleOffset || creationType == PointCreationType.VerticalAngleOffset)
             {
-                pointRecordAttr.Add("AngleOffset.TargetID", dataEnvironmentApplied.TargetRecord.Index.ToString("x8", CultureInfo.InvariantCulture));
+                pointRecordAttr.Add("AngleOffset.TargetID", dataEnvironmentApplied.TargetRecord?.Index.ToString("x8", CultureInfo.InvariantCulture) ?? string.Empty);
                 pointRecordAttr.Add("AngleOffset.FirstRawObservation.HorizontalCircle", GetValueFromDict(attrs, PointAttribute.FirstHA, ""));
                 pointRecordAttr.Add("AngleOffset.FirstRawObservation.VerticalCircle", GetValueFromDict(attrs, PointAttribute.FirstVA, ""));
                 pointRecordAttr.Add("AngleOffset.FirstRawObservation.EDMDistance", GetValueFromDict(attrs, PointAttribute.FirstSD, ""));
@@ -1374,7 +1374,7 @@ namespace App.Services.Services
             }
             else if (creationType == PointCreationType.DistanceOffset)
             {
-                pointRecordAttr.Add("DistanceOffset.TargetID", dataEnvironmentApplied.TargetRecord.Index.ToString("x8", CultureInfo.InvariantCulture));
+                pointRecordAttr.Add("DistanceOffset.TargetID", dataEnvironmentApplied.TargetRecord?.Index.ToString("x8", CultureInfo.InvariantCulture) ?? string.Empty);
                 pointRecordAttr.Add("DistanceOffset.RawObservation.HorizontalCircle", GetValueFromDict(attrs, PointAttribute.FirstHA, ""));
                 pointRecordAttr.Add("DistanceOffset.RawObservation.VerticalCircle", GetValueFromDict(attrs, PointAttribute.FirstVA, ""));
                 pointRecordAttr.Add("DistanceOffset.RawObservation.EDMDistance", GetValueFromDict(attrs, PointAttribute.FirstSD, ""));

@@ -356,9 +356,9 @@ namespace App.Services.Services
                 // restarts the driver.
                 if (driverCategory.Equals(category))
                     return true;
-                // The category is stored before the stop and start, so if StartDriver fails or
-                // throws, the next call with the same category returns true without retrying.
-                driverCategory = category;
+                // The category is forgotten while the old driver stops and stored only after the
+                // new one has started, so after a failed start any category is started again.
+                driverCategory = default(DriverCategory);
                 //if current series was none, reset the current driver
                 if (currentInstrumentSerie == InstrumentSeries.None)
                 {
@@ -386,10 +386,14 @@ namespace App.Services.Services
 
                 // Start the driver on the manager that matches the requested category, since
                 // TpsInternal is the only optical category.
+                bool started;
                 if (category == DriverCategory.TpsInternal)
-                    return (await opticalInstrumentManager.StartDriver(category, appName, appId)).IsSuccess();
+                    started = (await opticalInstrumentManager.StartDriver(category, appName, appId)).IsSuccess();
                 else
-                    return (await gnssInstrumentManager.StartDriver(category, appName, appId)).IsSuccess();
+                    started = (await gnssInstrumentManager.StartDriver(category, appName, appId)).IsSuccess();
+                if (started)
+                    driverCategory = category;
+                return started;
             }
             catch (Exception ex)
             {

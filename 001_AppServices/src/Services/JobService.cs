@@ -325,9 +325,9 @@ namespace App.Services.Services
                 var result = configManager.GetValuesNameLike(ConfigTags.TraversePattern.Replace(ConfigTags.ConfigReplace, job.Name));
                 if (result != null)
                 {
-                    // Select and Reverse are deferred, so each item is deserialized only when the
-                    // caller enumerates the result.
-                    IEnumerable<TraversePoco> retVal = result.Select(x => ServiceMethod.DeserialContent<TraversePoco>(x.Item2));
+                    // Each item is deserialized here, once, so a content error is caught and
+                    // logged below rather than when the caller enumerates the result.
+                    IEnumerable<TraversePoco> retVal = result.Select(x => ServiceMethod.DeserialContent<TraversePoco>(x.Item2)).ToList();
                     if (reverse) retVal = retVal.Reverse();
                     return retVal;
                 }

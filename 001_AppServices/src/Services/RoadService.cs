@@ -64,8 +64,8 @@ namespace App.Services.Services
         public IEnumerable<RoadPoco> ListRoad(bool reverse)
         {
             // Any exception from the store or from deserialising is logged and turned into null,
-            // so callers cannot tell a failure from an empty store. Deserialisation is deferred by
-            // Select, so a bad entry throws while the caller enumerates, outside this try block.
+            // so callers cannot tell a failure from an empty store. Every entry is deserialised
+            // here, once, so a bad entry is caught and logged too.
             try
             {
                 // The lookup uses the road prefix followed by the configured pattern, so only
@@ -73,13 +73,10 @@ namespace App.Services.Services
                 var roadList = this.configManager.GetValuesNameLike(ConfigTags.RoadConfigHead + ConfigTags.ConfigPattern);
                 if (roadList != null)
                 {
-                    // Item2 of each tuple holds the serialised content; the projection is lazy, so
-                    // every enumeration deserialises all entries again.
-                    var pocoenum = roadList.Select(x => ServiceMethod.DeserialContent<RoadPoco>(x.Item2));
+                    // Item2 of each tuple holds the serialised content.
+                    IEnumerable<RoadPoco> pocoenum = roadList.Select(x => ServiceMethod.DeserialContent<RoadPoco>(x.Item2)).ToList();
                     if (reverse)
                     {
-                        // Reverse buffers the whole sequence before it yields anything, so only
-                        // the first enumeration pays the deserialisation cost for that pass.
                         pocoenum = pocoenum.Reverse();
                     }
 
@@ -708,8 +705,8 @@ namespace App.Services.Services
                 return status;
             }
 
-            // Both sides are required when a template position exists: GetTranverseList fails if
-            // either side is missing.
+            // When a template position exists, a side it does not name is read as an empty
+            // cross-section list.
             status = GetTranverseList(tr, out poco.alignmentCrossSectionLefts, true);
             if (status != ImportRXLStatus.Ok)
             {
@@ -748,9 +745,9 @@ namespace App.Services.Services
                 poco.Name = rename;
             }
 
-            // The names are compared exactly and case-sensitively. ListRoad can return null, in
-            // which case this line throws; no catch block in this method handles it.
-            if (this.ListRoad(false).Where(t => t.Name.Equals(poco.Name)).ToList().Count > 0)
+            // The names are compared exactly and case-sensitively. A null from ListRoad is
+            // treated as no existing roads.
+            if ((this.ListRoad(false) ?? Enumerable.Empty<RoadPoco>()).Where(t => t.Name.Equals(poco.Name)).ToList().Count > 0)
             {
                 return ImportRXLStatus.Failed_AlreadyExist;
             }
@@ -965,7 +962,12 @@ namespace App.Services.Services
                 }
 
                 TemplateSideType tst = isLeft ? tr.TemplatePosition.ApplyTemplatesList[0].LeftSide : tr.TemplatePosition.ApplyTemplatesList[0].RightSide;
-                if (tst == null || string.IsNullOrWhiteSpace(tst.Name))
+                if (tst == null)
+                {
+                    return ImportRXLStatus.Ok;
+                }
+
+                if (string.IsNullOrWhiteSpace(tst.Name))
                 {
                     return ImportRXLStatus.Failed_ParseError;
                 }
@@ -1313,6 +1315,11 @@ namespace App.Services.Services
                         {
                             PointPoco pp = new PointPoco() { North = np.n, East = np.e, CoordinateType = CoordinateType.Grid };
                             nodePoints.Add(pp);
+                        }
+
+                        if (interval <= 0)
+                        {
+                            break;
                         }
 
                         station += interval;

@@ -52,6 +52,7 @@ namespace App.Services.Services
         {
             // Walks backwards so a stakeouter removed from the list during this pass does not make
             // the loop skip one or index past the end.
+            lock (sync_obj)
             for (int i = stakeouters.Count - 1; i > -1; i--)
             {
                 // Each reading goes to every active stakeouter. Step only reports progress, so the
@@ -258,9 +259,10 @@ namespace App.Services.Services
             Brimeto.Ems.Cogo.CogoManager.CalcDistanceAndAzimuth(Brimeto.Ems.Cogo.CogoManager.CreateXYZ(line.StartPosition.East, line.StartPosition.North, line.StartPosition.Elevation), Brimeto.Ems.Cogo.CogoManager.CreateXYZ(minPoint.East, minPoint.North, minPoint.Elevation), out distance, out azimuth, out correctedAzi, out elevationDiff, out angleToTarget);
             // If the foot lies along the line's own direction, the azimuths agree, within 10
             // degrees, and the station grows. If they differ (roughly 180 degrees apart), the foot
-            // lies behind the start and the distance is subtracted. The comparison does not wrap
+            // lies behind the start and the distance is subtracted. The comparison wraps
             // around 0 and 360.
-            if (Math.Abs(line.Azimuth.Value - correctedAzi.Value) < 10)
+            double aziDiff = Brimeto.Ems.Cross.Mathematic.MathTool.ModPositive(line.Azimuth.Value - correctedAzi.Value, 360);
+            if (aziDiff < 10 || aziDiff > 350)
             {
                 return line.StartStation + distance.Value;
             }

@@ -227,7 +227,7 @@ namespace App.Services.Services
                     newpos.East = position.East;
                     newpos.Elevation = position.Elevation;
                     //inv to wgs84 to dataManger or showing;
-                    trans(newpos, crs, singlePointOffset);
+                    trans?.Invoke(newpos, crs, singlePointOffset);
 
                     // get wgs84 lla;
 

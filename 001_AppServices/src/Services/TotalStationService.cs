@@ -251,16 +251,11 @@ namespace App.Services.Services
             return instrumentManager.GetIdleAngleAsync();
         }
 
-        /// <summary>
-        /// On both paths this returns a Task rather than an idle-angle value, and the not-ready
-        /// result is a Task&lt;double&gt; holding NaN. Callers see an object and must inspect its
-        /// runtime type.
-        /// </summary>
         public object StartGetIdleAngle()
         {
             if (!IsReady)
-                return Task.FromResult(double.NaN);
-            return instrumentManager.GetPressureAsync();
+                return null;
+            return instrumentManager.StartGetIdleAngle();
         }
         #endregion
 

@@ -693,7 +693,7 @@ namespace App.Services.Services
             {
                 // Each vertex must be "lon lat" separated by a single space; a point missing
                 // either part throws IndexOutOfRangeException.
-                var point = pointsLong_Lat_temp.Split(' ');
+                var point = pointsLong_Lat_temp.Trim().Split(' ');
                 points.Add(new PointPoco()
                 {
                     Longitude = point[0].Trim().DoubleParse(),

@@ -108,6 +108,7 @@ namespace Android.App
         public int BackStackEntryCount => backStack.Count;
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
         public Fragment FindFragmentByTag(string tag) => added.FirstOrDefault(f => f.Tag == tag);
+        public Fragment FindFragmentById(int id) => added.LastOrDefault(f => f.Id == id);
         public bool PopBackStackImmediate()
         {
             if (backStack.Count == 0) return false;

@@ -21,6 +21,7 @@ namespace App.Droid.Activities
             // duplicate it.
             if (bundle != null)
             {
+               fragment = FragmentManager.FindFragmentById(resId);
                return;
             }
 
@@ -50,6 +51,10 @@ namespace App.Droid.Activities
       protected void RemoveFragment()
       {
          // Removes the fragment from the last LoadFragment call.
+         if (fragment == null)
+         {
+            return;
+         }
          var transaction = FragmentManager.BeginTransaction();
          transaction.Remove(fragment);
          transaction.Commit();

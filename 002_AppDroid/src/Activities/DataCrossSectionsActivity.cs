@@ -141,19 +141,25 @@ namespace App.Droid.Activities
                                     //Remove Left Points
                                     foreach (var pointPoco in crossSections[e.Position].LeftPoints)
                                     {
-                                        PlateauService.dataService.DeleteGeometry(pointPoco.Id,
-                                            PlateauService.dataService.GetPoint(pointPoco.Id, null, null).DataSetId);
+                                        // A point gone already (an earlier try that failed) is skipped.
+                                        if (PlateauService.dataService.GetPoint(pointPoco.Id, null, null) is PointPoco point)
+                                            PlateauService.dataService.DeleteGeometry(pointPoco.Id, point.DataSetId);
                                     }
 
                                     //Remove Right Points
                                     foreach (var pointPoco in crossSections[e.Position].RightPoints)
                                     {
-                                        PlateauService.dataService.DeleteGeometry(pointPoco.Id,
-                                            PlateauService.dataService.GetPoint(pointPoco.Id, null, null).DataSetId);
+                                        if (PlateauService.dataService.GetPoint(pointPoco.Id, null, null) is PointPoco point)
+                                            PlateauService.dataService.DeleteGeometry(pointPoco.Id, point.DataSetId);
                                     }
                                 }).ContinueWith((t) =>
                                 {
                                     progressDelete.Dismiss();
+                                    if (t.IsFaulted)
+                                    {
+                                        Log.Logger<DataCrossSectionsActivity>(this).Error(t.Exception.ToString());
+                                        return;
+                                    }
 
                                     // Deleted by its object before RemoveAt, because the same
                                     // e.Position is used for both steps.

@@ -118,7 +118,7 @@ namespace App.Droid.Activities
 
             // Empty names and exact-match duplicates are ignored, so the comparison is
             // case-sensitive and spaces are kept.
-            if (codeName.Length > 0 && pointCodeList.Exists(x => x.Name == codeName) == false)
+            if (pointCodeTableAdapter != null && codeName.Length > 0 && pointCodeList.Exists(x => x.Name == codeName) == false)
             {
                 pointCodeList.Add(new PointCode { Name = codeName });
 

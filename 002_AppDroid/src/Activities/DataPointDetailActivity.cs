@@ -793,10 +793,9 @@ namespace App.Droid.Activities
                 }
                 else
                 {
-                    // Past the end of the cache, the next batch is fetched from currIndex. Because
-                    // the fetch starts at the current point's own offset, the new batch's first
-                    // item may repeat the point already shown.
-                    PlateauService.dataService.ListPointsOfJobAsync(pointParam.jobPoco, AtomMiscMethods.IsDataOrderDesending(), PlateauService.coordSysService.DefaultCrs, pointParam.flag, pointParam.sourceType, currIndex, 200, pointParam.solutionType).ContinueWith(x =>
+                    // Past the end of the cache, the next batch is fetched from the offset after
+                    // currIndex, so its first item is the point following the one shown.
+                    PlateauService.dataService.ListPointsOfJobAsync(pointParam.jobPoco, AtomMiscMethods.IsDataOrderDesending(), PlateauService.coordSysService.DefaultCrs, pointParam.flag, pointParam.sourceType, currIndex + 1, 200, pointParam.solutionType).ContinueWith(x =>
                     {
                         progress.Dismiss();
                         if (x.IsCompleted && x.Status == TaskStatus.RanToCompletion)
@@ -860,14 +859,18 @@ namespace App.Droid.Activities
         }
 
         /// <summary>
-        /// Restores only name, code and pole height. Coordinate edits that were typed in stay on
-        /// screen after cancelling.
+        /// Restores name, code and pole height, then redisplays the cached point so coordinate
+        /// edits are discarded from the screen.
         /// </summary>
         private void cancel_Click(object sender, EventArgs e)
         {
             pointName.Text = originPointName;
             pointCode.Text = originPointCode;
             antennaHeight.DistanceText = originAntennaHeight;
+            if (cursor >= 0 && cursor < Points.Count)
+            {
+                ShowPointInfo(Points[cursor]);
+            }
             QuitEditMode();
         }
 

@@ -219,6 +219,7 @@ namespace App.Droid.Activities
 				//Station
 				if (station != null)
 				{
+					layoutStation.Visibility = ViewStates.Visible;
 					pointNameStation.Text = station.Name;
 					// Invariant culture keeps the decimal point as '.', for example 1234.5 rather
 					// than "1234,5", so the custom views get a culture-independent number.
@@ -229,9 +230,14 @@ namespace App.Droid.Activities
 					vaStation.AngleText = station.VA.ToString(CultureInfo.InvariantCulture);
 					sdStation.DistanceText = station.SD.ToString(CultureInfo.InvariantCulture);
 				}
+				else
+				{
+					layoutStation.Visibility = ViewStates.Gone;
+				}
 				//Backsight
 				if (backsight != null)
 				{
+					layoutBacksight.Visibility = ViewStates.Visible;
 					pointNameBacksight.Text = backsight.Name;
 					northBacksight.DistanceText = backsight.North.ToString(CultureInfo.InvariantCulture);
 					eastBacksight.DistanceText = backsight.East.ToString(CultureInfo.InvariantCulture);
@@ -240,9 +246,14 @@ namespace App.Droid.Activities
 					vaBacksight.AngleText = backsight.VA.ToString(CultureInfo.InvariantCulture);
 					sdBacksight.DistanceText = backsight.SD.ToString(CultureInfo.InvariantCulture);
 				}
+				else
+				{
+					layoutBacksight.Visibility = ViewStates.Gone;
+				}
 				//Foresight
 				if (foresight != null)
 				{
+					layoutForesight.Visibility = ViewStates.Visible;
 					pointNameForesight.Text = foresight.Name;
 					northForesight.DistanceText = foresight.North.ToString(CultureInfo.InvariantCulture);
 					eastForesight.DistanceText = foresight.East.ToString(CultureInfo.InvariantCulture);
@@ -250,6 +261,10 @@ namespace App.Droid.Activities
 					haForesight.AngleText = foresight.HA.ToString(CultureInfo.InvariantCulture);
 					vaForesight.AngleText = foresight.VA.ToString(CultureInfo.InvariantCulture);
 					sdForesight.DistanceText = foresight.SD.ToString(CultureInfo.InvariantCulture);
+				}
+				else
+				{
+					layoutForesight.Visibility = ViewStates.Gone;
 				}
 
 				// The first leg disables previous, and the last leg disables next. A traverse with

@@ -186,7 +186,7 @@ namespace App.Droid.Activities
             add = BaseViewMethods.FindViewById<Button>(viewList, this, Resource.Id.define_point_add);
 
             //Edit
-            if (defineParam.type == OperationType.Edit)
+            if (defineParam != null && defineParam.type == OperationType.Edit)
             {
                 add.Text = Resources.GetString(Resource.String.atom_save);
                 // In edit mode the name cannot be changed. The save path also skips the name and
@@ -216,7 +216,7 @@ namespace App.Droid.Activities
                     // isGridCoor and crs are both passed to the coordinate transform on save. crs
                     // is only loaded when the job has a coordinate system or has no datum and no
                     // projection; otherwise it stays null.
-                    isGridCoor = AtomValidateMethods.IsCoordSysExist(activeJob.CoordSys);
+                    isGridCoor = activeJob != null && AtomValidateMethods.IsCoordSysExist(activeJob.CoordSys);
                     if(activeJob != null)
                     {
                         if (isGridCoor ||

@@ -184,7 +184,8 @@ namespace App.Droid.Activities
             Zip(path + "/", di.GetFiles(), str);
             // Device logs are only collected if the ssitemp folder exists; GetFiles throws when
             // diagnostics were never enabled.
-            Zip(path1 + "/", di1.GetFiles(), str1);
+            if (di1.Exists)
+                Zip(path1 + "/", di1.GetFiles(), str1);
             SendAttachments(new string[] { str, str1 });
 
         }

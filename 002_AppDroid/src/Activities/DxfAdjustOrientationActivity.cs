@@ -436,7 +436,7 @@ namespace App.Droid.Activities
         /// <summary>
         /// Every feature is converted, corrected and collected, then written in a single save at
         /// the end. If an exception is thrown during the loop, nothing is saved and the error is
-        /// only logged. Feature types other than the five handled here are skipped.
+        /// logged and rethrown. Feature types other than the five handled here are skipped.
         /// </summary>
         private void SaveGeometriesToAdjustLayer(int dxfLayerId, int adjustLayerId)
         {
@@ -527,6 +527,7 @@ namespace App.Droid.Activities
             catch (Exception ex)
             {
                 this.Logger().Error(ex.ToString());
+                throw;
             }
         }
 
@@ -548,7 +549,7 @@ namespace App.Droid.Activities
             PlateauService.cogoService.CalcDistanceAndAzimuth(dxfAdjustOrientationParam.dxfConfiguration.pointAdjust, targetPoint, out distance, out deltaElevation, out azimuth);
 
             //Calculate adjusted point
-            GeometryPointPoco startPointAdjust = new GeometryPointPoco() { North = dxfAdjustOrientationParam.dxfConfiguration.pointAdjust.North + dxfAdjustOrientationParam.dxfConfiguration.northAdjust, East = dxfAdjustOrientationParam.dxfConfiguration.pointAdjust.East + dxfAdjustOrientationParam.dxfConfiguration.eastAdjust };
+            GeometryPointPoco startPointAdjust = new GeometryPointPoco() { North = dxfAdjustOrientationParam.dxfConfiguration.pointAdjust.North + dxfAdjustOrientationParam.dxfConfiguration.northAdjust, East = dxfAdjustOrientationParam.dxfConfiguration.pointAdjust.East + dxfAdjustOrientationParam.dxfConfiguration.eastAdjust, Elevation = dxfAdjustOrientationParam.dxfConfiguration.pointAdjust.Elevation };
             // The new point is built from the shifted pivot, which is the job coordinate of the
             // first pair.
             GeometryPointPoco pointNew = PlateauService.cogoService.CalcPoint(startPointAdjust, distance, deltaElevation, azimuth + dxfAdjustOrientationParam.dxfConfiguration.azimuthAdjust);

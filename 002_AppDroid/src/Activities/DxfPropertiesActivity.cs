@@ -464,9 +464,8 @@ namespace App.Droid.Activities
                     {
                         progressUpdate.Dismiss();
 
-                        // A fault inside UpdateGeometries is caught and logged there, so this
-                        // branch still reports success in that case. Only an exception escaping
-                        // the task reaches the error alert.
+                        // A fault inside UpdateGeometries is logged there and rethrown, so the
+                        // task faults and reaches the error alert instead of reporting success.
                         if (x.IsCompleted && x.Status == TaskStatus.RanToCompletion)
                         {
                             AcceptHandler();
@@ -592,6 +591,7 @@ namespace App.Droid.Activities
             catch (Exception ex)
             {
                 this.Logger().Error(ex.ToString());
+                throw;
             }
         }
 

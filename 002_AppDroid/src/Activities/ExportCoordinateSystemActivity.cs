@@ -119,10 +119,10 @@ namespace App.Droid.Activities
         {
             try
             {
-                // The cast runs before the null check, so a null Tag throws and the catch logs it
-                // instead of updating the selection; the guard skips reselecting the index the
+                // The null check runs before the cast, so an unset Tag still updates the
+                // selection; the guard skips reselecting the index the
                 // spinner already holds.
-                if ((int)(sender as Spinner).Tag != e.Position || (sender as Spinner).Tag == null)
+                if ((sender as Spinner).Tag == null || (int)(sender as Spinner).Tag != e.Position)
                 {
                     SelectedCoordinateSystemItem = CoordinateSystemItems[e.Position];
                 }
@@ -142,9 +142,9 @@ namespace App.Droid.Activities
                 param.typeActivity = this.GetType();
 
                 var intent = new Intent(this, typeof(ManageCoordSysActivity));
-                // ClearTop together with NewTask can finish activities stacked above an existing
+                // ClearTop can finish activities stacked above an existing
                 // ManageCoordSysActivity.
-                intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTop);
+                intent.SetFlags(ActivityFlags.ClearTop);
                 intent.PutExtra(ConstValue.NavToKey, JsonConvert.SerializeObject(param));
                 StartActivityForResult(intent, AtomRequestCode.export_coordinate_system_list);
             }

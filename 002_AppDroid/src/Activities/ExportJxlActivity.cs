@@ -160,9 +160,8 @@ namespace App.Droid.Activities
                                 // then is it made visible too.
                                 if (jxlExportInfo.CoordinateSystemType == CoordinateSystemType.BroadcastRtcm)
                                 {
-                                    // This path uses the chosen folder, while CopyRtdFile writes
-                                    // to the service's ExportDirectory. The two match only when
-                                    // the user kept that directory.
+                                    // This path uses the chosen folder, the same folder that
+                                    // CopyRtdFile writes to.
                                     this.FourceFileVisble(System.IO.Path.Combine(fileList.GetPath(), jxlExportInfo.RtdFileName));
                                 }
                             }
@@ -249,7 +248,7 @@ namespace App.Droid.Activities
         }
 
         /// <summary>
-        /// Copies the RTD file from the geodata directory into the export directory, overwriting
+        /// Copies the RTD file from the geodata directory into the chosen export folder, overwriting
         /// any existing copy. Errors are logged and reported as false, never thrown.
         /// </summary>
         private bool CopyRtdFile(string rtdFileName)
@@ -257,7 +256,7 @@ namespace App.Droid.Activities
             try
             {
                 var geodataDirPath = PlateauService.coordSysService.GeodataDirPath;
-                File.Copy(Path.Combine(geodataDirPath, rtdFileName), Path.Combine(PlateauService.importExportService.ExportDirectory, rtdFileName), true);
+                File.Copy(Path.Combine(geodataDirPath, rtdFileName), Path.Combine(fileList.GetPath(), rtdFileName), true);
                 return true;
             }
             catch (Exception ex)

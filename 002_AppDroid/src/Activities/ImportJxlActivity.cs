@@ -236,18 +236,29 @@ namespace App.Droid.Activities
         {
             // Only a transformable CRS is saved, under the job name plus "_Crs"; the rollback
             // paths delete by this same name.
-            if (crs.CanTransform)
+            try
             {
-                crs.Name = this.jobName.Text + "_Crs";
-                if (!PlateauService.coordSysService.SaveCoordSys(crs).IsSuccess())
+                if (crs.CanTransform)
+                {
+                    crs.Name = this.jobName.Text + "_Crs";
+                    if (!PlateauService.coordSysService.SaveCoordSys(crs).IsSuccess())
+                    {
+                        progress.Dismiss();
+                        BasePopupMethods.AlertOK(this, Resource.String.stringParseJxlDataFailed);
+                        return;
+                    }
+                }
+                await ImportJxlData(path, crs, dataLayerName);
+                progress.Dismiss();
+            }
+            catch (Exception ex)
+            {
+                if (progress.IsShowing)
                 {
                     progress.Dismiss();
-                    BasePopupMethods.AlertOK(this, Resource.String.stringParseJxlDataFailed);
-                    return;
                 }
+                Log.Logger<ImportJxlActivity>(this).Error(ex.ToString());
             }
-            await ImportJxlData(path, crs, dataLayerName);
-            progress.Dismiss();
         }
 
         private async Task<bool> ImportJxlData(string path, ICrs crs, string dataLayerName)
@@ -257,6 +268,7 @@ namespace App.Droid.Activities
             string crs_sysname = crs.SystemName;
             string crs_name = crs.Name;
             int crs_id = crs.Id;
+            bool crs_saved = crs.CanTransform;
 
             ImportJxlResult result = await PlateauService.importExportService.ImportJobXMLDataAsync(path, crs, PlateauService.coordSysService.DefaultCrs, dataLayerName);
             
@@ -268,7 +280,10 @@ namespace App.Droid.Activities
                 {
                     PlateauService.dataService.DeleteDataSet(result.dataSet.Id);
                 }
-                PlateauService.coordSysService.DeleteCoordSysByName(crs_name);
+                if (crs_saved)
+                {
+                    PlateauService.coordSysService.DeleteCoordSysByName(crs_name);
+                }
                 BasePopupMethods.AlertOK(this, Resource.String.stringParseJxlDataFailed);
                 return false;
             }
@@ -332,7 +347,10 @@ namespace App.Droid.Activities
                 {
                     PlateauService.dataService.DeleteDataSetWithFeatures(id);
                 }
-                PlateauService.coordSysService.DeleteCoordSysByName(crs_name);
+                if (crs_saved)
+                {
+                    PlateauService.coordSysService.DeleteCoordSysByName(crs_name);
+                }
 
                 BasePopupMethods.AlertOK(this, Resource.String.stringParseJxlDataFailed);
             }

@@ -444,6 +444,7 @@ namespace App.Droid.Activities
                 }
                 //Vars
                 var ctSource = new CancellationTokenSource();
+                importDataLayer = null;
                 // Grid jobs import into the job's own coordinate system id. Other jobs fall back
                 // to the default CRS id.
                 int jobCoordSysTransId = isGridCoord ? jobPoco.CoordSys.GetId(PlateauService.coordSysService) : PlateauService.coordSysService.DefaultCrs.Id;
@@ -567,7 +568,10 @@ namespace App.Droid.Activities
         {
             // Deletes the data set created for this import together with any features written to
             // it, then tells the user.
-            PlateauService.dataService.DeleteDataSetWithFeatures(importDataLayer.Id);
+            if (importDataLayer != null)
+            {
+                PlateauService.dataService.DeleteDataSetWithFeatures(importDataLayer.Id);
+            }
             BasePopupMethods.AlertOK(this, Resource.String.import_file_failed);
         }
 

@@ -223,7 +223,7 @@ namespace App.Droid.Activities
                 // Azimuth type: TableRow and Spinner
                 azimuthTypeRow = viewList.FindViewById<TableRow>(this, Resource.Id.azimuthTypeRow);
                 azimuthType = viewList.FindViewById<Spinner>(this, Resource.Id.azimuthType);
-                azimuthTypeAdatper = new ArrayAdapter<string>(this, Resource.Layout.simple_spinner_item, ShiftGridTypeItems);
+                azimuthTypeAdatper = new ArrayAdapter<string>(this, Resource.Layout.simple_spinner_item, AzimuthTypeItems);
                 azimuthTypeAdatper.SetDropDownViewResource(Resource.Layout.simple_spinner_dropdown_item);
                 azimuthType.Adapter = azimuthTypeAdatper;
 
@@ -231,7 +231,7 @@ namespace App.Droid.Activities
                 gridDirectionRow = viewList.FindViewById<TableRow>(this, Resource.Id.gridDirectionRow);
                 gridDirection = viewList.FindViewById<Spinner>(this, Resource.Id.gridDirection);
                 gridDirection.Enabled = false;
-                gridDirectionAdatper = new ArrayAdapter<string>(this, Resource.Layout.simple_spinner_item, ShiftGridTypeItems);
+                gridDirectionAdatper = new ArrayAdapter<string>(this, Resource.Layout.simple_spinner_item, GridDirectionItems);
                 gridDirectionAdatper.SetDropDownViewResource(Resource.Layout.simple_spinner_dropdown_item);
                 gridDirection.Adapter = gridDirectionAdatper;
 

@@ -131,8 +131,11 @@ namespace App.Droid.Activities
                         // sits one slot later, so index + 1 is removed. Example: active at 3 is
                         // copied to 0, the old copy shifts to 4, and RemoveAt(4) leaves one
                         // instance.
-                        jobPocos.Insert(0, jobPocos[index]);
-                        jobPocos.RemoveAt(index + 1);
+                        if (index < jobPocos.Count)
+                        {
+                            jobPocos.Insert(0, jobPocos[index]);
+                            jobPocos.RemoveAt(index + 1);
+                        }
                     }
 
                     foreach (var job_poco in jobPocos)

@@ -171,8 +171,8 @@ namespace App.Droid.Activities
             try
             {
                 measureRoundsSettings = PlateauService.surveyService.GetMeasureRoundsSettings();
-                // If no settings are stored, measureRoundsSettings stays null and OKHandler will
-                // throw on OK. Ok_Click logs that and the screen stays open.
+                // If no settings are stored, measureRoundsSettings stays null and OKHandler
+                // creates a new object from the values on screen.
                 if (measureRoundsSettings != null)
                 {
                     SelectedFaceOrderItem = AtomTypeParseMethods.GetFaceOrderMeasureRoundsString(Resources, measureRoundsSettings.FaceOrder);
@@ -265,6 +265,11 @@ namespace App.Droid.Activities
         /// </summary>
         protected virtual void OKHandler()
         {
+            if (measureRoundsSettings == null)
+            {
+                measureRoundsSettings = new MeasureRoundsSettings();
+            }
+
             // The selected text is mapped back to its enum by the same resource strings, so the
             // spinner text and the parse methods must stay matched.
             measureRoundsSettings.FaceOrder = AtomTypeParseMethods.GetFaceOrderMeasureRoundsType(Resources, SelectedFaceOrderItem);

@@ -106,8 +106,8 @@ namespace App.Droid.Activities
         }
 
         /// <summary>
-        /// If nothing is stored, opticalSurveySettings stays null. Ok_Click then throws inside its
-        /// try, logs the error and does not close.
+        /// If nothing is stored, opticalSurveySettings stays null. Ok_Click then creates new settings
+        /// before saving them.
         /// </summary>
         protected override void InitConfig()
         {
@@ -176,6 +176,10 @@ namespace App.Droid.Activities
         {
             try
             {
+                if (opticalSurveySettings == null)
+                {
+                    opticalSurveySettings = new Services.Utils.OpticalSurveySettings();
+                }
                 opticalSurveySettings.FaceOrder = AtomTypeParseMethods.GetFaceOrderSurveyType(Resources, SelectedFaceOrderItem);
                 opticalSurveySettings.StakeoutPerspective = AtomTypeParseMethods.GetStakeoutPerspectiveType(Resources, SelectedStakeoutPerspectiveItem);
 

@@ -74,6 +74,7 @@ namespace App.Droid.Activities
             {
                 fileTable.ItemLongClick -= FileTable_ItemLongClick;
             }
+            PlateauService.receiverService.OnDownloadFileProgress -= InstrumentService_OnDownloadFileProgress;
         }
 
         protected override void DestroyObjects()

@@ -125,7 +125,10 @@ namespace App.Droid.Activities
             }
             // Datas holds the same tuple objects as jobPoco.PointPairList, in the same order. The
             // delete action relies on this, because it removes the same position from both lists.
-            Datas.AddRange(jobPoco.PointPairList);
+            if (jobPoco != null)
+            {
+                Datas.AddRange(jobPoco.PointPairList);
+            }
             pointPairTableAdapter.NotifyDataSetChanged();
         }
         protected override void InitViews()

@@ -489,7 +489,7 @@ namespace App.Droid.Activities
         /// </summary>
         private void InitReceiver()
         {
-            ActionReceiver closeReceiver = new ActionReceiver(CloseHandler);
+            closeReceiver = new ActionReceiver(CloseHandler);
             IntentFilter closeIntentFilter = new IntentFilter(AtomBroadcastCode.CloseSiteCalibration);
             RegisterReceiver(closeReceiver, closeIntentFilter);
         }

@@ -539,6 +539,7 @@ namespace App.Droid.Activities
         }
         private void LoadLastSaved()
         {
+            if (jobPoco == null) { return; }
             //Get last saved stakeout line
             if (param.isRoad)
             {

@@ -424,6 +424,10 @@ namespace App.Droid.Activities
         {
             // Only the route kind that matches the current mode is restored. Setting the station
             // after LoadRoad or LoadAlignment overrides the start station they set.
+            if (jobPoco == null)
+            {
+                return;
+            }
             if (param.isRoad)
             {
                 if (jobPoco.LastStakeoutRoad.NamePoco != null)

@@ -872,7 +872,8 @@ namespace App.Droid.Activities
 
             // The last saved geometry is loaded after the handlers are attached. Setting the
             // station then fires Station_AfterTextChanged, which fills in the target coordinates.
-            this.LoadLastSaved();
+            if (jobPoco != null)
+                this.LoadLastSaved();
         }
 
         private void SelectFromList_Click(object sender, EventArgs e)
@@ -1095,7 +1096,11 @@ namespace App.Droid.Activities
             }
 
             GeometryPointPoco targetPoint = PlateauService.cogoService.CalcTransitionCoordinateByStation(transitionPoco, diff);
-            if (targetPoint == null) return targetPos;
+            if (targetPoint == null)
+            {
+                ClearStakeoutPointInfo();
+                return null;
+            }
             
             targetPos.East = targetPoint.East;
             targetPos.North = targetPoint.North;
@@ -1116,7 +1121,7 @@ namespace App.Droid.Activities
         private void define_Click(object sender, EventArgs e)
         {
             Intent intent = new Intent(this, typeof(DefineLineActivity));
-            intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTop);
+            intent.SetFlags(ActivityFlags.ClearTop);
             intent.PutExtra(ConstValue.NavToKey, JsonConvert.SerializeObject(new DefineLinesParam() { typeActivity = this.GetType(), lineType = param.lineType }));
             int requestCode = 0;
             if (param.lineType == LineType.Line)
@@ -1513,7 +1518,7 @@ namespace App.Droid.Activities
                 ActivityNavParam navParam = new ActivityNavParam();
                 navParam.typeActivity = this.GetType();
                 Intent intent = new Intent(this, typeof(StakeoutSettingsActivity));
-                intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTop);
+                intent.SetFlags(ActivityFlags.ClearTop);
                 intent.PutExtra(ConstValue.NavToKey, JsonConvert.SerializeObject(navParam));
                 this.StartActivityForResult(intent, AtomRequestCode.stakeout_line_settings);
             }

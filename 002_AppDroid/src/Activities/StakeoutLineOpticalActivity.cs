@@ -312,6 +312,8 @@ namespace App.Droid.Activities
 		/// </summary>
 		private void LoadLastSaved()
 		{
+			if (jobPoco == null)
+				return;
 			switch (param.lineType)
 			{
 				case LineType.Line:
@@ -658,10 +660,13 @@ namespace App.Droid.Activities
 			}
 
 			var result = PlateauService.cogoService.CalcTransitionCoordinateByStation(transitionPoco, sta);
-			// When no coordinate exists for the station an empty point is returned and targetPoint
-			// keeps its previous value.
+			// When no coordinate exists for the station the design coordinates are cleared and
+			// nothing is returned.
 			if (result == null)
-				return position;
+			{
+				ClearStakeoutPointInfo();
+				return null;
+			}
 			position.East = result.East;
 			position.North = result.North;
 
@@ -1428,17 +1433,17 @@ namespace App.Droid.Activities
 				{
 					jobPoco.LastTolerenceStakeout = tolerance.DistanceText;
 				}
-				if (param.lineType == LineType.Line && !string.IsNullOrWhiteSpace(linePoco.Name))
+				if (param.lineType == LineType.Line && !string.IsNullOrWhiteSpace(linePoco?.Name))
 				{
 					jobPoco.LastStakeoutLine.Id = linePoco.Id;
 					jobPoco.LastStakeoutLine.Station = station.Station;
 				}
-				else if (param.lineType == LineType.Arc && !string.IsNullOrWhiteSpace(arcPoco.Name))
+				else if (param.lineType == LineType.Arc && !string.IsNullOrWhiteSpace(arcPoco?.Name))
 				{
 					jobPoco.LastStakeoutArc.Id = arcPoco.Id;
 					jobPoco.LastStakeoutArc.Station = station.Station;
 				}
-				else if (param.lineType == LineType.Transition && !string.IsNullOrWhiteSpace(transitionPoco.Name))
+				else if (param.lineType == LineType.Transition && !string.IsNullOrWhiteSpace(transitionPoco?.Name))
 				{
 					jobPoco.LastStakeoutTransition.Id = transitionPoco.Id;
 					jobPoco.LastStakeoutTransition.Station = station.Station;

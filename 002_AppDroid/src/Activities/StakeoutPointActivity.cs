@@ -966,7 +966,7 @@ namespace App.Droid.Activities
                 ActivityNavParam navParam = new ActivityNavParam();
                 navParam.typeActivity = GetType();
                 Intent intent = new Intent(this, typeof(StakeoutSettingsActivity));
-                intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTop);
+                intent.SetFlags(ActivityFlags.ClearTop);
                 intent.PutExtra(ConstValue.NavToKey, JsonConvert.SerializeObject(navParam));
                 StartActivityForResult(intent, AtomRequestCode.stakeout_settings);
             }

@@ -345,9 +345,9 @@ namespace App.Droid.Activities
             SetResult(Result.Ok, intent);
             // The job is saved through Exit before the activity closes; the result intent carries
             // the measured point back to the activity type named in the survey parameters. If Exit
-            // shows the continuous-exit dialog, Close still runs here.
-            Exit();
-            Close();
+            // shows the continuous-exit dialog, the dialog's OK path closes the activity instead.
+            if (Exit())
+                Close();
         }
 
         private bool SurveyOperationFragment_OnIsPosReporting()

@@ -209,15 +209,18 @@ namespace App.Droid.Activities
         }
 
         /// <summary>
-        /// Opens the map centred on the last reported position. Errors are only logged, including
-        /// when positionReportFragment is null because the job is not a satellite job.
+        /// Opens the map centred on the last reported position when the job is a satellite job.
+        /// Errors are only logged.
         /// </summary>
         public void ShowMap(object sender, EventArgs e)
         {
             try
             {
                 var param = new MapParam();
-                param.centerPoint = positionReportFragment.LastPoint;
+                if (positionReportFragment != null)
+                {
+                    param.centerPoint = positionReportFragment.LastPoint;
+                }
                 param.operationType = MapOperationType.ViewAll;
                 Intent intent = new Intent(this, typeof(MapActivity));
                 intent.PutExtra(ConstValue.NavToKey, JsonConvert.SerializeObject(param));

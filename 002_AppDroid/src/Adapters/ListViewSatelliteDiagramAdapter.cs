@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using Android.Content;
 using Android.Views;
 using Android.Widget;
@@ -26,22 +27,23 @@ namespace App.Droid.Adapters
 
         /// <summary>
         /// Takes the first positive value in the order Snr1, Snr2, Snr5, and returns its text
-        /// through snrTxt. double.Parse uses the current culture and throws on null or text that is
-        /// not a number. In GetView that exception is caught and the row comes back as null.
+        /// through snrTxt. The texts are written with the invariant culture, so they are read with
+        /// it; null or text that is not a number counts as 0.
         /// </summary>
         private double GetSNR(SatelliteTableData data, out string snrTxt)
         {
-            double snr = double.Parse(data.Snr1);
+            double snr;
+            double.TryParse(data.Snr1, NumberStyles.Float, CultureInfo.InvariantCulture, out snr);
             snrTxt = data.Snr1;
             if (snr > 0)
                 return snr;
 
-            snr = double.Parse(data.Snr2);
+            double.TryParse(data.Snr2, NumberStyles.Float, CultureInfo.InvariantCulture, out snr);
             snrTxt = data.Snr2;
             if (snr > 0)
                 return snr;
 
-            snr = double.Parse(data.Snr5);
+            double.TryParse(data.Snr5, NumberStyles.Float, CultureInfo.InvariantCulture, out snr);
             snrTxt = data.Snr5;
             if (snr > 0)
                 return snr;

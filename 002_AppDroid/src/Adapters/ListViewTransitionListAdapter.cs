@@ -56,10 +56,12 @@ namespace App.Droid.Adapters
             holder.name.Text = ((NamePoco)datas[position]).Name;
             holder.type.Text = AtomTypeParseMethods.GetTransitionTypeString(context.Resources, ((GeometryTransitionPoco)datas[position]).TransitionType);
             holder.direction.Text = AtomTypeParseMethods.GetLineDirectionString(context.Resources, ((GeometryTransitionPoco)datas[position]).Direction);
-            // When StartPoint is null, the label is not cleared. A recycled row then keeps the
+            // When StartPoint is null, the label is cleared. A recycled row then does not keep the
             // start point name from an earlier item.
             if (datas[position].StartPoint != null)
                 holder.startPoint.Text = ((NamePoco)datas[position].StartPoint).Name;
+            else
+                holder.startPoint.Text = string.Empty;
             // The numbers are written with the invariant culture, which always uses '.' as the
             // decimal separator. The custom text views presumably format them for display.
             holder.azimuth.AngleText = ((GeometryTransitionPoco)datas[position]).Azimuth.ToString(CultureInfo.InvariantCulture);

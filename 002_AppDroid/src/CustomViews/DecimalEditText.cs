@@ -41,6 +41,7 @@ namespace App.Droid.CustomViews
             // shortened value.
             if (!ValueParseMethods.DoubleParse(formatText).Equals(inputValue))
             {
+                start = Math.Min(SelectionStart, formatText.Length);
                 Text = formatText;
                 SetSelection(start);
                 return;

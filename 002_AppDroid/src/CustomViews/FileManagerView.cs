@@ -127,6 +127,7 @@ namespace App.Droid.CustomViews
 
         private void list_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
+            var prevDir = CurrDir;
             try
             {
                 // Folders are opened; selecting a file only raises OnSelectPath.
@@ -143,6 +144,12 @@ namespace App.Droid.CustomViews
             catch (Exception ex)
             {
                 ex.ToString();
+                if (CurrDir != prevDir)
+                {
+                    CurrDir = prevDir;
+                    Refresh();
+                }
+                Toast.MakeText(context, ex.Message, ToastLength.Short).Show();
             }
         }
 
@@ -161,11 +168,12 @@ namespace App.Droid.CustomViews
             if (FileInfoType == FileInfoType.Folder)
                 OnSelectPath?.Invoke(directoryInfo);
 
-            fileSystemInfos.Clear();
-
             // Every mode except File lists directories only; File mode lists files and
             // directories.
-            fileSystemInfos.AddRange(FileInfoType != FileInfoType.File ? directoryInfo.GetFileSystemInfos().Where(x => BaseFileMethods.IsDirectory(x)) : directoryInfo.GetFileSystemInfos());
+            var entries = (FileInfoType != FileInfoType.File ? directoryInfo.GetFileSystemInfos().Where(x => BaseFileMethods.IsDirectory(x)) : directoryInfo.GetFileSystemInfos()).ToList();
+
+            fileSystemInfos.Clear();
+            fileSystemInfos.AddRange(entries);
 
             adapter.NotifyDataSetChanged();
         }

@@ -67,7 +67,9 @@ namespace App.Droid.CustomViews
                         // Every child is expected to be a wrapper layout with the button at index
                         // 0, as AddItem builds them.
                         LinearLayout layout = (LinearLayout)GetChildAt(i);
+                        ((Button)((ViewGroup)layout).GetChildAt(0)).Touch -= button_Touch;
                         ((Button)((ViewGroup)layout).GetChildAt(0)).Touch += button_Touch;
+                        layout.Drag -= layout_Drag;
                         layout.Drag += layout_Drag;
                     }
                 }
@@ -280,6 +282,7 @@ namespace App.Droid.CustomViews
         {
             if (readOnly)
             {
+                e.Handled = false;
                 return;
             }
 

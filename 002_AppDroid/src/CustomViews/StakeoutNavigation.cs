@@ -100,6 +100,7 @@ namespace App.Droid.CustomViews
             if (disposing)
             {
                 Compass2.PlatformStop();
+                Compass2.Changed -= this.Compass2_Changed;
                 if (renderTimer != null)
                 {
                     renderTimer.Stop();
@@ -563,12 +564,14 @@ namespace App.Droid.CustomViews
             lock (rotate_lock)
             {
                 if (raCompass != null) return;
-                // Changes under 5° are ignored to stop jitter; magnitudes are compared, so -10°
-                // and 10° count as equal.
-                if (Math.Abs(Math.Abs(currentCompassDegree) - Math.Abs(azimuthDegree)) < 5)
+                // Changes under 5° are ignored to stop jitter; the signed shortest angular
+                // difference is used, so the compass turns the short way across north.
+                var diff = ((azimuthDegree - currentCompassDegree) % 360 + 540) % 360 - 180;
+                if (Math.Abs(diff) < 5)
                 {
                     return;
                 }
+                azimuthDegree = currentCompassDegree + diff;
                 var fromDegree = -currentCompassDegree;
                 var toDegree = -azimuthDegree;
                 raCompass = new RotateAnimation(fromDegree, toDegree, Dimension.RelativeToSelf, 0.5f, Dimension.RelativeToSelf, 0.5f);

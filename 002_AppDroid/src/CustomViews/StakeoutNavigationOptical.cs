@@ -105,8 +105,13 @@ namespace App.Droid.CustomViews
 
         public void SetNavigation()
         {
-            // Plain east-north distance; this and both service calls read the points before the
-            // null check below, so all points must already be set.
+            if (TargetPoint == null || CurrentPoint == null)
+            {
+                return;
+            }
+
+            // Plain east-north distance; both service calls also read the station point, so it
+            // must already be set.
             double distance = Math.Sqrt(Math.Pow(TargetPoint.East - CurrentPoint.East, 2) + Math.Pow(TargetPoint.North - CurrentPoint.North, 2));
 
             // d is the azimuth from station to current position, f the reverse; adding RotateAngle

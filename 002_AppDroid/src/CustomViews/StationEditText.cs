@@ -168,13 +168,13 @@ namespace App.Droid.CustomViews
                        {
                            BaseMiscMethods.HideKeyboard(context, editText.WindowToken);
 
-                           // The entry is converted to meters, but the range check uses the value
-                           // in the display unit, so Min and Max are compared against the typed
+                           // The entry is converted to meters, and the range check uses the value
+                           // in meters, so Min and Max are compared against the converted
                            // number.
                            if (ValueParseMethods.DoubleTryParse(editText.RangeText, out double val) && !double.IsNaN(val))
                            {
                                var newStation = GetValueInMeter(val, unit);
-                               if (BaseValidateMethods.IsInRange(this.context, val, Min, Max))
+                               if (BaseValidateMethods.IsInRange(this.context, newStation, Min, Max))
                                {
                                    // OnFinishAction is raised only for an accepted value, and it
                                    // receives the clamped meters.

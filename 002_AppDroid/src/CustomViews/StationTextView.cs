@@ -119,20 +119,30 @@ namespace App.Droid.CustomViews
         {
             get
             {
-                if (unit == DistanceType.Meter)
+                try
                 {
-                    return StationFormatToDouble(StationWithoutUnit(distanceText, context.Resources.GetString(Resource.String.meter_str)))
-                        .ToString(CultureInfo.InvariantCulture);
+                    if (unit == DistanceType.Meter)
+                    {
+                        return StationFormatToDouble(StationWithoutUnit(distanceText, context.Resources.GetString(Resource.String.meter_str)))
+                            .ToString(CultureInfo.InvariantCulture);
+                    }
+                    else if (unit == DistanceType.Feet)
+                    {
+                        return UnitMethods.FeetToMeter(StationFormatToDouble(StationWithoutUnit(distanceText, context.Resources.GetString(Resource.String.feet_str)))).ToString(CultureInfo.InvariantCulture);
+                    }
+                    else if (unit == DistanceType.FeetUS)
+                    {
+                        return UnitMethods.FeetUSToMeter(StationFormatToDouble(StationWithoutUnit(distanceText, context.Resources.GetString(Resource.String.feet_us_str)))).ToString(CultureInfo.InvariantCulture);
+                    }
+                    return distanceText;
                 }
-                else if (unit == DistanceType.Feet)
+                catch (Exception ex)
                 {
-                    return UnitMethods.FeetToMeter(StationFormatToDouble(StationWithoutUnit(distanceText, context.Resources.GetString(Resource.String.feet_str)))).ToString(CultureInfo.InvariantCulture);
+                    // No value has been set, or the text is the empty format string: NaN, as Station
+                    // reads it.
+                    ex.ToString();
+                    return double.NaN.ToString(CultureInfo.InvariantCulture);
                 }
-                else if (unit == DistanceType.FeetUS)
-                {
-                    return UnitMethods.FeetUSToMeter(StationFormatToDouble(StationWithoutUnit(distanceText, context.Resources.GetString(Resource.String.feet_us_str)))).ToString(CultureInfo.InvariantCulture);
-                }
-                return distanceText;
             }
             set
             {

@@ -91,7 +91,10 @@ namespace App.Droid.CustomViews
                     }
                     // Only the symbol is present, so there is no number to range check.
                     if (emptyValue)
+                    {
+                        assignFromMem = false;
                         return;
+                    }
                     // Min and Max are held in Celsius, so the Fahrenheit branch converts them
                     // before comparing.
                     if (!BaseValidateMethods.IsInRange(context, BaseUnitMethods.UnitValueWithUnitToUnitValue(UnitSymbol.celsiusFormat, newValue, false), Min, Max,
@@ -116,7 +119,10 @@ namespace App.Droid.CustomViews
                         return;
                     }
                     if (emptyValue)
+                    {
+                        assignFromMem = false;
                         return;
+                    }
                     if (!BaseValidateMethods.IsInRange(context, BaseUnitMethods.UnitValueWithUnitToUnitValue(UnitSymbol.fahrenheitFormat, newValue, false),
                                                        UnitMethods.CelsiusToFahrenheit(Min), UnitMethods.CelsiusToFahrenheit(Max),
                                                        string.Empty, isMinClosed, isMaxClosed))

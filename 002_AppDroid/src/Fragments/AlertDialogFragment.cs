@@ -280,10 +280,13 @@ namespace App.Droid.Fragments
                 {
                     container.SetPadding(0, 0, 0, 0);
                 }
-                // CustomView is added to the container filling both directions. It is removed
-                // again before each dismiss so the same view can be handed to a later dialog.
+                // CustomView is added to the container filling both directions. Any earlier parent
+                // is dropped first so the same view can be handed to a later dialog.
                 if (CustomView != null)
+                {
+                    (CustomView.Parent as ViewGroup)?.RemoveView(CustomView);
                     container.AddView(CustomView, new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, LinearLayout.LayoutParams.MatchParent));
+                }
 
                 // The embedded screen goes into FragmentContainerId through the child manager. The
                 // IsAdded check skips a screen that is already attached, which avoids adding it

@@ -418,8 +418,7 @@ namespace App.Droid.Fragments
 
         bool MoveAction(int index, int offset)
         {
-            // A zero offset is treated as an error and shows a popup, which also covers an insert
-            // aimed at the current last position.
+            // A zero offset is treated as an error and shows a popup.
             if (index < 0 || offset == 0)
             {
                 BasePopupMethods.AlertOK(context, Resource.String.atom_move_up_down_error);
@@ -652,9 +651,10 @@ namespace App.Droid.Fragments
                 // An insert first appends the new element at the end and then moves it up to
                 // insertIndex. Example: with 5 elements after the append and insertIndex 1, the
                 // offset is -(5-1-1) = -3, which moves it from index 4 to index 1. When
-                // insertIndex already points at the last slot the offset is 0, and MoveAction
-                // rejects a zero offset.
-                if (!MoveAction(elements.Count - 1, -(elements.Count - 1 - insertIndex)))
+                // insertIndex already points at or past the last slot, no move is needed and the
+                // element stays at the end.
+                int insertOffset = -(elements.Count - 1 - insertIndex);
+                if (insertOffset < 0 && !MoveAction(elements.Count - 1, insertOffset))
                 {
                     return;
                 }

@@ -276,6 +276,9 @@ namespace App.Droid.Fragments
             editIndex = index;
             add.SetText(Resource.String.buttonTextSave);
             cancel.Visibility = ViewStates.Visible;
+            String elementType = TypeItems.FirstOrDefault(x => context.Resources.GetAlignmentVerticalElementType(x) == list[index].type);
+            if (elementType != null)
+                SelectedType = elementType;
             type.Enabled = false;
             // Loads the element into the inputs; the radius is shown even for grade and top, where
             // its row is hidden.

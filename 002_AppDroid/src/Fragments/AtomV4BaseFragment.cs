@@ -162,11 +162,14 @@ namespace App.Droid.Fragments
                 viewList.Clear();
                 if (view != null)
                     BaseDisposeMethods.DisposeView(view);
-                base.OnDestroy();
             }
             catch (Exception ex)
             {
                 Log.Logger<AtomV4BaseFragment>(this).Error(ex.ToString());
+            }
+            finally
+            {
+                base.OnDestroy();
             }
         }
     }

@@ -291,6 +291,7 @@ namespace App.Droid.Fragments
             MethodItems.CollectionViewAdd(methodAdapter, Resources.GetString(Resource.String.seven_par));
             MethodItems.CollectionViewAdd(methodAdapter, Resources.GetString(Resource.String.three_par));
             MethodItems.CollectionViewAdd(methodAdapter, Resources.GetString(Resource.String.datum_grid));
+            MethodItems.CollectionViewAdd(methodAdapter, Resources.GetString(Resource.String.no_par));
             // This resets the method selection on every field init. InitConfigDatum later
             // overrides it from the datum being edited.
             SelectedMethodItem = Resources.GetString(Resource.String.seven_par);

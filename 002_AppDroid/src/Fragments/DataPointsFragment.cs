@@ -140,9 +140,9 @@ namespace App.Droid.Fragments
 		{
 			try
 			{
-				// Clears rows from an earlier initialisation so a repeated InitConfig does not
-				// duplicate them.
-				CheckPoints.Clear();
+				// Clears rows and counters from an earlier initialisation so a repeated InitConfig
+				// does not duplicate them.
+				ReinitState();
 
 				if (pointsParam.viewPointsType == ViewPointsType.Default ||
 					pointsParam.viewPointsType == ViewPointsType.ViewFromStakeout ||
@@ -682,6 +682,7 @@ namespace App.Droid.Fragments
 				{
 					try
 					{
+						var removed = new List<int>();
 						Task.Factory.StartNew(() =>
 						{
 							// Runs backwards so RemoveAt(i) does not shift rows that are still to
@@ -694,10 +695,7 @@ namespace App.Droid.Fragments
 									// failed delete leaves its row in place.
 									if (PlateauService.dataService.DeleteGeometry(CheckPoints[i].point).Status.IsSuccess())
 									{
-										CheckPoints.RemoveAt(i);
-										points.RemoveAt(i);
-										pointsNumberTotal--;
-										pointsNumberListed--;
+										removed.Add(i);
 									}
 									// SetFooterText moves to the UI thread itself, so calling it
 									// from this worker is allowed.
@@ -706,6 +704,14 @@ namespace App.Droid.Fragments
 							}
 						}).ContinueWith(t =>
 						{
+							foreach (var index in removed)
+							{
+								CheckPoints.RemoveAt(index);
+								points.RemoveAt(index);
+								pointsNumberTotal--;
+								pointsNumberListed--;
+							}
+							SetFooterText();
 							progressDelete.Dismiss();
 							BackToSingle();
 						}, TaskScheduler.FromCurrentSynchronizationContext());

@@ -414,9 +414,9 @@ namespace App.Droid.Fragments
                 else if ( geoFeature.Geometry.Type == GeometryType.Arc ) { title = Resource.String.Arc; }
                 else if ( geoFeature.Geometry.Type == GeometryType.Transition ) { title = Resource.String.Transition; }
 
-                // A feature can be saved as a job point when it comes from the temporary snap
+                // A point feature can be saved as a job point when it comes from the temporary snap
                 // layer, or when it is a DXF feature picked in SelectGeometry mode.
-                bool isSave = ( ( null != dataSetSnapToLayer && geometryPoco.DataSetId == dataSetSnapToLayer.Id ) || ( mapParam.operationType == MapOperationType.SelectGeometry && null != dxfDataSetIds && dxfDataSetIds.Contains( geometryPoco.DataSetId ) ) );
+                bool isSave = geometryPoco is PointPoco && ( ( null != dataSetSnapToLayer && geometryPoco.DataSetId == dataSetSnapToLayer.Id ) || ( mapParam.operationType == MapOperationType.SelectGeometry && null != dxfDataSetIds && dxfDataSetIds.Contains( geometryPoco.DataSetId ) ) );
                 if ( isOperationManualSelect )
                 {
                     BasePopupMethods.AlertCustomView(

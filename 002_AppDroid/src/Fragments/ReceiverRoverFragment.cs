@@ -837,7 +837,7 @@ namespace App.Droid.Fragments
                     successStrId = Resource.String.Rtx_Connection_Stop;
                     failedStrId = Resource.String.Rtx_Connection_Stop_Failed;
                 }
-                else if (configPoco.CorrectionDataSourceType == CorrectionDataSourceType.TeriaSat)
+                else if (configPoco != null && configPoco.CorrectionDataSourceType == CorrectionDataSourceType.TeriaSat)
                 {
                     successStrId = Resource.String.TeriaSat_Connection_Stop;
                     failedStrId = Resource.String.TeriaSat_Connection_Stop_Failed;

@@ -194,12 +194,12 @@ namespace App.Droid.Methods
                                                  TaskScheduler.FromCurrentSynchronizationContext());
                                 }
                             }
-                            else if (progress != null && progress.IsShowing)
+                            else if (progress == null || progress.IsShowing)
                             {
-                                // Failure handling sits in an else-if on a visible dialog, so when
-                                // showDialog is false, or the dialog was already dismissed by
-                                // cancelling, the failed callback is not invoked from this branch.
-                                progress.Dismiss();
+                                // Failure handling is skipped only when the dialog was already
+                                // dismissed by cancelling, so the failed callback is not invoked
+                                // twice from this branch.
+                                if (progress != null) progress.Dismiss();
                                 // A cancelled download ends with UserCanceled, and the cancel
                                 // button has already told the caller, so only real failures raise
                                 // the error alert.

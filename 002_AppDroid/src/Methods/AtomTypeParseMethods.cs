@@ -487,7 +487,7 @@ namespace App.Droid.Methods
             else if (status == ImportRXLStatus.GnssPairAddedMissingLpropsAddonId)
                 return Resource.String.RXLStatus_GnssPairAddedMissingLpropsAddonId;
             else if (status == ImportRXLStatus.GnssPairCreated)
-                return Resource.String.RXLStatus_GnssPairAddedMissingRtkRefStationId;
+                return Resource.String.RXLStatus_Success;
             else if (status == ImportRXLStatus.GnssPairCreatedAlreadyExist)
                 return Resource.String.RXLStatus_GnssPairCreatedAlreadyExist;
             else if (status == ImportRXLStatus.HeightTypeAlreadyExist)

@@ -62,8 +62,8 @@ namespace Tests
                 "tap buttonCogoCalcPointSave", "type textview_pointNameValue C", "tap btnOK", "tap DownList", "tap SelectFromList",
             });
             var row = shown.Split('\n').Single(l => l.Contains(" | C | "));
-            Assert.Contains(" | Calculated | Not a control point | " + F(2000 + 50 * Math.Sin(Math.PI / 6), 4) + "m | "
-                + F(1000 + 50 * Math.Cos(Math.PI / 6), 4) + "m | 105.0000m", row);
+            Assert.Contains(" | Calculated | Not a control point | " + F(1000 + 50 * Math.Cos(Math.PI / 6), 4) + "m | "
+                + F(2000 + 50 * Math.Sin(Math.PI / 6), 4) + "m | 105.0000m", row);
         });
 
         // Job 14, distance-distance: 40 m from A and 30 m from B (50 m apart) meet at (E 2040, N 1000) and (E 2011.2,
@@ -79,9 +79,9 @@ namespace Tests
             });
             Assert.Contains("atom_cogoCalcPt_TargetPoint_Check [ ]", shown);
             Assert.Contains("atom_cogoCalcPt_TargetPoint_B_Check [ ]", shown);
-            Assert.Contains("atom_cogoCalcPt_TargetPoint_B_East_Value: 2011.2000m\n  atom_cogoCalcPt_TargetPoint_B_North_Value: 1038.4000m", shown);
+            Assert.Contains("atom_cogoCalcPt_TargetPoint_B_North_Value: 1038.4000m\n  atom_cogoCalcPt_TargetPoint_B_East_Value: 2011.2000m", shown);
             shown = Run(new[] { "tap atom_cogoCalcPt_TargetPoint_Text_Row", "tap buttonCogoCalcPointSave", "type textview_pointNameValue D", "tap btnOK", "tap DownList", "tap SelectFromList" });
-            Assert.Contains(" | Calculated | Not a control point | 2040.0000m | 1000.0000m | ", shown.Split('\n').Single(l => l.Contains(" | D | ")));
+            Assert.Contains(" | Calculated | Not a control point | 1000.0000m | 2040.0000m | ", shown.Split('\n').Single(l => l.Contains(" | D | ")));
         });
 
         // Settings: the angle spinner's "Degrees, minutes, seconds" is stored as DMS, the format the screens show, and the

@@ -66,7 +66,7 @@ namespace Tests
                 "tap survey_measure", "tap survey_point_code_value", "tap survey_point_code_value", "tap survey_point_code_value" }));
             var rows = Points();
             Assert.Equal(new[] { "C1", "C2", "C3" }, rows.Select(r => r[1]));
-            var east = rows.Select(r => Metres(r[7])).ToList();
+            var east = rows.Select(r => Metres(r[8])).ToList();
             Assert.All(east.Skip(1).Zip(east), e => Assert.InRange(e.First - e.Second, 5.47, 5.49));
         }, Fixes(0.00002));
 

@@ -59,7 +59,7 @@ namespace Tests
             StartInJob(new[] { "pick gridView 2", "tap cvw_survey_manage_survey_offset" }.Concat(Antenna).Concat(new[] { "type survey_point_name_value P1",
                 "type survey_offset_north_value 2m", "type survey_offset_east_value 1m", "type survey_offset_up_value 0.5m", "tap survey_measure",
                 "back", "back", "pick gridView 1", "tap manageDataRelLt", "pick listView 0" }).ToArray());
-            Assert.Contains("Measured | Not a control point | 513700.4873m | 5772181.4593m | 9.4000m", StartProgram.Describe());
+            Assert.Contains("Measured | Not a control point | 5772181.4593m | 513700.4873m | 9.4000m", StartProgram.Describe());
         }
 
         // GNSS survey (issue 20.8): the map icon opens the map, with the continuous-survey intervals
@@ -180,7 +180,7 @@ namespace Tests
             foreach (var c in new[] { "tap stakeout_endandsave_btn", "tap btnOK", "type et_ptal_name S1", "tap btnOK",
                 "back", "back", "pick gridView 1", "tap manageDataRelLt", "pick listView 0" })
                 StartProgram.Run(c);
-            Assert.Matches(@"\| S1 \|.*\| 513699\.4873m \| 5772179\.4593m \| 10\.7000m", StartProgram.Describe());
+            Assert.Matches(@"\| S1 \|.*\| 5772179\.4593m \| 513699\.4873m \| 10\.7000m", StartProgram.Describe());
         }
     }
 }

@@ -39,7 +39,7 @@ namespace Tests
             Run(JobAndImport(root));
             Run("pick spinnerUnitAngle 0", PickFile("dms.csv"), "tap buttonImport", "tap btnOK");
             var shown = Run("pick spinnerUnitAngle 1", PickFile("deg.csv"), "tap buttonImport", "tap btnOK", "back", "back", "back", "pick gridView 1", "tap manageDataRelLt", "pick listView 0");
-            // The rows: ..., east, north, elevation.
+            // The rows: ..., north, east, elevation.
             var rows = shown.Split('\n').Where(l => l.Contains(" | P1 | ") || l.Contains(" | P2 | ")).Select(l => l.Split(" | ").Skip(7).Take(3)).ToList();
             Assert.Equal(2, rows.Count);
             Assert.Equal(rows[0], rows[1]);

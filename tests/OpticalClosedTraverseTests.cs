@@ -69,7 +69,7 @@ namespace Tests
                     Assert.Equal(mean, Math.IEEERemainder(double.Parse(average.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), 360), 6);
                     Assert.InRange(double.Parse(average.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture), 0, 0.001);
                 }
-                Assert.Contains("1: T1 |  | Foresight | " + (400000 + 10 * Math.Sin(Math.PI / 3)).ToString("F4", System.Globalization.CultureInfo.InvariantCulture) + "m | 5500005.0000m", StartProgram.Describe());
+                Assert.Contains("1: T1 |  | Foresight | 5500005.0000m | " + (400000 + 10 * Math.Sin(Math.PI / 3)).ToString("F4", System.Globalization.CultureInfo.InvariantCulture) + "m", StartProgram.Describe());
                 AndroidHost.Current.Finish();
             }
         });
@@ -110,8 +110,8 @@ namespace Tests
             open.PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new TraverseParam { poco = traverse, typeActivity = typeof(App.Droid.Activities.TraversePointsActivity) }));
             main.StartActivity(open);
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraverseResultActivity, 5000), StartProgram.Describe());
-            Assert.Contains("1: T1 |  | 400010.0000m | 5500000.0000m", StartProgram.Describe());
-            Assert.Contains("2: T2 |  | 400005.0000m | 5500008.6603m", StartProgram.Describe());
+            Assert.Contains("1: T1 |  | 5500000.0000m | 400010.0000m", StartProgram.Describe());
+            Assert.Contains("2: T2 |  | 5500008.6603m | 400005.0000m", StartProgram.Describe());
         });
 
         // A closed traverse through the app's screens, behind the TPSDK check: Traverse > define new (closed: it closes on

@@ -32,7 +32,7 @@ namespace Tests
             Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraverseResultActivity, 5000), StartProgram.Describe());
             double Number(string text) => double.Parse(text, CultureInfo.InvariantCulture);
             var rows = System.Text.RegularExpressions.Regex.Matches(StartProgram.Describe(), @"\d+: (\w+) \|  \| ([0-9.]+)m \| ([0-9.]+)m \|[^|]*\|[^|]*\| ([0-9.E-]+)°")
-                .Select(m => (m.Groups[1].Value, Number(m.Groups[2].Value), Number(m.Groups[3].Value), Number(m.Groups[4].Value))).ToList();
+                .Select(m => (m.Groups[1].Value, Number(m.Groups[3].Value), Number(m.Groups[2].Value), Number(m.Groups[4].Value))).ToList();
             Assert.True(rows.Count == 4, StartProgram.Describe());
             return (Number(StartProgram.Describe().Split("AngleClosureErrorView: ")[1].Split('°')[0]), rows);
         }

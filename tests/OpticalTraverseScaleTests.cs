@@ -52,13 +52,13 @@ namespace Tests
             StartProgram.Run("type inputPointName T1");
             StartProgram.Run("tap measure");
             On(typeof(App.Droid.Activities.MeasureRoundsResultActivity));
-            // The rows' shown E, N, HA, VA and SD; by hand T1 lies 0.99970716 x SD sin(VA) from A, at azimuth 30 + HA(T1) - HA(BS).
+            // The rows' shown N, E, HA, VA and SD; by hand T1 lies 0.99970716 x SD sin(VA) from A, at azimuth 30 + HA(T1) - HA(BS).
             double[] Row(string row) => Array.ConvertAll(System.Text.RegularExpressions.Regex.Match(StartProgram.Describe(), row + @" \|  \| \w+ \| ([0-9.]+)m \| ([0-9.]+)m \| [0-9.]+m \| ([0-9.E-]+)° \| ([0-9.E-]+)° \| ([0-9.]+)m").Groups.Values.Skip(1).Select(g => g.Value).ToArray(),
                 v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture));
             double[] bs = Row("0: BS"), t1 = Row("1: T1");
             double reach = 0.99970716 * t1[4] * Math.Sin(t1[3] * Math.PI / 180), azimuth = (30 + t1[2] - bs[2]) * Math.PI / 180;
-            Assert.InRange(t1[0] - (400000 + reach * Math.Sin(azimuth)), -0.0005, 0.0005);
-            Assert.InRange(t1[1] - (5500000 + reach * Math.Cos(azimuth)), -0.0005, 0.0005);
+            Assert.InRange(t1[1] - (400000 + reach * Math.Sin(azimuth)), -0.0005, 0.0005);
+            Assert.InRange(t1[0] - (5500000 + reach * Math.Cos(azimuth)), -0.0005, 0.0005);
         });
     }
 }

@@ -87,10 +87,10 @@ public class StartCommandTests
             "tap button3", "type survey_point_name_value P1", "tap survey_measure", "type survey_point_name_value P2", "tap survey_measure",
             "back", "back", "pick gridView 1", "tap manageDataRelLt", "pick listView 0" })
             StartProgram.Run(c);
-        // The list's rows: name, time, ..., east, north, elevation.
+        // The list's rows: name, time, ..., north, east, elevation.
         var rows = StartProgram.Describe().Split('\n').Where(l => l.Contains(" | P1 | ") || l.Contains(" | P2 | ")).Select(l => l.Split(" | ")).ToList();
         Assert.Equal(2, rows.Count);
-        Assert.NotEqual(rows[0][7], rows[1][7]);
+        Assert.NotEqual(rows[0][8], rows[1][8]);
     }, string.Join("\n", Enumerable.Range(0, 60).Select(i => $"52.1,{3.2 + i * 0.0001:0.0000},10.7,3.0,2026-12-14T06:{i / 60:00}:{i % 60:00}Z")));
 
     /// <summary>A view whose id the code sets as a number (the coordinate system's projection parameters) is typed into by that number.</summary>

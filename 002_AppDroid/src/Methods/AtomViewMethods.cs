@@ -601,7 +601,7 @@ namespace App.Droid.Methods
                 // layout as it was inflated.
                 if (miscellaneous.GridCoordinateDisplayOrder == GridCoordinateDisplayOrder.NorthEast)
                 {
-                    SwapViews(viewGroupParent, viewNorth, viewEast);
+                    SwapViews(viewGroupParent, viewEast, viewNorth);
                 }
             }
             catch (Exception ex)

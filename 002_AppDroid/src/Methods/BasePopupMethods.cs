@@ -231,6 +231,7 @@ namespace App.Droid.Methods
                 }
 
                 dialog = new AlertDialog.Builder(context).Create();
+                var shownDialog = dialog;
                 dialog.SetView(v);
                 dialog.Show();
                 // The dialog is set non-cancelable by touch outside only after Show(). The user
@@ -249,7 +250,7 @@ namespace App.Droid.Methods
                         }
                     }
 
-                    dialog.Dismiss();
+                    shownDialog.Dismiss();
                 };
             }
             catch (Exception e)
@@ -485,6 +486,7 @@ namespace App.Droid.Methods
                 dialog.SetCanceledOnTouchOutside(cancelTouchOutside);
                 dialog.SetCancelable(cancelable);
                 dialog.CancelEvent += actionCancel;
+                dialog.CancelEvent += (sender, e) => container.RemoveView(customView);
                 dialog.Show();
 
                 btnOK.Click += (sender, e) =>

@@ -50,6 +50,16 @@ namespace App.Droid.Methods
             var mins = ((Convert.ToDecimal(value, CultureInfo.InvariantCulture) - deg)) * new decimal(60);
             int min = (int)mins;
             var sec = (mins - min) * new decimal(60);
+            if (Math.Abs(Math.Round(sec * 1000000000, MidpointRounding.AwayFromZero)) >= 60000000000m)
+            {
+                min += Math.Sign(sec);
+                sec = decimal.Zero;
+            }
+            if (Math.Abs(min) >= 60)
+            {
+                deg += Math.Sign(min);
+                min = 0;
+            }
 
             var degStr = deg.ToString("D3", CultureInfo.InvariantCulture);
             var minStr = min.ToString("D2", CultureInfo.InvariantCulture);
@@ -151,7 +161,7 @@ namespace App.Droid.Methods
         {
             // When the value is a percentage, it is multiplied by 100, which reverses the division
             // in the parse overloads. For example, 0.5 becomes "50%".
-            return (isPercent ? value * 100 : value) + unit;
+            return (isPercent ? value * 100 : value).ToString(CultureInfo.InvariantCulture) + unit;
         }
 
         /// <summary>
@@ -163,7 +173,7 @@ namespace App.Droid.Methods
         /// <returns></returns>
         public static string UnitValueToUnitValueWithUnit(this string unit, string value, bool isPercent = false)
         {
-            return (isPercent ? (ValueParseMethods.DoubleParse(value) * 100).ToString() : value) + unit;
+            return (isPercent ? (ValueParseMethods.DoubleParse(value) * 100).ToString(CultureInfo.InvariantCulture) : value) + unit;
         }
 
         /// <summary>
@@ -257,9 +267,13 @@ namespace App.Droid.Methods
             if (!positiveOnly)
             {
                 // A leading sign is allowed only when positiveOnly is false. When it is true the
-                // pattern is not anchored at the start, so "-5m" still matches, and DoubleTryParse
-                // then accepts it.
+                // pattern is anchored at the start and refuses a leading '-', which the '.' would
+                // otherwise take, so "-5m" does not match.
                 reg = @"^-?" + reg;
+            }
+            else
+            {
+                reg = "^(?!-)" + reg;
             }
             return new Regex(reg, RegexOptions.IgnoreCase).IsMatch(text);
         }

@@ -44,10 +44,10 @@ namespace Brimeto.Ems.Algorithms.Geodesy
             double latRatio = (boundingBox.Top - boundingBox.Bottom) / 360;
             double lonRatio = (boundingBox.Right - boundingBox.Left) / 360;
             if (boundingBox.Left > boundingBox.Right)
-                lonRatio = 1 - lonRatio;
+                lonRatio = 1 + lonRatio;
 
-            var height1 = Radius * (1 - Math.Cos(Degree.ToRadian(boundingBox.Top)));
-            var height2 = Radius * (1 - Math.Cos(Degree.ToRadian(boundingBox.Bottom)));
+            var height1 = Radius * (1 - Math.Sin(Degree.ToRadian(boundingBox.Top)));
+            var height2 = Radius * (1 - Math.Sin(Degree.ToRadian(boundingBox.Bottom)));
             var sr1 = 2 * Math.PI * Math.Sqrt(height1 * (2 * Radius - height1));
             var sr2 = 2 * Math.PI * Math.Sqrt(height2 * (2 * Radius - height2));
             var h1c = sr1 * lonRatio;
@@ -93,12 +93,14 @@ namespace Brimeto.Ems.Algorithms.Geodesy
 
         public virtual SquareMeter CalculateArea(EnvelopeLL boundingBox)
         {
-            var height1 = Radius * (1 - Math.Cos(Degree.ToRadian(boundingBox.Top)));
-            var height2 = Radius * (1 - Math.Cos(Degree.ToRadian(boundingBox.Bottom)));
+            var height1 = Radius * (1 + Math.Sin(Degree.ToRadian(boundingBox.Top)));
+            var height2 = Radius * (1 + Math.Sin(Degree.ToRadian(boundingBox.Bottom)));
             // Band area between the two latitudes from the difference of their cap heights, scaled
             // by the longitude fraction w.
             var h = 2 * Math.PI * Radius * (height1 - height2);
             var w = (boundingBox.Right - boundingBox.Left) / 360;
+            if (boundingBox.Left > boundingBox.Right)
+                w += 1;
             return (SquareMeter)(h * w);
         }
         #endregion
@@ -132,7 +134,7 @@ namespace Brimeto.Ems.Algorithms.Geodesy
             var M = Math.Sin(Degree.ToRadian(lat1)) * Math.Sin(Degree.ToRadian(lat2));
             var N = Math.Cos(Degree.ToRadian(lat1)) * Math.Cos(Degree.ToRadian(lat2)) * Math.Cos(Degree.ToRadian(London));
             // Spherical law of cosines: q is the cosine of the central angle.
-            var q = M + N;
+            var q = Math.Max(-1d, Math.Min(1d, M + N));
             // The central angle in degrees is multiplied by a fixed distance per degree, so the
             // result does not depend on any instance's Radius.
             return 111320.15648544901 * Radian.ToDegree(Math.Acos(q));
@@ -147,7 +149,7 @@ namespace Brimeto.Ems.Algorithms.Geodesy
             // d*cosθ = ▲x * 111319
             // ==> 当 θ = 0时，（纬度为0°，赤道上的点）d = ▲x * 111319.9 = 40075.04 * 1000；
             // ==> 当 θ = 90°时，（纬度为90°，北极和南极上的点），cosθ = 0，此时 d = 0；
-            double diffLon = DiffLongitude(lon1, lon2);
+            double diffLon = MathTool.ModPositive(DiffLongitude(lon1, lon2) + 180, 360) - 180;
             Coordinate.NormalizeLatitude(ref lat);
             // Uses the same fixed distance per degree as above. The absolute value makes the
             // result independent of argument order.

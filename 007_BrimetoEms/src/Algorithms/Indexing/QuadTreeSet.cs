@@ -6,8 +6,8 @@ using Brimeto.Ems.Base.Interfaces;
 namespace Brimeto.Ems.Algorithms.Indexing
 {
     /// <summary>
-    /// Set of boxes that must not overlap. Add checks a new box only against the boxes stored at
-    /// the node it is visiting, and refuses it on the first intersection.
+    /// Set of boxes that must not overlap. Add checks a new box against the boxes stored at
+    /// the node it is visiting and all of its subnodes, and refuses it on the first intersection.
     /// </summary>
     [Code(Developers.Peter)]
     class QuadTreeSet<TBox>
@@ -80,7 +80,7 @@ namespace Brimeto.Ems.Algorithms.Indexing
 
         public bool Add(TBox box)
         {
-            foreach (var item in m_contents)
+            foreach (var item in SubTreeContents)
             {
                 if (box.Intersects(item))
                     return false;

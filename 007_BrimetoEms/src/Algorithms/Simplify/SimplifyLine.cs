@@ -46,6 +46,10 @@ namespace Brimeto.Ems.Algorithms.Simplify
                 // while index 3 is still kept.
                 last--;
             }
+            if (!pointIndexesToKeep.Contains(last))
+            {
+                pointIndexesToKeep.Add(last);
+            }
 
             //开始简化
             SectionSimplify(x, y, first, last, tolerance, ref pointIndexesToKeep);

@@ -46,6 +46,11 @@ namespace Brimeto.Ems.Algorithms.Simplify
                 last--;
             }
 
+            if (!indexes.Contains(last))
+            {
+                indexes.Add(last);
+            }
+
             //开始简化
             SectionSimplify(x, y, first, last, distanceTolerance, ref indexes);
 

@@ -141,6 +141,11 @@ namespace Brimeto.Ems.Base {
     public double Right { get; private set; }
 
     /// <summary>
+    /// True once a coordinate has been taken into this box by ExpandToInclude.
+    /// </summary>
+    private bool _hasIncludedPoint;
+
+    /// <summary>
     /// Returns true if this box has an area of zero.
     /// </summary>
     public bool IsEmpty {
@@ -238,13 +243,14 @@ namespace Brimeto.Ems.Base {
     /// <param name="lon">Lon of the coordinate expanding this box</param>
     /// <param name="lat">Lat of the coordinate expanding this box</param>
     public void ExpandToInclude(double lon, double lat) {
-      if (IsEmpty) {
+      if (IsEmpty && !_hasIncludedPoint) {
         Debug.Assert(double.IsNaN(lon) == false && double.IsNaN(lat) == false);
 
         Left = lon;
         Right = lon;
         Bottom = lat;
         Top = lat;
+        _hasIncludedPoint = true;
         return;
       }
 

@@ -93,7 +93,8 @@ namespace Brimeto.Ems.Base {
 
     public static double NormalizeDegrees(this double degrees) {
       // Maps into [0, 360): 725 gives 5 and -30 gives 330. NaN passes through unchanged. The loops
-      // run once per 360 degrees, so cost grows with magnitude.
+      // run at most once after the remainder is taken; an infinite angle gives NaN.
+      degrees %= 360;
       while (degrees >= 360) {
         degrees -= 360;
       }

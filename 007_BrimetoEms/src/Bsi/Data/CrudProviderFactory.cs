@@ -23,8 +23,8 @@ namespace Brimeto.Ems.Bsi.Data
     class CrudProviderFactory : ICrudProviderFactory
     {
         /// <summary>
-        /// Keyed by parameter only, not by type: a second type requested for a cached path gets the
-        /// provider cached first.
+        /// Keyed by type and parameter: each type requested for a path gets its own cached
+        /// provider.
         /// </summary>
         private readonly Dictionary<string, ICrudProvider> _cruds;
         private readonly IEnumerable<ExportFactory<ICrudProvider, CrudProviderMetadata>> _crudProviderFactories;
@@ -67,10 +67,11 @@ namespace Brimeto.Ems.Bsi.Data
 
             lock (_syncObj)
             {
-                // return pre created crud for parameter
-                if (_cruds.ContainsKey(parameter))
+                // return pre created crud for type and parameter
+                var key = type.ToString() + "|" + parameter;
+                if (_cruds.ContainsKey(key))
                 {
-                    return _cruds[parameter];
+                    return _cruds[key];
                 }
 
                 // create new crud for parameter
@@ -91,7 +92,7 @@ namespace Brimeto.Ems.Bsi.Data
                     {
                         if (parameter == _defaultCrudPath)
                             CreateTables(crudProvider);
-                        _cruds.Add(parameter, crudProvider);
+                        _cruds.Add(key, crudProvider);
                     }
 
                     return crudProvider;

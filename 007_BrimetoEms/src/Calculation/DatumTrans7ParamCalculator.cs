@@ -80,7 +80,7 @@ namespace Brimeto.Ems.Calculation
 
         public bool CalculateTrans7Param(Coord[] p0, Coord[] pt)
         {
-            // Clear sets DK to 1, so a failed fit leaves the parameters in that state.
+            // Clear sets DK to 0, so a failed fit leaves the parameters in that state.
             this.Clear();
             if (p0 == null || pt == null)
             {
@@ -145,7 +145,7 @@ namespace Brimeto.Ems.Calculation
 
         private void Clear()
         {
-            this.Set7Param(0, 0, 0, 1, Radian.Zero, Radian.Zero, Radian.Zero);
+            this.Set7Param(0, 0, 0, 0, Radian.Zero, Radian.Zero, Radian.Zero);
 
         }
     }

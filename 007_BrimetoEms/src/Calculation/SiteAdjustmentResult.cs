@@ -52,14 +52,19 @@ namespace Brimeto.Ems.Calculation
                     }
 
                     double dSum = 0.0;
+                    int nInUse = 0;
                     for (int i = 0; i < Residuals.Count; i++)
                     {
+                        if (!Residuals[i].IsInUse)
+                        {
+                            continue;
+                        }
                         dSum += Math.Pow((double)Residuals[i].Residual, 2);
+                        nInUse++;
                     }
-                    // Records not in use hold 1.0E+308, and squaring that overflows to infinity,
-                    // so any such record makes the RMS infinite. With no records at all this
-                    // divides zero by zero and gives NaN.
-                    dSum /= (double)Residuals.Count;
+                    // Records not in use hold 1.0E+308 and are left out of the sum and the count.
+                    // With no records in use this divides zero by zero and gives NaN.
+                    dSum /= (double)nInUse;
 
                     return Math.Sqrt(dSum);
                 }

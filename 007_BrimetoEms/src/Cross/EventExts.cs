@@ -16,7 +16,7 @@ namespace Brimeto.Ems.Cross {
     public static void ClearEvent(this object obj, string eventName) {
       Delegate handler = null;
       // This works only for field-like events, where the backing field and the event share a name.
-      var field = obj.GetType().GetField(eventName);
+      var field = obj.GetType().GetField(eventName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
       var ev = obj.GetType().GetEvent(eventName);
       Requires.ValidState(field != null && ev != null, "Could not found the event");
 

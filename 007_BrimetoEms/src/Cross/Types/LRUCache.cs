@@ -81,14 +81,17 @@ namespace Brimeto.Ems.Cross.Types
 
         public void Purge()
         {
-            foreach (var node in list)
+            lock (locker)
             {
-                node.Dispose();
+                foreach (var node in list)
+                {
+                    node.Dispose();
+                }
+                this.dict.Clear();
+                this.revdict.Clear();
+                this.list.Clear();
+                this.currentSize = 0;
             }
-            this.dict.Clear();
-            this.revdict.Clear();
-            this.list.Clear();
-            this.currentSize = 0;
         }
 
         public TValue this[TKey key]
@@ -128,7 +131,7 @@ namespace Brimeto.Ems.Cross.Types
                         this.list.Remove(node);
                         this.list.AddFirst(node);
                         // The replaced value is disposed even though its key stays in the cache.
-                        if (node.Value != null)
+                        if (node.Value != null && node.Value != value)
                             node.Value.Dispose();
                         node.Value = value;
                         // Evicts older entries until the total fits, but never the entry just

@@ -29,10 +29,9 @@ namespace Brimeto.Ems.DomainModel.CoreX
     /// </summary>
     public SiteEntity()
     {
-      // The timestamp properties are named Utc but are filled with local time here, so code
-      // comparing them against UTC values must account for the offset.
-      CreatedUtc = DateTime.Now;
-      UpdatedUtc = DateTime.Now;
+      // The timestamp properties are named Utc and are filled with UTC time here.
+      CreatedUtc = DateTime.UtcNow;
+      UpdatedUtc = DateTime.UtcNow;
       // ZoneID is the auto-increment primary key; leaving it at zero lets the library assign the
       // next ID on insert.
       GroupID = 0;

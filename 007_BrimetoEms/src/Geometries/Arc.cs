@@ -97,12 +97,12 @@ namespace Brimeto.Ems.Geometries
         }
 
         // Returns the box in degrees. 111120 m is taken as one degree of latitude, so a 1111.2 m
-        // radius gives latDelta 0.01. The longitude half-width is multiplied by cos(latitude) and
-        // so shrinks toward the poles.
+        // radius gives latDelta 0.01. The longitude half-width is divided by cos(latitude) and
+        // so grows toward the poles.
         public override EnvelopeLL GetBoundingBox()
         {
             var latDelta = Radius / 111120;
-            var lonDelta = (Radius / 111120) * Math.Cos(Center.Latitude.ToRadian());
+            var lonDelta = (Radius / 111120) / Math.Cos(Center.Latitude.ToRadian());
             var rect = new EnvelopeLL(Center.Longitude - lonDelta, Center.Latitude - latDelta, Center.Longitude + lonDelta, Center.Latitude + latDelta);
             var leftHalfOfSquare = new EnvelopeLL(Center.Longitude - lonDelta, Center.Latitude-latDelta, Center.Longitude, Center.Latitude + latDelta);
             var bottomHalfOfSquare = new EnvelopeLL(Center.Longitude - lonDelta, Center.Latitude - latDelta, Center.Longitude + lonDelta, Center.Latitude);

@@ -205,7 +205,8 @@ namespace Brimeto.Ems.Geometries
 
             // If the shells are equal, check the count and compare the holes.
             return
-                Shell.Equals(other.Shell, options)
+                !IsEmpty && !other.IsEmpty
+                && Shell.Equals(other.Shell, options)
                 && Holes.Count == other.Holes.Count
                 && !Holes.Where((t, i) => !t.Equals(other.Holes[i], options)).Any();
         }

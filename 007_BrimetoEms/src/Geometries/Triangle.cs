@@ -54,9 +54,8 @@ namespace Brimeto.Ems.Geometries
         public Triangle(LinearRing shell, IEnumerable<LinearRing> holes)
             : base(shell, holes)
         {
-            // Throws only when the ring is neither closed nor of four coordinates; a closed ring
-            // of any length is accepted.
-            if (!shell.IsClosed && shell.Coordinates.Count != 4)
+            // Throws when the ring is not closed or does not consist of exactly four coordinates.
+            if (!shell.IsClosed || shell.Coordinates.Count != 4)
             {
                 throw new ArgumentException("The Coordinate Sequence is not valid for a triangle.");
             }

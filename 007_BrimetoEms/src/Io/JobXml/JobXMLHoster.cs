@@ -390,7 +390,7 @@ namespace Brimeto.Ems.Io.JobXml
                         // With no coordinate system the XYZ values stay 0 and WGS84 is written as
                         // zeros.
                         if (jobfile.Environment.CoordinateSystem != null && !jobfile.Environment.CoordinateSystem.Transform(CoordinateTypes.ReferenceGlobalXYZ, geometry.Coordinate.X, geometry.Coordinate.Y, h,
-                            CoordinateTypes.OrientatedNEE, out latitude, out longitude, out height))
+                            CoordinateTypes.ReferenceGlobalLLH, out latitude, out longitude, out height))
                         {
                             reductionElement.Add(PointRecordElement);
                             continue;
@@ -425,7 +425,7 @@ namespace Brimeto.Ems.Io.JobXml
                     if (jobfile.Environment.CoordinateSystem != null &&
                         (byte)jobfile.Environment.CoordinateSystemType == (byte)CoordinateType.Grid &&
                         jobfile.Environment.CoordinateSystem.Transform(
-                        CoordinateTypes.ReferenceGlobalLLH, geometry.Coordinate.X, geometry.Coordinate.Y, h,
+                        CoordinateTypes.ReferenceGlobalLLH, latitude, longitude, height,
                         CoordinateTypes.OrientatedNEE, out x11, out x2, out x3))
                     {
                         XElement GridElement = new XElement(XName.Get(JXLTag.kJXLTagGrid));
@@ -652,7 +652,7 @@ namespace Brimeto.Ems.Io.JobXml
             // Opening the file happens outside the try, so a missing or locked file throws to the
             // caller instead of returning null.
             JobFile jobfile = new JobFile();
-            using (FileStream fs = new FileStream(path, FileMode.Open))
+            using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
                 try
                 {

@@ -1042,10 +1042,9 @@ namespace Brimeto.Ems.IoImpl.Rtd
                     return false;
                 }
 
-                // OpenOrCreate does not truncate, so a new file shorter than an existing one
-                // leaves the old trailing bytes in place, and those bytes would then be read as
-                // extra grid rows.
-                using (FileStream fs = new FileStream(System.IO.Path.Combine(path, this.fileName), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None))
+                // Create truncates an existing file, so no trailing bytes from a longer earlier
+                // file remain to be read as extra grid rows.
+                using (FileStream fs = new FileStream(System.IO.Path.Combine(path, this.fileName), FileMode.Create, FileAccess.ReadWrite, FileShare.None))
                 {
                     if (fs == null)
                     {

@@ -89,7 +89,17 @@ namespace Brimeto.Ems.Lsi
             var d = (int) degree;
             var t1 = (degree - d)*60;
             var m = (int) t1;
-            var t2 = (t1 - m)*60;
+            var t2 = Math.Round((t1 - m)*60, 2, MidpointRounding.AwayFromZero);
+            if (Math.Abs(t2) >= 60)
+            {
+                m += Math.Sign(t2);
+                t2 = 0;
+            }
+            if (Math.Abs(m) >= 60)
+            {
+                d += Math.Sign(m);
+                m = 0;
+            }
             return d.ToString("D3", CultureInfo.InvariantCulture) + " " +
                    m.ToString("D2", CultureInfo.InvariantCulture) + " " +
                    t2.ToString("F2", CultureInfo.InvariantCulture);

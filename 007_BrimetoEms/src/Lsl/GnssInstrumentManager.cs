@@ -920,7 +920,7 @@ namespace Brimeto.Ems.Lsl
         }
 
         /// <summary>
-        /// The controller's own return code is ignored. Success is judged by reading
+        /// A controller error code is returned as is. Otherwise success is judged by reading
         /// SatelliteTrackList back after the write. A faulted or cancelled task, or a read-back
         /// count of 0, gives OperationFailed.
         /// </summary>
@@ -937,6 +937,10 @@ namespace Brimeto.Ems.Lsl
                 {
                     if (t.IsCompleted && t.Status == TaskStatus.RanToCompletion)
                     {
+                        if (!t.Result.IsSuccess())
+                        {
+                            return t.Result;
+                        }
                         // SatelliteTrackList blocks on .Result inside this continuation. The
                         // result is therefore only Ok when the read-back also completes.
                         return SatelliteTrackList.Count > 0 ? ReturnCode.Ok : ReturnCode.Error_Internal_OperationFailed;
@@ -958,14 +962,18 @@ namespace Brimeto.Ems.Lsl
                 return Task.FromResult(ReturnCode.Error_Internal_NotSupportedOperation);
             }
 
-            // As with SetSatelliteTrack, the outcome comes from reading the value back and not
-            // from the controller's return code.
+            // As with SetSatelliteTrack, a controller error code is returned as is; otherwise the
+            // outcome comes from reading the value back.
             if (IsReady)
             {
                 return instrumentController.SetSatelliteMinElevation(minElevation).ContinueWith(t =>
                 {
                     if (t.IsCompleted && t.Status == TaskStatus.RanToCompletion)
                     {
+                        if (!t.Result.IsSuccess())
+                        {
+                            return t.Result;
+                        }
                         // MinElevation is NaN only when there is no controller, and NaN >= 0.0 is
                         // false, so that case would map to OperationFailed. Any non-negative
                         // read-back counts as success, even if it differs from minElevation.

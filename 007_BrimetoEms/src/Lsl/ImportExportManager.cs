@@ -72,6 +72,7 @@ namespace Brimeto.Ems.Lsl
             {
                 Requires.NotNullOrWhiteSpace(value, "ImportDirectory"); 
                 fileSystem.DirCreate(value);
+                importDirectory = value;
             }
         }
 
@@ -82,6 +83,7 @@ namespace Brimeto.Ems.Lsl
             {
                 Requires.NotNullOrWhiteSpace(value, "ExportDirectory"); 
                 fileSystem.DirCreate(value);
+                exportDirectory = value;
             }
         }
 

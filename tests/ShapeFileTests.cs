@@ -59,11 +59,11 @@ namespace Tests
                     Assert.Equal(DBFFieldType.FTString, shp.DB.GetFieldType(1));
 
                     // The exporter writes coordinate Y as shapefile X and X as Y; without a
-                    // coordinate system Z is not known (NaN).
+                    // coordinate system Z is the coordinate's own.
                     var first = (IShapePolyLineZ)shp.ReadObject(0);
                     Assert.Equal(new double[] { 200, 205, 190 }, first.X);
                     Assert.Equal(new double[] { 100, 110, 120 }, first.Y);
-                    Assert.True(double.IsNaN(first.Z[1]));
+                    Assert.Equal(2, first.Z[1]);
                     Assert.Equal(1, first.NumParts);
                     Assert.Equal("Kerb", first.MetaData[0].Data);
                     Assert.Equal("KB1", first.MetaData[1].Data);

@@ -148,13 +148,13 @@ namespace Brimeto.Ems.Lsl.ImporterExporter {
 
         /// <summary>
         /// Coordinate X and Y are swapped on the way out: the shapefile X takes c.Y and Y takes
-        /// c.X. Without a conversion, Z stays NaN, so every written Z is NaN in default mode.
+        /// c.X. Without a conversion, Z is the coordinate's own Z, or NaN for a 2D coordinate.
         /// </summary>
         private void GetTransformedXYZFromCoordinate(Coordinate c, out double x, out double y, out double z) {
             CoordinateZ cz = c as CoordinateZ;
             x = c.Y;
             y = c.X;
-            z = double.NaN;
+            z = cz == null ? double.NaN : cz.Z;
             if (!_blh_or_neh) {
                 // The transform takes its inputs in the order y, x (the original c.X, c.Y) and
                 // writes back into y, x, so the output shapefile X and Y come out swapped the same

@@ -64,11 +64,14 @@ namespace Brimeto.Ems.Lsl.Internal
 
         public void AddNewPosition(IGnssPositionReading position)
         {
-            if (position != null && positions.Count < criteria.Epochs)
+            lock (positions)
             {
-                positions.Add(position);
+                if (position != null && positions.Count < criteria.Epochs)
+                {
+                    positions.Add(position);
 
-                if (positions.Count >= criteria.Epochs) ProcessResult();
+                    if (positions.Count >= criteria.Epochs) ProcessResult();
+                }
             }
         }
 
@@ -80,9 +83,11 @@ namespace Brimeto.Ems.Lsl.Internal
         {
             if (!IsCompleted)
             {
-                int validcnt = positions.Count;
+                IGnssPositionReading[] snapshot;
+                lock (positions) snapshot = positions.ToArray();
+                int validcnt = snapshot.Length;
 
-                var verified = positions.Where(criteria.Selector);
+                var verified = snapshot.Where(criteria.Selector);
                 // E.g. 10 readings with 7 passing Selector gives 0.7; below MinValidRatio, or with
                 // no readings at all, the result is null.
                 if (validcnt == 0 || verified.Count() / (double)validcnt < criteria.MinValidRatio)

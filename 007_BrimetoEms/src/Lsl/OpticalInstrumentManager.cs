@@ -440,8 +440,8 @@ namespace Brimeto.Ems.Lsl
         public object StartGetIdleAngle()
         {
             if (instrumentController == null)
-                return Task.FromResult(double.NaN);
-            return instrumentController.GetPressureAsync();
+                return null;
+            return instrumentController.StartGetIdleAngle();
         }
         #endregion
 

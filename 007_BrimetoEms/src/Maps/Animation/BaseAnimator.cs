@@ -22,6 +22,8 @@ namespace Brimeto.Ems.Maps.Animation
             // Created with an infinite due time so nothing runs until Start.
             this.timer = PlatBase.CreateTimer(o =>
                 {
+                    if (this.counter > times)
+                        this.counter = 1;
                     // Stop runs before the last frame is drawn, so the Stopped callback fires just
                     // ahead of DoAnimation(times).
                     if (this.counter == times)
@@ -37,8 +39,8 @@ namespace Brimeto.Ems.Maps.Animation
 
         public void Start()
         {
-            // Start does not reset counter, so restarting after a completed run keeps incrementing
-            // past times and never stops.
+            // Start does not reset counter; after a completed run the first tick begins again at
+            // the first frame.
             if (this.timer != null)
                 this.timer.Change(0, this.period);
         }

@@ -60,11 +60,13 @@ namespace Brimeto.Ems.Maps.DataSource
             {
                 // The data set is reloaded in place; if it can no longer be found, listeners are
                 // told to drop everything and the bounding box is left as it was.
-                if (!this.dataManager.TryGetDataSet(this.dataSet.Id, out this.dataSet).IsSuccess())
+                IDataSetMetadata reloaded;
+                if (!this.dataManager.TryGetDataSet(this.dataSet.Id, out reloaded).IsSuccess())
                 {
                     this.TotalInvalidated.Publish();
                     return;
                 }
+                this.dataSet = reloaded;
                 this.updateBoundingBox();
             }
         }

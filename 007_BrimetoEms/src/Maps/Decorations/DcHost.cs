@@ -46,7 +46,11 @@ namespace Brimeto.Ems.Maps.Decorations
         /// </summary>
         public void Clear()
         {
-            var decorations = new List<DcBase>(_decos);
+            List<DcBase> decorations;
+            lock (_sync)
+            {
+                decorations = new List<DcBase>(_decos);
+            }
             int count = 0;
             foreach (var deco in decorations)
             {
@@ -55,7 +59,10 @@ namespace Brimeto.Ems.Maps.Decorations
                     count++;
                     deco.DecorationChanged -= DecorationChanged;
                     deco.Host = null;
-                    _decos.Remove(deco);
+                    lock (_sync)
+                    {
+                        _decos.Remove(deco);
+                    }
                 }
             }
             if (count > 0)
@@ -69,7 +76,10 @@ namespace Brimeto.Ems.Maps.Decorations
             Requires.NotNull(decoration, "decoration");
             decoration.DecorationChanged += DecorationChanged;
             decoration.Host = this;
-            _decos.Add(decoration);
+            lock (_sync)
+            {
+                _decos.Add(decoration);
+            }
             // A decoration that is not yet initialized gets the current grid immediately instead
             // of waiting for the next Invalidate.
             if (!decoration.Initialized)
@@ -85,7 +95,10 @@ namespace Brimeto.Ems.Maps.Decorations
             Requires.NotNull(decoration, "decoration");
             decoration.DecorationChanged -= DecorationChanged;
             decoration.Host = null;
-            _decos.Remove(decoration);
+            lock (_sync)
+            {
+                _decos.Remove(decoration);
+            }
             OnDecorationsChanged();
         }
 

@@ -30,6 +30,8 @@ namespace Brimeto.Ems.Maps.Decorations
       set
       {
         _navi_native_image = PlatBase.GetResourceImage(value);
+        if (_image_navi != null)
+          _image_navi = new ELIconRotated(_image_navi.X, _image_navi.Y, _image_navi.Angle, _navi_native_image, AnchorFlags.Center, true);
       }
     }
     #endregion

@@ -78,9 +78,12 @@ namespace Brimeto.Ems.Maps.Layers
 
             // The cache only grows, up to 150, so every tile of the current view can stay cached
             // at once; it never shrinks back.
-            if (n > this.tileCache.Capacity)
+            lock (this.tileCache)
             {
-                this.tileCache.Capacity = n > HttpTileLayer.MaxBufferSize ? HttpTileLayer.MaxBufferSize : n;
+                if (n > this.tileCache.Capacity)
+                {
+                    this.tileCache.Capacity = n > HttpTileLayer.MaxBufferSize ? HttpTileLayer.MaxBufferSize : n;
+                }
             }
 
             foreach (var index in tileRange)
@@ -96,30 +99,33 @@ namespace Brimeto.Ems.Maps.Layers
             var level = (int)Math.Round(zoomLevel + HttpTileLayer.zoomMinOffset - 0.5);
             var elements = new HashSet<Element>();
 
-            foreach (var tile in GetTileInfos(projection, level, view))
+            lock (this.tileCache)
             {
-                var image = this.tileCache[tile.Index];
-
-                if (image == null)
+                foreach (var tile in GetTileInfos(projection, level, view))
                 {
-                    // nomatching any tiles in chache, use parent tile
-                    var parentImage = tileCache[tile.Index.Parent];
-                    if (parentImage != null)
+                    var image = this.tileCache[tile.Index];
+
+                    if (image == null)
                     {
-                        elements.Add(parentImage);
+                        // nomatching any tiles in chache, use parent tile
+                        var parentImage = tileCache[tile.Index.Parent];
+                        if (parentImage != null)
+                        {
+                            elements.Add(parentImage);
+                        }
+                        else
+                        {
+                            foreach (var childIndex in tile.Index.Children)
+                            {
+                                var child = this.tileCache[childIndex];
+                                if (child != null) elements.Add(child);
+                            }
+                        }
                     }
                     else
                     {
-                        foreach (var childIndex in tile.Index.Children)
-                        {
-                            var child = this.tileCache[childIndex];
-                            if (child != null) elements.Add(child);
-                        }
+                        elements.Add(image);
                     }
-                }
-                else
-                {
-                    elements.Add(image);
                 }
             }
 
@@ -133,7 +139,11 @@ namespace Brimeto.Ems.Maps.Layers
             foreach (var tile in GetTileInfos(projection, level, view))
             {
                 if (token.IsCancellationRequested) break;
-                var element = this.tileCache[tile.Index];
+                ELImage element;
+                lock (this.tileCache)
+                {
+                    element = this.tileCache[tile.Index];
+                }
                 if (element == null)
                 {
                     // fetechQueue keeps a tile from being requested twice while an earlier request
@@ -147,11 +157,20 @@ namespace Brimeto.Ems.Maps.Layers
                         this.fetechQueue.Add(tile.Index);
                     }
 
-                    // OnlyOnRanToCompletion skips the continuation for faulted or cancelled
-                    // fetches. The queue entry is removed only when bytes arrive, so a tile that
+                    // Faulted or cancelled fetches leave the queue so they can be requested again.
+                    // Otherwise the queue entry is removed only when bytes arrive, so a tile that
                     // returns null stays queued and is not requested again.
                     tasks.Add(this.tileProvider.GetTileAsync(tile.Index).ContinueWith((task) =>
                     {
+                        if (task.Status != TaskStatus.RanToCompletion)
+                        {
+                            lock (this.fetechQueue)
+                            {
+                                this.fetechQueue.Remove(tile.Index);
+                            }
+                            return;
+                        }
+
                         if (task.Result != null)
                         {
                             var extent = projection.ToView(tile.BoundingBox);
@@ -173,7 +192,7 @@ namespace Brimeto.Ems.Maps.Layers
                         {
                             OnLayerChanged();
                         }
-                    }, TaskContinuationOptions.OnlyOnRanToCompletion));
+                    }, TaskContinuationOptions.None));
                     
                 }
             }

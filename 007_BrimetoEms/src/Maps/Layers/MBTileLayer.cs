@@ -139,6 +139,8 @@ namespace Brimeto.Ems.Maps.Layers
 			// A HashSet stops the same parent image from being added once for each of its four
 			// missing children.
 			var elements = new HashSet<Element>();
+			lock (this.tileCache)
+			{
 			foreach (TileInfo t in this.GetTileInfos(projection, level, view))
 			{
 				ELImage image = this.tileCache[t.Index];
@@ -171,6 +173,7 @@ namespace Brimeto.Ems.Maps.Layers
 					elements.Add(image);
 				}
 			}
+			}
 			return elements;
 		}
 
@@ -200,7 +203,11 @@ namespace Brimeto.Ems.Maps.Layers
 							return;
 						}
 
-						ELImage image = this.tileCache[t.Index];
+						ELImage image;
+						lock (this.tileCache)
+						{
+							image = this.tileCache[t.Index];
+						}
 						if (image == null)
 						{
 							byte[] imageData = this.tileProvider.GetTile(t.Index);
@@ -209,8 +216,8 @@ namespace Brimeto.Ems.Maps.Layers
 								var extentView = projection.ToView(t.BoundingBox);
 								INativeImage nativeImage = Maps.Renderer.NativeImageFactoryExt.CreateImageFromBytes(this.imageFactory, imageData);
 								image = new ELImage(extentView, nativeImage, true);
-								// Only the write is locked. QueryElements reads the cache without
-								// this lock while this task may be writing to it.
+								// The write takes the same lock that QueryElements holds while
+								// it reads the cache.
 								lock (this.tileCache)
 								{
 									// A tile that is missing from the provider returns null and is

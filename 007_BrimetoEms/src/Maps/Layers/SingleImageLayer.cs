@@ -86,13 +86,13 @@ namespace Brimeto.Ems.Maps.Layers
 				double deltaX = xMaxW - xMinW;
 				double deltaY = yMaxW - yMinW;
 				// This is the angle of the reference diagonal in view space. The next two lines
-				// divide by its cosine and sine, so a diagonal that is purely horizontal or purely
-				// vertical gives an infinite or NaN scale.
+				// use the length of that diagonal, so a purely horizontal or purely vertical
+				// diagonal still gives a finite scale.
 				double angle = Math.Atan2(deltaY, deltaX);
 
 				// Calculating mapWidth and mapHeigth of the image map
-				double wmapWidth = deltaX / (mapScalar * Math.Cos(angle));
-				double wmapHeight = deltaY / (mapScalar * Math.Sin(angle));
+				double wmapWidth = Length(deltaX, deltaY) / mapScalar;
+				double wmapHeight = Length(deltaX, deltaY) / mapScalar;
 
 				// Calculating angle between map width and east
 				this.angleY = (Degree)Vector2D.Angle(new Vector2D(deltaX, deltaY), new Vector2D(mapWidth, mapHeight));

@@ -81,8 +81,11 @@ namespace Brimeto.Ems.Maps.Layers
 					if (f != null)
 					{
 						var e = ConvertFeature(f);
-                        qtree.Insert(e);
-                        index.Add(f.Id, e);
+						if (e != null)
+						{
+                            qtree.Insert(e);
+                            index.Add(f.Id, e);
+						}
 					}
 				}
 			}
@@ -516,8 +519,11 @@ namespace Brimeto.Ems.Maps.Layers
             index.TryGetByFirst(id, out element);
             if (element != null)
             {
-                element.IsSelected = true;
-                lastSelected.Add(element);
+                element.IsSelected = selected;
+                if (selected)
+                    lastSelected.Add(element);
+                else
+                    lastSelected.Remove(element);
             }
         }
 	}

@@ -22,7 +22,7 @@ namespace Brimeto.Ems.Maps.Renderer
         /// Render.
         /// </summary>
         protected QuadTreeSet<RectangleF> occupiedRegions;
-        private bool running;
+        private volatile bool running;
         private bool cancelRequested;
         public abstract INativePanel<T> CreateNativePanel(T panel);
         public abstract T CreatePanel(INativeImage image);
@@ -206,7 +206,8 @@ namespace Brimeto.Ems.Maps.Renderer
         {
             this.cancelRequested = true;
             if (wait)
-                while (this.running) ;
+                while (this.running)
+                    System.Threading.Thread.Sleep(1);
         }
 
         public bool Render(INativeImage targetImage, ViewPort view,

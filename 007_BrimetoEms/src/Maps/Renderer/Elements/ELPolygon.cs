@@ -140,7 +140,7 @@ namespace Brimeto.Ems.Maps.Renderer.Elements
                 if (aIsRight | bIsRight)
                 {
                     // going up
-                    if (ShellY[i] <= y && ShellY[i + 1] >= y)
+                    if (ShellY[i] <= y && ShellY[i + 1] > y)
                     {
                         // vertex lies on the horizontal edge
                         if (Math.Abs(ShellY[i] - y) < double.Epsilon && Math.Abs(ShellY[i + 1] - y) < double.Epsilon)
@@ -162,7 +162,7 @@ namespace Brimeto.Ems.Maps.Renderer.Elements
                         }
                     }
                     // going down
-                    else if (ShellY[i] >= y && ShellY[i + 1] <= y)
+                    else if (ShellY[i] > y && ShellY[i + 1] <= y)
                     {
                         // vertex lies on the horizontal edge
                         if (Math.Abs(ShellY[i] - y) < double.Epsilon && Math.Abs(ShellY[i + 1] - y) < double.Epsilon)
@@ -213,7 +213,7 @@ namespace Brimeto.Ems.Maps.Renderer.Elements
                 if (aIsRight | bIsRight)
                 {
                     // going up
-                    if (Y[i] <= y && Y[i + 1] >= y)
+                    if (Y[i] <= y && Y[i + 1] > y)
                     {
                         // vertex lies on the horizontal edge
                         if (Math.Abs(Y[i] - y) < double.Epsilon && Math.Abs(Y[i + 1] - y) < double.Epsilon)
@@ -232,7 +232,7 @@ namespace Brimeto.Ems.Maps.Renderer.Elements
                         }
                     }
                     // going down
-                    else if (Y[i] >= y && Y[i + 1] <= y)
+                    else if (Y[i] > y && Y[i + 1] <= y)
                     {
                         // vertex lies on the horizontal edge
                         if (Math.Abs(Y[i] - y) < double.Epsilon && Math.Abs(Y[i + 1] - y) < double.Epsilon)

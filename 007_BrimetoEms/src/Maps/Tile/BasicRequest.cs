@@ -97,7 +97,7 @@ namespace Brimeto.Ems.Maps.Tile
         {
             var builder = new StringBuilder("[BasicRequest:");
             builder.AppendFormat(CultureInfo.InvariantCulture, "{0}", _urlFormatter);
-            if (_serverNodes != null)
+            if (_serverNodes != null && _serverNodes.Count > 0)
             {
                 builder.AppendFormat(CultureInfo.InvariantCulture, ",(\"{0}\"", _serverNodes[0]);
                 foreach (var serverNode in _serverNodes.Skip(1))

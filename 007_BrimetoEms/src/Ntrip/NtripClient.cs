@@ -154,8 +154,8 @@ namespace Brimeto.Ems.Ntrip
 				if (result.Contains("Transfer-Encoding: chunked"))
 				{
 					_transfer_encoding = TransferEncoding.Chunked;
-					// In chunked mode every CRLF-terminated line is one unit: size headers and
-					// payloads alternate, and OnNtrp2HttpDataArrive tells them apart.
+					// In chunked mode size lines and payloads alternate: a size line ends in CRLF,
+					// a payload is read by its stated length, and OnNtrp2HttpDataArrive tells them apart.
 					this.RecvDataRN(this.OnNtrp2HttpDataArrive);
 				}
 				else
@@ -431,6 +431,37 @@ namespace Brimeto.Ems.Ntrip
 			return ret;
 		}
 
+		/// <summary>
+		/// Reads a chunk payload of the given size and the CRLF after it, and returns the payload only.
+		/// </summary>
+		private async Task<byte[]> ReadChunkPayload(int size)
+		{
+			var data = new byte[size + 2];
+			var copied = 0;
+			while (copied < data.Length)
+			{
+				if (_recv_data_len == 0)
+				{
+					var recv = await this.ReadData();
+					if (recv == null || recv.Length == 0)
+					{
+						return null;
+					}
+					Buffer.BlockCopy(recv, 0, _buffer, 0, recv.Length);
+					_recv_data_len = recv.Length;
+				}
+				var take = Math.Min(_recv_data_len, data.Length - copied);
+				Buffer.BlockCopy(_buffer, 0, data, copied, take);
+				copied += take;
+				Buffer.BlockCopy(_buffer, take, _buffer, 0, _recv_data_len - take);
+				_recv_data_len -= take;
+				Array.Clear(_buffer, _recv_data_len, _buffer.Length - _recv_data_len);
+			}
+			var ret = new byte[size];
+			Buffer.BlockCopy(data, 0, ret, 0, size);
+			return ret;
+		}
+
 		private async Task<byte[]> ReadDataToNextRNRN()
 		{
 			var used = 0;
@@ -614,7 +645,7 @@ namespace Brimeto.Ems.Ntrip
 
 					while (IsRunning)
 					{
-						var buffer = this.ReadDataToNextRN().Result;
+						var buffer = (_next_chunck_size > 0 ? this.ReadChunkPayload(_next_chunck_size) : this.ReadDataToNextRN()).Result;
 
 						if (buffer == null || buffer.Length == 0)
 						{
@@ -681,7 +712,7 @@ namespace Brimeto.Ems.Ntrip
 			// The fields are UTC hhmmss.ss, latitude ddmm.mmmmmmmm, longitude dddmm.mmmmmmmm, then
 			// hemisphere flags and height. Fix quality, satellite count, HDOP and geoid separation
 			// are fixed values.
-			var message = string.Format(CultureInfo.InvariantCulture, "GPGGA,{0:00}{1:00}{2:00.00},{3:00}{4:000.00000000},{5},{6:000}{7:000.00000000},{8},1,05,0.19,+00400,M,{9:00.000},M,,",
+			var message = string.Format(CultureInfo.InvariantCulture, "GPGGA,{0:00}{1:00}{2:00.00},{3:00}{4:00.00000000},{5},{6:000}{7:00.00000000},{8},1,05,0.19,+00400,M,{9:00.000},M,,",
 			now.Hour,
 			now.Minute,
 			now.Second,

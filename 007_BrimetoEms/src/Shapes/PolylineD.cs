@@ -79,7 +79,7 @@ namespace Brimeto.Ems.Shapes
 			// Position is beyond the end of the polyline, extend the last segment in its direction
 			LineD lastLine = new LineD( new PointD( x[x.Length-2], y[x.Length-2] ), new PointD( x[x.Length-1], y[x.Length-1]  ) );
 
-			return lastLine.Point1 + lastLine.Direction.Normalize()*( position - lengthFromStart );
+			return new PointD( x[x.Length-1], y[x.Length-1] ) + lastLine.Direction.Normalize()*( position - lengthFromStart );
 		}
 	}
 }

@@ -256,7 +256,7 @@ namespace Brimeto.Ems.Bsl.Communication
 
             if (_socket == null)
             {
-                _socket = BluetoothController.Instance.CreateBluetoothDeviceSocketClient(Description.Address, Description.Uuid, Description.Insecure, true, false);
+                _socket = BluetoothController.Instance.CreateBluetoothDeviceSocketClient(Description.Address, Description.Uuid, Description.Insecure, Description.CheckBond, Description.RFSocket);
 
                 if (_socket == null)
                 {

@@ -204,7 +204,15 @@ namespace Brimeto.Ems.Bsl.Communication
                     // Resolves synchronously, so this call blocks on DNS. Only the first returned
                     // address is used, and it may be IPv4 or IPv6 depending on the resolver's
                     // order.
-                    var ips = Dns.GetHostAddresses(peer_hostname);
+                    IPAddress[] ips = null;
+                    try
+                    {
+                        ips = Dns.GetHostAddresses(peer_hostname);
+                    }
+                    catch (Exception)
+                    {
+                        return false;
+                    }
 
                     if ((ips == null) || (ips.Length == 0))
                     {

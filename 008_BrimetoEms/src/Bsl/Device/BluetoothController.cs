@@ -127,13 +127,14 @@ namespace Brimeto.Ems.Bsl.Device
 			// Only one scan is tracked; a new call replaces the previous completion source, so an
 			// earlier caller's task may never complete.
 			_tcsScan = new TaskCompletionSource<IReadOnlyList<IBluetoothDeviceDesc>>();
+			var tcsScan = _tcsScan;
 
 			ct.Register(() =>
 			{
-				if (!_tcsScan.Task.IsCompleted)
+				if (!tcsScan.Task.IsCompleted)
 				{
 					_adapter.CancelDiscovery();
-					_tcsScan.TrySetCanceled();
+					tcsScan.TrySetCanceled();
 				}
 			});
 

@@ -110,8 +110,6 @@ namespace Brimeto.Ems.Bsl.Device
         /// </summary>
         public void Disable()
         {
-            if (!State) return;
-
             try
             {
                 // Failures are swallowed, so the caller cannot tell whether mobile data was

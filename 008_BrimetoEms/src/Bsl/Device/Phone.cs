@@ -97,10 +97,10 @@ namespace Brimeto.Ems.Bsl.Device
             // out of the URI.
             if (subject != null)
             {
-                uriTxt.Append("?subject=" + Android.Net.Uri.Encode(Android.Net.Uri.Encode(subject)));
+                uriTxt.Append("?subject=" + Android.Net.Uri.Encode(subject));
                 if (body != null)
                 {
-                    uriTxt.Append("&body=" + Android.Net.Uri.Encode(Android.Net.Uri.Encode(body)));
+                    uriTxt.Append("&body=" + Android.Net.Uri.Encode(body));
                 }
             }
 

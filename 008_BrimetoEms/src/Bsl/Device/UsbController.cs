@@ -35,9 +35,9 @@ namespace Brimeto.Ems.Bsl.Device
             _manager = DroidUtils.GetSystemService<UsbManager>(Context.UsbService);
             _monitor = new UsbMonitor(_manager);
             _monitor.Start();
-            // This adds the controller's current delegate, which is null at construction, so
-            // handlers attached to the controller later are never reached through the monitor.
-            _monitor.OnUsbConnectionStateChanged += OnUsbConnectionStateChanged;
+            // Monitor events are forwarded to whatever handlers are attached to the controller
+            // at the time each event is raised.
+            _monitor.OnUsbConnectionStateChanged += Monitor_OnUsbConnectionStateChanged;
         }
 
         #endregion
@@ -50,7 +50,7 @@ namespace Brimeto.Ems.Bsl.Device
         {
             // Runs only if the singleton is collected. The static instance keeps it alive, so in
             // practice this runs at most at process teardown.
-            _monitor.OnUsbConnectionStateChanged -= OnUsbConnectionStateChanged;
+            _monitor.OnUsbConnectionStateChanged -= Monitor_OnUsbConnectionStateChanged;
             _monitor.Stop();
             _monitor.Dispose();
         }
@@ -82,6 +82,11 @@ namespace Brimeto.Ems.Bsl.Device
         #endregion
 
         #region Methods
+
+        private void Monitor_OnUsbConnectionStateChanged(object sender, EventArgs<bool> e)
+        {
+            OnUsbConnectionStateChanged?.Invoke(sender, e);
+        }
 
         /// <summary>
         /// Enables the usb monitor

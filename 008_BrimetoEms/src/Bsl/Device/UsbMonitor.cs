@@ -58,8 +58,8 @@ namespace Brimeto.Ems.Bsl.Device
         #endregion
 
         /// <summary>
-        /// Only media actions with a file data URI get through this filter. USB attach and detach
-        /// actions are not added, so the branches in OnReceive are never matched by this filter.
+        /// Media actions with a file data URI and USB attach and detach actions without a data URI
+        /// get through this filter, so the branches in OnReceive are matched.
         /// </summary>
         protected override IntentFilter Filter
         {
@@ -70,7 +70,10 @@ namespace Brimeto.Ems.Bsl.Device
                 filter.AddAction(Intent.ActionMediaChecking);
                 filter.AddAction(Intent.ActionMediaEject);
                 filter.AddAction(Intent.ActionMediaRemoved);
+                filter.AddAction(UsbManager.ActionUsbDeviceAttached);
+                filter.AddAction(UsbManager.ActionUsbDeviceDetached);
                 filter.AddDataScheme("file");
+                filter.AddDataScheme("");
                 return filter;
             }
         }

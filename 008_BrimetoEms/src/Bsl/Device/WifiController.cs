@@ -117,14 +117,15 @@ namespace Brimeto.Ems.Bsl.Device
         /// <returns></returns>
         public Task<IReadOnlyList<IWifiApDesc>> Discover(CancellationToken ct)
         {
-            _tcsScan = new TaskCompletionSource<IReadOnlyList<IWifiApDesc>>();
+            var tcs = new TaskCompletionSource<IReadOnlyList<IWifiApDesc>>();
+            _tcsScan = tcs;
 
-            // The callback reads the field rather than a captured local, so canceling an older
-            // token can cancel a newer scan.
+            // The callback reads a captured local rather than the field, so canceling an older
+            // token cannot cancel a newer scan.
             ct.Register(() =>
             {
-                if (!_tcsScan.Task.IsCompleted)
-                    _tcsScan.TrySetCanceled();
+                if (!tcs.Task.IsCompleted)
+                    tcs.TrySetCanceled();
             });
 
             // If the scan request is refused, an empty list is returned at once instead of a
@@ -146,14 +147,14 @@ namespace Brimeto.Ems.Bsl.Device
         /// <returns></returns>
         public bool Connect(IWifiApDesc ap, string password = "")
         {
-            // ConfiguredNetworks can be null when Wi-Fi is off; in that case FirstOrDefault
-            // throws.
+            // ConfiguredNetworks can be null when Wi-Fi is off; in that case no saved
+            // configuration is matched.
             var configs = _manager.ConfiguredNetworks;
             int networkId = -1;
             // Configured SSIDs are stored in quotes, so the name is wrapped to match; for example,
             // Lab becomes "Lab".
             var ssid = "\"" + ap.Ssid + "\"";
-            var config = configs.FirstOrDefault(c => c.Ssid == ssid);
+            var config = configs == null ? null : configs.FirstOrDefault(c => c.Ssid == ssid);
 
             if (config != null)
                 networkId = config.NetworkId;

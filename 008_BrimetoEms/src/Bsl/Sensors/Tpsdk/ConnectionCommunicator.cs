@@ -24,6 +24,7 @@ namespace Brimeto.Ems.Bsl.Sensors.Tpsdk {
 
         bool _is_connected;
         bool _listener_thread_canceled;
+        Task _listener_task;
 
         public EventHandler<MessageReceivedArgs> MessageReceived { get; set; }
 
@@ -53,6 +54,7 @@ namespace Brimeto.Ems.Bsl.Sensors.Tpsdk {
             }
 
             // A reused client is closed before reconnecting so each connect starts fresh.
+            _listener_thread_canceled = true;
             ConnectionClient.Disconnect();
             if (!ConnectionClient.Connect()) {
                 return false;
@@ -62,9 +64,12 @@ namespace Brimeto.Ems.Bsl.Sensors.Tpsdk {
             // exit at once.
             _is_connected = true;
 
+            // Only the most recently started listener keeps running.
+            var listener = new Task(() => { ListenerTask(); });
+            _listener_task = listener;
             _listener_thread_canceled = false;
             // The listener runs on a pool thread, so Connect returns without waiting for data.
-            Task.Run(() => { ListenerTask(); });
+            listener.Start(TaskScheduler.Default);
             return true;
         }
         
@@ -127,12 +132,17 @@ namespace Brimeto.Ems.Bsl.Sensors.Tpsdk {
             Disconnect();
         }
 
+        bool IsListenerCanceled() {
+            var current = _listener_task;
+            return _listener_thread_canceled || current == null || Task.CurrentId != current.Id;
+        }
+
         void ListenerTask() {
             // One 1024-byte buffer is reused for every read. Handlers get the same array plus the
             // byte count and must copy it before the next read.
             var bytes = new byte[1024];
 
-            while (!_listener_thread_canceled) {
+            while (!IsListenerCanceled()) {
                 try {
                     if (!_is_connected || ConnectionClient == null || ConnectionClient.Stream == null) {
                         break;
@@ -141,7 +151,7 @@ namespace Brimeto.Ems.Bsl.Sensors.Tpsdk {
                     var read = ConnectionClient.Stream.Read(bytes, 0, 1024);
                     // A read of zero means the peer closed the stream.
                     if (read <= 0) {
-                        if (!_listener_thread_canceled) {
+                        if (!IsListenerCanceled()) {
                             ConnectionState = ConnectionState.Disconnected;
                         }
 
@@ -155,13 +165,15 @@ namespace Brimeto.Ems.Bsl.Sensors.Tpsdk {
                     } catch (Exception) {
                     }
                 } catch (IOException) {
-                    // An IOException reports a drop but keeps looping. Any other exception ends
-                    // the loop.
-                    if (!_listener_thread_canceled) {
+                    // An IOException reports a drop and ends the loop, as does any other
+                    // exception.
+                    if (!IsListenerCanceled()) {
                         ConnectionState = ConnectionState.Disconnected;
                     }
+
+                    break;
                 } catch (Exception) {
-                    if (!_listener_thread_canceled) {
+                    if (!IsListenerCanceled()) {
                         ConnectionState = ConnectionState.Disconnected;
                     }
 

@@ -414,13 +414,13 @@ namespace Brimeto.Ems.Bsl.Sensors
                     // The name is set before starting, so the new session is created under it.
                     localLoggingSettings.SessionName = sessionName;
 
-                    // A running session is stopped first, but that stop is not awaited; the start
-                    // below can be issued before the stop has finished.
+                    // A running session is stopped first, and that stop is waited for, so the start
+                    // below is issued only after the stop has finished.
                     if (localLoggingSettings.Status == LocalLoggingState.Running)
-                        Task.Factory.FromAsync(localLoggingSettings.BeginStop, localLoggingSettings.EndStop, null);
+                        Task.Factory.FromAsync(localLoggingSettings.BeginStop, localLoggingSettings.EndStop, null).Wait();
 
-                    // The result comes only from the start; a failure of the earlier stop is not
-                    // seen here.
+                    // A failed stop throws and is reported as CreateSessionToDeviceFail; otherwise
+                    // the result comes from the start.
                     Task.Factory.FromAsync(localLoggingSettings.BeginStart, localLoggingSettings.EndStart, null, TaskCreationOptions.None).ContinueWith(t =>
                     {
                         if (t.IsCompleted && t.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)

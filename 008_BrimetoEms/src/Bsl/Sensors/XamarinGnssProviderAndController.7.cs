@@ -258,7 +258,7 @@ namespace Brimeto.Ems.Bsl.Sensors {
                         if (radio.HasSensitivity) {
                             var withSensitivity = task.Result as IRadioConfigurationSensitivity;
                             // Sensitivity is kept as the enum value's name, such as its ToString
-                            // text, while SetRadioConfiguration reads it back as an integer index.
+                            // text, which SetRadioConfiguration also accepts besides an integer index.
                             radio.Sensitivity = withSensitivity.Sensitivity.ToString();
                         }
 
@@ -285,12 +285,15 @@ namespace Brimeto.Ems.Bsl.Sensors {
         public async Task<ReturnCode> SetRadioConfiguration(
             GNSSRadio radio)
         {
-            // radio.Sensitivity is parsed as an integer and used as an index into the declared
-            // order of RadioSensitivityMode. Index 0 maps to the first declared value. A value out
-            // of range throws here, before any receiver call.
-            var sensitivity = Enum.GetValues(typeof(RadioSensitivityMode))
-                                  .OfType<RadioSensitivityMode>()
-                                  .ToArray()[radio.Sensitivity.ParseToInt()];
+            // radio.Sensitivity is taken as a RadioSensitivityMode name when it is one; otherwise
+            // it is parsed as an integer and used as an index into the declared order of
+            // RadioSensitivityMode. Index 0 maps to the first declared value. A value out of range
+            // throws here, before any receiver call.
+            var sensitivity = radio.Sensitivity != null && Enum.IsDefined(typeof(RadioSensitivityMode), radio.Sensitivity)
+                                  ? (RadioSensitivityMode)Enum.Parse(typeof(RadioSensitivityMode), radio.Sensitivity)
+                                  : Enum.GetValues(typeof(RadioSensitivityMode))
+                                        .OfType<RadioSensitivityMode>()
+                                        .ToArray()[radio.Sensitivity.ParseToInt()];
 
             RadioConfigGnssBase config;
             // Only the Rx410 radio type keeps its own protocol. Every other type is sent as
@@ -625,7 +628,9 @@ namespace Brimeto.Ems.Bsl.Sensors {
             // then cancelled or ended.
             var tcsGetMountPoints = new TaskCompletionSource<IReadOnlyList<string>>();
 
-            EventHandler<MountPointRequestedEventArgs> d = (o, e) => {
+            EventHandler<MountPointRequestedEventArgs> d = null;
+            d = (o, e) => {
+                ssiRtkSurvey.RequestMountPoint -= d;
                 tcsGetMountPoints.TrySetResult(
                     e.LoadMountPointSourceTable()
                      .Select(x => x[0])
@@ -640,8 +645,8 @@ namespace Brimeto.Ems.Bsl.Sensors {
                 }
             };
 
-            // The handler is never removed, so every call adds another subscriber to
-            // RequestMountPoint.
+            // The handler removes itself from RequestMountPoint when it runs or when the start
+            // fails.
             ssiRtkSurvey.RequestMountPoint += d;
             var t1 = Task.Run(
                 () => {
@@ -661,6 +666,7 @@ namespace Brimeto.Ems.Bsl.Sensors {
                     // A failed start completes with an empty list. If the start succeeds but the
                     // event never fires, the await never finishes.
                     if (!task.IsCompleted || task.Status != TaskStatus.RanToCompletion) {
+                        ssiRtkSurvey.RequestMountPoint -= d;
                         tcsGetMountPoints.TrySetResult(new List<string>());
                     }
                 });

@@ -943,6 +943,7 @@ namespace Brimeto.Ems.Bsl.Sensors
                     ssiInterface.StartStreamingIdleAngles();
                     ssiInterface.IdleAnglesChanged += SsiInterface_IdleAnglesChanged; ;
                     ssiInterface.StreamingStateChanged += SsiInterface_StreamingStateChanged;
+                    return ReturnCode.Success;
                 }
                 return ReturnCode.OTHER_FAILURE;
             }
@@ -964,6 +965,7 @@ namespace Brimeto.Ems.Bsl.Sensors
                     ssiInterface.StopStreamingIdleAngles();
                     ssiInterface.IdleAnglesChanged -= SsiInterface_IdleAnglesChanged; ;
                     ssiInterface.StreamingStateChanged -= SsiInterface_StreamingStateChanged;
+                    return ReturnCode.Success;
                 }
                 return ReturnCode.OTHER_FAILURE;
             }
@@ -1078,6 +1080,7 @@ namespace Brimeto.Ems.Bsl.Sensors
                     ssiInterface.TiltStateChanged += SsiInterface_TiltStateChanged;
 
                     ssiInterface.StreamingStateChanged += SsiInterface_StreamingStateChanged;
+                    return ReturnCode.Success;
                 }
                 return ReturnCode.OTHER_FAILURE;
             }
@@ -1100,6 +1103,7 @@ namespace Brimeto.Ems.Bsl.Sensors
                     ssiInterface.TiltStateChanged -= SsiInterface_TiltStateChanged;
 
                     ssiInterface.StreamingStateChanged -= SsiInterface_StreamingStateChanged;
+                    return ReturnCode.Success;
                 }
                 return ReturnCode.OTHER_FAILURE;
             }

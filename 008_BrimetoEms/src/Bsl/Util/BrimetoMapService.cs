@@ -74,6 +74,8 @@ namespace Brimeto.Ems.Bsl.Util
                     {
                         if (t.Result != null)
                         {
+                            try
+                            {
                             using (var httpClient = new System.Net.Http.HttpClient())
                             {
                                 httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", t.Result.access_token);
@@ -97,6 +99,12 @@ namespace Brimeto.Ems.Bsl.Util
                                     result.TrySetResult(null);
                                 }
                             };
+                            }
+                            catch (Exception e)
+                            {
+                                Logger(this).Error(e.ToString());
+                                result.TrySetResult(null);
+                            }
                         }
                         else
                         {

@@ -67,6 +67,8 @@ namespace Brimeto.Ems.IoImpl.ShapeFile
             {
                 // The setter copies elements into the existing list instead of keeping the
                 // caller's list, so later changes to the passed list do not reach this shape.
+                if (ReferenceEquals(value, _meta))
+                    return;
                 _meta.Clear();
                 // Null or empty input leaves MetaData empty, never null.
                 if (value == null || value.Count == 0)

@@ -73,6 +73,9 @@ namespace Brimeto.Ems.IoImpl.ShapeFile
             if (ShapeLib.IsIntPtrNull(_dbf))
                 return false;
 
+            RecordCount = 0;
+            DBFTypes.Clear();
+
             for (int i = 0; i < dbfTypes.Count; i++)
             {
                 // A failed field add returns false with the handle still open; Close or disposal
@@ -81,7 +84,7 @@ namespace Brimeto.Ems.IoImpl.ShapeFile
                 	                     dbfTypes.At(i).Decimals) < 0)
                     return false;
                     
-                DBFTypes = dbfTypes;
+                DBFTypes.Add(dbfTypes.At(i).Type, dbfTypes.At(i).Name, dbfTypes.At(i).Width, dbfTypes.At(i).Decimals);
             }
         	
             return true;

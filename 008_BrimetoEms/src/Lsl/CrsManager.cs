@@ -1322,10 +1322,10 @@ namespace Brimeto.Ems.Lsl
              crs.SetDatumRtdFileName(site.DatumRtdFileName) &&
              crs.SetDatumTransfoEPSG(site.DatumTransfoEPSG) &&
              crs.SetGlobalDatumEPSG(site.GlobalDatumEPSG) &&
-             crs.SetGlobalGeocCSEPSG(site.GlobalGeogCSEPSG) &&
-             crs.SetGlobalGeogCSEPSG(site.GlobalGeocCSEPSG) &&
-             crs.SetLocalGeocCSEPSG(site.LocalGeogCSEPSG) &&
-             crs.SetLocalGeogCSEPSG(site.LocalGeocCSEPSG) &&
+             crs.SetGlobalGeocCSEPSG(site.GlobalGeocCSEPSG) &&
+             crs.SetGlobalGeogCSEPSG(site.GlobalGeogCSEPSG) &&
+             crs.SetLocalGeocCSEPSG(site.LocalGeocCSEPSG) &&
+             crs.SetLocalGeogCSEPSG(site.LocalGeogCSEPSG) &&
              crs.SetLocalDatumEPSG(site.LocalDatumEPSG) &&
              crs.SetZoneType(site.ZoneType) &&
              crs.SetCompdCSEPSG(site.CompdCSEPSG) &&

@@ -342,6 +342,20 @@ namespace Brimeto.Ems.Maps
             if (posMgr != null)
             {
                 posMgr.PositionChanged -= OnPositionChanged;
+                if (_naviStarted)
+                {
+                    posMgr.PositionChanged -= OnPositionChanged;
+                }
+            }
+            if (_naviStarted)
+            {
+                var compass = PlatBase.GetDenpendency<ICompass>();
+                if (compass != null)
+                {
+                    compass.OnPositionChanged -= OnCompassValueChanged;
+                    compass.Stop();
+                }
+                _naviStarted = false;
             }
 
             if (_map != null)

@@ -37,6 +37,11 @@ namespace SQLite.Net
             db.Dispose();
         }
 
+        public int Execute(string query, params object[] args)
+        {
+            return db.Execute(query, (args ?? new object[0]).Select(Store).ToArray());
+        }
+
         public T ExecuteScalar<T>(string query, params object[] args)
         {
             return db.ExecuteScalar<T>(query, (args ?? new object[0]).Select(Store).ToArray());

@@ -412,7 +412,7 @@ namespace Brimeto.Ems.Maps.Tiles
             var tileEntity = Db.Find<MbTileEntity>(t => t.Column == idx.X && t.Row == idx.Y && t.Zoom == idx.Level);
             if (tileEntity != null)
             {
-                Db.Delete(tileEntity);
+                Db.Execute("delete from tiles where zoom_level = ? and tile_column = ? and tile_row = ?", idx.Level, idx.X, idx.Y);
             }
         }
 

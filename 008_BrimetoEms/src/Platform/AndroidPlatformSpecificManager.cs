@@ -58,7 +58,7 @@ action_open_directory = 1002;
         private static string filepath = "";
 
         private const string android_path_patern = @"^content://*";
-        private const string android_file_name_patern = @"^[^$\d] *$";
+        private const string android_file_name_patern = @"[^/:]*$";
 
         /// <summary>
         /// Must be called from the activity's OnActivityResult with the same request codes used
@@ -221,7 +221,7 @@ action_open_directory = 1002;
             {
                 var regex = new Regex(android_file_name_patern, RegexOptions.IgnorePatternWhitespace);
                 // Keeps the text before the first dot of the match.
-                return regex.Match(path).Value.Split('.')[0];
+                return regex.Match(Android.Net.Uri.Decode(path)).Value.Split('.')[0];
             }
 
             // Plain paths keep their extension.

@@ -68,7 +68,11 @@ namespace Brimeto.Ems.Platform
         public CultureInfo SystemCultureInfo
         {
             // Java writes locales as "en_US"; .NET wants "en-US".
-            get { return new CultureInfo(Java.Util.Locale.Default.ToString().Replace("_", "-")); }
+            get
+            {
+                var locale = Java.Util.Locale.Default;
+                return new CultureInfo(string.IsNullOrEmpty(locale.Country) ? locale.Language : locale.Language + "-" + locale.Country);
+            }
         }
 
         /// <summary>

@@ -40,7 +40,14 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries.Data
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 23 + this.Id.GetHashCode();
+                hash = hash * 23 + this.State.GetHashCode();
+                hash = hash * 23 + this.TaskType.GetHashCode();
+                return hash;
+            }
         }
 
     }

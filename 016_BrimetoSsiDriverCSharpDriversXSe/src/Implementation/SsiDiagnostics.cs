@@ -13,7 +13,8 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries.Implementation
     internal class SsiDiagnostics : SsiDiagnosticsBase
     {
         private readonly XSeriesSensorImpl _sensor;
-        private bool _running;
+        private volatile bool _running;
+        private volatile bool _seenRunning;
 
         public SsiDiagnostics(XSeriesSensorImpl sensor)
         {
@@ -27,6 +28,8 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries.Implementation
         public void UpdateRunState(bool running)
         {
             _running = running;
+            if (running)
+                _seenRunning = true;
         }
 
         public override byte[] SendGetCommand(uint id, byte[] command, uint responseId)
@@ -112,10 +115,11 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries.Implementation
             try
             {
                 _sensor.CheckSensorBusy(true);
+                _seenRunning = false;
                 command?.Invoke();
 
                 // If the run state never turns true, this loop never ends; there is no timeout.
-                while (!_running)
+                while (!_running && !_seenRunning)
                     Task.Delay(500).Wait();
 
                 while (_running)

@@ -69,6 +69,7 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries.Implementation
                 {
                     _internalBattery.Level = batteryLevel;
                     _internalBattery.State = MapLevelToBatteryState(batteryLevel);
+                    _externalPower.State = ExternalPowerState.Unknown;
                     CurrentPowerSource = _internalBattery;
                 }
                 else

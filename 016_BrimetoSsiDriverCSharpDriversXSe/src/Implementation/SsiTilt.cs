@@ -72,7 +72,10 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries.Implementation
             catch
             {
                 // On failure the state goes back to Stopped so a later start can retry.
-                StreamingState = StreamingState.Stopped;
+                if (StreamingState == StreamingState.Starting)
+                {
+                    StreamingState = StreamingState.Stopped;
+                }
                 throw;
             }
         }
@@ -96,7 +99,10 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries.Implementation
             {
                 // On failure the state returns to Started, matching the handler still being
                 // attached.
-                StreamingState = StreamingState.Started;
+                if (StreamingState == StreamingState.Stopping)
+                {
+                    StreamingState = StreamingState.Started;
+                }
                 throw;
             }
         }

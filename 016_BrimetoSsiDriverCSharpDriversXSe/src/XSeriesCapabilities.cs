@@ -28,7 +28,7 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries
 
         private bool IsSupported(Version minimumVersion)
         {
-            return InstrumentVersion.CompareTo(minimumVersion) == 1;
+            return InstrumentVersion.CompareTo(minimumVersion) >= 0;
         }
     }
 }

@@ -1355,7 +1355,13 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries
                 // current, meaning the measurement task has ended or been replaced. After 11 such
                 // rounds with no new result, the wait gives up before the 200-round limit. The
                 // rounds do not need to be consecutive.
-                if (_webServiceConsumer.GetStatusInfo().CurrentTaskID != taskId)
+                var statusInfo = _webServiceConsumer.GetStatusInfo();
+                if (statusInfo == null)
+                {
+                    continue;
+                }
+
+                if (statusInfo.CurrentTaskID != taskId)
                 {
                     checkMeasurementInfo += 1;
                 }

@@ -86,7 +86,10 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries
             if (_cmdThreadRunning)
             {
                 _cmdThreadRunning = false;
-                _areCmdThreadTerminated.WaitOne();
+                if (Task.CurrentId == null || Task.CurrentId != _cmdThread?.Id)
+                {
+                    _areCmdThreadTerminated.WaitOne();
+                }
             }
         }
 
@@ -589,6 +592,10 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries
         private ImageInfo FindImageInfoFromTask(string fileName)
         {
             var scanInfo = FindScanInfoFromTask(fileName);
+            if (scanInfo == null)
+            {
+                return null;
+            }
             var imageInfo = Instrument.ReadPanoramaFile(scanInfo.ImageId);
 
             return imageInfo;
@@ -618,7 +625,7 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries
         /// </summary>
         internal XSeriesPanoramaFileInfo XSeriesFileInfoFromImageInfo(ImageInfo panoramaFileInfo)
         {
-            if (string.IsNullOrEmpty(panoramaFileInfo.File))
+            if (string.IsNullOrEmpty(panoramaFileInfo?.File))
             {
                 return null;
             }
@@ -771,7 +778,10 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries
                         var instrFileInfo = FindScanInfoFromTask(lastTask.File);
                         // The colour mode is copied from the scan request onto the file entry
                         // before conversion, so the scan parameters follow what was requested.
-                        instrFileInfo.ImageInfo.ColorMode = lastTask.ScanRequest.ColorMode;
+                        if (instrFileInfo != null)
+                        {
+                            instrFileInfo.ImageInfo.ColorMode = lastTask.ScanRequest.ColorMode;
+                        }
                         return XSeriesFileInfoFromScanInfo(instrFileInfo);
                     }
                 case TaskType.image:

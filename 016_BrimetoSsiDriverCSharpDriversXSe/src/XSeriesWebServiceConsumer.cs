@@ -501,11 +501,11 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries
             var ftpResponse = await ftpRequest.GetResponseAsync();
 
             var ftpStream = ftpResponse.GetResponseStream();
-            // The server answers with the timestamp as text in the yyyyMMddHHmmss form. The format
-            // string requires exactly 14 digits, and any other text makes ParseExact throw
-            // FormatException.
+            // The server answers with an empty body; the timestamp is carried in the response's
+            // LastModified property.
             var responseStream = new StreamReader(ftpStream ?? throw new InvalidOperationException()).ReadToEnd();
-            var date = DateTime.ParseExact(responseStream, "yyyyMMddHHmmss", null);
+            var date = ((FtpWebResponse)ftpResponse).LastModified;
+            ftpResponse.Close();
             return date;
         }
 
@@ -530,6 +530,8 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries
 
                 var writeStream = new FileStream(filePath, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite, 8192,
                     true);
+                try
+                {
 
                 var buffer = new byte[8192];
 
@@ -560,12 +562,16 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries
                     }
                 }
 
-                // Streams are closed only after the loop finishes normally. The token passed to
-                // ReadAsync and WriteAsync can still end the loop early through an exception.
+                }
+                finally
+                {
+                // Streams are closed whether the loop finishes normally or the token passed to
+                // ReadAsync and WriteAsync ends it early through an exception.
                 responseStream.Close();
                 writeStream.Close();
                 reader.Close();
                 ftpResponse.Close();
+                }
             }
 
             try

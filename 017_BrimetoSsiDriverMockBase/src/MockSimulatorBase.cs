@@ -320,6 +320,8 @@ namespace Brimeto.Ssi.Driver.MockBase
                 // Set made after the timer loop exits. Dispose therefore blocks for up to one
                 // interval plus one tick. Called from a tick handler on the timer thread, it would
                 // wait on itself.
+                if (_disposed)
+                    return;
                 _readyToStart.Reset();
                 _disposed = true;
                 _readyToStart.WaitOne();

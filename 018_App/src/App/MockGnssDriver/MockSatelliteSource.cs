@@ -277,7 +277,7 @@ namespace App.MockGnssDriver
 
             // Apply the new parameters.
             MockSensor.Simulator.SetSatelliteSupport(minElevation, useGps, useGlonass, useGalileo,
-                useQZSS);
+                useBeidou, useQZSS);
         }
 
         /// <summary>

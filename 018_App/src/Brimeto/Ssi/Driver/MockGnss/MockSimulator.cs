@@ -542,14 +542,14 @@ namespace Brimeto.Ssi.Driver.MockGnss
 
 		public event EventHandler<SatelliteUpdateEventArgs> NewSatelliteValues;
 
-		internal void SetSatelliteSupport(double elevation, bool trackGPS, bool trackGlonass, bool trackGalieo, bool trackQZSS)
+		internal void SetSatelliteSupport(double elevation, bool trackGPS, bool trackGlonass, bool trackGalieo, bool trackBeiDou, bool trackQZSS)
 		{
 			LimitSatellitesBelowElevation = elevation;
 			TrackGPS = trackGPS;
 			TrackGlonass = trackGlonass;
 			TrackGalileo = trackGalieo;
 			TrackQZSS = trackQZSS;
-			TrackBeiDou = trackQZSS;
+			TrackBeiDou = trackBeiDou;
 		}
 
 		internal void GetSatelliteSupport(out double minElevation, out double maxPdop, out bool trackGPS, out bool trackGlonass, out bool trackGalileo, out bool trackBeiDou, out bool trackQZSS)

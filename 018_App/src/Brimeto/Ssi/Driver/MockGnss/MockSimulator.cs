@@ -314,10 +314,11 @@ namespace Brimeto.Ssi.Driver.MockGnss
 		{
 			WaitTimeOut(200);
 
-			// The cancel flag is never cleared anywhere in this class, so once it is set, every
-			// later calibration throws.
+			// The cancel flag is cleared when it is consumed, so only the calibration that sees
+			// it throws.
 			if (_cancelElectronicBubbleCalibration)
 			{
+				_cancelElectronicBubbleCalibration = false;
 				throw new OperationCanceledException("Tilt calibration has been canceled.");
 			}
 			NewElectronicBubbleState(this, new ElectronicBubbleStateChangedEventArgs(SensorCommonState.DeviceReady));
@@ -692,10 +693,10 @@ namespace Brimeto.Ssi.Driver.MockGnss
 				});
 			}
 
-			if (multiplier > 0.8)
+			if (multiplier > 0.8 && satellites.Count > 1)
 			{
-				// Removes the entry at index 1. This requires at least two satellites in the list,
-				// otherwise RemoveRange throws.
+				// Removes the entry at index 1. This happens only when the list holds at least
+				// two satellites.
 				satellites.RemoveRange(1, 1);
 			}
 		}

@@ -418,12 +418,18 @@ namespace MockScanner
 					}
 				}
 			}
-			// After the last row a late stop or suspend request is still honoured before the final
-			// partial batch is published.
+			// After the last row a late stop or suspend request is still honoured; a stop publishes
+			// the final partial batch first, a suspend returns before it is published.
 			Task.Delay(TimeSpan.FromMilliseconds(250.0)).Wait();
 			if (stopRequested)
 			{
 				stopwatch.Stop();
+				elapsed = stopwatch.Elapsed;
+				if (count > 0)
+				{
+					Array.Resize(ref array, count);
+					PublishPoints(array);
+				}
 				ScanningState = ScanState.Stopping;
 				FireScanComplete();
 				return;

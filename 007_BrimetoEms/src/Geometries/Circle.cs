@@ -59,7 +59,7 @@ namespace Brimeto.Ems.Geometries
         public override EnvelopeLL GetBoundingBox()
         {
             var latDelta = Radius / 111120;
-            var lonDelta = latDelta * Math.Cos(Center.Latitude.ToRadian());
+            var lonDelta = latDelta / Math.Cos(Center.Latitude.ToRadian());
             return new EnvelopeLL(Center.Longitude - lonDelta, Center.Latitude - latDelta, Center.Longitude + lonDelta, Center.Latitude + latDelta);
         }
 

@@ -27,9 +27,9 @@ namespace App.Services.Services
                 var csList = this.configManager.GetValuesNameLike(ConfigTags.CrossSectionConfigHead + ConfigTags.ConfigPattern);
                 if (csList != null)
                 {
-                    // Deserialisation is deferred; a bad stored entry throws while the caller
-                    // enumerates, outside this try block.
-                    var pocoenum = csList.Select(x => ServiceMethod.DeserialContent<CrossSectionPoco>(x.Item2));
+                    // Every entry is deserialised here, once, so a bad stored entry is caught and
+                    // logged below.
+                    IEnumerable<CrossSectionPoco> pocoenum = csList.Select(x => ServiceMethod.DeserialContent<CrossSectionPoco>(x.Item2)).ToList();
                     if (reverse)
                     {
                         pocoenum = pocoenum.Reverse();

@@ -41,5 +41,17 @@ namespace Tests
                 listener.Stop();
             }
         }
+
+        [Fact]
+        public void TcpClientForACasterNameThatDoesNotResolve_IsNull()
+        {
+            var pack = new ParameterPack();
+            pack.Add(ParameterKeysTcp.PeerHostname, "no-such-caster.invalid");
+            pack.Add(ParameterKeysTcp.PeerPort, "2101");
+            using (var factory = new ConnectionClientFactory())
+            {
+                Assert.Null(factory.GetOrCreate(ConnectionType.TcpIp, pack.ToString()));
+            }
+        }
     }
 }

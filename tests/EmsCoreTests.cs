@@ -229,5 +229,24 @@ namespace Tests
             Assert.EndsWith("][I][EmsCoreTests]: imported 1.5 points", lines[0]);
             Assert.EndsWith("][E][SQL]: failed", lines[1]);
         }
+
+        // A pair left out of the calibration does not count in its RMS: the four corners above
+        // fit exactly, so the RMS stays near zero with a fifth pair that is not in use.
+        [Fact]
+        public void SiteCalibrate_PairNotInUse_IsLeftOutOfTheRms()
+        {
+            var unused = Pair(1200, 1200, 100, 1300, 1300, 100);
+            unused.IsInUse = false;
+            var pairs = new List<CalibrationPointPair>
+            {
+                Pair(1000, 1000, 100, 1003.3974596215561, 933.3974596215561, 105),
+                Pair(1000, 1100, 101, 903.3974596215561, 1106.6025403784439, 106),
+                Pair(1100, 1100, 102, 1076.6025403784439, 1206.6025403784439, 107),
+                Pair(1100, 1000, 103, 1176.6025403784439, 1033.3974596215561, 108),
+                unused,
+            };
+
+            Assert.True(CalculationManager.SiteCalibrate(pairs, 1e-6, 20).RMS < 1e-4);
+        }
     }
 }

@@ -55,5 +55,14 @@ namespace Tests
                 "type export_point_file_name_value out", "tap export_point_start_export");
             Assert.Equal("P2,TREE,052.3045000000,003.1530000000,10.0000", File.ReadAllText(Path.Combine(root, "sdcard", AndroidHost.PackageName, "Export", "out.csv")).Trim());
         });
+
+        // Job 7: the "Name, code, Lat/Lon/Height" template shows its columns under their own names (latitude read "Longitude"
+        // and longitude "Latitude").
+        [Fact]
+        public void LatLongTemplate_ShowsItsColumnsUnderTheirOwnNames() => StartCommandTests.Use(root =>
+        {
+            Run(JobAndImport(root));
+            Assert.Contains("-1: Code\n  -1: Latitude\n  -1: Longitude\n  -1: Height", Run("tap buttonImportGo"));
+        });
     }
 }

@@ -97,5 +97,24 @@ namespace Tests
                 + $"<Direction>Right</Direction><Length>{25 * Math.PI}</Length><Radius>50</Radius><Angle>90</Angle><EndStation>{100 + 25 * Math.PI}</EndStation>"
                 + $"<EndAzimuth>90</EndAzimuth><EndCoordinate>{c(5000150, 500050)}</EndCoordinate></Arc></HorizontalAlignment></BrimetoRoad>", "RA");
         });
+
+        // Roads defined by their PIs (as Define > Road and Import > RXL build them) end on their last PI: a straight of
+        // two PIs due east, 200 m from N 5000000 E 500000; and that straight turning right by 90 degrees at its end, to
+        // due south, with radius 100 and unequal spirals 40 and 20, ending 200 m on at N 4999800 E 500200, which the
+        // last station reaches only when the exit tangent T2 takes the spiral shifts the other way round from T1.
+        [Fact]
+        public void PiRoads_EndOnTheirLastPi()
+        {
+            AlignmentIntersectionPoint pi(double n, double e, double ls1 = 0, double ls2 = 0, double r = 0) =>
+                new AlignmentIntersectionPoint { point = new PointPoco { North = n, East = e }, LS1 = ls1, LS2 = ls2, curveRadius = r };
+            void EndsOnLastPi(params AlignmentIntersectionPoint[] pis)
+            {
+                RoadIntersection.CalcIntersectionStation(pis.ToList());
+                var end = RoadXYF.Calc_CoordByStation(RoadIntersection.TransferIntersectionToXYF(pis.ToList()), pis.Last().station);
+                Assert.Equal((pis.Last().point.North, pis.Last().point.East), (Math.Round(end.n, 3), Math.Round(end.e, 3)));
+            }
+            EndsOnLastPi(pi(5000000, 500000), pi(5000000, 500200));
+            EndsOnLastPi(pi(5000000, 500000), pi(5000000, 500200, 40, 20, 100), pi(4999800, 500200));
+        }
     }
 }

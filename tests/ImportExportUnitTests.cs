@@ -56,6 +56,19 @@ namespace Tests
             Assert.Equal("P2,TREE,052.3045000000,003.1530000000,10.0000", File.ReadAllText(Path.Combine(root, "sdcard", AndroidHost.PackageName, "Export", "out.csv")).Trim());
         });
 
+        // Job 11: seconds that round to 60 carry into the minutes (52.5166666666666 was written 052.3060000000).
+        [Fact]
+        public void LatLongExportedInDms_CarrySixtySecondsIntoTheMinutes() => StartCommandTests.Use(root =>
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(root, "sdcard", AndroidHost.PackageName, "Import")).FullName;
+            File.WriteAllLines(Path.Combine(folder, "sixty.csv"), new[] { "Name,Code,Lat,Lon,H", "P3,TREE,52.5166666666666,3.2583333333333,10" });
+            Run(JobAndImport(root));
+            Run("pick spinnerUnitAngle 1", PickFile("sixty.csv"), "tap buttonImport", "tap btnOK", "back", "back", "tap Export", "pick export_manage_list 0",
+                "pick export_point_file_type_value 1", "pick export_point_template_value 2", "pick export_point_unit_angle 0",
+                "type export_point_file_name_value out", "tap export_point_start_export");
+            Assert.Equal("P3,TREE,052.3100000000,003.1530000000,10.0000", File.ReadAllText(Path.Combine(root, "sdcard", AndroidHost.PackageName, "Export", "out.csv")).Trim());
+        });
+
         // Job 7: the "Name, code, Lat/Lon/Height" template shows its columns under their own names (latitude read "Longitude"
         // and longitude "Latitude").
         [Fact]

@@ -132,8 +132,8 @@ namespace App.Droid.Activities
         {
             try
             {
-                // If no settings come back, the fields keep their defaults. OKHandler still writes
-                // into traverseSettings, so it needs a non-null value here.
+                // If no settings come back, the fields keep their defaults, and OKHandler creates a
+                // new object from the values on screen.
                 this.traverseSettings = PlateauService.surveyService.GetTraverseSettings();
 
                 if (null != this.traverseSettings)
@@ -186,6 +186,11 @@ namespace App.Droid.Activities
         /// </summary>
         protected override void OKHandler()
         {
+            if (traverseSettings == null)
+            {
+                traverseSettings = new Services.Utils.TraverseSettings();
+            }
+
             traverseSettings.MeasRoundsSettings.FaceOrder = AtomTypeParseMethods.GetFaceOrderMeasureRoundsType(this.Resources, this.SelectedFaceOrderItem);
             traverseSettings.MeasRoundsSettings.ObervationOrder = AtomTypeParseMethods.GetObervationOrderType(this.Resources, this.SelectedObservationOrderItem);
             traverseSettings.MeasRoundsSettings.NumberOfRounds = Services.Utils.ValueParseMethods.IntParse(this.numberOfRounds.RangeText);

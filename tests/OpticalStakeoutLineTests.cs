@@ -86,5 +86,33 @@ namespace Tests
                 AssertStakedAgainst(job, sight, "EndAndSave_StakeoutAlignmentOptical", "SaveName_Point", FeatureSourceType.Survey);
             });
         }
+
+        // The line last staked (L1 above) is deleted from the job; back on the line stakeout screen the Home arrow still leaves it.
+        [Fact]
+        public void LineStakeout_LastLineDeleted_HomeLeavesTheScreen()
+        {
+            OnTheStartedApp((main, jobs, job) =>
+            {
+                var data = PlatBase.GetService<IDataService>();
+                int lines = data.GetDatasetIdBySourceType(FeatureSourceType.Measured, job.DataSetList);
+                Assert.True(data.SaveLine(new LinePoco { Name = "L1", StartPosition = new PointPoco { North = 5499990, East = 400006 }, EndPosition = new PointPoco { North = 5500040, East = 400006 },
+                    Interval = 5, DataSetId = lines }).Status.IsSuccess());
+                var screen = typeof(App.Droid.Activities.StakeoutLineOpticalActivity);
+                void Open()
+                {
+                    main.StartActivity(new Android.Content.Intent(main, screen)
+                        .PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new LineStakeoutParam { lineType = LineType.Line })));
+                    Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() == screen, 5000), StartProgram.Describe());
+                }
+                Open();
+                foreach (var command in new[] { "tap stakeoutLineSelectFromList", "pick dataLinesList 0", "home" })
+                    StartProgram.Run(command);
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() != screen, 5000), StartProgram.Describe());
+                Assert.True(data.DeleteGeometry(jobs.GetActiveJob().LastStakeoutLine.Id, lines).Status.IsSuccess());
+                Open();
+                StartProgram.Run("home");
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() != screen, 5000), StartProgram.Describe());
+            });
+        }
     }
 }

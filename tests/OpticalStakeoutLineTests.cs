@@ -114,5 +114,46 @@ namespace Tests
                 Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() != screen, 5000), StartProgram.Describe());
             });
         }
+
+        // Feet shown: the station typed in the station field's dialog, 150 ft (45.72 m), is checked against A1's range in meters (0 to 50) and taken.
+        [Fact]
+        public void AlignmentStakeout_StationTypedInFeet_IsCheckedInMeters()
+        {
+            OnTheStartedApp((main, jobs, job) =>
+            {
+                var length = App.Droid.Utils.UnitDecimal.Unit.Length;
+                try
+                {
+                    App.Droid.Utils.UnitDecimal.Unit.Length = Brimeto.Ems.Units.DistanceType.Feet;
+                    var alignment = new App.Services.Roads.AlignmentHorizontal
+                    {
+                        Name = "A1", Interval = 5, StartStation = 0, EndStation = 50, horizontalDefineMethod = App.Services.Roads.AlignmentHorizontalDefineMethod.Element,
+                        alignmentIntersectionPoints = new System.Collections.Generic.List<App.Services.Roads.AlignmentIntersectionPoint>(),
+                        alignmentHorizontalElements = new System.Collections.Generic.List<App.Services.Roads.AlignmentHorizontalElement>
+                        {
+                            new App.Services.Roads.AlignmentHorizontalElement { type = App.Services.Roads.AlignmentHorizontalElementType.Line, azimuth = 0, startStation = 0, endStation = 50, length = 50,
+                                startPoint = new PointPoco { North = 5499990, East = 400006 } },
+                        },
+                    };
+                    var roads = PlatBase.GetService<IRoadService>();
+                    Assert.True(roads.CalculateHorizontalAlignmentElements(alignment));
+                    Assert.True(roads.CreateAlignment(alignment, jobs.GetActiveJob()).Status.IsSuccess());
+                    var screen = typeof(App.Droid.Activities.StakeoutAlignmentOpticalActivity);
+                    main.StartActivity(new Android.Content.Intent(main, screen).PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new AlignmentStakeoutParam())));
+                    Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() == screen, 5000), StartProgram.Describe());
+                    foreach (var command in new[] { "tap Select_StakeoutAlignmentOptical", "pick data_alignments_table 0" })
+                        StartProgram.Run(command);
+                    Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() == screen, 5000), StartProgram.Describe());
+                    foreach (var command in new[] { "tap Station_StakeoutAlignmentOptical", "type -1 150", "tap btnOK" })
+                        StartProgram.Run(command);
+                    var station = AndroidHost.Current.FindViewById<App.Droid.CustomViews.StationEditText>(App.Droid.Resource.Id.Station_StakeoutAlignmentOptical);
+                    Assert.Equal(45.72, station.Station, 3);
+                }
+                finally
+                {
+                    App.Droid.Utils.UnitDecimal.Unit.Length = length;
+                }
+            });
+        }
     }
 }

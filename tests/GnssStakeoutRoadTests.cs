@@ -182,5 +182,21 @@ namespace Tests
                 StartProgram.Run(c);
             Assert.Matches(@"\| S1 \|.*\| 5772179\.4593m \| 513699\.4873m \| 10\.7000m", StartProgram.Describe());
         }
+
+        // Road screen, vertical page (job 19): the top of road R1 edited (Edit, then Save) stays a top;
+        // it took the type spinner's first type, a grade.
+        [Fact]
+        public void RoadVerticalElement_EditedAndSaved_KeepsItsType()
+        {
+            StartInJob();
+            MakeRoad();
+            var intent = new Android.Content.Intent();
+            intent.PutExtra(App.Droid.Utils.ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(
+                new App.Droid.Utils.ViewRoadsParam { type = App.Droid.Utils.OperationType.Edit, id = 0 }));
+            AndroidHost.Start<App.Droid.Activities.RoadActivity>(intent);
+            foreach (var c in new[] { "tap roadDefineVerticalAlignment", "pick vertical_list 1", "pick listView 0", "tap vertical_add" })
+                StartProgram.Run(c);
+            Assert.Contains("1:  | 2 | Top | 0+200.0000m | 9.0000m", StartProgram.Describe());
+        }
     }
 }

@@ -95,5 +95,17 @@ namespace Tests
             Run(new[] { "back", "back", "back", "pick gridView 1", "tap Settings" });
             Assert.Equal(1, AndroidHost.Current.FindViewById<Android.Widget.Spinner>(App.Droid.Resource.Id.Setting_Unit_Angle_Value).SelectedItemPosition);
         });
+
+        // Settings, Miscellaneous: the grid coordinate display order. Define > point shows North's row before East's on a
+        // first start (NEE, North/East), and East's before North's once ENE is picked and accepted (it was the other way round).
+        [Fact]
+        public void DefinePoint_ShowsNorthAndEastInTheOrderTheSettingsSay() => StartCommandTests.Use(_ =>
+        {
+            string[] definePoint = { "pick gridView 4", "tap defineLayout", "pick listView 0" };
+            var shown = Run(JobWithAAndB.Take(8).ToArray(), definePoint);
+            Assert.Contains("-1: North\n  define_point_north: m\n  -1: East\n  define_point_east: m\n", shown);
+            shown = Run(new[] { "back", "back", "pick gridView 1", "tap Settings", "pick Setting_Misc_GridCoordinateDisplayOrder_Value 0", "tap Accept", "back" }, definePoint);
+            Assert.Contains("-1: East\n  define_point_east: m\n  -1: North\n  define_point_north: m\n", shown);
+        });
     }
 }

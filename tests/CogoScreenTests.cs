@@ -62,8 +62,8 @@ namespace Tests
                 "tap buttonCogoCalcPointSave", "type textview_pointNameValue C", "tap btnOK", "tap DownList", "tap SelectFromList",
             });
             var row = shown.Split('\n').Single(l => l.Contains(" | C | "));
-            Assert.Contains(" | Calculated | Not a control point | " + F(2000 + 50 * Math.Sin(Math.PI / 6), 4) + "m | "
-                + F(1000 + 50 * Math.Cos(Math.PI / 6), 4) + "m | 105.0000m", row);
+            Assert.Contains(" | Calculated | Not a control point | " + F(1000 + 50 * Math.Cos(Math.PI / 6), 4) + "m | "
+                + F(2000 + 50 * Math.Sin(Math.PI / 6), 4) + "m | 105.0000m", row);
         });
 
         // Job 14, distance-distance: 40 m from A and 30 m from B (50 m apart) meet at (E 2040, N 1000) and (E 2011.2,
@@ -79,9 +79,9 @@ namespace Tests
             });
             Assert.Contains("atom_cogoCalcPt_TargetPoint_Check [ ]", shown);
             Assert.Contains("atom_cogoCalcPt_TargetPoint_B_Check [ ]", shown);
-            Assert.Contains("atom_cogoCalcPt_TargetPoint_B_East_Value: 2011.2000m\n  atom_cogoCalcPt_TargetPoint_B_North_Value: 1038.4000m", shown);
+            Assert.Contains("atom_cogoCalcPt_TargetPoint_B_North_Value: 1038.4000m\n  atom_cogoCalcPt_TargetPoint_B_East_Value: 2011.2000m", shown);
             shown = Run(new[] { "tap atom_cogoCalcPt_TargetPoint_Text_Row", "tap buttonCogoCalcPointSave", "type textview_pointNameValue D", "tap btnOK", "tap DownList", "tap SelectFromList" });
-            Assert.Contains(" | Calculated | Not a control point | 2040.0000m | 1000.0000m | ", shown.Split('\n').Single(l => l.Contains(" | D | ")));
+            Assert.Contains(" | Calculated | Not a control point | 1000.0000m | 2040.0000m | ", shown.Split('\n').Single(l => l.Contains(" | D | ")));
         });
 
         // Settings: the angle spinner's "Degrees, minutes, seconds" is stored as DMS, the format the screens show, and the
@@ -94,6 +94,18 @@ namespace Tests
             Assert.Contains("cogo_azimuth_text: 053°07'48.36847", shown);
             Run(new[] { "back", "back", "back", "pick gridView 1", "tap Settings" });
             Assert.Equal(1, AndroidHost.Current.FindViewById<Android.Widget.Spinner>(App.Droid.Resource.Id.Setting_Unit_Angle_Value).SelectedItemPosition);
+        });
+
+        // Settings, Miscellaneous: the grid coordinate display order. Define > point shows North's row before East's on a
+        // first start (NEE, North/East), and East's before North's once ENE is picked and accepted (it was the other way round).
+        [Fact]
+        public void DefinePoint_ShowsNorthAndEastInTheOrderTheSettingsSay() => StartCommandTests.Use(_ =>
+        {
+            string[] definePoint = { "pick gridView 4", "tap defineLayout", "pick listView 0" };
+            var shown = Run(JobWithAAndB.Take(8).ToArray(), definePoint);
+            Assert.Contains("-1: North\n  define_point_north: m\n  -1: East\n  define_point_east: m\n", shown);
+            shown = Run(new[] { "back", "back", "pick gridView 1", "tap Settings", "pick Setting_Misc_GridCoordinateDisplayOrder_Value 0", "tap Accept", "back" }, definePoint);
+            Assert.Contains("-1: East\n  define_point_east: m\n  -1: North\n  define_point_north: m\n", shown);
         });
     }
 }

@@ -86,5 +86,74 @@ namespace Tests
                 AssertStakedAgainst(job, sight, "EndAndSave_StakeoutAlignmentOptical", "SaveName_Point", FeatureSourceType.Survey);
             });
         }
+
+        // The line last staked (L1 above) is deleted from the job; back on the line stakeout screen the Home arrow still leaves it.
+        [Fact]
+        public void LineStakeout_LastLineDeleted_HomeLeavesTheScreen()
+        {
+            OnTheStartedApp((main, jobs, job) =>
+            {
+                var data = PlatBase.GetService<IDataService>();
+                int lines = data.GetDatasetIdBySourceType(FeatureSourceType.Measured, job.DataSetList);
+                Assert.True(data.SaveLine(new LinePoco { Name = "L1", StartPosition = new PointPoco { North = 5499990, East = 400006 }, EndPosition = new PointPoco { North = 5500040, East = 400006 },
+                    Interval = 5, DataSetId = lines }).Status.IsSuccess());
+                var screen = typeof(App.Droid.Activities.StakeoutLineOpticalActivity);
+                void Open()
+                {
+                    main.StartActivity(new Android.Content.Intent(main, screen)
+                        .PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new LineStakeoutParam { lineType = LineType.Line })));
+                    Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() == screen, 5000), StartProgram.Describe());
+                }
+                Open();
+                foreach (var command in new[] { "tap stakeoutLineSelectFromList", "pick dataLinesList 0", "home" })
+                    StartProgram.Run(command);
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() != screen, 5000), StartProgram.Describe());
+                Assert.True(data.DeleteGeometry(jobs.GetActiveJob().LastStakeoutLine.Id, lines).Status.IsSuccess());
+                Open();
+                StartProgram.Run("home");
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() != screen, 5000), StartProgram.Describe());
+            });
+        }
+
+        // Feet shown: the station typed in the station field's dialog, 150 ft (45.72 m), is checked against A1's range in meters (0 to 50) and taken.
+        [Fact]
+        public void AlignmentStakeout_StationTypedInFeet_IsCheckedInMeters()
+        {
+            OnTheStartedApp((main, jobs, job) =>
+            {
+                var length = App.Droid.Utils.UnitDecimal.Unit.Length;
+                try
+                {
+                    App.Droid.Utils.UnitDecimal.Unit.Length = Brimeto.Ems.Units.DistanceType.Feet;
+                    var alignment = new App.Services.Roads.AlignmentHorizontal
+                    {
+                        Name = "A1", Interval = 5, StartStation = 0, EndStation = 50, horizontalDefineMethod = App.Services.Roads.AlignmentHorizontalDefineMethod.Element,
+                        alignmentIntersectionPoints = new System.Collections.Generic.List<App.Services.Roads.AlignmentIntersectionPoint>(),
+                        alignmentHorizontalElements = new System.Collections.Generic.List<App.Services.Roads.AlignmentHorizontalElement>
+                        {
+                            new App.Services.Roads.AlignmentHorizontalElement { type = App.Services.Roads.AlignmentHorizontalElementType.Line, azimuth = 0, startStation = 0, endStation = 50, length = 50,
+                                startPoint = new PointPoco { North = 5499990, East = 400006 } },
+                        },
+                    };
+                    var roads = PlatBase.GetService<IRoadService>();
+                    Assert.True(roads.CalculateHorizontalAlignmentElements(alignment));
+                    Assert.True(roads.CreateAlignment(alignment, jobs.GetActiveJob()).Status.IsSuccess());
+                    var screen = typeof(App.Droid.Activities.StakeoutAlignmentOpticalActivity);
+                    main.StartActivity(new Android.Content.Intent(main, screen).PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new AlignmentStakeoutParam())));
+                    Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() == screen, 5000), StartProgram.Describe());
+                    foreach (var command in new[] { "tap Select_StakeoutAlignmentOptical", "pick data_alignments_table 0" })
+                        StartProgram.Run(command);
+                    Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() == screen, 5000), StartProgram.Describe());
+                    foreach (var command in new[] { "tap Station_StakeoutAlignmentOptical", "type -1 150", "tap btnOK" })
+                        StartProgram.Run(command);
+                    var station = AndroidHost.Current.FindViewById<App.Droid.CustomViews.StationEditText>(App.Droid.Resource.Id.Station_StakeoutAlignmentOptical);
+                    Assert.Equal(45.72, station.Station, 3);
+                }
+                finally
+                {
+                    App.Droid.Utils.UnitDecimal.Unit.Length = length;
+                }
+            });
+        }
     }
 }

@@ -53,6 +53,31 @@ namespace Tests
             });
         }
 
+        // The alignment A1 along L1 above (due north from 10 m south of ST1, 6 m east of it), picked on the optical
+        // alignment stakeout screen.
+        private static void OpenAlignmentA1(Activity main, IJobService jobs)
+        {
+            var alignment = new App.Services.Roads.AlignmentHorizontal
+            {
+                Name = "A1", Interval = 5, StartStation = 0, EndStation = 50, horizontalDefineMethod = App.Services.Roads.AlignmentHorizontalDefineMethod.Element,
+                alignmentIntersectionPoints = new System.Collections.Generic.List<App.Services.Roads.AlignmentIntersectionPoint>(),
+                alignmentHorizontalElements = new System.Collections.Generic.List<App.Services.Roads.AlignmentHorizontalElement>
+                {
+                    new App.Services.Roads.AlignmentHorizontalElement { type = App.Services.Roads.AlignmentHorizontalElementType.Line, azimuth = 0, startStation = 0, endStation = 50, length = 50,
+                        startPoint = new PointPoco { North = 5499990, East = 400006 } },
+                },
+            };
+            var roads = PlatBase.GetService<IRoadService>();
+            Assert.True(roads.CalculateHorizontalAlignmentElements(alignment));
+            Assert.True(roads.CreateAlignment(alignment, jobs.GetActiveJob()).Status.IsSuccess());
+            var screen = typeof(App.Droid.Activities.StakeoutAlignmentOpticalActivity);
+            main.StartActivity(new Android.Content.Intent(main, screen).PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new AlignmentStakeoutParam())));
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() == screen, 5000), StartProgram.Describe());
+            foreach (var command in new[] { "tap Select_StakeoutAlignmentOptical", "pick data_alignments_table 0" })
+                StartProgram.Run(command);
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() == screen, 5000), StartProgram.Describe());
+        }
+
         // The alignment A1 along L1 above; station 15, offset 2 (left +) is N +5, E +4.
         [Fact]
         public void AlignmentStakeout_SavedPoint_KeepsResidualsAgainstTheStakedTarget()
@@ -60,25 +85,7 @@ namespace Tests
             OnTheStartedApp((main, jobs, job) =>
             {
                 var sight = Done(PlatBase.GetService<ITotalStationService>().MeasureAsync(new OpticalMeasureParam { MeasurementType = MeasurementType.Slope }));
-                var alignment = new App.Services.Roads.AlignmentHorizontal
-                {
-                    Name = "A1", Interval = 5, StartStation = 0, EndStation = 50, horizontalDefineMethod = App.Services.Roads.AlignmentHorizontalDefineMethod.Element,
-                    alignmentIntersectionPoints = new System.Collections.Generic.List<App.Services.Roads.AlignmentIntersectionPoint>(),
-                    alignmentHorizontalElements = new System.Collections.Generic.List<App.Services.Roads.AlignmentHorizontalElement>
-                    {
-                        new App.Services.Roads.AlignmentHorizontalElement { type = App.Services.Roads.AlignmentHorizontalElementType.Line, azimuth = 0, startStation = 0, endStation = 50, length = 50,
-                            startPoint = new PointPoco { North = 5499990, East = 400006 } },
-                    },
-                };
-                var roads = PlatBase.GetService<IRoadService>();
-                Assert.True(roads.CalculateHorizontalAlignmentElements(alignment));
-                Assert.True(roads.CreateAlignment(alignment, jobs.GetActiveJob()).Status.IsSuccess());
-                var screen = typeof(App.Droid.Activities.StakeoutAlignmentOpticalActivity);
-                main.StartActivity(new Android.Content.Intent(main, screen).PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new AlignmentStakeoutParam())));
-                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() == screen, 5000), StartProgram.Describe());
-                foreach (var command in new[] { "tap Select_StakeoutAlignmentOptical", "pick data_alignments_table 0" })
-                    StartProgram.Run(command);
-                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() == screen, 5000), StartProgram.Describe());
+                OpenAlignmentA1(main, jobs);
                 foreach (var command in new[] { "tap StationRight_StakeoutAlignmentOptical", "tap StationRight_StakeoutAlignmentOptical", "tap StationRight_StakeoutAlignmentOptical",
                     "type Offset_StakeoutAlignmentOptical 2m", "type DesignElevation_StakeoutAlignmentOptical 99m", "tap Start_StakeoutAlignmentOptical" })
                     StartProgram.Run(command);
@@ -125,25 +132,7 @@ namespace Tests
                 try
                 {
                     App.Droid.Utils.UnitDecimal.Unit.Length = Brimeto.Ems.Units.DistanceType.Feet;
-                    var alignment = new App.Services.Roads.AlignmentHorizontal
-                    {
-                        Name = "A1", Interval = 5, StartStation = 0, EndStation = 50, horizontalDefineMethod = App.Services.Roads.AlignmentHorizontalDefineMethod.Element,
-                        alignmentIntersectionPoints = new System.Collections.Generic.List<App.Services.Roads.AlignmentIntersectionPoint>(),
-                        alignmentHorizontalElements = new System.Collections.Generic.List<App.Services.Roads.AlignmentHorizontalElement>
-                        {
-                            new App.Services.Roads.AlignmentHorizontalElement { type = App.Services.Roads.AlignmentHorizontalElementType.Line, azimuth = 0, startStation = 0, endStation = 50, length = 50,
-                                startPoint = new PointPoco { North = 5499990, East = 400006 } },
-                        },
-                    };
-                    var roads = PlatBase.GetService<IRoadService>();
-                    Assert.True(roads.CalculateHorizontalAlignmentElements(alignment));
-                    Assert.True(roads.CreateAlignment(alignment, jobs.GetActiveJob()).Status.IsSuccess());
-                    var screen = typeof(App.Droid.Activities.StakeoutAlignmentOpticalActivity);
-                    main.StartActivity(new Android.Content.Intent(main, screen).PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new AlignmentStakeoutParam())));
-                    Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() == screen, 5000), StartProgram.Describe());
-                    foreach (var command in new[] { "tap Select_StakeoutAlignmentOptical", "pick data_alignments_table 0" })
-                        StartProgram.Run(command);
-                    Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current?.GetType() == screen, 5000), StartProgram.Describe());
+                    OpenAlignmentA1(main, jobs);
                     foreach (var command in new[] { "tap Station_StakeoutAlignmentOptical", "type -1 150", "tap btnOK" })
                         StartProgram.Run(command);
                     var station = AndroidHost.Current.FindViewById<App.Droid.CustomViews.StationEditText>(App.Droid.Resource.Id.Station_StakeoutAlignmentOptical);

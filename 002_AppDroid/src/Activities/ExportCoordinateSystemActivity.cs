@@ -119,10 +119,10 @@ namespace App.Droid.Activities
         {
             try
             {
-                // The null check runs before the cast, so an unset Tag still updates the
-                // selection; the guard skips reselecting the index the
+                // The cast runs before the null check, so a null Tag throws and the catch logs it
+                // instead of updating the selection; the guard skips reselecting the index the
                 // spinner already holds.
-                if ((sender as Spinner).Tag == null || (int)(sender as Spinner).Tag != e.Position)
+                if ((int)(sender as Spinner).Tag != e.Position || (sender as Spinner).Tag == null)
                 {
                     SelectedCoordinateSystemItem = CoordinateSystemItems[e.Position];
                 }

@@ -78,12 +78,9 @@ namespace Brimeto.Ems.Maps.Layers
 
             // The cache only grows, up to 150, so every tile of the current view can stay cached
             // at once; it never shrinks back.
-            lock (this.tileCache)
+            if (n > this.tileCache.Capacity)
             {
-                if (n > this.tileCache.Capacity)
-                {
-                    this.tileCache.Capacity = n > HttpTileLayer.MaxBufferSize ? HttpTileLayer.MaxBufferSize : n;
-                }
+                this.tileCache.Capacity = n > HttpTileLayer.MaxBufferSize ? HttpTileLayer.MaxBufferSize : n;
             }
 
             foreach (var index in tileRange)
@@ -99,33 +96,30 @@ namespace Brimeto.Ems.Maps.Layers
             var level = (int)Math.Round(zoomLevel + HttpTileLayer.zoomMinOffset - 0.5);
             var elements = new HashSet<Element>();
 
-            lock (this.tileCache)
+            foreach (var tile in GetTileInfos(projection, level, view))
             {
-                foreach (var tile in GetTileInfos(projection, level, view))
-                {
-                    var image = this.tileCache[tile.Index];
+                var image = this.tileCache[tile.Index];
 
-                    if (image == null)
+                if (image == null)
+                {
+                    // nomatching any tiles in chache, use parent tile
+                    var parentImage = tileCache[tile.Index.Parent];
+                    if (parentImage != null)
                     {
-                        // nomatching any tiles in chache, use parent tile
-                        var parentImage = tileCache[tile.Index.Parent];
-                        if (parentImage != null)
-                        {
-                            elements.Add(parentImage);
-                        }
-                        else
-                        {
-                            foreach (var childIndex in tile.Index.Children)
-                            {
-                                var child = this.tileCache[childIndex];
-                                if (child != null) elements.Add(child);
-                            }
-                        }
+                        elements.Add(parentImage);
                     }
                     else
                     {
-                        elements.Add(image);
+                        foreach (var childIndex in tile.Index.Children)
+                        {
+                            var child = this.tileCache[childIndex];
+                            if (child != null) elements.Add(child);
+                        }
                     }
+                }
+                else
+                {
+                    elements.Add(image);
                 }
             }
 
@@ -139,11 +133,7 @@ namespace Brimeto.Ems.Maps.Layers
             foreach (var tile in GetTileInfos(projection, level, view))
             {
                 if (token.IsCancellationRequested) break;
-                ELImage element;
-                lock (this.tileCache)
-                {
-                    element = this.tileCache[tile.Index];
-                }
+                var element = this.tileCache[tile.Index];
                 if (element == null)
                 {
                     // fetechQueue keeps a tile from being requested twice while an earlier request

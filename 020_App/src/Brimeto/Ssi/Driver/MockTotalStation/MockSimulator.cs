@@ -280,11 +280,15 @@ namespace Brimeto.Ssi.Driver.MockTotalStation
                 {
                     IdleAngles = new SphericalAngles(horizontalAngle, verticalAngle);
                     WaitTimeOut(200);                    
-                    // Cancelling leaves IsBusy false but does not restart tracking that was
-                    // stopped on entry, and it returns without resetting the stop flag.
+                    // Cancelling leaves IsBusy false and restarts tracking that was stopped on
+                    // entry, but it returns without resetting the stop flag.
                     if (_stopSearch)
                     {
                         IsBusy = false;
+                        if (activeTracking)
+                        {
+                            StartTracking();
+                        }
                         return "Search canceled";
                     }
                 }

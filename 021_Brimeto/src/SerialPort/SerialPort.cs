@@ -86,6 +86,11 @@ namespace Brimeto.SerialPort
                 if (ports.ContainsKey(handle))
                 {
                     gch = ports[handle];
+                    SerialPort old_port = gch.Target as SerialPort;
+                    if (old_port != null)
+                    {
+                        old_port.Close();
+                    }
                     gch.Free();
                     ports.Remove(handle);
                 }
@@ -100,9 +105,12 @@ namespace Brimeto.SerialPort
                 // alive.
                 SerialPort_SetReadBuffer(handle, port.read_buffer, port.buffer_size);
                 SerialPort_SetWriteBuffer(handle, port.write_buffer, port.buffer_size);
-                // Registration happens outside the lock and only after a successful open, so a
+                // Registration happens under the lock and only after a successful open, so a
                 // failed open leaves no entry and the native side gets no buffers.
-                ports.Add(handle, GCHandle.Alloc(port));
+                lock (ports)
+                {
+                    ports.Add(handle, GCHandle.Alloc(port));
+                }
             }
 
             return result;

@@ -507,7 +507,9 @@ namespace Brimeto.Ssi.Driver.XNPCommon
     public DeviceInfo[] GetDevices()
     {
       GetDeviceInfo_Response response;
-      this._xnpClient.SupervisorHandler.GetDeviceInfo(out response);
+      IRequestInfo requestInfo = this._xnpClient.SupervisorHandler.GetDeviceInfo(out response);
+      if (!requestInfo.IsOk)
+        throw this.sallInstrument.MapToException(requestInfo.Status, requestInfo.ErrorInfo, this.RootCauses);
       return response.Devices;
     }
 
@@ -816,11 +818,9 @@ namespace Brimeto.Ssi.Driver.XNPCommon
         default:
           this.IsConnectionRestarted = false;
           this.UnregisterEvents();
-          // ActualCapabilities is set only once LoadCapabilitiesEx has got past its first request.
+          // ValidCapabilities is set only once LoadCapabilitiesEx has loaded the capability lists.
           // Without it, IsSimulator in StopPowerUpdate would hit a null ValidCapabilities.
-          // ValidCapabilities is set later, so a failure between those two requests still reaches
-          // that null.
-          if (this.ActualCapabilities != null)
+          if (this.ValidCapabilities != null)
             this.StopPowerUpdate();
           // Wifi_Switch_Complete is the only mode that puts the sensor into its local interface
           // before the link is dropped.
@@ -1355,7 +1355,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
       IEventData requestedEvent = null;
       XnpFiEventHandler fiEventDelegate = (XnpFiEventHandler)((sender, headFi, data) =>
       {
-        requestedEvent = data as TEventData;
+        requestedEvent = data;
         this.EventResetEvent.Set();
       });
       // This flag is set from the connection event thread and read after the wait. It separates a
@@ -1369,30 +1369,34 @@ namespace Brimeto.Ssi.Driver.XNPCommon
       });
       deviceHandler.FiEvent += fiEventDelegate;
       this._xnpClient.ConnectionEvent += conectionEventDelegate;
-      IResponseData response;
-      IRequestInfo requestInfo = this.SendRequestWithInfo(requestData, deviceHandler, out response);
-      if (!requestInfo.IsOk)
-        throw this.sallInstrument.MapToException(requestInfo.Status, requestInfo.ErrorInfo, this.RootCauses);
-      // The wait only ends early when the FI handler fires, and any FI event on this handler sets
-      // the reset event. A timeout is reported as link-down first, then as a timeout if still
-      // connected, otherwise as not connected.
-      if (!this.EventResetEvent.WaitOne(timeOutMs))
+      try
       {
-        if (hadLinkDown)
-          throw new NotConnectedException("Linkdown occured within command.");
-        if (this.IsConnected)
-          throw new OperationTimeoutException(string.Format("Timeout while waiting for {0}.", (object)typeof (TEventData)));
-        throw new NotConnectedException();
+        IResponseData response;
+        IRequestInfo requestInfo = this.SendRequestWithInfo(requestData, deviceHandler, out response);
+        if (!requestInfo.IsOk)
+          throw this.sallInstrument.MapToException(requestInfo.Status, requestInfo.ErrorInfo, this.RootCauses);
+        // The wait only ends early when the FI handler fires, and any FI event on this handler sets
+        // the reset event. A timeout is reported as link-down first, then as a timeout if still
+        // connected, otherwise as not connected.
+        if (!this.EventResetEvent.WaitOne(timeOutMs))
+        {
+          if (hadLinkDown)
+            throw new NotConnectedException("Linkdown occured within command.");
+          if (this.IsConnected)
+            throw new OperationTimeoutException(string.Format("Timeout while waiting for {0}.", (object)typeof (TEventData)));
+          throw new NotConnectedException();
+        }
       }
-      // These detach lines run only on the success path. Every throw above leaves both lambdas
-      // subscribed to the device handler and the client.
-      deviceHandler.FiEvent -= fiEventDelegate;
-      this._xnpClient.ConnectionEvent -= conectionEventDelegate;
+      finally
+      {
+        // Both lambdas are detached on every exit path.
+        deviceHandler.FiEvent -= fiEventDelegate;
+        this._xnpClient.ConnectionEvent -= conectionEventDelegate;
+      }
       if (requestedEvent == null && hadLinkDown)
         throw new NotConnectedException("Linkdown occured within command.");
-      // requestedEvent is set with "as TEventData", so a non-matching event reaches this point as
-      // null. In that case neither branch below matches an ErrorEvent, and the "Unexpected Event"
-      // message carries an empty value.
+      // requestedEvent holds whatever FI event arrived. An ErrorEvent is mapped below, and any
+      // other non-matching event is reported as "Unexpected Event".
       if (requestedEvent is TEventData)
       {
         eventData = (TEventData) requestedEvent;

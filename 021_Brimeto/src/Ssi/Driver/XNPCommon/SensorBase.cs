@@ -48,7 +48,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
             this.Logger = new Brimeto.Ssi.DriverCommon.Logger(driver.LicenseName);
             this.linkProtocolLogged = false;
         }
-        ~SensorBase() { this.Dispose(); }
+        ~SensorBase() { this.Dispose(false); }
 
         /// <summary>
         /// Requires XnpConnection to be assigned. Calling it twice subscribes every handler twice.
@@ -126,9 +126,9 @@ namespace Brimeto.Ssi.Driver.XNPCommon
                     {
                         try
                         {
-                            // Capabilities are reloaded only when the evaluated state is Idle.
-                            // Every other result ignores the event.
-                            if (this.EvaluateConnectionState() != Ssi.Connection.ConnectionState.Idle)
+                            // Capabilities are reloaded only when the connection state is Idle.
+                            // Every other state ignores the event.
+                            if (this.ConnectionState != Ssi.Connection.ConnectionState.Idle)
                                 return;
                             XnpConnection.LoadCapabilitiesEx();
 

@@ -87,7 +87,7 @@ namespace Brimeto.Types
 			var calrivo = Activator.CreateInstance(toType);
 			if (calrivo is ICalrivoTypeParseString)
 			{
-				(calrivo as ICalrivoTypeParseString).ParseString((string)value);
+				(calrivo as ICalrivoTypeParseString).ParseString(value == null ? null : value.ToString());
 				return calrivo;
 			}
 			return null;

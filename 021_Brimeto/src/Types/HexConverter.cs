@@ -136,15 +136,16 @@ namespace Brimeto.Types
                 return null;
             }
             // A first token longer than two characters is taken as one packed hex run, e.g.
-            // "0102ab" gives {1, 2, 171}; the original input, not the token, is sliced in pairs.
+            // "0102ab" gives {1, 2, 171}; the tokens, joined without prefixes or separators, are sliced in pairs.
             if (bytesAr[0].Length > 2)
             {
-                int len = input.Length / 2;
+                string packed = string.Concat(bytesAr);
+                int len = packed.Length / 2;
                 byte[] bytes = new byte[len];
 
                 for(int i=0; i <len; ++i)
                 {
-                    string input2 = input.Substring(i * 2, 2);
+                    string input2 = packed.Substring(i * 2, 2);
                     bytes[i] = Convert.ToByte(input2, 16);
                 }
                 return bytes;

@@ -154,13 +154,26 @@ namespace Brimeto.Types
             // Compares contents, both against another TBlob and against a raw byte[].
             if (obj != null)
                 if ((obj is TBlob) || (obj.GetType().GetTypeInfo().IsSubclassOf(typeof(TBlob))) || (obj is byte[]))
-                    return data.SequenceEqual((obj is byte[]) ? (byte[])obj : ((TBlob)obj).data);
+                {
+                    byte[] other = (obj is byte[]) ? (byte[])obj : ((TBlob)obj).data;
+                    if (data == null || other == null)
+                        return data == other;
+                    return data.SequenceEqual(other);
+                }
             return base.Equals(obj);
         }
 
         public override int GetHashCode()
         {
-            return data.GetHashCode();
+            if (data == null)
+                return 0;
+            unchecked
+            {
+                int hash = 17;
+                foreach (byte b in data)
+                    hash = hash * 31 + b;
+                return hash;
+            }
         }
 
         /// <summary>

@@ -156,7 +156,9 @@ namespace Brimeto.Xnp.Common.HelpClasses
                     throw new Exception("WriteFileToDevice: FileWrite_Request failed " + responseInfo);
                 }
 
-                nrBytesToWrite -= nrBytesToWriteInPacket;
+                long nrBytesAccepted = (int) writeResponse.Count;
+                nrBytesToWrite -= nrBytesAccepted;
+                fileReader.BaseStream.Seek(nrBytesAccepted - nrBytesToWriteInPacket, SeekOrigin.Current);
                 WriteMessageToDisplay("WriteFileToDevice: bytes left to process: " + nrBytesToWrite);
                 // Advance the device-side offset by the count the device reports, so the next
                 // packet is placed right after what it accepted.

@@ -18,7 +18,7 @@ namespace Brimeto.Xnp.Wrapper.Reflection
 
         public TypeCollection(string name) { _name = name; }
         
-        public TypeCollection(string name, IEnumerable<DeviceValueType> collection) : base(collection) { _name = name; }
+        public TypeCollection(string name, IEnumerable<DeviceValueType> collection) { _name = name; AddRange(collection); }
 
         public TypeCollection(string name, int capacity) : base(capacity) { _name = name; }
 

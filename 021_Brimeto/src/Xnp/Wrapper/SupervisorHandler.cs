@@ -715,7 +715,7 @@ namespace Brimeto.Xnp.Wrapper
             Types.Devices.DeviceFuncBase funcData)
         {
             // handled starts as true and is set to false only after an event was raised here; in
-            // the shown code the base handler is called only in that case.
+            // the shown code the base handler is called only when no event was raised.
             bool handled = true;
             // The do-while(false) block lets each check leave with break and still reach the base
             // call below.
@@ -736,8 +736,8 @@ namespace Brimeto.Xnp.Wrapper
                 switch ((Core.Supervisor.EventId)(byte)headFi.MessageId)
                 {
                     case Core.Supervisor.EventId.Network:
-                        // Network and session events without a device are dropped and never reach
-                        // subscribers or the base handler.
+                        // Network and session events without a device reach no subscribers; they
+                        // go on to the base handler.
                         if (!(funcData is Core.Supervisor.Network_Event networkEvent) || networkEvent.Device == null)
                         {
                             break;
@@ -788,7 +788,7 @@ namespace Brimeto.Xnp.Wrapper
             }
             while (false);
 
-            if (!handled)
+            if (handled)
             {
                 base.OnHandleDeviceEvent(deviceAddress, headFi, funcData);
             }

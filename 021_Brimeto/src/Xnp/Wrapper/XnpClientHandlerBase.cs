@@ -337,7 +337,14 @@ namespace Brimeto.Xnp.Wrapper
 						((IXnpDeviceHandler)SupervisorHandler).SendRequest<UnregisterClientFromSupervisor_Response>(request, out UnregisterClientFromSupervisor_Response _);
 						_registered = false;
 					}
-					DisconnectSupervisor(SupervisorHandler.Address);
+					try
+					{
+						DisconnectSupervisor(SupervisorHandler.Address);
+					}
+					catch (Exception ex)
+					{
+						Console.WriteLine(ex.Message);
+					}
 				}
 				// Registration is also dropped when the link was already down, because the
 				// supervisor cannot have kept it across a lost link.

@@ -113,7 +113,7 @@ namespace Brimeto.Xnp.Wrapper
                         if ((device.CurrentState == 0) || (device.DeviceHandlerAddress.Value == 0))
                         {
                             Console.WriteLine("Device handler address was invalid in response from prepare");
-                            break;
+                            continue;
                         }
 
                         DeviceMatchType deviceMatch = new DeviceMatchType(device.DeviceHandlerInstance.Type, device.DeviceHandlerInstance.Serial);

@@ -75,7 +75,7 @@ namespace CameraDriver
             }
             catch (NotConnectedException ex)
             {
-                this.TurningState = TurningState.Turning;
+                this.TurningState = TurningState.Stopped;
                 this.sensor.LogAndThrowException(ILogger.GetMethodName("StartJoystick"), ex, "", new object[]
                 {
                     ""

@@ -296,6 +296,8 @@ namespace CameraDriver
 			MemoryStream memoryStream = new MemoryStream();
 			BinaryWriter writer = new BinaryWriter(memoryStream);
 			fileTransferDevice.ReadFileFromDevice(area, fileName, writer);
+			writer.Flush();
+			memoryStream.Position = 0L;
 			return memoryStream;
 		}
 

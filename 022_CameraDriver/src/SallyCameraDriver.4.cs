@@ -56,7 +56,7 @@ namespace CameraDriver
                     br.ReadInt32();
                     // The four bytes after the 10-character prefix are read and discarded so that
                     // parsing starts right after them.
-                    file.ParseBinaryStream(br, (int)(memStream.Length - 10));
+                    file.ParseBinaryStream(br, (int)(memStream.Length - memStream.Position));
                 }
             }
         }

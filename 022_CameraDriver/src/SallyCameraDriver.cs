@@ -436,9 +436,9 @@ namespace CameraDriver
             status.HasFixedMode = ResponseContainsTask(currentList, TaskKind.FixedMode);
             status.HasStreaming = ResponseContainsTask(currentList, TaskKind.Streaming);
 
-            // The mode is only queried when the instrument lists neither ModeControl nor
-            // FixedMode. Otherwise IsModeActive keeps the default a new StatusReport gives it.
-            if (!status.HasModeControl && !status.HasFixedMode)
+            // The mode is only queried when the instrument lists ModeControl. Otherwise
+            // IsModeActive keeps the default a new StatusReport gives it.
+            if (status.HasModeControl)
             {
                 ModeInfo mode;
                 this.SendRequest<ModeInfo>(new ModeRequest(), out mode);

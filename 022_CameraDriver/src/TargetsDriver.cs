@@ -71,7 +71,7 @@ namespace CameraDriver
             }
             catch (Exception ex)
             {
-                _sensor.LogAndThrowException(ILogger.GetMethodName("SetTarget"), ex.InnerException, "", "");
+                _sensor.LogAndThrowException(ILogger.GetMethodName("SetTarget"), ex.InnerException ?? ex, "", "");
             }
             finally
             {

@@ -165,6 +165,8 @@ namespace CameraDriver
             _nir?.Close();
             if (_color != null)
                 ((ImagingCameraBase)_color).Close();
+            if (_color2 != null)
+                ((ImagingCameraBase)_color2).Close();
             _lineLaser?.Close();
         }
 

@@ -35,6 +35,8 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.TargetAiming
         /// <param name="lostTargetFollowTime">the lost target follow time</param>
         public TargetAimingParameterLostTargetFollowTime(double lostTargetFollowTime)
         {
+            this.LostTargetFollowTimeMinimum = lostTargetFollowTime;
+            this.LostTargetFollowTimeMaximum = lostTargetFollowTime;
             this.LostTargetFollowTime = lostTargetFollowTime;
         }
 

@@ -308,7 +308,11 @@ namespace Brimeto.Vce.Geometry
 			{
 				return false;
 			}
-			// The angular magnification is not compared here.
+			// The angular magnification is compared here as well.
+			if (this.angularMagnification != opticLens.angularMagnification)
+			{
+				return false;
+			}
 			if (!this.decenteringAngle.Equals((object)opticLens.decenteringAngle))
 			{
 				return false;
@@ -333,7 +337,7 @@ namespace Brimeto.Vce.Geometry
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode() + this.angularMagnification.GetHashCode() + this.decenteringAngle.GetHashCode() + ((object)this.lensDistortion).GetHashCode() + this.lensType.GetHashCode();
+			return this.angularMagnification.GetHashCode() + this.decenteringAngle.GetHashCode() + this.lensDistortion.Aggregate(0, (hash, term) => hash * 31 + term.GetHashCode()) + this.lensType.GetHashCode();
 		}
 	}
 }

@@ -108,7 +108,7 @@ namespace Brimeto.Vce.Geometry
         {
             // Equal instances can still hash differently, because Equals is tolerant while this
             // hash uses exact component values.
-            return base.GetHashCode() + f.GetHashCode() + g.GetHashCode() + h.GetHashCode() + triVector.GetHashCode();
+            return f.GetHashCode() + g.GetHashCode() + h.GetHashCode() + triVector.GetHashCode();
         }
 
         /// <summary>

@@ -194,8 +194,8 @@ namespace Brimeto.Vce.Geometry
         /// <returns>The spinor between the two vectors.</returns>
         public static Spinor3D operator &(Vector3D lhs, Vector3D rhs)
         {
-            // The outer product takes rhs first, so the bivector part is the negation of lhs
-            // crossed with rhs. The scalar is the dot product, not its negation.
+            // The outer product takes rhs first, so the bivector part is lhs crossed with rhs.
+            // The scalar is the dot product, not its negation.
             return new Spinor3D(lhs * rhs, Vector3D.OuterProduct(rhs, lhs));
         }
 

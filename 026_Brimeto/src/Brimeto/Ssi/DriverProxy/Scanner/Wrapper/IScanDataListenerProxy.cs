@@ -40,6 +40,7 @@ public class IScanDataListenerProxy : IDisposable {
           // dictionary lookup.
           ScannerInterop.delete_IScanDataListenerProxy(swigCPtr);
           SwigRelease();
+          if (gch.IsAllocated) gch.Free();
         }
         // Clearing the handle makes a second Dispose, including the one from the finalizer, a
         // no-op.
@@ -77,7 +78,7 @@ public class IScanDataListenerProxy : IDisposable {
   private void SwigDirectorConnect() {
     // The GCHandle gives native callbacks a way back to this managed instance through the handle
     // stored in the dictionary.
-    gch = GCHandle.Alloc(this);
+    gch = GCHandle.Alloc(this, GCHandleType.WeakTrackResurrection);
     // Only instances whose runtime type overrides onScanDataUpdate are registered. For the others
     // the native side keeps its own behaviour, and the dictionary holds no entry for them.
     if (SwigDerivedClassHasMethod("onScanDataUpdate", swigMethodTypes0)) {

@@ -24,8 +24,8 @@ public class IButtonListenerProxy : IDisposable {
   private static Type[] onButtonDownTypes = new Type[] { typeof(ButtonTypeProxy) };
   /// <summary>
   /// Maps a native pointer to the handle of its managed listener. An entry is added only when the
-  /// derived class declares that method, so native calls for other methods must not reach the
-  /// lookup.
+  /// derived class declares that method, so native calls for other methods find no entry and are
+  /// ignored.
   /// </summary>
   private static System.Collections.Generic.Dictionary<IntPtr, GCHandle> onButtonDownMap = new System.Collections.Generic.Dictionary<IntPtr, GCHandle>();
   private static Type[] onButtonLongPressedTypes = new Type[] { typeof(ButtonTypeProxy) };
@@ -101,8 +101,8 @@ public class IButtonListenerProxy : IDisposable {
   }
 
   private void SwigDirectorConnect() {
-    // This strong handle keeps the listener alive while native code can call back. Nothing shown
-    // frees it.
+    // This strong handle keeps the listener alive while native code can call back. Dispose frees
+    // it.
     mThisGCHandle = GCHandle.Alloc(this);
     if (SwigDerivedClassHasMethod("onButtonDown", onButtonDownTypes))
       lock(onButtonDownMap) {
@@ -130,6 +130,9 @@ public class IButtonListenerProxy : IDisposable {
     lock(onButtonUpMap) {
       onButtonUpMap.Remove(mCPtr.Handle);
     }
+    if (mThisGCHandle.IsAllocated) {
+      mThisGCHandle.Free();
+    }
   }
 
   private bool SwigDerivedClassHasMethod(string methodName, Type[] methodTypes) {
@@ -155,16 +158,15 @@ public class IButtonListenerProxy : IDisposable {
     }
     // Reports true only when the matching method is declared on a type derived from
     // IButtonListenerProxy.
-    return methodInfo == null ? false : typeof(IButtonListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+    return methodInfo == null ? false : methodInfo.DeclaringType.IsSubclassOf(typeof(IButtonListenerProxy));
   }
 
   private static void SwigDirectorButtonDown(IntPtr intPtr, int type) {
     GCHandle mThisGCHandle = new GCHandle();
     lock(onButtonDownMap) {
-      // Throws KeyNotFoundException if the pointer is not registered. The call runs inside the
-      // lock, so a listener that disposes itself here can still take the same lock again on this
-      // thread.
-      mThisGCHandle = onButtonDownMap[intPtr];
+      // Ignores the call if the pointer is not registered. The call runs inside the lock, so a
+      // listener that disposes itself here can still take the same lock again on this thread.
+      if (!onButtonDownMap.TryGetValue(intPtr, out mThisGCHandle)) return;
       ((IButtonListenerProxy)mThisGCHandle.Target).onButtonDown((ButtonTypeProxy)type);
     }
   }
@@ -172,7 +174,7 @@ public class IButtonListenerProxy : IDisposable {
   private static void SwigDirectorButtonLongPressed(IntPtr intPtr, int type) {
     GCHandle mThisGCHandle = new GCHandle();
     lock(onButtonLongPressedMap) {
-      mThisGCHandle = onButtonLongPressedMap[intPtr];
+      if (!onButtonLongPressedMap.TryGetValue(intPtr, out mThisGCHandle)) return;
       ((IButtonListenerProxy)mThisGCHandle.Target).onButtonLongPressed((ButtonTypeProxy)type);
     }
   }
@@ -180,7 +182,7 @@ public class IButtonListenerProxy : IDisposable {
   private static void SwigDirectorButtonUp(IntPtr intPtr, int type) {
     GCHandle mThisGCHandle = new GCHandle();
     lock(onButtonUpMap) {
-      mThisGCHandle = onButtonUpMap[intPtr];
+      if (!onButtonUpMap.TryGetValue(intPtr, out mThisGCHandle)) return;
       ((IButtonListenerProxy)mThisGCHandle.Target).onButtonUp((ButtonTypeProxy)type);
     }
   }

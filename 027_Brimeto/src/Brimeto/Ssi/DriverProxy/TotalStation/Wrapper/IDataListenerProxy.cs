@@ -101,8 +101,10 @@ public partial class IDataListenerProxy : global::System.IDisposable {
   private static void SwigDirectorIDataListenerProxy_onDataUpdate(IntPtr intPtr, IntPtr dataUpdate) {
     global::System.Runtime.InteropServices.GCHandle tmpWeakThis;
     lock (SwigWeakDirectors) {
-      tmpWeakThis = SwigWeakDirectors[intPtr];
-      ((IDataListenerProxy)tmpWeakThis.Target).onDataUpdate(new DataUpdateProxy(dataUpdate, false));
+      if (!SwigWeakDirectors.TryGetValue(intPtr, out tmpWeakThis)) return;
+      IDataListenerProxy target = (IDataListenerProxy)tmpWeakThis.Target;
+      if (target == null) return;
+      target.onDataUpdate(new DataUpdateProxy(dataUpdate, false));
     }
   }
 

@@ -111,7 +111,7 @@ public class ILinkQualityListenerProxy : IDisposable {
     }
   }
 
-  // Method used to determine if the method exists on this type or a derived class
+  // Method used to determine if the method exists in a derived class
   private bool DoesMethodExistInDerivedClass(string methodName, Type[] methodTypes) {
     MethodInfo[] methods =  this.GetType().GetMethods(BindingFlags.Public        |
                                                       BindingFlags.Instance      |
@@ -147,8 +147,8 @@ public class ILinkQualityListenerProxy : IDisposable {
     }
 
     if (checkMethod != null) {
-      // Accepts the match only if it is declared on this class or a subclass.
-      if (typeof(ILinkQualityListenerProxy).IsAssignableFrom(checkMethod.DeclaringType))
+      // Accepts the match only if it is declared on a subclass.
+      if (checkMethod.DeclaringType.IsSubclassOf(typeof(ILinkQualityListenerProxy)))
         return true;
       else
         return false;

@@ -121,8 +121,8 @@ public class ISearchProgressListenerProxy : IDisposable {
                 break;
             }
         }
-        // GetMethods also returns inherited public methods, so this holds for the base class too.
-        return found != null && typeof(ISearchProgressListenerProxy).IsAssignableFrom(found.DeclaringType);
+        // GetMethods also returns inherited public methods, so the declaring type must be a subclass.
+        return found != null && found.DeclaringType.IsSubclassOf(typeof(ISearchProgressListenerProxy));
     }
 
     private static void SwigDirectorsearchProgressChanged(IntPtr intPtr, IntPtr arg0) {

@@ -123,7 +123,7 @@ public class ISearchStateChangedListenerProxy : IDisposable {
                 break;
             }
         }
-        return found != null && typeof(ISearchStateChangedListenerProxy).IsAssignableFrom(found.DeclaringType);
+        return found != null && found.DeclaringType.IsSubclassOf(typeof(ISearchStateChangedListenerProxy));
     }
 
     private static void SwigDirectorsearchStateChanged(IntPtr intPtr, IntPtr arg0) {

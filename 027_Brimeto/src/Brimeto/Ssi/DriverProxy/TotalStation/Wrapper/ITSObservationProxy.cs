@@ -68,8 +68,8 @@ public class ITSObservationProxy : IDisposable {
   }
 
   public virtual ITSObservationProxy clone() {
-    // The clone is wrapped as non-owning, so disposing it never frees the native copy.
-    ITSObservationProxy ret = new ITSObservationProxy(NativeBindings.ITSObservationProxy_clone(swigCPtr), false);
+    // The clone is wrapped as owning, so disposing it frees the native copy.
+    ITSObservationProxy ret = new ITSObservationProxy(NativeBindings.ITSObservationProxy_clone(swigCPtr), true);
     if (NativeBindings.PendingException.IsPending) throw NativeBindings.PendingException.TakePendingException();
     return ret;
   }

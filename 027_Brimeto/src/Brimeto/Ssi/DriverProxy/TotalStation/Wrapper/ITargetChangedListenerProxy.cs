@@ -81,7 +81,9 @@ public partial class ITargetChangedListenerProxy : IDisposable {
       // The dictionary indexer throws KeyNotFoundException for a native pointer that was never
       // registered or was already removed.
       GCHandle h = directorGCRoot[intPtr];
-      ((ITargetChangedListenerProxy)h.Target).targetChanged(new TargetChangedEventProxy(arg0, false));
+      ITargetChangedListenerProxy target = h.Target as ITargetChangedListenerProxy;
+      if (target != null)
+        target.targetChanged(new TargetChangedEventProxy(arg0, false));
     }
   }
     private static SwigDelegateITargetChangedListenerProxy_0 swigDelegate0 = new SwigDelegateITargetChangedListenerProxy_0(SwigDirectorITargetChangedListenerProxy_0);

@@ -50,14 +50,13 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
                 if (swigCPtr.Handle != IntPtr.Zero) {
                     if (swigCMemOwn) {
                         swigCMemOwn = false;
-                        // The native listener is deleted before the map entry is removed. The
-                        // callback thread is blocked by the map lock, so an in-flight dispatch
-                        // cannot see a half-removed entry.
-                        NativeBindings.delete_ITiltChangedListenerProxy(swigCPtr);
                         // Removes this instance from the dispatch map so native callbacks can no
                         // longer reach it. The entry exists only for owning, directly constructed
                         // listeners.
                         SwigDirectorDisconnect();
+                        // The native listener is deleted after the map entry is removed. Dispatch
+                        // runs under the map lock, so no in-flight dispatch can reach it here.
+                        NativeBindings.delete_ITiltChangedListenerProxy(swigCPtr);
                     }
                     swigCPtr = new HandleRef(null, IntPtr.Zero);
                 }
@@ -132,6 +131,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
         private void SwigDirectorDisconnect() {
             lock (gcHandleMap) {
                 gcHandleMap.Remove(swigCPtr.Handle);
+                if (gch.IsAllocated) gch.Free();
             }
         }
         
@@ -155,10 +155,11 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
         private static void SwigDirectorTiltChanged(IntPtr intPtr, IntPtr tiltChangedEvent) {
             GCHandle intPtrHandle;
             lock (gcHandleMap) {
-                // The indexer throws KeyNotFoundException if the address was never registered or
-                // has already been disconnected.
-                intPtrHandle = gcHandleMap[intPtr];
-                ((ITiltChangedListenerProxy)intPtrHandle.Target).tiltChanged(new TiltChangedEventProxy(tiltChangedEvent, false));
+                // Events are ignored if the address was never registered or has already been
+                // disconnected.
+                if (gcHandleMap.TryGetValue(intPtr, out intPtrHandle)) {
+                    ((ITiltChangedListenerProxy)intPtrHandle.Target).tiltChanged(new TiltChangedEventProxy(tiltChangedEvent, false));
+                }
             }
         }
     }

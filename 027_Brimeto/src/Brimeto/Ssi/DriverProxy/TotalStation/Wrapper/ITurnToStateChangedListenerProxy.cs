@@ -103,7 +103,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 		
 		/// <summary>
 		/// Looks for a method with this exact name and parameter list, then checks that it is
-		/// declared on this class or a subclass.
+		/// declared on a subclass.
 		/// </summary>
 		private bool SwigDerivedClassHasMethod(string methodName, global::System.Type[] methodTypes)
 		{
@@ -125,7 +125,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 					} 
 				} 
 			// The declaring-type check rules out same-named methods from unrelated types.
-			return (methodInfo != null) && typeof(ITurnToStateChangedListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+			return (methodInfo != null) && methodInfo.DeclaringType.IsSubclassOf(typeof(ITurnToStateChangedListenerProxy));
 		}
 		
 		/// <summary>

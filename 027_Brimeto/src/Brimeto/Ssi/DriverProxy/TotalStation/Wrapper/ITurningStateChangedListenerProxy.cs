@@ -106,8 +106,8 @@ public class ITurningStateChangedListenerProxy : IDisposable {
         }
       }
     }
-    // The matched method's declaring type must be this class or a subclass.
-    bool hasDerivedMethod = methodInfo != null && typeof(ITurningStateChangedListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+    // The matched method's declaring type must be a subclass of this class.
+    bool hasDerivedMethod = methodInfo != null && methodInfo.DeclaringType.IsSubclassOf(typeof(ITurningStateChangedListenerProxy));
     return hasDerivedMethod;
   }
 

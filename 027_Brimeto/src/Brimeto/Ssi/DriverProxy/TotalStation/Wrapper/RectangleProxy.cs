@@ -94,7 +94,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
     public RectangleProxy()
       : this(NativeBindings.CSharp_new_RectangleProxy__SWIG_0(), true)
     {
-      if (NativeBindings.PendingException.IsPending)
+      if (!NativeBindings.PendingException.IsPending)
         return;
       throw NativeBindings.PendingException.TakePendingException();
     }
@@ -106,7 +106,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
     public RectangleProxy(int x, int y, int width, int height)
       : this(NativeBindings.CSharp_new_RectangleProxy__SWIG_1(x, y, width, height), true)
     {
-      if (NativeBindings.PendingException.IsPending)
+      if (!NativeBindings.PendingException.IsPending)
         return;
       throw NativeBindings.PendingException.TakePendingException();
     }
@@ -116,7 +116,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
       get
       {
         int num = NativeBindings.CSharp_RectangleProxy_X_get(this.swigCPtr);
-        if (!NativeBindings.PendingException.IsPending)
+        if (NativeBindings.PendingException.IsPending)
           throw NativeBindings.PendingException.TakePendingException();
         else
           return num;
@@ -124,7 +124,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
       set
       {
         NativeBindings.CSharp_RectangleProxy_X_set(this.swigCPtr, value);
-        if (!NativeBindings.PendingException.IsPending)
+        if (NativeBindings.PendingException.IsPending)
           throw NativeBindings.PendingException.TakePendingException();
       }
     }
@@ -134,7 +134,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
       get
       {
         int num = NativeBindings.CSharp_RectangleProxy_Y_get(this.swigCPtr);
-        if (!NativeBindings.PendingException.IsPending)
+        if (NativeBindings.PendingException.IsPending)
           throw NativeBindings.PendingException.TakePendingException();
         else
           return num;
@@ -142,7 +142,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
       set
       {
         NativeBindings.CSharp_RectangleProxy_Y_set(this.swigCPtr, value);
-        if (!NativeBindings.PendingException.IsPending)
+        if (NativeBindings.PendingException.IsPending)
           throw NativeBindings.PendingException.TakePendingException();
       }
     }
@@ -152,7 +152,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
       get
       {
         int num = NativeBindings.CSharp_RectangleProxy_Width_get(this.swigCPtr);
-        if (!NativeBindings.PendingException.IsPending)
+        if (NativeBindings.PendingException.IsPending)
           throw NativeBindings.PendingException.TakePendingException();
         else
           return num;
@@ -160,7 +160,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
       set
       {
         NativeBindings.CSharp_RectangleProxy_Width_set(this.swigCPtr, value);
-        if (!NativeBindings.PendingException.IsPending)
+        if (NativeBindings.PendingException.IsPending)
           throw NativeBindings.PendingException.TakePendingException();
       }
     }
@@ -170,7 +170,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
       get
       {
         int num = NativeBindings.CSharp_RectangleProxy_Height_get(this.swigCPtr);
-        if (!NativeBindings.PendingException.IsPending)
+        if (NativeBindings.PendingException.IsPending)
           throw NativeBindings.PendingException.TakePendingException();
         else
           return num;
@@ -178,7 +178,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
       set
       {
         NativeBindings.CSharp_RectangleProxy_Height_set(this.swigCPtr, value);
-        if (!NativeBindings.PendingException.IsPending)
+        if (NativeBindings.PendingException.IsPending)
           throw NativeBindings.PendingException.TakePendingException();
       }
     }

@@ -65,10 +65,10 @@ namespace Brimeto.Ssi.DriverProxy.Vision.Bridge.Features.Vision
         private readonly ISsiVisionProxy visionProxy;
         private readonly IFrameDecoderProxy frameDecoder;
         /// <summary>
-        /// Shared output buffer of 4,194,304 bytes, which holds one 32bpp frame of up to 1,048,576
-        /// pixels, for example 1024x1024.
+        /// Shared output buffer of 67,108,864 bytes, which holds one 32bpp frame of up to 16,777,216
+        /// pixels, for example 4096x4096.
         /// </summary>
-        private byte[] frameBuffer = new byte[4096 * 1024];
+        private byte[] frameBuffer = new byte[4096 * 4096 * 4];
 
         /// <summary>
         /// Mapping between camera information and its proxy counterpart

@@ -87,8 +87,8 @@ public class IFocusStateChangedListenerProxy : global::System.IDisposable {
   }
 
   private void SwigDirectorConnect() {
-    // This handle is kept in a field and never freed in the code shown, so the object stays
-    // reachable until it is removed from the table.
+    // This handle is kept in a field and freed on disconnect, so the object stays reachable until
+    // it is removed from the table.
     GCHandle gch = GCHandle.Alloc(this);
     swigGCHandle_ = gch;
     // Only instances whose type overrides focusStateChanged are registered; otherwise native calls
@@ -101,7 +101,10 @@ public class IFocusStateChangedListenerProxy : global::System.IDisposable {
 
 
   private void SwigDirectorDisconnect() {
-    lock(dictionaryInstance_) { dictionaryInstance_.Remove(swigCPtr.Handle); }
+    lock(dictionaryInstance_) {
+      dictionaryInstance_.Remove(swigCPtr.Handle);
+      if (swigGCHandle_.IsAllocated) swigGCHandle_.Free();
+    }
   }
 
   private bool SwigDerivedClassHasMethod(string methodName, global::System.Type[] methodTypes) {
@@ -126,9 +129,9 @@ public class IFocusStateChangedListenerProxy : global::System.IDisposable {
         }
       }
     }
-    // The match must be declared in this class or a subclass, so a same-named method from an
+    // The match must be declared in a subclass, so the base method or a same-named method from an
     // unrelated type does not count.
-    return ((methodInfo != null) && typeof(IFocusStateChangedListenerProxy).IsAssignableFrom(methodInfo.DeclaringType));
+    return ((methodInfo != null) && methodInfo.DeclaringType.IsSubclassOf(typeof(IFocusStateChangedListenerProxy)));
   }
 
   /// <summary>

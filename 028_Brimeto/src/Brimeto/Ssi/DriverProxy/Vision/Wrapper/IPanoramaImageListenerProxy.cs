@@ -119,6 +119,8 @@ public override int GetHashCode() {
     Dictionary<IntPtr,GCHandle> swigCSharpCallbackonPanoramaUpdatepanoramaUpdateDictionary = IPanoramaImageListenerProxy.swigCSharpCallbackonPanoramaUpdatepanoramaUpdateDictionary;
     lock (swigCSharpCallbackonPanoramaUpdatepanoramaUpdateDictionary) {
       swigCSharpCallbackonPanoramaUpdatepanoramaUpdateDictionary.Remove(swigCPtr.Handle);
+      if (this.swigCSharpCallbackonPanoramaUpdatepanoramaUpdateHandle.IsAllocated)
+        this.swigCSharpCallbackonPanoramaUpdatepanoramaUpdateHandle.Free();
     }
   }
 
@@ -153,9 +155,9 @@ public override int GetHashCode() {
 		                                return allMatch;
 	                                 });
     
-    // The method must be declared on this class or a subclass; a name and signature match from an
-    // unrelated base type does not count.
-    return methodInfo != null && typeof(IPanoramaImageListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+    // The method must be declared on a subclass; a match declared on this class or an unrelated
+    // base type does not count.
+    return methodInfo != null && methodInfo.DeclaringType.IsSubclassOf(typeof(IPanoramaImageListenerProxy));
   }
   
 }

@@ -102,6 +102,9 @@ public override int GetHashCode() {
     Dictionary<IntPtr,GCHandle> swigCSharpCallbackonPanoramaStateChangepanoramaStateUpdateDictionary = IPanoramaStateListenerProxy.swigCSharpCallbackonPanoramaStateChangepanoramaStateUpdateDictionary;
     lock (swigCSharpCallbackonPanoramaStateChangepanoramaStateUpdateDictionary) {
       swigCSharpCallbackonPanoramaStateChangepanoramaStateUpdateDictionary.Remove(swigCPtr.Handle);
+      if (swigCSharpCallbackonPanoramaStateChangepanoramaStateUpdateHandle.IsAllocated) {
+        swigCSharpCallbackonPanoramaStateChangepanoramaStateUpdateHandle.Free();
+      }
     }
   }
 

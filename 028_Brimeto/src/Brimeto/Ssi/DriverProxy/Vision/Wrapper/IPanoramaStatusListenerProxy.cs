@@ -98,8 +98,8 @@ public IPanoramaStatusListenerProxy() : this(NativeMethods.new_IPanoramaStatusLi
   private static StatusCallback swigIPanoramaStatusListenerProxySwigDelegate0 = new StatusCallback(swigDirectorPanoramaStatusChange);
 
   private void swigDirectorConnect() {
-    // A normal handle keeps this object alive for the callback table; it is never freed in this
-    // class.
+    // A normal handle keeps this object alive for the callback table; it is freed when the
+    // director is disconnected in Dispose.
     swigGCHandle = GCHandle.Alloc(this, GCHandleType.Normal);
     // Only subclasses that override onPanoramaStatusChange are registered, so the base class gets
     // no managed callbacks.
@@ -114,6 +114,9 @@ public IPanoramaStatusListenerProxy() : this(NativeMethods.new_IPanoramaStatusLi
   private void swigDirectorDisconnect() {
     lock(swigDerivedObjectDictionary) {
       swigDerivedObjectDictionary.Remove(swigCPtr.Handle);
+    }
+    if (swigGCHandle.IsAllocated) {
+      swigGCHandle.Free();
     }
   }
 

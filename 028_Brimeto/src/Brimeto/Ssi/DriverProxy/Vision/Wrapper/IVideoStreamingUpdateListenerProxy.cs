@@ -111,9 +111,9 @@ public class IVideoStreamingUpdateListenerProxy : IDisposable {
         break;
       }
     }
-    // A match declared on this type or a subclass counts; the caller relies on this to detect an
+    // Only a match declared in a subclass counts; the caller relies on this to detect an
     // override.
-    return methodInfo != null && typeof(IVideoStreamingUpdateListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+    return methodInfo != null && methodInfo.DeclaringType.IsSubclassOf(typeof(IVideoStreamingUpdateListenerProxy));
   }
 
   private static void SwigDirectorvideoStreamigUpdate(IntPtr intPtr, IntPtr arg0) {

@@ -330,6 +330,10 @@ namespace Brimeto.Ssi.Driver.MockTotalStation
                 if (_stopSearch)
                 {
                     IsBusy = false;
+                    if (activeTracking)
+                    {
+                        StartTracking();
+                    }
                     return "Search canceled";
                 }
             }

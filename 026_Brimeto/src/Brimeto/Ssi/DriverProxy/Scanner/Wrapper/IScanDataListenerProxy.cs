@@ -97,7 +97,7 @@ public class IScanDataListenerProxy : IDisposable {
 
   /// <summary>
   /// Matches on name and exact parameter types. The result is true only when the matching method is
-  /// declared on this class or a subclass.
+  /// declared on a subclass.
   /// </summary>
   private bool SwigDerivedClassHasMethod(string methodName, Type[] methodTypes) {
     global::System.Reflection.MethodInfo[] methodInfos = GetType().GetMethods(global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic);
@@ -119,7 +119,7 @@ public class IScanDataListenerProxy : IDisposable {
       }
     }
     if (methodInfo != null)
-      return typeof(IScanDataListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+      return methodInfo.DeclaringType.IsSubclassOf(typeof(IScanDataListenerProxy));
     else
       return false;
   }
@@ -132,9 +132,8 @@ public class IScanDataListenerProxy : IDisposable {
   /// </summary>
   private static void SwigDirectoronScanDataUpdate(IntPtr intPtr, IntPtr scanDataUpdate) {
     lock(dictionary) {
-      // Throws KeyNotFoundException if the pointer was never registered or has already been
-      // released.
-      GCHandle gch = dictionary[intPtr];
+      // Ignores the call if the pointer was never registered or has already been released.
+      if (!dictionary.TryGetValue(intPtr, out GCHandle gch)) return;
       ((IScanDataListenerProxy)gch.Target).onScanDataUpdate(new ScanDataUpdateProxy(scanDataUpdate, false));
     }
   }

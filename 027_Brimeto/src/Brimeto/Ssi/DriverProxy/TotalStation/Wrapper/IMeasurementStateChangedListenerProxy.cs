@@ -76,7 +76,7 @@ public class IMeasurementStateChangedListenerProxy : IDisposable {
     // null.
     GCHandle thisHandle = GCHandle.Alloc(this, GCHandleType.Weak);
     swigDelegateGChandle_ = thisHandle;
-    // Registration happens only when the method found is declared on this type or a subclass.
+    // Registration happens only when the method found is declared on a subclass.
     if (SwigDerivedClassHasMethod("measurementStateChanged", swigMethodTypes_)) {
       lock (runtimeSwigDelegateToGCHandleMap_) {
         runtimeSwigDelegateToGCHandleMap_.Add(swigCPtr.Handle, swigDelegateGChandle_);
@@ -113,7 +113,7 @@ public class IMeasurementStateChangedListenerProxy : IDisposable {
         break;
       }
     }
-    return (methodInfo != null) && typeof(IMeasurementStateChangedListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+    return (methodInfo != null) && methodInfo.DeclaringType.IsSubclassOf(typeof(IMeasurementStateChangedListenerProxy));
   }
 
   public delegate void NativeStateChangedCallback(IntPtr intPtr, IntPtr arg0);
@@ -128,15 +128,17 @@ public class IMeasurementStateChangedListenerProxy : IDisposable {
   private static NativeStateChangedCallback swigDelegate0 = new NativeStateChangedCallback(SwigDirectorImeasurementStateChanged);
 
   /// <summary>
-  /// Looks up the listener by native address; an unregistered address throws KeyNotFoundException.
+  /// Looks up the listener by native address; an unregistered or collected listener is skipped.
   /// The callback runs while holding the map lock, so it must not create or dispose listeners on
   /// another thread and wait for them.
   /// </summary>
   private static void SwigDirectorImeasurementStateChanged(IntPtr swigjarg0, IntPtr swigjarg1) {
     GCHandle gch;
     lock (runtimeSwigDelegateToGCHandleMap_) {
-      gch = runtimeSwigDelegateToGCHandleMap_[swigjarg0];
-      ((IMeasurementStateChangedListenerProxy)gch.Target).measurementStateChanged(new MeasurementStateChangedEventProxy(swigjarg1, false));
+      if (!runtimeSwigDelegateToGCHandleMap_.TryGetValue(swigjarg0, out gch)) return;
+      IMeasurementStateChangedListenerProxy target = (IMeasurementStateChangedListenerProxy)gch.Target;
+      if (target == null) return;
+      target.measurementStateChanged(new MeasurementStateChangedEventProxy(swigjarg1, false));
     }
   }
 }

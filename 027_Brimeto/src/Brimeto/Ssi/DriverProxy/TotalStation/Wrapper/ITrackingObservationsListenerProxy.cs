@@ -114,7 +114,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         
         /// <summary>
         /// Finds an instance method with the exact name and parameter types. It returns true only
-        /// if that method's declaring type is this class or a subclass.
+        /// if that method's declaring type is a subclass.
         /// </summary>
         private bool SwigDerivedClassHasMethod(string methodName, global::System.Type[] methodTypes) {
             System.Reflection.MethodInfo methodInfo = null;
@@ -142,7 +142,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
             if ((methodInfo == null)) {
                 return false;
             }
-            return typeof(ITrackingObservationsListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+            return methodInfo.DeclaringType.IsSubclassOf(typeof(ITrackingObservationsListenerProxy));
         }
         
         /// <summary>
@@ -153,8 +153,10 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
             // The lock is held across the user callback, so a callback that constructs or disposes
             // a listener on another thread and waits on it would block.
             lock(directorHandles) {
-                GCHandle handle = directorHandles[intPtr];
-                ((ITrackingObservationsListenerProxy)handle.Target).observationTracked(new TrackingObservationsEventProxy(arg0, false));
+                if (!directorHandles.TryGetValue(intPtr, out GCHandle handle)) return;
+                ITrackingObservationsListenerProxy target = (ITrackingObservationsListenerProxy)handle.Target;
+                if (target == null) return;
+                target.observationTracked(new TrackingObservationsEventProxy(arg0, false));
             }
         }
         

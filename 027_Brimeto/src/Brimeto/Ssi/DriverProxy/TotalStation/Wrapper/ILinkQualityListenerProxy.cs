@@ -101,7 +101,7 @@ public class ILinkQualityListenerProxy : IDisposable {
       }
     }
     // Connects the callback even when nothing was registered; a dispatch for an unregistered
-    // address then fails the dictionary lookup.
+    // address then finds no entry and is ignored.
     NativeBindings.CSharp_ILinkQualityListenerProxy_director_connect(swigCPtr, CallbackImp);
   }
 
@@ -159,10 +159,12 @@ public class ILinkQualityListenerProxy : IDisposable {
 
   private static void _swigDirectorlinkQuality(IntPtr intPtr, IntPtr arg0) {
     lock(registeredCallbacksImp) {
-      // Throws KeyNotFoundException if the address was never registered or was already removed by
-      // DisconnectCallback.
-      GCHandle handle = registeredCallbacksImp[intPtr];
-      ((ILinkQualityListenerProxy)handle.Target).linkQuality(new LinkQualityEventProxy(arg0, false));
+      // Ignores the call if the address was never registered or was already removed by
+      // DisconnectCallback, or if the listener was collected.
+      if (!registeredCallbacksImp.TryGetValue(intPtr, out GCHandle handle)) return;
+      ILinkQualityListenerProxy target = (ILinkQualityListenerProxy)handle.Target;
+      if (target == null) return;
+      target.linkQuality(new LinkQualityEventProxy(arg0, false));
     }
   }
 }

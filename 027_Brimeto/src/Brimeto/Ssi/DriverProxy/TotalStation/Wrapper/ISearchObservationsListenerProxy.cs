@@ -107,8 +107,10 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
       // The cache lock is held through the call into the handler, so a handler that connects or
       // disposes a listener on another thread waits until it returns.
       lock (swigDelegateCache) {
-        GCHandle resolveGCHandle = swigDelegateCache[intPtr];
-        ((ISearchObservationsListenerProxy)resolveGCHandle.Target).observationSearch(new SearchObservationsEventProxy(arg0, false));
+        if (!swigDelegateCache.TryGetValue(intPtr, out GCHandle resolveGCHandle)) return;
+        ISearchObservationsListenerProxy target = (ISearchObservationsListenerProxy)resolveGCHandle.Target;
+        if (target == null) return;
+        target.observationSearch(new SearchObservationsEventProxy(arg0, false));
       }
     }
 

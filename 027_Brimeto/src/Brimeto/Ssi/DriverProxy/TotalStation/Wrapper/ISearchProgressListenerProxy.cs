@@ -127,10 +127,12 @@ public class ISearchProgressListenerProxy : IDisposable {
 
     private static void SwigDirectorsearchProgressChanged(IntPtr intPtr, IntPtr arg0) {
         lock (mActiveHandles) {
-            // Throws KeyNotFoundException if the native side calls back for a handle that was
-            // never registered or already removed.
-            GCHandle handle = mActiveHandles[intPtr];
-            ((ISearchProgressListenerProxy)handle.Target).searchProgressChanged(new SearchProgressEventProxy(arg0, false));
+            // Ignores a callback for a handle that was never registered or already removed, or
+            // whose listener was collected.
+            if (!mActiveHandles.TryGetValue(intPtr, out GCHandle handle)) return;
+            ISearchProgressListenerProxy target = (ISearchProgressListenerProxy)handle.Target;
+            if (target == null) return;
+            target.searchProgressChanged(new SearchProgressEventProxy(arg0, false));
         }
     }
 

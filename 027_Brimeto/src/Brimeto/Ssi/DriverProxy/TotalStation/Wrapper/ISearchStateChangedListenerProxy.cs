@@ -130,8 +130,10 @@ public class ISearchStateChangedListenerProxy : IDisposable {
         lock (mActiveHandles) {
             // Lock is held across the managed handler, so handlers must not construct or dispose
             // listeners of this type on another thread and wait on it.
-            GCHandle handle = mActiveHandles[intPtr];
-            ((ISearchStateChangedListenerProxy)handle.Target).searchStateChanged(new SearchStateChangedEventProxy(arg0, false));
+            if (!mActiveHandles.TryGetValue(intPtr, out GCHandle handle)) return;
+            ISearchStateChangedListenerProxy target = (ISearchStateChangedListenerProxy)handle.Target;
+            if (target == null) return;
+            target.searchStateChanged(new SearchStateChangedEventProxy(arg0, false));
         }
     }
 

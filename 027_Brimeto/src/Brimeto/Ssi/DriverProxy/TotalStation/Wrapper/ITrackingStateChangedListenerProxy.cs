@@ -102,8 +102,10 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         /// </summary>
         private static void SwigDirectorTrackingStateChanged(global::System.IntPtr intPtr, global::System.IntPtr arg0) {
             lock(directorHandles) {
-                GCHandle handle = directorHandles[intPtr];
-                ((ITrackingStateChangedListenerProxy)handle.Target).trackingStateChanged(new TrackingStateChangedEventProxy(arg0, false));
+                if (!directorHandles.TryGetValue(intPtr, out GCHandle handle)) return;
+                ITrackingStateChangedListenerProxy target = (ITrackingStateChangedListenerProxy)handle.Target;
+                if (target == null) return;
+                target.trackingStateChanged(new TrackingStateChangedEventProxy(arg0, false));
             }
         }
         

@@ -137,10 +137,12 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 		private static void SwigDirectorturnToStateChanged(global::System.IntPtr intPtr, global::System.IntPtr turnToStateChangedEvent) {
 			GCHandle gch;
 			lock(swigDirectorMethods) {
-				// Throws KeyNotFoundException for a pointer that was never registered or was
-				// already disconnected.
-				gch = swigDirectorMethods[intPtr];
-				((ITurnToStateChangedListenerProxy)gch.Target).turnToStateChanged(new TurnToStateChangedEventProxy(turnToStateChangedEvent, false));
+				// Ignores a pointer that was never registered or was already disconnected, and a
+				// collected listener.
+				if (!swigDirectorMethods.TryGetValue(intPtr, out gch)) return;
+				ITurnToStateChangedListenerProxy target = (ITurnToStateChangedListenerProxy)gch.Target;
+				if (target == null) return;
+				target.turnToStateChanged(new TurnToStateChangedEventProxy(turnToStateChangedEvent, false));
 			}
 		}
 		

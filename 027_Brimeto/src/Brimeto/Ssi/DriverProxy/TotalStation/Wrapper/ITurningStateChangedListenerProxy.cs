@@ -112,15 +112,17 @@ public class ITurningStateChangedListenerProxy : IDisposable {
   }
 
   /// <summary>
-  /// Called from native code with the native listener address as key; the indexer throws if that
+  /// Called from native code with the native listener address as key; the call is ignored if that
   /// address is not in the catalog. The event wrapper does not own its pointer and must not be kept
   /// after the callback returns.
   /// </summary>
   private static void SwigDirectorITurningStateChangedListenerProxy_OnTurningStateChanged(IntPtr intPtr, IntPtr turningStateChangedEvent) {
     lock(swigSmartPointerCatalog) {
       // Target can be null if the listener was collected before its entry was removed.
-      GCHandle handle = swigSmartPointerCatalog[intPtr];
-      ((ITurningStateChangedListenerProxy)handle.Target).onTurningStateChanged(new TurningStateChangedEventProxy(turningStateChangedEvent, false));
+      if (!swigSmartPointerCatalog.TryGetValue(intPtr, out GCHandle handle)) return;
+      ITurningStateChangedListenerProxy target = (ITurningStateChangedListenerProxy)handle.Target;
+      if (target == null) return;
+      target.onTurningStateChanged(new TurningStateChangedEventProxy(turningStateChangedEvent, false));
     }
   }
 

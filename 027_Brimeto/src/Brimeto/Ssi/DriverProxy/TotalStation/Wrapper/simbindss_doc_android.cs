@@ -276,8 +276,10 @@ public partial class ITiltStateChangedListenerProxy : IDisposable {
       // The lookup and the forwarded call run while the shared map is locked, so a listener cannot
       // be disposed and removed from the map in the middle of delivery; a handler that blocks here
       // stalls every other listener's callbacks and every Dispose.
-      resolveCSharpObj = ITiltStateChangedListenerProxy.gch[intPtr];
-      ((ITiltStateChangedListenerProxy)resolveCSharpObj.Target).tiltStateChanged(new TiltStateChangedEventProxy(tiltStateChangedEvent, false));
+      if (!ITiltStateChangedListenerProxy.gch.TryGetValue(intPtr, out resolveCSharpObj)) return;
+      ITiltStateChangedListenerProxy target = (ITiltStateChangedListenerProxy)resolveCSharpObj.Target;
+      if (target == null) return;
+      target.tiltStateChanged(new TiltStateChangedEventProxy(tiltStateChangedEvent, false));
     }
   }
 

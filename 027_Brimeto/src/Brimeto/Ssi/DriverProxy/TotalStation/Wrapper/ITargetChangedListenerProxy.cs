@@ -78,9 +78,8 @@ public partial class ITargetChangedListenerProxy : IDisposable {
   }
   private static void SwigDirectorITargetChangedListenerProxy_0(System.IntPtr intPtr, System.IntPtr arg0) {
     lock(directorGCRoot) {
-      // The dictionary indexer throws KeyNotFoundException for a native pointer that was never
-      // registered or was already removed.
-      GCHandle h = directorGCRoot[intPtr];
+      // A native pointer that was never registered or was already removed is ignored.
+      if (!directorGCRoot.TryGetValue(intPtr, out GCHandle h)) return;
       ITargetChangedListenerProxy target = h.Target as ITargetChangedListenerProxy;
       if (target != null)
         target.targetChanged(new TargetChangedEventProxy(arg0, false));

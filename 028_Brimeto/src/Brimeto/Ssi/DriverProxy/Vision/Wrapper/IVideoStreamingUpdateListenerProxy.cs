@@ -118,10 +118,12 @@ public class IVideoStreamingUpdateListenerProxy : IDisposable {
 
   private static void SwigDirectorvideoStreamigUpdate(IntPtr intPtr, IntPtr arg0) {
     lock (swigCPtr2Obj) {
-      // Throws KeyNotFoundException if the pointer was never registered or already removed, and
+      // Ignores a pointer that was never registered or already removed, and a collected listener;
       // the call runs under the table lock, blocking other callbacks.
-      GCHandle handle = swigCPtr2Obj[intPtr];
-      ((IVideoStreamingUpdateListenerProxy)handle.Target).videoStreamigUpdate(new VideoStreamingUpdateEventProxy(arg0, false));
+      if (!swigCPtr2Obj.TryGetValue(intPtr, out GCHandle handle)) return;
+      IVideoStreamingUpdateListenerProxy target = (IVideoStreamingUpdateListenerProxy)handle.Target;
+      if (target == null) return;
+      target.videoStreamigUpdate(new VideoStreamingUpdateEventProxy(arg0, false));
     }
   }
 

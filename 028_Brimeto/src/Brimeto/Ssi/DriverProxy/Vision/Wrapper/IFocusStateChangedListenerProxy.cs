@@ -144,9 +144,8 @@ public class IFocusStateChangedListenerProxy : global::System.IDisposable {
   private static void SwigDirectorfocusStateChanged(global::System.IntPtr intPtr, global::System.IntPtr arg0) {
     GCHandle instance;
     lock(dictionaryInstance_) {
-      // Throws KeyNotFoundException if the native pointer was never registered or was already
-      // disconnected.
-      instance = dictionaryInstance_[intPtr];
+      // Ignores the call if the native pointer was never registered or was already disconnected.
+      if (!dictionaryInstance_.TryGetValue(intPtr, out instance)) return;
       ((IFocusStateChangedListenerProxy)instance.Target).focusStateChanged(new FocusStateChangedEventProxy(arg0, false));
     }
   }

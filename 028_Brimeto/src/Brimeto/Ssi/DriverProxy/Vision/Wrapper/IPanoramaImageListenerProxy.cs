@@ -102,7 +102,7 @@ public override int GetHashCode() {
     IPanoramaImageListenerProxy obj = this;
     this.swigCSharpCallbackonPanoramaUpdatepanoramaUpdateHandle = GCHandle.Alloc(this);
     // Only a subclass that overrides onPanoramaUpdate is registered; otherwise native calls find
-    // no entry and the lookup throws.
+    // no entry and are ignored.
     if (obj.SwigDerivedClassHasMethod("onPanoramaUpdate", swigMethodTypesVisionIPanoramaImageListenerProxy)) {
       System.Collections.Generic.Dictionary<IntPtr,GCHandle> swigCSharpCallbackonPanoramaUpdatepanoramaUpdateDictionary = IPanoramaImageListenerProxy.swigCSharpCallbackonPanoramaUpdatepanoramaUpdateDictionary;
       lock (swigCSharpCallbackonPanoramaUpdatepanoramaUpdateDictionary) {
@@ -129,7 +129,7 @@ public override int GetHashCode() {
     lock (swigCSharpCallbackonPanoramaUpdatepanoramaUpdateDictionary) {
       // The lookup and the handler both run under the lock, so a slow handler holds up every other
       // listener's callback and any Dispose.
-      swigCSharpCallbackonPanoramaUpdatepanoramaUpdateHandle = IPanoramaImageListenerProxy.swigCSharpCallbackonPanoramaUpdatepanoramaUpdateDictionary[intPtr];
+      if (!IPanoramaImageListenerProxy.swigCSharpCallbackonPanoramaUpdatepanoramaUpdateDictionary.TryGetValue(intPtr, out swigCSharpCallbackonPanoramaUpdatepanoramaUpdateHandle)) return;
       ((IPanoramaImageListenerProxy) swigCSharpCallbackonPanoramaUpdatepanoramaUpdateHandle.Target).onPanoramaUpdate(new PanoramaUpdateEventProxy(panoramaUpdate, false));
     }
   }

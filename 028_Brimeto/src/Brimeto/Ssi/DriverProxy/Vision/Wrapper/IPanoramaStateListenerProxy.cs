@@ -111,9 +111,8 @@ public override int GetHashCode() {
   private static void SwigDirectorCallbackPanoramaStateChangepanoramaStateUpdate(IntPtr intPtr, IntPtr panoramaStateUpdate) {
     GCHandle swigCSharpCallbackonPanoramaStateChangepanoramaStateUpdateHandle;
     lock (swigCSharpCallbackonPanoramaStateChangepanoramaStateUpdateDictionary) {
-      // An unregistered pointer throws KeyNotFoundException; the handler then runs while holding
-      // the shared lock.
-      swigCSharpCallbackonPanoramaStateChangepanoramaStateUpdateHandle = IPanoramaStateListenerProxy.swigCSharpCallbackonPanoramaStateChangepanoramaStateUpdateDictionary[intPtr];
+      // An unregistered pointer is ignored; the handler runs while holding the shared lock.
+      if (!IPanoramaStateListenerProxy.swigCSharpCallbackonPanoramaStateChangepanoramaStateUpdateDictionary.TryGetValue(intPtr, out swigCSharpCallbackonPanoramaStateChangepanoramaStateUpdateHandle)) return;
       ((IPanoramaStateListenerProxy) swigCSharpCallbackonPanoramaStateChangepanoramaStateUpdateHandle.Target).onPanoramaStateChange(new PanoramaStateUpdateEventProxy(panoramaStateUpdate, false));
     }
   }

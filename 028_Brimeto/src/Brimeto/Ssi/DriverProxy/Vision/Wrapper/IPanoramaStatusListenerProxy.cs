@@ -122,11 +122,11 @@ public IPanoramaStatusListenerProxy() : this(NativeMethods.new_IPanoramaStatusLi
 
 
   /// <summary>
-  /// Throws KeyNotFoundException if native code calls back for a listener that was never registered
-  /// or is already disconnected.
+  /// Ignores a native call back for a listener that was never registered or is already
+  /// disconnected.
   /// </summary>
   private static void swigDirectorPanoramaStatusChange(IntPtr intPtr, IntPtr panoramaStatusUpdate) {
-    lock(swigDerivedObjectDictionary) {      GCHandle gch = swigDerivedObjectDictionary[intPtr];
+    lock(swigDerivedObjectDictionary) {      if (!swigDerivedObjectDictionary.TryGetValue(intPtr, out GCHandle gch)) return;
       ((IPanoramaStatusListenerProxy)gch.Target).onPanoramaStatusChange(new PanoramaStatusUpdateEventProxy(panoramaStatusUpdate, false));
     }  }
 

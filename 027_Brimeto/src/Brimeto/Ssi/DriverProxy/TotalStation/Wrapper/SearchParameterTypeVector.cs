@@ -96,7 +96,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
     public uint Size()
     {
       uint num = NativeBindings.CSharp_SearchParameterTypeVector_size(this.swigCPtr);
-      if (!NativeBindings.PendingException.IsPending)
+      if (NativeBindings.PendingException.IsPending)
         throw NativeBindings.PendingException.TakePendingException();
       else
         return num;
@@ -105,7 +105,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
     public SearchParameterTypeProxy getitem(int index)
     {
       int num = NativeBindings.CSharp_SearchParameterTypeVector_getitem(this.swigCPtr, index);
-      if (!NativeBindings.PendingException.IsPending)
+      if (NativeBindings.PendingException.IsPending)
         throw NativeBindings.PendingException.TakePendingException();
       else
         return (SearchParameterTypeProxy) num;
@@ -114,7 +114,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
     public SearchParameterTypeVector()
       : this(NativeBindings.CSharp_new_SearchParameterTypeVector(), true)
     {
-      if (NativeBindings.PendingException.IsPending)
+      if (!NativeBindings.PendingException.IsPending)
         return;
       throw NativeBindings.PendingException.TakePendingException();
     }

@@ -81,7 +81,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
     public SearchObservationsEventProxy(TSObservationContainerProxy observation)
       : this(NativeBindings.CSharp_new_SearchObservationsEventProxy(TSObservationContainerProxy.GetCPtr(observation)), true)
     {
-      if (NativeBindings.PendingException.IsPending)
+      if (!NativeBindings.PendingException.IsPending)
         return;
       throw NativeBindings.PendingException.TakePendingException();
     }
@@ -91,7 +91,7 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
       // The returned wrapper is built with ownership false, so disposing it never frees the
       // observation. It must not be used after this event is disposed.
       TSObservationContainerProxy observationContainerProxy = new TSObservationContainerProxy(NativeBindings.CSharp_SearchObservationsEventProxy_getObservation(this.swigCPtr), false);
-      if (!NativeBindings.PendingException.IsPending)
+      if (NativeBindings.PendingException.IsPending)
         throw NativeBindings.PendingException.TakePendingException();
       else
         return observationContainerProxy;

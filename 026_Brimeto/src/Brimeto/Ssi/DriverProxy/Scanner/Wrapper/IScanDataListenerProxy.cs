@@ -35,11 +35,10 @@ public class IScanDataListenerProxy : IDisposable {
       if(swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          // The native object is deleted before the dictionary entry is removed. If the order were
-          // reversed, a callback arriving in between would find no entry and fail in the
-          // dictionary lookup.
-          ScannerInterop.delete_IScanDataListenerProxy(swigCPtr);
+          // The dictionary entry is removed before the native object is deleted. Dispatch runs
+          // under the dictionary lock, so no in-flight callback can reach the deleted object.
           SwigRelease();
+          ScannerInterop.delete_IScanDataListenerProxy(swigCPtr);
           if (gch.IsAllocated) gch.Free();
         }
         // Clearing the handle makes a second Dispose, including the one from the finalizer, a

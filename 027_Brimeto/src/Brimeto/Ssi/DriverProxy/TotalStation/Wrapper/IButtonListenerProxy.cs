@@ -53,10 +53,10 @@ public class IButtonListenerProxy : IDisposable {
       if (mCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          NativeBindings.delete_IButtonListenerProxy(mCPtr);
-          // Runs only for owned instances. The native object is already deleted here, so the map
-          // entries are removed by the old handle before mCPtr is cleared.
+          // Runs only for owned instances. The map entries are removed by the old handle before
+          // the native object is deleted and mCPtr is cleared.
           SwigDirectorDisconnect();
+          NativeBindings.delete_IButtonListenerProxy(mCPtr);
         }
         mCPtr = new HandleRef(null, IntPtr.Zero);
       }

@@ -30,10 +30,10 @@ public partial class IDataListenerProxy : global::System.IDisposable {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          NativeBindings.CSharp_delete_IDataListenerProxy(swigCPtr);
-          // Dropping the map entry after the native delete stops later callbacks from resolving to
-          // a disposed listener.
+          // Dropping the map entry before the native delete stops later callbacks from resolving
+          // to a disposed listener.
           swigDirectorDisconnect();
+          NativeBindings.CSharp_delete_IDataListenerProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }

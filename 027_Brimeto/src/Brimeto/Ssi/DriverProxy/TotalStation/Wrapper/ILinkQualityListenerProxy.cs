@@ -38,10 +38,10 @@ public class ILinkQualityListenerProxy : IDisposable {
         // second Dispose skip the delete.
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          NativeBindings.CSharp_delete_ILinkQualityListenerProxy(swigCPtr);
           // Drops the registry entry so later native callbacks cannot reach a wrapper whose native
           // object is gone.
           DisconnectCallback();
+          NativeBindings.CSharp_delete_ILinkQualityListenerProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }

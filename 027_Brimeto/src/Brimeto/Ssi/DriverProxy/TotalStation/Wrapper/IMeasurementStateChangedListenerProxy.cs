@@ -34,8 +34,8 @@ public class IMeasurementStateChangedListenerProxy : IDisposable {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          NativeBindings.CSharp_delete_IMeasurementStateChangedListenerProxy(swigCPtr);
           UnRegisterDirectorEvents();
+          NativeBindings.CSharp_delete_IMeasurementStateChangedListenerProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }

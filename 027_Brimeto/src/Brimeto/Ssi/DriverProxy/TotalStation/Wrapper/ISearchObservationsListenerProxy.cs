@@ -37,10 +37,10 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
         if(swigCPtr.Handle != IntPtr.Zero) {
           if (swigCMemOwn) {
             swigCMemOwn = false;
-            NativeBindings.CSharp_delete_ISearchObservationsListenerProxy(swigCPtr);
             // The cache entry is removed only when this wrapper owned the native listener; later
             // callbacks for that address then find no entry.
             swigDirectorDisconnect();
+            NativeBindings.CSharp_delete_ISearchObservationsListenerProxy(swigCPtr);
           }
           swigCPtr = new HandleRef(null, IntPtr.Zero);
         }

@@ -40,10 +40,10 @@ public class ISearchProgressListenerProxy : IDisposable {
         if (swigCMemOwn) {
           // Cleared before the delete so a second pass cannot free the native object twice.
           swigCMemOwn = false;
-          NativeBindings.CSharp_delete_ISearchProgressListenerProxy(swigCPtr);
-          // Runs after the delete but before the handle is zeroed, because removal is keyed by the
-          // current handle.
+          // Runs before the delete and before the handle is zeroed, because removal is keyed by
+          // the current handle.
           SwigRemoveActiveHandle();
+          NativeBindings.CSharp_delete_ISearchProgressListenerProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }

@@ -40,9 +40,9 @@ public class ISearchStateChangedListenerProxy : IDisposable {
         // just drop the pointer.
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          NativeBindings.CSharp_delete_ISearchStateChangedListenerProxy(swigCPtr);
           // Runs before swigCPtr is zeroed, because the registry key is the current handle.
           SwigRemoveActiveHandle();
+          NativeBindings.CSharp_delete_ISearchStateChangedListenerProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }

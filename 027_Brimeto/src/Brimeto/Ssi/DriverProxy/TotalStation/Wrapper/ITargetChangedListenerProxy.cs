@@ -23,10 +23,10 @@ public partial class ITargetChangedListenerProxy : IDisposable {
     lock(this) {
       if(swigCPtr.Handle != IntPtr.Zero && swigCMemOwn) {
         swigCMemOwn = false;
-        NativeBindings.delete_ITargetChangedListenerProxy(swigCPtr);
         // The director entry is removed only when this wrapper owned the native listener, which
         // the public constructor always does.
         RemoveReference();
+        NativeBindings.delete_ITargetChangedListenerProxy(swigCPtr);
       }
       swigCPtr = new HandleRef(null, IntPtr.Zero);
       GC.SuppressFinalize(this);

@@ -40,10 +40,10 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
                         // Ownership is cleared before the native delete, so a re-entrant Dispose
                         // cannot free the same pointer again.
                         this.swigCMemOwn = false;
-                        global::TotalStationTargets.NativeBindings.CSharp_delete_ITrackingObservationsListenerProxy(this.swigCPtr);
                         // The dictionary key is still the live handle here; it must be removed
                         // before swigCPtr is zeroed below, or the entry would stay behind.
                         this.SwigDirectorDisconnect();
+                        global::TotalStationTargets.NativeBindings.CSharp_delete_ITrackingObservationsListenerProxy(this.swigCPtr);
                     }
                     this.swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
                 }

@@ -36,9 +36,9 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper {
                         // Cleared before the native delete so a re-entrant call cannot free the
                         // pointer twice.
                         this.swigCMemOwn = false;
-                        global::TotalStationTargets.NativeBindings.CSharp_delete_ITrackingStateChangedListenerProxy(this.swigCPtr);
                         // Must run while swigCPtr still holds the key used at registration.
                         this.SwigDirectorDisconnect();
+                        global::TotalStationTargets.NativeBindings.CSharp_delete_ITrackingStateChangedListenerProxy(this.swigCPtr);
                     }
                     this.swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
                 }

@@ -36,10 +36,10 @@ namespace Brimeto.Ssi.DriverProxy.TotalStation.Wrapper
 					if (swigCMemOwn)
 					{
 						swigCMemOwn = false;
-						// Native delete comes before disconnect, while swigCPtr still holds the
-						// key used in swigDirectorMethods.
-						global::TotalStationTargets.NativeBindings.CSharp_delete_ITurnToStateChangedListenerProxy(swigCPtr);
+						// Disconnect comes before the native delete, while swigCPtr still holds
+						// the key used in swigDirectorMethods.
 						SwigDirectorDisconnect();
+						global::TotalStationTargets.NativeBindings.CSharp_delete_ITurnToStateChangedListenerProxy(swigCPtr);
 					}
 					swigCPtr = new global::System.Runtime.InteropServices.HandleRef(null, global::System.IntPtr.Zero);
 				}

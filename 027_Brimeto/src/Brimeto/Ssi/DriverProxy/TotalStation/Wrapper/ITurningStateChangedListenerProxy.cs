@@ -36,10 +36,10 @@ public class ITurningStateChangedListenerProxy : IDisposable {
       if(swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          NativeBindings.delete_ITurningStateChangedListenerProxy(swigCPtr);
           // Only owning instances were created through the public constructor and may be in the
           // catalog, so only they remove an entry.
           cleanUp();
+          NativeBindings.delete_ITurningStateChangedListenerProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }

@@ -194,10 +194,10 @@ public partial class ITiltStateChangedListenerProxy : IDisposable {
       if (swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          NativeBindings.delete_ITiltStateChangedListenerProxy(swigCPtr);
           // The map entry is removed only when this object owned the native listener; a non-owning
           // wrapper was never registered by RegisterForCallbacks.
           UnregisterFromCallbacks();
+          NativeBindings.delete_ITiltStateChangedListenerProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }

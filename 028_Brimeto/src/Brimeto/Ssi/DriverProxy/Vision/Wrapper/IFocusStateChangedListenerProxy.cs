@@ -38,10 +38,10 @@ public class IFocusStateChangedListenerProxy : global::System.IDisposable {
           // Clearing ownership before the native delete keeps a second Dispose from deleting the
           // same native object twice.
           swigCMemOwn = false;
-          NativeMethods.delete_IFocusStateChangedListenerProxy(swigCPtr);
           // Removes this instance from the callback table so a later native callback cannot reach
           // a disposed object.
           SwigDirectorDisconnect();
+          NativeMethods.delete_IFocusStateChangedListenerProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, global::System.IntPtr.Zero);
       }

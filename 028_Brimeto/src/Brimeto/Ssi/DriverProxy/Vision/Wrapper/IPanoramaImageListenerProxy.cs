@@ -56,10 +56,10 @@ private GCHandle swigCSharpCallbackonPanoramaUpdatepanoramaUpdateHandle;
         // finalizer, never deletes the native object twice.
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          NativeMethods.delete_IPanoramaImageListenerProxy(swigCPtr);
           // The table entry is removed only when this wrapper owned the native object; wrappers
           // built over borrowed pointers never registered one.
           swigReleaseCallBack();
+          NativeMethods.delete_IPanoramaImageListenerProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }

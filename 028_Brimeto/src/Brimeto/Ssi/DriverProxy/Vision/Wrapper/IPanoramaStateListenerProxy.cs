@@ -45,8 +45,8 @@ private GCHandle swigCSharpCallbackonPanoramaStateChangepanoramaStateUpdateHandl
         // object twice.
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          NativeMethods.delete_IPanoramaStateListenerProxy(swigCPtr);
           swigReleaseCallBack();
+          NativeMethods.delete_IPanoramaStateListenerProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }

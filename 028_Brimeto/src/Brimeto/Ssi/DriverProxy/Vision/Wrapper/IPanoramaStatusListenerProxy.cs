@@ -37,10 +37,10 @@ public partial class IPanoramaStatusListenerProxy : IDisposable {
       if(swigCPtr.Handle != IntPtr.Zero) {
         if (swigCMemOwn) {
           swigCMemOwn = false;
-          NativeMethods.delete_IPanoramaStatusListenerProxy(swigCPtr);
           // Removing the dictionary entry stops native callbacks from reaching this object once
           // the native side is deleted.
           swigDirectorDisconnect();
+          NativeMethods.delete_IPanoramaStatusListenerProxy(swigCPtr);
         }
         swigCPtr = new HandleRef(null, IntPtr.Zero);
       }

@@ -34,10 +34,10 @@ public class IVideoStreamingUpdateListenerProxy : IDisposable {
     lock(this) {
       if(swigCPtr.Handle != IntPtr.Zero && swigCMemOwn) {
         swigCMemOwn = false;
-        NativeMethods.delete_IVideoStreamingUpdateListenerProxy(swigCPtr);
         // The lookup entry is removed only when this wrapper owned the native object, so a
         // non-owning wrapper leaves any registration in place.
         SwigDirectorDisconnect();
+        NativeMethods.delete_IVideoStreamingUpdateListenerProxy(swigCPtr);
       }
       swigCPtr = new HandleRef(null, IntPtr.Zero);
       GC.SuppressFinalize(this);

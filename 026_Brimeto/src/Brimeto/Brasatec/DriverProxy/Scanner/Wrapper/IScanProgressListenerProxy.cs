@@ -72,8 +72,8 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper
 					if (this.swigCMemOwn)
 					{
 						this.swigCMemOwn = false;
-						ScannerInterop.DeleteIScanProgressListener(this.swigCPtr);
 						this.SwigDirectorUnregister();
+						ScannerInterop.DeleteIScanProgressListener(this.swigCPtr);
 					}
 					this.swigCPtr = new System.Runtime.InteropServices.HandleRef(null, System.IntPtr.Zero);
 				}
@@ -183,8 +183,8 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper
 					}
 				}
 			}
-			// The match must come from this class or a subclass of it.
-			return methodInfo != null && typeof(IScanProgressListenerProxy).IsAssignableFrom(methodInfo.DeclaringType);
+			// The match must come from a subclass of this class.
+			return methodInfo != null && methodInfo.DeclaringType.IsSubclassOf(typeof(IScanProgressListenerProxy));
 		}
 
 		private static void SwigDirectorOnScanProgress(System.IntPtr intPtr, System.IntPtr scanProgressUpdate)
@@ -192,10 +192,11 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper
 			GCHandle target;
 			lock (IScanProgressListenerProxy.swigDirectors)
 			{
-				// An unknown pointer throws KeyNotFoundException; the lock is held for the whole
-				// listener call, so listener code runs while other callbacks and registrations
-				// wait.
-				target = IScanProgressListenerProxy.swigDirectors[intPtr];
+				// An unknown pointer or a collected listener is ignored; the lock is held for the
+				// whole listener call, so listener code runs while other callbacks and
+				// registrations wait.
+				if (!IScanProgressListenerProxy.swigDirectors.TryGetValue(intPtr, out target) || target.Target == null)
+					return;
 				((IScanProgressListenerProxy)target.Target).onScanProgress(new ScanProgressUpdateProxy(scanProgressUpdate, false));
 			}
 		}

@@ -63,10 +63,10 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper
 						// Cleared before deleting so a second Dispose or the finalizer never
 						// deletes twice.
 						this.swigCMemOwn = false;
-						ScannerInterop.DeleteIScanStateListener(this.swigCPtr);
 						// Drops the registry entry so later callbacks for this pointer no longer
 						// reach this wrapper.
 						this.SwigDirectorUnregister();
+						ScannerInterop.DeleteIScanStateListener(this.swigCPtr);
 					}
 					this.swigCPtr = new System.Runtime.InteropServices.HandleRef(null, System.IntPtr.Zero);
 				}
@@ -143,9 +143,10 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Wrapper
 			GCHandle target;
 			lock (IScanStateListenerProxy.swigDirectors)
 			{
-				// A pointer with no entry throws; the update wrapper does not own its pointer, so
-				// it is valid only during the call.
-				target = IScanStateListenerProxy.swigDirectors[intPtr];
+				// A pointer with no entry or a collected listener is ignored; the update wrapper
+				// does not own its pointer, so it is valid only during the call.
+				if (!IScanStateListenerProxy.swigDirectors.TryGetValue(intPtr, out target) || target.Target == null)
+					return;
 				((IScanStateListenerProxy)target.Target).onScanStateChange(new ScanStateUpdateProxy(scanStateUpdate, false));
 			}
 		}

@@ -30,7 +30,7 @@ namespace Tests
                     Assert.Equal(expected[i], actual[i], 3);
         }
 
-        // Job 15: CogoCalculateAreaPerimeterActivity, 2D, over the points ticked in the job's list.
+        // CogoCalculateAreaPerimeterActivity, 2D, over the points ticked in the job's list.
         [Fact]
         public void AreaAndPerimeter_OfPointsPickedFromTheJob()
         {
@@ -49,7 +49,7 @@ namespace Tests
             Assert.Equal(perimeter, S<IAtomCogoService>().Calc2DPerimeter(picked), 6);
         }
 
-        // Job 16: DefinePointActivity, a point keyed in by latitude and longitude in a UTM job,
+        // DefinePointActivity, a point keyed in by latitude and longitude in a UTM job,
         // saved into the job's key-in data set with its grid values computed.
         [Fact]
         public void PointKeyedInByLatitudeAndLongitude_IsStoredWithItsGridValues()
@@ -81,7 +81,7 @@ namespace Tests
             Assert.Equal(80, grid.Elevation, 3);
         }
 
-        // Job 16's fault: a second point keyed in under a name the data set holds is refused.
+        // A second point keyed in under a name the data set holds is refused.
         [Fact]
         public void PointKeyedInUnderANameTheJobHas_IsRefused()
         {
@@ -94,7 +94,7 @@ namespace Tests
             Assert.Equal(1, S<IDataService>().GetPointsNumberOfJob(job, false, S<ICoordSysService>().DefaultCrs));
         }
 
-        // Job 17: DefineLineActivity, a line between two job points, then an arc through them of
+        // DefineLineActivity, a line between two job points, then an arc through them of
         // radius 100 turning right, its centre right of the chord (the short arc).
         [Fact]
         public void LineAndArcDefinedOnJobPoints_AreStoredWithTheirGeometry()
@@ -133,7 +133,7 @@ namespace Tests
             Assert.Equal(arc.Length, S<IAtomCogoService>().CalcArcLength(storedArc), 6);
         }
 
-        // Job 17's fault: a radius shorter than half the chord gives no arc (the screen alerts).
+        // A radius shorter than half the chord gives no arc (the screen alerts).
         [Fact]
         public void ArcByRadius_ShorterThanHalfTheChord_GivesNoArc()
         {
@@ -142,7 +142,7 @@ namespace Tests
             Assert.Null(S<IAtomCogoService>().CalcGeometryArcPoco(ArcType.TwoPointsAndRadius, LineDirection.Right, ArcCenterLiesAtChord.Right, start, end, null, null, 49.9));
         }
 
-        // Job 18: AlignmentHorizontalActivity by elements (100 m due north, then a quarter circle
+        // AlignmentHorizontalActivity by elements (100 m due north, then a quarter circle
         // of radius 50 to the right), stored with the job and computed by station.
         [Fact]
         public void AlignmentDefinedByElements_GivesTheCoordinatesOfAStation()
@@ -173,7 +173,7 @@ namespace Tests
             Near(new[] { 1150, 550, double.NaN, 90 }, end);
         }
 
-        // Job 18's fault: an alignment with no elements is not calculated (the screen alerts).
+        // An alignment with no elements is not calculated (the screen alerts).
         [Fact]
         public void AlignmentWithoutElements_IsNotCalculated()
         {
@@ -181,7 +181,7 @@ namespace Tests
             Assert.False(S<IRoadService>().CalculateHorizontalAlignmentElements(alignment));
         }
 
-        // Job 19: RoadActivity, a road by intersection points (a right angle at the PI with a
+        // RoadActivity, a road by intersection points (a right angle at the PI with a
         // curve of radius 50) and a crest of radius 1000 between grades of +2% and -2%;
         // RoadDefineCheckFragment shows the centre line at a station.
         [Fact]
@@ -237,7 +237,7 @@ namespace Tests
             Assert.Null(S<IRoadService>().CalcRoadStationCentralPillar(road, length + 1));
         }
 
-        // Jobs 12 and 19: a road defined by elements (a straight, then a curve of radius 50 turning right), exported to
+        // A road defined by elements (a straight, then a curve of radius 50 turning right), exported to
         // RXL (ExportRxlActivity) and imported under another name (ImportRxlActivity), turns the same way.
         [Fact]
         public void RoadExportedToRxl_ImportsTurningTheSameWay()
@@ -280,7 +280,7 @@ namespace Tests
             Near(new[] { 1150, 550, double.NaN, 90 }, roads.CalcRoadStationCentralPillar(roads.OpenRoad(new NamePoco { Name = "R2" }), length));
         }
 
-        // Jobs 14 to 16 and the survey: the job's data sets as JobActivity makes them
+        // COGO, key-in and the survey: the job's data sets as JobActivity makes them
         // (AtomDataMethods.GetJobDataSets), under a name that holds an alias's text. A keyed-in
         // (DefinePointActivity: Manual), computed (CogoCalculatePointActivity: Calculated) and
         // measured (SurveyGNSS) point each land in the data set the list of their source reads.
@@ -306,7 +306,7 @@ namespace Tests
         }
 
         // The labels of a screen's spinner read through the app's resources, as its parser gets them.
-        // Jobs 6 and 11: the length labels of the settings and export screens parse (GetLengthType) to the
+        // The length labels of the settings and export screens parse (GetLengthType) to the
         // units the conversions know: international feet, US survey feet, metres.
         [Fact]
         public void LengthUnitLabels_ParseToTheUnitTheyName()
@@ -332,7 +332,7 @@ namespace Tests
             }
         }
 
-        // Job 17's arcs: each label of DefineLineActivity's arc spinner parses (GetArcType) to
+        // The arcs: each label of DefineLineActivity's arc spinner parses (GetArcType) to
         // the kind whose inputs the screen then shows and checks: center point, radius, arc point.
         [Fact]
         public void ArcSpinnerLabels_ParseToTheKindOfTheInputsTheyShow()
@@ -342,7 +342,7 @@ namespace Tests
                     App.Droid.Resource.String.define_lines_arctype_center_label, App.Droid.Resource.String.define_lines_arctype_chord_label));
         }
 
-        // Job 19: the labels of the alignment screens' type spinners parse to the kinds
+        // The labels of the alignment screens' type spinners parse to the kinds
         // AlignmentHorizontalIntersectionFragment and AlignmentVerticalFragment check and RoadService
         // computes (a start point first, a top or end point last).
         [Fact]

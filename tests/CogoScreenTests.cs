@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The COGO screens from the start command (jobs 13 and 14): a UTM 31 North job in which A (N 1000, E 2000,
+    /// The COGO screens from the start command: a UTM 31 North job in which A (N 1000, E 2000,
     /// elevation 100) and B (N 1030, E 2040, elevation 105) are keyed in through Define > point, then Tools > COGO.
     /// </summary>
     public class CogoScreenTests
@@ -38,7 +38,7 @@ namespace Tests
 
         private static string F(double value, int decimals) => value.ToString("F" + decimals, CultureInfo.InvariantCulture);
 
-        // Job 13: B lies 30 m north, 40 m east and 5 m above A.
+        // B lies 30 m north, 40 m east and 5 m above A.
         [Fact]
         public void DistanceAndAzimuthBetweenTwoPoints_AreShownAsByHand() => StartCommandTests.Use(_ =>
         {
@@ -51,7 +51,7 @@ namespace Tests
             Assert.Contains("cogo_azimuth_text: " + F(Math.Atan2(40, 30) * 180 / Math.PI, 10) + "°", shown);
         });
 
-        // Job 14: 50 m from A at azimuth 30 degrees, 5 m up, saved as C; the job's point list (the start point's list) holds it.
+        // 50 m from A at azimuth 30 degrees, 5 m up, saved as C; the job's point list (the start point's list) holds it.
         [Fact]
         public void PointByAzimuthAndDistance_IsStoredWhereByHand() => StartCommandTests.Use(_ =>
         {
@@ -66,7 +66,7 @@ namespace Tests
                 + F(2000 + 50 * Math.Sin(Math.PI / 6), 4) + "m | 105.0000m", row);
         });
 
-        // Job 14, distance-distance: 40 m from A and 30 m from B (50 m apart) meet at (E 2040, N 1000) and (E 2011.2,
+        // Distance-distance: 40 m from A and 30 m from B (50 m apart) meet at (E 2040, N 1000) and (E 2011.2,
         // N 1038.4). Both are shown and neither is ticked until the user picks one; the row of target point A picks A,
         // which Save stores (the linked boxes left A ticked, so the tap on A's row picked B).
         [Fact]

@@ -9,7 +9,7 @@ namespace Tests
 {
     public class DataJobsTests : JobsTestBase
     {
-        // Job 20: DataPointsFragment lists the job's points, DataPointDetailActivity edits one
+        // DataPointsFragment lists the job's points, DataPointDetailActivity edits one
         // (code and elevation), the list deletes another; DataLinesActivity deletes a line.
         [Fact]
         public void JobData_EditedAndDeletedOnTheDataScreens_StaysSoAfterARestart()
@@ -45,7 +45,7 @@ namespace Tests
             Assert.Empty(data.ListLinesOfJob(job, false, S<ICoordSysService>().DefaultCrs, FeatureFlag.All, FeatureSourceType.All, 0, 100));
         }
 
-        // Job 21: MapSettingsActivity reads the map settings (made on first use) and stores the
+        // MapSettingsActivity reads the map settings (made on first use) and stores the
         // switches and the map source chosen.
         [Fact]
         public void MapSettings_ChosenOnTheirScreen_AreInForceAfterARestart()

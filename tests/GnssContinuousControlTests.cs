@@ -14,7 +14,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Job 29 from the start command: the continuous survey with the phone's GPS (moving east), and
+    /// From the start command: the continuous survey with the phone's GPS (moving east), and
     /// the control point with the mock receiver surveying over NTRIP. A UTM 31 North job j1, antenna
     /// "Undefined" 1.8 m.
     /// </summary>

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Issue 31 from the start command: the line stakeout's saved point, and the satellite screen on the mock receiver.</summary>
+    /// <summary>From the start command: the line stakeout's saved point, and the satellite screen on the mock receiver.</summary>
     public class GnssLineSatelliteTests : IDisposable
     {
         private readonly GnssStakeoutRoadTests app = new GnssStakeoutRoadTests();

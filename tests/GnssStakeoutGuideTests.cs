@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// GNSS stakeout guides on the phone's GPS (jobs 31, 33), in GnssStakeoutRoadTests' job: the walk
+    /// GNSS stakeout guides on the phone's GPS, in GnssStakeoutRoadTests' job: the walk
     /// ends at the fix E 513699.4873 N 5772179.4593 (8.9 under the 1.8 m antenna); a walk along a
     /// parallel or meridian there is 0.1578° (0.2° · sin 52.1°) off the grid axis.
     /// </summary>

@@ -51,7 +51,7 @@ namespace Tests
 
         internal static readonly string[] Antenna = { "pick antenna_id 9", "type input_h 0m", "type input_v 0m", "type input_ai 1.8m", "tap button3" };
 
-        // GNSS offset point (issue 23.3): N +2, E +1, up +0.5 from the antenna point is stored there,
+        // GNSS offset point: N +2, E +1, up +0.5 from the antenna point is stored there,
         // not at the antenna point that its latitude/longitude give.
         [Fact]
         public void GnssOffsetPoint_IsStoredAtItsOffset()
@@ -62,7 +62,7 @@ namespace Tests
             Assert.Contains("Measured | Not a control point | 5772181.4593m | 513700.4873m | 9.4000m", StartProgram.Describe());
         }
 
-        // GNSS survey (issue 20.8): the map icon opens the map, with the continuous-survey intervals
+        // GNSS survey: the map icon opens the map, with the continuous-survey intervals
         // hidden and empty.
         [Fact]
         public void GnssSurvey_MapIconOpensTheMap()
@@ -107,7 +107,7 @@ namespace Tests
                 StartProgram.Run(c);
         }
 
-        // Road stake-out (issue 23.2): the current station and offset on the road are shown and
+        // Road stake-out: the current station and offset on the road are shown and
         // End / End and save stay offered as the fixes come in.
         [Fact]
         public void RoadStakeout_ShowsTheCurrentStationAndOffset_AndKeepsEnd()
@@ -121,7 +121,7 @@ namespace Tests
         }
 
         // Road stake-out opened from the applications screen, without the antenna dialog, after a
-        // restart (issue 23.8): the stored 1.8 m antenna height is taken off the fix's elevation.
+        // restart: the stored 1.8 m antenna height is taken off the fix's elevation.
         [Fact]
         public void RoadStakeout_WithoutTheAntennaDialog_AppliesTheStoredAntennaHeight()
         {
@@ -133,7 +133,7 @@ namespace Tests
             Assert.Contains("stakeout_up_value: -8.9000m", StartProgram.Describe());
         }
 
-        // The map of the road screen (issue 23.7), opened as RoadActivity.ShowMapHandler opens it on
+        // The map of the road screen, opened as RoadActivity.ShowMapHandler opens it on
         // road R1: the centre line is saved to the map's road layer and the map closes, with
         // neither logged.
         [Fact]
@@ -152,7 +152,7 @@ namespace Tests
         }
 
         // Cross-section survey from the road stake-out, then Export > cross sections with the
-        // offset/elevation and the coordinates templates (issue 23.4): the point's row is written under
+        // offset/elevation and the coordinates templates: the point's row is written under
         // its section in the job's metres, the offset being its distance from the section's station point.
         [Fact]
         public void CrossSectionSurvey_IsExportedWithOffsetAndElevation()
@@ -170,7 +170,7 @@ namespace Tests
             Assert.Contains("R1_0.000,C1,,5772179.4593,513699.4873,10.7000", Written("cs0"));
         }
 
-        // Road stake-out, End and save (issue 23.2): the store options dialog (layout_savepoint)
+        // Road stake-out, End and save: the store options dialog (layout_savepoint)
         // opens and the staked point is stored under the name given, at the position reached.
         [Fact]
         public void RoadStakeout_EndAndSave_StoresTheStakedPoint()
@@ -183,7 +183,7 @@ namespace Tests
             Assert.Matches(@"\| S1 \|.*\| 5772179\.4593m \| 513699\.4873m \| 10\.7000m", StartProgram.Describe());
         }
 
-        // Road screen, vertical page (job 19): the top of road R1 edited (Edit, then Save) stays a top;
+        // Road screen, vertical page: the top of road R1 edited (Edit, then Save) stays a top;
         // it took the type spinner's first type, a grade.
         [Fact]
         public void RoadVerticalElement_EditedAndSaved_KeepsItsType()

@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// GNSS stakeout screens from the start command (issue 24): the sides, offsets and station
+    /// GNSS stakeout screens from the start command: the sides, offsets and station
     /// they name for a known geometry, as the point screen names them. The job and fixes are
     /// GnssStakeoutRoadTests' (UTM 31 North, E 513699.4873 N 5772179.4593, 8.9 under the 1.8 m
     /// antenna; standing still, the heading is north). The target by hand: N 5772200 E 513697 El 0,

@@ -59,7 +59,7 @@ namespace Tests
             }
         }
 
-        // Job 7: ImportPointActivity, template "name, code, N/E/Elev" from a CSV file (header line
+        // ImportPointActivity, template "name, code, N/E/Elev" from a CSV file (header line
         // skipped), into a new data set of the job's system, then attached to the job.
         [Fact]
         public void PointsImportedFromCsv_AreListedWithTheJob()
@@ -83,7 +83,7 @@ namespace Tests
             AssertPoints(read);
         }
 
-        // Job 7's faults: a line with a column too few, a north that is no number and a blank
+        // The point import's faults: a line with a column too few, a north that is no number and a blank
         // line are each counted as errors under their line (header not counted), and skipped.
         [Fact]
         public void PointImport_MalformedLinesAreCountedAndSkipped()
@@ -101,7 +101,7 @@ namespace Tests
             Assert.Equal("P3", S<IDataService>().ListPointsOfDataLayer(layer.Id, false, S<ICoordSysService>().DefaultCrs).Single().Name);
         }
 
-        // Job 9 (with the JobXML export of job 12, ExportJxlActivity): a job written to JobXML is
+        // The JobXML import, with the export (ExportJxlActivity): a job written to JobXML is
         // read back by ImportJxlActivity as a new job with its own system and data sets.
         [Fact]
         public void JobExportedToJobXml_ImportsAsANewJobWithItsSystemAndPoints()
@@ -134,7 +134,7 @@ namespace Tests
             AssertPoints(S<IDataService>().ListPointsOfJob(copy, false, S<ICoordSysService>().DefaultCrs, FeatureFlag.All, FeatureSourceType.All, 0, 100));
         }
 
-        // Job 9's fault: a file that is no JobXML gives no system, and the screen stops there.
+        // The JobXML import's fault: a file that is no JobXML gives no system, and the screen stops there.
         [Fact]
         public void JobXmlImport_OfAFileThatIsNoJobXml_GivesNoSystem()
         {
@@ -143,7 +143,7 @@ namespace Tests
             Assert.Null(S<IImportExportService>().ImportJobXMLCrsAsync(path).Result);
         }
 
-        // Job 10: ExportCoordinateSystemActivity writes a customised system to a file,
+        // ExportCoordinateSystemActivity writes a customised system to a file,
         // ImportCoordinateSystemActivity reads it and stores it under the name typed.
         [Fact]
         public void CoordinateSystemFile_ExportedAndImported_GivesTheSameProjection()
@@ -172,7 +172,7 @@ namespace Tests
             Assert.Equal(expected[2] + 3, nee[2], 4);
         }
 
-        // Job 10's fault: exporting a system over a file that exists is refused, the file kept.
+        // Exporting a system over a file that exists is refused, the file kept.
         [Fact]
         public void CoordinateSystemExport_OverAnExistingFile_IsRefusedAndKeepsTheFile()
         {
@@ -186,7 +186,7 @@ namespace Tests
             Assert.Equal("kept", File.ReadAllText(path));
         }
 
-        // Job 8: ImportDxfActivity reads a job without a coordinate system (grid scale) in the
+        // ImportDxfActivity reads a job without a coordinate system (grid scale) in the
         // default system, a customized one that its id must find again.
         [Fact]
         public void DxfImportedIntoTheDefaultSystem_HoldsItsPoints()
@@ -202,7 +202,7 @@ namespace Tests
             Assert.Equal((true, 2), (result.OpResult.IsSuccess(), result.CorrectCount));
         }
 
-        // Job 11: the point export's back end (ExportToAsync with the text exporter of the
+        // The point export's back end (ExportToAsync with the text exporter of the
         // "name, code, N/E/Elev" template), in US survey feet.
         [Fact]
         public void PointsExportedToText_AreWrittenOneALineInTheChosenUnit()
@@ -226,7 +226,7 @@ namespace Tests
             }
         }
 
-        // Job 12: ExportPointcodeActivity writes the job's point codes joined by commas;
+        // ExportPointcodeActivity writes the job's point codes joined by commas;
         // ExportFileActivity writes the job's points in the Tender 2020 format.
         [Fact]
         public void PointCodesAndTender2020_AreWrittenFromTheJob()

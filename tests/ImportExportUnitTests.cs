@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The angle unit spinners of the point import (job 7) and export (job 11) screens, from the start command.</summary>
+    /// <summary>The angle unit spinners of the point import and export screens, from the start command.</summary>
     public class ImportExportUnitTests
     {
         private static string Run(params string[] commands)
@@ -31,7 +31,7 @@ namespace Tests
                 "pick gridView 4", "tap Import", "pick manageImportlist 0", "pick spinnerImportDataType 1", "pick spinnerImportTemplate 2" };
         }
 
-        // Job 7: P1 read in DMS lands on the grid point of P2 read in degrees (the "DMS" pick was compared against other
+        // P1 read in DMS lands on the grid point of P2 read in degrees (the "DMS" pick was compared against other
         // labels, so 52.3045 was read as degrees, 23 km off).
         [Fact]
         public void LatLongImportedInDms_LandWhereTheSamePlaceInDegreesDoes() => StartCommandTests.Use(root =>
@@ -45,7 +45,7 @@ namespace Tests
             Assert.Equal(rows[0], rows[1]);
         });
 
-        // Job 11: P2, exported to CSV with "DMS" picked, is written in DMS (it was written in decimal degrees).
+        // P2, exported to CSV with "DMS" picked, is written in DMS (it was written in decimal degrees).
         [Fact]
         public void LatLongExportedInDms_AreWrittenInDms() => StartCommandTests.Use(root =>
         {
@@ -56,7 +56,7 @@ namespace Tests
             Assert.Equal("P2,TREE,052.3045000000,003.1530000000,10.0000", File.ReadAllText(Path.Combine(root, "sdcard", AndroidHost.PackageName, "Export", "out.csv")).Trim());
         });
 
-        // Job 11: seconds that round to 60 carry into the minutes (52.5166666666666 was written 052.3060000000).
+        // Seconds that round to 60 carry into the minutes (52.5166666666666 was written 052.3060000000).
         [Fact]
         public void LatLongExportedInDms_CarrySixtySecondsIntoTheMinutes() => StartCommandTests.Use(root =>
         {
@@ -69,7 +69,7 @@ namespace Tests
             Assert.Equal("P3,TREE,052.3100000000,003.1530000000,10.0000", File.ReadAllText(Path.Combine(root, "sdcard", AndroidHost.PackageName, "Export", "out.csv")).Trim());
         });
 
-        // Job 7: the "Name, code, Lat/Lon/Height" template shows its columns under their own names (latitude read "Longitude"
+        // The "Name, code, Lat/Lon/Height" template shows its columns under their own names (latitude read "Longitude"
         // and longitude "Latitude").
         [Fact]
         public void LatLongTemplate_ShowsItsColumnsUnderTheirOwnNames() => StartCommandTests.Use(root =>

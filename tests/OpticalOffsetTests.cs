@@ -16,7 +16,7 @@ using SphericalAngles = Brimeto.Ssi.SphericalAngles;
 
 namespace Tests
 {
-    // Job 35: SurveyOpticalActivity's offsets on the mock total station (station ST1 at 5500000 N, 400000 E, 100 m,
+    // SurveyOpticalActivity's offsets on the mock total station (station ST1 at 5500000 N, 400000 E, 100 m,
     // oriented by azimuth 30 read as HA 10, instrument 1.5 m, target 1.8 m, combined factor 0.9996; see SetUpStation).
     public partial class OpticalSurveyTests
     {

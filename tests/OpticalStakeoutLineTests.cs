@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Job 37: the optical line / alignment stakeout screens' saved point, behind the TPSDK check.
+    // The optical line / alignment stakeout screens' saved point, behind the TPSDK check.
     public partial class OpticalSurveyTests
     {
         // End and save, then OK on the name dialog: the staked point S1 (at the prism, reach r at azimuth 20 + HA from

@@ -148,7 +148,7 @@ namespace Tests
             AssertStoredFrom(Assert.Single(data.ListPointsOfDataLayer(point.DataSetId, false, crs)), observed.HA, observed.VA, observed.SD);
         }
 
-        // Issue 11 through the started app: behind a passed TPSDK check (the app's own refuses here
+        // The optical survey through the started app: behind a passed TPSDK check (the app's own refuses here
         // and stays), the driver as MainActivity.SetDriver sets it, the M3 the Bluetooth stand-in
         // lists connected, a job as JobActivity creates it; then SurveyOpticalActivity's measure
         // button, pressed as a user does, stores the point (the default face order stores at once).
@@ -191,7 +191,7 @@ namespace Tests
             Assert.False(instrument.Disconnect("None").Result);
         }
 
-        // Job 38: the kinds of TraverseNewActivity's spinner (GetTraverseType). The one that asks
+        // The kinds of TraverseNewActivity's spinner (GetTraverseType). The one that asks
         // for an end point is adjusted as connecting and closed on that end point (ClosedLoop);
         // the closed traverse closes on its start point (ClosedLine).
         [Fact]

@@ -14,7 +14,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Export > RXL and Import > RXL from the start command (issue 30.3), in job j1 (UTM 31 North): from N 5000000
+    /// Export > RXL and Import > RXL from the start command, in job j1 (UTM 31 North): from N 5000000
     /// E 500000 a 100 m straight north, then an arc of radius 50 over 25 pi m turning right, whose middle (station
     /// 100 + 12.5 pi) lies at N 5000100 + 50 sin 45, E 500050 - 50 cos 45 and its end at N 5000150 E 500050.
     /// </summary>

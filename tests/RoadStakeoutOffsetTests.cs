@@ -5,7 +5,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Road stakeout on the phone's GPS (issue 31.1), from the start command, on road R1 defined on
+    /// Road stakeout on the phone's GPS, from the start command, on road R1 defined on
     /// the define-road screen: from P1 (N 5772159.4593 E 513702.4873) one straight at the given
     /// azimuth. The fix (GnssStakeoutRoadTests' job) stands 3 m left of it at station 20.
     /// </summary>
@@ -31,7 +31,7 @@ namespace Tests
             return StartProgram.Describe();
         }
 
-        // The issue's road, due north: the stakeout shows station 0+020 and offset -3 (it showed 0).
+        // A road due north: the stakeout shows station 0+020 and offset -3 (it showed 0).
         [Fact]
         public void RoadDueNorth_StakeoutShowsTheOffset()
         {

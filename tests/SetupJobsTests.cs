@@ -63,7 +63,7 @@ namespace Tests
 
     public class SetupJobsTests : JobsTestBase
     {
-        // Job 1: the splash screen reads the agreement (a first start stores "not agreed"), the
+        // The splash screen reads the agreement (a first start stores "not agreed"), the
         // agreement screen stores the acceptance for the build's version code.
         [Fact]
         public void Agreement_AcceptedForAVersion_HoldsForItAfterARestartButNotForANewerBuild()
@@ -79,7 +79,7 @@ namespace Tests
             Assert.False(stored.VersionNo >= 13);
         }
 
-        // Job 3: JobActivity opened on a job loads its settings only when GetJobInfo reports success;
+        // JobActivity opened on a job loads its settings only when GetJobInfo reports success;
         // JobManageActivity then closes and deletes it.
         [Fact]
         public void Job_CreatedThenReopened_LoadsItsSettings_ClosesAndDeletes()
@@ -96,7 +96,7 @@ namespace Tests
             Assert.Empty(S<IJobService>().List());
         }
 
-        // Job 4: CoordSysActivity with its datum fragment (typed seven parameters are stored
+        // CoordSysActivity with its datum fragment (typed seven parameters are stored
         // reversed) and projection fragment (defaults of the type), then edit and delete from
         // ManageCoordSysActivity.
         [Fact]
@@ -143,7 +143,7 @@ namespace Tests
             Assert.DoesNotContain("Site A", coordSys.GetZoneNamesOfSystem(coordSys.CustomizedSystem));
         }
 
-        // Job 4's fault: editing a system that is not stored creates none.
+        // Editing a system that is not stored creates none.
         [Fact]
         public void CustomCoordinateSystem_UpdateOfAMissingName_CreatesNone()
         {
@@ -156,7 +156,7 @@ namespace Tests
         // The kinds the site calibration screens pass for WGS 84 positions and grid values.
         private const CoordinateTypes Llh = CoordinateTypes.ReferenceGlobalLLH, Nee = CoordinateTypes.OrientatedNEE;
 
-        // Job 5: point pairs of the job (measured WGS 84 positions, keyed-in local grid values),
+        // Site calibration: point pairs of the job (measured WGS 84 positions, keyed-in local grid values),
         // SiteCalibrationPointPairActivity turns the positions into grid values and calibrates,
         // SiteCalibrationResultActivity stores a system with the adjustments and sets it on the job.
         [Fact]
@@ -212,7 +212,7 @@ namespace Tests
             }
         }
 
-        // Job 6: SettingActivity opens the settings (defaults on a first start) and saves the
+        // SettingActivity opens the settings (defaults on a first start) and saves the
         // chosen units; LanguageActivity reads and then stores the language.
         [Fact]
         public void SettingsAndLanguage_ChosenOnTheirScreens_AreInForceAfterARestart()
@@ -233,7 +233,7 @@ namespace Tests
             Assert.Equal(LanguageList.French, S<IUtilService>().GetLanguage().Language);
         }
 
-        // Job 5's duplicate check: SiteCalibrationActivity refuses a pair whose measured position
+        // Site calibration's duplicate check: SiteCalibrationActivity refuses a pair whose measured position
         // is a stored pair's, comparing latitude/longitude positions as earth-centred XYZ.
         [Fact]
         public void SiteCalibration_AMeasuredPositionTwice_IsSeenAsTheSamePoint()

@@ -19,7 +19,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Job 5, site calibration, through its screens: JobManageActivity's SiteCalibrationActivity,
+    /// Site calibration through its screens: JobManageActivity's SiteCalibrationActivity,
     /// preview (SiteCalibrationPointPairActivity), Compute, the result and residual screens.
     /// </summary>
     public class SiteCalibrationScreenTests : JobsTestBase

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Job 34: StationSetupActivity's own screens on the mock total station, behind the TPSDK check as OnTheStartedApp starts.
+    // StationSetupActivity's own screens on the mock total station, behind the TPSDK check as OnTheStartedApp starts.
     public partial class OpticalSurveyTests
     {
         // The known points as the job stores them (grid, in the measured data set).

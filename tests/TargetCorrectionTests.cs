@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Job 28: the target screen (TargetActivity) and the atmospheric ppm of the correction screens
+    // The target screen (TargetActivity) and the atmospheric ppm of the correction screens
     // (OpticalCorrectionActivity), behind the TPSDK check as OnTheStartedApp starts.
     public partial class OpticalSurveyTests
     {

@@ -252,7 +252,7 @@ namespace App.Services.ImportExport
 							if (double.NaN.ToString().Equals(parts[i], System.StringComparison.OrdinalIgnoreCase))
 								parts[i] = string.Empty;
 							else
-								parts[i] = UnitMethods.ConvertToStringFromMeter(distanceType, (string) parts[i], 4);
+								parts[i] = UnitMethods.ConvertToStringFromMeter(distanceType, parts[i], 4);
 						}
 					}
 					else if (template[i].Name.Equals(ImportExportColName.North, System.StringComparison.OrdinalIgnoreCase))
@@ -262,7 +262,7 @@ namespace App.Services.ImportExport
 						if (double.NaN.ToString().Equals(parts[i], System.StringComparison.OrdinalIgnoreCase))
 							parts[i] = string.Empty;
 						else
-							parts[i] = UnitMethods.ConvertToStringFromMeter(distanceType, (string) parts[i], 4);
+							parts[i] = UnitMethods.ConvertToStringFromMeter(distanceType, parts[i], 4);
 					}
 					else if (template[i].Name.Equals(ImportExportColName.East, System.StringComparison.OrdinalIgnoreCase))
 					{
@@ -271,7 +271,7 @@ namespace App.Services.ImportExport
 						if (double.NaN.ToString().Equals(parts[i], System.StringComparison.OrdinalIgnoreCase))
 							parts[i] = string.Empty;
 						else
-							parts[i] = UnitMethods.ConvertToStringFromMeter(distanceType, (string) parts[i], 4);
+							parts[i] = UnitMethods.ConvertToStringFromMeter(distanceType, parts[i], 4);
 					}
 					else if (template[i].Name.Equals(ImportExportColName.Elevation,
 						System.StringComparison.OrdinalIgnoreCase))
@@ -283,7 +283,7 @@ namespace App.Services.ImportExport
 							if (double.NaN.ToString().Equals(parts[i], System.StringComparison.OrdinalIgnoreCase))
 								parts[i] = string.Empty;
 							else
-								parts[i] = UnitMethods.ConvertToStringFromMeter(distanceType, (string) parts[i], 4);
+								parts[i] = UnitMethods.ConvertToStringFromMeter(distanceType, parts[i], 4);
 						}
 						else
 							parts[i] = "";

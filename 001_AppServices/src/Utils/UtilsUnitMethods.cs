@@ -29,7 +29,7 @@ namespace App.Services.Utils
         /// <returns></returns>
         public static string ByteToMByteString(long bytes)
         {
-            return ((double)((bytes) / Math.Pow(1024, 2))).ToString("F3", CultureInfo.InvariantCulture) + "MB";
+            return ((bytes) / Math.Pow(1024, 2)).ToString("F3", CultureInfo.InvariantCulture) + "MB";
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace App.Services.Utils
         /// <returns></returns>
         public static string ByteToGByteString(long bytes)
         {
-            return ((double)((bytes) / Math.Pow(1024, 3))).ToString("F3", CultureInfo.InvariantCulture) + "GB";
+            return ((bytes) / Math.Pow(1024, 3)).ToString("F3", CultureInfo.InvariantCulture) + "GB";
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace App.Services.Utils
         /// <returns></returns>
         public static string ByteToTByteString(long bytes)
         {
-            return ((double)(((double)bytes)/ Math.Pow(1024, 4))).ToString("F3",CultureInfo.InvariantCulture) + "TB";
+            return (((double)bytes)/ Math.Pow(1024, 4)).ToString("F3",CultureInfo.InvariantCulture) + "TB";
         }
 
         /// <summary>

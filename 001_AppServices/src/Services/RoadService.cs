@@ -1002,7 +1002,7 @@ namespace App.Services.Services
                     tranverse.width = dag.HorizontalDistance;
                     // The grade is a percentage and is stored as a ratio: a grade of 2 becomes
                     // 0.02.
-                    tranverse.slope = (double)(dag.Grade / 100);
+                    tranverse.slope = dag.Grade / 100;
                     tlist.Add(tranverse);
                 }
 

@@ -381,8 +381,7 @@ namespace App.Services.Services
                 {
                     return CreateMeasureRoundsSettings();
                 }
-                var settings = ServiceMethod.DeserialContent<MeasureRoundsSettings>(value);
-                return settings;
+                return ServiceMethod.DeserialContent<MeasureRoundsSettings>(value);
             }
             catch (Exception e)
             {
@@ -459,8 +458,7 @@ namespace App.Services.Services
                 {
                     return CreateTraverseSettings();
                 }
-                var settings = ServiceMethod.DeserialContent<TraverseSettings>(value);
-                return settings;
+                return ServiceMethod.DeserialContent<TraverseSettings>(value);
             }
             catch (Exception e)
             {
@@ -541,8 +539,7 @@ namespace App.Services.Services
                     return CreateOpticalSurveySettings();
                 }
 
-                var settings = ServiceMethod.DeserialContent<OpticalSurveySettings>(value);
-                return settings;
+                return ServiceMethod.DeserialContent<OpticalSurveySettings>(value);
             }
             catch (Exception e)
             {

@@ -1131,8 +1131,7 @@ namespace App.Services.Services
 
             // The width of a side is the total offset worked out from that side's cross-section
             // list.
-            double width = RoadCalcElevation.GetSidePileOffsetByTranverse(list);
-            return width;
+            return RoadCalcElevation.GetSidePileOffsetByTranverse(list);
         }
 
         /// <summary>
@@ -1193,8 +1192,7 @@ namespace App.Services.Services
         /// <returns>偏移后的点</returns>
         public double[] CalcAlignmentOffsetPillar(PointPoco centerPillerPoint, double offset)
         {
-            double[] ne = RoadXYF.Calc_OffsetNE(new double[] { centerPillerPoint.North, centerPillerPoint.East, centerPillerPoint.Azimuth }, offset, 90);
-            return ne;
+            return RoadXYF.Calc_OffsetNE(new double[] { centerPillerPoint.North, centerPillerPoint.East, centerPillerPoint.Azimuth }, offset, 90);
         }
 
         /// <summary>

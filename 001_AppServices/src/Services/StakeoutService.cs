@@ -679,8 +679,7 @@ namespace App.Services.Services
                 {
                     return ServiceMethod.DeserialContent<StakeoutGuideType>(outStr);
                 }
-                StakeoutGuideType guideType = CreateGuideType();
-                return guideType;
+                return CreateGuideType();
             }
             catch (Exception ex)
             {

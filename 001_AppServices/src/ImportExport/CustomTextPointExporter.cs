@@ -359,8 +359,7 @@ namespace App.Services.ImportExport
 				if (!res)
 					return string.Empty;
 
-				string sdt = dt.ToLocalTime().ToString(System.Globalization.CultureInfo.InvariantCulture);
-				return sdt;
+				return dt.ToLocalTime().ToString(System.Globalization.CultureInfo.InvariantCulture);
 			}
 
 			return value;

@@ -379,8 +379,7 @@ public static partial class ShapeLib
             // The measures are optional in Z shapes.
             if (HasM(t) && r.BaseStream.Position + 16 + 8 * n <= r.BaseStream.Length) m = ReadRange(r, n);
         }
-        var ptr = SHPCreateObject(t, iShape, nParts, parts, types, n, x, y, z, m);
-        return ptr;
+        return SHPCreateObject(t, iShape, nParts, parts, types, n, x, y, z, m);
     }
 
     static double[] ReadRange(BinaryReader r, int n)

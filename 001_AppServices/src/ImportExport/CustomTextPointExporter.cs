@@ -202,7 +202,7 @@ namespace App.Services.ImportExport
 				{
 					if (template[i].Name.Equals(ImportExportColName.Latitude, System.StringComparison.OrdinalIgnoreCase))
 					{
-						if (template[i].ParseExport(latitude, out parts[i]) != 0)
+						if (template[i].ParseExport(latitude, out parts[i]) != ImportExportParseResult.Success)
 							return "";
 
 						// A missing value formats as the current culture's NaN text. That text is
@@ -226,7 +226,7 @@ namespace App.Services.ImportExport
 					else if (template[i].Name.Equals(ImportExportColName.Longitude,
 						System.StringComparison.OrdinalIgnoreCase))
 					{
-						if (template[i].ParseExport(longitude, out parts[i]) != 0)
+						if (template[i].ParseExport(longitude, out parts[i]) != ImportExportParseResult.Success)
 							return "";
 						if (double.NaN.ToString().Equals(parts[i], System.StringComparison.OrdinalIgnoreCase))
 							parts[i] = string.Empty;
@@ -247,7 +247,7 @@ namespace App.Services.ImportExport
 						// string.Join writes a null cell as empty.
 						if (point3 != null)
 						{
-							if (template[i].ParseExport(height, out parts[i]) != 0)
+							if (template[i].ParseExport(height, out parts[i]) != ImportExportParseResult.Success)
 								return "";
 							if (double.NaN.ToString().Equals(parts[i], System.StringComparison.OrdinalIgnoreCase))
 								parts[i] = string.Empty;
@@ -257,7 +257,7 @@ namespace App.Services.ImportExport
 					}
 					else if (template[i].Name.Equals(ImportExportColName.North, System.StringComparison.OrdinalIgnoreCase))
 					{
-						if (template[i].ParseExport(north, out parts[i]) != 0)
+						if (template[i].ParseExport(north, out parts[i]) != ImportExportParseResult.Success)
 							return "";
 						if (double.NaN.ToString().Equals(parts[i], System.StringComparison.OrdinalIgnoreCase))
 							parts[i] = string.Empty;
@@ -266,7 +266,7 @@ namespace App.Services.ImportExport
 					}
 					else if (template[i].Name.Equals(ImportExportColName.East, System.StringComparison.OrdinalIgnoreCase))
 					{
-						if (template[i].ParseExport(east, out parts[i]) != 0)
+						if (template[i].ParseExport(east, out parts[i]) != ImportExportParseResult.Success)
 							return "";
 						if (double.NaN.ToString().Equals(parts[i], System.StringComparison.OrdinalIgnoreCase))
 							parts[i] = string.Empty;
@@ -278,7 +278,7 @@ namespace App.Services.ImportExport
 					{
 						if (point3 != null)
 						{
-							if (template[i].ParseExport(elevation, out parts[i]) != 0)
+							if (template[i].ParseExport(elevation, out parts[i]) != ImportExportParseResult.Success)
 								return "";
 							if (double.NaN.ToString().Equals(parts[i], System.StringComparison.OrdinalIgnoreCase))
 								parts[i] = string.Empty;
@@ -305,7 +305,7 @@ namespace App.Services.ImportExport
 		{
 			if (attributes.TryGetValue(template[i].Name, out string value))
 			{
-				if (template[i].ParseExport(value, out parts[i]) != 0)
+				if (template[i].ParseExport(value, out parts[i]) != ImportExportParseResult.Success)
 					return false;
 				parts[i] = ConvertDistance(template[i].Name, parts[i], distanceType);
 			}

@@ -98,7 +98,7 @@ namespace App.Services.Interface
         /// <param name="startIndex">The start point of the lsit, default is zero.</param>
         /// <param name="count">The number of point need to list, default is 100000000.</param>
         Task<List<int>> GetGeometryNumberOfDataSetsAsync(List<int> datasetIds, bool reverse,
-            FeatureFlag flag = FeatureFlag.None, int startIndex = 0, int count = 100000000);
+            FeatureFlag flag = FeatureFlag.None, int startIndex = 0, int count = ServiceConst.MaxGeoObj);
         /// <summary>
         /// Get the number of geometries of the dataset  (异步)
         /// </summary>
@@ -109,7 +109,7 @@ namespace App.Services.Interface
         /// <param name="startIndex">The start point of the lsit, default is zero.</param>
         /// <param name="count">The number of point need to list, default is 100000000.</param>
         Task<int> GetGeometryNumberOfDataSetAsync(int datasetId, bool reverse,
-            FeatureFlag flag = FeatureFlag.None, int startIndex = 0, int count = 100000000);
+            FeatureFlag flag = FeatureFlag.None, int startIndex = 0, int count = ServiceConst.MaxGeoObj);
 
         /// <summary>
         /// Get the number of geometries of the dataset
@@ -122,7 +122,7 @@ namespace App.Services.Interface
         /// <param name="count">The number of point need to list, default is 100000000.</param>
         int GetGeometryNumberOfDataSet(int datasetId, bool reverse,
             FeatureFlag flag = FeatureFlag.None, int startIndex = 0,
-            int count = 100000000);
+            int count = ServiceConst.MaxGeoObj);
 
         #endregion
 
@@ -210,14 +210,14 @@ namespace App.Services.Interface
         /// </summary>
         Task<int> GetLinesNumberOfJobAsync(JobPoco jobPoco, bool reverse, FeatureFlag flag = FeatureFlag.None,
             FeatureSourceType sourceType = FeatureSourceType.All, int startIndex = 0,
-            int count = 100000000);
+            int count = ServiceConst.MaxGeoObj);
 
         /// <summary>
         /// Synchronous twin of GetLinesNumberOfJobAsync with the same large default count.
         /// </summary>
         int GetLinesNumberOfJob(JobPoco jobPoco, bool reverse, FeatureFlag flag = FeatureFlag.None,
             FeatureSourceType sourceType = FeatureSourceType.All, int startIndex = 0,
-            int count = 100000000);
+            int count = ServiceConst.MaxGeoObj);
 
         /// <summary>
         /// Returns one line; GetLines below returns a list for the same id.
@@ -242,7 +242,7 @@ namespace App.Services.Interface
         /// </summary>
         int GetArcsNumberOfJob(JobPoco jobPoco, bool reverse, FeatureFlag flag = FeatureFlag.None,
             FeatureSourceType sourceType = FeatureSourceType.All, int startIndex = 0,
-            int count = 100000000);
+            int count = ServiceConst.MaxGeoObj);
 
         /// <summary>
         /// isDxf has the same role as in GetLines.
@@ -262,7 +262,7 @@ namespace App.Services.Interface
         /// </summary>
         int GetTransitionsNumberOfJob(JobPoco jobPoco, bool reverse, FeatureFlag flag = FeatureFlag.None,
             FeatureSourceType sourceType = FeatureSourceType.All, int startIndex = 0,
-            int count = 100000000);
+            int count = ServiceConst.MaxGeoObj);
 
         TransitionPoco GetTransition(int id, ICrs crs = null, ICrs crsDefault = null);
 

@@ -65,7 +65,7 @@ namespace App.Services.Services
         #region Line, arc, transition
 
         public int GetLinesNumberOfJob(JobPoco jobPoco, bool reverse, FeatureFlag flag = FeatureFlag.Any, FeatureSourceType sourceType = FeatureSourceType.All,
-            int startIndex = 0, int count = 100000000)
+            int startIndex = 0, int count = ServiceConst.MaxGeoObj)
         {
             return ListLinesOfJob(jobPoco, reverse, null, flag, sourceType, startIndex, count).Count;
         }
@@ -77,7 +77,7 @@ namespace App.Services.Services
         }
 
         public int GetArcsNumberOfJob(JobPoco jobPoco, bool reverse, FeatureFlag flag = FeatureFlag.Any, FeatureSourceType sourceType = FeatureSourceType.All,
-            int startIndex = 0, int count = 100000000)
+            int startIndex = 0, int count = ServiceConst.MaxGeoObj)
         {
             return ListArcsOfJob(jobPoco, reverse, null, flag, sourceType, startIndex, count).Count;
         }
@@ -89,7 +89,7 @@ namespace App.Services.Services
         }
 
         public int GetTransitionsNumberOfJob(JobPoco jobPoco, bool reverse, FeatureFlag flag = FeatureFlag.Any, FeatureSourceType sourceType = FeatureSourceType.All,
-            int startIndex = 0, int count = 100000000)
+            int startIndex = 0, int count = ServiceConst.MaxGeoObj)
         {
             return ListTransitionsOfJob(jobPoco, reverse, null, flag, sourceType, startIndex, count).Count;
         }

@@ -252,7 +252,7 @@ namespace App.Services.Services
             return dataManager.GetFeatures(new[] { datasetId }, null, flag, FlagRelation.Within, null, reverse, count == 20 ? -1 : count, startIndex == 0 ? -1 : startIndex).ToList();
         }
 
-        public Task<List<int>> GetGeometryNumberOfDataSetsAsync(List<int> datasetIds, bool reverse, FeatureFlag flag = FeatureFlag.Any, int startIndex = 0, int count = 100000000)
+        public Task<List<int>> GetGeometryNumberOfDataSetsAsync(List<int> datasetIds, bool reverse, FeatureFlag flag = FeatureFlag.Any, int startIndex = 0, int count = ServiceConst.MaxGeoObj)
         {
             // Counts are taken one data set at a time in input order, so the result list lines up
             // index for index with datasetIds.
@@ -269,12 +269,12 @@ namespace App.Services.Services
                     });
         }
 
-        public Task<int> GetGeometryNumberOfDataSetAsync(int datasetId, bool reverse, FeatureFlag flag = FeatureFlag.Any, int startIndex = 0, int count = 100000000)
+        public Task<int> GetGeometryNumberOfDataSetAsync(int datasetId, bool reverse, FeatureFlag flag = FeatureFlag.Any, int startIndex = 0, int count = ServiceConst.MaxGeoObj)
         {
             return Task.Factory.StartNew(() => this.GetGeometryNumberOfDataSet(datasetId, reverse, flag, startIndex, count));
         }
 
-        public int GetGeometryNumberOfDataSet(int datasetId, bool reverse, FeatureFlag flag = FeatureFlag.Any, int startIndex = 0, int count = 100000000)
+        public int GetGeometryNumberOfDataSet(int datasetId, bool reverse, FeatureFlag flag = FeatureFlag.Any, int startIndex = 0, int count = ServiceConst.MaxGeoObj)
         {
             // The count default here is 100000000, but the -1 mapping still tests for 20, so the
             // default count is passed through unchanged and only an explicit count of 20 becomes
@@ -330,13 +330,13 @@ namespace App.Services.Services
         #region Point
 
         public Task<int> GetPointsNumberOfJobAsync(JobPoco jobPoco, bool reverse, ICrs crsDefault = null, FeatureFlag flag = FeatureFlag.Any, FeatureSourceType sourceType = FeatureSourceType.All,
-            int startIndex = 0, int count = 100000000, SolutionType solutionType = SolutionType.All)
+            int startIndex = 0, int count = ServiceConst.MaxGeoObj, SolutionType solutionType = SolutionType.All)
         {
             return Task.Factory.StartNew(() => this.GetPointsNumberOfJob(jobPoco, reverse, crsDefault, flag, sourceType, startIndex, count, solutionType));
         }
 
         public Task<int> GetPointsNumberOfDataLayerAsync(int layerId, bool reverse, ICrs crsDefault = null, FeatureFlag flag = FeatureFlag.Any,
-            int startIndex = 0, int count = 100000000, SolutionType solutionType = SolutionType.All)
+            int startIndex = 0, int count = ServiceConst.MaxGeoObj, SolutionType solutionType = SolutionType.All)
         {
             return Task.Factory.StartNew(() => this.GetPointsNumberOfDataLayer(layerId, reverse, crsDefault, flag, startIndex, count, solutionType));
         }
@@ -386,7 +386,7 @@ namespace App.Services.Services
         #region Line
 
         public Task<int> GetLinesNumberOfJobAsync(JobPoco jobPoco, bool reverse, FeatureFlag flag = FeatureFlag.Any, FeatureSourceType sourceType = FeatureSourceType.All,
-            int startIndex = 0, int count = 100000000)
+            int startIndex = 0, int count = ServiceConst.MaxGeoObj)
         {
             return Task.Factory.StartNew(() => this.GetLinesNumberOfJob(jobPoco, reverse, flag, sourceType, startIndex, count));
         }
@@ -424,7 +424,7 @@ namespace App.Services.Services
         #region Arc
 
         public Task<int> GetArcsNumberOfJobAsync(JobPoco jobPoco, bool reverse, FeatureFlag flag = FeatureFlag.Any, FeatureSourceType sourceType = FeatureSourceType.All,
-            int startIndex = 0, int count = 100000000)
+            int startIndex = 0, int count = ServiceConst.MaxGeoObj)
         {
             return Task.Factory.StartNew(() => this.GetArcsNumberOfJob(jobPoco, reverse, flag, sourceType, startIndex, count));
         }
@@ -452,7 +452,7 @@ namespace App.Services.Services
         #region Transition
 
         public Task<int> GetTransitionsNumberOfJobAsync(JobPoco jobPoco, bool reverse, FeatureFlag flag = FeatureFlag.Any, FeatureSourceType sourceType = FeatureSourceType.All,
-            int startIndex = 0, int count = 100000000)
+            int startIndex = 0, int count = ServiceConst.MaxGeoObj)
         {
             return Task.Factory.StartNew(() => this.GetTransitionsNumberOfJob(jobPoco, reverse, flag, sourceType, startIndex, count));
         }

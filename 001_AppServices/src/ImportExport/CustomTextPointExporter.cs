@@ -395,18 +395,18 @@ namespace App.Services.ImportExport
 				d += System.Math.Sign(m);
 				m = 0;
 			}
-			string mStr = d.ToString("D3", System.Globalization.CultureInfo.InvariantCulture);
-			string sStr = m.ToString("D2", System.Globalization.CultureInfo.InvariantCulture);
-			string tmp1 = string.Format(System.Globalization.CultureInfo.InvariantCulture, t1, rs);
-			int index = tmp1.IndexOf('.');
+			string degreeStr = d.ToString("D3", System.Globalization.CultureInfo.InvariantCulture);
+			string minuteStr = m.ToString("D2", System.Globalization.CultureInfo.InvariantCulture);
+			string secondStr = string.Format(System.Globalization.CultureInfo.InvariantCulture, t1, rs);
+			int index = secondStr.IndexOf('.');
 			if (index >= 0)
-				tmp1 = (index > 0 ? tmp1.Substring(0, index) : string.Empty) + tmp1.Substring(index + 1);
+				secondStr = (index > 0 ? secondStr.Substring(0, index) : string.Empty) + secondStr.Substring(index + 1);
 			// For negative input every part is negative. The minus signs are stripped from each
 			// part and a single one is put in front.
 			if (d.CompareTo(0) < 0 || m.CompareTo(0) < 0 || s.CompareTo(0) < 0)
-				return "-" + mStr.TrimStart(new char[] {'-'}) + "." + sStr.TrimStart(new char[] {'-'}) +
-				       tmp1.TrimStart(new char[] {'-'});
-			return mStr + "." + sStr + tmp1;
+				return "-" + degreeStr.TrimStart(new char[] {'-'}) + "." + minuteStr.TrimStart(new char[] {'-'}) +
+				       secondStr.TrimStart(new char[] {'-'});
+			return degreeStr + "." + minuteStr + secondStr;
 		}
 
 		//Convert Degree to Radian

@@ -396,7 +396,7 @@ namespace App.Services.Services
                     ae.Angle = ahe.length / ahe.startRadius * 180 / Math.PI;
                     ae.Radius = ahe.startRadius;
                     // -1 (counterclockwise) is Left and every other value Right (clockwise, +1).
-                    ae.Direction = (int)ahe.direction == -1 ? DirectionType.Left : DirectionType.Right;
+                    ae.Direction = ahe.direction == LineDirection.Left ? DirectionType.Left : DirectionType.Right;
                     ha.Elements.Add(ae);
                 }
                 else if (ahe.type == AlignmentHorizontalElementType.Transition)
@@ -414,7 +414,7 @@ namespace App.Services.Services
                     NEPoint np = RoadXYF.Calc_NE(ahe.endStation, ahe, 0, 90);
                     st.EndCoordinate = new Coord2DType() { North = np.n, East = np.e };
                     st.EndAzimuth = np.azimuth;
-                    st.Direction = (int)ahe.direction == -1 ? DirectionType.Left : DirectionType.Right;
+                    st.Direction = ahe.direction == LineDirection.Left ? DirectionType.Left : DirectionType.Right;
                     // An infinite radius is written as NaN. On import NaN becomes 0, which
                     // IsInfinity again treats as infinite.
                     st.StartRadius = this.IsInfinity(ahe.startRadius) ? double.NaN : ahe.startRadius;

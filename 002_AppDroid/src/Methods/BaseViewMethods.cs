@@ -222,32 +222,32 @@ namespace App.Droid.Methods
             min = double.MinValue;
             max = double.MaxValue;
 
-            double num;
-            double num2;
+            double parsedMin;
+            double parsedMax;
 
             // Index 0 holds the min attribute and index 1 the max. The typed array must be
             // obtained with the attributes in that order.
-            string str = typedArray.GetString(0);
-            string str2 = typedArray.GetString(1);
+            string minText = typedArray.GetString(0);
+            string maxText = typedArray.GetString(1);
 
             // When neither bound is given, both ends are marked open, which makes no difference
             // with infinite-like bounds.
-            if (str == null && str2 == null)
+            if (minText == null && maxText == null)
             {
                 isMinClosed = false;
                 isMaxClosed = false;
                 return;
             }
 
-            if (str != null)
+            if (minText != null)
             {
                 // A leading "(" makes the minimum exclusive. For example "(0" gives min 0 with
                 // isMinClosed false, while "0" gives the closed bound [0.
-                if (str.StartsWith("("))
+                if (minText.StartsWith("("))
                 {
-                    if (ValueParseMethods.DoubleTryParse(str.Substring(str.IndexOf("(") + 1), out num))
+                    if (ValueParseMethods.DoubleTryParse(minText.Substring(minText.IndexOf("(") + 1), out parsedMin))
                     {
-                        min = num;
+                        min = parsedMin;
                     }
                     // The open flag is set even if the number fails to parse, so "(abc" keeps
                     // double.MinValue but open.
@@ -255,9 +255,9 @@ namespace App.Droid.Methods
                 }
                 else
                 {
-                    if (ValueParseMethods.DoubleTryParse(str, out num))
+                    if (ValueParseMethods.DoubleTryParse(minText, out parsedMin))
                     {
-                        min = num;
+                        min = parsedMin;
                     }
                     isMinClosed = true;
                 }
@@ -267,23 +267,23 @@ namespace App.Droid.Methods
                 isMinClosed = false;
             }
 
-            if (str2 != null)
+            if (maxText != null)
             {
                 // A trailing ")" makes the maximum exclusive. For example "360)" gives max 360,
                 // open.
-                if (str2.EndsWith(")"))
+                if (maxText.EndsWith(")"))
                 {
-                    if (ValueParseMethods.DoubleTryParse(str2.Substring(0, str2.IndexOf(")")), out num2))
+                    if (ValueParseMethods.DoubleTryParse(maxText.Substring(0, maxText.IndexOf(")")), out parsedMax))
                     {
-                        max = num2;
+                        max = parsedMax;
                     }
                     isMaxClosed = false;
                 }
                 else
                 {
-                    if (ValueParseMethods.DoubleTryParse(str2, out num2))
+                    if (ValueParseMethods.DoubleTryParse(maxText, out parsedMax))
                     {
-                        max = num2;
+                        max = parsedMax;
                     }
                     isMaxClosed = true;
                 }

@@ -216,21 +216,21 @@ namespace App.Droid.Activities
 
         private void DeleteItem()
         {
-            bool flag = false;
+            bool deleted = false;
             // The kind is decided from the spinner text at delete time. It picks the poco list
             // that the visible rows were built from.
             if (SelectedRoverBaseTypeItem == Resources.GetString(Resource.String.mrbca_rover))
             {
-                flag = receiverService.DeleteRoverConfig(roverConfigsPocos[selectedPosition]);
+                deleted = receiverService.DeleteRoverConfig(roverConfigsPocos[selectedPosition]);
             }
             else
             {
-                flag = receiverService.DeleteBaseConfig(baseConfigsPocos[selectedPosition]);
+                deleted = receiverService.DeleteBaseConfig(baseConfigsPocos[selectedPosition]);
             }
 
             // The rows and pocos are changed only when the service reports success. On failure
             // they stay as they are and a kind-specific message is shown.
-            if (flag)
+            if (deleted)
             {
                 // Row i of roverBaseConfigsInfo matches item i of the current poco list. Both are
                 // removed at the same position so later clicks and deletes still resolve to the

@@ -142,22 +142,22 @@ namespace App.Droid.Methods
         {
             bool isPlus = false;
             isLegal = true;
-            int num = letter;
-            if ((num >= 48 && num < 57) || (num >= 97 && num < 122) || (num >= 65 && num < 90))
+            int code = letter;
+            if ((code >= 48 && code < 57) || (code >= 97 && code < 122) || (code >= 65 && code < 90))
             {
-                letter = (char)(++num);
+                letter = (char)(++code);
             }
-            else if (num == 57)
+            else if (code == 57)
             {
                 letter = '0';
                 isPlus = true;
             }
-            else if (num == 122)
+            else if (code == 122)
             {
                 letter = 'a';
                 isPlus = true;
             }
-            else if (num == 90)
+            else if (code == 90)
             {
                 letter = 'A';
                 isPlus = true;

@@ -254,7 +254,7 @@ namespace App.Droid.Fragments
 			// Running counter for generated names, shared by all polyline, polygon, circle and arc
 			// points: a first polyline with 3 vertices gives DXF_0..DXF_2 and a following circle
 			// gives DXF_3.
-			int num = 0;
+			int dxfNameNumber = 0;
 			foreach (var item in geoFeatures)
 			{
 				// Plain points keep their own name and are converted between the job CRS and the
@@ -275,14 +275,14 @@ namespace App.Droid.Fragments
 						{
 							point = new PointPoco()
 							{
-								Name = string.Concat("DXF_", num),
+								Name = string.Concat("DXF_", dxfNameNumber),
 								North = point.North,
 								East = point.East,
 								Elevation = point.Elevation,
 							},
 							IsChecked = false
 						});
-						num++;
+						dxfNameNumber++;
 					}
 				}
 				else if (item.Geometry.Type == GeometryType.Polygon)
@@ -293,14 +293,14 @@ namespace App.Droid.Fragments
 						{
 							point = new PointPoco()
 							{
-								Name = string.Concat("DXF_", num),
+								Name = string.Concat("DXF_", dxfNameNumber),
 								North = point.North,
 								East = point.East,
 								Elevation = point.Elevation,
 							},
 							IsChecked = false
 						});
-						num++;
+						dxfNameNumber++;
 					}
 				}
 				else if (item.Geometry.Type == GeometryType.Circle)
@@ -310,14 +310,14 @@ namespace App.Droid.Fragments
 					{
 						point = new PointPoco()
 						{
-							Name = string.Concat("DXF_", num),
+							Name = string.Concat("DXF_", dxfNameNumber),
 							North = temp.Center.North,
 							East = temp.Center.East,
 							Elevation = temp.Center.Elevation
 						},
 						IsChecked = false
 					});
-					num++;
+					dxfNameNumber++;
 				}
 				else if (item.Geometry.Type == GeometryType.Arc)
 				{
@@ -326,14 +326,14 @@ namespace App.Droid.Fragments
 					{
 						point = new PointPoco()
 						{
-							Name = string.Concat("DXF_", num),
+							Name = string.Concat("DXF_", dxfNameNumber),
 							North = temp.Center.North,
 							East = temp.Center.East,
 							Elevation = temp.Center.Elevation
 						},
 						IsChecked = false
 					});
-					num++;
+					dxfNameNumber++;
 				}
 			}
 			// DXF mode is not COGO mode, so the plain adapter is the one in use.

@@ -235,7 +235,7 @@ namespace App.Droid.CustomViews
                 // later coordinate runs from -imageWidth/2 to +imageWidth/2.
                 var radius = circleDiameter / 2.0f;
                 canvas.Save();
-                canvas.Translate((float)imageWidth / 2, (float)imageWidth / 2);
+                canvas.Translate(imageWidth / 2, imageWidth / 2);
 
                 Paint paintTarget = WithCamera ? paintTargetPointCamera : paintTargetPoint;
                 Paint paintText = WithCamera ? paintPointTextCamera : paintPointText;
@@ -257,11 +257,11 @@ namespace App.Droid.CustomViews
                     int sX = 0;
                     // The station sits at the apex of an equilateral triangle whose base lies on
                     // the bottom edge: its height is prismRadius times sin 60.
-                    double sY = (float)imageWidth / 2 - prismRadius * Math.Sin(UnitMethods.DegreeToRadian(60));
+                    double sY = imageWidth / 2 - prismRadius * Math.Sin(UnitMethods.DegreeToRadian(60));
                     float topX = -prismRadius / 2;
-                    float topY = (float)imageWidth / 2;
+                    float topY = imageWidth / 2;
                     float bottomX = prismRadius / 2;
-                    float bottomY = (float)imageWidth / 2;
+                    float bottomY = imageWidth / 2;
 
                     // When the view is not from the station, the triangle is mirrored to the top
                     // edge and its label is moved down by one line of text so it stays inside the
@@ -338,7 +338,7 @@ namespace App.Droid.CustomViews
                     canvas.DrawLine(x, y - l, x, y + l, paintTarget);
                     canvas.DrawLine(0, 0, x, y, paintToTarget);
                     float halfStringLength = paintText.MeasureText(this.Resources.GetString(Resource.String.target_str)) / 2 + 1;
-                    float imageHalfSize = (float)imageWidth / 2;
+                    float imageHalfSize = imageWidth / 2;
                     float textPos = x;
                     float leftSpace = x - halfStringLength;
                     float rightSpace = x + halfStringLength;

@@ -193,10 +193,10 @@ namespace App.Droid.CustomViews
 
                     // Each arc spans 90 minus twice the gap, centred between two cardinal points,
                     // so the four arcs leave openings at north, east, south and west.
-                    canvas.DrawArc(-diameter, -diameter, diameter, diameter, (float)-(90 - sliceAngle), (float)(90 - 2 * sliceAngle), false, circlePaint);
-                    canvas.DrawArc(-diameter, -diameter, diameter, diameter, (float)sliceAngle, (float)(90 - 2 * sliceAngle), false, circlePaint);
-                    canvas.DrawArc(-diameter, -diameter, diameter, diameter, (float)(90 + sliceAngle), (float)(90 - 2 * sliceAngle), false, circlePaint);
-                    canvas.DrawArc(-diameter, -diameter, diameter, diameter, (float)(180 + sliceAngle), (float)(90 - 2 * sliceAngle), false, circlePaint);
+                    canvas.DrawArc(-diameter, -diameter, diameter, diameter, -(90 - sliceAngle), 90 - 2 * sliceAngle, false, circlePaint);
+                    canvas.DrawArc(-diameter, -diameter, diameter, diameter, sliceAngle, 90 - 2 * sliceAngle, false, circlePaint);
+                    canvas.DrawArc(-diameter, -diameter, diameter, diameter, 90 + sliceAngle, 90 - 2 * sliceAngle, false, circlePaint);
+                    canvas.DrawArc(-diameter, -diameter, diameter, diameter, 180 + sliceAngle, 90 - 2 * sliceAngle, false, circlePaint);
 
                     for (int i = 0; i < 4; i++)
                     {

@@ -132,7 +132,7 @@ namespace App.Droid.CustomViews
                     CalcCameraViewXYPixel(out var xCameraViewXy, out var yCameraViewXy);
 
                     xReferenceCenter = xCameraViewXy - xOffset;           //Center x coordinate of the reference circle
-                    yReferenceCenter = (float)(yCameraViewXy) - yOffset;
+                    yReferenceCenter = yCameraViewXy - yOffset;
 
                     reference.XTranslate = xReferenceCenter;
                     reference.YTranslate = yReferenceCenter;

@@ -965,7 +965,7 @@ namespace App.Droid.Fragments
                     PlateauService.stakeoutService.GetTransitionRealtimeStationAndOffset( transition, currentPoint, out double stationBack, out double stationAhead, out Coordinate pointResult, out double shortestDist );
                     // The foot point is kept in tag so GetLineNearestPoint does not have to
                     // compute it again.
-                    transition.tag = (object)pointResult;
+                    transition.tag = pointResult;
 
                     result.Add( new Tuple<double, GeometryPoco>( shortestDist, transition ) );
                 }

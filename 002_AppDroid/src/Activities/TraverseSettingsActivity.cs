@@ -169,7 +169,7 @@ namespace App.Droid.Activities
             {
                 // The Tag holds the last applied position, so a re-fire for the same item is
                 // ignored.
-                if ((int)(sender as Spinner).Tag != e.Position || (object)(sender as Spinner).Tag == null)
+                if ((int)(sender as Spinner).Tag != e.Position || (sender as Spinner).Tag == null)
                 {
                     this.SelectedTurnAngleTypeItem = this.TurnAngleTypeItems[e.Position];
                 }

@@ -222,9 +222,8 @@ namespace App.Droid.Activities
                 switch (requestCode)
                 {
                     case AtomRequestCode.review_define_points_modify:
-                        // -1 is the numeric value of Result.Ok, so only a confirmed edit replaces
-                        // the stored point.
-                        if ((int)resultCode == -1)
+                        // Only a confirmed edit replaces the stored point.
+                        if (resultCode == Result.Ok)
                         {
                             var point = JsonConvert.DeserializeObject<PointPoco>(data.GetStringExtra(ConstValue.NavBackKey));
                             // Assumes the row at index has not moved since the edit was started.

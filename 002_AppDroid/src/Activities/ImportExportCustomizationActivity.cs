@@ -585,7 +585,7 @@ namespace App.Droid.Activities
                 var shadow = new View.DragShadowBuilder(view);
                 // Below API 24 the older StartDrag call is used, since StartDragAndDrop is only
                 // available from that level on.
-                if ((int)Build.VERSION.SdkInt < 24)
+                if (Build.VERSION.SdkInt < BuildVersionCodes.N)
                 {
                     view.StartDrag(clipData, shadow, view, 0);
                 }

@@ -299,7 +299,7 @@ namespace App.Droid.CustomViews
                 View.DragShadowBuilder shadowBuilder = new View.DragShadowBuilder(button);
 
                 // En base a la variable del view, y el texto que se va a mover es que por netodo .StartDrag() que mueva el view(usando el dragevent).
-                if ((int)Build.VERSION.SdkInt >= 24)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.N)
                 {
                     button.StartDragAndDrop(data, shadowBuilder, button, 0);
                 }

@@ -27,7 +27,7 @@ namespace App.Droid.Utils
             Resources resources = context.Resources;
             Configuration configuration = resources.Configuration;
 
-            if ((int)Build.VERSION.SdkInt >= 24)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.N)
             {
                 configuration.SetLocale(newLocale);
                 LocaleList localList = new LocaleList(newLocale);

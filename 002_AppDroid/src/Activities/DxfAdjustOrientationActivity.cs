@@ -552,8 +552,7 @@ namespace App.Droid.Activities
             GeometryPointPoco startPointAdjust = new GeometryPointPoco() { North = dxfAdjustOrientationParam.dxfConfiguration.pointAdjust.North + dxfAdjustOrientationParam.dxfConfiguration.northAdjust, East = dxfAdjustOrientationParam.dxfConfiguration.pointAdjust.East + dxfAdjustOrientationParam.dxfConfiguration.eastAdjust, Elevation = dxfAdjustOrientationParam.dxfConfiguration.pointAdjust.Elevation };
             // The new point is built from the shifted pivot, which is the job coordinate of the
             // first pair.
-            GeometryPointPoco pointNew = PlateauService.cogoService.CalcPoint(startPointAdjust, distance, deltaElevation, azimuth + dxfAdjustOrientationParam.dxfConfiguration.azimuthAdjust);
-            return pointNew;
+            return PlateauService.cogoService.CalcPoint(startPointAdjust, distance, deltaElevation, azimuth + dxfAdjustOrientationParam.dxfConfiguration.azimuthAdjust);
         }
 
         /// <summary>

@@ -1177,8 +1177,7 @@ namespace App.Droid.Activities
                 // Coordinates are passed as north, east and elevation in the order the NEE
                 // coordinate types use.
                 var pointGrid = PlateauService.coordSysService.Transform(crs, new double[] { pointLoad.North, pointLoad.East, pointLoad.Elevation }, CoordinateTypes.CoordTypeGroundNEE, CoordinateTypes.CoordTypeGridNEE);
-                var combinedScaleFactor = PlateauService.coordSysService.GetCombinedFactor(crs, CoordinateTypes.CoordTypeGridNEE, pointGrid[0], pointGrid[1], pointGrid[2]);
-                return combinedScaleFactor;
+                return PlateauService.coordSysService.GetCombinedFactor(crs, CoordinateTypes.CoordTypeGridNEE, pointGrid[0], pointGrid[1], pointGrid[2]);
             }
             else
             {

@@ -34,9 +34,8 @@ namespace App.Droid.Methods
 
         public static bool IsNullNamePoco(this NamePoco poco)
         {
-            // The casts to object force reference comparison, so an overloaded == operator on
-            // NamePoco is bypassed. A whitespace-only Name also counts as null.
-            if ((object)poco == null || (object)poco == AtomConst.NullPoco || string.IsNullOrWhiteSpace(poco.Name))
+            // A whitespace-only Name also counts as null.
+            if (poco == null || poco == AtomConst.NullPoco || string.IsNullOrWhiteSpace(poco.Name))
                 return true;
             return false;
         }

@@ -825,9 +825,8 @@ namespace App.Droid.Fragments
 
             try
             {
-                // -1 is the Android value for a successful result. Other results, or other request
-                // codes, are ignored.
-                if (requestCode == AtomRequestCode.receiver_new_device && resultCode == -1) // Result_Ok
+                // Other results, or other request codes, are ignored.
+                if (requestCode == AtomRequestCode.receiver_new_device && resultCode == (int)Result.Ok)
                 {
                     // A missing intent or extra throws here. The error is caught and logged, and
                     // the list is left as it was.

@@ -54,9 +54,8 @@ namespace App.Droid.Fragments
         {
             if (Dialog != null)
             {
-                // Feature 1 requests a window with no title, since the dialog layout has its own
-                // title view.
-                Dialog.RequestWindowFeature(1);
+                // The window has no title, since the dialog layout has its own title view.
+                Dialog.RequestWindowFeature((int)WindowFeatures.NoTitle);
             }
             return base.OnCreateView(inflater, container, savedInstanceState);
         }

@@ -444,7 +444,7 @@ namespace App.Droid.Activities
         /// </summary>
         private void stakeoutPoint_Click(object sender, System.EventArgs e)
         {
-            this.StartStakeout(101);
+            this.StartStakeout((int)StakeoutGnssType.Point);
         }
 
         private void stakeoutLine_Click(object sender, System.EventArgs e)
@@ -458,15 +458,15 @@ namespace App.Droid.Activities
             // by position, so both lists must stay aligned.
             MethdoList.Add(new System.Action(() =>
             {
-                this.StartStakeout(102);
+                this.StartStakeout((int)StakeoutGnssType.StraintLine);
             }));
             MethdoList.Add(new System.Action(() =>
             {
-                this.StartStakeout(103);
+                this.StartStakeout((int)StakeoutGnssType.Arc);
             }));
             MethdoList.Add(new System.Action(() =>
             {
-                this.StartStakeout(104);
+                this.StartStakeout((int)StakeoutGnssType.Transition);
             }));
 
             BasePopupMethods.AlertSelect(this, itemStrings, MethdoList, "", null);
@@ -474,7 +474,7 @@ namespace App.Droid.Activities
 
         private void StakeoutAlignment_Click(object sender, EventArgs e)
         {
-            this.StartStakeout(105);
+            this.StartStakeout((int)StakeoutGnssType.Alignment);
         }
 
         /// <summary>
@@ -529,11 +529,11 @@ namespace App.Droid.Activities
 
 
                 Intent intent;
-                if (id == 101)
+                if (id == (int)StakeoutGnssType.Point)
                 {
                     intent = new Intent(this, typeof(StakeoutPointActivity));
                 }
-                else if (id == 105)
+                else if (id == (int)StakeoutGnssType.Alignment)
                 {
                     intent = new Intent(this, typeof(StakeoutAlignmentActivity));
                     intent.PutExtra(ConstValue.NavToKey, JsonConvert.SerializeObject(new AlignmentStakeoutParam() { isRoad = false }));
@@ -542,15 +542,15 @@ namespace App.Droid.Activities
                 {
                     intent = new Intent(this, typeof(StakeoutLineActivity));
                     LineType linetype = LineType.StraightLine;
-                    if (id == 102)
+                    if (id == (int)StakeoutGnssType.StraintLine)
                     {
                         linetype = LineType.StraightLine;
                     }
-                    else if (id == 103)
+                    else if (id == (int)StakeoutGnssType.Arc)
                     {
                         linetype = LineType.Arc;
                     }
-                    else if (id == 104)
+                    else if (id == (int)StakeoutGnssType.Transition)
                     {
                         linetype = LineType.Transition;
                     }

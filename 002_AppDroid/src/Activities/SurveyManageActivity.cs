@@ -633,7 +633,7 @@ namespace App.Droid.Activities
             {
                 return;
             }
-            AtomMiscMethods.ConfirmBeforeSurvey(this, this.instrumentType, this.antennaFragment, this.targetFragment, 101);
+            AtomMiscMethods.ConfirmBeforeSurvey(this, this.instrumentType, this.antennaFragment, this.targetFragment, (int)StakeoutOpticalType.Point);
         }
 
         /// <summary>
@@ -653,15 +653,15 @@ namespace App.Droid.Activities
             List<Action> MethdoList = new List<Action>();
             MethdoList.Add(new System.Action(() =>
             {
-                AtomMiscMethods.ConfirmBeforeSurvey(this, this.instrumentType, this.antennaFragment, this.targetFragment, 102);
+                AtomMiscMethods.ConfirmBeforeSurvey(this, this.instrumentType, this.antennaFragment, this.targetFragment, (int)StakeoutOpticalType.StraintLine);
             }));
             MethdoList.Add(new System.Action(() =>
             {
-                AtomMiscMethods.ConfirmBeforeSurvey(this, this.instrumentType, this.antennaFragment, this.targetFragment, 103);
+                AtomMiscMethods.ConfirmBeforeSurvey(this, this.instrumentType, this.antennaFragment, this.targetFragment, (int)StakeoutOpticalType.Arc);
             }));
             MethdoList.Add(new System.Action(() =>
             {
-                AtomMiscMethods.ConfirmBeforeSurvey(this, this.instrumentType, this.antennaFragment, this.targetFragment, 104);
+                AtomMiscMethods.ConfirmBeforeSurvey(this, this.instrumentType, this.antennaFragment, this.targetFragment, (int)StakeoutOpticalType.Transition);
             }));
             BasePopupMethods.AlertSelect(this, itemStrings, MethdoList, "", null);
         }
@@ -672,7 +672,7 @@ namespace App.Droid.Activities
             {
                 return;
             }
-            AtomMiscMethods.ConfirmBeforeSurvey(this, this.instrumentType, this.antennaFragment, this.targetFragment, 105);
+            AtomMiscMethods.ConfirmBeforeSurvey(this, this.instrumentType, this.antennaFragment, this.targetFragment, (int)StakeoutOpticalType.Alignment);
         }
 
 
@@ -745,7 +745,7 @@ namespace App.Droid.Activities
                 // This cast relies on the close ids 3 to 5 matching SurveyOpticalType values.
                 StartSurveyOptical((SurveyOpticalType)id);
             }
-            else if (id == 101)
+            else if (id == (int)StakeoutOpticalType.Point)
             {
                 Intent intent = new Intent(this, typeof(StakeoutPointOpticalActivity));
                 intent.PutExtra(ConstValue.NavToKey, JsonConvert.SerializeObject(new ActivityNavParam() {  typeActivity = this.GetType() }));
@@ -753,19 +753,19 @@ namespace App.Droid.Activities
                 this.StartActivity(intent);
 
             }
-            else if (id == 102 || id == 103 || id == 104)
+            else if (id == (int)StakeoutOpticalType.StraintLine || id == (int)StakeoutOpticalType.Arc || id == (int)StakeoutOpticalType.Transition)
             {
                 Intent intent = new Intent(this, typeof(StakeoutLineOpticalActivity));
                 LineType linetype = LineType.StraightLine;
-                if (id == 102)
+                if (id == (int)StakeoutOpticalType.StraintLine)
                 {
                     linetype = LineType.StraightLine;
                 }
-                else if (id == 103)
+                else if (id == (int)StakeoutOpticalType.Arc)
                 {
                     linetype = LineType.Arc;
                 }
-                else if (id == 104)
+                else if (id == (int)StakeoutOpticalType.Transition)
                 {
                     linetype = LineType.Transition;
                 }
@@ -774,7 +774,7 @@ namespace App.Droid.Activities
                 this.StartActivity(intent);
 
             }
-            else if (id == 105)
+            else if (id == (int)StakeoutOpticalType.Alignment)
             {
                 Intent intent = new Intent(this, typeof(StakeoutAlignmentOpticalActivity));
                 intent.PutExtra(ConstValue.NavToKey, JsonConvert.SerializeObject(new AlignmentStakeoutParam() { isRoad = false }));

@@ -396,7 +396,7 @@ namespace App.Droid.Activities
                     {
                         // Close id 6 is routed by AntennaFragment_OnClose, which opens the
                         // stop-and-go screen for the FastStatic value.
-                        AtomMiscMethods.ConfirmBeforeSurvey(this, instrumentType, this.antennaFragment, this.targetFragment,6);
+                        AtomMiscMethods.ConfirmBeforeSurvey(this, instrumentType, this.antennaFragment, this.targetFragment,(int)SurveyGnssType.FastStatic);
                         return;
                     }
                 }
@@ -428,7 +428,7 @@ namespace App.Droid.Activities
                     {
                         // Close id 5 is routed by AntennaFragment_OnClose, which opens the static
                         // screen for the StaticSingle value.
-                        AtomMiscMethods.ConfirmBeforeSurvey(this, instrumentType, this.antennaFragment, this.targetFragment,5);
+                        AtomMiscMethods.ConfirmBeforeSurvey(this, instrumentType, this.antennaFragment, this.targetFragment,(int)SurveyGnssType.StaticSingle);
                         return;
                     }
                 }

@@ -598,7 +598,7 @@ namespace App.Droid.Activities
             }
             // Close ids 3, 4 and 5 are cast directly to SurveyOpticalType in
             // TargetFragment_OnClose.
-            AtomMiscMethods.ConfirmBeforeSurvey(this, this.instrumentType, this.antennaFragment, this.targetFragment, 3);
+            AtomMiscMethods.ConfirmBeforeSurvey(this, this.instrumentType, this.antennaFragment, this.targetFragment, (int)SurveyOpticalType.TopoPoint);
         }
 
         private void surveyOffsetOptical_Click(object sender, System.EventArgs e)
@@ -607,7 +607,7 @@ namespace App.Droid.Activities
             {
                 return;
             }
-            AtomMiscMethods.ConfirmBeforeSurvey(this, this.instrumentType, this.antennaFragment, this.targetFragment, 4);
+            AtomMiscMethods.ConfirmBeforeSurvey(this, this.instrumentType, this.antennaFragment, this.targetFragment, (int)SurveyOpticalType.Offset);
         }
 
         private void MeasureRounds_Click(object sender, EventArgs e)
@@ -616,7 +616,7 @@ namespace App.Droid.Activities
             {
                 return;
             }
-            AtomMiscMethods.ConfirmBeforeSurvey(this, this.instrumentType, this.antennaFragment, this.targetFragment, 5);
+            AtomMiscMethods.ConfirmBeforeSurvey(this, this.instrumentType, this.antennaFragment, this.targetFragment, (int)SurveyOpticalType.MeasureRounds);
         }
 
         /// <summary>
@@ -740,7 +740,7 @@ namespace App.Droid.Activities
                 intent.SetFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
                 this.StartActivity(intent);
             }
-            else if (id == 3 || id == 4 || id == 5)
+            else if (id == (int)SurveyOpticalType.TopoPoint || id == (int)SurveyOpticalType.Offset || id == (int)SurveyOpticalType.MeasureRounds)
             {
                 // This cast relies on the close ids 3 to 5 matching SurveyOpticalType values.
                 StartSurveyOptical((SurveyOpticalType)id);

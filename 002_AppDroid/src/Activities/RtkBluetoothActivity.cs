@@ -422,7 +422,7 @@ namespace App.Droid.Activities
             {
                 // Only a successful return from the device scan screen is handled. Cancelled or
                 // other results leave the list unchanged.
-                if (requestCode == Utils.AtomRequestCode.receiver_bluetooth_new_device && (int)resultCode == (int)Result.Ok)
+                if (requestCode == Utils.AtomRequestCode.receiver_bluetooth_new_device && resultCode == Result.Ok)
                 {
                     List<Services.Poco.DevicePoco> pocos = JsonConvert.DeserializeObject<List<Services.Poco.DevicePoco>>(data.GetStringExtra(Utils.ConstValue.NavBackKey));
                     SetNewDevice(pocos);

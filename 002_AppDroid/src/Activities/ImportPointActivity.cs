@@ -915,7 +915,7 @@ namespace App.Droid.Activities
             {
                 // Only a confirmed return from the customization screen re-reads the custom
                 // template. A cancelled one leaves the selection as it was.
-                if (requestCode == AtomRequestCode.import_customization && (int)resultCode == (int)Result.Ok)
+                if (requestCode == AtomRequestCode.import_customization && resultCode == Result.Ok)
                 {
                     SetCoordinateFrom();
                 }

@@ -49,7 +49,7 @@ namespace Brimeto.Ems.Calculation
                 double dSum = 0.0;
                 for (int i = 0; i < PointCount; i++)
                 {
-                    dSum += Math.Pow((double)_residual[i], 2);
+                    dSum += Math.Pow(_residual[i], 2);
                 }
                 dSum /= PointCount;
                 return Math.Sqrt(dSum);

@@ -161,7 +161,7 @@ namespace Brimeto.Ems.Calculation
                 sol.At(6, 1.0);
                 // HorizontalFrom three points
                 bRet = Calculate7Parameters(cp_fm.ToList(), cp_to.ToList(), (Int16)cpCount,
-                    (byte)ucFit, invSol, sol, residuals, maxResidual, (Int16)maxIteration, Criteria.ABSOLUTE_ERROR);
+                    ucFit, invSol, sol, residuals, maxResidual, (Int16)maxIteration, Criteria.ABSOLUTE_ERROR);
             }
 
             hor_OriginNorth = ave_north;

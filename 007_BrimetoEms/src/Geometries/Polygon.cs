@@ -86,9 +86,9 @@ namespace Brimeto.Ems.Geometries
         {
             get
             {
-                // The cast to LineString compares against null with LineString's operator rather
-                // than LinearRing's, so a null shell is caught before IsEmpty is read.
-                return (LineString)Shell == null || Shell.IsEmpty;
+                // LineString's operator (LinearRing has none of its own) compares against null,
+                // so a null shell is caught before IsEmpty is read.
+                return Shell == null || Shell.IsEmpty;
             }
         }
 
@@ -179,7 +179,7 @@ namespace Brimeto.Ems.Geometries
         {
             // Multiplying the shell hash by 397 before the XOR keeps swapped shell and hole hashes
             // from cancelling out.
-            return ((LineString)Shell != null ? Shell.GetHashCode(options) : 0) * 397 ^ (Holes != null ? Holes.GetHashCode(options) : 0);
+            return (Shell != null ? Shell.GetHashCode(options) : 0) * 397 ^ (Holes != null ? Holes.GetHashCode(options) : 0);
         }
 
         /// <summary>

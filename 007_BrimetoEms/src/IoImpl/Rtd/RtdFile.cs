@@ -950,7 +950,7 @@ namespace Brimeto.Ems.IoImpl.Rtd
             {
                 return this.MakeFileName(
                     Encoding.UTF8.GetString(header.targetEllipsoid, 0, header.targetEllipsoid.Length).TrimEnd((char)0x00),
-                    (byte)header.systemID,
+                    header.systemID,
                     header.validAreaLatOrigin,
                     header.validAreaLonOrigin,
                     header.validAreaLatExtents,

@@ -74,7 +74,7 @@ namespace Brimeto.Ems.IoImpl.Rtd
          if (icoordmin < 0)
          {
             // The sign is carried by the hemisphere letter, so only the magnitude is formatted.
-            icoordmin = (int)0 - icoordmin;
+            icoordmin = 0 - icoordmin;
             coordStr = icoordmin.ToString("0000");
             // Negative values take the second character of suffixes, so suffixes must have at
             // least two characters or Substring throws.

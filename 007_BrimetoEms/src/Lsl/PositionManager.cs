@@ -190,7 +190,7 @@ namespace Brimeto.Ems.Lsl
                 reportFrequency = value;
                 // Turns the rate into milliseconds by integer division, e.g. a value of 5 gives
                 // 1000 / 5 = 200 ms; a zero value would throw DivideByZeroException.
-                if (positionSource != null) positionSource.ReportInterval = (int)1000 / (int)reportFrequency;
+                if (positionSource != null) positionSource.ReportInterval = 1000 / (int)reportFrequency;
             }
             get { return reportFrequency; }
         }

@@ -337,7 +337,7 @@ namespace Brimeto.Ems.Ntrip
 			{
 				// The token disconnects the client when it fires, so a read still waits for at
 				// most kReadTimeout milliseconds.
-				using (var cancelationTokenSource = new System.Threading.CancellationTokenSource((int)kReadTimeout))
+				using (var cancelationTokenSource = new System.Threading.CancellationTokenSource(kReadTimeout))
 				{
 					using (var registration = cancelationTokenSource.Token.Register(() => {
 						_connection_client.Disconnect();
@@ -382,7 +382,7 @@ namespace Brimeto.Ems.Ntrip
 				var recv_size = 0;
 				try
 				{
-					using (var cancelationTokenSource = new System.Threading.CancellationTokenSource((int)kReadTimeout))
+					using (var cancelationTokenSource = new System.Threading.CancellationTokenSource(kReadTimeout))
 					{
 						using (var registration = cancelationTokenSource.Token.Register(() => {
 							_connection_client.Disconnect();
@@ -472,7 +472,7 @@ namespace Brimeto.Ems.Ntrip
 				var recv_size = 0;
 				try
 				{
-					using (var cancelationTokenSource = new System.Threading.CancellationTokenSource((int)kReadTimeout))
+					using (var cancelationTokenSource = new System.Threading.CancellationTokenSource(kReadTimeout))
 					{
 						using (var registration = cancelationTokenSource.Token.Register(() => {
 							_connection_client.Disconnect();

@@ -225,8 +225,7 @@ namespace Brimeto.Ems.Base {
       double newRight = boundingBox.Right > Right ? boundingBox.Right : Right;
       double newBottom = boundingBox.Bottom < Bottom ? boundingBox.Bottom : Bottom;
       double newTop = boundingBox.Top > Top ? boundingBox.Top : Top;
-      var result = new EnvelopeLL(newLeft, newBottom, newRight, newTop);
-      return result;
+      return new EnvelopeLL(newLeft, newBottom, newRight, newTop);
     }
 
     /// <summary>

@@ -611,8 +611,7 @@ namespace Brimeto.Ems.Io.JobXml
             try
             {
                 string jxl = File.ReadAllText(path);
-                var crs = _crs_manager.GetCrsFromJxl(jxl);
-                return crs;
+                return _crs_manager.GetCrsFromJxl(jxl);
             }
             catch (Exception ex)
             {
@@ -862,8 +861,7 @@ namespace Brimeto.Ems.Io.JobXml
                 currentElement = currentElement.Parent;
             }
             list.AddFirst(begin.Name.LocalName);
-            string key = string.Join(".", list);
-            return key;
+            return string.Join(".", list);
         }
 
         /// <summary>

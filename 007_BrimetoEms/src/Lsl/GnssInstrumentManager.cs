@@ -759,8 +759,7 @@ namespace Brimeto.Ems.Lsl
                 return null;
             }
 
-            GNSSRadio radio = instrumentController.GetInternalRadioSupportedItems(protocol);
-            return radio;
+            return instrumentController.GetInternalRadioSupportedItems(protocol);
         }
 
         /// <summary>

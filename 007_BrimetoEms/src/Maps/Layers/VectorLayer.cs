@@ -369,8 +369,7 @@ namespace Brimeto.Ems.Maps.Layers
 			
 			lock (locker)
 			{
-				var r = qtree.Query(view.Extent);
-				return r;
+				return qtree.Query(view.Extent);
 			}
 		}
 

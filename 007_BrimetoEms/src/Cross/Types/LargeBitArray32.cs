@@ -25,23 +25,23 @@ namespace Brimeto.Ems.Cross.Types
         {
             get
             {
-                int array = (int)(idx >> 5);
+                int wordIndex = (int)(idx >> 5);
                 int bit = (int)(idx % 32);
                 long mask = 1L << bit;
-                return (_array[array] & mask) != 0;
+                return (_array[wordIndex] & mask) != 0;
             }
             set
             {
-                int array = (int)(idx >> 5);
+                int wordIndex = (int)(idx >> 5);
                 int bit = (int)(idx % 32);
                 long mask = 1L << bit;
                 if (value)
                 {
-                    _array[array] = (uint)(mask | _array[array]);
+                    _array[wordIndex] = (uint)(mask | _array[wordIndex]);
                 }
                 else
                 {
-                    _array[array] = (uint)(~mask & _array[array]);
+                    _array[wordIndex] = (uint)(~mask & _array[wordIndex]);
                 }
             }
         }

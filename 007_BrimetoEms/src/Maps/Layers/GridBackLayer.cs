@@ -68,10 +68,10 @@ namespace Brimeto.Ems.Maps.Layers
 
             // Example: zoomLevel 3.7, MinZoomLevel 1, MinLevelN 16 gives (int)3.2 = 3, 2^(3-1)*16
             // = 64 lines per axis.
-            var num = (int)(Math.Pow(2, ((int)(zoomLevel - 0.5) - projection.MinZoomLevel)) * MinLevelN);
+            var linesPerAxis = (int)(Math.Pow(2, ((int)(zoomLevel - 0.5) - projection.MinZoomLevel)) * MinLevelN);
 
-            var widthGrid = MaxExtent.Width / num;
-            var heightGrid = MaxExtent.Height / num;
+            var widthGrid = MaxExtent.Width / linesPerAxis;
+            var heightGrid = MaxExtent.Height / linesPerAxis;
 
             var ext = view.Extent;
 

@@ -220,9 +220,9 @@ namespace Brimeto.Ems.Ntrip
 
 				if (first_response_str != null && first_response_str.Length > 0)
 				{
-					var flag = System.Text.ASCIIEncoding.ASCII.GetString(first_response_str, 0, first_response_str.Length);
+					var first_response = System.Text.ASCIIEncoding.ASCII.GetString(first_response_str, 0, first_response_str.Length);
 
-					if (flag.Contains("HTTP/1.1 200 OK") || flag.Contains("HTTP/1.0 200 OK") || flag.Contains("SOURCETABLE 200 OK"))
+					if (first_response.Contains("HTTP/1.1 200 OK") || first_response.Contains("HTTP/1.0 200 OK") || first_response.Contains("SOURCETABLE 200 OK"))
 					{
 						// Reads the rest of the table line by line, up to ENDSOURCETABLE.
 						var mountpoint_list = await ReadSourceable();

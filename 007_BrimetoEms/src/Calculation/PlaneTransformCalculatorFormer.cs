@@ -15,9 +15,9 @@ namespace Brimeto.Ems.Calculation
         /// </summary>
         public bool Calc(double[,] array, int nPtCnt, out double A, out double B, out double C)
         {
-            double[] array2 = new double[3];
+            double[] rightHandSide = new double[3];
             double[,] matrix = new double[3, 3];
-            double[,] matrix2 = new double[3, 3];
+            double[,] inverse = new double[3, 3];
 
             A = B = C = 0;
 
@@ -38,8 +38,8 @@ namespace Brimeto.Ems.Calculation
                     matrix[0, j] += array[k, 0] * array[k, j];
                     matrix[1, j] += array[k, 1] * array[k, j];
                     matrix[2, j] += array[k, 2] * array[k, j];
-                    // array2 collects the negated column sums, which form the right-hand side.
-                    array2[j] -= array[k, j];
+                    // rightHandSide collects the negated column sums, which form the right-hand side.
+                    rightHandSide[j] -= array[k, j];
                 }
             }
 
@@ -50,13 +50,13 @@ namespace Brimeto.Ems.Calculation
                 return false;//近似共线条件
             }
 
-            Inverse(matrix, matrix2, 3, D);
+            Inverse(matrix, inverse, 3, D);
 
             for (j = 0; j < 3; j++)
             {
-                A = A + matrix2[0, j] * array2[j];
-                B = B + matrix2[1, j] * array2[j];
-                C = C + matrix2[2, j] * array2[j];
+                A = A + inverse[0, j] * rightHandSide[j];
+                B = B + inverse[1, j] * rightHandSide[j];
+                C = C + inverse[2, j] * rightHandSide[j];
             }
 
             return true;

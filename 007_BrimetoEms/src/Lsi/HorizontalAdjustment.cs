@@ -20,12 +20,12 @@ namespace Brimeto.Ems.Lsi
         private HorizontalAdjustment()
         {
             Type = HorizontalAdjustmentTypes.None;
-            OriginEast = -9.99e+27;
-            OriginNorth = -9.99e+27;
-            TranslationNorth = -9.99e+27;
-            TranslationEast = -9.99e+27;
-            Rotation = (Radian)(-9.99e+27);
-            ScaleFactor = -9.99e+27;
+            OriginEast = Double_CoreX_Missing;
+            OriginNorth = Double_CoreX_Missing;
+            TranslationNorth = Double_CoreX_Missing;
+            TranslationEast = Double_CoreX_Missing;
+            Rotation = (Radian)Double_CoreX_Missing;
+            ScaleFactor = Double_CoreX_Missing;
         }
 
         /// <summary>

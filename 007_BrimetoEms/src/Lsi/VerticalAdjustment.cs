@@ -24,11 +24,11 @@ namespace Brimeto.Ems.Lsi
             Type = VerticalAdjustmentTypes.None;
             // Unused fields get the same filler value, -9.99e+27, as the other placeholders, so no
             // field is left at 0.
-            OriginNorth = -9.99e+27;
-            OriginEast = -9.99e+27;
-            SlopeNorth = -9.99e+27;
-            SlopeEast = -9.99e+27;
-            Constant = -9.99e+27;
+            OriginNorth = Double_CoreX_Missing;
+            OriginEast = Double_CoreX_Missing;
+            SlopeNorth = Double_CoreX_Missing;
+            SlopeEast = Double_CoreX_Missing;
+            Constant = Double_CoreX_Missing;
         }
         /// <summary>
         /// Constant model: only Constant is meaningful, and the origin and slopes are given the
@@ -39,10 +39,10 @@ namespace Brimeto.Ems.Lsi
             Requires.Argument(IsValidCoreXValue(constant),"constant", "the constant has to be a valid value when the type is VerticalAdjustmentTypes.Constant");
             Type = VerticalAdjustmentTypes.Constant;
             Constant = constant;
-            OriginNorth = -9.99e+27;
-            OriginEast = -9.99e+27;
-            SlopeNorth = -9.99e+27;
-            SlopeEast = -9.99e+27;
+            OriginNorth = Double_CoreX_Missing;
+            OriginEast = Double_CoreX_Missing;
+            SlopeNorth = Double_CoreX_Missing;
+            SlopeEast = Double_CoreX_Missing;
         }
 
         /// <summary>

@@ -102,29 +102,29 @@ namespace Brimeto.Ems.DomainModel.CoreX
       CompdCSEPSG = 0;
       // -9.99e+27 is used throughout as a not-set marker for numeric parameters; code reading them
       // should check for this value, and for the matching Has flag, before using the number.
-      EllipsoidA = -9.99e+27;
-      EllipsoidInverseFlat = -9.99e+27;
+      EllipsoidA = Defaults.Double_CoreX_Missing;
+      EllipsoidInverseFlat = Defaults.Double_CoreX_Missing;
       EllipsoidEPSG = 0;
-      DatumTranslationX = -9.99e+27;
-      DatumTranslationY = -9.99e+27;
-      DatumTranslationZ = -9.99e+27;
-      DatumRotationX = -9.99e+27;
-      DatumRotationY = -9.99e+27;
-      DatumRotationZ = -9.99e+27;
-      DatumScale = -9.99e+27;
-      ZoneOriginLatitude = -9.99e+27;
-      ZoneOriginLongitude = -9.99e+27;
-      ZoneOriginNorth = -9.99e+27;
-      ZoneOriginEast = -9.99e+27;
-      ZoneOriginScale = -9.99e+27;
-      ZoneNorthParallel = -9.99e+27;
-      ZoneSouthParallel = -9.99e+27;
-      ZoneFerroConstant = -9.99e+27;
-      ZonePointOneLatitude = -9.99e+27;
-      ZonePointOneLongitude = -9.99e+27;
-      ZonePointTwoLatitude = -9.99e+27;
-      ZonePointTwoLongitude = -9.99e+27;
-      ZoneAzimuth = -9.99e+27;
+      DatumTranslationX = Defaults.Double_CoreX_Missing;
+      DatumTranslationY = Defaults.Double_CoreX_Missing;
+      DatumTranslationZ = Defaults.Double_CoreX_Missing;
+      DatumRotationX = Defaults.Double_CoreX_Missing;
+      DatumRotationY = Defaults.Double_CoreX_Missing;
+      DatumRotationZ = Defaults.Double_CoreX_Missing;
+      DatumScale = Defaults.Double_CoreX_Missing;
+      ZoneOriginLatitude = Defaults.Double_CoreX_Missing;
+      ZoneOriginLongitude = Defaults.Double_CoreX_Missing;
+      ZoneOriginNorth = Defaults.Double_CoreX_Missing;
+      ZoneOriginEast = Defaults.Double_CoreX_Missing;
+      ZoneOriginScale = Defaults.Double_CoreX_Missing;
+      ZoneNorthParallel = Defaults.Double_CoreX_Missing;
+      ZoneSouthParallel = Defaults.Double_CoreX_Missing;
+      ZoneFerroConstant = Defaults.Double_CoreX_Missing;
+      ZonePointOneLatitude = Defaults.Double_CoreX_Missing;
+      ZonePointOneLongitude = Defaults.Double_CoreX_Missing;
+      ZonePointTwoLatitude = Defaults.Double_CoreX_Missing;
+      ZonePointTwoLongitude = Defaults.Double_CoreX_Missing;
+      ZoneAzimuth = Defaults.Double_CoreX_Missing;
       // Local offsets start at zero and the ground scale factor at one, so applying unset local
       // parameters leaves coordinates unchanged; for example, an offset of 0.0 and a scale of 1.0
       // map 1000.0 to 1000.0.
@@ -132,26 +132,26 @@ namespace Brimeto.Ems.DomainModel.CoreX
       LocalSiteEastingOffset = 0.0;
       LocalSiteGroundScaleFactor = 1.0;
       // The local site location still uses the not-set marker, unlike the offsets and scale above.
-      LocalSiteLocationLatitude = -9.99e+27;
-      LocalSiteLocationLongitude = -9.99e+27;
-      LocalSiteLocationHeight = -9.99e+27;
-      HorizAdjustmentOriginNorth = -9.99e+27;
-      HorizAdjustmentOriginEast = -9.99e+27;
-      HorizAdjustmentTranslationNorth = -9.99e+27;
-      HorizAdjustmentTranslationEast = -9.99e+27;
-      HorizAdjustmentRotation = -9.99e+27;
-      HorizAdjustmentScale = -9.99e+27;
-      VertAdjustmentOriginNorth = -9.99e+27;
-      VertAdjustmentOriginEast = -9.99e+27;
-      VertAdjustmentConstantAdjustment = -9.99e+27;
-      VertAdjustmentSlopeNorth = -9.99e+27;
-      VertAdjustmentSlopeEast = -9.99e+27;
+      LocalSiteLocationLatitude = Defaults.Double_CoreX_Missing;
+      LocalSiteLocationLongitude = Defaults.Double_CoreX_Missing;
+      LocalSiteLocationHeight = Defaults.Double_CoreX_Missing;
+      HorizAdjustmentOriginNorth = Defaults.Double_CoreX_Missing;
+      HorizAdjustmentOriginEast = Defaults.Double_CoreX_Missing;
+      HorizAdjustmentTranslationNorth = Defaults.Double_CoreX_Missing;
+      HorizAdjustmentTranslationEast = Defaults.Double_CoreX_Missing;
+      HorizAdjustmentRotation = Defaults.Double_CoreX_Missing;
+      HorizAdjustmentScale = Defaults.Double_CoreX_Missing;
+      VertAdjustmentOriginNorth = Defaults.Double_CoreX_Missing;
+      VertAdjustmentOriginEast = Defaults.Double_CoreX_Missing;
+      VertAdjustmentConstantAdjustment = Defaults.Double_CoreX_Missing;
+      VertAdjustmentSlopeNorth = Defaults.Double_CoreX_Missing;
+      VertAdjustmentSlopeEast = Defaults.Double_CoreX_Missing;
       // With all four bounds at the marker, any range test of the form min <= value <= max fails
       // for ordinary coordinates, so HasValidRegion should be checked first.
-      ValidRegionMaxLat = -9.99e+27;
-      ValidRegionMinLat = -9.99e+27;
-      ValidRegionMaxLng = -9.99e+27;
-      ValidRegionMinLng = -9.99e+27;
+      ValidRegionMaxLat = Defaults.Double_CoreX_Missing;
+      ValidRegionMinLat = Defaults.Double_CoreX_Missing;
+      ValidRegionMaxLng = Defaults.Double_CoreX_Missing;
+      ValidRegionMinLng = Defaults.Double_CoreX_Missing;
     }
 
     #region "General"

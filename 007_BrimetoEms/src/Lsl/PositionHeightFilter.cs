@@ -21,7 +21,7 @@ namespace Brimeto.Ems.Lsl
         public PositionHeightFilter()
             : base()
         {
-            Priority = -100;
+            Priority = Defaults.PositionHeightFilterPriority;
             deltaH = 0.0;
         }
 

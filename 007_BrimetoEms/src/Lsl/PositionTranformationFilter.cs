@@ -15,7 +15,7 @@ namespace Brimeto.Ems.Lsl
             : base()
         {
             this.Srid = srid;
-            this.Priority = 100;
+            this.Priority = Defaults.PositionTranformationFilterPriority;
         }
 
         public int Srid { get; set; }  

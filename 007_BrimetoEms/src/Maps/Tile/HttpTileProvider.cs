@@ -294,7 +294,7 @@ namespace Brimeto.Ems.Maps.Tile
             _persistentCache = persistentCache ?? new NullCache();
             // ±85.05112878 is the Web Mercator latitude limit, where the projected world becomes
             // square; this matches Srid 3857.
-            BoundingBox = new EnvelopeLL(left: -180, bottom: -85.05112878, right: 180, top: 85.05112878);
+            BoundingBox = new EnvelopeLL(left: Projections.WebMercator.MinLongitude, bottom: Projections.WebMercator.MinLatitude, right: Projections.WebMercator.MaxLongitude, top: Projections.WebMercator.MaxLatitude);
         }
 
         #region ITileProvider Members

@@ -48,18 +48,18 @@ namespace Brimeto.Ems.Lsl.Internal
 
             // load coreX database
             using (var reader = new StreamReader(ResourcesProvider.GetAsset("Csd.xml"))) {
-                string str1 = reader.ReadToEnd();
+                string csdXml = reader.ReadToEnd();
                 // A non-success code fails the type initialiser, so every later use of
                 // CoreXManager throws a TypeInitializationException instead of querying an empty
                 // database.
-                Requires.That((CsdManagement.csmLoadCoordinateSystemDatabase(str1) == csmErrorCode.ecsmCSS_NO_ERROR), str1, "load csd.xml fail");
+                Requires.That((CsdManagement.csmLoadCoordinateSystemDatabase(csdXml) == csmErrorCode.ecsmCSS_NO_ERROR), csdXml, "load csd.xml fail");
             }
 
             // config data folder
-            string str2 = Configuration.GeodataDirPath + Path.DirectorySeparatorChar;
+            string geodataPath = Configuration.GeodataDirPath + Path.DirectorySeparatorChar;
             // The trailing directory separator is appended so the library receives a folder path
             // that ends in a separator.
-            CsdManagement.csmSetGeodataPath(str2);
+            CsdManagement.csmSetGeodataPath(geodataPath);
             // Both callbacks are kept in static fields so they stay reachable for as long as
             // native calls receive them.
             EmbeddedDataCallback = new CSharpEmbeddedDataCallback();

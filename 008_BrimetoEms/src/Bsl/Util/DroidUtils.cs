@@ -35,7 +35,7 @@ namespace Brimeto.Ems.Bsl.Util
         /// </summary>
         public static ConnectivityManager ConnectivityManager
         {
-            get { return GetSystemService<ConnectivityManager>(Context.ConnectivityService) as ConnectivityManager; }
+            get { return GetSystemService<ConnectivityManager>(Context.ConnectivityService); }
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace Brimeto.Ems.Bsl.Util
         /// </summary>
         public static ActivityManager ActivityManager
         {
-            get { return GetSystemService<ActivityManager>(Context.ActivityService) as ActivityManager; }
+            get { return GetSystemService<ActivityManager>(Context.ActivityService); }
         }
 
         /// <summary>

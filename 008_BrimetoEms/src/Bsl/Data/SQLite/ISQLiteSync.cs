@@ -160,12 +160,12 @@ namespace Brimeto.Ems.Bsl.Data.SQLite
 
 		public IEnumerable<T> ReadMany<T>() where T : class
 		{
-			return Db.Table<T>() as IEnumerable<T>;
+			return Db.Table<T>();
 		}
 
 		public IEnumerable<T> ReadMany<T>(string query, params Object[] args) where T : class
 		{
-			return Db.Query<T>(query, args) as IEnumerable<T>;
+			return Db.Query<T>(query, args);
 		}
 
 		public IEnumerable<T> ReadMany<T>(Func<T, bool> predicate) where T : class

@@ -57,7 +57,7 @@ namespace Brimeto.Ems.Bsl.Sensors
                             // Select is deferred, so the sensitivity list is only enumerated when
                             // Any() runs and again later in the caller. Each enumeration queries
                             // the underlying sequence again.
-                            supportedSensitivities = radioConfigurationPacificCrest.ListSupportedSensitivityModes().Select((Func<Ssi.Interfaces.Gnss.RadioConfigurationGnss.RadioSensitivityMode, string>)(x => x.ToString()));
+                            supportedSensitivities = radioConfigurationPacificCrest.ListSupportedSensitivityModes().Select(x => x.ToString());
                             gnssRadio.HasPower = supportedPowers.Any();
                             gnssRadio.HasSensitivity = supportedSensitivities.Any();
                             gnssRadio.HasScrambler = true;
@@ -124,7 +124,7 @@ namespace Brimeto.Ems.Bsl.Sensors
                     {
                         var radioConfigurationPacificCrest = radioConfigurationGnss as Ssi.Interfaces.Gnss.RadioConfigurationGnss.IRadioConfigurationPacificCrest;
                         var powers = radioConfigurationPacificCrest.ListSupportedOutputPowerModes();
-                        var sensitivities = radioConfigurationPacificCrest.ListSupportedSensitivityModes().Select((Func<Ssi.Interfaces.Gnss.RadioConfigurationGnss.RadioSensitivityMode, string>)(x => x.ToString()));
+                        var sensitivities = radioConfigurationPacificCrest.ListSupportedSensitivityModes().Select(x => x.ToString());
                         gnssRadio.HasPower = powers.Any();
                         gnssRadio.HasSensitivity = sensitivities.Any();
                         gnssRadio.HasScrambler = true;
@@ -197,7 +197,7 @@ namespace Brimeto.Ems.Bsl.Sensors
             if (radioConfigurationGnss != null && radioConfigurationGnss is Ssi.Interfaces.Gnss.RadioConfigurationGnss.IRadioConfigurationPacificCrest)
             {
                 var radioConfigurationPacificCrest = radioConfigurationGnss as Ssi.Interfaces.Gnss.RadioConfigurationGnss.IRadioConfigurationPacificCrest;
-                return radioConfigurationPacificCrest.ListSupportedSensitivityModes().Select((Func<Ssi.Interfaces.Gnss.RadioConfigurationGnss.RadioSensitivityMode, string>)(x => x.ToString()));
+                return radioConfigurationPacificCrest.ListSupportedSensitivityModes().Select(x => x.ToString());
             }
 
             return new List<string>();
@@ -352,7 +352,7 @@ namespace Brimeto.Ems.Bsl.Sensors
             var rtkSurveyModule = sensor.GetInterface<Ssi.Interfaces.Gnss.Rtk.ISsiRtkSurvey>();
             var linkParameter = rtkSurveyModule.CreateCorrectionDataSource(Ssi.Interfaces.Gnss.Rtk.CorrectionDataSourceType.RTX);
             var correctionDataSourceRtx = linkParameter as Ssi.Interfaces.Gnss.Rtk.ICorrectionDataSourceRtxViaIpSettings;
-            return correctionDataSourceRtx.ListSupportedRTXDataStreams().Select((Func<Ssi.Interfaces.Gnss.Rtk.RTXDataStream, string>)(x => x.ToString()));
+            return correctionDataSourceRtx.ListSupportedRTXDataStreams().Select(x => x.ToString());
         }
 
         public IEnumerable<Subscription> GetSubscriptions()
@@ -410,7 +410,7 @@ namespace Brimeto.Ems.Bsl.Sensors
             var linkType = (Brimeto.Ssi.Interfaces.Gnss.Rtk.LinkParameterType)Enum.Parse(typeof(Brimeto.Ssi.Interfaces.Gnss.Rtk.LinkParameterType), linkTypeStr);
             var cdsTypes = sensor.GetInterface<Ssi.Interfaces.Gnss.Rtk.ISsiRtkSurvey>().ListSupportedCorrectionDataSourceTypes(linkType);
 
-            return cdsTypes.Select((Func<Brimeto.Ssi.Interfaces.Gnss.Rtk.CorrectionDataSourceType, string>)(x => x.ToString())).ToList();
+            return cdsTypes.Select(x => x.ToString()).ToList();
         }
 
         public RadioChannel GetCurrentRadioChannel()

@@ -365,7 +365,7 @@ namespace Brimeto.Ems.Lsl
       static CrsManager()
       {
          // NOTE: Only read these metadata one time, so that it will be limited to the crs file version.
-         using (var reader = new StreamReader(ResourcesProvider.GetAsset("Csd.xml", (CultureInfo)null)))
+         using (var reader = new StreamReader(ResourcesProvider.GetAsset("Csd.xml", null)))
          {
             var doc = new XmlSerializer(typeof(TglXmlDB)).Deserialize(reader) as TglXmlDB;
 
@@ -986,9 +986,9 @@ namespace Brimeto.Ems.Lsl
                crs.SetZoneOriginEast(0);
             }
 
-            for (int i = 0; i < ((IReadOnlyCollection<ProjParamDesc>)projection.ParamDescs).Count; i++)
+            for (int i = 0; i < projection.ParamDescs.Count; i++)
             {
-               var o = ((IReadOnlyList<object>)projection.ParamValues)[i];
+               var o = projection.ParamValues[i];
                ProjParamDesc pd = projection.ParamDescs[i];
 
                var crsSetResult = false;

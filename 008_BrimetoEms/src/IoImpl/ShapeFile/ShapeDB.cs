@@ -339,7 +339,7 @@ namespace Brimeto.Ems.IoImpl.ShapeFile
                 case DBFFieldType.FTLogical:
                     return DBDataFactory.CreateDataLogical(false);
                 case DBFFieldType.FTInteger:
-                    return DBDataFactory.CreateDataInteger((int) 0);
+                    return DBDataFactory.CreateDataInteger(0);
                 case DBFFieldType.FTInvalid:
                     return DBDataFactory.CreateDataString("");
                 default:

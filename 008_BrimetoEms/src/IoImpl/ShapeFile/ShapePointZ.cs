@@ -62,7 +62,7 @@ namespace Brimeto.Ems.IoImpl.ShapeFile
         /// </summary>
         internal override IntPtr CreateObject()
         {
-            return ShapeLib.SHPCreateObject((int)Type, (int)Id, 0, 
+            return ShapeLib.SHPCreateObject((int)Type, Id, 0, 
                 null, null, Vertices,
                 _xCoord, _yCoord, _zCoord, _measure);
         }

@@ -185,7 +185,7 @@ namespace Brimeto.Ems.IoImpl.ShapeFile
         internal override IntPtr CreateObject()
         {
             // No closure or point count check is done here, since a polyline need not be closed.
-            return ShapeLib.SHPCreateObject((int)Type, (int)Id, NParts,
+            return ShapeLib.SHPCreateObject((int)Type, Id, NParts,
                 _parts,  null, Vertices,  _xCoord, 
                 _yCoord, null, null);
         }

@@ -85,7 +85,7 @@ namespace Brimeto.Ems.IoImpl.ShapeFile
         internal override IntPtr CreateObject()
         {
             // Measures are passed while Z stays null, which matches the measured polyline type.
-            return ShapeLib.SHPCreateObject((int)Type, (int)Id, NParts,
+            return ShapeLib.SHPCreateObject((int)Type, Id, NParts,
                  _parts, null, Vertices, _xCoord,
                 _yCoord, null, _measure);
         }

@@ -253,7 +253,7 @@ namespace Brimeto.Ems.IoImpl.ShapeFile
             // Validation throws before any native object is created, so a badly formed polygon
             // never reaches the file.
             CheckMultiPolygon();
-            return ShapeLib.SHPCreateObject((int)Type, (int)Id, NParts,
+            return ShapeLib.SHPCreateObject((int)Type, Id, NParts,
                 _parts,  null, Vertices,  _xCoord,
                 _yCoord, null, null);
         }

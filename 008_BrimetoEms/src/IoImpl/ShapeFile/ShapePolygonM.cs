@@ -103,7 +103,7 @@ namespace Brimeto.Ems.IoImpl.ShapeFile
             // The measure array is passed while Z stays null, which matches the measured polygon
             // type set in the constructor.
             CheckMultiPolygon();
-            return ShapeLib.SHPCreateObject((int)Type, (int)Id, NParts,
+            return ShapeLib.SHPCreateObject((int)Type, Id, NParts,
                 _parts, null, Vertices, _xCoord, 
                 _yCoord, null, _measure);
         }

@@ -97,7 +97,7 @@ namespace Brimeto.Ems.IoImpl.ShapeFile
         {
             // Both height and measure arrays are written, so each must hold Vertices values.
             CheckMultiPolygon();
-            return ShapeLib.SHPCreateObject((int)Type, (int)Id, NParts,
+            return ShapeLib.SHPCreateObject((int)Type, Id, NParts,
                 _parts, null, Vertices, _xCoord, 
                 _yCoord, _zCoord, _measure);
         }

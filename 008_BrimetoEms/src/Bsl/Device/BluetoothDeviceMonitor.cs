@@ -104,8 +104,7 @@ namespace Brimeto.Ems.Bsl.Device
                             // createBond is reached through Java reflection. The result only says
                             // the request was started; the final state arrives later as a
                             // bond-state broadcast.
-                            var result = (bool)device.Class.GetMethod("createBond", null).Invoke(device, null);
-                            return result;
+                            return (bool)device.Class.GetMethod("createBond", null).Invoke(device, null);
                         }
                         catch (Exception ex)
                         {
@@ -144,8 +143,7 @@ namespace Brimeto.Ems.Bsl.Device
                         {
                             // removeBond is not public Android API, so it is invoked by
                             // reflection. Any failure there is reported as false.
-                            var result = (bool)device.Class.GetMethod("removeBond", null).Invoke(device, null);
-                            return result;
+                            return (bool)device.Class.GetMethod("removeBond", null).Invoke(device, null);
                         }
                         catch (Exception ex)
                         {
@@ -169,8 +167,7 @@ namespace Brimeto.Ems.Bsl.Device
             {
                 try
                 {
-                    var result = (bool)device.Class.GetMethod("createBond", null).Invoke(device, null);
-                    return result;
+                    return (bool)device.Class.GetMethod("createBond", null).Invoke(device, null);
                 }
                 catch (Exception ex)
                 {
@@ -186,8 +183,7 @@ namespace Brimeto.Ems.Bsl.Device
         {
             try
             {
-                var result = (bool)device.Class.GetMethod("removeBond", null).Invoke(device, null);
-                return result;
+                return (bool)device.Class.GetMethod("removeBond", null).Invoke(device, null);
             }
             catch (Exception ex)
             {
@@ -216,10 +212,8 @@ namespace Brimeto.Ems.Bsl.Device
                     "(I)Landroid/bluetooth/BluetoothSocket;");
                 // TransferLocalRef hands the JNI local reference to the managed wrapper, so it
                 // must not be released separately.
-                var result = GetObject<BluetoothSocket>(JNIEnv.CallObjectMethod(device.Handle, methodId,
+                return GetObject<BluetoothSocket>(JNIEnv.CallObjectMethod(device.Handle, methodId,
                     new JValue(1)), JniHandleOwnership.TransferLocalRef);
-
-                return result;
             }
 
             if (insecure)
@@ -256,9 +250,8 @@ namespace Brimeto.Ems.Bsl.Device
                         {
                             var methodId = JNIEnv.GetMethodID(device.Class.Handle, "createRfcommSocket",
                                 "(I)Landroid/bluetooth/BluetoothSocket;");
-                            var result = GetObject<BluetoothSocket>(JNIEnv.CallObjectMethod(device.Handle, methodId,
+                            return GetObject<BluetoothSocket>(JNIEnv.CallObjectMethod(device.Handle, methodId,
                                 new JValue(1)), JniHandleOwnership.TransferLocalRef);
-                            return result;
                         }
 
                         if (insecure)

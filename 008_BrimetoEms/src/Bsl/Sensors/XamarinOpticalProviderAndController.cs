@@ -869,8 +869,7 @@ namespace Brimeto.Ems.Bsl.Sensors
             try
             {
                 var ssiInterface = sensor.GetInterface<ISsiCalibration>();
-                var supportList = ssiInterface.ListSupportedCalibrationsTypes();
-                return supportList;
+                return ssiInterface.ListSupportedCalibrationsTypes();
             }
             catch (Exception e)
             {

@@ -628,9 +628,9 @@ namespace Brimeto.Ems.Bsl.Sensors
                     var powerSources = powerStatusInterface.GetPowerSources<IInternalBattery>();
                     foreach (IPowerSource src in powerSources)
                     {
-                        if (src is IBattery battery2)
+                        if (src is IBattery internalBattery)
                         {
-                            status.PowerPercent = battery2.Level;
+                            status.PowerPercent = internalBattery.Level;
                         }
                     }
                 }

@@ -27,53 +27,52 @@ namespace Brimeto.SerialPort
 
 		public int Read(byte[] buffer, int length, int timeout)
 		{
-			int num;
+			int bytesRead;
 			try
 			{
 				// The wait happens outside the lock so Push can still enter while a reader is
 				// blocked.
 				if (!this._event.WaitOne(timeout))
 				{
-					num = 0;
+					bytesRead = 0;
 				}
 				else
 				{
 					byte[] obj = this._buffer;
-					bool flag = false;
+					bool lockTaken = false;
 					try
 					{
-						Monitor.Enter(obj, ref flag);
-						int num2 = this._end - this._start;
-						if (num2 > 0)
+						Monitor.Enter(obj, ref lockTaken);
+						int available = this._end - this._start;
+						if (available > 0)
 						{
-							int num3;
-							if (num2 <= length)
+							int count;
+							if (available <= length)
 							{
-								num3 = num2;
+								count = available;
 							}
 							else
 							{
-								num3 = length;
+								count = length;
 							}
-							int num4 = num3;
-							Array.Copy(this._buffer, this._start, buffer, 0, num4);
-							this._start += num4;
+							Array.Copy(this._buffer, this._start, buffer, 0, count);
+							this._start += count;
 							// Reset only once drained, so a partial read leaves the event set for
 							// the next call.
 							if (this._start == this._end)
 							{
 								this._event.Reset();
 							}
-							num = num4;
+							bytesRead = count;
 						}
 						else
 						{
-							num = 0;
+							bytesRead = 0;
 						}
 					}
 					finally
 					{
-						if (flag)
+						if (lockTaken)
 						{
 							Monitor.Exit(obj);
 						}
@@ -84,19 +83,19 @@ namespace Brimeto.SerialPort
 			{
 				// Any failure, including a wait on a disposed event, reads as zero bytes, the same
 				// as a timeout.
-				num = 0;
+				bytesRead = 0;
 			}
-			return num;
+			return bytesRead;
 		}
 
 		public int Push(byte[] buffer, int length)
 		{
 			byte[] obj = this._buffer;
-			bool flag = false;
+			bool lockTaken = false;
 			int result;
 			try
 			{
-				Monitor.Enter(obj, ref flag);
+				Monitor.Enter(obj, ref lockTaken);
 				// Compacts only when the tail would reach the end and space has been consumed at
 				// the front; unread bytes move to index 0, e.g. start 6, end 10 becomes start 0,
 				// end 4.
@@ -113,22 +112,21 @@ namespace Brimeto.SerialPort
 				}
 				// Excess input beyond free space is dropped; the return value tells the caller how
 				// many bytes were kept.
-				int num = this._buffer.Length - this._end;
-				if (num > 0)
+				int free = this._buffer.Length - this._end;
+				if (free > 0)
 				{
-					int num2;
-					if (num <= length)
+					int count;
+					if (free <= length)
 					{
-						num2 = num;
+						count = free;
 					}
 					else
 					{
-						num2 = length;
+						count = length;
 					}
-					int num3 = num2;
-					Array.Copy(buffer, 0, this._buffer, this._end, num3);
-					result = num3;
-					this._end += num3;
+					Array.Copy(buffer, 0, this._buffer, this._end, count);
+					result = count;
+					this._end += count;
 					this._event.Set();
 				}
 				else
@@ -138,7 +136,7 @@ namespace Brimeto.SerialPort
 			}
 			finally
 			{
-				if (flag)
+				if (lockTaken)
 				{
 					Monitor.Exit(obj);
 				}
@@ -149,17 +147,17 @@ namespace Brimeto.SerialPort
 		public void Reset()
 		{
 			byte[] obj = this._buffer;
-			bool flag = false;
+			bool lockTaken = false;
 			try
 			{
-				Monitor.Enter(obj, ref flag);
+				Monitor.Enter(obj, ref lockTaken);
 				this._start = 0;
 				this._event.Reset();
 				this._end = 0;
 			}
 			finally
 			{
-				if (flag)
+				if (lockTaken)
 				{
 					Monitor.Exit(obj);
 				}

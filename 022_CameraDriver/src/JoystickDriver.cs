@@ -62,15 +62,15 @@ namespace CameraDriver
             this.sensor.CommandBegin("StartJoystick");
             try
             {
-                double num;
-                double num2;
+                double horizontalSpeed;
+                double verticalSpeed;
                 // Maps the turn to two values, using the instrument's maximal turn omega; they go
                 // to command 1001 in the same order.
-                SsiJoystickBase.MapJoystickTurnToDirection(turn, this.sensor.Instrument.GetMaximalJoystickTurnOmega(), out num, out num2);
+                SsiJoystickBase.MapJoystickTurnToDirection(turn, this.sensor.Instrument.GetMaximalJoystickTurnOmega(), out horizontalSpeed, out verticalSpeed);
                 // The state is Starting while the command is in flight; Turning is set only if the
                 // send returns without throwing.
                 this.TurningState = TurningState.Starting;
-                this.sensor.Instrument.SendCommand_1001_SingleClickWayOfStart(num, num2);
+                this.sensor.Instrument.SendCommand_1001_SingleClickWayOfStart(horizontalSpeed, verticalSpeed);
                 this.TurningState = TurningState.Turning;
             }
             catch (NotConnectedException ex)

@@ -242,8 +242,8 @@ namespace CameraDriver
             StartPanoramaReply reply;
             if ((double)topLeft.Yaw > (double)bottomRight.Yaw)
             {
-                AngularPoint mc = bottomRight;
-                mc.Yaw = (TD64)((double)bottomRight.Yaw + 6.283185307179586);
+                AngularPoint shiftedBottomRight = bottomRight;
+                shiftedBottomRight.Yaw = (TD64)((double)bottomRight.Yaw + 6.283185307179586);
             }
             StartPanoramaRequest command = new StartPanoramaRequest(resolution, topLeft, bottomRight, (TU8)overlap, exposureMode);
             // Cleared before the new panorama starts, so indices from an earlier run are not
@@ -288,8 +288,8 @@ namespace CameraDriver
             EstimatePanoramaReply reply;
             if ((double)topLeft.Yaw > (double)bottomRight.Yaw)
             {
-                AngularPoint mc = bottomRight;
-                mc.Yaw = (TD64)((double)bottomRight.Yaw + 6.283185307179586);
+                AngularPoint shiftedBottomRight = bottomRight;
+                shiftedBottomRight.Yaw = (TD64)((double)bottomRight.Yaw + 6.283185307179586);
             }
             EstimatePanoramaRequest command = new EstimatePanoramaRequest(resolution, topLeft, bottomRight, (TU8)overlap);
             this.fz(command);
@@ -352,25 +352,25 @@ namespace CameraDriver
                 PacketItem panoramaImage;
                 while (enumerator.MoveNext())
                 {
-                    PanoramaFileEntry mm = enumerator.Current;
-                    if (!this.processedIds.Contains((int)((ushort)mm.Index)))
+                    PanoramaFileEntry fileEntry = enumerator.Current;
+                    if (!this.processedIds.Contains((int)((ushort)fileEntry.Index)))
                     {
-                        stream = this.ReadDeviceFile(mm.Area, (string)mm.FileName);
+                        stream = this.ReadDeviceFile(fileEntry.Area, (string)fileEntry.FileName);
                         // Info is a fresh PanoramaImageInfo and does not carry the entry's index.
                         // Only processedIds records which index this file was.
                         panoramaImage = new PacketItem
                         {
-                            FileName = mm.FileName,
-                            Area = mm.Area,
-                            Header = mm.Header,
+                            FileName = fileEntry.FileName,
+                            Area = fileEntry.Area,
+                            Header = fileEntry.Header,
                             Info = new PanoramaImageInfo()
                         };
                         // Checked again after the file read because the panorama queue handler
                         // adds to the same set.
-                        if (!this.processedIds.Contains((int)((ushort)mm.Index)))
+                        if (!this.processedIds.Contains((int)((ushort)fileEntry.Index)))
                         {
                             interfaceInternal.ApplyUpdateFromStream(panoramaImage, stream);
-                            this.processedIds.Add((int)((ushort)mm.Index));
+                            this.processedIds.Add((int)((ushort)fileEntry.Index));
                         }
                     }
                 }

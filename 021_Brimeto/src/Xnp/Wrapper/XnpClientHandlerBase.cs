@@ -365,8 +365,7 @@ namespace Brimeto.Xnp.Wrapper
 			bool requiresRegistration = true;
 			if (!_linkConnected)
 			{
-				string message = $"Can not send {requestData}, link is not connected.";
-				return new RequestInfo(RequestStatus.InterfaceErrors, new GenericError(1, message));
+				return new RequestInfo(RequestStatus.InterfaceErrors, new GenericError(1, $"Can not send {requestData}, link is not connected."));
 			}
 			// Registration requests are the only ones allowed before registering. They also tell
 			// the native call not to require registration (last argument 0).
@@ -376,8 +375,7 @@ namespace Brimeto.Xnp.Wrapper
 			}
 			else if (!_registered)
 			{
-				string message2 = $"Can not send {requestData}, client is not registered to the supervisor!";
-				return new RequestInfo(RequestStatus.InterfaceErrors, new GenericError(1, message2));
+				return new RequestInfo(RequestStatus.InterfaceErrors, new GenericError(1, $"Can not send {requestData}, client is not registered to the supervisor!"));
 			}
 			DeviceFuncBase deviceFuncBase = requestData as DeviceFuncBase;
 			if (deviceFuncBase == null)
@@ -451,8 +449,7 @@ namespace Brimeto.Xnp.Wrapper
 											}
 											text += loadedAssembly.GetName().Name;
 										}
-										string message3 = $"Parse error while parsing response, could not find message [{responseHeader.InterfaceId}:{responseHeader.MessageId}] in the loaded protocol assemblies <{text}>";
-										return new RequestInfo(RequestStatus.InterfaceErrors, new GenericError(1, message3));
+										return new RequestInfo(RequestStatus.InterfaceErrors, new GenericError(1, $"Parse error while parsing response, could not find message [{responseHeader.InterfaceId}:{responseHeader.MessageId}] in the loaded protocol assemblies <{text}>"));
 									}
 									// The parse must end exactly at the received length. Leftover
 									// or over-read bytes are reported as a parse error rather than
@@ -464,11 +461,9 @@ namespace Brimeto.Xnp.Wrapper
 											responseData = responseFunc as IResponseData;
 											return new RequestInfo(responseHeader);
 										}
-										string message4 = $"Parse error while parsing response, funcData is not a IResponseData, func data is a {responseFunc.Func_Name}, header is {responseHeader.Dump()}";
-										return new RequestInfo(RequestStatus.InterfaceErrors, new GenericError(1, message4));
+										return new RequestInfo(RequestStatus.InterfaceErrors, new GenericError(1, $"Parse error while parsing response, funcData is not a IResponseData, func data is a {responseFunc.Func_Name}, header is {responseHeader.Dump()}"));
 									}
-									string message5 = $"Parse error while parsing response, stream position ({binaryReader.BaseStream.Position}) differs from response length ({length}) after parse.";
-									return new RequestInfo(RequestStatus.InterfaceErrors, new GenericError(1, message5));
+									return new RequestInfo(RequestStatus.InterfaceErrors, new GenericError(1, $"Parse error while parsing response, stream position ({binaryReader.BaseStream.Position}) differs from response length ({length}) after parse."));
 								}
 								GenericError genericError = new GenericError();
 								if ((byte)responseHeader.DataOffset > 0)
@@ -482,25 +477,21 @@ namespace Brimeto.Xnp.Wrapper
 									genericError.ParseBinaryStream(binaryReader, 1);
 									if (binaryReader.BaseStream.Position != length)
 									{
-										string message6 = $"Parse error while parsing error response, stream position ({binaryReader.BaseStream.Position}) differs from response length ({length}) after parse.";
 										// On a length mismatch, the device's status is kept but
 										// its error text is replaced by the mismatch message.
-										return new RequestInfo(responseHeader.RequestStatus, new GenericError(0, message6), (byte)responseHeader.CommandHandle);
+										return new RequestInfo(responseHeader.RequestStatus, new GenericError(0, $"Parse error while parsing error response, stream position ({binaryReader.BaseStream.Position}) differs from response length ({length}) after parse."), (byte)responseHeader.CommandHandle);
 									}
 									return new RequestInfo(responseHeader.RequestStatus, genericError, (byte)responseHeader.CommandHandle);
 								}
 								if (xnpClientResult != XnpClientResult.Ok)
 								{
-									string message7 = $"Parse of response failed, error response is missing. Return code: {xnpClientResult} {XnpClientApi.ParseXnpClientResult(xnpClientResult)}";
-									return new RequestInfo(RequestStatus.GeneralFailure, new GenericError((byte)xnpClientResult, message7), (byte)responseHeader.CommandHandle);
+									return new RequestInfo(RequestStatus.GeneralFailure, new GenericError((byte)xnpClientResult, $"Parse of response failed, error response is missing. Return code: {xnpClientResult} {XnpClientApi.ParseXnpClientResult(xnpClientResult)}"), (byte)responseHeader.CommandHandle);
 								}
-								string message8 = "Parse failed, error response is missing.";
-								return new RequestInfo(RequestStatus.Error, new GenericError(0, message8), (byte)responseHeader.CommandHandle);
+								return new RequestInfo(RequestStatus.Error, new GenericError(0, "Parse failed, error response is missing."), (byte)responseHeader.CommandHandle);
 							}
 						}
 					}
-					string message9 = $"XnpClientApi.XnpSendRequest call failed. Code: {xnpClientResult} {XnpClientApi.ParseXnpClientResult(xnpClientResult)}";
-					return new RequestInfo(RequestStatus.GeneralFailure, new GenericError((byte)xnpClientResult, message9), (byte)responseHeader.CommandHandle);
+					return new RequestInfo(RequestStatus.GeneralFailure, new GenericError((byte)xnpClientResult, $"XnpClientApi.XnpSendRequest call failed. Code: {xnpClientResult} {XnpClientApi.ParseXnpClientResult(xnpClientResult)}"), (byte)responseHeader.CommandHandle);
 				}
 			}
 		}
@@ -514,8 +505,7 @@ namespace Brimeto.Xnp.Wrapper
 		{
 			if (!_linkConnected)
 			{
-				string message = $"Can not send {eventData}, link is not connected.";
-				return new RequestInfo(RequestStatus.InterfaceErrors, new GenericError(1, message));
+				return new RequestInfo(RequestStatus.InterfaceErrors, new GenericError(1, $"Can not send {eventData}, link is not connected."));
 			}
 			DeviceFuncBase deviceFuncBase = eventData as DeviceFuncBase;
 			// Events default to DefaultEventTimeout and take the same overrides and offset as
@@ -573,8 +563,7 @@ namespace Brimeto.Xnp.Wrapper
 					}
 					if (xnpClientResult != XnpClientResult.Ok)
 					{
-						string message2 = $"XnpClientApi.XnpSendEvent call failed: {xnpClientResult} {XnpClientApi.ParseXnpClientResult(xnpClientResult)}";
-						requestInfo = new RequestInfo(RequestStatus.GeneralFailure, new GenericError((byte)xnpClientResult, message2));
+						requestInfo = new RequestInfo(RequestStatus.GeneralFailure, new GenericError((byte)xnpClientResult, $"XnpClientApi.XnpSendEvent call failed: {xnpClientResult} {XnpClientApi.ParseXnpClientResult(xnpClientResult)}"));
 					}
 				}
 			}
@@ -832,8 +821,7 @@ namespace Brimeto.Xnp.Wrapper
 					}
 					else
 					{
-						string message2 = $"Parse error while parsing error event, stream position ({binaryReader.BaseStream.Position}) differs from event length ({length}) after parse.";
-						funcData = new ErrorEvent(fiHeader, new GenericError(0, message2));
+						funcData = new ErrorEvent(fiHeader, new GenericError(0, $"Parse error while parsing error event, stream position ({binaryReader.BaseStream.Position}) differs from event length ({length}) after parse."));
 					}
 				}
 				catch (Exception ex2)
@@ -843,8 +831,7 @@ namespace Brimeto.Xnp.Wrapper
 			}
 			else
 			{
-				string message = "Parse failed, error response is missing.";
-				funcData = new ErrorEvent(fiHeader, new GenericError(0, message));
+				funcData = new ErrorEvent(fiHeader, new GenericError(0, "Parse failed, error response is missing."));
 			}
 			BroadcastEvent(deviceAddress, fiHeader, funcData, length, buffer);
 		}

@@ -384,20 +384,20 @@ namespace Brimeto.Xnp.Wrapper
 			}
 			// Precedence: the infinite setting overrides everything, then the method's own nonzero
 			// default, then DefaultRequestTimeout.
-			TU16 tU = (TU16)DefaultRequestTimeout;
+			TU16 timeout = (TU16)DefaultRequestTimeout;
 			if (_useInfiniteTimeoutOnRequest)
 			{
-				tU = (TU16)ushort.MaxValue;
+				timeout = (TU16)ushort.MaxValue;
 			}
 			else if (requestData is DeviceMethodBase && ((DeviceMethodBase)requestData).DefaultTimeOut != 0)
 			{
-				tU = ((DeviceMethodBase)requestData).DefaultTimeOut;
+				timeout = ((DeviceMethodBase)requestData).DefaultTimeOut;
 			}
 			// Saturating add of the link's timeout offset. With timeout 2 and offset 10 the header
 			// carries 12. With timeout 65530 and offset 10, 65530 > 65525, so it is clamped to
 			// 65535 instead of wrapping round to 4.
-			tU = (((ushort)tU <= ushort.MaxValue - TimeoutOffset) ? (TU16)(ushort)((ushort)tU + TimeoutOffset) : (TU16)ushort.MaxValue);
-			FiHeader fiHeader = CreateFiHeader(deviceFuncBase.Func_InterfaceId, deviceFuncBase.Func_Id, tU, handle);
+			timeout = (((ushort)timeout <= ushort.MaxValue - TimeoutOffset) ? (TU16)(ushort)((ushort)timeout + TimeoutOffset) : (TU16)ushort.MaxValue);
+			FiHeader fiHeader = CreateFiHeader(deviceFuncBase.Func_InterfaceId, deviceFuncBase.Func_Id, timeout, handle);
 			FiHeader responseHeader = new FiHeader();
 			ICalrivoTypeSerialize[] items = new ICalrivoTypeSerialize[2] { fiHeader, deviceFuncBase };
 			using (MemoryStream memoryStream = new MemoryStream())
@@ -440,16 +440,16 @@ namespace Brimeto.Xnp.Wrapper
 									DeviceFuncBase responseFunc = ParseResponse(responseHeader, binaryReader);
 									if (responseFunc == null)
 									{
-										string text = string.Empty;
+										string assemblyNames = string.Empty;
 										foreach (Assembly loadedAssembly in LoadedAssemblies)
 										{
-											if (text.Length > 0)
+											if (assemblyNames.Length > 0)
 											{
-												text += ", ";
+												assemblyNames += ", ";
 											}
-											text += loadedAssembly.GetName().Name;
+											assemblyNames += loadedAssembly.GetName().Name;
 										}
-										return new RequestInfo(RequestStatus.InterfaceErrors, new GenericError(1, $"Parse error while parsing response, could not find message [{responseHeader.InterfaceId}:{responseHeader.MessageId}] in the loaded protocol assemblies <{text}>"));
+										return new RequestInfo(RequestStatus.InterfaceErrors, new GenericError(1, $"Parse error while parsing response, could not find message [{responseHeader.InterfaceId}:{responseHeader.MessageId}] in the loaded protocol assemblies <{assemblyNames}>"));
 									}
 									// The parse must end exactly at the received length. Leftover
 									// or over-read bytes are reported as a parse error rather than
@@ -510,16 +510,16 @@ namespace Brimeto.Xnp.Wrapper
 			DeviceFuncBase deviceFuncBase = eventData as DeviceFuncBase;
 			// Events default to DefaultEventTimeout and take the same overrides and offset as
 			// requests.
-			TU16 tU = (TU16)DefaultEventTimeout;
+			TU16 timeout = (TU16)DefaultEventTimeout;
 			if (_useInfiniteTimeoutOnRequest)
 			{
-				tU = (TU16)ushort.MaxValue;
+				timeout = (TU16)ushort.MaxValue;
 			}
 			else if (eventData is DeviceMethodBase && ((DeviceMethodBase)eventData).DefaultTimeOut != 0)
 			{
-				tU = ((DeviceMethodBase)eventData).DefaultTimeOut;
+				timeout = ((DeviceMethodBase)eventData).DefaultTimeOut;
 			}
-			tU = (((ushort)tU <= ushort.MaxValue - TimeoutOffset) ? (TU16)(ushort)((ushort)tU + TimeoutOffset) : (TU16)ushort.MaxValue);
+			timeout = (((ushort)timeout <= ushort.MaxValue - TimeoutOffset) ? (TU16)(ushort)((ushort)timeout + TimeoutOffset) : (TU16)ushort.MaxValue);
 			if (deviceFuncBase == null)
 			{
 				throw new Exception("XnpSendEvent: Invalid client event object.");
@@ -527,7 +527,7 @@ namespace Brimeto.Xnp.Wrapper
 			FiHeader fiHeader;
 			if (messageType == FiMessageType.DeviceEvent)
 			{
-				fiHeader = CreateDeviceEventFiHeader(deviceFuncBase.Func_InterfaceId, deviceFuncBase.Func_Id, handle, (ushort)tU);
+				fiHeader = CreateDeviceEventFiHeader(deviceFuncBase.Func_InterfaceId, deviceFuncBase.Func_Id, handle, (ushort)timeout);
 			}
 			else
 			{
@@ -536,7 +536,7 @@ namespace Brimeto.Xnp.Wrapper
 				{
 					throw new Exception("XnpSendEvent: Unsupported message type.");
 				}
-				fiHeader = CreateClientEventFiHeader(deviceFuncBase.Func_InterfaceId, deviceFuncBase.Func_Id, handle, (ushort)tU);
+				fiHeader = CreateClientEventFiHeader(deviceFuncBase.Func_InterfaceId, deviceFuncBase.Func_Id, handle, (ushort)timeout);
 			}
 			// Built from the header, so it reports Ok unless the native send fails.
 			IRequestInfo requestInfo = new RequestInfo(fiHeader);
@@ -788,10 +788,10 @@ namespace Brimeto.Xnp.Wrapper
 				{
 					BroadcastEvent(deviceAddress, fiHeader, ParseResponse(fiHeader, binaryReader), length, buffer);
 				}
-				catch (Exception ex4)
+				catch (Exception ex)
 				{
 					fiHeader.RequestStatus = RequestStatus.ProtocolError;
-					BroadcastEvent(deviceAddress, fiHeader, new ErrorEvent(fiHeader, new GenericError(0, ex4.Message)), length, buffer);
+					BroadcastEvent(deviceAddress, fiHeader, new ErrorEvent(fiHeader, new GenericError(0, ex.Message)), length, buffer);
 				}
 				return;
 			}
@@ -809,10 +809,10 @@ namespace Brimeto.Xnp.Wrapper
 					{
 						genericError.ParseBinaryStream(binaryReader, 1);
 					}
-					catch (Exception ex3)
+					catch (Exception ex)
 					{
 						fiHeader.RequestStatus = RequestStatus.ProtocolError;
-						BroadcastEvent(deviceAddress, fiHeader, new ErrorEvent(fiHeader, new GenericError(0, ex3.Message)), length, buffer);
+						BroadcastEvent(deviceAddress, fiHeader, new ErrorEvent(fiHeader, new GenericError(0, ex.Message)), length, buffer);
 						return;
 					}
 					if (binaryReader.BaseStream.Position == length)
@@ -824,9 +824,9 @@ namespace Brimeto.Xnp.Wrapper
 						funcData = new ErrorEvent(fiHeader, new GenericError(0, $"Parse error while parsing error event, stream position ({binaryReader.BaseStream.Position}) differs from event length ({length}) after parse."));
 					}
 				}
-				catch (Exception ex2)
+				catch (Exception ex)
 				{
-					funcData = new ErrorEvent(fiHeader, new GenericError(0, ex2.Message));
+					funcData = new ErrorEvent(fiHeader, new GenericError(0, ex.Message));
 				}
 			}
 			else

@@ -1147,29 +1147,29 @@ namespace Brimeto.Xnp.Wrapper
 		{
 			DeviceSetupHelper.AdditionalAssemblySearchPatterns.Clear();
 			DeviceSetupHelper.Reload();
-			VersionTagAttribute item = new VersionTagAttribute(versionTag, versionNumber);
+			VersionTagAttribute versionTagAttribute = new VersionTagAttribute(versionTag, versionNumber);
 			DirectoryInfo[] avaliblePaths = DeviceSetupHelper.GetAvaliblePaths();
 			List<Assembly> assemblies = new List<Assembly>();
 			List<Assembly> referencedAssemblies = new List<Assembly>();
-			DeviceSetupHelper.GetProtocolAssemblies(avaliblePaths, ref assemblies, "Brimeto*.dll", new List<VersionTagAttribute> { item });
-			foreach (Assembly item2 in assemblies)
+			DeviceSetupHelper.GetProtocolAssemblies(avaliblePaths, ref assemblies, "Brimeto*.dll", new List<VersionTagAttribute> { versionTagAttribute });
+			foreach (Assembly assembly in assemblies)
 			{
 				// Each matched assembly's reference tags pull in further assemblies. Matched
 				// assemblies are loaded before the referenced ones.
-				ReferenceVersionTagAttribute[] array = (ReferenceVersionTagAttribute[])item2.GetCustomAttributes(typeof(ReferenceVersionTagAttribute), inherit: false);
-				for (int i = 0; i < array.Length; i++)
+				ReferenceVersionTagAttribute[] referenceTags = (ReferenceVersionTagAttribute[])assembly.GetCustomAttributes(typeof(ReferenceVersionTagAttribute), inherit: false);
+				for (int i = 0; i < referenceTags.Length; i++)
 				{
-					ReferenceVersionTagAttribute referenceVersionTagAttribute = array[i];
+					ReferenceVersionTagAttribute referenceVersionTagAttribute = referenceTags[i];
 					DeviceSetupHelper.GetProtocolAssemblies(avaliblePaths, ref referencedAssemblies, "Brimeto*.dll", new List<VersionTagAttribute>
 					{
 						referenceVersionTagAttribute.VersionTag
 					});
 				}
-				DeviceSetupHelper.LoadAssembly(item2);
+				DeviceSetupHelper.LoadAssembly(assembly);
 			}
-			foreach (Assembly item3 in referencedAssemblies)
+			foreach (Assembly referencedAssembly in referencedAssemblies)
 			{
-				DeviceSetupHelper.LoadAssembly(item3);
+				DeviceSetupHelper.LoadAssembly(referencedAssembly);
 			}
 			// True when at least one assembly matched the requested tag. Referenced assemblies do
 			// not count.

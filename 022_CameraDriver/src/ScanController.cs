@@ -28,7 +28,7 @@ namespace CameraDriver
             protected set
             {
                 base.ScanningState = value;
-                ((System.Threading.EventWaitHandle)this.scanStateChanged).Set();
+                this.scanStateChanged.Set();
             }
         }
 

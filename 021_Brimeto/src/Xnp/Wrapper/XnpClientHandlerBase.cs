@@ -1089,8 +1089,7 @@ namespace Brimeto.Xnp.Wrapper
 		{
 			// Stored before Connect, and it remains the stored access level afterwards.
 			AccessLevel = accessLevel;
-			IRequestInfo requestInfo = Connect(linkInfo, accessLevelCallback, pinPukCallback);
-			return requestInfo;
+			return Connect(linkInfo, accessLevelCallback, pinPukCallback);
 		}
 
 		private void DisconnectSupervisor(uint deviceAddress)

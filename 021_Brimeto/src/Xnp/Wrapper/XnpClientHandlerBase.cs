@@ -996,19 +996,19 @@ namespace Brimeto.Xnp.Wrapper
 			{
 				pingTime = PingTime;
 			}
-			int num = connectionInfo.CreateLink(_xnpEventCallback, _xnpConnectCallback, ref _newLinkHandle, pingTime);
-			if (num != 0)
+			int result = connectionInfo.CreateLink(_xnpEventCallback, _xnpConnectCallback, ref _newLinkHandle, pingTime);
+			if (result != 0)
 			{
-				throw new Exception($"XnpClientApi.XnpCreateLink call failed: {XnpClientApi.ParseXnpClientResult(num)}");
+				throw new Exception($"XnpClientApi.XnpCreateLink call failed: {XnpClientApi.ParseXnpClientResult(result)}");
 			}
 			// Assigned before activation so the client trace can be initialised on the new handle.
 			LinkHandle = _newLinkHandle;
 			_traceHandler.InitClientTrafficTrace();
 			_traceHandler.InitClientTrace(LinkHandle);
-			num = XnpClientApi.CallXnpActivateLink(_newLinkHandle, connectionInfo.ConnectionTimeoutMs, ref clientAddress);
-			if (num != 0)
+			result = XnpClientApi.CallXnpActivateLink(_newLinkHandle, connectionInfo.ConnectionTimeoutMs, ref clientAddress);
+			if (result != 0)
 			{
-				throw new Exception($"XnpClientApi.XnpActivateLink call failed: {XnpClientApi.ParseXnpClientResult(num)}");
+				throw new Exception($"XnpClientApi.XnpActivateLink call failed: {XnpClientApi.ParseXnpClientResult(result)}");
 			}
 			// Activation that hands back client address 0 is treated as a failure.
 			if (clientAddress == 0)
@@ -1065,10 +1065,10 @@ namespace Brimeto.Xnp.Wrapper
 			{
 				_traceHandler.DisableClientTrace();
 				_traceHandler.DisableClientTrafficTrace();
-				int num = XnpClientApi.CallXnpDisconnectLink(LinkHandle);
-				if (num != 0)
+				int result = XnpClientApi.CallXnpDisconnectLink(LinkHandle);
+				if (result != 0)
 				{
-					Console.WriteLine("XnpClientApi.XnpDisconnectLink failed! res = " + num.ToString(CultureInfo.InvariantCulture));
+					Console.WriteLine("XnpClientApi.XnpDisconnectLink failed! res = " + result.ToString(CultureInfo.InvariantCulture));
 				}
 				LinkHandle = IntPtr.Zero;
 				_address = 0;
@@ -1078,10 +1078,10 @@ namespace Brimeto.Xnp.Wrapper
 
 		public virtual void SetupXnpConnection(uint deviceAddress)
 		{
-			int num = XnpClientApi.CallXnpSetupConnection(LinkHandle, deviceAddress, null);
-			if (num != 0)
+			int result = XnpClientApi.CallXnpSetupConnection(LinkHandle, deviceAddress, null);
+			if (result != 0)
 			{
-				throw new Exception($"XnpClientApi.CallXnpSetupConnection call failed: {XnpClientApi.ParseXnpClientResult(num)}");
+				throw new Exception($"XnpClientApi.CallXnpSetupConnection call failed: {XnpClientApi.ParseXnpClientResult(result)}");
 			}
 		}
 
@@ -1094,10 +1094,10 @@ namespace Brimeto.Xnp.Wrapper
 
 		private void DisconnectSupervisor(uint deviceAddress)
 		{
-			int num = XnpClientApi.CallXnpDeleteConnection(LinkHandle, deviceAddress);
-			if (num != 0)
+			int result = XnpClientApi.CallXnpDeleteConnection(LinkHandle, deviceAddress);
+			if (result != 0)
 			{
-				throw new Exception($"XnpClientApi.XnpDeleteConnection call failed: {XnpClientApi.ParseXnpClientResult(num)}");
+				throw new Exception($"XnpClientApi.XnpDeleteConnection call failed: {XnpClientApi.ParseXnpClientResult(result)}");
 			}
 		}
 

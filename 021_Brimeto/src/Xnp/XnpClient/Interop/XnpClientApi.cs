@@ -408,25 +408,25 @@ namespace Brimeto.Xnp.XnpClient.Interop
             // A null callback is passed to the library as a null pointer instead of being
             // marshalled.
             IntPtr zero = IntPtr.Zero;
-            IntPtr functionPointerForDelegate = zero;
+            IntPtr eventPointer = zero;
             XnpClientApi.XnpEventCallback xnpEventCallback = eventCallback;
             if (xnpEventCallback != null)
             {
                 // The function pointer does not keep the delegate alive; the caller must hold a
                 // reference to the delegate for as long as the link can call it, or a callback may
                 // run on a collected delegate.
-                functionPointerForDelegate = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpEventCallback>(eventCallback);
+                eventPointer = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpEventCallback>(eventCallback);
             }
-            IntPtr intPtr = zero;
+            IntPtr connectPointer = zero;
             if (connectCallback != null)
             {
                 // The same lifetime rule applies to the connect callback: keep the delegate
                 // referenced while the link is open.
-                intPtr = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpConnectCallback>(connectCallback);
+                connectPointer = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpConnectCallback>(connectCallback);
             }
             // Goes through the Ex entry point with DefaultTcpClientPing, 9000, so this overload
             // always turns the keep-alive ping on.
-            return XnpClientApi.XnpConnectLinkEx(ipAddress, ipPort, timeout, functionPointerForDelegate, intPtr, ref linkHandle, ref clientAddress, (uint)DefaultTcpClientPing);
+            return XnpClientApi.XnpConnectLinkEx(ipAddress, ipPort, timeout, eventPointer, connectPointer, ref linkHandle, ref clientAddress, (uint)DefaultTcpClientPing);
         }
  
         /// <summary>
@@ -453,23 +453,23 @@ namespace Brimeto.Xnp.XnpClient.Interop
             uint tcpPingTimeout)
         {
             IntPtr zero = IntPtr.Zero;
-            IntPtr functionPointerForDelegate = zero;
+            IntPtr eventPointer = zero;
             XnpClientApi.XnpEventCallback xnpEventCallback = eventCallback;
             if (xnpEventCallback != null)
             {
                 // The caller must keep this delegate referenced while the link exists, because
                 // only the raw pointer is handed over.
-                functionPointerForDelegate = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpEventCallback>(eventCallback);
+                eventPointer = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpEventCallback>(eventCallback);
             }
-            IntPtr intPtr = zero;
+            IntPtr connectPointer = zero;
             if (connectCallback != null)
             {
                 // The caller must also keep the connect delegate referenced for the life of the
                 // link.
-                intPtr = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpConnectCallback>(connectCallback);
+                connectPointer = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpConnectCallback>(connectCallback);
             }
             // The caller's ping timeout goes through as given, with no range check here.
-            return XnpClientApi.XnpConnectLinkEx(ipAddress, ipPort, timeout, functionPointerForDelegate, intPtr, ref linkHandle, ref clientAddress, tcpPingTimeout);
+            return XnpClientApi.XnpConnectLinkEx(ipAddress, ipPort, timeout, eventPointer, connectPointer, ref linkHandle, ref clientAddress, tcpPingTimeout);
         }
  
         /// <summary>
@@ -500,24 +500,24 @@ namespace Brimeto.Xnp.XnpClient.Interop
             XnpClientCirronetCarrierDetectMethod carrierDetectMethod)
         {
             IntPtr zero = IntPtr.Zero;
-            IntPtr functionPointerForDelegate = zero;
+            IntPtr eventPointer = zero;
             XnpClientApi.XnpEventCallback xnpEventCallback = eventCallback;
             if (xnpEventCallback != null)
             {
                 // The event delegate must stay referenced by the caller while the radio link is
                 // open.
-                functionPointerForDelegate = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpEventCallback>(eventCallback);
+                eventPointer = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpEventCallback>(eventCallback);
             }
-            IntPtr intPtr = zero;
+            IntPtr connectPointer = zero;
             if (connectCallback != null)
             {
                 // The connect delegate must stay referenced by the caller while the radio link is
                 // open.
-                intPtr = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpConnectCallback>(connectCallback);
+                connectPointer = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpConnectCallback>(connectCallback);
             }
             // Adds the "\\.\" device prefix itself, so callers pass a bare port name. For example
             // "COM3" is sent as "\\.\COM3".
-            return XnpClientApi.XnpConnectLinkCirronet(string.Format("\\\\.\\{0}", comPortName), networkNumber, lockoutKey, timeout, functionPointerForDelegate, intPtr, ref linkHandle, ref clientAddress, pingTimeout, carrierDetectMethod);
+            return XnpClientApi.XnpConnectLinkCirronet(string.Format("\\\\.\\{0}", comPortName), networkNumber, lockoutKey, timeout, eventPointer, connectPointer, ref linkHandle, ref clientAddress, pingTimeout, carrierDetectMethod);
         }
 
         /// <summary>
@@ -539,17 +539,17 @@ namespace Brimeto.Xnp.XnpClient.Interop
                 throw new ArgumentOutOfRangeException("deviceAddress", "deviceAddress value of 0 is not valid");
             }
 
-            IntPtr functionPointerForDelegate = IntPtr.Zero;
+            IntPtr eventPointer = IntPtr.Zero;
             if (eventCallback != null)
             {
                 // The delegate must outlive the device connection, since the library keeps only
                 // this pointer.
-                functionPointerForDelegate = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpEventCallback>(eventCallback);
+                eventPointer = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpEventCallback>(eventCallback);
             }
 
             // Passing a null callback sends a null pointer, so no events are delivered for this
             // device from this registration.
-            return XnpClientApi.XnpSetupConnection(linkHandle, deviceAddress, functionPointerForDelegate);
+            return XnpClientApi.XnpSetupConnection(linkHandle, deviceAddress, eventPointer);
         }
 
         /// <summary>
@@ -565,23 +565,23 @@ namespace Brimeto.Xnp.XnpClient.Interop
             XnpClientApi. XnpRawSendCallback rawSendCallback)
         {
             IntPtr zero = IntPtr.Zero;
-            IntPtr functionPointerForDelegate = zero;
+            IntPtr receivePointer = zero;
             XnpClientApi.XnpRawReceiveCallback xnpRawReceiveCallback = rawReceiveCallback;
             if (xnpRawReceiveCallback != null)
             {
                 // The raw receive delegate must stay referenced by the caller while the link can
                 // invoke it.
-                functionPointerForDelegate = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpRawReceiveCallback>(rawReceiveCallback);
+                receivePointer = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpRawReceiveCallback>(rawReceiveCallback);
             }
-            IntPtr intPtr = zero;
+            IntPtr sendPointer = zero;
             if (rawSendCallback != null)
             {
                 // The raw send delegate must stay referenced by the caller while the link can
                 // invoke it.
-                intPtr = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpRawSendCallback>(rawSendCallback);
+                sendPointer = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpRawSendCallback>(rawSendCallback);
             }
             // A null delegate is passed as a null pointer for that direction.
-            return XnpClientApi.SetRawCallbacks(linkHandle, functionPointerForDelegate, intPtr);
+            return XnpClientApi.SetRawCallbacks(linkHandle, receivePointer, sendPointer);
         }
  
         /// <summary>
@@ -605,23 +605,23 @@ namespace Brimeto.Xnp.XnpClient.Interop
             uint tcpPingTimeout)
         {
             IntPtr zero = IntPtr.Zero;
-            IntPtr functionPointerForDelegate = zero;
+            IntPtr eventPointer = zero;
             XnpClientApi.XnpEventCallback xnpEventCallback = eventCallback;
             if (xnpEventCallback != null)
             {
                 // The event delegate must stay referenced by the caller for the life of the link.
-                functionPointerForDelegate = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpEventCallback>(eventCallback);
+                eventPointer = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpEventCallback>(eventCallback);
             }
-            IntPtr intPtr = zero;
+            IntPtr connectPointer = zero;
             if (connectCallback != null)
             {
                 // The connect delegate must stay referenced by the caller for the life of the
                 // link.
-                intPtr = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpConnectCallback>(connectCallback);
+                connectPointer = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpConnectCallback>(connectCallback);
             }
             // Only creates the link; per the summary, XnpSetupConnection must still be called
             // before talking to a device.
-            return XnpClientApi.XnpCreateLinkTcp(ipAddress, ipPort, functionPointerForDelegate, intPtr, ref linkHandle, tcpPingTimeout);
+            return XnpClientApi.XnpCreateLinkTcp(ipAddress, ipPort, eventPointer, connectPointer, ref linkHandle, tcpPingTimeout);
         }
 
         /// <summary>
@@ -637,23 +637,23 @@ namespace Brimeto.Xnp.XnpClient.Interop
             XnpClientApi.XnpClientTraceEventCallback traceEventCallback)
         {
             IntPtr zero = IntPtr.Zero;
-            IntPtr functionPointerForDelegate = zero;
+            IntPtr traceActivePointer = zero;
             XnpClientApi.XnpClientIsTraceActiveCallback traceActiveCallback = isTraceActiveCallback;
             if (traceActiveCallback != null)
             {
                 // The trace-active delegate must stay referenced by the caller while tracing can
                 // be queried.
-                functionPointerForDelegate = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpClientIsTraceActiveCallback>(isTraceActiveCallback);
+                traceActivePointer = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpClientIsTraceActiveCallback>(isTraceActiveCallback);
             }
-            IntPtr intPtr = zero;
+            IntPtr traceEventPointer = zero;
             if (traceEventCallback != null)
             {
                 // The trace event delegate must stay referenced by the caller while trace events
                 // can arrive.
-                intPtr = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpClientTraceEventCallback>(traceEventCallback);
+                traceEventPointer = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpClientTraceEventCallback>(traceEventCallback);
             }
             // A null delegate is passed as a null pointer for that trace callback.
-            return XnpClientApi.SetClientTraceCallbacks(linkHandle, functionPointerForDelegate, intPtr);
+            return XnpClientApi.SetClientTraceCallbacks(linkHandle, traceActivePointer, traceEventPointer);
         }
  
         /// <summary>

@@ -409,8 +409,7 @@ namespace Brimeto.Xnp.XnpClient.Interop
             // marshalled.
             IntPtr zero = IntPtr.Zero;
             IntPtr eventPointer = zero;
-            XnpClientApi.XnpEventCallback xnpEventCallback = eventCallback;
-            if (xnpEventCallback != null)
+            if (eventCallback != null)
             {
                 // The function pointer does not keep the delegate alive; the caller must hold a
                 // reference to the delegate for as long as the link can call it, or a callback may
@@ -454,8 +453,7 @@ namespace Brimeto.Xnp.XnpClient.Interop
         {
             IntPtr zero = IntPtr.Zero;
             IntPtr eventPointer = zero;
-            XnpClientApi.XnpEventCallback xnpEventCallback = eventCallback;
-            if (xnpEventCallback != null)
+            if (eventCallback != null)
             {
                 // The caller must keep this delegate referenced while the link exists, because
                 // only the raw pointer is handed over.
@@ -501,8 +499,7 @@ namespace Brimeto.Xnp.XnpClient.Interop
         {
             IntPtr zero = IntPtr.Zero;
             IntPtr eventPointer = zero;
-            XnpClientApi.XnpEventCallback xnpEventCallback = eventCallback;
-            if (xnpEventCallback != null)
+            if (eventCallback != null)
             {
                 // The event delegate must stay referenced by the caller while the radio link is
                 // open.
@@ -566,8 +563,7 @@ namespace Brimeto.Xnp.XnpClient.Interop
         {
             IntPtr zero = IntPtr.Zero;
             IntPtr receivePointer = zero;
-            XnpClientApi.XnpRawReceiveCallback xnpRawReceiveCallback = rawReceiveCallback;
-            if (xnpRawReceiveCallback != null)
+            if (rawReceiveCallback != null)
             {
                 // The raw receive delegate must stay referenced by the caller while the link can
                 // invoke it.
@@ -606,8 +602,7 @@ namespace Brimeto.Xnp.XnpClient.Interop
         {
             IntPtr zero = IntPtr.Zero;
             IntPtr eventPointer = zero;
-            XnpClientApi.XnpEventCallback xnpEventCallback = eventCallback;
-            if (xnpEventCallback != null)
+            if (eventCallback != null)
             {
                 // The event delegate must stay referenced by the caller for the life of the link.
                 eventPointer = Marshal.GetFunctionPointerForDelegate<XnpClientApi.XnpEventCallback>(eventCallback);
@@ -638,8 +633,7 @@ namespace Brimeto.Xnp.XnpClient.Interop
         {
             IntPtr zero = IntPtr.Zero;
             IntPtr traceActivePointer = zero;
-            XnpClientApi.XnpClientIsTraceActiveCallback traceActiveCallback = isTraceActiveCallback;
-            if (traceActiveCallback != null)
+            if (isTraceActiveCallback != null)
             {
                 // The trace-active delegate must stay referenced by the caller while tracing can
                 // be queried.

@@ -767,21 +767,21 @@ namespace Brimeto.Ssi.Driver.XNPCommon
       TU16[] source = response.RootCauses;
       for (int index = 0; index < source.Length; ++index)
       {
-        TU16 tu16 = source[index];
+        TU16 rootCause = source[index];
         if (rootCauses != null)
         {
           // Duplicates are skipped, so each cause or capability id appears once across all three
           // status lookups.
-          if (!rootCauses.Contains((int)(ushort)tu16))
-            rootCauses.Add((int)(ushort)tu16);
+          if (!rootCauses.Contains((int)(ushort)rootCause))
+            rootCauses.Add((int)(ushort)rootCause);
         }
       }
       source = response.MainCapabilities;
       for (int index = 0; index < source.Length; ++index)
       {
-        TU16 tu16 = source[index];
-        if (mainCapabilities != null && !mainCapabilities.Contains((int)(ushort)tu16))
-          mainCapabilities.Add((int)(ushort)tu16);
+        TU16 capability = source[index];
+        if (mainCapabilities != null && !mainCapabilities.Contains((int)(ushort)capability))
+          mainCapabilities.Add((int)(ushort)capability);
       }
     }
 

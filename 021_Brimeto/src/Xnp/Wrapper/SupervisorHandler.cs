@@ -160,16 +160,16 @@ namespace Brimeto.Xnp.Wrapper
             System.Diagnostics.Stopwatch sw1 = null, sw2;
 
             // calc remaining time
-            var leven = millisecondsTimeout - (int)w.ElapsedMilliseconds;
+            var remainingMs = millisecondsTimeout - (int)w.ElapsedMilliseconds;
             // With a positive timeout and nothing left, report Busy before sending anything; e.g.
-            // timeout 150000 and 150000 ms elapsed gives leven 0 and returns here.
-            if (leven <= 0 && millisecondsTimeout > 0)
+            // timeout 150000 and 150000 ms elapsed gives remainingMs 0 and returns here.
+            if (remainingMs <= 0 && millisecondsTimeout > 0)
             {
                 return new RequestInfo(Core.XnpProtocol.RequestStatus.Busy, new Core.XnpProtocol.GenericError(Core.XnpProtocol.XnpErrorId.Busy, $"Failed to set state (wanted state = {wantedState}), command timed out after {millisecondsTimeout} ms"));
             }
 
             // get current state from supervisor
-            var res = GetState(out Core.Supervisor.StateId currentState, leven);
+            var res = GetState(out Core.Supervisor.StateId currentState, remainingMs);
             if (!res.IsOk)
             {
                 return res;
@@ -263,14 +263,14 @@ namespace Brimeto.Xnp.Wrapper
             }
 
             // calc remaining time
-            leven = millisecondsTimeout - (int)w.ElapsedMilliseconds;
-            if (leven <= 0 && millisecondsTimeout > 0)
+            remainingMs = millisecondsTimeout - (int)w.ElapsedMilliseconds;
+            if (remainingMs <= 0 && millisecondsTimeout > 0)
             {
                 return new RequestInfo(Core.XnpProtocol.RequestStatus.Busy, new Core.XnpProtocol.GenericError(Core.XnpProtocol.XnpErrorId.Busy, $"Failed to set state (wanted state = {wantedState}, current state = {currentState}), command timed out after {millisecondsTimeout} ms"));
             }
 
             // get current state from supervisor
-            res = this.GetState(out currentState, leven);
+            res = this.GetState(out currentState, remainingMs);
             if (res.IsOk && (currentState == Core.Supervisor.StateId.Run))
             {
                 // In the Run state an operational summary check is made; its output text is not

@@ -233,8 +233,8 @@ namespace CameraDriver
             if (this.LatestScanEstimate != null && this.ScanningState != Brimeto.Ssi.Interfaces.Scanner.ScanState.Invalid)
                 return this.LatestScanEstimate;
             // True only for hemisphere frames.
-            bool flag = frame.FrameType == Brimeto.Ssi.Interfaces.Utilities.Types.FrameType.Hemisphere;
-            return this.sensor.Instrument.GetScanEstimate(frame, resolution, flag);
+            bool complementary = frame.FrameType == Brimeto.Ssi.Interfaces.Utilities.Types.FrameType.Hemisphere;
+            return this.sensor.Instrument.GetScanEstimate(frame, resolution, complementary);
         }
     }
 }

@@ -145,8 +145,8 @@ namespace Brimeto.Types
 
                 for(int i=0; i <len; ++i)
                 {
-                    string input2 = packed.Substring(i * 2, 2);
-                    bytes[i] = Convert.ToByte(input2, 16);
+                    string hexPair = packed.Substring(i * 2, 2);
+                    bytes[i] = Convert.ToByte(hexPair, 16);
                 }
                 return bytes;
             }

@@ -9,7 +9,7 @@ namespace CameraDriver
         /// Sets brightness, sharpness and white balance of a camera. A capture sets its own values
         /// this way and then puts back the ones the video had.
         /// </summary>
-        private void f(CameraId cameraId, TS16 brightness, TU16 sharpness, WhiteBalanceType2 whiteBalance)
+        private void ChangeVideoSettings(CameraId cameraId, TS16 brightness, TU16 sharpness, WhiteBalanceType2 whiteBalance)
         {
             ChangeVideoBrightness(cameraId, brightness);
             ChangeVideoSharpness(cameraId, sharpness);

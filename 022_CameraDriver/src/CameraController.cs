@@ -354,7 +354,7 @@ namespace CameraDriver
             TU16 sharpness = CameraSettingsMap[_cameraId].Sharpness;
             WhiteBalanceType2 whiteBalance = CameraSettingsMap[_cameraId].WhiteBalance;
 
-            f(param.m, param.n, param.o, param.p);
+            ChangeVideoSettings(param.m, param.n, param.o, param.p);
 
             bool isVideoRunning = false;
 
@@ -420,7 +420,7 @@ namespace CameraDriver
             }
 
             // Runs whether or not the capture succeeded.
-            f(param.m, brightness, sharpness, whiteBalance);
+            ChangeVideoSettings(param.m, brightness, sharpness, whiteBalance);
 
             // resume the video if it was running before the image capture
             if (isVideoRunning)

@@ -389,7 +389,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
       this.name = sallnicusInstrument.Name();
       // The client name is the driver name followed by " SSI driver". The session timeout is 300
       // s.
-      this._xnpClient = new XnpClientHandlerUser(string.Format("{0} SSI driver", (object)this.name), Connection.DefaultSessionTimeoutSeconds);
+      this._xnpClient = new XnpClientHandlerUser(string.Format("{0} SSI driver", this.name), Connection.DefaultSessionTimeoutSeconds);
       this.sallInstrument = sallnicusInstrument;
       this._xnpClient.ConnectionEvent += new XnpConnectionEventHandler(this.XnpClientConnectionEvent);
       this._xnpClient.SetTrafficCallback(new XnpTrafficCallback(this.XnpClientTrafficEvent));
@@ -408,7 +408,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
     public string GetLinkProtocol()
     {
       ProtocolVersion links = this._xnpClient.GetLinkProtocol();
-      return string.Format("{0}{1}", (object)links.VersionTypeTag, (object)links.VersionNumberId);
+      return string.Format("{0}{1}", links.VersionTypeTag, links.VersionNumberId);
     }
 
     /// <summary>
@@ -704,7 +704,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
       this.SensorDataFirmware = (string)instrumentInfoResponse.FirmwareVersion;
       // The serial number is the model number followed by the serial number padded to five digits.
       // For example, model 12 and serial 345 give "1200345".
-      this.SensorDataSerial = string.Format("{0}{1:00000}", (object)instrumentInfoResponse.ModelNumber.Value, (object)instrumentInfoResponse.SerialNumber.Value);
+      this.SensorDataSerial = string.Format("{0}{1:00000}", instrumentInfoResponse.ModelNumber.Value, instrumentInfoResponse.SerialNumber.Value);
       this.SensorDataModel = (string)instrumentInfoResponse.ModelName;
       this.SensorDataName = (string)instrumentInfoResponse.InstrumentName;
     }
@@ -867,7 +867,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
         // Battery handlers run on the thread pool, not on the XNP callback thread. The event field
         // is read again inside the task, so a handler removed in between is not called.
         if (this.batteryUpdated != null)
-          this.batteryUpdated.Invoke((object)this, new BatteryStatusUpdateEventArgs(data.Status));
+          this.batteryUpdated.Invoke(this, new BatteryStatusUpdateEventArgs(data.Status));
       }));
     }
 
@@ -941,7 +941,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
       // useSecondaryClient is accepted but not used.
       IRequestInfo requestInfo = this._xnpClient.AddDevice(deviceId, deviceSerial, out deviceHandler);
       if (!requestInfo.IsOk)
-        throw this.sallInstrument.MapToException(requestInfo.Status, requestInfo.ErrorInfo, string.Format("Failed to register instrument manager client {0} of type {1};", (object)deviceSerial, (object)deviceId), this.RootCauses);
+        throw this.sallInstrument.MapToException(requestInfo.Status, requestInfo.ErrorInfo, string.Format("Failed to register instrument manager client {0} of type {1};", deviceSerial, deviceId), this.RootCauses);
     }
 
 
@@ -954,7 +954,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
     {
       IRequestInfo requestInfo = this._xnpClient.RemoveDevice(deviceType, serialNumber);
       if (!requestInfo.IsOk)
-        throw this.sallInstrument.MapToException(requestInfo.Status, requestInfo.ErrorInfo, string.Format("Failed to unregister client {0};", (object)serialNumber), this.RootCauses);
+        throw this.sallInstrument.MapToException(requestInfo.Status, requestInfo.ErrorInfo, string.Format("Failed to unregister client {0};", serialNumber), this.RootCauses);
     }
 
     /// <summary>
@@ -967,7 +967,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
         throw new ArgumentNullException(nameof(deviceHandler), "Device handler must not be null.");
       IRequestInfo requestInfo = this._xnpClient.SupervisorHandler.UnregisterClientFromDevice(deviceHandler);
       if (!requestInfo.IsOk)
-        throw this.sallInstrument.MapToException(requestInfo.Status, requestInfo.ErrorInfo, string.Format("Failed to unregister client {0};", (object)deviceHandler.Name), this.RootCauses);
+        throw this.sallInstrument.MapToException(requestInfo.Status, requestInfo.ErrorInfo, string.Format("Failed to unregister client {0};", deviceHandler.Name), this.RootCauses);
     }
 
     #endregion
@@ -1051,7 +1051,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
       {
         // The simulator has no power events, so the battery is polled every 10000 ms (10 s),
         // starting at once.
-        this._simulatorTimer = new Timer(new TimerCallback(this.SimulatorPowerChanged), (object)null, 0, 10000);
+        this._simulatorTimer = new Timer(new TimerCallback(this.SimulatorPowerChanged), null, 0, 10000);
       }
       else
       {
@@ -1071,7 +1071,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
       BatteryStatus_Response response;
       this.SendRequest<BatteryStatus_Response>((IRequestData)request, (IXnpDeviceHandler)this._xnpClient.SupervisorHandler, out response);
       if (this.batteryUpdated != null)
-        this.batteryUpdated((object)this, new BatteryStatusUpdateEventArgs(response.Status));
+        this.batteryUpdated(this, new BatteryStatusUpdateEventArgs(response.Status));
     }
 
     /// <summary>
@@ -1124,7 +1124,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
       {
         if (this.batteryUpdated == null)
           return;
-        this.batteryUpdated((object)this, new BatteryStatusUpdateEventArgs(response.Status));
+        this.batteryUpdated(this, new BatteryStatusUpdateEventArgs(response.Status));
       }
     }
 
@@ -1383,7 +1383,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
           if (hadLinkDown)
             throw new NotConnectedException("Linkdown occured within command.");
           if (this.IsConnected)
-            throw new OperationTimeoutException(string.Format("Timeout while waiting for {0}.", (object)typeof (TEventData)));
+            throw new OperationTimeoutException(string.Format("Timeout while waiting for {0}.", typeof (TEventData)));
           throw new NotConnectedException();
         }
       }

@@ -739,7 +739,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
       List<int> brokenMainCapabilities = new List<int>();
       // Root causes are looked up only for main capability 7016, and one lookup is made per status
       // that is NotOk.
-      foreach (CapabilityV2 cap in response2.Caps.Where(capability => capability.Id == (TU16)(ushort)7016))
+      foreach (CapabilityV2 cap in response2.Caps.Where(capability => capability.Id == (TU16)(ushort)CapabilityId.MainOperationalSummary))
       {
         if (cap.FactoryCalibrated == CapabilityStatus.NotOk)
           this.AddRootCauses(CapabilityStatusType.FactoryCalibration, ref rootCauses, ref brokenMainCapabilities);
@@ -751,7 +751,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
       // From the detected capability lists, this keeps the ones whose id the sensor listed as a
       // broken main capability. Capability 7017 is then left out of BrokenCapabilities.
       CapabilityV2[] invalidCapabilities = response1.DetectedCapabilities.SelectMany<CapabilityListV2, CapabilityV2>((Func<CapabilityListV2, IEnumerable<CapabilityV2>>)(detectedCapabilityList => detectedCapabilityList.Capabilities.Where(capability => brokenMainCapabilities.Contains((int)(ushort)capability.Id)))).ToArray();
-      this.BrokenCapabilities = invalidCapabilities.Where(cap => cap.Id != (TU16)(ushort)7017).ToArray();
+      this.BrokenCapabilities = invalidCapabilities.Where(cap => cap.Id != (TU16)(ushort)CapabilityId.MainWiFi).ToArray();
       // The causes are numeric codes, turned to strings with the invariant culture so the text
       // does not depend on the device locale.
       this.RootCauses = rootCauses.Select<int, string>((Func<int, string>)(cause => cause.ToString((IFormatProvider)CultureInfo.InvariantCulture))).ToList<string>();

@@ -1136,7 +1136,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
     {
       // This needs ValidCapabilities, which is only filled by LoadCapabilitiesEx. A call made
       // before capabilities are loaded dereferences null.
-      return ((IEnumerable<CapabilityV2>)this.ValidCapabilities).Any<CapabilityV2>((Func<CapabilityV2, bool>)(c => c.Id == (TU16)(ushort)5031));
+      return ((IEnumerable<CapabilityV2>)this.ValidCapabilities).Any<CapabilityV2>((Func<CapabilityV2, bool>)(c => c.Id == (TU16)(ushort)CapabilityId.FuncSimulated));
     }
 
     internal bool Supports(Brimeto.Core.CoreCommon.CapabilityId capability)

@@ -754,7 +754,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
       this.BrokenCapabilities = invalidCapabilities.Where(cap => cap.Id != (TU16)(ushort)CapabilityId.MainWiFi).ToArray();
       // The causes are numeric codes, turned to strings with the invariant culture so the text
       // does not depend on the device locale.
-      this.RootCauses = rootCauses.Select<int, string>((Func<int, string>)(cause => cause.ToString((IFormatProvider)CultureInfo.InvariantCulture))).ToList<string>();
+      this.RootCauses = rootCauses.Select<int, string>(cause => cause.ToString(CultureInfo.InvariantCulture)).ToList<string>();
     }
 
     private void AddRootCauses(CapabilityStatusType statusType, ref List<int> rootCauses,  ref List<int> mainCapabilities)
@@ -1136,7 +1136,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
     {
       // This needs ValidCapabilities, which is only filled by LoadCapabilitiesEx. A call made
       // before capabilities are loaded dereferences null.
-      return ((IEnumerable<CapabilityV2>)this.ValidCapabilities).Any<CapabilityV2>((Func<CapabilityV2, bool>)(c => c.Id == (TU16)(ushort)CapabilityId.FuncSimulated));
+      return this.ValidCapabilities.Any<CapabilityV2>(c => c.Id == (TU16)(ushort)CapabilityId.FuncSimulated);
     }
 
     internal bool Supports(Brimeto.Core.CoreCommon.CapabilityId capability)
@@ -1144,14 +1144,14 @@ namespace Brimeto.Ssi.Driver.XNPCommon
       // A simulator reports every capability as supported, whatever its validity flags say.
       if (this.IsSimulator())
         return true;
-      return ((IEnumerable<CapabilityV2>)this.ValidCapabilities).Any<CapabilityV2>((Func<CapabilityV2, bool>)(c =>
+      return this.ValidCapabilities.Any<CapabilityV2>(c =>
       {
         // A capability matches only when its id equals the enum value and its Valid status is Ok.
         // An entry that is present but NotOk counts as unsupported.
         if ((ushort)c.Id == (ushort)capability)
           return c.Valid == CapabilityStatus.Ok;
         return false;
-      }));
+      });
     }
 
     #endregion
@@ -1168,7 +1168,7 @@ namespace Brimeto.Ssi.Driver.XNPCommon
       GetActiveRadio_Response response;
       this.SendRequest<GetActiveRadio_Response>((IRequestData)request, (IXnpDeviceHandler)this._xnpClient.SupervisorHandler, out response);
       // Any WiFi entry wins. Every other answer, including an empty list, is reported as Cirronet.
-      if (((IEnumerable<LinkTypeWrap>)response.Radios).Any<LinkTypeWrap>((Func<LinkTypeWrap, bool>)(t => t.Type == LinkTypes.WiFi)))
+      if (response.Radios.Any<LinkTypeWrap>(t => t.Type == LinkTypes.WiFi))
         return LinkTypes.WiFi;
       return LinkTypes.Cirronet;
     }

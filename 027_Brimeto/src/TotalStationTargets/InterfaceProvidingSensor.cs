@@ -187,7 +187,7 @@ namespace TotalStationTargets
       // base name does not match here and falls through to the base class.
       if (typeof(T) == typeof(ISsiTargetAimingBeta))
       {
-        TargetAiming2 res = new TargetAiming2(this, _sensorProxy.getInterface(SsiInterfaceTypeProxy.SsiTargetAimingInterfaceBeta));
+        TargetAimingAdapter res = new TargetAimingAdapter(this, _sensorProxy.getInterface(SsiInterfaceTypeProxy.SsiTargetAimingInterfaceBeta));
         _interfaceDictionary.Add(typeof(ISsiTargetAimingBeta), res);
         return (T)(object)res;
       }

@@ -13,13 +13,13 @@ namespace TotalStationTargets
     /// Target aiming settings for lost-target follow time and knob speed. Calls check the
     /// connection and never touch the driver when it is down.
     /// </summary>
-    internal class TargetAiming2 : SsiTargetAimingBase
+    internal class TargetAimingAdapter : SsiTargetAimingBase
     {
         private readonly InterfaceProvidingSensor proxySensor;
         private readonly ISsiTargetAimingProxy targetAiming;
         private readonly object instance = new object();
 
-        public TargetAiming2(InterfaceProvidingSensor proxySensor, ISsiInterfaceProxy interfaceProxy)
+        public TargetAimingAdapter(InterfaceProvidingSensor proxySensor, ISsiInterfaceProxy interfaceProxy)
         {
             this.proxySensor = proxySensor;
             // Construction itself needs a live connection, so an instance is never built against a

@@ -306,7 +306,7 @@ namespace CaptureParameters
                 case CaptureParameterTypeProxy.CPT_FrameRateMaximum:
                     return new VideoCaptureParameterAdapter2(captureParameterProxy);
                 case CaptureParameterTypeProxy.CPT_ImageResolution:
-                    return new CaptureParameter2(captureParameterProxy);
+                    return new ImageResolutionCaptureParameter(captureParameterProxy);
                 case CaptureParameterTypeProxy.CPT_ImageFormat:
                     return new ImageFormatCaptureParameter(captureParameterProxy);
                 default:

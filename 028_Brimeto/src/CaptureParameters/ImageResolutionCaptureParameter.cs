@@ -11,13 +11,13 @@ namespace CaptureParameters
     /// Adapts a native capture-parameter proxy to the app-facing image resolution interface,
     /// translating values in both directions.
     /// </summary>
-    internal class CaptureParameter2 : ICaptureParameterImageResolution, IProxyObjectHolder<ICaptureParameterProxy>
+    internal class ImageResolutionCaptureParameter : ICaptureParameterImageResolution, IProxyObjectHolder<ICaptureParameterProxy>
     {
         /// <summary>
         ///     Constructor
         /// </summary>
         /// <param name="proxy">Proxy object to represent.</param>
-        public CaptureParameter2(ICaptureParameterProxy proxy)
+        public ImageResolutionCaptureParameter(ICaptureParameterProxy proxy)
         {
             ProxyObject = proxy;
         }

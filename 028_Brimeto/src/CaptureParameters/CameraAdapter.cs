@@ -304,7 +304,7 @@ namespace CaptureParameters
                 case CaptureParameterTypeProxy.CPT_VideoResolution:
                     return new VideoCaptureParameterAdapter(captureParameterProxy);
                 case CaptureParameterTypeProxy.CPT_FrameRateMaximum:
-                    return new VideoCaptureParameterAdapter2(captureParameterProxy);
+                    return new FrameRateMaximumCaptureParameter(captureParameterProxy);
                 case CaptureParameterTypeProxy.CPT_ImageResolution:
                     return new ImageResolutionCaptureParameter(captureParameterProxy);
                 case CaptureParameterTypeProxy.CPT_ImageFormat:

@@ -12,7 +12,7 @@ namespace CaptureParameters
     /// <summary>
     /// Wraps a native capture-parameter proxy as the maximum video frame-rate parameter.
     /// </summary>
-    class VideoCaptureParameterAdapter2 : ICaptureParameterFrameRateMaximum, IProxyObjectHolder<ICaptureParameterProxy>
+    class FrameRateMaximumCaptureParameter : ICaptureParameterFrameRateMaximum, IProxyObjectHolder<ICaptureParameterProxy>
     {
         #region Private classes
 
@@ -38,7 +38,7 @@ namespace CaptureParameters
         #endregion
 
         #region Constructor
-        public VideoCaptureParameterAdapter2(ICaptureParameterProxy proxy)
+        public FrameRateMaximumCaptureParameter(ICaptureParameterProxy proxy)
         {
             ProxyObject = proxy;
         }

@@ -36,7 +36,7 @@ namespace TotalStationTargets
     using EType = global::Brimeto.Ssi.DriverCommon.MappingTable<global::Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration.CalibrationParameterMap, global::Brimeto.Ssi.Interfaces.Calibration.CalibrationParameterType, global::Brimeto.Ssi.DriverProxy.Common.Wrapper.CalibrationParameterTypeProxy>;
     using EType4 = global::Brimeto.Ssi.DriverCommon.MappingTable<global::TotalStationTargets.CalibrationRequirementMap, global::Brimeto.Ssi.Interfaces.Calibration.CalibrationRequirementType, global::Brimeto.Ssi.DriverProxy.Common.Wrapper.CalibrationRequirementTypeProxy>;
 
-    internal class AutolockCalibrationAdapter2 : OInterface
+    internal class AutolockAutomaticCalibrationAdapter : OInterface
     {
         private readonly DriverBaseProxy proxy;
 
@@ -48,7 +48,7 @@ namespace TotalStationTargets
 
         private readonly global::Brimeto.Ssi.DriverProxy.Common.Bridge.ListenerBridgeContainer<global::Brimeto.Ssi.Interfaces.Calibration.CalibrationStepChangedEventArgs, global::Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration.CalibrationStepChangedListener> stepChangedListeners;
 
-        public AutolockCalibrationAdapter2(global::Brimeto.Ssi.DriverProxy.Common.Bridge.ProxySensor proxySensor, DriverBaseProxy proxyObject)
+        public AutolockAutomaticCalibrationAdapter(global::Brimeto.Ssi.DriverProxy.Common.Bridge.ProxySensor proxySensor, DriverBaseProxy proxyObject)
         {
             proxy = proxyObject;
             stepMapper = new CalibrationStepMapper(proxySensor);

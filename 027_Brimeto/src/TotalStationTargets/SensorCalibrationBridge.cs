@@ -29,10 +29,10 @@ namespace TotalStationTargets
         {
             switch (calibrationContainerProxy.getType())
             {
-                // The automatic autolock calibration gets AutolockCalibrationAdapter2, not
+                // The automatic autolock calibration gets AutolockAutomaticCalibrationAdapter, not
                 // AutolockCalibrationAdapter; the two autolock types must not share an adapter.
                 case CalibrationTypeProxy.CT_AutolockAutomaticCalibration:
-                    return new AutolockCalibrationAdapter2(_proxySensor,
+                    return new AutolockAutomaticCalibrationAdapter(_proxySensor,
                         IAutolockAutomaticCalibrationProxy.getAutolockAutomaticCalibration(calibrationContainerProxy));
                 case CalibrationTypeProxy.CT_AutolockCalibration:
                     return new AutolockCalibrationAdapter(_proxySensor,

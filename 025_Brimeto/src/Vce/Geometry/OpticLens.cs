@@ -80,19 +80,19 @@ namespace Brimeto.Vce.Geometry
 		{
 			get
 			{
-				bool flag = true;
+				bool distortionValid = true;
 				double[] distortion = this.lensDistortion;
 				for (int i = 0; i < distortion.Length; i++)
 				{
 					if (double.IsNaN(distortion[i]))
 					{
-						flag = false;
+						distortionValid = false;
 						// NaN in any distortion term marks the lens invalid, so the remaining
 						// terms need not be checked.
 						break;
 					}
 				}
-				if (this.lensType == OpticLens.LensType.Unknown || !flag)
+				if (this.lensType == OpticLens.LensType.Unknown || !distortionValid)
 				{
 					return false;
 				}

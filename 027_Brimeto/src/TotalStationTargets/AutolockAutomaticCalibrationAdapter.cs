@@ -5,50 +5,28 @@ namespace TotalStationTargets
     using System;
     using System.Collections.Generic;
 
-    using DriverBaseProxy = Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.IAutolockAutomaticCalibrationProxy;
-    using DriverProxy5 = Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationStepVector;
+    using Brimeto.Ssi.DriverCommon;
+    using Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.Calibration;
+    using Brimeto.Ssi.DriverProxy.Common.Bridge;
+    using Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration;
+    using Brimeto.Ssi.DriverProxy.Common.Wrapper;
+    using Brimeto.Ssi.DriverProxy.TotalStation.Wrapper;
+    using Brimeto.Ssi.Interfaces.Calibration;
+    using Brimeto.Ssi.Interfaces.TotalStation.Calibration;
 
-    using OTypeOrEnumeration = global::Brimeto.Ssi.Interfaces.Calibration.CalibrationParameterType;
-    using OEnumeration = global::Brimeto.Ssi.Interfaces.Calibration.CalibrationParameterType;
-    using OTypeOrEnumerationOut = global::Brimeto.Ssi.Interfaces.Calibration.CalibrationRequirementType;
-    using OEnumerationOut = global::Brimeto.Ssi.Interfaces.Calibration.CalibrationRequirementType;
-    using OInterface = global::Brimeto.Ssi.Interfaces.TotalStation.Calibration.AutolockCalibrationAutomatic;
-    using OObject = global::Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration.CalibrationParameterIgnoreWarning;
-    using OObject3 = global::Brimeto.Ssi.Interfaces.Calibration.ICalibrationParameter;
-    using OObject4 = global::Brimeto.Ssi.Interfaces.Calibration.ICalibrationRequirement;
-    using OObject5 = global::Brimeto.Ssi.Interfaces.Calibration.ICalibrationRequirement;
-    using OObject6 = global::Brimeto.Ssi.Interfaces.Calibration.ICalibrationRequirement;
-    using OObject11 = global::Brimeto.Ssi.Interfaces.Calibration.ICalibrationParameter;
-    using OObjectOut = global::Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.Calibration.CalibrationRequirementVerticalAngle;
-    using OObjectOut1 = global::Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.Calibration.CalibrationRequirementSlopeDistance;
-    using OParameterType = System.EventHandler<global::Brimeto.Ssi.Interfaces.Calibration.CalibrationStepChangedEventArgs>;
-    using OTypeOrEnumeration1 = global::Brimeto.Ssi.Interfaces.Calibration.CalibrationParameterType;
-    using OTypeOrEnumeration3 = global::Brimeto.Ssi.Interfaces.TotalStation.Calibration.CalibrationRequirementTypeTotalstation;
-
-    using CType3 = global::Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationRequirementProxy;
-    using CType4 = global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.ICalibrationRequirementSlopeDistanceProxy;
-    using CType5 = global::Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.ICalibrationRequirementVerticalAngleProxy;
-
-    using DType = global::Brimeto.Ssi.DriverProxy.Common.Wrapper.CalibrationRequirementTypeProxy;
-    using DType1 = global::Brimeto.Ssi.DriverProxy.Common.Wrapper.CalibrationParameterTypeProxy;
-    using DType2 = global::Brimeto.Ssi.DriverProxy.Common.Wrapper.ICalibrationStepProxy;
-
-    using EType = global::Brimeto.Ssi.DriverCommon.MappingTable<global::Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration.CalibrationParameterMap, global::Brimeto.Ssi.Interfaces.Calibration.CalibrationParameterType, global::Brimeto.Ssi.DriverProxy.Common.Wrapper.CalibrationParameterTypeProxy>;
-    using EType4 = global::Brimeto.Ssi.DriverCommon.MappingTable<global::TotalStationTargets.CalibrationRequirementMap, global::Brimeto.Ssi.Interfaces.Calibration.CalibrationRequirementType, global::Brimeto.Ssi.DriverProxy.Common.Wrapper.CalibrationRequirementTypeProxy>;
-
-    internal class AutolockAutomaticCalibrationAdapter : OInterface
+    internal class AutolockAutomaticCalibrationAdapter : AutolockCalibrationAutomatic
     {
-        private readonly DriverBaseProxy proxy;
+        private readonly IAutolockAutomaticCalibrationProxy proxy;
 
         private readonly CalibrationStepMapper stepMapper;
 
         private List<global::Brimeto.Ssi.Interfaces.Calibration.ICalibrationStep> steps;
 
-        private DriverProxy5 stepVector;
+        private ICalibrationStepVector stepVector;
 
         private readonly global::Brimeto.Ssi.DriverProxy.Common.Bridge.ListenerBridgeContainer<global::Brimeto.Ssi.Interfaces.Calibration.CalibrationStepChangedEventArgs, global::Brimeto.Ssi.DriverProxy.Common.Bridge.Features.Calibration.CalibrationStepChangedListener> stepChangedListeners;
 
-        public AutolockAutomaticCalibrationAdapter(global::Brimeto.Ssi.DriverProxy.Common.Bridge.ProxySensor proxySensor, DriverBaseProxy proxyObject)
+        public AutolockAutomaticCalibrationAdapter(global::Brimeto.Ssi.DriverProxy.Common.Bridge.ProxySensor proxySensor, IAutolockAutomaticCalibrationProxy proxyObject)
         {
             proxy = proxyObject;
             stepMapper = new CalibrationStepMapper(proxySensor);
@@ -67,7 +45,7 @@ namespace TotalStationTargets
                     // The driver's step vector is kept in a field for as long as the mapped list,
                     // rather than dropped after the loop.
                     this.stepVector = proxy.getSteps();
-                    foreach (DType2 current in this.stepVector)
+                    foreach (ICalibrationStepProxy current in this.stepVector)
                     {
                         this.steps.Add(stepMapper.MapStep(current));
                     }
@@ -77,7 +55,7 @@ namespace TotalStationTargets
             }
         }
 
-        public override event OParameterType CalibrationStepChanged
+        public override event EventHandler<CalibrationStepChangedEventArgs> CalibrationStepChanged
         {
             add
             {
@@ -98,35 +76,35 @@ namespace TotalStationTargets
         /// This is an iterator, so the driver is queried only when the result is enumerated, and
         /// again on every enumeration.
         /// </summary>
-        public override IEnumerable<OTypeOrEnumeration> ListSupportedParameterTypes()
+        public override IEnumerable<CalibrationParameterType> ListSupportedParameterTypes()
         {
-            foreach (DType1 current in this.proxy.listSupportedCalibrationParameterTypes())
+            foreach (CalibrationParameterTypeProxy current in this.proxy.listSupportedCalibrationParameterTypes())
             {
-                yield return EType.Map.MapValueToKey(current);
+                yield return CalibrationParameterMap.Map.MapValueToKey(current);
             }
         }
 
-        public override OObject3 CreateParameter(OEnumeration type)
+        public override ICalibrationParameter CreateParameter(CalibrationParameterType type)
         {
             // IgnoreWarning is the only parameter type this adapter creates; any other type throws
             // before the driver is called.
-            if (type != OTypeOrEnumeration1.IgnoreWarning)
+            if (type != CalibrationParameterType.IgnoreWarning)
             {
                 throw new System.NotSupportedException("Calibration parameter type is not supported");
             }
 
-            return new OObject(proxy.createParameter(EType.Map.MapKeyToValue(type)));
+            return new CalibrationParameterIgnoreWarning(proxy.createParameter(CalibrationParameterMap.Map.MapKeyToValue(type)));
         }
 
         /// <summary>
         /// This is an iterator, so the driver is queried on every enumeration, not when the method
         /// is called.
         /// </summary>
-        public override IEnumerable<OTypeOrEnumerationOut> ListSupportedCalibrationRequirementTypes()
+        public override IEnumerable<CalibrationRequirementType> ListSupportedCalibrationRequirementTypes()
         {
-            foreach (DType current in this.proxy.listSupportedCalibrationRequirementTypes())
+            foreach (CalibrationRequirementTypeProxy current in this.proxy.listSupportedCalibrationRequirementTypes())
             {
-                yield return EType4.Map.MapValueToKey(current);
+                yield return CalibrationRequirementMap.Map.MapValueToKey(current);
             }
         }
 
@@ -134,16 +112,16 @@ namespace TotalStationTargets
         /// The interface type is mapped to the driver type, and the driver's answer is turned back
         /// into an interface requirement by the same table.
         /// </summary>
-        public override OObject5 GetCalibrationRequirement(OEnumerationOut type)
+        public override ICalibrationRequirement GetCalibrationRequirement(CalibrationRequirementType type)
         {
-            return EType4.Map.ToRequirement(proxy.getCalibrationRequirement(EType4.Map.MapKeyToValue(type)));
+            return CalibrationRequirementMap.Map.ToRequirement(proxy.getCalibrationRequirement(CalibrationRequirementMap.Map.MapKeyToValue(type)));
         }
 
         /// <summary>
         /// The parameters are ignored; the result is the same as the overload that takes only the
         /// type.
         /// </summary>
-        public override OObject6 GetCalibrationRequirement(OEnumerationOut type, IEnumerable<OObject11> parameters)
+        public override ICalibrationRequirement GetCalibrationRequirement(CalibrationRequirementType type, IEnumerable<ICalibrationParameter> parameters)
         {
             return this.GetCalibrationRequirement(type);
         }
@@ -152,9 +130,9 @@ namespace TotalStationTargets
         /// The interface parameters are converted through the parameter table before the blocking
         /// driver call.
         /// </summary>
-        public override void RunCalibrationBlocking(IEnumerable<OObject11> parameters)
+        public override void RunCalibrationBlocking(IEnumerable<ICalibrationParameter> parameters)
         {
-            proxy.runCalibrationBlocking(EType.Map.MapCalibrationParameters(parameters));
+            proxy.runCalibrationBlocking(CalibrationParameterMap.Map.MapCalibrationParameters(parameters));
         }
 
         public override void EndRunCalibration(IAsyncResult asyncResult)
@@ -166,7 +144,7 @@ namespace TotalStationTargets
     /// <summary>
     /// This table maps requirement types between the interface and the driver in both directions.
     /// </summary>
-    internal class CalibrationRequirementMap : EType4
+    internal class CalibrationRequirementMap : MappingTable<CalibrationRequirementMap, CalibrationRequirementType, CalibrationRequirementTypeProxy>
     {
         /// <summary>
         /// Only slope distance and vertical angle are registered, so these are the only requirement
@@ -174,36 +152,36 @@ namespace TotalStationTargets
         /// </summary>
         protected override void Fill()
         {
-            base.Add(OTypeOrEnumeration3.SlopeDistance, DType.SlopeDistance);
-            base.Add(OTypeOrEnumeration3.VerticalAngle, DType.VerticalAngle);
+            base.Add(CalibrationRequirementTypeTotalstation.SlopeDistance, CalibrationRequirementTypeProxy.SlopeDistance);
+            base.Add(CalibrationRequirementTypeTotalstation.VerticalAngle, CalibrationRequirementTypeProxy.VerticalAngle);
         }
 
         /// <summary>
         /// The proxy is turned into a typed requirement that carries the min and max range reported
         /// by the driver.
         /// </summary>
-        public OObject4 ToRequirement(CType3 calibrationRequirementProxy)
+        public ICalibrationRequirement ToRequirement(ICalibrationRequirementProxy calibrationRequirementProxy)
         {
-            DType ct = calibrationRequirementProxy.getType();
-            DType t2 = ct;
+            CalibrationRequirementTypeProxy ct = calibrationRequirementProxy.getType();
+            CalibrationRequirementTypeProxy t2 = ct;
             // Vertical angle is checked first; any type that is neither vertical angle nor slope
             // distance throws.
-            if (t2 == DType.VerticalAngle)
+            if (t2 == CalibrationRequirementTypeProxy.VerticalAngle)
             {
                 // The generic proxy is turned into the vertical-angle proxy before its limits are
                 // read.
-                CType5 calibrationRequirementVerticalAngle = CType5.getCalibrationRequirementVerticalAngle(calibrationRequirementProxy);
-                return new OObjectOut(calibrationRequirementVerticalAngle.getVerticalAngleMin(), calibrationRequirementVerticalAngle.getVerticalAngleMax());
+                ICalibrationRequirementVerticalAngleProxy calibrationRequirementVerticalAngle = ICalibrationRequirementVerticalAngleProxy.getCalibrationRequirementVerticalAngle(calibrationRequirementProxy);
+                return new CalibrationRequirementVerticalAngle(calibrationRequirementVerticalAngle.getVerticalAngleMin(), calibrationRequirementVerticalAngle.getVerticalAngleMax());
             }
 
-            if (t2 != DType.SlopeDistance)
+            if (t2 != CalibrationRequirementTypeProxy.SlopeDistance)
             {
                 throw new System.ArgumentOutOfRangeException();
             }
 
             // At this point the type is known to be slope distance.
-            CType4 calibrationRequirementSlopeDistance = CType4.getCalibrationRequirementSlopeDistance(calibrationRequirementProxy);
-            return new OObjectOut1(calibrationRequirementSlopeDistance.getSlopeDistanceMin(), calibrationRequirementSlopeDistance.getSlopeDistanceMax());
+            ICalibrationRequirementSlopeDistanceProxy calibrationRequirementSlopeDistance = ICalibrationRequirementSlopeDistanceProxy.getCalibrationRequirementSlopeDistance(calibrationRequirementProxy);
+            return new CalibrationRequirementSlopeDistance(calibrationRequirementSlopeDistance.getSlopeDistanceMin(), calibrationRequirementSlopeDistance.getSlopeDistanceMax());
         }
     }
 }

@@ -162,11 +162,10 @@ namespace TotalStationTargets
         /// </summary>
         public ICalibrationRequirement ToRequirement(ICalibrationRequirementProxy calibrationRequirementProxy)
         {
-            CalibrationRequirementTypeProxy ct = calibrationRequirementProxy.getType();
-            CalibrationRequirementTypeProxy t2 = ct;
+            CalibrationRequirementTypeProxy type = calibrationRequirementProxy.getType();
             // Vertical angle is checked first; any type that is neither vertical angle nor slope
             // distance throws.
-            if (t2 == CalibrationRequirementTypeProxy.VerticalAngle)
+            if (type == CalibrationRequirementTypeProxy.VerticalAngle)
             {
                 // The generic proxy is turned into the vertical-angle proxy before its limits are
                 // read.
@@ -174,7 +173,7 @@ namespace TotalStationTargets
                 return new CalibrationRequirementVerticalAngle(calibrationRequirementVerticalAngle.getVerticalAngleMin(), calibrationRequirementVerticalAngle.getVerticalAngleMax());
             }
 
-            if (t2 != CalibrationRequirementTypeProxy.SlopeDistance)
+            if (type != CalibrationRequirementTypeProxy.SlopeDistance)
             {
                 throw new System.ArgumentOutOfRangeException();
             }

@@ -9,14 +9,14 @@ internal partial class NativeBindings {
   /// The static constructor below creates these holders, and their static constructors register the
   /// callbacks with the native library before any native call runs.
   /// </summary>
-  protected static ExceptionCallbacks2 ExceptionCallbacks;
-  protected static StringCallbacks2 StringCallbacks;
-  private static MeasurementCallbacks2 MeasurementCallbacks;
+  protected static ExceptionHelper ExceptionCallbacks;
+  protected static StringHelper StringCallbacks;
+  private static MeasurementExceptionHelper MeasurementCallbacks;
 
   static NativeBindings() {
-    ExceptionCallbacks = new ExceptionCallbacks2();
-    StringCallbacks = new StringCallbacks2();
-    MeasurementCallbacks = new MeasurementCallbacks2();
+    ExceptionCallbacks = new ExceptionHelper();
+    StringCallbacks = new StringHelper();
+    MeasurementCallbacks = new MeasurementExceptionHelper();
   }
 
   /// <summary>
@@ -33,7 +33,7 @@ internal partial class NativeBindings {
     }
   }
 
-  private class MeasurementCallbacks2 {
+  private class MeasurementExceptionHelper {
     /// <summary>
     /// Static fields keep the delegates reachable; if collected, native code would call into freed
     /// thunks.
@@ -69,7 +69,7 @@ internal partial class NativeBindings {
   /// Each native error category maps to one managed exception type, set as pending rather than
   /// thrown, since throwing across the native boundary is not allowed.
   /// </summary>
-  protected class ExceptionCallbacks2 {
+  protected class ExceptionHelper {
 
     private static ExceptionCallback applicationDelegate;
     private static ExceptionCallback arithmeticDelegate;
@@ -172,7 +172,7 @@ internal partial class NativeBindings {
     /// Delegates are stored in static fields before being handed to native code so the garbage
     /// collector keeps them alive for the life of the process.
     /// </summary>
-    static ExceptionCallbacks2() {
+    static ExceptionHelper() {
       applicationDelegate = new ExceptionCallback(SetPendingApplicationException);
       arithmeticDelegate = new ExceptionCallback(SetPendingArithmeticException);
       divideByZeroDelegate = new ExceptionCallback(SetPendingDivideByZeroException);
@@ -269,7 +269,7 @@ internal partial class NativeBindings {
   /// Lets native code build managed strings through a callback; the delegate is kept in a static
   /// field so it is not collected.
   /// </summary>
-  protected class StringCallbacks2 {
+  protected class StringHelper {
 
     public delegate string StringCallback(string message);
     private static StringCallback stringDelegate;
@@ -280,7 +280,7 @@ internal partial class NativeBindings {
       return cString;
     }
 
-    static StringCallbacks2() {
+    static StringHelper() {
       stringDelegate = new StringCallback(CreateString);
       SWIGRegisterStringCallback_BrimetoSsiTotalStation(stringDelegate);
     }

@@ -80,17 +80,17 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Bridge.Features.Scan
 		{
 			// Only parameters created by CreateScanParameter carry a ProxyObject the driver can
 			// use, so any other IScanParameter is rejected before the driver is called.
-			var scanParameter2 = scanParameter as global::App.Scanning.ScanParameter;
+			var proxyScanParameter = scanParameter as global::App.Scanning.ScanParameter;
 
-			if (scanParameter2 == null)
+			if (proxyScanParameter == null)
 			{
 				throw new ArgumentException("Unknown subclass of IScanParameter", "scanParameter");
 			}
 
 			// Stored before the driver call, so it is kept even if startScan throws.
-			this.lastScanParameter = scanParameter2;
+			this.lastScanParameter = proxyScanParameter;
 
-			this.ssiScannerProxy.startScan(scanParameter2.ProxyObject);
+			this.ssiScannerProxy.startScan(proxyScanParameter.ProxyObject);
 		}
 
 		public override ScanState ScanningState

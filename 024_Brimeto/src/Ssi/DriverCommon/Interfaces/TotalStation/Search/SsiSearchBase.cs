@@ -43,28 +43,28 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.Search
                 // field still holds the snapshot read, otherwise retry with the newer value, so
                 // concurrent adds are never lost.
                 EventHandler<SearchStateChangedEventArgs> eventHandler = this.m_searchStateChanged;
-                EventHandler<SearchStateChangedEventArgs> eventHandler2;
+                EventHandler<SearchStateChangedEventArgs> snapshot;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<SearchStateChangedEventArgs> value2 = (EventHandler<SearchStateChangedEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange<EventHandler<SearchStateChangedEventArgs>>(ref this.m_searchStateChanged, value2, eventHandler2);
+                    snapshot = eventHandler;
+                    EventHandler<SearchStateChangedEventArgs> updated = (EventHandler<SearchStateChangedEventArgs>)Delegate.Combine(snapshot, value);
+                    eventHandler = Interlocked.CompareExchange<EventHandler<SearchStateChangedEventArgs>>(ref this.m_searchStateChanged, updated, snapshot);
                 }
-                while (eventHandler != eventHandler2);
+                while (eventHandler != snapshot);
             }
             remove
             {
                 // Same compare-and-retry loop as add; removing a handler that is not subscribed
                 // leaves the list unchanged.
                 EventHandler<SearchStateChangedEventArgs> eventHandler = this.m_searchStateChanged;
-                EventHandler<SearchStateChangedEventArgs> eventHandler2;
+                EventHandler<SearchStateChangedEventArgs> snapshot;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<SearchStateChangedEventArgs> value2 = (EventHandler<SearchStateChangedEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange<EventHandler<SearchStateChangedEventArgs>>(ref this.m_searchStateChanged, value2, eventHandler2);
+                    snapshot = eventHandler;
+                    EventHandler<SearchStateChangedEventArgs> updated = (EventHandler<SearchStateChangedEventArgs>)Delegate.Remove(snapshot, value);
+                    eventHandler = Interlocked.CompareExchange<EventHandler<SearchStateChangedEventArgs>>(ref this.m_searchStateChanged, updated, snapshot);
                 }
-                while (eventHandler != eventHandler2);
+                while (eventHandler != snapshot);
             }
         }
 
@@ -74,26 +74,26 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.TotalStation.Search
             {
                 // Same lock-free add loop as SearchStateChanged, for the observations event.
                 EventHandler<SearchObservationsEventArgs> eventHandler = this.m_newSearchObservations;
-                EventHandler<SearchObservationsEventArgs> eventHandler2;
+                EventHandler<SearchObservationsEventArgs> snapshot;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<SearchObservationsEventArgs> value2 = (EventHandler<SearchObservationsEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange<EventHandler<SearchObservationsEventArgs>>(ref this.m_newSearchObservations, value2, eventHandler2);
+                    snapshot = eventHandler;
+                    EventHandler<SearchObservationsEventArgs> updated = (EventHandler<SearchObservationsEventArgs>)Delegate.Combine(snapshot, value);
+                    eventHandler = Interlocked.CompareExchange<EventHandler<SearchObservationsEventArgs>>(ref this.m_newSearchObservations, updated, snapshot);
                 }
-                while (eventHandler != eventHandler2);
+                while (eventHandler != snapshot);
             }
             remove
             {
                 EventHandler<SearchObservationsEventArgs> eventHandler = this.m_newSearchObservations;
-                EventHandler<SearchObservationsEventArgs> eventHandler2;
+                EventHandler<SearchObservationsEventArgs> snapshot;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<SearchObservationsEventArgs> value2 = (EventHandler<SearchObservationsEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange<EventHandler<SearchObservationsEventArgs>>(ref this.m_newSearchObservations, value2, eventHandler2);
+                    snapshot = eventHandler;
+                    EventHandler<SearchObservationsEventArgs> updated = (EventHandler<SearchObservationsEventArgs>)Delegate.Remove(snapshot, value);
+                    eventHandler = Interlocked.CompareExchange<EventHandler<SearchObservationsEventArgs>>(ref this.m_newSearchObservations, updated, snapshot);
                 }
-                while (eventHandler != eventHandler2);
+                while (eventHandler != snapshot);
             }
         }
 

@@ -30,8 +30,8 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Vision.Panorama
 				do
 				{
 					handler = previous;
-					var handler2 = (EventHandler<PanoramaStateChangedEventArgs>)Delegate.Combine(handler, value);
-					previous = Interlocked.CompareExchange(ref _PanoramaStateChanged, handler2, handler);
+					var updated = (EventHandler<PanoramaStateChangedEventArgs>)Delegate.Combine(handler, value);
+					previous = Interlocked.CompareExchange(ref _PanoramaStateChanged, updated, handler);
 				} while (previous != handler);
 			}
 			remove
@@ -43,8 +43,8 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Vision.Panorama
 				do
 				{
 					handler = previous;
-					var handler2 = (EventHandler<PanoramaStateChangedEventArgs>)Delegate.Remove(handler, value);
-					previous = Interlocked.CompareExchange(ref _PanoramaStateChanged, handler2, handler);
+					var updated = (EventHandler<PanoramaStateChangedEventArgs>)Delegate.Remove(handler, value);
+					previous = Interlocked.CompareExchange(ref _PanoramaStateChanged, updated, handler);
 				} while (previous != handler);
 			}
 		}
@@ -66,8 +66,8 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Vision.Panorama
 				do
 				{
 					handler = previous;
-					var handler2 = (EventHandler<PanoramaUpdateEventArgs>)Delegate.Combine(handler, value);
-					previous = Interlocked.CompareExchange(ref _PanoramaImage, handler2, handler);
+					var updated = (EventHandler<PanoramaUpdateEventArgs>)Delegate.Combine(handler, value);
+					previous = Interlocked.CompareExchange(ref _PanoramaImage, updated, handler);
 				} while (previous != handler);
 			}
 			remove
@@ -77,8 +77,8 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Vision.Panorama
 				do
 				{
 					handler = previous;
-					var handler2 = (EventHandler<PanoramaUpdateEventArgs>)Delegate.Remove(handler, value);
-					previous = Interlocked.CompareExchange(ref _PanoramaImage, handler2, handler);
+					var updated = (EventHandler<PanoramaUpdateEventArgs>)Delegate.Remove(handler, value);
+					previous = Interlocked.CompareExchange(ref _PanoramaImage, updated, handler);
 				} while (previous != handler);
 			}
 		}
@@ -92,8 +92,8 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Vision.Panorama
 				do
 				{
 					handler = previous;
-					var handler2 = (EventHandler<PanoramaStatusUpdateEventArgs>)Delegate.Combine(handler, value);
-					previous = Interlocked.CompareExchange(ref _PanoramaStatusUpdate, handler2, handler);
+					var updated = (EventHandler<PanoramaStatusUpdateEventArgs>)Delegate.Combine(handler, value);
+					previous = Interlocked.CompareExchange(ref _PanoramaStatusUpdate, updated, handler);
 				} while (previous != handler);
 			}
 			remove
@@ -103,8 +103,8 @@ namespace Brimeto.Ssi.DriverCommon.Interfaces.Vision.Panorama
 				do
 				{
 					handler = previous;
-					var handler2 = (EventHandler<PanoramaStatusUpdateEventArgs>)Delegate.Remove(handler, value);
-					previous = Interlocked.CompareExchange(ref _PanoramaStatusUpdate, handler2, handler);
+					var updated = (EventHandler<PanoramaStatusUpdateEventArgs>)Delegate.Remove(handler, value);
+					previous = Interlocked.CompareExchange(ref _PanoramaStatusUpdate, updated, handler);
 				} while (previous != handler);
 			}
 		}

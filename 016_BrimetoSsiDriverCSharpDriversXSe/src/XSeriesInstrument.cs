@@ -1539,8 +1539,7 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries
         /// </summary>
         /// <returns>The Field calibration task Id.</returns>
         public TaskInfo CalibrateTilt() {
-            var info = _webServiceConsumer.MeasureLevel();
-            return info;
+            return _webServiceConsumer.MeasureLevel();
         }
 
         /// <summary>
@@ -1549,8 +1548,7 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries
         /// <returns>The Field calibration task Id.</returns>
         public TaskInfo FieldCalibration() {
             // Field calibration runs for the scan mode currently stored.
-            var info = _webServiceConsumer.FieldCalibration(_scanMode);
-            return info;
+            return _webServiceConsumer.FieldCalibration(_scanMode);
         }
 
         /// <summary>

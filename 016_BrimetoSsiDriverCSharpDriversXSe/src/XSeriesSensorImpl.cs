@@ -596,9 +596,7 @@ namespace Brimeto.Ssi.Driver.CSharpDrivers.XSeries
             {
                 return null;
             }
-            var imageInfo = Instrument.ReadPanoramaFile(scanInfo.ImageId);
-
-            return imageInfo;
+            return Instrument.ReadPanoramaFile(scanInfo.ImageId);
         }
 
         /// <summary>

@@ -105,8 +105,7 @@ namespace Brimeto.Ssi.Driver.MockBase.Features
             {
                 // Default angle parameter; the four arguments are passed straight to
                 // TurnToParameterAngle.
-                var angleParameter = new TurnToParameterAngle(0, Math.PI, Math.PI, 2 * Math.PI);
-                return angleParameter;
+                return new TurnToParameterAngle(0, Math.PI, Math.PI, 2 * Math.PI);
             }
 
             throw new ArgumentException("Unsupported turn to parameter.", "turn to parameter type");

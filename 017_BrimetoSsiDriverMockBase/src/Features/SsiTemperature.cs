@@ -20,8 +20,7 @@ namespace Brimeto.Ssi.Driver.MockBase.Features
             Random random = new Random();
             // NextDouble is in [0, 1), so the result lies in [19, 21); e.g. 0.75 gives (0.25 * 2)
             // + 20 = 20.5.
-            double temperature = (random.NextDouble() - 0.5) * 2 + 20;
-            return temperature;
+            return (random.NextDouble() - 0.5) * 2 + 20;
         }
     }
 }

@@ -43,8 +43,7 @@ namespace CaptureParameters
         public bool IsSupported(ImageFormatType imageFormatType)
         {
             ICaptureParameterImageFormatProxy captureParameterImageFormat = ICaptureParameterProxy.getCaptureParameterImageFormat(ProxyObject);
-            bool value = captureParameterImageFormat.isSupported(MappingTable<ImageFormatAdapter.ImageFormatTypeMap, ImageFormatType, ImageFormatTypeProxy>.Map.MapKeyToValue(imageFormatType));
-            return value;
+            return captureParameterImageFormat.isSupported(MappingTable<ImageFormatAdapter.ImageFormatTypeMap, ImageFormatType, ImageFormatTypeProxy>.Map.MapKeyToValue(imageFormatType));
         }
 
         public IImageFormat CreateImageFormat(ImageFormatType type)

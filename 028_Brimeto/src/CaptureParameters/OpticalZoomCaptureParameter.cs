@@ -28,8 +28,7 @@ namespace CaptureParameters
                 // The typed zoom view is fetched from the driver object on every access instead of
                 // being stored, so values always reflect the driver's current state.
                 ICaptureParameterOpticalZoomProxy captureParameterVideoDigitalZoom = ICaptureParameterProxy.getCaptureParameterOpticalZoom(ProxyObject);
-                int value = captureParameterVideoDigitalZoom.getNumberOfSteps();
-                return value;
+                return captureParameterVideoDigitalZoom.getNumberOfSteps();
             }
         }
         public int ZoomStep
@@ -37,8 +36,7 @@ namespace CaptureParameters
             get
             {
                 ICaptureParameterOpticalZoomProxy captureParameterVideoDigitalZoom = ICaptureParameterProxy.getCaptureParameterOpticalZoom(ProxyObject);
-                int value = captureParameterVideoDigitalZoom.getZoomStep();
-                return value;
+                return captureParameterVideoDigitalZoom.getZoomStep();
             }
             set
             {
@@ -57,8 +55,7 @@ namespace CaptureParameters
         public double GetMagnification(int zoomStep)
         {
             ICaptureParameterOpticalZoomProxy captureParameterVideoDigitalZoom = ICaptureParameterProxy.getCaptureParameterOpticalZoom(ProxyObject);
-            double value = captureParameterVideoDigitalZoom.getMagnification(zoomStep);
-            return value;
+            return captureParameterVideoDigitalZoom.getMagnification(zoomStep);
         }
 
         public ICaptureParameterProxy ProxyObject

@@ -30,8 +30,7 @@ namespace CaptureParameters
             get
             {
                 ICaptureParameterPanoramaOverlapProxy captureParameterPanoramaOverlap = ICaptureParameterProxy.getCaptureParameterPanoramaOverlap(ProxyObject);
-                int value = captureParameterPanoramaOverlap.getOverlap();
-                return value;
+                return captureParameterPanoramaOverlap.getOverlap();
             }
             set
             {

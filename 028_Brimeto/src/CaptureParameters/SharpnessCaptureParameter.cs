@@ -26,8 +26,7 @@ namespace CaptureParameters
                 ICaptureParameterSharpnessProxy captureParameterSharpnessProxy = ICaptureParameterProxy.getCaptureParameterSharpness(ProxyObject);
                 // The upper bound is queried each time instead of cached, so a change made on the
                 // driver side is seen at once.
-                int value = captureParameterSharpnessProxy.getMaxSharpnessValue();
-                return value;
+                return captureParameterSharpnessProxy.getMaxSharpnessValue();
             }
         }
 
@@ -36,8 +35,7 @@ namespace CaptureParameters
             get
             {
                 ICaptureParameterSharpnessProxy captureParameterSharpnessProxy = ICaptureParameterProxy.getCaptureParameterSharpness(ProxyObject);
-                int value = captureParameterSharpnessProxy.getSharpnessModifier();
-                return value;
+                return captureParameterSharpnessProxy.getSharpnessModifier();
             }
             set
             {

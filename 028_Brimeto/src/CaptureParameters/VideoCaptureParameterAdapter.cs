@@ -38,9 +38,7 @@ namespace CaptureParameters
 
 		public bool IsSupported(Resolution videoResolution)
 		{
-			var isSupported = ICaptureParameterProxy.getCaptureParameterVideoResolution(ProxyObject).isSupported(ResolutionMapping.Map.MapKeyToValue(videoResolution));
-
-			return isSupported;
+			return ICaptureParameterProxy.getCaptureParameterVideoResolution(ProxyObject).isSupported(ResolutionMapping.Map.MapKeyToValue(videoResolution));
 		}
 
 		public Resolution Resolution

@@ -28,8 +28,7 @@ namespace CaptureParameters
                 // The typed view is fetched anew on every call. No state is held, so
                 // UpdateFromProxy has nothing to refresh.
                 ICaptureParameterVideoDigitalZoomProxy captureParameterVideoDigitalZoom = ICaptureParameterProxy.getCaptureParameterVideoDigitalZoom(ProxyObject);
-                int value = captureParameterVideoDigitalZoom.getNumberOfSteps();
-                return value;
+                return captureParameterVideoDigitalZoom.getNumberOfSteps();
             }
         }
 
@@ -38,8 +37,7 @@ namespace CaptureParameters
             get
             {
                 ICaptureParameterVideoDigitalZoomProxy captureParameterVideoDigitalZoom = ICaptureParameterProxy.getCaptureParameterVideoDigitalZoom(ProxyObject);
-                int value = captureParameterVideoDigitalZoom.getZoomStep();
-                return value;
+                return captureParameterVideoDigitalZoom.getZoomStep();
             }
             set
             {
@@ -58,8 +56,7 @@ namespace CaptureParameters
         public double GetMagnification(int zoomStep)
         {
             ICaptureParameterVideoDigitalZoomProxy captureParameterVideoDigitalZoom = ICaptureParameterProxy.getCaptureParameterVideoDigitalZoom(ProxyObject);
-            double value = captureParameterVideoDigitalZoom.getMagnification(zoomStep);
-            return value;
+            return captureParameterVideoDigitalZoom.getMagnification(zoomStep);
         }
 
         public ICaptureParameterProxy ProxyObject

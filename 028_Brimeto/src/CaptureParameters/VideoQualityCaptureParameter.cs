@@ -26,8 +26,7 @@ namespace CaptureParameters
             get
             {
                 ICaptureParameterVideoQualityProxy captureParameterVideoQuality = ICaptureParameterProxy.getCaptureParameterVideoQuality(ProxyObject);
-                double value = captureParameterVideoQuality.getVideoQuality();
-                return value;
+                return captureParameterVideoQuality.getVideoQuality();
             }
             set
             {

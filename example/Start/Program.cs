@@ -1,4 +1,4 @@
-// Starts the app of App.Droid as Android does, on the Android stand-in, and lets a person use its screens
+// Starts the app of 002_AppDroid as Android does, on the Android stand-in, and lets a person use its screens
 // from a terminal: dotnet run --project example/Start -- --data <folder>
 // Commands, one a line: tap <id>, hold <id> [row], type <id> <text>, pick <id> <row>, drag <id> [row] <id> [row],
 // button <positive|negative|neutral|text>, back, home; <id> is a Resource.Id (or Resource.String, Resource.Drawable) name or

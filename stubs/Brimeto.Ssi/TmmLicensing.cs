@@ -1,5 +1,5 @@
 // Stand-in: the SDK's licence-record interfaces that the TMM licence service's Parcelables
-// (Brimeto.TMM) carry between processes. Interfaces only; no licence is made or granted here.
+// (006_TMM) carry between processes. Interfaces only; no licence is made or granted here.
 using System.Collections.Generic;
 
 namespace Brimeto.Ssi

@@ -1,6 +1,6 @@
 // Stand-in for the instrument maker's SDK, namespaces Brimeto.Ssi.Interfaces.TotalStation.TargetAiming
 // and .RadioConfigurationTS: total-station feature interfaces outside the namespaces that
-// Brimeto.Ssi.Interfaces.TotalStation declares. Written from the callers in this repository.
+// 005_BrimetoSsiInterfacesTotalStation declares. Written from the callers in this repository.
 
 namespace Brimeto.Ssi.Interfaces.TotalStation.RadioConfigurationTS
 {

@@ -1,7 +1,7 @@
 #pragma warning disable 1591
 
 // The library resource class of this assembly. Only the members that the app's designer
-// (App.Droid/src/Resource.Designer.cs) sets from its own ids; the app assigns every value.
+// (002_AppDroid/src/Resource.Designer.cs) sets from its own ids; the app assigns every value.
 
 namespace Brimeto.Ssi.Components.Controller.Android {
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]

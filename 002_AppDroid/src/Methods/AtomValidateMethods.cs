@@ -131,13 +131,13 @@ namespace App.Droid.Methods
         public static string IsCtrlPoint(PointPoco point, Resources rscs)
         {
             // Bit 1 of Flags marks a control point; the result is a localized label, not a bool.
-            return (((int)point.Flags & (int)FeatureFlag.ControlPoint) != (int)FeatureFlag.ControlPoint) ? rscs.GetString(Resource.String.not_control_point) : rscs.GetString(Resource.String.control_point);
+            return ((point.Flags & FeatureFlag.ControlPoint) != FeatureFlag.ControlPoint) ? rscs.GetString(Resource.String.not_control_point) : rscs.GetString(Resource.String.control_point);
         }
 
         public static bool IsAngleOnlyPoint(PointPoco point, Resources rscs)
         {
             // Bit 512 of Flags marks an angle-only point; rscs is not used.
-            return (((int)point.Flags & (int)FeatureFlag.AnglesOnly) == (int)FeatureFlag.AnglesOnly);
+            return ((point.Flags & FeatureFlag.AnglesOnly) == FeatureFlag.AnglesOnly);
         }
 
         #endregion

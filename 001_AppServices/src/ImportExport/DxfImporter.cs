@@ -151,7 +151,9 @@ namespace App.Services.ImportExport
         latitude = 0;
         longitude = 0;
         height = 0;
-        crs.Transform(CoordinateTypes.OrientatedNEE, X, Y, Z, CoordinateTypes.ReferenceGlobalLLH, out latitude, out longitude, out height);
+        // WGS84 input looks up no coordinate system, so its WGS84 values stay 0.
+        if (crs != null)
+          crs.Transform(CoordinateTypes.OrientatedNEE, X, Y, Z, CoordinateTypes.ReferenceGlobalLLH, out latitude, out longitude, out height);
 
         return true;
     }

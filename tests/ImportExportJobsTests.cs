@@ -219,6 +219,25 @@ namespace Tests
             Assert.Equal((true, 2, 0), (result.OpResult.IsSuccess(), result.CorrectCount, result.ErrorCount));
         }
 
+        // A block inserted in a block is placed by both inserts: point (1,0) of INNER, inserted at (1,0) in OUTER,
+        // which is inserted at E 450000 N 5790000 twice the size and turned 90 degrees, lands 4 m north of it (it
+        // landed at (2,0), the outer insert dropped).
+        [Fact]
+        public void DxfBlockInsertedInABlock_IsPlacedByBothInserts()
+        {
+            var crs = S<ICoordSysService>().GetCoordSys("UTM", "33 North");
+            string path = Path.Combine(folder, "nested.dxf");
+            File.WriteAllText(path, Dxf((0, "SECTION"), (2, "BLOCKS"), (0, "BLOCK"), (2, "INNER"), (10, "0"), (20, "0"), (30, "0"),
+                (0, "POINT"), (10, "1"), (20, "0"), (30, "0"), (0, "ENDBLK"), (0, "BLOCK"), (2, "OUTER"), (10, "0"), (20, "0"), (30, "0"),
+                (0, "INSERT"), (2, "INNER"), (10, "1"), (20, "0"), (30, "0"), (0, "ENDBLK"), (0, "ENDSEC"), (0, "SECTION"), (2, "ENTITIES"),
+                (0, "INSERT"), (2, "OUTER"), (10, "450000"), (20, "5790000"), (30, "0"), (41, "2"), (42, "2"), (43, "2"), (50, "90"), (0, "ENDSEC"), (0, "EOF")));
+            var layer = S<IDataService>().CreateDataSet("Nest:Imported_D1", crs.Id, default(DataSetType));
+            var result = S<IImportExportService>().ImportFromAsync(path, layer, crs.Id, false, false, new DxfImporter(), CancellationToken.None, DistanceType.Meter, default(AngleType)).Result;
+            Assert.Equal((true, 1), (result.OpResult.IsSuccess(), result.CorrectCount));
+            var point = S<IDataService>().ListPointsOfDataLayer(layer.Id, false, crs).Single();
+            Assert.Equal((5790004.0, 450000.0), (Math.Round(point.North, 6), Math.Round(point.East, 6)));
+        }
+
         // The point export's back end (ExportToAsync with the text exporter of the
         // "name, code, N/E/Elev" template), in US survey feet.
         [Fact]

@@ -121,17 +121,24 @@ namespace App.Services.ImportExport
 
     /// <summary>
     /// Pairs an insert with its block definition so nested entities can be placed with the insert's
-    /// scale, rotation and location.
+    /// scale, rotation and location. Outer is the delta of the insert whose block holds this insert,
+    /// null for an insert of the drawing itself.
     /// </summary>
     protected class Delta
     {
       public DxfInsert DxfInsert { get; private set; }
       public DxfBlock DxfBlock { get; private set; }
+      public Delta Outer { get; private set; }
 
-      public Delta(DxfInsert dxfInsert, DxfBlock dxfBlock)
+      // X scale and rotation of this insert combined with those of the inserts around it.
+      public double XScaleFactor => Outer == null ? DxfInsert.XScaleFactor : DxfInsert.XScaleFactor * Outer.XScaleFactor;
+      public double Rotation => Outer == null ? DxfInsert.Rotation : DxfInsert.Rotation + Outer.Rotation;
+
+      public Delta(DxfInsert dxfInsert, DxfBlock dxfBlock, Delta outer = null)
       {
         this.DxfInsert = dxfInsert;
         this.DxfBlock = dxfBlock;
+        this.Outer = outer;
       }
     }
 
@@ -160,7 +167,8 @@ namespace App.Services.ImportExport
 
     /// <summary>
     /// Order is scale, then rotation about the block base point, then translation so the base point
-    /// lands on the insert location. Reordering changes where rotated, scaled points end up.
+    /// lands on the insert location, then the same for each insert around it, innermost first.
+    /// Reordering changes where rotated, scaled points end up.
     /// </summary>
     private void ConvertCoordinate(ref double x, ref double y, ref double z, Delta delta = null)
     {
@@ -197,6 +205,7 @@ namespace App.Services.ImportExport
         x = x + delta.DxfInsert.Location.X - delta.DxfBlock.BasePoint.X;
         y = y + delta.DxfInsert.Location.Y - delta.DxfBlock.BasePoint.Y;
         z = z + delta.DxfInsert.Location.Z - delta.DxfBlock.BasePoint.Z; 
+        ConvertCoordinate(ref x, ref y, ref z, delta.Outer);
       }
     }
 
@@ -209,7 +218,7 @@ namespace App.Services.ImportExport
           geometries.AddRange(GetGeoFromDXFPoint(entity as DxfModelPoint, distanceType, ref attributes, delta));
           break;
         case DxfEntityType.Insert:
-          geometries.AddRange(GetGeoFromDXFInsert(entity as DxfInsert, distanceType, attributes));
+          geometries.AddRange(GetGeoFromDXFInsert(entity as DxfInsert, distanceType, attributes, delta));
           break;
         case DxfEntityType.Line:
           geometries.AddRange(GetGeoFromDXFLine(entity as DxfLine, distanceType, ref attributes, delta));
@@ -252,7 +261,7 @@ namespace App.Services.ImportExport
       return geos;
     }
 
-    protected virtual List<IGeometry> GetGeoFromDXFInsert(DxfInsert insert, DistanceType distanceType, Dictionary<string, string> attributes)
+    protected virtual List<IGeometry> GetGeoFromDXFInsert(DxfInsert insert, DistanceType distanceType, Dictionary<string, string> attributes, Delta outerDelta = null)
     {
       // Only the first value seen for each attribute tag is kept, and later duplicates are
       // ignored.
@@ -273,12 +282,13 @@ namespace App.Services.ImportExport
 
       try
       {
-        // Every block whose name matches is expanded with the same insert transform.
+        // Every block whose name matches is expanded with the same insert transform, followed by
+        // the transforms of the inserts around it.
         foreach (var itr in this.dxfFile.Blocks)
         {
           if (itr.Name == insert.Name)
           {
-            var delta = new Delta(insert, itr);
+            var delta = new Delta(insert, itr, outerDelta);
             for (int i = 0; i < itr.Entities.Count; i++)
             {
               GetGeometryFromEntity(itr.Entities[i], distanceType, ref geos, ref attributes, delta);
@@ -494,8 +504,9 @@ namespace App.Services.ImportExport
         return null;
       }
 
-      // Inside a block only the insert's X scale factor is applied to the radius.
-      double radiusMet = UnitMethods.ConvertToMeterDouble(distanceType, delta == null ? circle.Radius : circle.Radius * delta.DxfInsert.XScaleFactor);
+      // Inside a block only the X scale factors of the insert and those around it are applied to
+      // the radius.
+      double radiusMet = UnitMethods.ConvertToMeterDouble(distanceType, delta == null ? circle.Radius : circle.Radius * delta.XScaleFactor);
 
       var coordinates = App.Services.Utils.ServiceMethod.GetCircleCoordinates(X, Y, Z, radiusMet, this.crs);
       var newCircle = new Circle(X, Y, Z, radiusMet, CoordinateType.Local, coordinates, latitude, longitude, height);
@@ -515,9 +526,9 @@ namespace App.Services.ImportExport
       }
 
       // Insert rotation is in degrees, the same unit as the arc angles, so it is added directly.
-      double startAngle = delta == null ? arc.StartAngle : arc.StartAngle + delta.DxfInsert.Rotation;
-      double endAngle = delta == null ? arc.EndAngle : arc.EndAngle + delta.DxfInsert.Rotation;
-      double radiusMet = UnitMethods.ConvertToMeterDouble(distanceType, delta == null ? arc.Radius : arc.Radius * delta.DxfInsert.XScaleFactor);
+      double startAngle = delta == null ? arc.StartAngle : arc.StartAngle + delta.Rotation;
+      double endAngle = delta == null ? arc.EndAngle : arc.EndAngle + delta.Rotation;
+      double radiusMet = UnitMethods.ConvertToMeterDouble(distanceType, delta == null ? arc.Radius : arc.Radius * delta.XScaleFactor);
 
       var coordinates = App.Services.Utils.ServiceMethod.GetArcCoordinates(X, Y, Z, radiusMet, startAngle, endAngle, this.crs);
       var newArc = new Arc(X, Y, Z, CoordinateType.Local, radiusMet, startAngle, endAngle, coordinates, latitude, longitude, height);
@@ -537,10 +548,11 @@ namespace App.Services.ImportExport
       }
 
       // Insert rotation is in degrees, the same unit as the arc angles, so it is added directly.
-      double startAngle = delta == null ? arc.StartAngle : arc.StartAngle + delta.DxfInsert.Rotation;
-      double endAngle = delta == null ? arc.EndAngle : arc.EndAngle + delta.DxfInsert.Rotation;
-      // Inside a block only the insert's X scale factor is applied to the radius.
-      double radiusMet = UnitMethods.ConvertToMeterDouble(distanceType, delta == null ? arc.ArcRadius : arc.ArcRadius * delta.DxfInsert.XScaleFactor);
+      double startAngle = delta == null ? arc.StartAngle : arc.StartAngle + delta.Rotation;
+      double endAngle = delta == null ? arc.EndAngle : arc.EndAngle + delta.Rotation;
+      // Inside a block only the X scale factors of the insert and those around it are applied to
+      // the radius.
+      double radiusMet = UnitMethods.ConvertToMeterDouble(distanceType, delta == null ? arc.ArcRadius : arc.ArcRadius * delta.XScaleFactor);
 
       var coordinates = App.Services.Utils.ServiceMethod.GetArcCoordinates(X, Y, Z, radiusMet, startAngle, endAngle, this.crs);
       var newArc = new Arc(X, Y, Z, CoordinateType.Local, radiusMet, startAngle, endAngle, coordinates, latitude, longitude, height);

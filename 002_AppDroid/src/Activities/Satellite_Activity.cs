@@ -460,9 +460,9 @@ namespace App.Droid.Activities
                         data.Enabled = satellite.Enable;
                     else
                         data.Enabled = satellite.Used;
-                    // index is used as a position in satellites, the filtered list rebuilt by
-                    // GetSatelliteByTrack. It is read when the user toggles a row, not when the
-                    // row is built.
+                    // The row acts on the satellite it was built from, not on satellites[index]:
+                    // index is the row's position in the sorted SatelliteDatas, which differs from
+                    // its position in satellites.
                     data.OnEnableChanged = (index, isEnabled) =>
                     {
                         try
@@ -470,9 +470,9 @@ namespace App.Droid.Activities
                             // A Gcs900 receiver toggles the Used flag. Every other series toggles
                             // Enable. The same split decides the sets sent just below.
                             if (PlateauService.instrumentService.CurrentInstrumentSerie != InstrumentSeries.Gcs900)
-                                satellites[index].Enable = isEnabled;
+                                satellite.Enable = isEnabled;
                             else
-                                satellites[index].Used = isEnabled;
+                                satellite.Used = isEnabled;
                             // The whole state is sent on every toggle. The first list holds every
                             // satellite currently switched on and the second every satellite
                             // switched off, not just the one that changed.
@@ -501,7 +501,7 @@ namespace App.Droid.Activities
                                         }
                                         else
                                         {
-                                            satellites[index].Used = !isEnabled;
+                                            satellite.Used = !isEnabled;
                                             if (isEnabled)
                                             {
                                                 BasePopupMethods.ToastShow(this, Resource.String.ENABLE_FAIL, ToastLength.Short);
@@ -526,7 +526,7 @@ namespace App.Droid.Activities
                                 }, TaskScheduler.FromCurrentSynchronizationContext());
                             // As in CheckedChangeHandler, updates are paused until the
                             // continuation runs, so satellites is not cleared and refilled while
-                            // index still points into it.
+                            // the request for it is out.
                             progress.Show();
                             update = false;
                         }

@@ -33,6 +33,10 @@ namespace Tests
 
             Assert.Equal(new[] { ConnectionType.Other }, sensor.ListSupportedConnectionTypes());
             var parameter = (IConnectionParameterAndroidServiceSettings)sensor.CreateConnectionParameter(ConnectionParameterType.AndroidServiceSettings);
+            // Settings without the application context are refused, and the sensor is left not
+            // connected, so the connections below are still made.
+            Assert.Throws<ArgumentException>(() => sensor.Connect(new ConnectionSettings(ConnectionType.Other, new IConnectionParameter[] { parameter })));
+            Assert.Equal(ConnectionState.NotConnected, sensor.ConnectionState);
             parameter.Context = Application.Context;
             var settings = new ConnectionSettings(ConnectionType.Other, new IConnectionParameter[] { parameter });
 

@@ -238,13 +238,11 @@ namespace Brimeto.Ssi.Driver.AndroidInternal.Gps.Driver.Android
 				throw new AlreadyConnectedException("Already connected.");
 
 			// Connect.
-			// Set state to pending while connecting.
 			if (ConnectionState != ConnectionState.NotConnected)
 			{
 				// Returns silently while a connect or disconnect is pending.
 				return;
 			}
-			ConnectionState = ConnectionState.PendingConnect;
 
 			// If no connection parameters, throw an error.
 			if (!connectionSettings.ConnectionParameters.Any())
@@ -275,6 +273,9 @@ namespace Brimeto.Ssi.Driver.AndroidInternal.Gps.Driver.Android
 					ArgumentException("Application context missing",
 					                  "connectionSettings");
 			}
+
+			// Set state to pending while connecting, once the settings are known to be usable.
+			ConnectionState = ConnectionState.PendingConnect;
 
 			try
 			{

@@ -619,6 +619,8 @@ namespace CameraDriver
                 frequency = 1;
             }
 
+            // The flag is set before the task starts, so a stop that follows at once finds it set.
+            _doEventDependendPart = true;
             _taskIllumination = new Task(() => RunIlluminationLoop(frequency));
             _taskIllumination.Start();
         }
@@ -1202,10 +1204,8 @@ namespace CameraDriver
         /// <param name="frequency">Flash frequency in Hertz</param>
         private void RunIlluminationLoop(int frequency)
         {
-            // The loop runs until SetTargetIllumination clears this flag. The flag is checked once
-            // per full on/off period.
-            _doEventDependendPart = true;
-
+            // The loop runs until SetTargetIllumination clears this flag, which it sets before
+            // starting this task. The flag is checked once per full on/off period.
             var illuminationOn = new TargetIlluminationRequest(IlluminationState.IlluminationOn);
             var illuminationOff = new TargetIlluminationRequest(IlluminationState.IlluminationOff);
             // Equal on and off times. At 2 Hz, the light is on for 250 ms and off for 250 ms.

@@ -63,6 +63,14 @@ internal partial class NativeBindings {
 
     [DllImport("Brimeto.Ssi.CSWrapped.TotalStation", EntryPoint="SetModuleTypeIdentifier_BrimetoSsiTotalStation")]
     public static extern void SetModuleTypeIdentifier_BrimetoSsiTotalStation(int Identifier);
+
+    static MeasurementExceptionHelper() {
+      invalidMeasurementDelegate = new InvalidMeasurementCallback(SetPendingInvalidMeasurementError);
+      invalidTrackingDelegate = new InvalidTrackingCallback(SetPendingInvalidTrackingObservationsError);
+
+      SsiInvalidMeasurementExceptionRegisterCallback(invalidMeasurementDelegate);
+      SsiInvalidTrackingObservationsExceptionRegisterCallback(invalidTrackingDelegate);
+    }
   }
 
   /// <summary>

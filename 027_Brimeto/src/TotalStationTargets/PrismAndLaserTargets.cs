@@ -167,11 +167,17 @@ namespace TotalStationTargets {
 		}
 
 		/// <summary>
-		/// This map has no Fill override, so it adds no pairs here; WorkingMode get and set and
-		/// ListSupportedWorkingModes all convert through it and depend on whatever the base
-		/// MappingTable holds when nothing is added.
+		/// Pairs the driver's manual, search lock and autolock modes with the public prism,
+		/// tracking and prism autolock modes; WorkingMode get and set and ListSupportedWorkingModes
+		/// all convert through it.
 		/// </summary>
 		class WorkingModeMap : Brimeto.Ssi.DriverCommon.MappingTable<PrismAdvancedTarget.WorkingModeMap, Brimeto.Ssi.Interfaces.TotalStation.Targets.WorkingMode, Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.WorkingModeProxy> {
+			protected override void Fill ()
+			{
+				base.Add (Brimeto.Ssi.Interfaces.TotalStation.Targets.WorkingMode.Prism, Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.WorkingModeProxy.WM_Manual);
+				base.Add (Brimeto.Ssi.Interfaces.TotalStation.Targets.WorkingMode.Prism_Autolock, Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.WorkingModeProxy.WM_Autolock);
+				base.Add (Brimeto.Ssi.Interfaces.TotalStation.Targets.WorkingMode.Tracking, Brimeto.Ssi.DriverProxy.TotalStation.Wrapper.WorkingModeProxy.WM_Searchlock);
+			}
 		}
 
 		/// <summary>

@@ -205,7 +205,7 @@ namespace Tests
         // DXF text of group codes and values.
         private static string Dxf(params (int Code, string Value)[] pairs) => string.Concat(pairs.Select(p => $"{p.Code,3}\r\n{p.Value}\r\n"));
 
-        // A DXF of WGS84 input imports its point and line (each threw on the coordinate system that is
+        // A DXF of WGS84 input imports its point, line and circle (each threw on the coordinate system that is
         // not looked up for such input).
         [Fact]
         public void DxfImportOfWgs84Input_ReadsItsEntities()
@@ -213,10 +213,10 @@ namespace Tests
             var crs = S<ICoordSysService>().GetCoordSys("UTM", "33 North");
             string path = Path.Combine(folder, "wgs84.dxf");
             File.WriteAllText(path, Dxf((0, "SECTION"), (2, "ENTITIES"), (0, "POINT"), (8, "0"), (10, "16.75"), (20, "52.25"), (30, "120"),
-                (0, "LINE"), (8, "0"), (10, "16.75"), (20, "52.25"), (30, "0"), (11, "16.8"), (21, "52.3"), (31, "0"), (0, "ENDSEC"), (0, "EOF")));
+                (0, "LINE"), (8, "0"), (10, "16.75"), (20, "52.25"), (30, "0"), (11, "16.8"), (21, "52.3"), (31, "0"), (0, "CIRCLE"), (8, "0"), (10, "16.75"), (20, "52.25"), (30, "0"), (40, "0.001"), (0, "ENDSEC"), (0, "EOF")));
             var layer = S<IDataService>().CreateDataSet("Wgs:Imported_D1", crs.Id, default(DataSetType));
             var result = S<IImportExportService>().ImportFromAsync(path, layer, crs.Id, true, false, new DxfImporter(), CancellationToken.None, DistanceType.Meter, default(AngleType)).Result;
-            Assert.Equal((true, 2, 0), (result.OpResult.IsSuccess(), result.CorrectCount, result.ErrorCount));
+            Assert.Equal((true, 3, 0), (result.OpResult.IsSuccess(), result.CorrectCount, result.ErrorCount));
         }
 
         // A block inserted in a block is placed by both inserts: point (1,0) of INNER, inserted at (1,0) in OUTER,

@@ -1294,11 +1294,13 @@ namespace App.Services.Utils
         private static Coordinate CalcArcCoordinate(double x, double y, double z
                                                         , double angle, double radius, ICrs crs)
         {
-            double outX;
-            double outY;
+            double outX = 0;
+            double outY = 0;
             double outZ;
             IHasXYZ tar = CogoManager.CalcPoint(CogoManager.CreateXYZ(y, x, z), new Degree(angle), new Meter(radius), new Meter(0));
-            crs.Transform(CoordinateTypes.OrientatedNEE, tar.Y, tar.X, tar.Z, CoordinateTypes.ReferenceGlobalLLH, out outX, out outY, out outZ);
+            // WGS84 input looks up no coordinate system, so the geographic fields stay 0.
+            if (crs != null)
+                crs.Transform(CoordinateTypes.OrientatedNEE, tar.Y, tar.X, tar.Z, CoordinateTypes.ReferenceGlobalLLH, out outX, out outY, out outZ);
             return new Coordinate(tar.Y, tar.X, CoordinateType.LocalGridStandard, outX, outY);
         }
 

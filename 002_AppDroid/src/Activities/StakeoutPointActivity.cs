@@ -1011,8 +1011,9 @@ namespace App.Droid.Activities
                                                             filterSource, 0, 100000000,
                                                             SolutionType.All).
             ContinueWith(x => {
-                // If the point is not found, nothing is reloaded, and the progress dialog shown
-                // below stays open.
+                // The progress dialog shown below closes once the search returns, whether or not
+                // the point is found.
+                progress.Dismiss();
                 if (x.IsCompleted && x.Status == System.Threading.Tasks.TaskStatus.RanToCompletion && x.Result != null && x.Result.Count > 0)
                 {
                     for (int i = 0; i < x.Result.Count; i++)
@@ -1025,8 +1026,7 @@ namespace App.Droid.Activities
                     }
                 }
             }, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
-            // The dialog is shown after the async call starts. ReloadPoints(i, false) dismisses it
-            // when its page arrives.
+            // The dialog is shown after the async call starts.
             progress.Show();
         }
 

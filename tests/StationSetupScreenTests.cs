@@ -163,6 +163,20 @@ namespace Tests
             Assert.DoesNotContain(StoredPoints(job), p => p.Name == "R1");
         });
 
+        // The stored resection R1 reopened while the active target is 2 m high: by hand its reflector height shows the 1.8 m
+        // its backsights were taken with, which the next backsight's shot then takes.
+        [Fact]
+        public void StoredResection_Reopened_ShowsItsBacksightTargetHeight() => OnTheStartedApp((main, jobs, job) =>
+        {
+            StoreResection(jobs, job);
+            var targets = PlatBase.GetService<ITargetService>();
+            var target = targets.GetTarget();
+            target.TargetHight = 2;
+            Assert.True(targets.SetTarget(target));
+            OpenStationSetup(main, false);
+            Assert.Equal("1.8", AndroidHost.Current.FindViewById<App.Droid.CustomViews.DistanceEditText>(App.Droid.Resource.Id.distanceEditTextStationSetupReflectorHeight).DistanceText);
+        });
+
         // Add setup point (SurveyManageActivity's station setup, not new) to the stored resection R1: C at azimuth 230 and the
         // mock's distance d, read at 230, then Compute. By hand R1 stays at (5500000, 400000) with A, B and C as its
         // backsights, and is stored as computed.

@@ -430,11 +430,11 @@ namespace App.Droid.Activities
             PlateauService.totalStationService.GetPpmCorrectionParameter(out carrierWaveLength, out reflectiveIndex);
 
             ConfigCorrections();
-            ConfigStationAndBacksight();
 
             // The active target height is shown first; for resection ConfigStationAndBacksight
             // replaces it with the saved backsight height.
             targetHeight.DistanceText = target.TargetHight.ToString(CultureInfo.InvariantCulture);
+            ConfigStationAndBacksight();
         }
 
 

@@ -177,6 +177,30 @@ namespace Tests
             Assert.Equal("1.8", AndroidHost.Current.FindViewById<App.Droid.CustomViews.DistanceEditText>(App.Droid.Resource.Id.distanceEditTextStationSetupReflectorHeight).DistanceText);
         });
 
+        // Add setup point to the stored resection R1 (A, B): C measured on face 1 and the face 2 prompt cancelled, then D
+        // measured on both faces, and accepted. By hand R1's backsights are A, B and D, each known point with its own
+        // measurement.
+        [Fact]
+        public void AddSetupPoint_AfterACancelledShot_PairsEachBacksightWithItsMeasurement() => OnTheStartedApp((main, jobs, job) =>
+        {
+            StoreResection(jobs, job);
+            SaveKnown(job, new PointPoco { Name = "C", North = 5499990, East = 400000, Elevation = 100 }, new PointPoco { Name = "D", North = 5500000, East = 399990, Elevation = 100 });
+            var survey = PlatBase.GetService<ITotalStationService>();
+            OpenStationSetup(main, false);
+            Pick(2, 2);
+            StartProgram.Run("tap buttonStationSetupMeasure");
+            Assert.True(AndroidHost.RunUntil(() => StartProgram.Describe().Contains("btnCancel"), 5000), StartProgram.Describe());
+            StartProgram.Run("tap btnCancel");
+            Pick(2, 3);
+            MeasureBothFaces(survey, 3);
+            StartProgram.Run("tap action_bar_button_accept");
+            StartProgram.Run("tap btnOK");
+            Assert.True(AndroidHost.RunUntil(() => !(AndroidHost.Current is App.Droid.Activities.StationSetupActivity), 5000), StartProgram.Describe());
+            var setup = jobs.GetStationSetup(job);
+            Assert.Equal(new[] { "A", "B", "D" }, setup.Backsights.Select(b => b.BacksightPoint.Name));
+            Assert.Equal(new[] { "A", "B", "D" }, setup.Backsights.Select(b => b.BacksightPointMeasured.Name));
+        });
+
         // Add setup point (SurveyManageActivity's station setup, not new) to the stored resection R1: C at azimuth 230 and the
         // mock's distance d, read at 230, then Compute. By hand R1 stays at (5500000, 400000) with A, B and C as its
         // backsights, and is stored as computed.

@@ -797,7 +797,8 @@ namespace App.Droid.Activities
 
                     // Re-measuring a backsight name that is already listed asks before
                     // overwriting. In that case the known point is not appended again, and
-                    // SurveySavePoint replaces the matching measured entry by name.
+                    // SurveySavePoint replaces the matching measured entry by name. A new name's
+                    // known point is appended by SurveySavePoint with its measured entry.
                     if (backsightPointsResection.Exists(x => x.Name == backsightPoint.Name))
                     {
                         BasePopupMethods.AlertConfirm(this, Resources.GetString(Resource.String.confirm),
@@ -808,13 +809,6 @@ namespace App.Droid.Activities
                                 return true;
                             }, null);
                         return;
-                    }
-                    else
-                    {
-                        // The known point is appended before the measurement exists. This keeps
-                        // its index equal to the index the measured entry will get in
-                        // SurveySavePoint.
-                        backsightPointsResection.Add(backsightPoint);
                     }
                 }
                 else
@@ -984,6 +978,9 @@ namespace App.Droid.Activities
 
                         if (backsightIndex >= BacksightPointsMeasured.Count)
                         {
+                            // The known point is appended only with its measurement, so a shot
+                            // that fails or is cancelled leaves both lists in step.
+                            backsightPointsResection.Add(backsightPoint);
                             BacksightPointsMeasured.Add(new StationSetupPoint
                             {
                                 MeasurementType = measurementType,

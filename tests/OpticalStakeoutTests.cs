@@ -57,6 +57,29 @@ namespace Tests
             });
         }
 
+        // A staked point, which the stakeout leaves out of its points, picked on the map: by hand the point screen's loading
+        // dialog closes once the job's points are searched, leaving the screen usable.
+        [Fact]
+        public void PointStakeout_AStakedPointPickedOnTheMap_ClosesTheLoadingDialog()
+        {
+            OnTheStartedApp((main, jobs, job) =>
+            {
+                var data = PlatBase.GetService<IDataService>();
+                var coordSys = PlatBase.GetService<ICoordSysService>();
+                var staked = new PointPoco { Name = "S1", North = 5500010, East = 400000, Elevation = 100,
+                    SourceType = FeatureSourceType.MeasuredStakeout, DataSetId = data.GetDatasetIdBySourceType(FeatureSourceType.MeasuredStakeout, job.DataSetList), CoordinateType = CoordinateType.Grid };
+                Assert.True(data.SavePoint(staked, coordSys.GetCoordSys("UTM", "33 North"), coordSys.DefaultCrs, true).Status.IsSuccess());
+
+                main.StartActivity(new Android.Content.Intent(main, typeof(App.Droid.Activities.StakeoutPointOpticalActivity)));
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.StakeoutPointOpticalActivity, 5000), StartProgram.Describe());
+                var pick = new Android.Content.Intent().PutExtra(ConstValue.NavBackKey, Newtonsoft.Json.JsonConvert.SerializeObject(staked));
+                AndroidHost.Current.FragmentManager.FindFragmentById(App.Droid.Resource.Id.StakeoutPoint)
+                    .OnActivityResult(App.Droid.Utils.AtomRequestCode.get_point_select_from_map, Result.Ok, pick);
+                Assert.Contains("Loading…", StartProgram.Describe());
+                Assert.True(AndroidHost.RunUntil(() => !StartProgram.Describe().Contains("Loading…"), 5000), StartProgram.Describe());
+            });
+        }
+
         // The alignment A1 runs along the sight, 4 m to one side of the station (right of it when the prism reads just
         // below 360, left when just above 0); the target at station 15 is typed 2 m toward the sight, "Left +, right -".
         // By hand, as the point screen names them: the target 2 m to that side of the sight, a turn of atan(2/15) that

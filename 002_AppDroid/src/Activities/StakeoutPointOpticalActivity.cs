@@ -796,7 +796,8 @@ namespace App.Droid.Activities
         private void StakeoutPointFragment_OnLoadStakeoutPoint(PointPoco obj)
         {
             // This looks up the chosen point's position in the whole filtered job list and reloads
-            // a page starting there. If the id is not found, the progress dialog stays showing.
+            // a page starting there. The progress dialog closes once the search returns, whether
+            // or not the id is found.
             PlateauService.dataService.ListPointsOfJobAsync(jobPoco,
                  AtomMiscMethods.IsDataOrderDesending(),
                  PlateauService.coordSysService.DefaultCrs,
@@ -806,6 +807,7 @@ namespace App.Droid.Activities
                  100000000,
                  SolutionType.All).ContinueWith(x =>
                  {
+                     progress.Dismiss();
                      if (x.IsCompleted && x.Status == TaskStatus.RanToCompletion && x.Result != null && x.Result.Count > 0)
                      {
                          for (int i = 0; i < x.Result.Count; i++)

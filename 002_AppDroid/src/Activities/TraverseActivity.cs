@@ -87,9 +87,8 @@ namespace App.Droid.Activities
 
         private OpticalPointType opticalPointType;
         /// <summary>
-        /// Setting this also updates the point-type label. The label shows the foresight string for
-        /// Backsight and the backsight string for Foresight, exactly as written. Any other value
-        /// leaves the label text unchanged.
+        /// Setting this also updates the point-type label: the backsight string for Backsight and the
+        /// foresight string for Foresight. Any other value leaves the label text unchanged.
         /// </summary>
         public OpticalPointType OpticalPointType
         {

@@ -248,5 +248,23 @@ namespace Tests
 
             Assert.True(CalculationManager.SiteCalibrate(pairs, 1e-6, 20).RMS < 1e-4);
         }
+
+        // From latitude/longitude 0/0 (radians) a reading due east lies at a bearing of π/2 and one
+        // due north at 0, measured from north clockwise.
+        [Fact]
+        public void BearingTo_IsFromNorthClockwise()
+        {
+            IGnssPositionReading At(double latitude, double longitude)
+            {
+                var reading = (IGnssPositionReading)Activator.CreateInstance(
+                    typeof(GnssPositionReadingExtension).Assembly.GetType("Brimeto.Ems.Definition.GnssPositionReading", true), DateTime.Now, DateTime.Now, true);
+                reading.Latitude = latitude;
+                reading.Longitude = longitude;
+                return reading;
+            }
+
+            Assert.Equal(Math.PI / 2, GnssPositionReadingExtension.BearingTo(At(0, 0), At(0, 0.001)), 9);
+            Assert.Equal(0, GnssPositionReadingExtension.BearingTo(At(0, 0), At(0.001, 0)), 9);
+        }
     }
 }

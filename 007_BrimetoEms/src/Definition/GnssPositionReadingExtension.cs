@@ -155,10 +155,10 @@ namespace Brimeto.Ems.Definition
         {
             double deltaLongRad = target.Longitude - start.Longitude;
             double cosLatTgt = Math.Cos(target.Latitude);
-            // Atan2 gets (north component, east component), so the result is in radians measured
-            // from east, counter-clockwise.
-            return Math.Atan2(Math.Cos(start.Latitude) * Math.Sin(target.Latitude) - Math.Sin(start.Latitude) * cosLatTgt * Math.Cos(deltaLongRad),
-                Math.Sin(deltaLongRad) * cosLatTgt);
+            // Atan2 gets (east component, north component), so the result is in radians measured
+            // from north, clockwise.
+            return Math.Atan2(Math.Sin(deltaLongRad) * cosLatTgt,
+                Math.Cos(start.Latitude) * Math.Sin(target.Latitude) - Math.Sin(start.Latitude) * cosLatTgt * Math.Cos(deltaLongRad));
         }
     }
 }

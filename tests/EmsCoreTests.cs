@@ -266,5 +266,13 @@ namespace Tests
             Assert.Equal(Math.PI / 2, GnssPositionReadingExtension.BearingTo(At(0, 0), At(0, 0.001)), 9);
             Assert.Equal(0, GnssPositionReadingExtension.BearingTo(At(0, 0), At(0.001, 0)), 9);
         }
+
+        // An empty point has no box, so a collection holding one is boxed by its other members.
+        [Fact]
+        public void GeometryCollection_WithAnEmptyPoint_IsBoxedByTheOthers()
+        {
+            var box = new GeometryCollection(Point.Empty, new Point(new Base.Coordinate(47, 8))).GetBoundingBox();
+            Assert.Equal((8, 47, 8, 47), (box.Left, box.Bottom, box.Right, box.Top));
+        }
     }
 }

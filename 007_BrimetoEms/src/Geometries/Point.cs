@@ -172,9 +172,8 @@ namespace Brimeto.Ems.Geometries
         /// <returns>An enevelope in the Latitude-Longitude space for this instance.</returns>
         public override EnvelopeLL GetBoundingBox()
         {
-            // Unlike IsEmpty, Is3D and IsMeasured, this does not check for null, so an empty point
-            // throws here.
-            return Coordinate.GetBoundingBox();
+            // Like an empty line, an empty point has no box: callers get null.
+            return Coordinate == null ? null : Coordinate.GetBoundingBox();
         }
 
         /// <summary>

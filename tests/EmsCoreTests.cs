@@ -274,5 +274,13 @@ namespace Tests
             var box = new GeometryCollection(Point.Empty, new Point(new Base.Coordinate(47, 8))).GetBoundingBox();
             Assert.Equal((8, 47, 8, 47), (box.Left, box.Bottom, box.Right, box.Top));
         }
+
+        // Sample standard deviation: 2, 4, 4, 4, 5, 5, 7, 9 have the mean 5 and squared deviations
+        // summing to 32, so sqrt(32 / 7) = 2.13809.
+        [Fact]
+        public void OpticalManager_CalcStd_IsTheSampleStandardDeviation()
+        {
+            Assert.Equal(2.13809, Brimeto.Ems.Algorithms.Optical.OpticalManager.CalcStd(new List<double> { 2, 4, 4, 4, 5, 5, 7, 9 }), 5);
+        }
     }
 }

@@ -411,9 +411,8 @@ namespace Brimeto.Ems.Algorithms.Optical
             var count = values.Count;
             // Squared deviations from the mean.
             var dValues = values.ToList().Select(x => Math.Pow(x - sum / count, 2)).ToList();
-            // The root is taken before dividing by (count-1), so this is not the usual sample
-            // deviation sqrt(Σ/(n-1)). One value gives 0/0, which is NaN.
-            double std = Math.Sqrt(dValues.Sum()) / (count-1);
+            // The usual sample deviation sqrt(Σ/(n-1)). One value gives 0/0, which is NaN.
+            double std = Math.Sqrt(dValues.Sum() / (count-1));
             return std;
         }
 

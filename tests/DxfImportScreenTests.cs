@@ -16,7 +16,7 @@ public class DxfImportScreenTests
             (0, "CIRCLE"), (8, "0"), (10, "500015"), (20, "5770015"), (30, "0"), (40, "5"), (0, "ENDSEC"), (0, "EOF") };
         foreach (var c in new[] { "pick gridView 0", "tap new_job", "type jobName j1", "pick coordSys 4", "pick zone 0", "tap ok", "tap btnOK", "back" })
             StartProgram.Run(c);
-        File.WriteAllText(Path.Combine(App.Droid.Utils.PlateauService.importExportService.ImportDirectory, "site.dxf"), string.Concat(pairs.Select(p => $"{p.Item1,3}\r\n{p.Item2}\r\n")));
+        File.WriteAllText(Path.Combine(App.Droid.Utils.PlateauService.importExportService.ImportDirectory, "site.dxf"), Tests.ImportExportJobsTests.Dxf(pairs));
         foreach (var c in new[] { "pick gridView 4", "tap Import", "pick manageImportlist 1", "pick filesListIEF 0", "tap startImport" })
             StartProgram.Run(c);
     }

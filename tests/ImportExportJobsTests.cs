@@ -203,7 +203,7 @@ namespace Tests
         }
 
         // DXF text of group codes and values.
-        private static string Dxf(params (int Code, string Value)[] pairs) => string.Concat(pairs.Select(p => $"{p.Code,3}\r\n{p.Value}\r\n"));
+        internal static string Dxf(params (int Code, string Value)[] pairs) => string.Concat(pairs.Select(p => $"{p.Code,3}\r\n{p.Value}\r\n"));
 
         // A DXF of WGS84 input imports its point, line and circle (each threw on the coordinate system that is
         // not looked up for such input).

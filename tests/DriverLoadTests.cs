@@ -52,6 +52,25 @@ namespace Tests
             Assert.Empty(sensor.ListSupportedInterfaceTypes());
         }
 
+        // Connected from the main thread, the sensor cannot have the location service fetched on
+        // the loop while it waits, so the connection times out; the lookup that runs on the loop
+        // afterwards still finishes without an error.
+        [Fact]
+        public void AndroidGpsSensorConnectedFromTheMainThreadTimesOutAndLeavesTheLoopRunning()
+        {
+            IDriver driver = null;
+            var driverManager = new DriverManager(LicensingMode.None, IsvDetails.Developer, Application.Context);
+            driverManager.NewDriver += (sender, args) => driver = args.Driver;
+            driverManager.RegisterDriverAssembly(typeof(Brimeto.Ssi.Driver.AndroidInternal.Gps.Driver.Android.Driver).Assembly);
+            var sensor = (Brimeto.Ssi.DriverCommon.SensorBase)driver.CreateSensor();
+            var parameter = (IConnectionParameterAndroidServiceSettings)sensor.CreateConnectionParameter(ConnectionParameterType.AndroidServiceSettings);
+            parameter.Context = Application.Context;
+
+            Assert.Throws<OperationTimeoutException>(() => sensor.Connect(new ConnectionSettings(ConnectionType.Other, new IConnectionParameter[] { parameter })));
+            Assert.Equal(ConnectionState.NotConnected, sensor.ConnectionState);
+            AndroidHost.RunPending();
+        }
+
         // The X-Series total station driver, loaded through the driver manager as the app loads
         // drivers. Its sensor speaks to the instrument's web service over USB or Wi-Fi: here a
         // loopback server plays the instrument with its status and hardware resources only.

@@ -53,8 +53,9 @@ namespace Brimeto.Ssi.Driver.AndroidInternal.Gps.Driver.Android
     private void VerifyLocationServiceAvailability()
     {
       // Waits for the posted lookup to finish, because the location manager is fetched on the main
-      // looper thread.
-      using (var signal = new ManualResetEvent(false))
+      // looper thread. A slim event holds no handle, so a lookup that runs after the wait has timed
+      // out and disposed it may still set it.
+      using (var signal = new ManualResetEventSlim(false))
       {
         ExecuteOnHandlerThread(() => {
                                  locationManager = (LocationManager)context.GetSystemService(Context.LocationService);
@@ -62,7 +63,7 @@ namespace Brimeto.Ssi.Driver.AndroidInternal.Gps.Driver.Android
                                });
 
         // Gives up after 5000 ms. In that case locationManager may still be unset.
-        if (!signal.WaitOne(5000)) {
+        if (!signal.Wait(5000)) {
           throw new OperationTimeoutException("Failed to retrieve the location service!");
         }
 

@@ -200,9 +200,10 @@ namespace MockScanner
 			else if (resolution is ResolutionSpatial)
 			{
 				double intervalInMeter = ((ResolutionSpatial)resolution).IntervalInMeter;
-				// Here the product of the spans is truncated once, with spans divided by the
-				// spacing in meters and no simulated distance.
-				pointCount = (int)(((IFrameBounds)frameRectangular).HorizontalSpan / intervalInMeter * ((IFrameBounds)frameRectangular).VerticalSpan / intervalInMeter);
+				// The spacing becomes an angle at the simulated distance, taken at its starting 150 m
+				// (a scan's lies between 150 and 160 m), and each axis count is truncated before
+				// multiplying, as in PrepareScan.
+				pointCount = (int)(((IFrameBounds)frameRectangular).HorizontalSpan / (intervalInMeter / 150.0)) * (int)(((IFrameBounds)frameRectangular).VerticalSpan / (intervalInMeter / 150.0));
 				timeSpan = TimeSpan.FromSeconds((double)pointCount / 40000.0);
 			}
 			else if (resolution is ResolutionTimeBased)

@@ -1083,6 +1083,7 @@ namespace CameraDriver
                                 if (frameEvent.q == frameEvent.r)
                                 {
                                     ProcessFrame(_memoryStream.ToArray(), frameEvent.n, frameEvent.s, frameEvent.w, frameEvent.t);
+                                    _memoryStream = null;
                                     IssueFrame(frameEvent.n);
                                 }
                             }

@@ -434,9 +434,10 @@ namespace CameraDriver
             }
             catch (Exception e)
             {
-                // Failures are logged and not rethrown, so the caller cannot see them and the scan
-                // ID is not recorded.
+                // Failures are logged and not rethrown; the scan is finished as failed, so its
+                // listeners see the error, and the scan ID is not recorded.
                 this.deviceContext.ErrorLog("ReadScanHeader", e, "", "");
+                this.ReportScanError(e as SsiException ?? new SsiException(e.Message, e), ScanCompletionStatus.Error);
             }
         }
         #endregion

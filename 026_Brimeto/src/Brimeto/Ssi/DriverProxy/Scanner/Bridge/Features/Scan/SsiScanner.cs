@@ -197,10 +197,16 @@ namespace Brimeto.Ssi.DriverProxy.Scanner.Bridge.Features.Scan
 			{
 				foreach (I3DPointProxy pointProxy in pointSet)
 				{
-					// Plain Cartesian points match no case and are skipped, so that format yields
-					// an empty sequence.
 					switch (pointFormatType)
 					{
+						case PointFormatTypeProxy.PointFormat_CartesianCoordinates:
+						{
+							var caartesian3DPointProxy = I3DPointProxy.getCartesian3DPoint(pointProxy);
+							yield return new Cartesian3DPoint(caartesian3DPointProxy.getX(), caartesian3DPointProxy.getY(),
+								caartesian3DPointProxy.getZ());
+						}
+						break;
+
 						case PointFormatTypeProxy.PointFormat_CartesianCoordinatesAndLuminance:
 						{
 							var caartesian3DPointProxy = I3DPointProxy.getCartesian3DPoint(pointProxy);

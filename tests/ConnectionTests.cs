@@ -1,3 +1,4 @@
+using System;
 using System.Globalization;
 using IPAddress = System.Net.IPAddress;
 using IPEndPoint = System.Net.IPEndPoint;
@@ -52,6 +53,21 @@ namespace Tests
             {
                 Assert.Null(factory.GetOrCreate(ConnectionType.TcpIp, pack.ToString()));
             }
+        }
+
+        [Fact]
+        public void VisionUdpCommunicatorReportsConnectedOnConnectAndDisconnectedOnDisconnect()
+        {
+            var type = typeof(Brimeto.Ssi.DriverProxy.Vision.Bridge.Features.Vision.SsiVision).Assembly.GetType("CaptureParameters.UdpCommunicator", true);
+            var communicator = (Brimeto.Ssi.Connection.ICommunicator)Activator.CreateInstance(type, nonPublic: true);
+            var states = new System.Collections.Generic.List<Brimeto.Ssi.Connection.ConnectionState>();
+            communicator.ConnectionStateChanged += (sender, e) => states.Add(e.ConnectionState);
+            type.GetProperty("Port").SetValue(communicator, 0);
+
+            Assert.True(communicator.Connect());
+            Assert.Equal(Brimeto.Ssi.Connection.ConnectionState.Connected, communicator.ConnectionState);
+            Assert.True(communicator.Disconnect());
+            Assert.Equal(new[] { Brimeto.Ssi.Connection.ConnectionState.Connected, Brimeto.Ssi.Connection.ConnectionState.Disconnected }, states);
         }
     }
 }

@@ -109,7 +109,10 @@ namespace CaptureParameters
                 this._readTask = Task.Factory.StartNew(ReadingThreadEntry);
 
                 if( this._readTask != null)
+                {
+                    ConnectionState = ConnectionState.Connected;
                     return true;
+                }
             }
             catch(Exception) { }
 
@@ -153,6 +156,8 @@ namespace CaptureParameters
                 // false.
                 return false;
             }
+
+            ConnectionState = ConnectionState.Disconnected;
 
             return disconnected;
         }

@@ -238,6 +238,23 @@ namespace Tests
             Assert.Equal((5790004.0, 450000.0), (Math.Round(point.North, 6), Math.Round(point.East, 6)));
         }
 
+        // A block is scaled about its base point: point (11,0) of a block based at (10,0), inserted at E 450000 N 5790000
+        // twice the size, lands 2 m east of it (it landed 12 m east, scaled about the origin).
+        [Fact]
+        public void DxfBlockInsertedScaled_IsScaledAboutItsBasePoint()
+        {
+            var crs = S<ICoordSysService>().GetCoordSys("UTM", "33 North");
+            string path = Path.Combine(folder, "scaled.dxf");
+            File.WriteAllText(path, Dxf((0, "SECTION"), (2, "BLOCKS"), (0, "BLOCK"), (2, "BLK"), (10, "10"), (20, "0"), (30, "0"),
+                (0, "POINT"), (10, "11"), (20, "0"), (30, "0"), (0, "ENDBLK"), (0, "ENDSEC"), (0, "SECTION"), (2, "ENTITIES"),
+                (0, "INSERT"), (2, "BLK"), (10, "450000"), (20, "5790000"), (30, "0"), (41, "2"), (42, "2"), (43, "2"), (0, "ENDSEC"), (0, "EOF")));
+            var layer = S<IDataService>().CreateDataSet("Scaled:Imported_D1", crs.Id, default(DataSetType));
+            var result = S<IImportExportService>().ImportFromAsync(path, layer, crs.Id, false, false, new DxfImporter(), CancellationToken.None, DistanceType.Meter, default(AngleType)).Result;
+            Assert.Equal((true, 1), (result.OpResult.IsSuccess(), result.CorrectCount));
+            var point = S<IDataService>().ListPointsOfDataLayer(layer.Id, false, crs).Single();
+            Assert.Equal((5790000.0, 450002.0), (Math.Round(point.North, 6), Math.Round(point.East, 6)));
+        }
+
         // The point export's back end (ExportToAsync with the text exporter of the
         // "name, code, N/E/Elev" template), in US survey feet.
         [Fact]

@@ -166,7 +166,7 @@ namespace App.Services.ImportExport
     }
 
     /// <summary>
-    /// Order is scale, then rotation about the block base point, then translation so the base point
+    /// Order is scale and rotation about the block base point, then translation so the base point
     /// lands on the insert location, then the same for each insert around it, innermost first.
     /// Reordering changes where rotated, scaled points end up.
     /// </summary>
@@ -178,17 +178,17 @@ namespace App.Services.ImportExport
         // value.
         if (Math.Abs(delta.DxfInsert.XScaleFactor) > Double.Epsilon)
         {
-          x = x * delta.DxfInsert.XScaleFactor;
+          x = delta.DxfBlock.BasePoint.X + (x - delta.DxfBlock.BasePoint.X) * delta.DxfInsert.XScaleFactor;
         }
 
         if (Math.Abs(delta.DxfInsert.YScaleFactor) > Double.Epsilon)
         {
-          y = y * delta.DxfInsert.YScaleFactor;
+          y = delta.DxfBlock.BasePoint.Y + (y - delta.DxfBlock.BasePoint.Y) * delta.DxfInsert.YScaleFactor;
         }
 
         if (Math.Abs(delta.DxfInsert.ZScaleFactor) > Double.Epsilon)
         {
-          z = z * delta.DxfInsert.ZScaleFactor;
+          z = delta.DxfBlock.BasePoint.Z + (z - delta.DxfBlock.BasePoint.Z) * delta.DxfInsert.ZScaleFactor;
         }
 
         if (Math.Abs(delta.DxfInsert.Rotation) > Double.Epsilon)

@@ -255,6 +255,14 @@ namespace Tests
             Assert.Equal((5790000.0, 450002.0), (Math.Round(point.North, 6), Math.Round(point.East, 6)));
         }
 
+        // A file whose extension is written in capitals is of its type (it threw NotSupportedException).
+        [Fact]
+        public void DataFileWithACapitalisedExtension_IsOfItsType()
+        {
+            var file = new DataFilePoco(Path.Combine(folder, "POINTS.CSV"));
+            Assert.Equal((ImportExportData.Point_Csv, Path.Combine(folder, "POINTS.CSV")), (file.Datas, file.FullName));
+        }
+
         // The point export's back end (ExportToAsync with the text exporter of the
         // "name, code, N/E/Elev" template), in US survey feet.
         [Fact]

@@ -49,7 +49,7 @@ namespace App.Services.Poco
         public DataFilePoco(string path)
         {
             FullName = path;
-            // The match is case-sensitive, so ".TXT" is rejected.
+            // The match ignores case, so ".TXT" is taken as ".txt".
             Datas = GetDataType(Extension);
         }
 
@@ -117,7 +117,7 @@ namespace App.Services.Poco
         /// </summary>
         public static ImportExportData GetDataType(string extension)
         {
-            switch (extension)
+            switch (extension?.ToLowerInvariant())
             {
                 case ".txt":
                 case "txt":

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using App.Services.Interface;
 using App.Services.Poco;
 using App.Services.Utils;
@@ -170,6 +171,36 @@ namespace Tests
                 Assert.Equal(("ST1", "BS1", "T1"), (station.Station.Name, station.Backsight.Name, station.Foresight.Name));
             });
         }
+
+        // The traverse's rounds result (one round, BS1 then T1 on face 1, as above) with its only round deleted and then
+        // accepted: the screen says no round is selected and stays open, instead of the accept throwing on the empty result.
+        [Fact]
+        public void TraverseRoundsResult_EveryRoundDeletedThenAccepted_SaysNoRoundIsSelected() => OnTheStartedApp((main, jobs, job) =>
+        {
+            var coordSys = PlatBase.GetService<ICoordSysService>();
+            var data = PlatBase.GetService<IDataService>();
+            var points = new[] { ("ST1", 5500000.0), ("BS1", 5500100.0) }.Select(p => new PointPoco { Name = p.Item1, North = p.Item2, East = 400000, Elevation = 100,
+                SourceType = FeatureSourceType.Measured, CoordinateType = CoordinateType.Grid, DataSetId = data.GetDatasetIdBySourceType(FeatureSourceType.Measured, job.DataSetList) }).ToList();
+            Assert.True(data.SavePoints(points, coordSys.GetCoordSys("UTM", "33 North"), coordSys.DefaultCrs, true).Status.IsSuccess());
+            var define = new Android.Content.Intent(main, typeof(App.Droid.Activities.TraverseNewActivity));
+            define.PutExtra(ConstValue.NavToKey, Newtonsoft.Json.JsonConvert.SerializeObject(new TraverseNewParam { fromDefine = false }));
+            main.StartActivity(define);
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraverseNewActivity, 5000), StartProgram.Describe());
+            foreach (var step in new[] { "type Traverse_New_Name TR1", "tap DownList#1", "tap SelectFromList", "pick list_view_point_list 0",
+                "tap DownList#2", "tap SelectFromList", "pick list_view_point_list 1", "tap Traverse_New_Ok" })
+                StartProgram.Run(step);
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.TraverseActivity, 5000), StartProgram.Describe());
+            StartProgram.Run("type inputInstrumentHeight 1.5m");
+            StartProgram.Run("tap measure");
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current.FindViewById<Android.Widget.TextView>(App.Droid.Resource.Id.inputPointType).Text == "Foresight", 5000), StartProgram.Describe());
+            StartProgram.Run("type inputPointName T1");
+            StartProgram.Run("tap measure");
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.MeasureRoundsResultActivity, 5000), StartProgram.Describe());
+            foreach (var step in new[] { "pick spinner_round 1", "tap btn_delete_round", "tap btnOK", "tap btn_ok" })
+                StartProgram.Run(step);
+            Assert.Contains("No round selected.", StartProgram.Describe());
+            Assert.IsType<App.Droid.Activities.MeasureRoundsResultActivity>(AndroidHost.Current);
+        });
 
         // Stakeout of a line on the optical screen, behind the TPSDK check: the line L1 runs east from the station ST1
         // (oriented so that the mock sights about 20 degrees east of north), the target at station 10 on it at 110 m.

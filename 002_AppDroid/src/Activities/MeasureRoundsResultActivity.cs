@@ -164,6 +164,13 @@ namespace App.Droid.Activities
         {
             try
             {
+                // With every round deleted there is no result to accept.
+                if (param.MeasureRoundsDatas.All(x => x.Deleted))
+                {
+                    BasePopupMethods.AlertOK(this, Resource.String.instrumentMual_measureRounds_result_msg_notselectround);
+                    return;
+                }
+
                 int textResourceId = 0;
 
                 if (param.ViewMeasureRoundsResultType == ViewMeasureRoundsResultType.RoundsResult)
@@ -514,7 +521,7 @@ namespace App.Droid.Activities
             {
                 backsighteHA = stationSetup.Backsight.BacksightPointMeasured.HA;
             }
-            else
+            else if (measureRoundsResultPointList.Count > 0)
             {
                 // Slot 0 is still a sum at this point (the division happens in the loop below), so
                 // it is divided here to give the mean over the rounds.

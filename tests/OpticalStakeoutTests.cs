@@ -80,6 +80,37 @@ namespace Tests
             });
         }
 
+        // T1 and T2 listed, D1 defined ahead of T1 (the define screen saves it last in the job) and its stakeout stopped:
+        // T1 is shown, and the screen left there opens on T1 again, not on T2 (the job index went past D1 too).
+        [Fact]
+        public void PointStakeout_PastADefinedPoint_ReopensOnTheJobPointShown()
+        {
+            OnTheStartedApp((main, jobs, job) =>
+            {
+                var data = PlatBase.GetService<IDataService>();
+                var coordSys = PlatBase.GetService<ICoordSysService>();
+                foreach (var (name, north) in new[] { ("T1", 5500010.0), ("T2", 5500012.0) })
+                    Assert.True(data.SavePoint(new PointPoco { Name = name, North = north, East = 400000, Elevation = 100, SourceType = FeatureSourceType.Measured,
+                        DataSetId = data.GetDatasetIdBySourceType(FeatureSourceType.Measured, job.DataSetList), CoordinateType = CoordinateType.Grid },
+                        coordSys.GetCoordSys("UTM", "33 North"), coordSys.DefaultCrs, true).Status.IsSuccess());
+                main.StartActivity(new Android.Content.Intent(main, typeof(App.Droid.Activities.StakeoutPointOpticalActivity)));
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.StakeoutPointOpticalActivity, 5000), StartProgram.Describe());
+                foreach (var c in new[] { "tap DownList", "tap SelectFromList", "pick list_view_point_list 0", "tap DownList", "tap Define", "type define_point_pointname D1",
+                    "type define_point_north 5500020m", "type define_point_east 400000m", "type define_point_elevation 100m", "tap define_point_add" })
+                    StartProgram.Run(c);
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.StakeoutPointOpticalActivity && Text(App.Droid.Resource.Id.PointName) == "D1", 5000), StartProgram.Describe());
+                StartProgram.Run("tap ButtonStart");
+                Assert.True(AndroidHost.RunUntil(() => Text(App.Droid.Resource.Id.LeftRightText) != "", 5000), StartProgram.Describe());
+                StartProgram.Run("tap ButtonEnd");
+                StartProgram.Run("tap btnOK");
+                Assert.Equal("T1", Text(App.Droid.Resource.Id.PointName));
+                StartProgram.Run("back");
+                main.StartActivity(new Android.Content.Intent(main, typeof(App.Droid.Activities.StakeoutPointOpticalActivity)));
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.StakeoutPointOpticalActivity && Text(App.Droid.Resource.Id.PointName) != "", 5000), StartProgram.Describe());
+                Assert.Equal("T1", Text(App.Droid.Resource.Id.PointName));
+            });
+        }
+
         // The alignment A1 runs along the sight, 4 m to one side of the station (right of it when the prism reads just
         // below 360, left when just above 0); the target at station 15 is typed 2 m toward the sight, "Left +, right -".
         // By hand, as the point screen names them: the target 2 m to that side of the sight, a turn of atan(2/15) that

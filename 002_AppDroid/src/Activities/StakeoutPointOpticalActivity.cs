@@ -86,6 +86,9 @@ namespace App.Droid.Activities
         private PointPoco targetPoint;
         private int currIndex;
         private int currIndexInJob;
+        // Points Define has put into the page ahead of the job point currIndexInJob and counted
+        // here (see Define); stepping past one leaves currIndexInJob as it is.
+        private int definedInPage;
 
         private bool isGridCoor;
 
@@ -634,16 +637,16 @@ namespace App.Droid.Activities
 
             // Advance within the loaded page of up to 200 points. Once the page is used up, reload
             // starting at the next job index, so stepping goes on through the whole job in order.
-            // currIndexInJob is raised on both paths so it always names the job index of the point
-            // now shown.
+            // currIndexInJob is raised on both paths, except past a point counted in definedInPage,
+            // so it always names the job index of the point now shown.
             if (++currIndex < pointList.Count)
             {
-                ++currIndexInJob;
+                if (definedInPage > 0) definedInPage--; else ++currIndexInJob;
                 LoadPoint(currIndex);
             }
             else
             {
-                currIndexInJob++;
+                if (definedInPage > 0) definedInPage--; else currIndexInJob++;
                 // A reload that returns an empty list leaves the previous targetPoint and fields
                 // in place, because LoadPoint(0) returns early on an empty list.
                 ReloadPoints(currIndexInJob, true);
@@ -749,11 +752,15 @@ namespace App.Droid.Activities
 
         /// <summary>
         /// Inserts the chosen point at the current page position, so it becomes the target without
-        /// reloading from the job. Later points move down by one.
+        /// reloading from the job. Later points move down by one. The point has been saved to the
+        /// job: in ascending order it comes last, so the job points keep their indices and
+        /// definedInPage counts it, for stepping past it not to advance the job index; in
+        /// descending order it comes first and moves every job point down by one, as in the page.
         /// </summary>
         public void Define(PointPoco poco)
         {
             pointList.Insert(currIndex, poco);
+            if (!AtomMiscMethods.IsDataOrderDesending()) definedInPage++;
             LoadPoint(currIndex);
         }
 
@@ -899,6 +906,7 @@ namespace App.Droid.Activities
             // The list is cleared before the async load returns, so until it completes currIndex
             // can point past the end and LoadPoint does nothing for it.
             pointList.Clear();
+            definedInPage = 0;
             PlateauService.dataService.ListPointsOfJobAsync(jobPoco,
                 AtomMiscMethods.IsDataOrderDesending(),
                 PlateauService.coordSysService.DefaultCrs,

@@ -67,5 +67,24 @@ namespace Tests
             Assert.Contains("name_forwardBackWard: Go backward", shown);
             Assert.Contains("point_forwardBackWard: 2.4307m", shown);
         }
+
+        // T1 and T2 listed, D1 defined ahead of T1 (the define screen saves it last in the job) and its stakeout stopped:
+        // the screen left on T1 opens on T1 again, not on T2 (the job index went past D1 too).
+        [Fact]
+        public void PointStakeout_PastADefinedPoint_ReopensOnTheJobPointShown()
+        {
+            app.StartInJob();
+            var coordSys = PlatBase.GetService<App.Services.Interface.ICoordSysService>();
+            var data = PlatBase.GetService<App.Services.Interface.IDataService>();
+            var job = PlatBase.GetService<App.Services.Interface.IJobService>().GetActiveJob();
+            foreach (var name in new[] { "T1", "T2" })
+                Assert.True(data.SavePoint(new PointPoco { Name = name, North = 5772200, East = 513697, Elevation = 0, CoordinateType = CoordinateType.Grid,
+                    DataSetId = data.GetDatasetIdBySourceType(App.Services.Utils.FeatureSourceType.Manual, job.DataSetList) }, coordSys.GetCoordSys("UTM", "31 North"), coordSys.DefaultCrs, true, 0d, true).Status.IsSuccess());
+            var shown = StakedOut(new[] { "pick gridView 2", "tap cvw_survey_manage_stakeout_point" }.Concat(GnssStakeoutRoadTests.Antenna)
+                .Concat(new[] { "tap DownList", "tap SelectFromList", "pick list_view_point_list 0", "tap DownList", "tap Define", "type define_point_pointname D1",
+                    "type define_point_north 5772210m", "type define_point_east 513697m", "type define_point_elevation 0m", "tap define_point_add",
+                    "tap stakeoutStart", "tap stakeoutEnd", "tap btnOK", "back", "tap cvw_survey_manage_stakeout_point", "tap button3" }).ToArray());
+            Assert.Contains("stakeoutPtName: T1", shown);
+        }
     }
 }

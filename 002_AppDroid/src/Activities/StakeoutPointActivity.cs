@@ -87,6 +87,11 @@ namespace App.Droid.Activities
         /// </summary>
         private int currIndexInJob = 0;
         /// <summary>
+        /// Points Define has put into the page ahead of the job point currIndexInJob and counted
+        /// here (see Define); stepping past one leaves currIndexInJob as it is.
+        /// </summary>
+        private int definedInPage = 0;
+        /// <summary>
         /// Copied from the last progress report. EndStakeoutHandler uses it to decide whether to
         /// ask for confirmation before ending.
         /// </summary>
@@ -802,16 +807,16 @@ namespace App.Droid.Activities
             // The next target is taken from the loaded page. When the page runs out, the next page
             // starts at the job index that has been advanced. For example, with a page of 200
             // loaded from job index 0, finishing item 199 moves currIndexInJob to 200 and loads
-            // the page starting there.
+            // the page starting there. Finishing a point counted in definedInPage does not advance it.
             currIndex++;
             if (currIndex < pointList.Count)
             {
-                currIndexInJob += 1;
+                if (definedInPage > 0) definedInPage--; else currIndexInJob += 1;
                 LoadPoint(currIndex);
             }
             else
             {
-                currIndexInJob += 1;
+                if (definedInPage > 0) definedInPage--; else currIndexInJob += 1;
                 ReloadPoints(currIndexInJob);
             }
         }
@@ -950,12 +955,15 @@ namespace App.Droid.Activities
 
         /// <summary>
         /// The given point is inserted at the current index, so it becomes the shown target ahead
-        /// of the current one. currIndexInJob does not change, so the job index and the page can
-        /// drift apart.
+        /// of the current one. currIndexInJob does not change. The point has been saved to the job:
+        /// in ascending order it comes last, so the job points keep their indices and definedInPage
+        /// counts it, for stepping past it not to advance the job index; in descending order it
+        /// comes first and moves every job point down by one, as in the page.
         /// </summary>
         public void Define(PointPoco poco)
         {
             pointList.Insert(currIndex, poco);
+            if (!AtomMiscMethods.IsDataOrderDesending()) definedInPage++;
             LoadPoint(currIndex);
         }
 
@@ -1114,6 +1122,7 @@ namespace App.Droid.Activities
             // The list is empty until the page arrives. EndStakeout and Define use pointList.Count
             // and indices, so they see an empty list during that time.
             pointList.Clear();
+            definedInPage = 0;
             PlateauService.dataService.ListPointsOfJobAsync(jobPoco, AtomMiscMethods.IsDataOrderDesending(),
                                                             PlateauService.coordSysService.DefaultCrs,
                                                             FeatureFlag.All,

@@ -878,6 +878,13 @@ namespace App.Droid.Activities
                 }
 
                 AntennaPoco antenna = PlateauService.antennaService.GetAntenna(PlateauService.instrumentService.CurrentInstrumentSerie);
+                // No antenna is stored and none could be made for the series: the save is refused
+                // with a message, not dropped silently.
+                if (antenna == null)
+                {
+                    BasePopupMethods.AlertOK(this, Resource.String.msg_antenna_data_invalid);
+                    return;
+                }
                 position.AntennaHeight = antenna.antenna.AntennaHeight;
 
                 // The offsets are taken from the last shown remaining distances, with the sign put

@@ -111,6 +111,32 @@ namespace Tests
             });
         }
 
+        // T2, the job's last point, picked and its stakeout stopped (the next page is empty), then D1 defined: D1 is the target.
+        [Fact]
+        public void PointStakeout_PointDefinedAfterTheLastJobPoint_IsTheTarget()
+        {
+            OnTheStartedApp((main, jobs, job) =>
+            {
+                var data = PlatBase.GetService<IDataService>();
+                var coordSys = PlatBase.GetService<ICoordSysService>();
+                foreach (var (name, north) in new[] { ("T1", 5500010.0), ("T2", 5500012.0) })
+                    Assert.True(data.SavePoint(new PointPoco { Name = name, North = north, East = 400000, Elevation = 100, SourceType = FeatureSourceType.Measured,
+                        DataSetId = data.GetDatasetIdBySourceType(FeatureSourceType.Measured, job.DataSetList), CoordinateType = CoordinateType.Grid },
+                        coordSys.GetCoordSys("UTM", "33 North"), coordSys.DefaultCrs, true).Status.IsSuccess());
+                main.StartActivity(new Android.Content.Intent(main, typeof(App.Droid.Activities.StakeoutPointOpticalActivity)));
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.StakeoutPointOpticalActivity, 5000), StartProgram.Describe());
+                foreach (var c in new[] { "tap DownList", "tap SelectFromList", "pick list_view_point_list 1" })
+                    StartProgram.Run(c);
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.StakeoutPointOpticalActivity && Text(App.Droid.Resource.Id.PointName) == "T2", 5000), StartProgram.Describe());
+                StartProgram.Run("tap ButtonStart");
+                Assert.True(AndroidHost.RunUntil(() => Text(App.Droid.Resource.Id.LeftRightText) != "", 5000), StartProgram.Describe());
+                foreach (var c in new[] { "tap ButtonEnd", "tap btnOK", "tap DownList", "tap Define", "type define_point_pointname D1", "type define_point_north 5500020m",
+                    "type define_point_east 400000m", "type define_point_elevation 100m", "tap define_point_add" })
+                    StartProgram.Run(c);
+                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.StakeoutPointOpticalActivity && Text(App.Droid.Resource.Id.PointName) == "D1", 5000), StartProgram.Describe());
+            });
+        }
+
         // The alignment A1 runs along the sight, 4 m to one side of the station (right of it when the prism reads just
         // below 360, left when just above 0); the target at station 15 is typed 2 m toward the sight, "Left +, right -".
         // By hand, as the point screen names them: the target 2 m to that side of the sight, a turn of atan(2/15) that

@@ -903,9 +903,10 @@ namespace App.Droid.Activities
             // The job index is recorded at once, not when loading finishes, so SaveJob stores the
             // requested start even when the load fails.
             currIndexInJob = index;
-            // The list is cleared before the async load returns, so until it completes currIndex
-            // can point past the end and LoadPoint does nothing for it.
+            // The list is cleared before the async load returns, and currIndex starts again at 0,
+            // so a point Define puts into it, also when the page comes back empty, goes first.
             pointList.Clear();
+            currIndex = 0;
             definedInPage = 0;
             PlateauService.dataService.ListPointsOfJobAsync(jobPoco,
                 AtomMiscMethods.IsDataOrderDesending(),

@@ -86,5 +86,22 @@ namespace Tests
                     "tap stakeoutStart", "tap stakeoutEnd", "tap btnOK", "back", "tap cvw_survey_manage_stakeout_point", "tap button3" }).ToArray());
             Assert.Contains("stakeoutPtName: T1", shown);
         }
+
+        // T2, the job's last point, picked and its stakeout stopped (the next page is empty), then D1 defined: D1 is the target.
+        [Fact]
+        public void PointStakeout_PointDefinedAfterTheLastJobPoint_IsTheTarget()
+        {
+            app.StartInJob();
+            var coordSys = PlatBase.GetService<App.Services.Interface.ICoordSysService>();
+            var data = PlatBase.GetService<App.Services.Interface.IDataService>();
+            var job = PlatBase.GetService<App.Services.Interface.IJobService>().GetActiveJob();
+            foreach (var name in new[] { "T1", "T2" })
+                Assert.True(data.SavePoint(new PointPoco { Name = name, North = 5772200, East = 513697, Elevation = 0, CoordinateType = CoordinateType.Grid,
+                    DataSetId = data.GetDatasetIdBySourceType(App.Services.Utils.FeatureSourceType.Manual, job.DataSetList) }, coordSys.GetCoordSys("UTM", "31 North"), coordSys.DefaultCrs, true, 0d, true).Status.IsSuccess());
+            var shown = StakedOut(new[] { "pick gridView 2", "tap cvw_survey_manage_stakeout_point" }.Concat(GnssStakeoutRoadTests.Antenna)
+                .Concat(new[] { "tap DownList", "tap SelectFromList", "pick list_view_point_list 1", "tap stakeoutStart", "tap stakeoutEnd", "tap btnOK", "tap DownList", "tap Define",
+                    "type define_point_pointname D1", "type define_point_north 5772210m", "type define_point_east 513697m", "type define_point_elevation 0m", "tap define_point_add" }).ToArray());
+            Assert.Contains("stakeoutPtName: D1", shown);
+        }
     }
 }

@@ -1127,8 +1127,10 @@ namespace App.Droid.Activities
         {
             currIndexInJob = index;
             // The list is empty until the page arrives. EndStakeout and Define use pointList.Count
-            // and indices, so they see an empty list during that time.
+            // and indices, so they see an empty list during that time; currIndex starts again at 0,
+            // so a point Define puts into it, also when the page comes back empty, goes first.
             pointList.Clear();
+            currIndex = 0;
             definedInPage = 0;
             PlateauService.dataService.ListPointsOfJobAsync(jobPoco, AtomMiscMethods.IsDataOrderDesending(),
                                                             PlateauService.coordSysService.DefaultCrs,

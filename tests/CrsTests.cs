@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Text;
 using System.Xml.Linq;
 using Brimeto.Ems;
 using Brimeto.Ems.Lsi;
@@ -124,6 +126,38 @@ namespace Tests
                     Utm(47.5, 7.25, 9, out double expectedNorth, out double expectedEast);
                     Assert.Equal(expectedNorth, north, 0.002);
                     Assert.Equal(expectedEast, east, 0.002);
+                }
+            }
+            finally
+            {
+                PlatBase.Reset();
+            }
+        }
+
+        /// <summary>
+        /// A system read back with no datum (a UTM zone's bytes, its datum type set to none) keeps
+        /// its datum's EPSG codes on a WGS 1984 datum of its own; the shared WGS 1984 datum keeps none.
+        /// </summary>
+        [Fact]
+        public void NoDatumSystemKeepsItsEpsgCodesOffTheSharedWgs84Datum()
+        {
+            PlatBase.StartWithAssemblies(new string[0]);
+            try
+            {
+                var crsManager = PlatBase.GetManager<ICrsManager>();
+                byte[] bytes;
+                using (var utm = crsManager.GetCrsByName("UTM", "31 North"))
+                {
+                    bytes = crsManager.GetBytesFromCrs(utm);
+                }
+
+                // The bytes are the site's JSON text, reversed.
+                var site = Newtonsoft.Json.Linq.JObject.Parse(Encoding.UTF8.GetString(bytes.Reverse().ToArray()));
+                site["DatumType"] = -1;
+                using (var crs = crsManager.GetCrsFromBytes(Encoding.UTF8.GetBytes(site.ToString()).Reverse().ToArray()))
+                {
+                    Assert.Equal(6326, crs.Datum.GlobalDatumEPSG);
+                    Assert.Equal(0, crsManager.Wgs84Datum.GlobalDatumEPSG);
                 }
             }
             finally

@@ -285,9 +285,9 @@ namespace Brimeto.Ems.Lsl.Internal
             {
                 case DatumTransformationTypes.None:
                     {
-                        // With no datum, the shared WGS 1984 datum object is used rather than
+                        // With no datum, a WGS 1984 datum of this system's own is used rather than
                         // null, so Datum is never null on this path.
-                        dtm = CrsManager.Dt_WGS1984;
+                        dtm = new Datum(CrsManager.Dt_WGS1984.Name, CrsManager.Dt_WGS1984.Ellipsoid);
                         break;
                     }
 
@@ -356,8 +356,7 @@ namespace Brimeto.Ems.Lsl.Internal
             if (dtm != null)
             {
                 Datum = dtm;
-                // The EPSG codes are read from ics, not from dtm. On the NoDatum path this call
-                // therefore sets codes on the shared WGS 1984 datum object.
+                // The EPSG codes are read from ics, not from dtm.
                 Datum.SetEPSGs((int)ics.LocalGeogCSEPSG(),
                     (int)ics.LocalGeocCSEPSG(), (int)ics.LocalDatumEPSG(),
                     (int)ics.DatumTransfoEPSG(), (int)ics.GlobalGeogCSEPSG(),

@@ -99,6 +99,25 @@ namespace Tests
             Assert.Throws<InvalidOperationException>(() => PlatBase.GetService<IGnssInstrumentControllerFactory>());
         }
 
+        // The device's RAM size is the phone's total memory in whole megabytes, as its activity
+        // manager reports it, not the part of it that is free.
+        [Fact]
+        public void DeviceInfo_RAMSize_IsTheTotalMemory()
+        {
+            PlatBase.StartWithAssemblies(new string[0]);
+            try
+            {
+                GC.Collect();
+                var memory = new Android.App.ActivityManager.MemoryInfo();
+                ((Android.App.ActivityManager)Android.App.Application.Context.GetSystemService(Android.Content.Context.ActivityService)).GetMemoryInfo(memory);
+                Assert.Equal(memory.TotalMem / (1024 * 1024), PlatBase.GetManager<Brimeto.Ems.Bsi.Device.IDeviceInfo>().RAMSize);
+            }
+            finally
+            {
+                PlatBase.Reset();
+            }
+        }
+
         private static Transition Spiral(TransitionType type, LineDirection direction)
         {
             // Leaves a straight at N1000/E500 heading north, radius 200 reached after 100 m.

@@ -53,9 +53,9 @@ namespace Brimeto.Ems.Bsl.Device
             {
                 ActivityManager.MemoryInfo memoryInfo = new ActivityManager.MemoryInfo();
                 DroidUtils.ActivityManager.GetMemoryInfo(memoryInfo);
-                // Integer division gives whole megabytes of free system memory, not total memory;
-                // for example, 1,610,612,736 bytes gives 1536.
-                return memoryInfo.AvailMem / (1024 * 1024);
+                // Integer division gives whole megabytes of total system memory; for example,
+                // 1,610,612,736 bytes gives 1536.
+                return memoryInfo.TotalMem / (1024 * 1024);
             }
         }
 

@@ -191,6 +191,18 @@ namespace Tests
             Assert.False(instrument.Disconnect("None").Result);
         }
 
+        // Tracking started without a mode (the interface's default, null) reaches the instrument as
+        // a start in the first mode it lists: the mock total station takes it up and, as it offers
+        // no finelock prism to track, stops (Stopped); as connected it is STOPPED.
+        [Fact]
+        public void TrackingStartedWithoutAMode_ReachesTheInstrument()
+        {
+            var survey = ConnectTotalStation();
+            Assert.Equal(Brimeto.Ssi.Interfaces.TotalStation.Observations.TrackingState.STOPPED, survey.TrackingState);
+            survey.StartTracking();
+            Assert.Equal(Brimeto.Ssi.Interfaces.TotalStation.Observations.TrackingState.Stopped, survey.TrackingState);
+        }
+
         // The kinds of TraverseNewActivity's spinner (GetTraverseType). The one that asks
         // for an end point is adjusted as connecting and closed on that end point (ClosedLoop);
         // the closed traverse closes on its start point (ClosedLine).

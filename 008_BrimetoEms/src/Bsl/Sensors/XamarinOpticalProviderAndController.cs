@@ -2958,8 +2958,9 @@ namespace Brimeto.Ems.Bsl.Sensors
             OnNewTrackingObservations?.Invoke(e);
         }
         /// <summary>
-        /// mode must box a TrackingMode. The cast happens before tracking starts, so an unusable
-        /// mode leaves tracking off and is swallowed.
+        /// mode must box a TrackingMode, or be null for the first mode the instrument lists. The
+        /// cast happens before tracking starts, so an unusable mode leaves tracking off and is
+        /// swallowed.
         /// </summary>
         public void StartTracking(object mode = null)
         {
@@ -2968,7 +2969,7 @@ namespace Brimeto.Ems.Bsl.Sensors
                 if (IsReady)
                 {
                     var ssiInterface = sensor.GetInterface<ISsiTracking>();
-                    ssiInterface.StartTracking((TrackingMode)mode);
+                    ssiInterface.StartTracking(mode != null ? (TrackingMode)mode : ssiInterface.ListSupportedTrackingModes().First());
                     // Tracking starts before the handler is attached; observations raised in
                     // between are not forwarded.
                     ssiInterface.NewTrackingObservations += SsiInterface_NewTrackingObservations;

@@ -73,13 +73,7 @@ namespace Tests
         [Fact]
         public void PointStakeout_PastADefinedPoint_ReopensOnTheJobPointShown()
         {
-            app.StartInJob();
-            var coordSys = PlatBase.GetService<App.Services.Interface.ICoordSysService>();
-            var data = PlatBase.GetService<App.Services.Interface.IDataService>();
-            var job = PlatBase.GetService<App.Services.Interface.IJobService>().GetActiveJob();
-            foreach (var name in new[] { "T1", "T2" })
-                Assert.True(data.SavePoint(new PointPoco { Name = name, North = 5772200, East = 513697, Elevation = 0, CoordinateType = CoordinateType.Grid,
-                    DataSetId = data.GetDatasetIdBySourceType(App.Services.Utils.FeatureSourceType.Manual, job.DataSetList) }, coordSys.GetCoordSys("UTM", "31 North"), coordSys.DefaultCrs, true, 0d, true).Status.IsSuccess());
+            StartInJobWithT1AndT2();
             var shown = StakedOut(new[] { "pick gridView 2", "tap cvw_survey_manage_stakeout_point" }.Concat(GnssStakeoutRoadTests.Antenna)
                 .Concat(new[] { "tap DownList", "tap SelectFromList", "pick list_view_point_list 0", "tap DownList", "tap Define", "type define_point_pointname D1",
                     "type define_point_north 5772210m", "type define_point_east 513697m", "type define_point_elevation 0m", "tap define_point_add",
@@ -91,6 +85,16 @@ namespace Tests
         [Fact]
         public void PointStakeout_PointDefinedAfterTheLastJobPoint_IsTheTarget()
         {
+            StartInJobWithT1AndT2();
+            var shown = StakedOut(new[] { "pick gridView 2", "tap cvw_survey_manage_stakeout_point" }.Concat(GnssStakeoutRoadTests.Antenna)
+                .Concat(new[] { "tap DownList", "tap SelectFromList", "pick list_view_point_list 1", "tap stakeoutStart", "tap stakeoutEnd", "tap btnOK", "tap DownList", "tap Define",
+                    "type define_point_pointname D1", "type define_point_north 5772210m", "type define_point_east 513697m", "type define_point_elevation 0m", "tap define_point_add" }).ToArray());
+            Assert.Contains("stakeoutPtName: D1", shown);
+        }
+
+        // The app started in the job, with the job points T1 and T2.
+        private void StartInJobWithT1AndT2()
+        {
             app.StartInJob();
             var coordSys = PlatBase.GetService<App.Services.Interface.ICoordSysService>();
             var data = PlatBase.GetService<App.Services.Interface.IDataService>();
@@ -98,10 +102,6 @@ namespace Tests
             foreach (var name in new[] { "T1", "T2" })
                 Assert.True(data.SavePoint(new PointPoco { Name = name, North = 5772200, East = 513697, Elevation = 0, CoordinateType = CoordinateType.Grid,
                     DataSetId = data.GetDatasetIdBySourceType(App.Services.Utils.FeatureSourceType.Manual, job.DataSetList) }, coordSys.GetCoordSys("UTM", "31 North"), coordSys.DefaultCrs, true, 0d, true).Status.IsSuccess());
-            var shown = StakedOut(new[] { "pick gridView 2", "tap cvw_survey_manage_stakeout_point" }.Concat(GnssStakeoutRoadTests.Antenna)
-                .Concat(new[] { "tap DownList", "tap SelectFromList", "pick list_view_point_list 1", "tap stakeoutStart", "tap stakeoutEnd", "tap btnOK", "tap DownList", "tap Define",
-                    "type define_point_pointname D1", "type define_point_north 5772210m", "type define_point_east 513697m", "type define_point_elevation 0m", "tap define_point_add" }).ToArray());
-            Assert.Contains("stakeoutPtName: D1", shown);
         }
     }
 }

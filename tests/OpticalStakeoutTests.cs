@@ -87,14 +87,7 @@ namespace Tests
         {
             OnTheStartedApp((main, jobs, job) =>
             {
-                var data = PlatBase.GetService<IDataService>();
-                var coordSys = PlatBase.GetService<ICoordSysService>();
-                foreach (var (name, north) in new[] { ("T1", 5500010.0), ("T2", 5500012.0) })
-                    Assert.True(data.SavePoint(new PointPoco { Name = name, North = north, East = 400000, Elevation = 100, SourceType = FeatureSourceType.Measured,
-                        DataSetId = data.GetDatasetIdBySourceType(FeatureSourceType.Measured, job.DataSetList), CoordinateType = CoordinateType.Grid },
-                        coordSys.GetCoordSys("UTM", "33 North"), coordSys.DefaultCrs, true).Status.IsSuccess());
-                main.StartActivity(new Android.Content.Intent(main, typeof(App.Droid.Activities.StakeoutPointOpticalActivity)));
-                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.StakeoutPointOpticalActivity, 5000), StartProgram.Describe());
+                OpenPointStakeoutWithT1AndT2(main, job);
                 foreach (var c in new[] { "tap DownList", "tap SelectFromList", "pick list_view_point_list 0", "tap DownList", "tap Define", "type define_point_pointname D1",
                     "type define_point_north 5500020m", "type define_point_east 400000m", "type define_point_elevation 100m", "tap define_point_add" })
                     StartProgram.Run(c);
@@ -117,14 +110,7 @@ namespace Tests
         {
             OnTheStartedApp((main, jobs, job) =>
             {
-                var data = PlatBase.GetService<IDataService>();
-                var coordSys = PlatBase.GetService<ICoordSysService>();
-                foreach (var (name, north) in new[] { ("T1", 5500010.0), ("T2", 5500012.0) })
-                    Assert.True(data.SavePoint(new PointPoco { Name = name, North = north, East = 400000, Elevation = 100, SourceType = FeatureSourceType.Measured,
-                        DataSetId = data.GetDatasetIdBySourceType(FeatureSourceType.Measured, job.DataSetList), CoordinateType = CoordinateType.Grid },
-                        coordSys.GetCoordSys("UTM", "33 North"), coordSys.DefaultCrs, true).Status.IsSuccess());
-                main.StartActivity(new Android.Content.Intent(main, typeof(App.Droid.Activities.StakeoutPointOpticalActivity)));
-                Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.StakeoutPointOpticalActivity, 5000), StartProgram.Describe());
+                OpenPointStakeoutWithT1AndT2(main, job);
                 foreach (var c in new[] { "tap DownList", "tap SelectFromList", "pick list_view_point_list 1" })
                     StartProgram.Run(c);
                 Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.StakeoutPointOpticalActivity && Text(App.Droid.Resource.Id.PointName) == "T2", 5000), StartProgram.Describe());
@@ -188,6 +174,19 @@ namespace Tests
                 Assert.Equal(15 - reach, Value(App.Droid.Resource.Id.ToTargetOffset_StakeoutAlignmentOptical), 0.005);
                 Assert.Equal(100 + slope * Math.Cos(zenith) + 1.5 - 1.8 - 99, Value(App.Droid.Resource.Id.DownUp_StakeoutAlignmentOptical), 0.005);
             });
+        }
+
+        // The optical point stakeout opened on the job points T1 and T2.
+        private static void OpenPointStakeoutWithT1AndT2(Activity main, JobPoco job)
+        {
+            var data = PlatBase.GetService<IDataService>();
+            var coordSys = PlatBase.GetService<ICoordSysService>();
+            foreach (var (name, north) in new[] { ("T1", 5500010.0), ("T2", 5500012.0) })
+                Assert.True(data.SavePoint(new PointPoco { Name = name, North = north, East = 400000, Elevation = 100, SourceType = FeatureSourceType.Measured,
+                    DataSetId = data.GetDatasetIdBySourceType(FeatureSourceType.Measured, job.DataSetList), CoordinateType = CoordinateType.Grid },
+                    coordSys.GetCoordSys("UTM", "33 North"), coordSys.DefaultCrs, true).Status.IsSuccess());
+            main.StartActivity(new Android.Content.Intent(main, typeof(App.Droid.Activities.StakeoutPointOpticalActivity)));
+            Assert.True(AndroidHost.RunUntil(() => AndroidHost.Current is App.Droid.Activities.StakeoutPointOpticalActivity, 5000), StartProgram.Describe());
         }
     }
 }
